@@ -1,0 +1,8 @@
+public enum EModelKind
+{
+    /// <summary>
+    /// Hero is zero, so default(EModelKind) reads as Hero.
+    /// </summary>
+    Hero = 0,
+    Npc = 1,
+}

@@ -1,0 +1,6 @@
+public class SubTagInfo
+{
+    public byte mainNo;
+    public byte subNo;
+    public byte distribution;
+}

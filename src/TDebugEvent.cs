@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Takes object, so value-type arguments are boxed on each call.
+/// </summary>
+public delegate void TDebugEvent(object value);
