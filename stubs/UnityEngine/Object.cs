@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Object.
+namespace UnityEngine
+{
+	public class Object
+	{
+	}
+}
