@@ -1,0 +1,82 @@
+// Stand-in for UnityEngine.Component.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		internal GameObject m_GameObject;
+
+		public GameObject gameObject { get { return m_GameObject; } }
+		public Transform transform { get { return m_GameObject != null ? m_GameObject.transform : null; } }
+		public string tag
+		{
+			get { return m_GameObject.tag; }
+			set { m_GameObject.tag = value; }
+		}
+		internal override string GetName() { return m_GameObject != null ? m_GameObject.name : base.GetName(); }
+		internal override void SetName(string value)
+		{
+			if (m_GameObject != null) m_GameObject.name = value;
+			else base.SetName(value);
+		}
+		public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
+
+		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
+		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
+		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
+		public void GetComponents<T>(List<T> results) { m_GameObject.GetComponents(results); }
+		public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
+		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
+		public Component GetComponentInChildren(Type t) { return m_GameObject.GetComponentInChildren(t); }
+		public Component GetComponentInChildren(Type t, bool includeInactive) { return m_GameObject.GetComponentInChildren(t, includeInactive); }
+		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
+		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { m_GameObject.GetComponentsInChildren(includeInactive, result); }
+		public void GetComponentsInChildren<T>(List<T> result) { m_GameObject.GetComponentsInChildren(result); }
+		public Component[] GetComponentsInChildren(Type t) { return m_GameObject.GetComponentsInChildren(t); }
+		public Component[] GetComponentsInChildren(Type t, bool includeInactive) { return m_GameObject.GetComponentsInChildren(t, includeInactive); }
+		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
+		public Component GetComponentInParent(Type t) { return m_GameObject.GetComponentInParent(t); }
+		public T[] GetComponentsInParent<T>() { return m_GameObject.GetComponentsInParent<T>(); }
+		public T[] GetComponentsInParent<T>(bool includeInactive) { return m_GameObject.GetComponentsInParent<T>(includeInactive); }
+		public Component[] GetComponentsInParent(Type t) { return m_GameObject.GetComponentsInParent(t); }
+		public Component[] GetComponentsInParent(Type t, bool includeInactive) { return m_GameObject.GetComponentsInParent(t, includeInactive); }
+
+		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
+		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
+		public void SendMessageUpwards(string methodName) { m_GameObject.SendMessageUpwards(methodName); }
+		public void SendMessageUpwards(string methodName, object value) { m_GameObject.SendMessageUpwards(methodName, value); }
+		public void SendMessageUpwards(string methodName, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, options); }
+		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, value, options); }
+		public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
+		public void BroadcastMessage(string methodName, object parameter) { m_GameObject.BroadcastMessage(methodName, parameter); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
+		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
+
+		internal override void DestroyNow()
+		{
+			if (m_Destroyed) return;
+			if (this is Transform)
+			{
+				Debug.LogError("Can't destroy Transform component of '" + name + "'.");
+				return;
+			}
+			DestroyComponent(m_GameObject != null && m_GameObject.activeInHierarchy);
+		}
+		// Removes the component from its object, telling a behaviour first.
+		internal void DestroyComponent(bool wasActive)
+		{
+			if (m_Destroyed) return;
+			Behaviour b = this as Behaviour;
+			if (b != null) b.OnDestroying(wasActive);
+			m_Destroyed = true;
+			if (m_GameObject != null) m_GameObject.m_Components.Remove(this);
+		}
+	}
+}

@@ -1,0 +1,293 @@
+// Stand-in for UnityEngine.GameObject.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal static readonly List<GameObject> s_All = new List<GameObject>();
+		internal readonly List<Component> m_Components = new List<Component>();
+		Transform m_Transform;
+		bool m_ActiveSelf = true;
+		string m_Tag = "Untagged";
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, new Type[0]) { }
+		public GameObject(string name, params Type[] components)
+		{
+			this.name = name;
+			m_Transform = new Transform();
+			Attach(m_Transform);
+			s_All.Add(this);
+			foreach (Type t in components) AddComponent(t);
+		}
+
+		public Transform transform { get { return m_Transform; } }
+		public GameObject gameObject { get { return this; } }
+		public int layer { get; set; }
+		public bool isStatic { get; set; }
+		public string tag
+		{
+			get { return m_Tag; }
+			set { m_Tag = string.IsNullOrEmpty(value) ? "Untagged" : value; }
+		}
+		public bool CompareTag(string tag) { return m_Tag == tag; }
+
+		public bool activeSelf { get { return m_ActiveSelf; } }
+		public bool activeInHierarchy
+		{
+			get
+			{
+				if (!m_ActiveSelf || m_Destroyed) return false;
+				Transform p = m_Transform.parent;
+				return p == null || p.gameObject.activeInHierarchy;
+			}
+		}
+		public bool active
+		{
+			get { return activeInHierarchy; }
+			set { SetActive(value); }
+		}
+		public void SetActive(bool value)
+		{
+			if (m_ActiveSelf == value) return;
+			m_ActiveSelf = value;
+			RefreshActive();
+		}
+		public void SetActiveRecursively(bool state)
+		{
+			foreach (Transform t in m_Transform.SelfAndDescendants()) t.gameObject.m_ActiveSelf = state;
+			RefreshActive();
+		}
+		// Brings every behaviour of this object and its children in line with the active state.
+		internal void RefreshActive()
+		{
+			foreach (Transform t in m_Transform.SelfAndDescendants())
+			{
+				GameObject go = t.gameObject;
+				if (!go.activeInHierarchy) FrameLoop.StopCoroutinesOf(go);
+				foreach (Component c in go.m_Components.ToArray())
+				{
+					Behaviour b = c as Behaviour;
+					if (b != null) b.Refresh();
+				}
+			}
+		}
+
+		internal void Attach(Component c)
+		{
+			c.m_GameObject = this;
+			m_Components.Add(c);
+		}
+
+		public static GameObject Find(string name)
+		{
+			if (string.IsNullOrEmpty(name)) return null;
+			if (name.IndexOf('/') >= 0)
+			{
+				bool rooted = name[0] == '/';
+				string path = rooted ? name.Substring(1) : name;
+				int slash = path.IndexOf('/');
+				string first = slash < 0 ? path : path.Substring(0, slash);
+				foreach (GameObject go in s_All)
+				{
+					if (go.m_Destroyed || !go.activeInHierarchy || go.name != first) continue;
+					if (rooted && go.transform.parent != null) continue;
+					if (slash < 0) return go;
+					Transform t = go.transform.Find(path.Substring(slash + 1));
+					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+				}
+				return null;
+			}
+			foreach (GameObject go in s_All)
+				if (!go.m_Destroyed && go.name == name && go.activeInHierarchy) return go;
+			return null;
+		}
+		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+		public static GameObject FindGameObjectWithTag(string tag)
+		{
+			foreach (GameObject go in s_All)
+				if (!go.m_Destroyed && go.m_Tag == tag && go.activeInHierarchy) return go;
+			return null;
+		}
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			List<GameObject> r = new List<GameObject>();
+			foreach (GameObject go in s_All)
+				if (!go.m_Destroyed && go.m_Tag == tag && go.activeInHierarchy) r.Add(go);
+			return r.ToArray();
+		}
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public Component AddComponent(string className)
+		{
+			Type t = TypeByName(className);
+			if (t == null) { Debug.LogError("AddComponent: no script class named " + className); return null; }
+			return AddComponent(t);
+		}
+		public Component AddComponent(Type componentType)
+		{
+			if (componentType == typeof(Transform)) return m_Transform;
+			foreach (object a in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+			{
+				RequireComponent rc = (RequireComponent)a;
+				foreach (Type req in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+					if (req != null && GetComponent(req) == null) AddComponent(req);
+			}
+			if (componentType.GetCustomAttributes(typeof(DisallowMultipleComponent), true).Length > 0)
+			{
+				Component have = GetComponent(componentType);
+				if (have != null) return have;
+			}
+			Component c = (Component)Activator.CreateInstance(componentType, true);
+			Attach(c);
+			Behaviour b = c as Behaviour;
+			if (b != null) b.Refresh();
+			return c;
+		}
+
+		internal static Type TypeByName(string name)
+		{
+			foreach (System.Reflection.Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type t = asm.GetType(name, false);
+				if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
+			}
+			foreach (System.Reflection.Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type[] types;
+				try { types = asm.GetTypes(); }
+				catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types; }
+				foreach (Type t in types)
+					if (t != null && t.Name == name && typeof(Component).IsAssignableFrom(t)) return t;
+			}
+			return null;
+		}
+
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in m_Components)
+				if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
+			return null;
+		}
+		public Component GetComponent(string type)
+		{
+			foreach (Component c in m_Components)
+				if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
+			return null;
+		}
+		public T[] GetComponents<T>() { return Cast<T>(GetComponents(typeof(T))); }
+		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
+		public Component[] GetComponents(Type type)
+		{
+			List<Component> r = new List<Component>();
+			foreach (Component c in m_Components)
+				if (!c.m_Destroyed && type.IsInstanceOfType(c)) r.Add(c);
+			return r.ToArray();
+		}
+		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
+		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+		public Component GetComponentInChildren(Type type, bool includeInactive)
+		{
+			Component[] all = GetComponentsInChildren(type, includeInactive);
+			return all.Length > 0 ? all[0] : null;
+		}
+		public T[] GetComponentsInChildren<T>() { return Cast<T>(GetComponentsInChildren(typeof(T), false)); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
+		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(GetComponentsInChildren<T>(includeInactive)); }
+		public void GetComponentsInChildren<T>(List<T> result) { GetComponentsInChildren(false, result); }
+		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		{
+			List<Component> r = new List<Component>();
+			foreach (Transform t in m_Transform.SelfAndDescendants())
+			{
+				GameObject go = t.gameObject;
+				if (!includeInactive && !go.activeInHierarchy) continue;
+				foreach (Component c in go.m_Components)
+					if (!c.m_Destroyed && type.IsInstanceOfType(c)) r.Add(c);
+			}
+			return r.ToArray();
+		}
+		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
+		public Component GetComponentInParent(Type type)
+		{
+			for (Transform t = m_Transform; t != null; t = t.parent)
+			{
+				if (!t.gameObject.activeInHierarchy) continue;
+				Component c = t.gameObject.GetComponent(type);
+				if (c != null) return c;
+			}
+			return null;
+		}
+		public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
+		public T[] GetComponentsInParent<T>(bool includeInactive) { return Cast<T>(GetComponentsInParent(typeof(T), includeInactive)); }
+		public Component[] GetComponentsInParent(Type type) { return GetComponentsInParent(type, false); }
+		public Component[] GetComponentsInParent(Type type, bool includeInactive)
+		{
+			List<Component> r = new List<Component>();
+			for (Transform t = m_Transform; t != null; t = t.parent)
+			{
+				if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
+				r.AddRange(t.gameObject.GetComponents(type));
+			}
+			return r.ToArray();
+		}
+		static T[] Cast<T>(Component[] cs)
+		{
+			T[] r = new T[cs.Length];
+			for (int i = 0; i < cs.Length; i++) r[i] = (T)(object)cs[i];
+			return r;
+		}
+
+		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			if (!Messages.SendTo(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
+		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
+		{
+			bool any = false;
+			for (Transform t = m_Transform; t != null; t = t.parent)
+				if (t.gameObject.activeInHierarchy) any |= Messages.SendTo(t.gameObject, methodName, value);
+			if (!any && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+		{
+			bool any = false;
+			foreach (Transform t in m_Transform.SelfAndDescendants())
+				if (t.gameObject.activeInHierarchy) any |= Messages.SendTo(t.gameObject, methodName, parameter);
+			if (!any && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+		}
+
+		internal override void DestroyNow()
+		{
+			if (m_Destroyed) return;
+			Transform parent = m_Transform.parent;
+			foreach (Transform child in m_Transform.Children())
+				child.gameObject.DestroyNow();
+			bool wasActive = activeInHierarchy;
+			FrameLoop.StopCoroutinesOf(this);
+			foreach (Component c in m_Components.ToArray())
+				if (c != m_Transform) c.DestroyComponent(wasActive);
+			m_Destroyed = true;
+			if (parent != null) parent.RemoveChild(m_Transform);
+			m_Transform.m_Destroyed = true;
+			s_All.Remove(this);
+		}
+	}
+}

@@ -1,0 +1,87 @@
+// Stand-in for UnityEngine.Resources: loads from the asset folder Resources.AssetRoot (or the UNITY_RESOURCES variable).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public partial class Resources
+	{
+		static string s_Root;
+		static readonly Dictionary<string, Object> s_Registered = new Dictionary<string, Object>();
+
+		// The folder that stands for the project's Resources folders.
+		public static string AssetRoot
+		{
+			get
+			{
+				if (s_Root == null)
+				{
+					string env = Environment.GetEnvironmentVariable("UNITY_RESOURCES");
+					s_Root = string.IsNullOrEmpty(env) ? Application.dataPath + "/Resources" : env;
+				}
+				return s_Root;
+			}
+			set { s_Root = value; }
+		}
+
+		// Lets the host hand in an asset built in code (e.g. a prefab) under its Resources path.
+		public static void Register(string path, Object asset) { s_Registered[path] = asset; }
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			Object reg;
+			if (s_Registered.TryGetValue(path, out reg) && reg != null && systemTypeInstance.IsInstanceOfType(reg)) return reg;
+			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
+			string file = FindFile(path);
+			if (file == null) return null;
+			return new TextAsset(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
+		}
+		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
+		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
+		public static ResourceRequest LoadAsync(string path, Type type)
+		{
+			ResourceRequest r = new ResourceRequest();
+			r.m_Asset = Load(path, type);
+			return r;
+		}
+		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
+		public static Object[] LoadAll(string path, Type systemTypeInstance)
+		{
+			List<Object> r = new List<Object>();
+			string dir = Path.Combine(AssetRoot, path);
+			if (Directory.Exists(dir) && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
+				foreach (string f in Directory.GetFiles(dir))
+					if (!f.EndsWith(".meta")) r.Add(new TextAsset(Path.GetFileNameWithoutExtension(f), File.ReadAllBytes(f)));
+			return r.ToArray();
+		}
+		public static T[] LoadAll<T>(string path) where T : Object
+		{
+			Object[] all = LoadAll(path, typeof(T));
+			T[] r = new T[all.Length];
+			for (int i = 0; i < all.Length; i++) r[i] = (T)all[i];
+			return r;
+		}
+		public static void UnloadAsset(Object assetToUnload) { }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+
+		static string FindFile(string path)
+		{
+			string full = Path.Combine(AssetRoot, path);
+			string dir = Path.GetDirectoryName(full);
+			if (!Directory.Exists(dir)) return null;
+			string stem = Path.GetFileName(full);
+			foreach (string f in Directory.GetFiles(dir, stem + ".*"))
+				if (!f.EndsWith(".meta") && Path.GetFileNameWithoutExtension(f) == stem) return f;
+			return null;
+		}
+	}
+
+	public class ResourceRequest : AsyncOperation
+	{
+		internal Object m_Asset;
+		public Object asset { get { return m_Asset; } }
+	}
+}

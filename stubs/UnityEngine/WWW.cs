@@ -1,0 +1,125 @@
+// Stand-in for UnityEngine.WWW: reads file:// URLs and loopback http:// URLs; anything else ends in an error.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public partial class WWW : IDisposable
+	{
+		static readonly HttpClient s_Http = new HttpClient();
+		readonly string m_Url;
+		byte[] m_Bytes;
+		string m_Error;
+		Task m_Task;
+		Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
+
+		public WWW(string url) : this(url, null, null) { }
+		public WWW(string url, WWWForm form) : this(url, form == null ? null : form.data, form == null ? null : form.headers) { }
+		public WWW(string url, byte[] postData) : this(url, postData, null) { }
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+		{
+			m_Url = url;
+			Uri uri;
+			if (url == null || !Uri.TryCreate(url, UriKind.Absolute, out uri))
+			{
+				m_Error = "Invalid URL: " + url;
+				return;
+			}
+			if (uri.IsFile)
+			{
+				try { m_Bytes = File.ReadAllBytes(uri.LocalPath); }
+				catch (Exception e) { m_Error = "Couldn't open file " + uri.LocalPath + ": " + e.Message; }
+				return;
+			}
+			if ((uri.Scheme == "http" || uri.Scheme == "https") && IsLoopback(uri))
+			{
+				m_Task = Fetch(uri, postData, headers);
+				return;
+			}
+			m_Error = "Couldn't resolve host name: " + uri.Host + " (only file:// and loopback http:// are served)";
+		}
+
+		static bool IsLoopback(Uri uri)
+		{
+			if (uri.IsLoopback) return true;
+			IPAddress ip;
+			return IPAddress.TryParse(uri.Host, out ip) && IPAddress.IsLoopback(ip);
+		}
+
+		async Task Fetch(Uri uri, byte[] postData, Dictionary<string, string> headers)
+		{
+			try
+			{
+				HttpRequestMessage req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, uri);
+				if (postData != null) req.Content = new ByteArrayContent(postData);
+				if (headers != null)
+					foreach (KeyValuePair<string, string> h in headers)
+						if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value) && req.Content != null)
+							req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+				HttpResponseMessage resp = await s_Http.SendAsync(req).ConfigureAwait(false);
+				byte[] body = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+				Dictionary<string, string> rh = new Dictionary<string, string>();
+				foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+				foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+				m_ResponseHeaders = rh;
+				if (!resp.IsSuccessStatusCode) m_Error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
+				m_Bytes = body;
+			}
+			catch (Exception e)
+			{
+				m_Error = e.Message;
+			}
+		}
+
+		public string url { get { return m_Url; } }
+		public bool isDone { get { return m_Task == null || m_Task.IsCompleted; } }
+		public float progress { get { return isDone ? 1f : 0f; } }
+		public float uploadProgress { get { return isDone ? 1f : 0f; } }
+		public int bytesDownloaded { get { return isDone && m_Bytes != null ? m_Bytes.Length : 0; } }
+		public string error { get { return isDone ? m_Error : null; } }
+		public byte[] bytes { get { return isDone && m_Bytes != null ? m_Bytes : new byte[0]; } }
+		public string text { get { return TextAsset.DecodeText(bytes); } }
+		public Dictionary<string, string> responseHeaders { get { return isDone ? m_ResponseHeaders : new Dictionary<string, string>(); } }
+		public ThreadPriority threadPriority { get; set; }
+		public AssetBundle assetBundle
+		{
+			get { return isDone && m_Error == null ? new AssetBundle(m_Url) : null; }
+		}
+
+		public void Dispose() { }
+
+		public static string EscapeURL(string s) { return s == null ? null : Uri.EscapeDataString(s).Replace("%20", "+"); }
+		public static string UnEscapeURL(string s) { return s == null ? null : Uri.UnescapeDataString(s.Replace('+', ' ')); }
+		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+	}
+
+	public class WWWForm
+	{
+		readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
+
+		public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
+		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+		public Dictionary<string, string> headers
+		{
+			get
+			{
+				Dictionary<string, string> h = new Dictionary<string, string>();
+				h["Content-Type"] = "application/x-www-form-urlencoded";
+				return h;
+			}
+		}
+		public byte[] data
+		{
+			get
+			{
+				List<string> parts = new List<string>();
+				foreach (KeyValuePair<string, string> f in m_Fields) parts.Add(WWW.EscapeURL(f.Key) + "=" + WWW.EscapeURL(f.Value));
+				return System.Text.Encoding.UTF8.GetBytes(string.Join("&", parts));
+			}
+		}
+	}
+}
