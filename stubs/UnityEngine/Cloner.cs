@@ -89,7 +89,7 @@ namespace UnityEngine
 
 		static bool Serialized(FieldInfo f)
 		{
-			if (f.IsNotSerialized || f.IsInitOnly) return false;
+			if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) return false;
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
 		}
 
@@ -119,7 +119,7 @@ namespace UnityEngine
 				foreach (object e in src) dst.Add(Copy(e, map, depth + 1));
 				return dst;
 			}
-			if (t.IsValueType || !t.IsSerializable || t.IsAbstract || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+			if (t.IsValueType || !t.IsDefined(typeof(SerializableAttribute), false) || t.IsAbstract || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
 				return value;
 			object copy = Activator.CreateInstance(t, true);
 			for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public sealed class GameObject : Object
+	public sealed partial class GameObject : Object
 	{
 		internal static readonly List<GameObject> s_All = new List<GameObject>();
 		internal readonly List<Component> m_Components = new List<Component>();

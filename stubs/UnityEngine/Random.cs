@@ -1,13 +1,17 @@
 // Stand-in for UnityEngine.Random.
+using System;
+
 namespace UnityEngine
 {
 	public class Random
 	{
-		static System.Random s_Rng = new System.Random();
+		static int s_Seed = Environment.TickCount;
+		static System.Random s_Rng = new System.Random(s_Seed);
 
 		public static int seed
 		{
-			set { s_Rng = new System.Random(value); }
+			get { return s_Seed; }
+			set { s_Seed = value; s_Rng = new System.Random(value); }
 		}
 		public static float value { get { return (float)s_Rng.NextDouble(); } }
 		public static float Range(float min, float max) { return min + (float)s_Rng.NextDouble() * (max - min); }
@@ -41,6 +45,6 @@ namespace UnityEngine
 		}
 		public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
 		public static Quaternion rotationUniform { get { return rotation; } }
-		public static void InitState(int seed) { s_Rng = new System.Random(seed); }
+		public static void InitState(int seed) { Random.seed = seed; }
 	}
 }

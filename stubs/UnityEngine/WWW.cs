@@ -26,7 +26,7 @@ namespace UnityEngine
 			Uri uri;
 			if (url == null || !Uri.TryCreate(url, UriKind.Absolute, out uri))
 			{
-				m_Error = "Invalid URL: " + url;
+				m_Error = "Error: NameResolutionFailure (invalid URL: " + url + ")";
 				return;
 			}
 			if (uri.IsFile)
@@ -40,7 +40,7 @@ namespace UnityEngine
 				m_Task = Fetch(uri, postData, headers);
 				return;
 			}
-			m_Error = "Couldn't resolve host name: " + uri.Host + " (only file:// and loopback http:// are served)";
+			m_Error = "Error: ConnectFailure (" + uri.Host + " can't be reached: only file:// and loopback http:// are served)";
 		}
 
 		static bool IsLoopback(Uri uri)
@@ -69,9 +69,13 @@ namespace UnityEngine
 				if (!resp.IsSuccessStatusCode) m_Error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
 				m_Bytes = body;
 			}
+			catch (HttpRequestException e)
+			{
+				m_Error = "Error: ConnectFailure (" + e.Message + ")";
+			}
 			catch (Exception e)
 			{
-				m_Error = e.Message;
+				m_Error = "Error: " + e.GetType().Name + " (" + e.Message + ")";
 			}
 		}
 
