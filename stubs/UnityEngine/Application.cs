@@ -68,11 +68,7 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name) { FrameLoop.LoadLevel(name); }
 		public static void LoadLevel(int index) { FrameLoop.LoadLevel(index.ToString()); }
-		public static AsyncOperation LoadLevelAsync(string name)
-		{
-			FrameLoop.LoadLevel(name);
-			return new AsyncOperation();
-		}
+		public static AsyncOperation LoadLevelAsync(string name) { return FrameLoop.LoadLevel(name); }
 		public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(index.ToString()); }
 
 		public static void Quit() { FrameLoop.QuitRequested = true; }

@@ -50,6 +50,7 @@ namespace UnityEngine
 		public int priority { get; set; }
 		public bool allowSceneActivation { get; set; }
 
-		public AsyncOperation() { isDone = true; progress = 1f; allowSceneActivation = true; }
+		public AsyncOperation() : this(true) { }
+		internal AsyncOperation(bool done) { isDone = done; progress = done ? 1f : 0f; allowSceneActivation = true; }
 	}
 }

@@ -22,6 +22,7 @@ namespace UnityEngine
 		static bool s_EndOfFramePhase;
 		static float s_FixedAccumulator;
 		static string s_LevelToLoad;
+		static AsyncOperation s_LevelOperation;
 
 		// Called by the host to build a scene's objects once its old objects are gone (Application.LoadLevel).
 		public static Action<string> SceneLoader;
@@ -124,17 +125,29 @@ namespace UnityEngine
 				if (!p.Key.m_Destroyed) p.Key.DestroyNow();
 		}
 
-		internal static void LoadLevel(string name) { s_LevelToLoad = name; }
+		// The level loads at the end of this frame; the operation is done then.
+		internal static AsyncOperation LoadLevel(string name)
+		{
+			s_LevelToLoad = name;
+			if (s_LevelOperation == null) s_LevelOperation = new AsyncOperation(false);
+			Application.isLoadingLevel = true;
+			return s_LevelOperation;
+		}
 
 		static void LoadPendingLevel()
 		{
 			string level = s_LevelToLoad;
+			AsyncOperation op = s_LevelOperation;
 			s_LevelToLoad = null;
+			s_LevelOperation = null;
 			foreach (GameObject go in GameObject.s_All.ToArray())
 				if (!go.m_Destroyed && go.transform.parent == null && !go.m_DontDestroy) go.DestroyNow();
 			Application.s_LoadedLevelName = level;
 			Time.s_LevelLoadTime = Time.time;
 			if (SceneLoader != null) SceneLoader(level);
+			Application.isLoadingLevel = false;
+			op.isDone = true;
+			op.progress = 1f;
 			SendToAll("OnLevelWasLoaded", Application.loadedLevel);
 		}
 
