@@ -72,7 +72,9 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(index.ToString()); }
 
 		public static void Quit() { FrameLoop.QuitRequested = true; }
-		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
+		// The URLs that OpenURL was asked to open, kept as no browser is started.
+		public static readonly System.Collections.Generic.List<string> OpenedURLs = new System.Collections.Generic.List<string>();
+		public static void OpenURL(string url) { OpenedURLs.Add(url); Debug.Log("OpenURL: " + url); }
 		public static void CaptureScreenshot(string filename) { }
 		public static void ExternalCall(string functionName, params object[] args) { }
 
