@@ -1,0 +1,110 @@
+// Stand-in for the legacy UnityEngine.Animation, AnimationState, AnimationClip and WrapMode: keeps clips and their settings; nothing moves.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum WrapMode
+	{
+		Once = 1,
+		Loop = 2,
+		PingPong = 4,
+		Default = 0,
+		ClampForever = 8,
+		Clamp = 1
+	}
+
+	public sealed class AnimationClip : Object
+	{
+		public float length;
+		public float frameRate = 60f;
+		public WrapMode wrapMode;
+	}
+
+	public sealed class AnimationState
+	{
+		public AnimationClip clip;
+		public string name;
+		public bool enabled;
+		public float weight;
+		public float speed = 1f;
+		public float time;
+		public int layer;
+		public WrapMode wrapMode;
+
+		public float length { get { return clip != null ? clip.length : 0f; } }
+		public float normalizedTime
+		{
+			get { return length > 0f ? time / length : 0f; }
+			set { time = value * length; }
+		}
+	}
+
+	// The scene's clips are not loaded: a clip named for the first time stands as an empty one.
+	public sealed class Animation : Behaviour, IEnumerable
+	{
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		public WrapMode wrapMode;
+		readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
+
+		public AnimationState this[string name]
+		{
+			get
+			{
+				if (name == null) return null;
+				AnimationState s;
+				if (!m_States.TryGetValue(name, out s))
+				{
+					AnimationClip c = new AnimationClip();
+					c.name = name;
+					s = AddState(c, name);
+				}
+				return s;
+			}
+		}
+
+		AnimationState AddState(AnimationClip c, string name)
+		{
+			AnimationState s = new AnimationState();
+			s.clip = c;
+			s.name = name;
+			s.wrapMode = c.wrapMode;
+			m_States[name] = s;
+			return s;
+		}
+
+		public void AddClip(AnimationClip clip, string newName) { AddState(clip, newName); }
+		public AnimationClip GetClip(string name) { return this[name].clip; }
+		public int GetClipCount() { return m_States.Count; }
+
+		public bool isPlaying { get { return false; } }
+		public bool IsPlaying(string name) { return false; }
+
+		public bool Play() { return clip != null && Play(clip.name); }
+		public bool Play(string animation)
+		{
+			AnimationState s = this[animation];
+			s.enabled = true;
+			s.weight = 1f;
+			return true;
+		}
+		public void CrossFade(string animation) { Play(animation); }
+		public void CrossFade(string animation, float fadeLength) { Play(animation); }
+		public void Stop()
+		{
+			foreach (AnimationState s in m_States.Values) { s.enabled = false; s.time = 0f; }
+		}
+		public void Stop(string name)
+		{
+			AnimationState s = this[name];
+			s.enabled = false;
+			s.time = 0f;
+		}
+		public void Rewind() { foreach (AnimationState s in m_States.Values) s.time = 0f; }
+		public void Rewind(string name) { this[name].time = 0f; }
+		public void Sample() { }
+
+		public IEnumerator GetEnumerator() { return new List<AnimationState>(m_States.Values).GetEnumerator(); }
+	}
+}

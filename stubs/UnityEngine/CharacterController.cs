@@ -1,0 +1,27 @@
+// Stand-in for UnityEngine.CharacterController: moves its object as told; there is no ground or wall to meet.
+namespace UnityEngine
+{
+	public class CharacterController : Collider
+	{
+		public float radius = 0.5f;
+		public float height = 2f;
+		public Vector3 center;
+
+		public bool isGrounded { get { return false; } }
+
+		public CollisionFlags Move(Vector3 motion)
+		{
+			transform.position += motion;
+			return CollisionFlags.None;
+		}
+	}
+
+	[System.Flags]
+	public enum CollisionFlags
+	{
+		None = 0,
+		Sides = 1,
+		Above = 2,
+		Below = 4
+	}
+}

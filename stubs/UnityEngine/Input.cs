@@ -1,0 +1,40 @@
+// Stand-in for UnityEngine.Input, Touch and TouchPhase: there is no input device, so nothing is pressed or touched.
+namespace UnityEngine
+{
+	public static class Input
+	{
+		public static bool multiTouchEnabled = true;
+
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static Vector3 acceleration { get { return Vector3.zero; } }
+		public static int touchCount { get { return 0; } }
+		public static Touch[] touches { get { return new Touch[0]; } }
+		public static Touch GetTouch(int index) { return new Touch(); }
+
+		public static bool GetKey(KeyCode key) { return false; }
+		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static bool GetKeyUp(KeyCode key) { return false; }
+		public static bool GetMouseButton(int button) { return false; }
+		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return false; }
+	}
+
+	public struct Touch
+	{
+		public int fingerId;
+		public Vector2 position;
+		public Vector2 deltaPosition;
+		public float deltaTime;
+		public int tapCount;
+		public TouchPhase phase;
+	}
+
+	public enum TouchPhase
+	{
+		Began = 0,
+		Moved = 1,
+		Stationary = 2,
+		Ended = 3,
+		Canceled = 4
+	}
+}

@@ -1,0 +1,43 @@
+// Stand-in for UnityEngine.Renderer and its mesh forms: keeps its materials and settings, draws nothing.
+namespace UnityEngine
+{
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public bool receiveShadows = true;
+		public int sortingOrder;
+		Material m_SharedMaterial;
+		Material m_Material;
+
+		public bool isVisible { get { return false; } }
+
+		// The renderer's own copy of its shared material, made on first use as Unity does.
+		public Material material
+		{
+			get
+			{
+				if (m_Material == null)
+				{
+					m_Material = m_SharedMaterial != null ? new Material(m_SharedMaterial) : new Material(Shader.Find("Diffuse"));
+					m_SharedMaterial = m_Material;
+				}
+				return m_Material;
+			}
+			set { m_Material = value; m_SharedMaterial = value; }
+		}
+		public Material sharedMaterial
+		{
+			get { return m_SharedMaterial; }
+			set { m_SharedMaterial = value; m_Material = null; }
+		}
+	}
+
+	public class MeshRenderer : Renderer
+	{
+	}
+
+	public class SkinnedMeshRenderer : Renderer
+	{
+		public Mesh sharedMesh;
+	}
+}
