@@ -22,10 +22,4 @@ namespace UnityEngine
 		AspectFill = 2,
 		Fill = 3
 	}
-
-	public static class SleepTimeout
-	{
-		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
-	}
 }
