@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Collider and its box form: keeps its shape; nothing collides.
+// Stand-in for UnityEngine.Collider and its box and capsule forms: keeps its shape; nothing collides.
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -11,5 +11,12 @@ namespace UnityEngine
 	{
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
+	}
+
+	public class CapsuleCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f;
+		public float height = 2f;
 	}
 }
