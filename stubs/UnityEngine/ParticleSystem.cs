@@ -8,6 +8,7 @@ namespace UnityEngine
 		public float startSize = 1f;
 		public float startSpeed = 5f;
 		public float startLifetime = 5f;
+		public float startDelay;
 		public float playbackSpeed = 1f;
 		public bool loop = true;
 		public bool playOnAwake = true;

@@ -39,5 +39,19 @@ namespace UnityEngine
 	public class SkinnedMeshRenderer : Renderer
 	{
 		public Mesh sharedMesh;
+
+		// The mesh as it stands now: with no bones posed, a copy of the shared mesh.
+		public void BakeMesh(Mesh mesh)
+		{
+			mesh.Clear();
+			if (sharedMesh == null) return;
+			mesh.vertices = (Vector3[])sharedMesh.vertices.Clone();
+			mesh.normals = (Vector3[])sharedMesh.normals.Clone();
+			mesh.tangents = (Vector4[])sharedMesh.tangents.Clone();
+			mesh.colors = (Color[])sharedMesh.colors.Clone();
+			mesh.uv = (Vector2[])sharedMesh.uv.Clone();
+			mesh.triangles = (int[])sharedMesh.triangles.Clone();
+			mesh.bounds = sharedMesh.bounds;
+		}
 	}
 }
