@@ -1,5 +1,4 @@
 // Stand-in for the legacy UnityEngine.Animation, AnimationState, AnimationClip and WrapMode: keeps clips and their settings; nothing moves.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,7 +16,6 @@ namespace UnityEngine
 	public sealed class AnimationClip : Object
 	{
 		public float length;
-		public float frameRate = 60f;
 		public WrapMode wrapMode;
 	}
 
@@ -41,7 +39,7 @@ namespace UnityEngine
 	}
 
 	// The scene's clips are not loaded: a clip named for the first time stands as an empty one.
-	public sealed class Animation : Behaviour, IEnumerable
+	public sealed class Animation : Behaviour
 	{
 		public AnimationClip clip;
 		public bool playAutomatically = true;
@@ -74,9 +72,7 @@ namespace UnityEngine
 			return s;
 		}
 
-		public void AddClip(AnimationClip clip, string newName) { AddState(clip, newName); }
 		public AnimationClip GetClip(string name) { return this[name].clip; }
-		public int GetClipCount() { return m_States.Count; }
 
 		public bool isPlaying { get { return false; } }
 		public bool IsPlaying(string name) { return false; }
@@ -105,6 +101,5 @@ namespace UnityEngine
 		public void Rewind(string name) { this[name].time = 0f; }
 		public void Sample() { }
 
-		public IEnumerator GetEnumerator() { return new List<AnimationState>(m_States.Values).GetEnumerator(); }
 	}
 }

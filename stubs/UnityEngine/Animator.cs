@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		internal int m_NameHash;
 
-		public int nameHash { get { return m_NameHash; } }
 		public float normalizedTime { get { return 0f; } }
 		public float length { get { return 0f; } }
 		public bool IsName(string name) { return Animator.StringToHash(name) == m_NameHash; }
@@ -23,7 +22,6 @@ namespace UnityEngine
 		public float speed = 1f;
 		public bool applyRootMotion;
 		readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
-		readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
 		readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
 		readonly Dictionary<int, int> m_States = new Dictionary<int, int>();
 
@@ -49,10 +47,6 @@ namespace UnityEngine
 		public void SetFloat(int id, float value) { m_Floats[id] = value; }
 		public float GetFloat(string name) { return Get(m_Floats, StringToHash(name)); }
 		public float GetFloat(int id) { return Get(m_Floats, id); }
-		public void SetInteger(string name, int value) { m_Ints[StringToHash(name)] = value; }
-		public void SetInteger(int id, int value) { m_Ints[id] = value; }
-		public int GetInteger(string name) { return Get(m_Ints, StringToHash(name)); }
-		public int GetInteger(int id) { return Get(m_Ints, id); }
 		public void SetBool(string name, bool value) { m_Bools[StringToHash(name)] = value; }
 		public void SetBool(int id, bool value) { m_Bools[id] = value; }
 		public bool GetBool(string name) { return Get(m_Bools, StringToHash(name)); }

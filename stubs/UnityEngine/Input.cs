@@ -11,7 +11,6 @@ namespace UnityEngine
 		public static Touch[] touches { get { return new Touch[0]; } }
 		public static Touch GetTouch(int index) { return new Touch(); }
 
-		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool GetMouseButton(int button) { return false; }
@@ -21,11 +20,8 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 

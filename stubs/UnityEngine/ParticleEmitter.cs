@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool emit = true;
-		public float minSize = 0.1f;
 		public float maxSize = 0.1f;
 		public float minEnergy = 3f;
 		public float maxEnergy = 3f;
@@ -13,15 +12,12 @@ namespace UnityEngine
 		public float maxEmission = 50f;
 		public Particle[] particles = new Particle[0];
 
-		public int particleCount { get { return particles.Length; } }
 		public void Emit() { }
-		public void ClearParticles() { particles = new Particle[0]; }
 	}
 
 	public sealed class ParticleAnimator : Component
 	{
 		public float sizeGrow;
-		public bool autodestruct;
 	}
 
 	public class ParticleRenderer : Renderer
@@ -31,12 +27,9 @@ namespace UnityEngine
 	public struct Particle
 	{
 		public Vector3 position;
-		public Vector3 velocity;
 		public float energy;
-		public float startEnergy;
 		public float size;
 		public float rotation;
-		public float angularVelocity;
 		public Color color;
 	}
 }

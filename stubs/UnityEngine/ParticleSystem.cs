@@ -6,7 +6,6 @@ namespace UnityEngine
 		public float emissionRate = 10f;
 		public Color startColor = Color.white;
 		public float startSize = 1f;
-		public float startSpeed = 5f;
 		public float startLifetime = 5f;
 		public float startDelay;
 		public float playbackSpeed = 1f;
@@ -18,9 +17,7 @@ namespace UnityEngine
 		bool m_Paused;
 
 		public bool isPlaying { get { return m_Playing; } }
-		public bool isPaused { get { return m_Paused; } }
 		public bool isStopped { get { return !m_Playing && !m_Paused; } }
-		public int particleCount { get { return 0; } }
 
 		public void Play() { Play(true); }
 		public void Play(bool withChildren)
@@ -45,8 +42,6 @@ namespace UnityEngine
 		}
 		public void Clear() { }
 		public void Clear(bool withChildren) { }
-		public void Simulate(float t) { Simulate(t, true, true); }
-		public void Simulate(float t, bool withChildren) { Simulate(t, withChildren, true); }
 		public void Simulate(float t, bool withChildren, bool restart)
 		{
 			time = restart ? t : time + t;
