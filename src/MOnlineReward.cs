@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using MiniJSON;
 
 /// <summary>
 /// 便福利大派送子項目 - 線上領獎

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using HedgehogTeam.EasyTouch;
 using Pathfinding;
 
 public class RoleController : BaseRoleController, ICanIndex, ResourceManagement.IRecycled

@@ -1,4 +1,3 @@
-using ExitGames.Client.Photon.LoadBalancing;
 using System;
 using System.Xml.Serialization;
 using UnityEngine;
