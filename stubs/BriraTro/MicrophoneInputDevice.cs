@@ -3,16 +3,12 @@ namespace BriraTro.VoIP
 {
 	public class MicrophoneInputDevice : AudioInputDeviceBase
 	{
-		public bool IsRecording { get; private set; }
-
 		public override void StartRecording()
 		{
-			IsRecording = true;
 		}
 
 		public override void StopRecording()
 		{
-			IsRecording = false;
 		}
 	}
 }

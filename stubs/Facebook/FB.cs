@@ -9,20 +9,15 @@ namespace Facebook
 
 	public enum HttpMethod
 	{
-		GET,
 		POST,
-		DELETE,
 	}
 
 	public class FBResult
 	{
-		public FBResult(string text, string error)
+		public FBResult(string error)
 		{
-			Text = text;
 			Error = error;
 		}
-
-		public string Text { get; private set; }
 
 		/// <summary>Empty on success, else what went wrong.</summary>
 		public string Error { get; private set; }
@@ -84,7 +79,7 @@ namespace Facebook
 		static void Answer(FacebookDelegate callback)
 		{
 			if (callback != null)
-				callback(new FBResult(string.Empty, NotSignedIn));
+				callback(new FBResult(NotSignedIn));
 		}
 	}
 }

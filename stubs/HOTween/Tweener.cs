@@ -21,8 +21,6 @@ namespace Holoville.HOTween
 			this.parms = parms;
 		}
 
-		public bool isComplete { get; private set; }
-
 		/// <summary>Advances the tween; true when it is over and can be dropped.</summary>
 		internal bool Step(float deltaTime)
 		{
@@ -48,7 +46,6 @@ namespace Holoville.HOTween
 				members[i].Set(t);
 			if (!done)
 				return false;
-			isComplete = true;
 			if (parms.onComplete != null)
 				parms.onComplete();
 			return true;
