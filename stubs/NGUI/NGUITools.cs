@@ -1,0 +1,79 @@
+// Stand-in for NGUI's NGUITools: helpers that act on the engine's objects.
+using UnityEngine;
+
+public static class NGUITools
+{
+	static float mGlobalVolume = 1f;
+	static bool mLoaded = false;
+
+	// Kept in PlayerPrefs, as the sound setting outlives the session.
+	public static float soundVolume
+	{
+		get
+		{
+			if (!mLoaded)
+			{
+				mLoaded = true;
+				mGlobalVolume = PlayerPrefs.GetFloat("Sound", 1f);
+			}
+			return mGlobalVolume;
+		}
+		set
+		{
+			if (mGlobalVolume != value)
+			{
+				mLoaded = true;
+				mGlobalVolume = value;
+				PlayerPrefs.SetFloat("Sound", value);
+			}
+		}
+	}
+
+	public static AudioSource PlaySound(AudioClip clip, float volume, float pitch)
+	{
+		volume *= soundVolume;
+		if (clip == null || volume <= 0.01f) return null;
+		Camera cam = Camera.main;
+		if (cam == null) return null;
+		AudioSource source = cam.GetComponent<AudioSource>();
+		if (source == null) source = cam.gameObject.AddComponent<AudioSource>();
+		source.pitch = pitch;
+		source.PlayOneShot(clip, volume);
+		return source;
+	}
+
+	public static GameObject AddChild(GameObject parent, GameObject prefab)
+	{
+		GameObject go = Object.Instantiate(prefab) as GameObject;
+		if (go != null && parent != null)
+		{
+			Transform t = go.transform;
+			t.parent = parent.transform;
+			t.localPosition = Vector3.zero;
+			t.localRotation = Quaternion.identity;
+			t.localScale = Vector3.one;
+			go.layer = parent.layer;
+		}
+		return go;
+	}
+
+	public static T AddMissingComponent<T>(GameObject go) where T : Component
+	{
+		T comp = go.GetComponent<T>();
+		if (comp == null) comp = go.AddComponent<T>();
+		return comp;
+	}
+
+	public static T FindInParents<T>(GameObject go) where T : Component
+	{
+		if (go == null) return null;
+		Transform t = go.transform;
+		while (t != null)
+		{
+			T comp = t.GetComponent<T>();
+			if (comp != null) return comp;
+			t = t.parent;
+		}
+		return null;
+	}
+}

@@ -1,0 +1,48 @@
+// Stand-in for NGUI's UICamera: the UI's event camera; with nothing drawn, no pointer ray hits a widget.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	public class MouseOrTouch
+	{
+		public Vector2 pos;
+		public Vector2 delta;
+		public GameObject current;
+		public GameObject pressed;
+	}
+
+	public static List<UICamera> list = new List<UICamera>();
+
+	public static Camera currentCamera;
+	public static MouseOrTouch currentTouch = new MouseOrTouch();
+	public static GameObject hoveredObject;
+
+	public static Camera mainCamera
+	{
+		get
+		{
+			for (int i = 0; i < list.Count; ++i)
+			{
+				if (list[i] == null || !list[i].enabled) continue;
+				Camera cam = list[i].GetComponent<Camera>();
+				if (cam != null) return cam;
+			}
+			return null;
+		}
+	}
+
+	// Nothing is drawn, so a screen point lies on no widget: no hit and no hovered object.
+	public static bool Raycast(Vector3 inPos)
+	{
+		currentTouch.pos = new Vector2(inPos.x, inPos.y);
+		hoveredObject = null;
+		return false;
+	}
+
+	protected virtual void Awake() { if (currentCamera == null) currentCamera = GetComponent<Camera>(); }
+
+	protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
+
+	protected virtual void OnDisable() { list.Remove(this); }
+}
