@@ -1,5 +1,4 @@
 using System;
-using EnumerateSpace;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,3 @@
-using Global;
-using Global.GlobalEnum;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's behaviour base.
+/// </summary>
+public class MonoBehaviourEx : MonoBehaviour
+{
+}
