@@ -21,47 +21,41 @@ public struct WeekFlag
 /// operatorOR decides whether that window is enough on its own (OR) or also required (AND) along
 /// with timeMode.
 /// </summary>
-public struct ActivityData_Old
+public struct ActivityData
 {
-	public ushort Id;
-	public bool available;
+	public byte Id;
+	public byte available;
 	public uint name;
-	public EActivity activityKind;
-	public byte saveIndex;
-	public EActivityTag tagKind;
-	public uint tagName;
-	public ushort guildLv;
+	public EActivityTag activityKind;
 	public ushort requireLv;
-	public byte uiSellId;
 	public byte timesLimit;
+	public ushort UiSellId;
 	public byte leaderboardId;
-	public ushort tutorialId;
-	public ushort requireItemId;
-	public byte requireItemCount;
-	public byte warriorLimit;
-	public ushort npcId;
+	public uint ShowInfo;
+	public RewardData ActivityNeed;
 	[myatt(5)]
 	public ushort[] parameter;
-	public bool operatorOR;
 	public byte startDays;
 	public byte durationDays;
-	public byte timeMode;
 	public WeekFlag weekFlag;
 	public byte startYear;
 	public byte startMonth;
 	public byte startDay;
+	public byte startHour;
+	public byte startMinute;
 	public byte endYear;
 	public byte endMonth;
 	public byte endDay;
-	public byte startHour;
-	public byte startMinute;
 	public byte endHour;
 	public byte endMinute;
-	public uint requireText;
-	public uint rewardText;
 	public uint descriptionText;
 	[myatt(4)]
 	public RewardData[] rewards;
+	public string PicID;
+	// Not in the table: both stay false and 0, so the day window must hold and the weekly mode
+	// applies.
+	public bool operatorOR;
+	public byte timeMode;
 
 	/// <summary>
 	/// Years are stored as an offset from 2000; a zero month or day throws here.

@@ -22,7 +22,7 @@ public class MCompetitor : MonoBehaviour
     byte m_ArenaIndex;
 
     // 保存這場競技場表格資料
-    ActivityData m_TableData = null;
+    ActivityData m_TableData;
 
     /// <summary>
     /// Stays at -1 until SetEnemyData runs. Click_Challenge refuses to send while it is negative.

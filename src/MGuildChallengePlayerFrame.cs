@@ -15,7 +15,7 @@ public class MGuildChallengePlayerFrame : MonoBehaviour
 	public Transform	m_Transform_DeadMask;
 
 	[HideInInspector]
-	public GuildChallengePlayerData	m_PlayerData	=	null;
+	public GuildChallengePlayerData	m_PlayerData;
 
 	public void SetPlayerData(EGuildChallengePlayerListState iPlayerListState, GuildChallengePlayerData iPlayerData)
 	{

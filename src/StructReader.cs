@@ -504,6 +504,7 @@ public class StructReader
                 arr = new ItemData[len];
                 for (int i = 0; i < len; ++i)
                 {
+                    arr[i] = new ItemData();
                     ReadItemData(br, ref arr[i]);
                 }
                 if (br.BaseStream.Position != br.BaseStream.Length)

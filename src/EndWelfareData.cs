@@ -1,0 +1,7 @@
+/// <summary>
+/// A welfare entry the server closes.
+/// </summary>
+public struct EndWelfareData
+{
+	public ushort EndWelfareID;
+}
