@@ -11,6 +11,7 @@ public class AccountData
 	public string password;
 	public List<ushort> serverList = new List<ushort>();
 	public Dictionary<ushort, c_FightingSkillData> m_WarriorsFightingSkill = new Dictionary<ushort, c_FightingSkillData>();
+	public string m_TenShaDanString = string.Empty;
 
 	/// <summary>
 	/// The login-kind icon; login_icon07 is the one UILogin shows for a typed-in account.

@@ -280,7 +280,7 @@ public class EquipGem : Singleton<EquipGem>
     {
         // Defaults to 1 rather than 0 when the merge id has no entry.
         uint tempMoneyPrice = 1;
-        MergeData tMergeData = null;
+        MergeData tMergeData;
         if (Singleton<Data>.Inst.mergeData.TryGetValue(iequipMergeId, out tMergeData))
         {
             tempMoneyPrice = tMergeData.compositeMoney;         

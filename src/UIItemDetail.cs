@@ -249,7 +249,7 @@ public class UIItemDetail : UIController
                 {
                     if (!m_DetailDataList[i].m_IsFromMall)
                     {
-                        UIStageData Data = m_DetailDataList[i].m_StageData;
+                        StageData Data = m_DetailDataList[i].m_StageData;
                         // IDs from 201 to 299 are treated as special stages that use fixed icons.
                         // Any other ID is a normal stage whose icon follows its difficulty.
                         if ((Data.m_ID > 200) && (Data.m_ID < 300))
