@@ -1508,7 +1508,7 @@ public class Data : Singleton<Data>
     public Dictionary<ushort, ArenaRewardData> m_DPVPReward;
     public EatCookieData[] eatCookieData;
     public Dictionary<ushort, TransportData> m_TansportData;
-    public Dictionary<byte, EnchantingData> m_EnchantingData;
+    public Dictionary<int, EnchantingData> m_EnchantingData;
     public Dictionary<ushort, RookieGuideDataType> m_RookieGuideData;
     public Dictionary<ushort, WorldRewardData> WorldRewardDataDic;
 
@@ -1789,7 +1789,7 @@ public class Data : Singleton<Data>
     {
         if (m_EnchantingData == null)
         {
-            m_EnchantingData = new Dictionary<byte, EnchantingData>(data.Length);
+            m_EnchantingData = new Dictionary<int, EnchantingData>(data.Length);
         }
         else
         {

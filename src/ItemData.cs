@@ -16,7 +16,7 @@ public class ItemData
 	public ushort inValueStrengthenID;
 	public ushort NullID;
 	public uint price;
-	public byte tradeSearchType;
+	public uint tradeSearchType;
 	public EItemColor color;
 	public byte rareWord;
 	public ItemEffectData[] effects;

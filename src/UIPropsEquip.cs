@@ -234,7 +234,7 @@ public class UIPropsEquip : UIController
             }
 
             // 販売
-            if (iItemData.tradeSearchType != TradeSearchType.None) {
+            if (iItemData.tradeSearchType != (uint)TradeSearchType.None) {
                 m_SaleOrNotLabel.gameObject.SetActive(true);
                 // The trade text IDs are 700000 plus the enum value.
                 m_SaleOrNotLabel.text = Text.Get(700000u + (uint)iItemData.tradeSearchType);

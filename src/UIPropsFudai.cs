@@ -218,7 +218,7 @@ public class UIPropsFudai : UIController
             m_NumLabel.SetActive(true);
 
             // 販売
-            if (iItemData.tradeSearchType != TradeSearchType.None) {
+            if (iItemData.tradeSearchType != (uint)TradeSearchType.None) {
                 m_SaleOrNotLabel.gameObject.SetActive(true);
                 m_SaleOrNotLabel.text = Text.Get(700000u + (uint)iItemData.tradeSearchType);
             } else {
