@@ -544,8 +544,3 @@ public class Transport : Singleton<Transport> {
     }
 
 }
-
-public struct RandomWordData{
-    public UInt32 m_StrId;
-    public float m_Sec;
-}

@@ -4,12 +4,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public enum EPermanentRedState {
-    None = 0,
-    Five = 1,
-    Basis = 2,
-}
-
 public class UIPermanentRed : UIController {
 
     public EPermanentRedState m_State;
