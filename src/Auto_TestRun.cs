@@ -1,6 +1,5 @@
 #define DEBUG_LEVEL_ERROR
 using UnityEngine;
-using Protocol;
 
 /// <summary>
 /// Singleton driver that clicks through puzzle, stage, battle and arena screens; each screen calls

@@ -1,4 +1,3 @@
-using Protocol;
 
 /// <summary>
 /// Holds the current gem-screen selection (role, equipment index, slot index and state, gem in the

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using EXNetProto;
 
 /// <summary>
 /// Combat state for one fighter. Timers hold absolute Time.time deadlines, and 0 means the timer is

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol;
 
 /// <summary>
 /// One equipment row: the item frame, title, name and gem slot grids shown for a single equipped

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol;
 
 /// <summary>
 /// One gem slot or bag gem entry: its lock, empty or filled state, preview labels and click

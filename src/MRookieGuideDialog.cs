@@ -1,5 +1,4 @@
 using UnityEngine;
-using Tallatec.Warrior;
 
 /// <summary>
 /// 對話版預置物件

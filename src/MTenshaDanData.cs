@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 
 using UnityEngine;
-using NDebug.Perfom;
 
 public class MTenshaDanData : Singleton<MTenshaDanData>
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using fogs.proto.msg;
-using fogs.proto.config;
-using KKSG;
 
 //紅點系統用，當有事件發生會被呼叫判斷設置什麼紅點要不要傳送
 public class RedDotMessage : Singleton<RedDotMessage>

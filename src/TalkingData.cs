@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using fogs.proto.config;
-using fogs.proto.msg;
 #if UNITY_IPHONE
 #endif
 public static class TalkingData

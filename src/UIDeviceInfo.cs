@@ -1,5 +1,3 @@
-using EXCEL;
-using PARAMETER;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using EXCEL;
-using PARAMETER;
 
 /// <summary>
 /// Story dialogue box: speaker title, portrait model, coloured typewriter text and a voice line for

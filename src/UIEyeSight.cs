@@ -1,5 +1,4 @@
 using System;
-using GameDefine;
 using UnityEngine;
 using Random = System.Random;
 

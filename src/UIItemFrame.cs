@@ -1,5 +1,4 @@
 using UnityEngine;
-using TelviVik.Ut;
 
 //角色物件介面的物品背包框架
 public class UIItemFrame : MonoBehaviour

@@ -1,5 +1,3 @@
-using EXCEL;
-using PARAMETER;
 using UnityEngine;
 
 /// <summary>

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
-using DataTable;
 using AssetBundles;
-using SDK;
 
 public class UILogin : UIController{
     

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Tallatec.Warrior;
 
 /// <summary>
 /// 武將更多資訊打開UI

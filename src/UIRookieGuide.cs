@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Util;
 using System.Collections.Generic;
 
 public class UIRookieGuide : UIController

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using Module.Log;
-using DataTable;
 
 /// <summary>
 /// 活动奖励界面

@@ -1,5 +1,3 @@
-using ClientExtension;
-using Util;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Module.Log;
-using DataTable;
 
 public class UIStar_Activities : UIController
 {
