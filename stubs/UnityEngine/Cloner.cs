@@ -90,7 +90,18 @@ namespace UnityEngine
 		static bool Serialized(FieldInfo f)
 		{
 			if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) return false;
-			return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
+			return (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && SerializableType(f.FieldType);
+		}
+
+		// The field types that Unity's serializer keeps; other fields keep the new object's own values.
+		static bool SerializableType(Type t)
+		{
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+			if (t.IsArray) return t.GetArrayRank() == 1 && SerializableType(t.GetElementType());
+			if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && SerializableType(t.GetGenericArguments()[0]);
+			if (t.Assembly == typeof(Object).Assembly) return t.IsValueType;
+			if (t.IsAbstract || t.IsInterface || typeof(Delegate).IsAssignableFrom(t) || t.Namespace == "System" || t == typeof(object)) return false;
+			return t.IsDefined(typeof(SerializableAttribute), false);
 		}
 
 		// A copy as serialization would give: engine objects are shared (or mapped into the clone), data is copied.
@@ -117,6 +128,13 @@ namespace UnityEngine
 			{
 				IList src = (IList)value, dst = (IList)Activator.CreateInstance(t);
 				foreach (object e in src) dst.Add(Copy(e, map, depth + 1));
+				return dst;
+			}
+			IDictionary dict = value as IDictionary;
+			if (dict != null && t.GetConstructor(Type.EmptyTypes) != null)
+			{
+				IDictionary dst = (IDictionary)Activator.CreateInstance(t);
+				foreach (DictionaryEntry e in dict) dst[e.Key] = Copy(e.Value, map, depth + 1);
 				return dst;
 			}
 			if (t.IsValueType || !t.IsDefined(typeof(SerializableAttribute), false) || t.IsAbstract || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
