@@ -33,14 +33,12 @@ namespace UnityEngine
 
 		public static string dataPath { get { return Sub("Data"); } }
 		public static string persistentDataPath { get { return Sub("Persistent"); } }
-		public static string temporaryCachePath { get { return Sub("Cache"); } }
+
 		public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
 		public static string absoluteURL { get { return "file://" + dataPath + "/"; } }
 
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return false; } }
-		public static bool isWebPlayer { get { return false; } }
+
 		public static RuntimePlatform platform
 		{
 			get
@@ -50,24 +48,13 @@ namespace UnityEngine
 				return RuntimePlatform.LinuxPlayer;
 			}
 		}
-		public static string version { get { return "1.0"; } }
-		public static string unityVersion { get { return "4.7.2f1"; } }
-		public static string productName { get { return "Game"; } }
-		public static string companyName { get { return ""; } }
-		public static string bundleIdentifier { get { return ""; } }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static ThreadPriority backgroundLoadingPriority { get; set; }
 
 		public static int loadedLevel { get { return 0; } }
 		public static string loadedLevelName { get { return s_LoadedLevelName; } }
 		public static bool isLoadingLevel { get; internal set; }
-		public static int levelCount { get { return 1; } }
 
-		public static void LoadLevel(string name) { FrameLoop.LoadLevel(name); }
-		public static void LoadLevel(int index) { FrameLoop.LoadLevel(index.ToString()); }
 		public static AsyncOperation LoadLevelAsync(string name) { return FrameLoop.LoadLevel(name); }
 		public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(index.ToString()); }
 
@@ -75,27 +62,5 @@ namespace UnityEngine
 		// The URLs that OpenURL was asked to open, kept as no browser is started.
 		public static readonly System.Collections.Generic.List<string> OpenedURLs = new System.Collections.Generic.List<string>();
 		public static void OpenURL(string url) { OpenedURLs.Add(url); Debug.Log("OpenURL: " + url); }
-		public static void CaptureScreenshot(string filename) { }
-		public static void ExternalCall(string functionName, params object[] args) { }
-
-		public delegate void LogCallback(string condition, string stackTrace, LogType type);
-		static LogCallback s_LogCallback;
-		public static void RegisterLogCallback(LogCallback handler)
-		{
-			if (s_LogCallback != null) Debug.Logged -= OnLogged;
-			s_LogCallback = handler;
-			if (handler != null) Debug.Logged += OnLogged;
-		}
-		public static void RegisterLogCallbackThreaded(LogCallback handler) { RegisterLogCallback(handler); }
-		public static event LogCallback logMessageReceived
-		{
-			add { Debug.Logged += new Action<string, string, LogType>(value); }
-			remove { Debug.Logged -= new Action<string, string, LogType>(value); }
-		}
-		static void OnLogged(string condition, string stackTrace, LogType type)
-		{
-			LogCallback cb = s_LogCallback;
-			if (cb != null) cb(condition, stackTrace, type);
-		}
 	}
 }

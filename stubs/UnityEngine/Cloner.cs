@@ -49,7 +49,6 @@ namespace UnityEngine
 			go.SetActive(isRoot ? false : src.activeSelf);
 			go.tag = src.tag;
 			go.layer = src.layer;
-			go.isStatic = src.isStatic;
 			map[src] = go;
 			Transform st = src.transform, t = go.transform;
 			map[st] = t;

@@ -13,20 +13,17 @@ namespace UnityEngine
 		string m_Tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, new Type[0]) { }
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			m_Transform = new Transform();
 			Attach(m_Transform);
 			s_All.Add(this);
-			foreach (Type t in components) AddComponent(t);
 		}
 
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
 		public string tag
 		{
 			get { return m_Tag; }
@@ -44,22 +41,14 @@ namespace UnityEngine
 				return p == null || p.gameObject.activeInHierarchy;
 			}
 		}
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
+
 		public void SetActive(bool value)
 		{
 			if (m_ActiveSelf == value) return;
 			m_ActiveSelf = value;
 			RefreshActive();
 		}
-		public void SetActiveRecursively(bool state)
-		{
-			foreach (Transform t in m_Transform.SelfAndDescendants()) t.gameObject.m_ActiveSelf = state;
-			RefreshActive();
-		}
+
 		// Brings every behaviour of this object and its children in line with the active state.
 		internal void RefreshActive()
 		{
@@ -103,20 +92,6 @@ namespace UnityEngine
 			foreach (GameObject go in s_All)
 				if (!go.m_Destroyed && go.name == name && go.activeInHierarchy) return go;
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in s_All)
-				if (!go.m_Destroyed && go.m_Tag == tag && go.activeInHierarchy) return go;
-			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> r = new List<GameObject>();
-			foreach (GameObject go in s_All)
-				if (!go.m_Destroyed && go.m_Tag == tag && go.activeInHierarchy) r.Add(go);
-			return r.ToArray();
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -188,8 +163,7 @@ namespace UnityEngine
 			return r.ToArray();
 		}
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			Component[] all = GetComponentsInChildren(type, includeInactive);
@@ -197,9 +171,7 @@ namespace UnityEngine
 		}
 		public T[] GetComponentsInChildren<T>() { return Cast<T>(GetComponentsInChildren(typeof(T), false)); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(GetComponentsInChildren<T>(includeInactive)); }
-		public void GetComponentsInChildren<T>(List<T> result) { GetComponentsInChildren(false, result); }
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> r = new List<Component>();
@@ -223,19 +195,7 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-		public T[] GetComponentsInParent<T>(bool includeInactive) { return Cast<T>(GetComponentsInParent(typeof(T), includeInactive)); }
-		public Component[] GetComponentsInParent(Type type) { return GetComponentsInParent(type, false); }
-		public Component[] GetComponentsInParent(Type type, bool includeInactive)
-		{
-			List<Component> r = new List<Component>();
-			for (Transform t = m_Transform; t != null; t = t.parent)
-			{
-				if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
-				r.AddRange(t.gameObject.GetComponents(type));
-			}
-			return r.ToArray();
-		}
+
 		static T[] Cast<T>(Component[] cs)
 		{
 			T[] r = new T[cs.Length];
@@ -243,35 +203,9 @@ namespace UnityEngine
 			return r;
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		public void SendMessage(string methodName)
 		{
-			if (!Messages.SendTo(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool any = false;
-			for (Transform t = m_Transform; t != null; t = t.parent)
-				if (t.gameObject.activeInHierarchy) any |= Messages.SendTo(t.gameObject, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			bool any = false;
-			foreach (Transform t in m_Transform.SelfAndDescendants())
-				if (t.gameObject.activeInHierarchy) any |= Messages.SendTo(t.gameObject, methodName, parameter);
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+			if (!Messages.SendTo(this, methodName, null)) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
 		internal override void DestroyNow()

@@ -42,16 +42,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static Matrix4x4 identity
-		{
-			get { Matrix4x4 m = new Matrix4x4(); m.m00 = m.m11 = m.m22 = m.m33 = 1f; return m; }
-		}
 		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
-
-		public Vector4 GetColumn(int i) { return new Vector4(this[0, i], this[1, i], this[2, i], this[3, i]); }
-		public Vector4 GetRow(int i) { return new Vector4(this[i, 0], this[i, 1], this[i, 2], this[i, 3]); }
-		public void SetColumn(int i, Vector4 v) { this[0, i] = v.x; this[1, i] = v.y; this[2, i] = v.z; this[3, i] = v.w; }
-		public void SetRow(int i, Vector4 v) { this[i, 0] = v.x; this[i, 1] = v.y; this[i, 2] = v.z; this[i, 3] = v.w; }
 
 		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
 		{
@@ -65,21 +56,7 @@ namespace UnityEngine
 				}
 			return r;
 		}
-		public static Vector4 operator *(Matrix4x4 m, Vector4 v)
-		{
-			return new Vector4(
-				m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,
-				m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
-				m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
-				m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
-		}
 
-		public Vector3 MultiplyPoint(Vector3 v)
-		{
-			Vector4 r = this * new Vector4(v.x, v.y, v.z, 1f);
-			float w = r.w == 0f ? 1f : r.w;
-			return new Vector3(r.x / w, r.y / w, r.z / w);
-		}
 		public Vector3 MultiplyPoint3x4(Vector3 v)
 		{
 			return new Vector3(
@@ -95,16 +72,6 @@ namespace UnityEngine
 				m20 * v.x + m21 * v.y + m22 * v.z);
 		}
 
-		public Matrix4x4 transpose
-		{
-			get
-			{
-				Matrix4x4 r = new Matrix4x4();
-				for (int i = 0; i < 4; i++)
-					for (int j = 0; j < 4; j++) r[i, j] = this[j, i];
-				return r;
-			}
-		}
 		public Matrix4x4 inverse { get { return Inverse(this); } }
 		public static Matrix4x4 Inverse(Matrix4x4 m)
 		{
@@ -142,26 +109,6 @@ namespace UnityEngine
 			m.m02 = z.x; m.m12 = z.y; m.m22 = z.z;
 			m.m03 = pos.x; m.m13 = pos.y; m.m23 = pos.z;
 			m.m33 = 1f;
-			return m;
-		}
-		public void SetTRS(Vector3 pos, Quaternion q, Vector3 s) { this = TRS(pos, q, s); }
-		public static Matrix4x4 Scale(Vector3 v) { return TRS(Vector3.zero, Quaternion.identity, v); }
-		public static Matrix4x4 Translate(Vector3 v) { return TRS(v, Quaternion.identity, Vector3.one); }
-		public static Matrix4x4 Rotate(Quaternion q) { return TRS(Vector3.zero, q, Vector3.one); }
-		public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
-		{
-			Matrix4x4 m = identity;
-			m.m00 = 2f / (right - left); m.m11 = 2f / (top - bottom); m.m22 = -2f / (zFar - zNear);
-			m.m03 = -(right + left) / (right - left); m.m13 = -(top + bottom) / (top - bottom); m.m23 = -(zFar + zNear) / (zFar - zNear);
-			return m;
-		}
-		public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
-		{
-			float f = 1f / (float)Math.Tan(fov * Mathf.Deg2Rad / 2f);
-			Matrix4x4 m = new Matrix4x4();
-			m.m00 = f / aspect; m.m11 = f;
-			m.m22 = (zFar + zNear) / (zNear - zFar); m.m23 = 2f * zFar * zNear / (zNear - zFar);
-			m.m32 = -1f;
 			return m;
 		}
 

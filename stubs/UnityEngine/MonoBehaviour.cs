@@ -5,8 +5,6 @@ namespace UnityEngine
 {
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout { get; set; }
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null) return null;
@@ -29,19 +27,15 @@ namespace UnityEngine
 			if (!gameObject.activeInHierarchy) return null;
 			return FrameLoop.StartCoroutine(this, routine, methodName);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-		public void StopCoroutine(string methodName) { FrameLoop.StopCoroutine(this, methodName, null, null); }
+
 		public void StopCoroutine(IEnumerator routine) { FrameLoop.StopCoroutine(this, null, routine, null); }
 		public void StopCoroutine(Coroutine routine) { FrameLoop.StopCoroutine(this, null, null, routine); }
-		public void StopAllCoroutines() { FrameLoop.StopCoroutine(this, null, null, null); }
 
 		public void Invoke(string methodName, float time) { FrameLoop.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { FrameLoop.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { FrameLoop.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { FrameLoop.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return FrameLoop.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return FrameLoop.IsInvoking(this, methodName); }
 
-		public static void print(object message) { Debug.Log(message); }
+		public bool IsInvoking(string methodName) { return FrameLoop.IsInvoking(this, methodName); }
 	}
 }

@@ -47,6 +47,5 @@ namespace UnityEngine
 		public bool isDone { get { return m_Done; } }
 		public int time { get { return m_Done ? 0 : -1; } }
 		public string ip { get { return m_Ip; } }
-		public void DestroyPing() { }
 	}
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
 		internal bool m_Destroyed;
 		internal bool m_DontDestroy;
 
-		public HideFlags hideFlags { get; set; }
-
 		public string name
 		{
 			get { return GetName(); }
@@ -68,8 +66,6 @@ namespace UnityEngine
 			if (IsDead(obj)) return;
 			obj.DestroyNow();
 		}
-		public static void DestroyObject(Object obj) { Destroy(obj); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
 		internal virtual void DestroyNow()
 		{
@@ -106,13 +102,5 @@ namespace UnityEngine
 				if (!o.m_Destroyed && type.IsInstanceOfType(o)) result.Add(o);
 			return result.ToArray();
 		}
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			Object[] all = FindObjectsOfType(typeof(T));
-			T[] r = new T[all.Length];
-			for (int i = 0; i < all.Length; i++) r[i] = (T)all[i];
-			return r;
-		}
-		public static Object[] FindObjectsOfTypeAll(Type type) { return FindObjectsOfType(type); }
 	}
 }

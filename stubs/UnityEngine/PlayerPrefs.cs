@@ -66,14 +66,14 @@ namespace UnityEngine
 			int r;
 			return v != null && v[0] == 'i' && int.TryParse(v.Substring(1), NumberStyles.Integer, CultureInfo.InvariantCulture, out r) ? r : defaultValue;
 		}
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
+
 		public static float GetFloat(string key, float defaultValue)
 		{
 			string v = Get(key);
 			float r;
 			return v != null && v[0] == 'f' && float.TryParse(v.Substring(1), NumberStyles.Float, CultureInfo.InvariantCulture, out r) ? r : defaultValue;
 		}
-		public static string GetString(string key) { return GetString(key, ""); }
+
 		public static string GetString(string key, string defaultValue)
 		{
 			string v = Get(key);

@@ -4,8 +4,5 @@ namespace UnityEngine
 	public sealed class Profiler
 	{
 		public static uint GetTotalReservedMemory() { return (uint)System.Math.Min(uint.MaxValue, System.Diagnostics.Process.GetCurrentProcess().WorkingSet64); }
-		public static uint GetTotalAllocatedMemory() { return (uint)System.Math.Min(uint.MaxValue, System.GC.GetTotalMemory(false)); }
-		public static uint GetMonoUsedSize() { return GetTotalAllocatedMemory(); }
-		public static uint GetMonoHeapSize() { return (uint)System.Math.Min(uint.MaxValue, System.GC.GetGCMemoryInfo().HeapSizeBytes); }
 	}
 }

@@ -25,9 +25,6 @@ namespace UnityEngine
 			set { s_Root = value; }
 		}
 
-		// Lets the host hand in an asset built in code (e.g. a prefab) under its Resources path.
-		public static void Register(string path, Object asset) { s_Registered[path] = asset; }
-
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type systemTypeInstance)
@@ -39,7 +36,7 @@ namespace UnityEngine
 			if (file == null) return null;
 			return new TextAsset(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
 		}
-		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
+
 		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
 		public static ResourceRequest LoadAsync(string path, Type type)
 		{
@@ -47,24 +44,7 @@ namespace UnityEngine
 			r.m_Asset = Load(path, type);
 			return r;
 		}
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-		public static Object[] LoadAll(string path, Type systemTypeInstance)
-		{
-			List<Object> r = new List<Object>();
-			string dir = Path.Combine(AssetRoot, path);
-			if (Directory.Exists(dir) && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
-				foreach (string f in Directory.GetFiles(dir))
-					if (!f.EndsWith(".meta")) r.Add(new TextAsset(Path.GetFileNameWithoutExtension(f), File.ReadAllBytes(f)));
-			return r.ToArray();
-		}
-		public static T[] LoadAll<T>(string path) where T : Object
-		{
-			Object[] all = LoadAll(path, typeof(T));
-			T[] r = new T[all.Length];
-			for (int i = 0; i < all.Length; i++) r[i] = (T)all[i];
-			return r;
-		}
-		public static void UnloadAsset(Object assetToUnload) { }
+
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 
 		static string FindFile(string path)

@@ -20,9 +20,9 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float maximumDeltaTime { get; set; } = 0.333333343f;
 		public static int frameCount { get; private set; }
-		public static int renderedFrameCount { get { return frameCount; } }
+
 		public static int captureFramerate { get; set; }
-		public static float timeSinceLevelLoad { get { return time - s_LevelLoadTime; } }
+
 		public static float realtimeSinceStartup { get { return NowRealtime(); } }
 		public static float timeScale
 		{

@@ -18,8 +18,7 @@ namespace UnityEngine
 		Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form == null ? null : form.data, form == null ? null : form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
+
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			m_Url = url;
@@ -79,16 +78,13 @@ namespace UnityEngine
 			}
 		}
 
-		public string url { get { return m_Url; } }
 		public bool isDone { get { return m_Task == null || m_Task.IsCompleted; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public float uploadProgress { get { return isDone ? 1f : 0f; } }
-		public int bytesDownloaded { get { return isDone && m_Bytes != null ? m_Bytes.Length : 0; } }
+
 		public string error { get { return isDone ? m_Error : null; } }
 		public byte[] bytes { get { return isDone && m_Bytes != null ? m_Bytes : new byte[0]; } }
 		public string text { get { return TextAsset.DecodeText(bytes); } }
-		public Dictionary<string, string> responseHeaders { get { return isDone ? m_ResponseHeaders : new Dictionary<string, string>(); } }
-		public ThreadPriority threadPriority { get; set; }
+
 		public AssetBundle assetBundle
 		{
 			get { return isDone && m_Error == null ? new AssetBundle(m_Url) : null; }
@@ -98,7 +94,6 @@ namespace UnityEngine
 
 		public static string EscapeURL(string s) { return s == null ? null : Uri.EscapeDataString(s).Replace("%20", "+"); }
 		public static string UnEscapeURL(string s) { return s == null ? null : Uri.UnescapeDataString(s.Replace('+', ' ')); }
-		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 	}
 
 	public class WWWForm
@@ -106,24 +101,5 @@ namespace UnityEngine
 		readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
 
 		public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public Dictionary<string, string> headers
-		{
-			get
-			{
-				Dictionary<string, string> h = new Dictionary<string, string>();
-				h["Content-Type"] = "application/x-www-form-urlencoded";
-				return h;
-			}
-		}
-		public byte[] data
-		{
-			get
-			{
-				List<string> parts = new List<string>();
-				foreach (KeyValuePair<string, string> f in m_Fields) parts.Add(WWW.EscapeURL(f.Key) + "=" + WWW.EscapeURL(f.Value));
-				return System.Text.Encoding.UTF8.GetBytes(string.Join("&", parts));
-			}
-		}
 	}
 }
