@@ -69,5 +69,6 @@ namespace UnityEngine
 		public void Play(string stateName, int layer) { m_States[layer < 0 ? 0 : layer] = StringToHash(stateName); }
 		public void CrossFade(string stateName, float transitionDuration) { CrossFade(stateName, transitionDuration, 0); }
 		public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName, layer); }
+		public void CrossFade(int stateNameHash, float transitionDuration) { m_States[0] = stateNameHash; }
 	}
 }
