@@ -14,11 +14,7 @@ public class UIButton : UIButtonColor
 	[SerializeField] string mDisabledSprite;
 
 	bool mIsEnabled = true;
-	float mColdDownUntil = -1f;
 	UISprite mSprite;
-
-	// How long ColdDown keeps the button from taking clicks, in seconds.
-	public float coldDownTime = 0.5f;
 
 	public bool isEnabled
 	{
@@ -66,12 +62,51 @@ public class UIButton : UIButtonColor
 		if (!string.IsNullOrEmpty(sp)) mSprite.spriteName = sp;
 	}
 
-	// Keeps the button from taking another click for coldDownTime seconds.
-	public void ColdDown() { mColdDownUntil = Time.realtimeSinceStartup + coldDownTime; }
+	// Gives the button a click cooldown of `time` seconds (an MBtnColdDown beside it).
+	public void InitColdDown(float time)
+	{
+		MBtnColdDown cd = GetComponent<MBtnColdDown>();
+		if (cd == null) cd = gameObject.AddComponent<MBtnColdDown>();
+		cd.m_ColdDownTime = time;
+	}
+
+	// Starts the button's click cooldown, if it has one.
+	public void ColdDown()
+	{
+		MBtnColdDown cd = GetComponent<MBtnColdDown>();
+		if (cd != null) cd.ColdDown();
+	}
+
+	// Sets the colour of every state to `color`.
+	public void SetButtonAllColor(Color color)
+	{
+		hover = color;
+		pressed = color;
+		disabledColor = color;
+		defaultColor = color;
+	}
+
+	// Sets the sprite of every state but the pressed one to `sprite`.
+	public void SetNonePressSprite_Same(string sprite)
+	{
+		mHoverSprite = sprite;
+		mDisabledSprite = sprite;
+		normalSprite = sprite;
+		SetState(mState, true);
+	}
+
+	// Clicks the button from code, as a player's tap would.
+	public void SimulateOnClick() { OnClick(); }
 
 	public virtual void OnClick()
 	{
-		if (!isEnabled || mColdDownUntil > Time.realtimeSinceStartup) return;
+		if (!isEnabled) return;
+		MBtnColdDown cd = GetComponent<MBtnColdDown>();
+		if (cd != null)
+		{
+			if (!cd.IsReady) return;
+			cd.ColdDown();
+		}
 		UIButton before = current;
 		current = this;
 		EventDelegate.Execute(onClick);

@@ -6,6 +6,9 @@ public class UIEventTrigger : MonoBehaviour
 {
 	public static UIEventTrigger current;
 
+	// Whatever the caller keeps with this trigger, read back when it fires.
+	public object triggerInfo;
+
 	public List<EventDelegate> onPress = new List<EventDelegate>();
 	public List<EventDelegate> onRelease = new List<EventDelegate>();
 	public List<EventDelegate> onClick = new List<EventDelegate>();

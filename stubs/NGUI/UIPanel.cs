@@ -42,6 +42,15 @@ public class UIPanel : MonoBehaviour
 		set { mClipRange = value; }
 	}
 
+	// The size of the clip region.
+	public Vector2 GetViewSize() { return new Vector2(mClipRange.z, mClipRange.w); }
+
+	// Sets the clip region to the rectangle whose bottom left is (x, y) in the panel's space.
+	public void SetRect(float x, float y, float width, float height)
+	{
+		mClipRange = new Vector4(x + width * 0.5f, y + height * 0.5f, width, height);
+	}
+
 	public void Refresh() { }
 
 	protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }

@@ -4,7 +4,13 @@ using UnityEngine;
 
 public class UIPopupList : MonoBehaviour
 {
+	public delegate void OnDelete(string item);
+
 	public static UIPopupList current;
+
+	// Called with an item the player deletes from the list.
+	public OnDelete onDelete;
+	public Font ambigiousFont;
 
 	public List<string> items = new List<string>();
 	public List<object> itemData = new List<object>();

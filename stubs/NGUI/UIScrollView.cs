@@ -9,6 +9,7 @@ public class UIScrollView : MonoBehaviour
 
 	public Movement movement = Movement.Horizontal;
 	public OnDragNotification onDragFinished;
+	public OnDragNotification onMomentumMove;
 
 	protected UIPanel mPanel;
 	protected bool mDragging = false;

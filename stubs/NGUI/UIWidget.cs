@@ -75,6 +75,21 @@ public class UIWidget : MonoBehaviour
 		height = h;
 	}
 
+	// Sizes the widget and places it so that its bottom left is (x, y) in its parent's space.
+	public void SetRect(float x, float y, float width, float height)
+	{
+		this.width = Mathf.RoundToInt(width);
+		this.height = Mathf.RoundToInt(height);
+		float px = 0.5f;
+		float py = 0.5f;
+		if (mPivot == Pivot.TopLeft || mPivot == Pivot.Left || mPivot == Pivot.BottomLeft) px = 0f;
+		else if (mPivot == Pivot.TopRight || mPivot == Pivot.Right || mPivot == Pivot.BottomRight) px = 1f;
+		if (mPivot == Pivot.BottomLeft || mPivot == Pivot.Bottom || mPivot == Pivot.BottomRight) py = 0f;
+		else if (mPivot == Pivot.TopLeft || mPivot == Pivot.Top || mPivot == Pivot.TopRight) py = 1f;
+		Vector3 pos = transform.localPosition;
+		transform.localPosition = new Vector3(x + px * this.width, y + py * this.height, pos.z);
+	}
+
 	public virtual void MarkAsChanged() { mChanged = true; }
 
 	public virtual void MakePixelPerfect() { }
