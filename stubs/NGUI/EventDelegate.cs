@@ -1,5 +1,8 @@
 // Stand-in for NGUI's EventDelegate.
+using System;
 using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
 
 public class EventDelegate
 {
@@ -12,9 +15,21 @@ public class EventDelegate
 
 	public EventDelegate(Callback call) { mCallback = call; }
 
+	public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
+
 	public bool isValid { get { return mCallback != null; } }
 
 	public void Set(Callback call) { mCallback = call; }
+
+	// Calls the target's parameterless method of that name.
+	public void Set(MonoBehaviour target, string methodName)
+	{
+		mCallback = null;
+		if (target == null || string.IsNullOrEmpty(methodName)) return;
+		MethodInfo mi = target.GetType().GetMethod(methodName,
+			BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+		if (mi != null && mi.ReturnType == typeof(void)) mCallback = (Callback)Delegate.CreateDelegate(typeof(Callback), target, mi);
+	}
 
 	public bool Execute()
 	{

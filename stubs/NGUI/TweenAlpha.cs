@@ -1,4 +1,4 @@
-// Stand-in for NGUI's TweenAlpha: changes the alpha of the widget or panel on its object from `from` to `to`.
+// Stand-in for NGUI's TweenAlpha: changes the alpha of the widget or panel (UIRect) on its object from `from` to `to`.
 using UnityEngine;
 
 public class TweenAlpha : UITweener
@@ -6,31 +6,19 @@ public class TweenAlpha : UITweener
 	public float from = 1f;
 	public float to = 1f;
 
-	UIWidget mWidget;
-	UIPanel mPanel;
-	bool mCached = false;
-
-	void Cache()
-	{
-		mCached = true;
-		mWidget = GetComponent<UIWidget>();
-		if (mWidget == null) mPanel = GetComponent<UIPanel>();
-	}
+	UIRect mRect;
 
 	public float value
 	{
 		get
 		{
-			if (!mCached) Cache();
-			if (mWidget != null) return mWidget.alpha;
-			if (mPanel != null) return mPanel.alpha;
-			return 1f;
+			if (mRect == null) mRect = GetComponent<UIRect>();
+			return mRect != null ? mRect.alpha : 1f;
 		}
 		set
 		{
-			if (!mCached) Cache();
-			if (mWidget != null) mWidget.alpha = value;
-			else if (mPanel != null) mPanel.alpha = value;
+			if (mRect == null) mRect = GetComponent<UIRect>();
+			if (mRect != null) mRect.alpha = value;
 		}
 	}
 

@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIPanel : MonoBehaviour
+public class UIPanel : UIRect
 {
 	public static List<UIPanel> list = new List<UIPanel>();
 
@@ -12,7 +12,7 @@ public class UIPanel : MonoBehaviour
 	[SerializeField] Vector2 mClipOffset = Vector2.zero;
 	[SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
 
-	public float alpha
+	public override float alpha
 	{
 		get { return mAlpha; }
 		set { mAlpha = Mathf.Clamp01(value); }
@@ -41,6 +41,10 @@ public class UIPanel : MonoBehaviour
 		get { return mClipRange; }
 		set { mClipRange = value; }
 	}
+
+	public float width { get { return mClipRange.z; } }
+
+	public float height { get { return mClipRange.w; } }
 
 	// The size of the clip region.
 	public Vector2 GetViewSize() { return new Vector2(mClipRange.z, mClipRange.w); }

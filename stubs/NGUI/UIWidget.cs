@@ -1,7 +1,7 @@
 // Stand-in for NGUI's UIWidget: keeps a widget's colour, alpha, depth, size and pivot; draws nothing.
 using UnityEngine;
 
-public class UIWidget : MonoBehaviour
+public class UIWidget : UIRect
 {
 	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 
@@ -26,7 +26,7 @@ public class UIWidget : MonoBehaviour
 		}
 	}
 
-	public float alpha
+	public override float alpha
 	{
 		get { return mColor.a; }
 		set
@@ -88,6 +88,21 @@ public class UIWidget : MonoBehaviour
 		else if (mPivot == Pivot.TopLeft || mPivot == Pivot.Top || mPivot == Pivot.TopRight) py = 1f;
 		Vector3 pos = transform.localPosition;
 		transform.localPosition = new Vector3(x + px * this.width, y + py * this.height, pos.z);
+	}
+
+	// Fits the box collider on the widget's object, if any, to the widget's rectangle.
+	public void ResizeCollider()
+	{
+		BoxCollider box = GetComponent<BoxCollider>();
+		if (box == null) return;
+		float px = 0.5f;
+		float py = 0.5f;
+		if (mPivot == Pivot.TopLeft || mPivot == Pivot.Left || mPivot == Pivot.BottomLeft) px = 0f;
+		else if (mPivot == Pivot.TopRight || mPivot == Pivot.Right || mPivot == Pivot.BottomRight) px = 1f;
+		if (mPivot == Pivot.BottomLeft || mPivot == Pivot.Bottom || mPivot == Pivot.BottomRight) py = 0f;
+		else if (mPivot == Pivot.TopLeft || mPivot == Pivot.Top || mPivot == Pivot.TopRight) py = 1f;
+		box.center = new Vector3((0.5f - px) * mWidth, (0.5f - py) * mHeight, box.center.z);
+		box.size = new Vector3(mWidth, mHeight, box.size.z);
 	}
 
 	public virtual void MarkAsChanged() { mChanged = true; }
