@@ -37,8 +37,10 @@ public static class NGUITools
 		if (cam == null) return null;
 		AudioSource source = cam.GetComponent<AudioSource>();
 		if (source == null) source = cam.gameObject.AddComponent<AudioSource>();
+		source.clip = clip;
+		source.volume = volume;
 		source.pitch = pitch;
-		source.PlayOneShot(clip, volume);
+		source.Play();
 		return source;
 	}
 

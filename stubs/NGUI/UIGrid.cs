@@ -33,14 +33,6 @@ public class UIGrid : MonoBehaviour
 		return list;
 	}
 
-	// Puts `go` under the grid and lays the children out again.
-	public void AddChild(GameObject go)
-	{
-		if (go == null) return;
-		go.transform.parent = transform;
-		Reposition();
-	}
-
 	protected virtual void Start() { Reposition(); }
 
 	// Turning the grid on again lays its children out anew on the next frame.
