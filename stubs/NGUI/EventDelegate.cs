@@ -1,4 +1,4 @@
-// Stand-in for NGUI's EventDelegate.
+// Stand-in for NGUI's EventDelegate: a callback kept in a list and called when the list is executed.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -9,22 +9,12 @@ public class EventDelegate
 	public delegate void Callback();
 
 	Callback mCallback;
-	public bool oneShot;
-
-	public EventDelegate() { }
 
 	public EventDelegate(Callback call) { mCallback = call; }
 
-	public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
-
-	public bool isValid { get { return mCallback != null; } }
-
-	public void Set(Callback call) { mCallback = call; }
-
 	// Calls the target's parameterless method of that name.
-	public void Set(MonoBehaviour target, string methodName)
+	public EventDelegate(MonoBehaviour target, string methodName)
 	{
-		mCallback = null;
 		if (target == null || string.IsNullOrEmpty(methodName)) return;
 		MethodInfo mi = target.GetType().GetMethod(methodName,
 			BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
@@ -48,19 +38,13 @@ public class EventDelegate
 
 	public override int GetHashCode() { return mCallback != null ? mCallback.GetHashCode() : 0; }
 
+	// Calls every delegate of the list; a callback may change the list while it runs.
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
-		for (int i = 0; i < list.Count; )
-		{
-			EventDelegate del = list[i];
-			if (del == null) { list.RemoveAt(i); continue; }
-			del.Execute();
-			if (i >= list.Count) break;
-			if (list[i] != del) continue;
-			if (del.oneShot) { list.RemoveAt(i); continue; }
-			++i;
-		}
+		EventDelegate[] copy = list.ToArray();
+		for (int i = 0; i < copy.Length; ++i)
+			if (copy[i] != null) copy[i].Execute();
 	}
 
 	public static void Set(List<EventDelegate> list, Callback callback)
@@ -70,31 +54,22 @@ public class EventDelegate
 		if (callback != null) list.Add(new EventDelegate(callback));
 	}
 
-	public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
+	public static void Set(List<EventDelegate> list, EventDelegate del)
+	{
+		if (list == null) return;
+		list.Clear();
+		if (del != null) list.Add(del);
+	}
 
-	public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
+	// Adds the callback unless the list has it already.
+	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
 	{
 		if (list == null) return null;
 		for (int i = 0; i < list.Count; ++i)
-		{
-			EventDelegate del = list[i];
-			if (del != null && del.Equals(callback)) return del;
-		}
+			if (list[i] != null && list[i].Equals(callback)) return list[i];
 		EventDelegate ed = new EventDelegate(callback);
-		ed.oneShot = oneShot;
 		list.Add(ed);
 		return ed;
-	}
-
-	public static void Add(List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev != null && ev.oneShot); }
-
-	public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
-	{
-		if (list == null || ev == null) return;
-		for (int i = 0; i < list.Count; ++i)
-			if (ev.Equals(list[i])) return;
-		ev.oneShot = oneShot;
-		list.Add(ev);
 	}
 
 	public static bool Remove(List<EventDelegate> list, Callback callback)
@@ -102,18 +77,25 @@ public class EventDelegate
 		if (list == null) return false;
 		for (int i = 0; i < list.Count; ++i)
 		{
-			EventDelegate del = list[i];
-			if (del != null && del.Equals(callback)) { list.RemoveAt(i); return true; }
+			if (list[i] != null && list[i].Equals(callback))
+			{
+				list.RemoveAt(i);
+				return true;
+			}
 		}
 		return false;
 	}
 
-	public static bool Remove(List<EventDelegate> list, EventDelegate ev)
+	public static bool Remove(List<EventDelegate> list, EventDelegate del)
 	{
-		if (list == null) return false;
+		if (list == null || del == null) return false;
 		for (int i = 0; i < list.Count; ++i)
 		{
-			if (ev != null && ev.Equals(list[i])) { list.RemoveAt(i); return true; }
+			if (del.Equals(list[i]))
+			{
+				list.RemoveAt(i);
+				return true;
+			}
 		}
 		return false;
 	}

@@ -1,21 +1,11 @@
-// Stand-in for NGUI's TweenPosition: moves the transform's local (or world) position from `from` to `to`.
+// Stand-in for NGUI's TweenPosition: moves the transform's local position from `from` to `to`.
 using UnityEngine;
 
 public class TweenPosition : UITweener
 {
 	public Vector3 from;
 	public Vector3 to;
-	public bool worldSpace = false;
-
-	public Vector3 value
-	{
-		get { return worldSpace ? transform.position : transform.localPosition; }
-		set
-		{
-			if (worldSpace) transform.position = value;
-			else transform.localPosition = value;
-		}
-	}
+	public Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
 
 	protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
 
@@ -31,8 +21,4 @@ public class TweenPosition : UITweener
 		}
 		return comp;
 	}
-
-	public override void SetStartToCurrentValue() { from = value; }
-
-	public override void SetEndToCurrentValue() { to = value; }
 }

@@ -5,14 +5,12 @@ public class TweenRotation : UITweener
 {
 	public Vector3 from;
 	public Vector3 to;
-	public bool quaternionLerp = false;
 
 	public Quaternion value { get { return transform.localRotation; } set { transform.localRotation = value; } }
 
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
-		value = quaternionLerp ? Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), factor) :
-			Quaternion.Euler(new Vector3(
+		value = Quaternion.Euler(new Vector3(
 				Mathf.Lerp(from.x, to.x, factor),
 				Mathf.Lerp(from.y, to.y, factor),
 				Mathf.Lerp(from.z, to.z, factor)));
@@ -30,8 +28,4 @@ public class TweenRotation : UITweener
 		}
 		return comp;
 	}
-
-	public override void SetStartToCurrentValue() { from = value.eulerAngles; }
-
-	public override void SetEndToCurrentValue() { to = value.eulerAngles; }
 }

@@ -1,13 +1,9 @@
 // Stand-in for NGUI's TypewriterEffect: shows its label's text a few characters at a time as the frames run.
-using System.Collections.Generic;
 using UnityEngine;
 
 public class TypewriterEffect : MonoBehaviour
 {
-	public static TypewriterEffect current;
-
-	public int charsPerSecond = 20;
-	public List<EventDelegate> onFinished = new List<EventDelegate>();
+	[SerializeField] int charsPerSecond = 20;
 
 	UILabel mLabel;
 	string mFullText = "";
@@ -32,7 +28,6 @@ public class TypewriterEffect : MonoBehaviour
 		mActive = false;
 		if (!mReset && mLabel != null) mLabel.text = mFullText;
 		mReset = false;
-		Done();
 	}
 
 	void OnEnable()
@@ -59,15 +54,6 @@ public class TypewriterEffect : MonoBehaviour
 		if (count >= mFullText.Length)
 		{
 			mActive = false;
-			Done();
 		}
-	}
-
-	void Done()
-	{
-		TypewriterEffect before = current;
-		current = this;
-		EventDelegate.Execute(onFinished);
-		current = before;
 	}
 }

@@ -6,11 +6,7 @@ public class UIAtlas : MonoBehaviour
 {
 	[SerializeField] List<UISpriteData> mSprites = new List<UISpriteData>();
 
-	public List<UISpriteData> spriteList
-	{
-		get { return mSprites; }
-		set { mSprites = value ?? new List<UISpriteData>(); }
-	}
+	public List<UISpriteData> spriteList { get { return mSprites; } }
 
 	public UISpriteData GetSprite(string name)
 	{
@@ -18,13 +14,5 @@ public class UIAtlas : MonoBehaviour
 		for (int i = 0; i < mSprites.Count; ++i)
 			if (mSprites[i] != null && mSprites[i].name == name) return mSprites[i];
 		return null;
-	}
-
-	public List<string> GetListOfSprites()
-	{
-		List<string> list = new List<string>();
-		for (int i = 0; i < mSprites.Count; ++i)
-			if (mSprites[i] != null && !string.IsNullOrEmpty(mSprites[i].name)) list.Add(mSprites[i].name);
-		return list;
 	}
 }

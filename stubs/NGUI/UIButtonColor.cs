@@ -15,12 +15,6 @@ public class UIButtonColor : MonoBehaviour
 	protected bool mInitDone = false;
 	protected UIWidget mWidget;
 
-	public State state
-	{
-		get { return mState; }
-		set { SetState(value, false); }
-	}
-
 	public Color defaultColor
 	{
 		get

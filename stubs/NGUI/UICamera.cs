@@ -7,17 +7,15 @@ public class UICamera : MonoBehaviour
 	public class MouseOrTouch
 	{
 		public Vector2 pos;
-		public Vector2 delta;
-		public GameObject current;
-		public GameObject pressed;
 	}
 
-	public static List<UICamera> list = new List<UICamera>();
+	static List<UICamera> list = new List<UICamera>();
 
 	public static Camera currentCamera;
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
 	public static GameObject hoveredObject;
 
+	// The camera of the first enabled UICamera.
 	public static Camera mainCamera
 	{
 		get
@@ -40,9 +38,9 @@ public class UICamera : MonoBehaviour
 		return false;
 	}
 
-	protected virtual void Awake() { if (currentCamera == null) currentCamera = GetComponent<Camera>(); }
+	void Awake() { if (currentCamera == null) currentCamera = GetComponent<Camera>(); }
 
-	protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
+	void OnEnable() { if (!list.Contains(this)) list.Add(this); }
 
-	protected virtual void OnDisable() { list.Remove(this); }
+	void OnDisable() { list.Remove(this); }
 }

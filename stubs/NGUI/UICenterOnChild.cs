@@ -5,7 +5,7 @@ public class UICenterOnChild : MonoBehaviour
 {
 	public delegate void OnCenterCallback(GameObject centeredObject);
 
-	public float springStrength = 8f;
+	[SerializeField] float springStrength = 8f;
 	public SpringPanel.OnFinished onFinished;
 	public OnCenterCallback onCenter;
 
@@ -16,7 +16,7 @@ public class UICenterOnChild : MonoBehaviour
 	void OnEnable() { Recenter(); }
 
 	// Centres on the active child nearest the middle of the panel.
-	public void Recenter()
+	void Recenter()
 	{
 		UIScrollView sv = NGUITools.FindInParents<UIScrollView>(gameObject);
 		if (sv == null || sv.panel == null) return;

@@ -1,53 +1,41 @@
-// Stand-in for NGUI's UIGrid: places its children in rows and columns of cellWidth x cellHeight when repositioned.
+// Stand-in for NGUI's UIGrid: places its active children in rows and columns of cellWidth x cellHeight when repositioned.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
 	public enum Arrangement { Horizontal, Vertical }
-	public enum Sorting { None, Alphabetic, Horizontal, Vertical }
 
 	public Arrangement arrangement = Arrangement.Horizontal;
-	public Sorting sorting = Sorting.None;
+	// Cells a line holds before the next line starts; 0 puts all in one line.
 	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool hideInactive = true;
 
 	bool mReposition = false;
 
-	public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
-
-	public List<Transform> GetChildList()
-	{
-		Transform myTrans = transform;
-		List<Transform> list = new List<Transform>();
-		for (int i = 0; i < myTrans.childCount; ++i)
-		{
-			Transform t = myTrans.GetChild(i);
-			if (!hideInactive || (t != null && t.gameObject.activeSelf)) list.Add(t);
-		}
-		if (sorting == Sorting.Alphabetic) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-		else if (sorting == Sorting.Horizontal) list.Sort((a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
-		else if (sorting == Sorting.Vertical) list.Sort((a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
-		return list;
-	}
-
-	protected virtual void Start() { Reposition(); }
+	void Start() { Reposition(); }
 
 	// Turning the grid on again lays its children out anew on the next frame.
-	protected virtual void OnEnable() { mReposition = true; }
+	void OnEnable() { mReposition = true; }
 
-	protected virtual void Update()
+	void Update()
 	{
 		if (mReposition) Reposition();
 		enabled = false;
 	}
 
-	public virtual void Reposition()
+	// Horizontal fills each row left to right, then goes down a row; Vertical fills each column downwards, then goes right.
+	public void Reposition()
 	{
 		mReposition = false;
-		List<Transform> list = GetChildList();
+		Transform myTrans = transform;
+		List<Transform> list = new List<Transform>();
+		for (int i = 0; i < myTrans.childCount; ++i)
+		{
+			Transform t = myTrans.GetChild(i);
+			if (t != null && t.gameObject.activeSelf) list.Add(t);
+		}
 		int x = 0;
 		int y = 0;
 		for (int i = 0; i < list.Count; ++i)

@@ -1,18 +1,14 @@
-// Stand-in for NGUI's UIInput: a text field; keeps its value, shows it on its label and calls onChange/onSubmit.
+// Stand-in for NGUI's UIInput: a text field; keeps its value, shows it (or the default text) on its label, and calls onChange.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
 {
-	public static UIInput current;
-
 	public UILabel label;
-	public int characterLimit = 0;
-	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
-	[SerializeField] protected string mValue;
-	protected string mDefaultText = "";
+	[SerializeField] string mValue = "";
+	string mDefaultText = "";
 
 	public string defaultText
 	{
@@ -26,25 +22,14 @@ public class UIInput : MonoBehaviour
 
 	public string value
 	{
-		get { return mValue ?? ""; }
+		get { return mValue; }
 		set
 		{
 			string text = value ?? "";
-			if (characterLimit > 0 && text.Length > characterLimit) text = text.Substring(0, characterLimit);
 			if (mValue == text) return;
 			mValue = text;
-			if (label != null) label.text = string.IsNullOrEmpty(text) ? mDefaultText : text;
-			Fire(onChange);
+			if (label != null) label.text = (text.Length == 0) ? mDefaultText : text;
+			EventDelegate.Execute(onChange);
 		}
 	}
-
-	void Fire(List<EventDelegate> list)
-	{
-		UIInput before = current;
-		current = this;
-		EventDelegate.Execute(list);
-		current = before;
-	}
-
-	public void Submit() { Fire(onSubmit); }
 }

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UILabel: a widget that keeps its text, font size and effect; draws nothing.
+// Stand-in for NGUI's UILabel: a widget that keeps its text, font size, effect and gradient; draws nothing.
 using UnityEngine;
 
 public class UILabel : UIWidget
@@ -13,50 +13,17 @@ public class UILabel : UIWidget
 	[SerializeField] Color mGradientTop = Color.white;
 	[SerializeField] Color mGradientBottom = new Color(0.7f, 0.7f, 0.7f);
 
-	public string text
-	{
-		get { return mText; }
-		set
-		{
-			if (mText == value) return;
-			mText = value ?? "";
-			MarkAsChanged();
-		}
-	}
+	public string text { get { return mText; } set { mText = value ?? ""; } }
 
-	public int fontSize
-	{
-		get { return mFontSize; }
-		set { if (mFontSize != value) { mFontSize = value; MarkAsChanged(); } }
-	}
+	public int fontSize { get { return mFontSize; } set { mFontSize = value; } }
 
-	public Effect effectStyle
-	{
-		get { return mEffectStyle; }
-		set { if (mEffectStyle != value) { mEffectStyle = value; MarkAsChanged(); } }
-	}
+	public Effect effectStyle { get { return mEffectStyle; } set { mEffectStyle = value; } }
 
-	public Color effectColor
-	{
-		get { return mEffectColor; }
-		set { if (mEffectColor != value) { mEffectColor = value; MarkAsChanged(); } }
-	}
+	public Color effectColor { get { return mEffectColor; } set { mEffectColor = value; } }
 
-	public Vector2 effectDistance
-	{
-		get { return mEffectDistance; }
-		set { if (mEffectDistance != value) { mEffectDistance = value; MarkAsChanged(); } }
-	}
+	public Vector2 effectDistance { get { return mEffectDistance; } set { mEffectDistance = value; } }
 
-	public Color gradientTop
-	{
-		get { return mGradientTop; }
-		set { if (mGradientTop != value) { mGradientTop = value; MarkAsChanged(); } }
-	}
+	public Color gradientTop { get { return mGradientTop; } set { mGradientTop = value; } }
 
-	public Color gradientBottom
-	{
-		get { return mGradientBottom; }
-		set { if (mGradientBottom != value) { mGradientBottom = value; MarkAsChanged(); } }
-	}
+	public Color gradientBottom { get { return mGradientBottom; } set { mGradientBottom = value; } }
 }

@@ -7,7 +7,6 @@ public class UIRoot : MonoBehaviour
 	public static List<UIRoot> list = new List<UIRoot>();
 
 	public int manualWidth = 1280;
-	public int manualHeight = 720;
 
 	protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
 

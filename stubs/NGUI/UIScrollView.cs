@@ -78,7 +78,7 @@ public class UIScrollView : MonoBehaviour
 	}
 
 	// Moves the content by `relative`, keeping the clip region where it was on screen.
-	public void MoveRelative(Vector3 relative)
+	void MoveRelative(Vector3 relative)
 	{
 		transform.localPosition += relative;
 		UIPanel p = panel;

@@ -6,25 +6,16 @@ public class UISprite : UIBasicSprite
 	[SerializeField] UIAtlas mAtlas;
 	[SerializeField] string mSpriteName;
 
-	public UIAtlas atlas
-	{
-		get { return mAtlas; }
-		set { if (mAtlas != value) { mAtlas = value; MarkAsChanged(); } }
-	}
+	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
 
-	public string spriteName
-	{
-		get { return mSpriteName; }
-		set { if (mSpriteName != value) { mSpriteName = value; MarkAsChanged(); } }
-	}
+	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
 
-	public UISpriteData GetAtlasSprite() { return mAtlas != null ? mAtlas.GetSprite(mSpriteName) : null; }
-
-	public override void MakePixelPerfect()
+	// Takes the size of the sprite in the atlas.
+	public void MakePixelPerfect()
 	{
-		UISpriteData sp = GetAtlasSprite();
+		UISpriteData sp = mAtlas != null ? mAtlas.GetSprite(mSpriteName) : null;
 		if (sp == null) return;
-		if (type == Type.Simple || type == Type.Filled)
+		if (mType == Type.Simple || mType == Type.Filled)
 		{
 			width = sp.width;
 			height = sp.height;

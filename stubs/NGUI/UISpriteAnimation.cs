@@ -1,12 +1,12 @@
-// Stand-in for NGUI's UISpriteAnimation: steps its sprite through the atlas sprites whose names start with namePrefix.
+// Stand-in for NGUI's UISpriteAnimation: steps its sprite through the atlas sprites whose names start with the prefix.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UISpriteAnimation : MonoBehaviour
 {
-	public int framesPerSecond = 30;
-	public string namePrefix = "";
-	public bool loop = true;
+	[SerializeField] int mFPS = 30;
+	[SerializeField] string mPrefix = "";
+	[SerializeField] bool mLoop = true;
 
 	UISprite mSprite;
 	float mDelta = 0f;
@@ -14,38 +14,33 @@ public class UISpriteAnimation : MonoBehaviour
 	bool mActive = true;
 	List<string> mSpriteNames = new List<string>();
 
-	public bool isPlaying { get { return enabled && mActive; } }
-
-	void Start() { RebuildSpriteList(); }
-
-	void Update()
+	void Start()
 	{
-		if (!mActive || mSpriteNames.Count < 2 || framesPerSecond <= 0) return;
-		mDelta += Time.deltaTime;
-		float rate = 1f / framesPerSecond;
-		while (rate < mDelta)
-		{
-			mDelta -= rate;
-			if (++mIndex >= mSpriteNames.Count)
-			{
-				mIndex = 0;
-				mActive = loop;
-			}
-			if (mActive) mSprite.spriteName = mSpriteNames[mIndex];
-		}
-	}
-
-	public void RebuildSpriteList()
-	{
-		if (mSprite == null) mSprite = GetComponent<UISprite>();
-		mSpriteNames.Clear();
+		mSprite = GetComponent<UISprite>();
 		if (mSprite == null || mSprite.atlas == null) return;
 		List<UISpriteData> sprites = mSprite.atlas.spriteList;
 		for (int i = 0; i < sprites.Count; ++i)
 		{
 			UISpriteData sprite = sprites[i];
-			if (sprite != null && (string.IsNullOrEmpty(namePrefix) || sprite.name.StartsWith(namePrefix))) mSpriteNames.Add(sprite.name);
+			if (sprite != null && (string.IsNullOrEmpty(mPrefix) || sprite.name.StartsWith(mPrefix))) mSpriteNames.Add(sprite.name);
 		}
 		mSpriteNames.Sort();
+	}
+
+	void Update()
+	{
+		if (!mActive || mSpriteNames.Count < 2 || mFPS <= 0) return;
+		mDelta += Time.deltaTime;
+		float rate = 1f / mFPS;
+		while (mActive && rate < mDelta)
+		{
+			mDelta -= rate;
+			if (++mIndex >= mSpriteNames.Count)
+			{
+				mIndex = 0;
+				mActive = mLoop;
+			}
+			if (mActive) mSprite.spriteName = mSpriteNames[mIndex];
+		}
 	}
 }

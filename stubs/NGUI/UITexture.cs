@@ -7,31 +7,9 @@ public class UITexture : UIBasicSprite
 	[SerializeField] Material mMat;
 	[SerializeField] Shader mShader;
 
-	public Texture mainTexture
-	{
-		get { return mTexture; }
-		set { if (mTexture != value) { mTexture = value; MarkAsChanged(); } }
-	}
+	public Texture mainTexture { get { return mTexture; } set { mTexture = value; } }
 
-	public Material material
-	{
-		get { return mMat; }
-		set { if (mMat != value) { mMat = value; MarkAsChanged(); } }
-	}
+	public Material material { get { return mMat; } set { mMat = value; } }
 
-	public Shader shader
-	{
-		get { return mShader; }
-		set { if (mShader != value) { mShader = value; MarkAsChanged(); } }
-	}
-
-	public override void MakePixelPerfect()
-	{
-		if (mTexture == null) return;
-		if (type == Type.Simple || type == Type.Filled)
-		{
-			width = mTexture.width;
-			height = mTexture.height;
-		}
-	}
+	public Shader shader { get { return mShader; } set { mShader = value; } }
 }

@@ -12,10 +12,8 @@ public abstract class UITweener : MonoBehaviour
 	public Method method = Method.Linear;
 	public Style style = Style.Once;
 	public AnimationCurve animationCurve;
-	public bool ignoreTimeScale = true;
 	public float delay = 0f;
 	public float duration = 1f;
-	public int tweenGroup = 0;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	bool mStarted = false;
@@ -25,7 +23,7 @@ public abstract class UITweener : MonoBehaviour
 	float mFactor = 0f;
 	float mLastTime = -1f;
 
-	public float amountPerDelta
+	float amountPerDelta
 	{
 		get
 		{
@@ -38,13 +36,12 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
 	protected virtual void Start() { Update(); }
 
 	protected void Update()
 	{
-		float time = ignoreTimeScale ? Time.realtimeSinceStartup : Time.time;
+		// UI tweens run on real time, so they go on while the game is paused (timeScale 0).
+		float time = Time.realtimeSinceStartup;
 		float delta = (mLastTime < 0f) ? 0f : time - mLastTime;
 		mLastTime = time;
 
@@ -85,29 +82,13 @@ public abstract class UITweener : MonoBehaviour
 
 			UITweener before = current;
 			current = this;
-			if (onFinished != null)
-			{
-				List<EventDelegate> mTemp = onFinished;
-				onFinished = new List<EventDelegate>();
-				EventDelegate.Execute(mTemp);
-				for (int i = 0; i < mTemp.Count; ++i)
-				{
-					EventDelegate ed = mTemp[i];
-					if (ed != null && !ed.oneShot) EventDelegate.Add(onFinished, ed, ed.oneShot);
-				}
-			}
+			EventDelegate.Execute(onFinished);
 			current = before;
 		}
 		else Sample(mFactor, false);
 	}
 
 	public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-
-	public void SetOnFinished(EventDelegate del) { onFinished.Clear(); EventDelegate.Add(onFinished, del); }
-
-	public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-
-	public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
 
 	public void RemoveOnFinished(EventDelegate del) { EventDelegate.Remove(onFinished, del); }
 
@@ -197,8 +178,4 @@ public abstract class UITweener : MonoBehaviour
 		comp.enabled = true;
 		return comp;
 	}
-
-	public virtual void SetStartToCurrentValue() { }
-
-	public virtual void SetEndToCurrentValue() { }
 }
