@@ -9,10 +9,10 @@ public class MBtnColdDown : MonoBehaviour
 	public float m_ColdDownTime;
 	float m_ReadyTime = -1f;
 
-	public bool IsReady { get { return Time.realtimeSinceStartup >= m_ReadyTime; } }
+	public bool IsReady { get { return Time.unscaledTime >= m_ReadyTime; } }
 
 	public void ColdDown()
 	{
-		m_ReadyTime = Time.realtimeSinceStartup + m_ColdDownTime;
+		m_ReadyTime = Time.unscaledTime + m_ColdDownTime;
 	}
 }

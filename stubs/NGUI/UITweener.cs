@@ -4,12 +4,10 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
 	public enum Style { Once, Loop, PingPong }
 
 	public static UITweener current;
 
-	public Method method = Method.Linear;
 	public Style style = Style.Once;
 	public AnimationCurve animationCurve;
 	public float delay = 0f;
@@ -21,7 +19,6 @@ public abstract class UITweener : MonoBehaviour
 	float mDuration = 0f;
 	float mAmountPerDelta = 1000f;
 	float mFactor = 0f;
-	float mLastTime = -1f;
 
 	float amountPerDelta
 	{
@@ -36,14 +33,11 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	protected virtual void Start() { Update(); }
-
 	protected void Update()
 	{
-		// UI tweens run on real time, so they go on while the game is paused (timeScale 0).
-		float time = Time.realtimeSinceStartup;
-		float delta = (mLastTime < 0f) ? 0f : time - mLastTime;
-		mLastTime = time;
+		// UI tweens run on unscaled time, so they go on while the game is paused (timeScale 0).
+		float time = Time.unscaledTime;
+		float delta = Time.unscaledDeltaTime;
 
 		if (!mStarted)
 		{
@@ -92,45 +86,12 @@ public abstract class UITweener : MonoBehaviour
 
 	public void RemoveOnFinished(EventDelegate del) { EventDelegate.Remove(onFinished, del); }
 
-	protected virtual void OnEnable() { mLastTime = -1f; }
-
 	protected virtual void OnDisable() { mStarted = false; }
 
 	public void Sample(float factor, bool isFinished)
 	{
 		float val = Mathf.Clamp01(factor);
-
-		if (method == Method.EaseIn)
-		{
-			val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
-		}
-		else if (method == Method.EaseOut)
-		{
-			val = Mathf.Sin(0.5f * Mathf.PI * val);
-		}
-		else if (method == Method.EaseInOut)
-		{
-			val = 0.5f - 0.5f * Mathf.Cos(Mathf.PI * val);
-		}
-		else if (method == Method.BounceIn)
-		{
-			val = Bounce(val);
-		}
-		else if (method == Method.BounceOut)
-		{
-			val = 1f - Bounce(1f - val);
-		}
-
 		OnUpdate((animationCurve != null) ? animationCurve.Evaluate(val) : val, isFinished);
-	}
-
-	static float Bounce(float val)
-	{
-		if (val < 1f / 2.75f) return 7.5625f * val * val;
-		if (val < 2f / 2.75f) { val -= 1.5f / 2.75f; return 7.5625f * val * val + 0.75f; }
-		if (val < 2.5f / 2.75f) { val -= 2.25f / 2.75f; return 7.5625f * val * val + 0.9375f; }
-		val -= 2.625f / 2.75f;
-		return 7.5625f * val * val + 0.984375f;
 	}
 
 	public void Play() { Play(true); }
