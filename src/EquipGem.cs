@@ -1,4 +1,3 @@
-using Protocol;
 
 /// <summary>
 /// Holds the current gem-screen selection (role, equipment index, slot index and state, gem in the
@@ -280,7 +279,7 @@ public class EquipGem : Singleton<EquipGem>
     {
         // Defaults to 1 rather than 0 when the merge id has no entry.
         uint tempMoneyPrice = 1;
-        MergeData tMergeData = null;
+        MergeData tMergeData;
         if (Singleton<Data>.Inst.mergeData.TryGetValue(iequipMergeId, out tMergeData))
         {
             tempMoneyPrice = tMergeData.compositeMoney;         

@@ -68,15 +68,13 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name) { FrameLoop.LoadLevel(name); }
 		public static void LoadLevel(int index) { FrameLoop.LoadLevel(index.ToString()); }
-		public static AsyncOperation LoadLevelAsync(string name)
-		{
-			FrameLoop.LoadLevel(name);
-			return new AsyncOperation();
-		}
+		public static AsyncOperation LoadLevelAsync(string name) { return FrameLoop.LoadLevel(name); }
 		public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(index.ToString()); }
 
 		public static void Quit() { FrameLoop.QuitRequested = true; }
-		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
+		// The URLs that OpenURL was asked to open, kept as no browser is started.
+		public static readonly System.Collections.Generic.List<string> OpenedURLs = new System.Collections.Generic.List<string>();
+		public static void OpenURL(string url) { OpenedURLs.Add(url); Debug.Log("OpenURL: " + url); }
 		public static void CaptureScreenshot(string filename) { }
 		public static void ExternalCall(string functionName, params object[] args) { }
 
