@@ -1,11 +1,8 @@
 // Stand-in for NGUI's UIPanel: keeps a panel's alpha, depth, sorting order and clip region; draws nothing.
-using System.Collections.Generic;
 using UnityEngine;
 
 public class UIPanel : UIRect
 {
-	public static List<UIPanel> list = new List<UIPanel>();
-
 	[SerializeField] float mAlpha = 1f;
 	[SerializeField] int mDepth = 0;
 	[SerializeField] int mSortingOrder = 0;
@@ -55,9 +52,6 @@ public class UIPanel : UIRect
 		mClipRange = new Vector4(x + width * 0.5f, y + height * 0.5f, width, height);
 	}
 
+	// Nothing is drawn, so there is nothing to rebuild.
 	public void Refresh() { }
-
-	protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
-
-	protected virtual void OnDisable() { list.Remove(this); }
 }
