@@ -13,7 +13,7 @@ public class UIPopupList : MonoBehaviour
 	public Font ambigiousFont;
 
 	public List<string> items = new List<string>();
-	public List<object> itemData = new List<object>();
+	List<object> mItemData = new List<object>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField] string mSelectedItem;
@@ -27,7 +27,7 @@ public class UIPopupList : MonoBehaviour
 			if (mSelectedItem == value) return;
 			mSelectedItem = value;
 			int index = (value != null) ? items.IndexOf(value) : -1;
-			mData = (index >= 0 && index < itemData.Count) ? itemData[index] : null;
+			mData = (index >= 0 && index < mItemData.Count) ? mItemData[index] : null;
 			UIPopupList before = current;
 			current = this;
 			EventDelegate.Execute(onChange);
@@ -40,12 +40,12 @@ public class UIPopupList : MonoBehaviour
 	public void Clear()
 	{
 		items.Clear();
-		itemData.Clear();
+		mItemData.Clear();
 	}
 
 	public void AddItem(string text, object data)
 	{
 		items.Add(text);
-		itemData.Add(data);
+		mItemData.Add(data);
 	}
 }
