@@ -11,6 +11,7 @@ namespace ComponentAce.Compression.Libs.zlib
 		ZLibStream deflater;
 		ZStream z;
 		byte[] buf;
+		bool finished;
 
 		/// <summary>Inflates what is written and writes the plain bytes to output.</summary>
 		public ZOutputStream(Stream output)
@@ -68,9 +69,24 @@ namespace ComponentAce.Compression.Libs.zlib
 			}
 		}
 
+		/// <summary>Ends the data: the compressed stream gets its trailer; the output stays open.</summary>
+		public void finish()
+		{
+			if (finished)
+				return;
+			finished = true;
+			if (deflater != null)
+				deflater.Dispose();
+			else
+			{
+				Drain(zlibConst.Z_FINISH);
+				z.free();
+			}
+		}
+
 		public override void Flush()
 		{
-			if (deflater != null)
+			if (deflater != null && !finished)
 				deflater.Flush();
 			output.Flush();
 		}
@@ -79,13 +95,7 @@ namespace ComponentAce.Compression.Libs.zlib
 		{
 			if (disposing && output != null)
 			{
-				if (deflater != null)
-					deflater.Dispose();
-				else
-				{
-					Drain(zlibConst.Z_FINISH);
-					z.free();
-				}
+				finish();
 				output.Flush();
 				output.Close();
 				output = null;
