@@ -5,5 +5,11 @@ public enum EGender : byte
 	/// </summary>
 	Girl = 0,
 	Boy = 1,
-	Max = 2
+	Max = 2,
+	Female = Girl,
+	Male = Boy,
+	/// <summary>
+	/// No gender chosen yet; outside the array range.
+	/// </summary>
+	None = Max
 }

@@ -36,5 +36,6 @@ public enum EMailState : byte
 	//已读已领取
 	ReadGain = 2,
 	//不可见，此处不可见指客户端不处理该值，由服务器进行逻辑删除
-	Invisible = 3
+	Invisible = 3,
+	UnRead = Unread
 }

@@ -5,4 +5,7 @@ public enum EModelKind
     /// </summary>
     Hero = 0,
     Npc = 1,
+    Normal = Hero,
+    Player = Hero,
+    Monster = Npc,
 }

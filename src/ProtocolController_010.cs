@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using System.Linq;
-using RandomType = DamageCalculate.RandomType;
+using RandomType = DamageCalculate.ERandomType;
 
 
 public partial class ProtocolController

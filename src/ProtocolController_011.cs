@@ -1,4 +1,4 @@
-using RandomType = DamageCalculate.RandomType;
+using RandomType = DamageCalculate.ERandomType;
 
 public partial class ProtocolController
 {

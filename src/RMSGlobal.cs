@@ -8,7 +8,7 @@ using System.Text;
 using ComponentAce.Compression.Libs.zlib;
 using Newtonsoft.Json;
 
-public class RMSGlobal
+public partial class RMSGlobal
 {
     public const string PROJECT_NAME = "WL";
     public const string PROJECT_FTP_ADDRESS = "patch.example";

@@ -1,0 +1,5 @@
+public enum BattleKind
+{
+	BK_Player,
+	BK_NPC
+}

@@ -1,0 +1,4 @@
+public enum CommandID : byte
+{
+	ACTIVITY
+}

@@ -1,0 +1,4 @@
+public enum Command_Friend : byte
+{
+	SendFriendInvite
+}

@@ -1,0 +1,5 @@
+public enum Command_Mail : byte
+{
+	PackageItemRecieve,
+	ServerMailRead
+}

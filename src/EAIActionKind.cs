@@ -1,0 +1,6 @@
+public enum EAIActionKind : byte
+{
+	CastRoleSkill,
+	FallBack,
+	FocusEnemy
+}

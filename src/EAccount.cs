@@ -1,0 +1,15 @@
+public enum EAccount
+{
+	Invalid,
+	UD,
+	FB,
+	Twitter,
+	General,
+	TW,
+	Server,
+	Quick,
+	Dev,
+	Http,
+	CBTCode,
+	Test
+}

@@ -1,0 +1,7 @@
+public enum EActionKind
+{
+	Move,
+	Attack,
+	Summoner,
+	Else
+}

@@ -1,0 +1,4 @@
+public enum EActivityGetToID : byte
+{
+	Null
+}

@@ -1,0 +1,6 @@
+public enum EActivityRedDotType
+{
+	Normal,
+	Pvp,
+	Interface
+}

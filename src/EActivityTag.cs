@@ -1,0 +1,9 @@
+public enum EActivityTag : byte
+{
+	PVP,
+	Interface,
+	Normal,
+	Guild,
+	War,
+	Arena
+}

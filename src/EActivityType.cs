@@ -1,0 +1,23 @@
+public enum EActivityType : byte
+{
+	None,
+	AtkCity,
+	BattleWL,
+	PinJiu,
+	Indiana,
+	PVP,
+	Salary,
+	GiveOtherMoney,
+	MasterTeachMe,
+	GatherGroundOfPeople,
+	GuildChallenge,
+	Empty_1,
+	Steel,
+	ClickAddOne,
+	HeroEatHamburger,
+	Arena3,
+	Arena6,
+	Arena9,
+	ComplishDailyMession,
+	Back
+}

@@ -1,0 +1,8 @@
+public enum EAddItemFunction
+{
+	AddGluttonyAction,
+	AddHP,
+	AddStrength,
+	AddEnergy,
+	AddSpirit
+}

@@ -1,0 +1,5 @@
+public enum EAddWarriorExpItem : ushort
+{
+	AddExp,
+	Permanent
+}

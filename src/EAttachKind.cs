@@ -1,0 +1,8 @@
+public enum EAttachKind
+{
+	Non,
+	Common,
+	Lucky,
+	Hero,
+	AddCash
+}

@@ -1,0 +1,8 @@
+public enum EAttackOrigin
+{
+	Active,
+	Status,
+	Trigger,
+	CounterDamage,
+	Self
+}

@@ -1,0 +1,5 @@
+public enum EAttributeEffect : byte
+{
+	None,
+	SilverCoin
+}

@@ -1,0 +1,4 @@
+public enum EBagNextPage
+{
+	Material
+}

@@ -1,0 +1,9 @@
+public enum EBagTab
+{
+	All,
+	LuckyBag,
+	Enhance,
+	Equip,
+	Hero,
+	Max
+}

@@ -1,0 +1,5 @@
+public enum EBattleKind
+{
+	PVE,
+	PVP
+}

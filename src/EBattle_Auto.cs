@@ -1,0 +1,6 @@
+public enum EBattle_Auto
+{
+	None,
+	AtkAndSkill,
+	Atk_Only
+}

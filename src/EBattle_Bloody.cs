@@ -1,0 +1,6 @@
+public enum EBattle_Bloody : byte
+{
+	Other,
+	Enter,
+	Rank
+}

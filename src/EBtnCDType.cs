@@ -1,0 +1,8 @@
+public enum EBtnCDType
+{
+	Ready,
+	FriendExsit,
+	Start,
+	Running,
+	StopPartical
+}

@@ -1,0 +1,6 @@
+public enum EBuildTab
+{
+	Main,
+	Sec,
+	Build
+}

@@ -1,0 +1,7 @@
+public enum EBundleDLType : byte
+{
+	Sample,
+	Normal,
+	Full,
+	Max
+}

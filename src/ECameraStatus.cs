@@ -1,0 +1,9 @@
+public enum ECameraStatus
+{
+	CameraWanPath,
+	PlayRole,
+	NPC,
+	Scene,
+	WordMap,
+	GuildChallenge
+}

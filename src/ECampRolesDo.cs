@@ -1,0 +1,5 @@
+public enum ECampRolesDo
+{
+	Die,
+	Disappear
+}

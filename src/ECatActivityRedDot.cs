@@ -1,0 +1,4 @@
+public enum ECatActivityRedDot : byte
+{
+	Operate
+}

@@ -1,0 +1,8 @@
+public enum EChannel
+{
+	World,
+	Guild,
+	Public,
+	Whisper,
+	System
+}

@@ -1,0 +1,4 @@
+public enum ECharacter : byte
+{
+	GCM_Token
+}

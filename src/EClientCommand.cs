@@ -1,0 +1,4 @@
+public enum EClientCommand
+{
+	C2GS_PlayerExData
+}

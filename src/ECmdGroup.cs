@@ -1,0 +1,4 @@
+public enum ECmdGroup : byte
+{
+	Cmd_Fandan
+}

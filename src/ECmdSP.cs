@@ -1,0 +1,4 @@
+public enum ECmdSP : byte
+{
+	ECMD_SP_ACTIVITY
+}

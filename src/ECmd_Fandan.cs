@@ -1,0 +1,5 @@
+public enum ECmd_Fandan : byte
+{
+	FanDanInfo,
+	GetBufferId
+}

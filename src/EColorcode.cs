@@ -1,0 +1,8 @@
+public enum EColorcode
+{
+	Beige,
+	Blue_green,
+	Green,
+	Red,
+	Red2
+}

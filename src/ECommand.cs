@@ -1,0 +1,5 @@
+public enum ECommand : byte
+{
+	Steel,
+	Activity
+}

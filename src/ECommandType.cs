@@ -1,0 +1,6 @@
+public enum ECommandType
+{
+	None,
+	Move,
+	Skill
+}

@@ -1,0 +1,4 @@
+public enum EConstValue : byte
+{
+	Indiana_Open_Energy
+}

@@ -1,0 +1,5 @@
+public enum EDialogueFlagIndex
+{
+	AutkCity,
+	BattleWL
+}

@@ -1,0 +1,4 @@
+public enum EFlagsIndex : ulong
+{
+	FLAGS_2411
+}

@@ -1,0 +1,5 @@
+public enum EGameModeResult
+{
+	ToLobby,
+	ToGame
+}

@@ -1,0 +1,4 @@
+public enum EGamePlayProtocol : byte
+{
+	EGPP_NumericalVerify
+}

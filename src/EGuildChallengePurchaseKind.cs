@@ -1,0 +1,5 @@
+public enum EGuildChallengePurchaseKind : byte
+{
+	AttackBuff,
+	Resurrection
+}

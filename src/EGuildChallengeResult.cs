@@ -1,0 +1,7 @@
+public enum EGuildChallengeResult
+{
+	Win,
+	Lose,
+	Draw,
+	Engage
+}

@@ -1,0 +1,6 @@
+public enum EGuildChallengeStage
+{
+	EnterBattleScene,
+	NotPairing,
+	Invisible
+}

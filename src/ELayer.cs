@@ -1,0 +1,6 @@
+public enum ELayer
+{
+	Role,
+	Guild,
+	Default
+}

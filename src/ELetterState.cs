@@ -1,0 +1,2 @@
+// Another name of EMailState, the state of a letter.
+global using ELetterState = EMailState;

@@ -1,0 +1,4 @@
+public enum EMallBuyLimitType
+{
+	GUILD_LEVEL
+}

@@ -1,0 +1,15 @@
+public enum EMallItemTag : ushort
+{
+	LIMITED_TIME,
+	LIMITED_TURNS,
+	HOT_SALE,
+	DISCOUNT,
+	NEW_1,
+	NEW_2,
+	FREE,
+	DAILY_SALE,
+	E_VIP_LOW_LIMITED,
+	E_VIP_HIGH_LIMITED,
+	PVP,
+	GUILD
+}

@@ -1,0 +1,5 @@
+public enum EMallSaleType
+{
+	PERMANENT,
+	DAY
+}

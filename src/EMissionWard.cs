@@ -1,0 +1,2 @@
+// Another name of EReward, the kind of a mission's reward.
+global using EMissionWard = EReward;

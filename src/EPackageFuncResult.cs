@@ -1,0 +1,4 @@
+public enum EPackageFuncResult : byte
+{
+	SUCCEED
+}

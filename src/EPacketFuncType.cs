@@ -1,0 +1,4 @@
+public enum EPacketFuncType : byte
+{
+	UI
+}

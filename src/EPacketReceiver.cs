@@ -1,0 +1,7 @@
+public enum EPacketReceiver : byte
+{
+	AppAuth,
+	RoleBasic,
+	CatActivityRedDot,
+	StageBasic
+}

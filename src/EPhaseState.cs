@@ -1,0 +1,10 @@
+public enum EPhaseState
+{
+	None,
+	Loading,
+	DelayEnd,
+	PlayAnimation,
+	Ready,
+	Running,
+	NotReady
+}

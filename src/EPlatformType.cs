@@ -1,0 +1,6 @@
+public enum EPlatformType
+{
+	Android_Submittal,
+	Android,
+	Max
+}

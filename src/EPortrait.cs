@@ -1,0 +1,6 @@
+public enum EPortrait : byte
+{
+	None,
+	Player,
+	Designation
+}

@@ -1,0 +1,6 @@
+public enum EPowerGetState
+{
+	NotGet,
+	WaitGet,
+	GetEnd
+}

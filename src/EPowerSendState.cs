@@ -1,0 +1,5 @@
+public enum EPowerSendState
+{
+	NotSend,
+	SendEnd
+}

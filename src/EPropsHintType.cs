@@ -1,0 +1,7 @@
+public enum EPropsHintType
+{
+	None,
+	LuckyBag,
+	Equip,
+	Item
+}

@@ -1,0 +1,6 @@
+public enum EProtocol : byte
+{
+	Plunder,
+	Delegate,
+	AppAuth
+}

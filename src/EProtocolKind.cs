@@ -1,0 +1,8 @@
+public enum EProtocolKind : byte
+{
+	GAME_OPEN,
+	GET_REWARD,
+	RESET,
+	ENTER_RANKING_CONDITION,
+	ADD_ATTACK_TIME
+}

@@ -1,0 +1,4 @@
+public enum EProtocol_ShardSub : byte
+{
+	HiddenTreasureAllRecord
+}

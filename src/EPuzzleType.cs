@@ -1,0 +1,5 @@
+public enum EPuzzleType
+{
+	Big,
+	Small
+}

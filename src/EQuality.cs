@@ -1,0 +1,7 @@
+public enum EQuality
+{
+	None,
+	Low,
+	High,
+	Medium
+}

@@ -1,0 +1,8 @@
+public enum ERGuideKind : byte
+{
+	ArrowDialog,
+	MGirlDialog,
+	LGirlDialog,
+	ArrowPingPong,
+	ArrowLoop
+}

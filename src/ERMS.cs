@@ -1,0 +1,2 @@
+// Another name of the version state, RMSGlobal.EVersionState.
+global using ERMS = RMSGlobal.EVersionState;

@@ -1,0 +1,6 @@
+public enum ERandomEventType
+{
+	DailyLimited,
+	ChanceTrigger,
+	TimeTrigger
+}

@@ -1,0 +1,4 @@
+public enum ERankManager : byte
+{
+	C2G_GET_RANK_LIST
+}

@@ -1,0 +1,8 @@
+public enum ERareWord : byte
+{
+	O,
+	P,
+	A,
+	D,
+	X
+}

@@ -1,0 +1,5 @@
+public enum EReceiveType
+{
+	Once,
+	All
+}

@@ -1,0 +1,4 @@
+public enum EResult : byte
+{
+	OK
+}

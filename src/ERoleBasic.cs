@@ -1,0 +1,4 @@
+public enum ERoleBasic : byte
+{
+	Platform
+}

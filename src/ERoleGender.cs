@@ -1,0 +1,2 @@
+// Another name of EGender.
+global using ERoleGender = EGender;

@@ -1,0 +1,8 @@
+public enum ERoleHitKind
+{
+	Heal,
+	BuckleBlood,
+	BeSkillAttack,
+	Status,
+	StrikeBack
+}

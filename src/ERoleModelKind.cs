@@ -1,0 +1,2 @@
+// Another name of EModelKind.
+global using ERoleModelKind = EModelKind;

@@ -1,0 +1,2 @@
+// The name used outside UIRoleMoreInfo for its nested enum of pages.
+global using ERoleMoreInfo = UIRoleMoreInfo.ERoleMoreInfo;

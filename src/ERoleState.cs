@@ -1,0 +1,26 @@
+public enum ERoleState
+{
+	None,
+	Dead,
+	FreezeLoopAttack,
+	FreezeRemoteAttack,
+	LoopAttack,
+	FreezeLoopAttack2,
+	ActionCanCut,
+	ReviveWake,
+	Approach,
+	ChangeScene,
+	Reviving,
+	KnockBack,
+	Dizzy,
+	KnockDownWake,
+	KnockDown,
+	KnockUp,
+	Suction,
+	KnockBackByStatus,
+	Static,
+	Spell,
+	StartAction,
+	EndAction,
+	Rush
+}

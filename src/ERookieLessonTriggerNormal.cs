@@ -1,0 +1,4 @@
+public enum ERookieLessonTriggerNormal : ushort
+{
+	NavigateSkyworld
+}

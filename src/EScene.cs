@@ -1,0 +1,20 @@
+public enum EScene
+{
+	Zero,
+	ToPlayLogo,
+	PlayLogo,
+	ToLoadData,
+	LoadData,
+	ToContract,
+	Contract,
+	ToLogin,
+	Login,
+	ToCreateRole,
+	CreateRole,
+	ToLobby,
+	Lobby,
+	ToMultiplayer,
+	Multiplayer,
+	ToGame,
+	Game
+}

@@ -1,0 +1,15 @@
+public enum ESect : byte
+{
+	ShingTianMen,
+	FengYunGu,
+	WuJiYiGung,
+	DuLungJiau,
+	ShiuanJianMen,
+	Other,
+	Shaolin,
+	Wudang,
+	Emei,
+	Kongtong,
+	Kunlun,
+	Gaibang
+}

@@ -1,0 +1,5 @@
+public enum ESelectSlotMod
+{
+	Resident,
+	AutoSelect
+}

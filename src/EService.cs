@@ -1,0 +1,4 @@
+public enum EService : byte
+{
+	BATTLE_Bloody
+}

@@ -1,0 +1,4 @@
+public enum ESkeletonID : ushort
+{
+	MaleAttendant
+}

@@ -1,0 +1,5 @@
+public enum ESkillActiveType : byte
+{
+	None,
+	Active
+}

@@ -1,0 +1,8 @@
+public enum ESkillAttackKind : byte
+{
+	None,
+	Trigger,
+	TriggerState,
+	Normal,
+	Active
+}

@@ -1,0 +1,6 @@
+public enum ESkillCameraEffect : byte
+{
+	None,
+	FollowAnimator,
+	FollowAnimatorHalf
+}

@@ -1,0 +1,4 @@
+public enum ESkillEffectKind : byte
+{
+	None
+}

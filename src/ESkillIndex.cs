@@ -1,0 +1,6 @@
+public enum ESkillIndex
+{
+	Common,
+	Special,
+	Active1
+}

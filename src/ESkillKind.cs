@@ -1,0 +1,10 @@
+public enum ESkillKind : byte
+{
+	None,
+	RemoveDebuff,
+	Charge,
+	Whirlwind,
+	FlashHit,
+	RemoveAddAttrBuff,
+	RemoveDOT
+}

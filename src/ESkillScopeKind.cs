@@ -1,0 +1,6 @@
+public enum ESkillScopeKind : byte
+{
+	None,
+	Circle,
+	Rectangle
+}

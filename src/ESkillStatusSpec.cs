@@ -1,0 +1,5 @@
+public enum ESkillStatusSpec
+{
+	NormalHitEnemy,
+	Whirlwind
+}

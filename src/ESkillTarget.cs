@@ -1,0 +1,6 @@
+public enum ESkillTarget : byte
+{
+	Enemy,
+	Friend,
+	Self
+}

@@ -1,0 +1,8 @@
+public enum ESkillTargetCondition : byte
+{
+	None,
+	Near,
+	Far,
+	LowHP,
+	Random
+}

@@ -1,0 +1,5 @@
+public enum ESkillUseKind : byte
+{
+	None,
+	SummonerSpell
+}

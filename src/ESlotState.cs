@@ -1,0 +1,6 @@
+public enum ESlotState
+{
+	ImIn,
+	Lock,
+	Empty
+}

@@ -1,0 +1,8 @@
+public enum ESpecHitFlag
+{
+	AtkForceCrit,
+	RemoveDebuff,
+	RemoveBuff,
+	RemoveDOT,
+	AtkHalfDamage
+}

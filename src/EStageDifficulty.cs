@@ -1,0 +1,7 @@
+public enum EStageDifficulty
+{
+	Normal,
+	Nightmare,
+	Hell,
+	Hard
+}

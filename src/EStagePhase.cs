@@ -1,0 +1,6 @@
+public enum EStagePhase
+{
+	Now,
+	Next_Success,
+	Next_Fail
+}

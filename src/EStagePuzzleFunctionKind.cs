@@ -1,0 +1,5 @@
+public enum EStagePuzzleFunctionKind : byte
+{
+	OtherSegment,
+	SmallStage
+}

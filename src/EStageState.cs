@@ -1,0 +1,13 @@
+public enum EStageState
+{
+	None,
+	Movie,
+	General,
+	End,
+	StartShow,
+	EndShow,
+	Ready,
+	Loading,
+	ChangeScene,
+	Normal
+}

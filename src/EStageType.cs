@@ -1,0 +1,4 @@
+public enum EStageType : byte
+{
+	Puzzle
+}

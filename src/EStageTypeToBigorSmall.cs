@@ -1,0 +1,4 @@
+public enum EStageTypeToBigorSmall : byte
+{
+	Puzzle
+}

@@ -1,0 +1,9 @@
+public enum EStaticScene
+{
+	Lobby,
+	City,
+	World,
+	Login,
+	GuildChallenge01,
+	GuildChallenge02
+}

@@ -1,0 +1,5 @@
+public enum EStatusAnimation : byte
+{
+	None,
+	Dizzy
+}

@@ -1,0 +1,7 @@
+public enum EStatusKind : byte
+{
+	Attribute,
+	RoleStatus,
+	Special,
+	Damage
+}

@@ -1,0 +1,8 @@
+public enum EStatusReplaceRule : byte
+{
+	None,
+	CastTime,
+	Duration,
+	Damage,
+	AttributeEffect
+}

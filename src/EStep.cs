@@ -1,0 +1,6 @@
+public enum EStep
+{
+	Non,
+	TransportInfo,
+	EditTeam
+}

@@ -1,0 +1,10 @@
+public enum ETansporTopTab
+{
+	CanAccept,
+	Tansporting,
+	TansportFinish,
+	CanRobbery,
+	Robberying,
+	RobberyFinish,
+	CanRevenge
+}

@@ -1,0 +1,6 @@
+public enum ETansportLeftTab
+{
+	Transport,
+	Robbery,
+	NameList
+}

@@ -1,0 +1,5 @@
+public enum ETargetKind : byte
+{
+	None,
+	Role
+}

@@ -1,0 +1,6 @@
+public enum ETeamIndex
+{
+	Stage,
+	AtkCity,
+	BattleWL
+}

@@ -1,0 +1,8 @@
+public enum ETransportState : byte
+{
+	SuccessNotGain,
+	Fail,
+	GainEnd,
+	NotGain,
+	OtherGain
+}

@@ -1,0 +1,11 @@
+public enum ETriggerCond : byte
+{
+	None,
+	Kill,
+	HpRate,
+	Hurt,
+	Block,
+	Dodge,
+	BeCrit,
+	Normal
+}

@@ -1,0 +1,8 @@
+public enum ETriggerEvent : byte
+{
+	Flag,
+	Skill,
+	EarthQuake,
+	CenterMessage,
+	Sequencer
+}

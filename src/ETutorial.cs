@@ -1,0 +1,4 @@
+public enum ETutorial : byte
+{
+	UI_EQUIPMENT_WASH
+}

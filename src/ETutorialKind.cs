@@ -1,0 +1,7 @@
+/// <summary>
+/// Tutorial tabs; values start at 1.
+/// </summary>
+public enum ETutorialKind : byte
+{
+	Battle = 1
+}

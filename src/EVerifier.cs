@@ -1,0 +1,6 @@
+public enum EVerifier
+{
+	None,
+	Client,
+	Server
+}

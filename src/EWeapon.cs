@@ -1,0 +1,8 @@
+public enum EWeapon : byte
+{
+	None,
+	Sword,
+	PoleWeapon,
+	HeavyWeapon,
+	Fist
+}

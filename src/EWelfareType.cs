@@ -1,0 +1,9 @@
+public enum EWelfareType
+{
+	Discount,
+	Daily,
+	Mission,
+	FightUp,
+	Levelup,
+	Consume
+}

@@ -1,0 +1,7 @@
+public enum EWhereToGuild
+{
+	Non,
+	Main,
+	Feats,
+	Mission
+}

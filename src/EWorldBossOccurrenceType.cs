@@ -1,0 +1,5 @@
+public enum EWorldBossOccurrenceType
+{
+	BossInWeekday,
+	BossInWeekend
+}

@@ -1,0 +1,5 @@
+public enum EWorldMapMgrMsgType
+{
+	RequestOpenUI,
+	DoneDisplayUI
+}

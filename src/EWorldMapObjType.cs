@@ -1,0 +1,9 @@
+public enum EWorldMapObjType : ushort
+{
+	Stage,
+	RandomEvent,
+	WorldBoss,
+	Default,
+	WorldBossWeekday,
+	WorldBossWeekend
+}

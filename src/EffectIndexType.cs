@@ -1,0 +1,6 @@
+public enum EffectIndexType
+{
+	RelationHeroFrame_RelationHero,
+	RelationHeroFrame_Call,
+	MyRoles_HeroFrame
+}

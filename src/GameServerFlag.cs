@@ -1,0 +1,6 @@
+public enum GameServerFlag : byte
+{
+	Recommend,
+	Hot,
+	New
+}

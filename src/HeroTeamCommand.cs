@@ -1,0 +1,4 @@
+public enum HeroTeamCommand : byte
+{
+	DepolySaveTeam
+}

@@ -1,0 +1,5 @@
+public enum KindOfClient : byte
+{
+	USER,
+	STAGE
+}

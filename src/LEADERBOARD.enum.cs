@@ -1,0 +1,4 @@
+public enum LEADERBOARD : byte
+{
+	GET_LEADERBOARD
+}

@@ -1,0 +1,4 @@
+public enum NetType : byte
+{
+	Send_And_Receive_Client2Game
+}

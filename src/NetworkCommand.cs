@@ -1,0 +1,4 @@
+public enum NetworkCommand : byte
+{
+	HeroSetTeam
+}

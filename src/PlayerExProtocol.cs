@@ -1,0 +1,4 @@
+public enum PlayerExProtocol : byte
+{
+	EPEP_ClinetVersionMD5
+}

@@ -1,0 +1,4 @@
+public enum ProtoIndexOfStage : byte
+{
+	ENTERSTAGE
+}

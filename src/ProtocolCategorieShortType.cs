@@ -1,0 +1,5 @@
+public enum ProtocolCategorieShortType : byte
+{
+	Stage,
+	Object
+}

@@ -1,0 +1,4 @@
+public enum Protocol_Game : byte
+{
+	Hero_Invite_Begin
+}

@@ -1,0 +1,5 @@
+public enum RecordEditorTextDepth
+{
+	TextDepth,
+	ShadowDepth
+}

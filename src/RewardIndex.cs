@@ -1,0 +1,4 @@
+public enum RewardIndex : byte
+{
+	R3
+}

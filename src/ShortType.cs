@@ -1,0 +1,7 @@
+public enum ShortType : byte
+{
+	Stage_MoveFail,
+	Object_PhaseChange,
+	Object_TriggerEnter,
+	Object_TriggerExit
+}

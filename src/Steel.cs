@@ -1,0 +1,4 @@
+public enum Steel : byte
+{
+	Switch
+}

@@ -1,0 +1,5 @@
+public enum TCPCmdGroup : byte
+{
+	CmdGroupPlayerEx,
+	CmdGroupPlay
+}

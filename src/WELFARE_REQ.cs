@@ -1,0 +1,4 @@
+public enum WELFARE_REQ : byte
+{
+	WELFARE_FETCH_REWARD
+}

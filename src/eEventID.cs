@@ -1,0 +1,5 @@
+public enum eEventID : ushort
+{
+	GUILD_BUILD,
+	GUILD_CONTINUE
+}
