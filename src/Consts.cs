@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-public class Consts
+public partial class Consts
 {
 	//============Wulin2專案設定============
 	public const ushort Project_Version = 107;

@@ -5,7 +5,7 @@ using System.IO;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
-public class Data : Singleton<Data>
+public partial class Data : Singleton<Data>
 {
     public Dictionary<uint, string> textDictionary;
     public List<LoadingData> loadingData;

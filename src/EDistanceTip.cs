@@ -9,5 +9,6 @@ public enum EDistanceTip
 	InRange,
 	TooFar,
 	TooClose,
-	NoTarget
+	NoTarget,
+	Effective = InRange
 }

@@ -5,4 +5,5 @@ public enum EFightResult
     /// </summary>
     Success=1,
     Fail=2,
+    Failed=Fail,
 }

@@ -27,5 +27,17 @@ public enum EFunctionColumns : byte
 	Achievement,
 	EditorialTeam,
 	Reserved1,
-	Reserved2
+	Reserved2,
+	Activity,
+	CastellanGuard,
+	ManorGuard,
+	AskRolesInfo,
+	// Names the screens use for columns above.
+	Mission = Task,
+	MysteryScroll = DenseVolume,
+	Leaderboard = HallOfFame,
+	Town = Lobby,
+	Feats = Achievement,
+	RolesInfo = Knight,
+	Bag = TreasureHouse
 }

@@ -7,5 +7,6 @@ public enum EGuildChallengePlayerListState
     Main_Resurrection,
     Main_Dead,
     Battle_Engage,
-    Battle_Resurrection
+    Battle_Resurrection,
+    Main = Main_Engage
 }

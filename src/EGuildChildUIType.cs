@@ -8,5 +8,6 @@ public enum EGuildChildUIType : byte
 	Party = 2,
 	War = 3,
     Store = 4,
-    GuildList = 5
+    GuildList = 5,
+    Non = 6
 }

@@ -1,5 +1,6 @@
 public enum EHeroRank : byte
 {
+	None = 0,
 	Normal = 1,
 	Good = 2,
 	Nonpareil = 3,

@@ -25,5 +25,7 @@ public enum EImmuneFlag
 	/// <summary>
 	/// MAX stays at 16 even though 14 and 15 are unused.
 	/// </summary>
-	MAX = 16
+	MAX = 16,
+	External = ExternalAttack,
+	Internal = InternalAttack
 }

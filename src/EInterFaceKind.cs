@@ -127,5 +127,9 @@ public enum EInterFaceKind : byte
     /// <summary>
     /// 排行榜
     /// </summary>
-    UILeaderboard = 30
+    UILeaderboard = 30,
+    Formation = 2,
+    MallNpc = UIMall,
+    UIArena = UIArena_Hall,
+    Direct_Purchase_Store = DirectPurchaseWarriorFeatures
 }

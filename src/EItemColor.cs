@@ -12,5 +12,6 @@ public enum EItemColor : byte
     Purple,
     Gold,
     GoldOne,
-    MAX
+    MAX,
+    SR = Purple
 }

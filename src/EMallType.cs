@@ -4,8 +4,9 @@
 public enum EMallType
 {
     /// <summary>
-    /// Values start at 1, so zero is not a named shop.
+    /// None is zero; the shops start at 1.
     /// </summary>
+    None = 0,
     Cash = 1,           //钻石
     Gold = 2,           //金币
     Secret = 3,         //限时入库商店

@@ -37,5 +37,7 @@ public enum ENpcRank : byte
 
     Mission = 13,
 
-    MAX = 14
+    MAX = 14,
+
+    Normal = Soldier
 }

@@ -10,5 +10,8 @@ public enum EObject : byte
 	Player = 1,
 	Npc = 2,
 	Actor = 3,
-	Teleport = 4
+	Teleport = 4,
+	Hero = Player,
+	NPC = Npc,
+	NPC_SPECIAL = Teleport
 }

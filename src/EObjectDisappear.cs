@@ -4,5 +4,6 @@ public enum EObjectDisappear : byte
 	/// Immediate is zero, so the default disappearance is immediate.
 	/// </summary>
 	Immediate = 0,
-	ShowEnd = 1
+	ShowEnd = 1,
+	Dead = ShowEnd
 }

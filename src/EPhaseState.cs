@@ -1,6 +1,7 @@
 public enum EPhaseState
 {
 	None,
+	WaitForLink,
 	Loading,
 	DelayEnd,
 	PlayAnimation,

@@ -375,7 +375,7 @@ public partial class RMSData
     /// <returns></returns>
     public IEnumerator LoadAsync(string name, EndAsyncEvent endAsyncEvent, Action endload)
     {
-        if (RMSGlobal.LoadType == RMSGlobal.LoadingType.Resource)
+        if (RMSGlobal.LoadType == ELoadType.Resource)
         {
             yield return null;
             UnityEngine.Object obj = null;
@@ -464,7 +464,7 @@ public partial class RMSData
     public IEnumerator LoadResource<T>(string name, RMSUnityObject resource)
     {
         resource.data = null;
-        if (RMSGlobal.LoadType == RMSGlobal.LoadingType.Resource)
+        if (RMSGlobal.LoadType == ELoadType.Resource)
         {
             if (!AssetsInfoList.Infos.ContainsKey(name))
             {
@@ -579,7 +579,7 @@ public partial class RMSData
                 {
                     mUsingAssetsList[aAssetsName].State = ELoadState.Loading;
                     string downloadPath = string.Empty;
-                    if (RMSGlobal.LoadType == RMSGlobal.LoadingType.Resource)
+                    if (RMSGlobal.LoadType == ELoadType.Resource)
                     {
                         // In Resource mode the path is built from the project data folder with
                         // "Assets" removed from the stored path.
@@ -666,7 +666,7 @@ public partial class RMSData
                 {
                     mUsingAssetsList[aAssetsName].State = ELoadState.Loading;
                     string downloadPath = string.Empty;
-                    if (RMSGlobal.LoadType == RMSGlobal.LoadingType.Resource)
+                    if (RMSGlobal.LoadType == ELoadType.Resource)
                     {
                         downloadPath = "file://" + Application.dataPath + AssetsInfoList.Infos[name].Path.Replace("Assets", string.Empty);
                     }

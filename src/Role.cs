@@ -9,7 +9,7 @@ using System.Diagnostics;
 /// Process-wide player profile reached through Singleton&lt;Role&gt;.Inst; Reset puts the per-login
 /// state back to its defaults and also resets the other singletons tied to the account.
 /// </summary>
-public class Role : Singleton< Role >
+public partial class Role : Singleton< Role >
 {
 	public uint roleId;
 	public ushort loginServerVersion;

@@ -5,7 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Net.Sockets;
 
-public class Command
+public partial class Command
 {
     public byte mainKind = 0;
     public byte subKind = 0;
@@ -139,7 +139,7 @@ public class ClientSocket : MonoSingleton<ClientSocket>
             case EScene.Game:
                 if(BattleManager.ReSendLeaveStage())
                 { }
-                else if(BattleManager.Inst.m_PhaseState == BattleManager.PhaseState.WaitForLink &&
+                else if(BattleManager.Inst.m_PhaseState == EPhaseState.WaitForLink &&
                     Singleton<Stage>.Inst.m_IsTownSize == EStaticScene.City)
                 {
                     Singleton<Role>.Inst.SendToEnterCity(Singleton<Stage>.Inst.zoneId);

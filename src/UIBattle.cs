@@ -968,7 +968,7 @@ public class UIBattle : UIController
         }
 
         MBtnSkill of = UIButton.current.GetComponent<MBtnSkill>();
-        if (of._CD != MBtnSkill.ECDStage.READY)
+        if (of._CD != EBtnCDType.Ready)
         {
             return;
         }
@@ -1106,7 +1106,7 @@ public class UIBattle : UIController
         }
 
         MBtnSkill of = UIButton.current.GetComponent<MBtnSkill>();
-        if (of._CD != MBtnSkill.ECDStage.READY)
+        if (of._CD != EBtnCDType.Ready)
         {
             return;
         }

@@ -266,6 +266,7 @@ public class UICheckBox : UIController
     public enum ECheckResult
     {
         True, False, Cancel,
+        OK = True, Yes = True, EConfirm = True, SureBtn = True, eOK = True, eContinue = True, eCancel = False,
     }
 
     CheckCallback Callback;

@@ -3,7 +3,7 @@ using UnityEngine;
 //+----------+
 //|Enter to 進入遊戲主程式   |
 //+----------+
-public class UIMain_interface : UIController
+public partial class UIMain_interface : UIController
 {
     /// <summary>
     /// Cached top-bar labels, filled once in OnLoadComplete.

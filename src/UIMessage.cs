@@ -128,6 +128,7 @@ public class UIMessage : UIController
 		Achievement_Other,
 		Mission_Self,
 		Mission_Other,
+		Battle,
 	}
 
 	public enum ETopMsgState

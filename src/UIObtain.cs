@@ -27,6 +27,7 @@ public class UIObtain : UIController
         Guild,
         MouthCard,
         Both,
+        Mission,
     }
 
     public enum ETitleColor

@@ -166,7 +166,7 @@ public class UIOneSingleObtain : MonoBehaviour
         }
 
         // 數字顯示
-        string _FullString = ( m_ObtainMain.m_BonusKind == UIObtain.EBonus.Mission ) ? "[FBB694]{0}[-]" : "[8AE48D]{0}[-]";
+        string _FullString = ( m_ObtainMain.m_BonusKind == UIObtain.EBonusKind.Mission ) ? "[FBB694]{0}[-]" : "[8AE48D]{0}[-]";
 
 
         m_Label_BasicReward[0].text = string.Format(_FullString, _AddExp);

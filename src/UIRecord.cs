@@ -12,7 +12,8 @@ public class UIRecord : UIController {
         OutsideUI,        // 外層
         InsideUI,         // 內層
         FullScreen,       // 手動放大
-        Sharing           // 填入分享文字
+        Sharing,          // 填入分享文字
+        OutSideUI = OutsideUI
     };
 
     public RecordState m_NowState;

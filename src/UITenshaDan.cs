@@ -54,6 +54,7 @@ public class UITenshaDan : UIController
         Tensha = 0,
         HelpPower,
         Start,
+        Thankyou = HelpPower,
     }
     public DanPage m_Page;
     public DanPage Page

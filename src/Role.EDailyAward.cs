@@ -1,0 +1,10 @@
+public partial class Role
+{
+	/// <summary>
+	/// Bits of roleData.dailyAwardFlag.
+	/// </summary>
+	public enum EDailyAward : byte
+	{
+		Login
+	}
+}
