@@ -1,4 +1,4 @@
-public enum BattleKind
+public enum BattleKind : byte
 {
 	BK_Player,
 	BK_NPC

@@ -1,4 +1,4 @@
-public enum EAccount
+public enum EAccount : byte
 {
 	Invalid,
 	UD,

@@ -1,4 +1,4 @@
-public enum EActionKind
+public enum EActionKind : byte
 {
 	Move,
 	Attack,

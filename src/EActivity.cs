@@ -1,4 +1,4 @@
-public enum EActivity
+public enum EActivity : byte
 {
 	None
 }

@@ -1,4 +1,4 @@
-public enum EActivityRedDotType
+public enum EActivityRedDotType : byte
 {
 	Normal,
 	Pvp,

@@ -1,4 +1,4 @@
-public enum EAddItemFunction
+public enum EAddItemFunction : byte
 {
 	AddGluttonyAction,
 	AddHP,

@@ -1,10 +1,13 @@
+/// <summary>
+/// Arena teams: the arena slots are 1 to 3.
+/// </summary>
 public enum EArenaTeamIndex : byte
 {
-	Non,
-	XXXXXX,
-	Arena3,
-	Arena6,
-	Arena9,
+	Non = 0,
+	Arena3 = 1,
+	Arena6 = 2,
+	Arena9 = 3,
 	MainTeam,
-	PvpTeam
+	PvpTeam,
+	XXXXXX
 }

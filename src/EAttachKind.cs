@@ -1,4 +1,4 @@
-public enum EAttachKind
+public enum EAttachKind : byte
 {
 	Non,
 	Common,

@@ -1,4 +1,4 @@
-public enum EAttackOrigin
+public enum EAttackOrigin : byte
 {
 	Active,
 	Status,

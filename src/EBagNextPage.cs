@@ -1,4 +1,4 @@
-public enum EBagNextPage
+public enum EBagNextPage : byte
 {
 	Material
 }

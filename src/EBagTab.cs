@@ -1,4 +1,4 @@
-public enum EBagTab
+public enum EBagTab : byte
 {
 	All,
 	LuckyBag,

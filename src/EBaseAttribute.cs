@@ -1,3 +1,3 @@
-public enum EBaseAttribute
+public enum EBaseAttribute : byte
 {
 }

@@ -1,4 +1,4 @@
-public enum EBattleAttribute
+public enum EBattleAttribute : byte
 {
 	NormalAttack
 }

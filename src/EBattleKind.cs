@@ -1,4 +1,4 @@
-public enum EBattleKind
+public enum EBattleKind : byte
 {
 	PVE,
 	PVP

@@ -1,6 +1,9 @@
-public enum EBattle_Auto
+/// <summary>
+/// Auto battle modes; OnClick_AutoBattle steps through them with += 1, past AtkAndSkill back to None.
+/// </summary>
+public enum EBattle_Auto : byte
 {
 	None,
-	AtkAndSkill,
-	Atk_Only
+	Atk_Only,
+	AtkAndSkill
 }

@@ -1,4 +1,4 @@
-public enum EBtnCDType
+public enum EBtnCDType : byte
 {
 	Ready,
 	FriendExsit,

@@ -1,4 +1,4 @@
-public enum EBtnType
+public enum EBtnType : byte
 {
 	Voice,
 	Search,

@@ -1,4 +1,4 @@
-public enum EBuildKind
+public enum EBuildKind : byte
 {
 	Store,
 	Power_Atk,

@@ -1,4 +1,4 @@
-public enum EBuildTab
+public enum EBuildTab : byte
 {
 	Main,
 	Sec,

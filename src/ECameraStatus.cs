@@ -1,4 +1,4 @@
-public enum ECameraStatus
+public enum ECameraStatus : byte
 {
 	CameraWanPath,
 	PlayRole,

@@ -1,4 +1,4 @@
-public enum ECampRolesDo
+public enum ECampRolesDo : byte
 {
 	Die,
 	Disappear

@@ -1,4 +1,4 @@
-public enum EChannel
+public enum EChannel : byte
 {
 	World,
 	Guild,

@@ -1,4 +1,4 @@
-public enum EClientCommand
+public enum EClientCommand : byte
 {
 	C2GS_PlayerExData
 }

@@ -1,4 +1,4 @@
-public enum EColorcode
+public enum EColorcode : byte
 {
 	Beige,
 	Blue_green,

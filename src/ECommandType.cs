@@ -1,4 +1,4 @@
-public enum ECommandType
+public enum ECommandType : byte
 {
 	None,
 	Move,

@@ -1,4 +1,4 @@
-public enum EDialogueFlagIndex
+public enum EDialogueFlagIndex : byte
 {
 	AutkCity,
 	BattleWL

@@ -1,4 +1,4 @@
-public enum EFlagsIndex : ulong
+public enum EFlagsIndex : ushort
 {
-	FLAGS_2411
+	FLAGS_2411 = 2411
 }

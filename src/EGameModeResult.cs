@@ -1,4 +1,4 @@
-public enum EGameModeResult
+public enum EGameModeResult : byte
 {
 	ToLobby,
 	ToGame

@@ -1,4 +1,4 @@
-public enum EGuildChallengeResult
+public enum EGuildChallengeResult : byte
 {
 	Win,
 	Lose,

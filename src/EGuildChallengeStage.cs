@@ -1,4 +1,4 @@
-public enum EGuildChallengeStage
+public enum EGuildChallengeStage : byte
 {
 	EnterBattleScene,
 	NotPairing,

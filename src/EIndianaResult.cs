@@ -1,4 +1,4 @@
-public enum EIndianaResult
+public enum EIndianaResult : byte
 {
 	Success
 }

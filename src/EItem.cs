@@ -29,6 +29,7 @@ public enum EItem : byte
     /// 特殊武器
     /// </summary>
     SpecialWeapon = 14,
+    LegacyWeapon = SpecialWeapon,
     /// <summary>
     /// 战袍
     /// </summary>

@@ -1,4 +1,7 @@
-public enum EItemEffectKind
+/// <summary>
+/// Values of an item effect's kind (ushort); None is no effect.
+/// </summary>
+public static class EItemEffectKind
 {
-	None
+	public const ushort None = 0;
 }

@@ -1,4 +1,4 @@
-public enum EItemLimitFlag
+public enum EItemLimitFlag : byte
 {
 	Sale
 }

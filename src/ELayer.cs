@@ -1,6 +1,9 @@
-public enum ELayer
+/// <summary>
+/// Unity layers that taps are cast against.
+/// </summary>
+public enum ELayer : byte
 {
-	Role,
-	Guild,
-	Default
+	Default = Consts.Unity_Layer_Default,
+	Role = Consts.Unity_Layer_Role,
+	Guild = 16
 }

@@ -1,4 +1,4 @@
-public enum EMallBuyLimitType
+public enum EMallBuyLimitType : byte
 {
 	GUILD_LEVEL
 }

@@ -1,4 +1,4 @@
-public enum EMallOpenType
+public enum EMallOpenType : byte
 {
 	NONE
 }

@@ -1,4 +1,4 @@
-public enum EMallSaleType
+public enum EMallSaleType : byte
 {
 	PERMANENT,
 	DAY

@@ -1,4 +1,4 @@
-public enum EPhaseState
+public enum EPhaseState : byte
 {
 	None,
 	WaitForLink,

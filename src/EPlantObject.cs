@@ -1,4 +1,4 @@
-public enum EPlantObject
+public enum EPlantObject : byte
 {
 	None,
 	StartPoint,

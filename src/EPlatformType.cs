@@ -1,4 +1,4 @@
-public enum EPlatformType
+public enum EPlatformType : byte
 {
 	Android_Submittal,
 	Android,

@@ -1,4 +1,4 @@
-public enum EPowerGetState
+public enum EPowerGetState : byte
 {
 	NotGet,
 	WaitGet,

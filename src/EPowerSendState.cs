@@ -1,4 +1,4 @@
-public enum EPowerSendState
+public enum EPowerSendState : byte
 {
 	NotSend,
 	SendEnd

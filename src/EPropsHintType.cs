@@ -1,4 +1,4 @@
-public enum EPropsHintType
+public enum EPropsHintType : byte
 {
 	None,
 	LuckyBag,

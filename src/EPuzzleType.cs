@@ -1,4 +1,4 @@
-public enum EPuzzleType
+public enum EPuzzleType : byte
 {
 	Big,
 	Small

@@ -1,7 +1,7 @@
-public enum EQuality
+public enum EQuality : byte
 {
 	None,
 	Low,
-	High,
-	Medium
+	Medium,
+	High
 }

@@ -1,4 +1,4 @@
-public enum ERandomEventType
+public enum ERandomEventType : byte
 {
 	DailyLimited,
 	ChanceTrigger,

@@ -1,3 +1,3 @@
-public enum ERanking
+public enum ERanking : byte
 {
 }

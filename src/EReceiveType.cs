@@ -1,4 +1,4 @@
-public enum EReceiveType
+public enum EReceiveType : byte
 {
 	Once,
 	All

@@ -1,4 +1,4 @@
-public enum ERedDotInfo
+public enum ERedDotInfo : byte
 {
 	Zero,
 	MainUIWarrior,

@@ -1,4 +1,4 @@
-public enum ERenderKind
+public enum ERenderKind : byte
 {
 	None,
 	Main,

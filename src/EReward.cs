@@ -1,3 +1,6 @@
+/// <summary>
+/// Kind of a reward, read as a byte; Empty (also EReward_Min, None) is no reward.
+/// </summary>
 public enum EReward : byte
 {
 	Empty = 0,

@@ -1,4 +1,4 @@
-public enum ERewardParameter
+public enum ERewardParameter : byte
 {
 	Amount
 }

@@ -1,4 +1,4 @@
-public enum ERoleHitKind
+public enum ERoleHitKind : byte
 {
 	Heal,
 	BuckleBlood,

@@ -1,4 +1,4 @@
-public enum ERoleState
+public enum ERoleState : byte
 {
 	None,
 	Dead,

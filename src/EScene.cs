@@ -1,4 +1,4 @@
-public enum EScene
+public enum EScene : byte
 {
 	Zero,
 	ToPlayLogo,

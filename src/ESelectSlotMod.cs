@@ -1,4 +1,4 @@
-public enum ESelectSlotMod
+public enum ESelectSlotMod : byte
 {
 	Resident,
 	AutoSelect

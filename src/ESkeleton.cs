@@ -1,8 +1,11 @@
+/// <summary>
+/// Animator (skeleton) of a model, read as a byte; Animator_0000N is N.
+/// </summary>
 public enum ESkeleton : byte
 {
-	Big,
+	Big = 1,
 	Man,
-	Animator_00004,
 	Woman,
+	Animator_00004,
 	Animator_00005
 }

@@ -1,4 +1,4 @@
-public enum ESkillIndex
+public enum ESkillIndex : byte
 {
 	Common,
 	Special,

@@ -1,4 +1,4 @@
-public enum ESkillStatusSpec
+public enum ESkillStatusSpec : byte
 {
 	NormalHitEnemy,
 	Whirlwind

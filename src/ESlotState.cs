@@ -1,4 +1,4 @@
-public enum ESlotState
+public enum ESlotState : byte
 {
 	ImIn,
 	Lock,

@@ -1,4 +1,4 @@
-public enum ESpecHitFlag
+public enum ESpecHitFlag : byte
 {
 	AtkForceCrit,
 	RemoveDebuff,

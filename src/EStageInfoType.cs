@@ -1,4 +1,4 @@
-public enum EStageInfoType
+public enum EStageInfoType : byte
 {
 	Puzzle,
 	AreaInfo,

@@ -1,4 +1,4 @@
-public enum EStagePhase
+public enum EStagePhase : byte
 {
 	Now,
 	Next_Success,

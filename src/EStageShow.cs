@@ -1,4 +1,4 @@
-public enum EStageShow
+public enum EStageShow : byte
 {
 	Finished,
 	StageStartShow,

@@ -1,4 +1,4 @@
-public enum EStageState
+public enum EStageState : byte
 {
 	None,
 	Movie,

@@ -1,4 +1,4 @@
-public enum EStageTriggerFunctionFlag
+public enum EStageTriggerFunctionFlag : byte
 {
 	defaultEnable,
 	startPlay,

@@ -1,4 +1,4 @@
-public enum EStaticScene
+public enum EStaticScene : ushort
 {
 	Lobby,
 	City,

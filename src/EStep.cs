@@ -1,4 +1,4 @@
-public enum EStep
+public enum EStep : byte
 {
 	Non,
 	TransportInfo,

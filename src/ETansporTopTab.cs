@@ -1,4 +1,4 @@
-public enum ETansporTopTab
+public enum ETansporTopTab : byte
 {
 	CanAccept,
 	Tansporting,

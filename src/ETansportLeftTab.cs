@@ -1,4 +1,4 @@
-public enum ETansportLeftTab
+public enum ETansportLeftTab : byte
 {
 	Transport,
 	Robbery,

@@ -1,4 +1,4 @@
-public enum ETeamIndex
+public enum ETeamIndex : byte
 {
 	Stage,
 	AtkCity,

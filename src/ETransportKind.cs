@@ -1,3 +1,3 @@
-public enum ETransportKind
+public enum ETransportKind : byte
 {
 }

@@ -1,6 +1,9 @@
-public enum EUISell : byte
+/// <summary>
+/// Things sold through the interface, keyed by UISellData.Id (ushort).
+/// </summary>
+public enum EUISell : ushort
 {
-	None,
+	None = 0,
 	GashaponVip,
 	GashaponVip10,
 	GashaponVipAdjunct,

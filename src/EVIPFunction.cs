@@ -1,4 +1,4 @@
-public enum EVIPFunction
+public enum EVIPFunction : byte
 {
 	SkipForever
 }

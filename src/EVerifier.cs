@@ -1,4 +1,4 @@
-public enum EVerifier
+public enum EVerifier : byte
 {
 	None,
 	Client,

@@ -1,4 +1,4 @@
-public enum EWelfareType
+public enum EWelfareType : byte
 {
 	Discount,
 	Daily,

@@ -1,4 +1,4 @@
-public enum EWhereToGuild
+public enum EWhereToGuild : byte
 {
 	Non,
 	Main,

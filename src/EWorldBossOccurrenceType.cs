@@ -1,4 +1,4 @@
-public enum EWorldBossOccurrenceType
+public enum EWorldBossOccurrenceType : byte
 {
 	BossInWeekday,
 	BossInWeekend

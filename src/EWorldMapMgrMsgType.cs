@@ -1,4 +1,4 @@
-public enum EWorldMapMgrMsgType
+public enum EWorldMapMgrMsgType : byte
 {
 	RequestOpenUI,
 	DoneDisplayUI

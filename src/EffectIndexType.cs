@@ -1,6 +1,9 @@
-public enum EffectIndexType
+/// <summary>
+/// Owner ids (and sort orders) that screens give their frame effects in Effect.Play.
+/// </summary>
+public static class EffectIndexType
 {
-	RelationHeroFrame_RelationHero,
-	RelationHeroFrame_Call,
-	MyRoles_HeroFrame
+	public const byte RelationHeroFrame_RelationHero = 1;
+	public const byte RelationHeroFrame_Call = 2;
+	public const byte MyRoles_HeroFrame = 3;
 }

@@ -1,4 +1,4 @@
-public enum FlagIndex
+public enum FlagIndex : byte
 {
 	PinJiuMessage
 }

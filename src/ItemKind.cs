@@ -1,4 +1,2 @@
-public enum ItemKind
-{
-	LegacyWeapon
-}
+// Another name of EItem, the kind of an item.
+global using ItemKind = EItem;

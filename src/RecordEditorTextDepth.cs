@@ -1,4 +1,4 @@
-public enum RecordEditorTextDepth
+public enum RecordEditorTextDepth : byte
 {
 	TextDepth,
 	ShadowDepth

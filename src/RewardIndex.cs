@@ -1,4 +1,7 @@
+/// <summary>
+/// Index of a star reward; R3, the third, is 2.
+/// </summary>
 public enum RewardIndex : byte
 {
-	R3
+	R3 = 2
 }

@@ -1,4 +1,4 @@
-public enum TradeSearchType
+public enum TradeSearchType : byte
 {
 	None
 }

@@ -1,0 +1,4 @@
+public enum Activity : byte
+{
+	Sc_ChestComplete
+}

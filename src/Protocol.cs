@@ -1,0 +1,4 @@
+public enum Protocol : byte
+{
+	WELFARE_REQUEST
+}

@@ -1,0 +1,4 @@
+public enum WarriorID : ushort
+{
+	MaZhen
+}
