@@ -1,5 +1,8 @@
+/// <summary>
+/// Size of a puzzle piece, as StageData.m_StageTypeToBigorSmall: 1 small, 2 big.
+/// </summary>
 public enum EPuzzleType : byte
 {
-	Big,
-	Small
+	Small = 1,
+	Big = 2
 }

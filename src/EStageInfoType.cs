@@ -1,9 +1,12 @@
+/// <summary>
+/// What UIStageInfo shows; Puzzle and the two activities are also the team slots (ETeamIndex) 0 to 2.
+/// </summary>
 public enum EStageInfoType : byte
 {
 	Puzzle,
-	AreaInfo,
-	MergeInfo,
 	Activity_AtkCity,
 	Activity_BattleWL,
+	AreaInfo,
+	MergeInfo,
 	Arena_Lose
 }

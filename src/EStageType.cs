@@ -1,4 +1,7 @@
+/// <summary>
+/// Values of StageData.m_StageType; Puzzle is the quest stage (EStage.Quest).
+/// </summary>
 public enum EStageType : byte
 {
-	Puzzle
+	Puzzle = (byte)EStage.Quest
 }
