@@ -1,0 +1,8 @@
+public enum EAttackOrigin : byte
+{
+	Active,
+	Status,
+	Trigger,
+	CounterDamage,
+	Self
+}

@@ -1,0 +1,8 @@
+public enum EColorcode : byte
+{
+	Beige,
+	Blue_green,
+	Green,
+	Red,
+	Red2
+}

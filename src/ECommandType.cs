@@ -1,0 +1,6 @@
+public enum ECommandType : byte
+{
+	None,
+	Move,
+	Skill
+}

@@ -1,0 +1,6 @@
+public enum EGuildChallengeStage : byte
+{
+	EnterBattleScene,
+	NotPairing,
+	Invisible
+}

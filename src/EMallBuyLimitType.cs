@@ -1,0 +1,4 @@
+public enum EMallBuyLimitType : byte
+{
+	GUILD_LEVEL
+}

@@ -1,0 +1,7 @@
+public enum EPropsHintType : byte
+{
+	None,
+	LuckyBag,
+	Equip,
+	Item
+}

@@ -1,0 +1,8 @@
+public enum ERoleHitKind : byte
+{
+	Heal,
+	BuckleBlood,
+	BeSkillAttack,
+	Status,
+	StrikeBack
+}

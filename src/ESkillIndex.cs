@@ -1,0 +1,6 @@
+public enum ESkillIndex : byte
+{
+	Common,
+	Special,
+	Active1
+}

@@ -1,0 +1,6 @@
+public enum ETansportLeftTab : byte
+{
+	Transport,
+	Robbery,
+	NameList
+}
