@@ -8,7 +8,7 @@ using UnityEngine;
 /// and can be waited on through its coroutine. Coroutines started for an owner can be stopped
 /// together. A CoroutineEvent yielded inside one holds it until the event is triggered.
 /// </summary>
-public class CoroutineMgr : MonoBehaviour
+public class CoroutineMgr : MonoSingleton<CoroutineMgr>
 {
 	public enum CrNotifyKind
 	{
@@ -36,8 +36,8 @@ public class CoroutineMgr : MonoBehaviour
 		{
 			if (!running)
 				return;
-			if (coroutine != null && inst != null)
-				inst.StopCoroutine(coroutine);
+			if (coroutine != null && IsExist)
+				Inst.StopCoroutine(coroutine);
 			End(this, CrNotifyKind.Stopped);
 		}
 	}
@@ -65,22 +65,7 @@ public class CoroutineMgr : MonoBehaviour
 		}
 	}
 
-	private static CoroutineMgr inst;
 	private static List<CoroutineEx> runnings = new List<CoroutineEx>();
-
-	private static CoroutineMgr Inst
-	{
-		get
-		{
-			if (inst == null)
-			{
-				GameObject go = new GameObject("CoroutineMgr");
-				DontDestroyOnLoad(go);
-				inst = go.AddComponent<CoroutineMgr>();
-			}
-			return inst;
-		}
-	}
 
 	public static CoroutineEx StartCoroutineEx(IEnumerator routine, NotifyCallback callback = null, object owner = null)
 	{
@@ -92,6 +77,11 @@ public class CoroutineMgr : MonoBehaviour
 		runnings.Add(crex);
 		crex.coroutine = Inst.StartCoroutine(Run(crex));
 		return crex;
+	}
+
+	public IEnumerator LoadLevelAsync(string name)
+	{
+		yield return Application.LoadLevelAsync(name);
 	}
 
 	public static void StopAllCustomCoroutineEx(object owner)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -27,6 +28,19 @@ public class UIController : MonoBehaviourEx
 		get { return gameObject.activeSelf; }
 	}
 
+	/// <summary> Popups opened from this screen, opened again when it is shown again by the screen after it closing. </summary>
+	private List<UIs.UIInfo> popupRecords = new List<UIs.UIInfo>();
+
+	public void Popup_AddRecord<T>(params object[] paramList)
+	{
+		popupRecords.Add(new UIs.UIInfo(typeof(T).ToString(), paramList));
+	}
+
+	public void Popup_Clear()
+	{
+		popupRecords.Clear();
+	}
+
 	public virtual bool CanOpenUI(params object[] paramList)
 	{
 		return true;
@@ -46,6 +60,12 @@ public class UIController : MonoBehaviourEx
 			openTime = DateTime.Now;
 			gameObject.SetActive(true);
 			OnOpenUI(callByPrevius, paramList);
+			if (callByPrevius)
+			{
+				UIs.UIInfo[] records = popupRecords.ToArray();
+				for (int i = 0; i < records.Length; i++)
+					UIs.OpenUI(Type.GetType(records[i].name), records[i].paramList);
+			}
 		}
 		else if (OnCloseUI(paramList))
 		{
