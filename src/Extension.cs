@@ -271,6 +271,12 @@ public static class Extension
 		return item.color;
 	}
 
+	/// <summary> The first normal attack of a weapon kind: skill id equal to the kind's value. </summary>
+	public static ushort GetNormalAttackID(this EWeapon iWeapon)
+	{
+		return (ushort)iWeapon;
+	}
+
 	#endregion
 
 	#region Role states and statuses
@@ -348,6 +354,12 @@ public static class Extension
 	}
 
 	public static bool CanUseAllSkill(this BitSingleFlag iLimit)
+	{
+		return !iLimit[(int)EStatusLimitAction.Taunt];
+	}
+
+	/// <summary> A taunted unit does not move on its own: the taunt leads it. </summary>
+	public static bool CanMove(this BitSingleFlag iLimit)
 	{
 		return !iLimit[(int)EStatusLimitAction.Taunt];
 	}

@@ -66,10 +66,10 @@ public class GuildChallengeSingleton : Singleton<GuildChallengeSingleton>
 
 	public void ReceiveGuildChallengeData(Packet iPacket)
 	{
-		byte state = iPacket.Get<byte>();
-		m_BattleStartCounting = iPacket.Get<uint>();
-		m_BattleEndCounting = iPacket.Get<uint>();
-		m_MyGuildIndex = Mathf.Clamp(iPacket.Get<byte>(), 1, 2);
+		byte state = iPacket.Get<byte>(0);
+		m_BattleStartCounting = iPacket.Get<uint>(0);
+		m_BattleEndCounting = iPacket.Get<uint>(0);
+		m_MyGuildIndex = Mathf.Clamp(iPacket.Get<byte>(0), 1, 2);
 
 		GuildChallengeTotalData data = new GuildChallengeTotalData();
 		data.Init();
