@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -39,16 +40,16 @@ public static class Extension
 	}
 
 	/// <summary> Shows or hides the object; nothing happens when there is none. </summary>
-	public static void SetActive(GameObject iObj, bool iActive)
+	public static void SetActive(GameObject iObj, bool value)
 	{
 		if (iObj != null)
-			iObj.SetActive(iActive);
+			iObj.SetActive(value);
 	}
 
-	public static void SetActive(this Component iComponent, bool iActive)
+	public static void SetActive(this Component iComponent, bool value)
 	{
 		if (iComponent != null)
-			iComponent.gameObject.SetActive(iActive);
+			iComponent.gameObject.SetActive(value);
 	}
 
 	public static void LocalPostion(this GameObject iObj, Vector3 iPosition)
@@ -269,6 +270,49 @@ public static class Extension
 		if (!Singleton<Data>.Inst.itemData.TryGetValue((ushort)iEquips.WarriorBagData[(int)EEquipType.Weapon].Id, out item))
 			return default(EItemColor);
 		return item.color;
+	}
+
+	/// <summary>
+	/// The skills a role fights with, from its character's battle skills, at level 1.
+	/// </summary>
+	public static List<SkillSaveData> GetBattleSkills(Appearance iAppearance)
+	{
+		List<SkillSaveData> skills = new List<SkillSaveData>();
+		ushort[] ids = iAppearance.BattleSkills;
+		if (ids == null)
+			return skills;
+		for (int i = 0; i < ids.Length; i++)
+		{
+			if (ids[i] != 0)
+				skills.Add(new SkillSaveData(ids[i]));
+		}
+		return skills;
+	}
+
+	/// <summary>
+	/// A hero's skills at the levels saved for it, slot by slot. For the player's own heroes a
+	/// skill not yet learned (level 0) is left out; other heroes use it at level 1.
+	/// </summary>
+	public static List<SkillSaveData> GetBattleSkills(Appearance iAppearance, WarriorSaveData iSave, bool iIsSelf)
+	{
+		List<SkillSaveData> skills = new List<SkillSaveData>();
+		ushort[] ids = iAppearance.BattleSkills;
+		if (ids == null)
+			return skills;
+		for (int i = 0; i < ids.Length; i++)
+		{
+			if (ids[i] == 0)
+				continue;
+			ushort level = iSave.skillLv != null && i < iSave.skillLv.Length ? iSave.skillLv[i] : (ushort)0;
+			if (level == 0)
+			{
+				if (iIsSelf)
+					continue;
+				level = 1;
+			}
+			skills.Add(new SkillSaveData(ids[i], level));
+		}
+		return skills;
 	}
 
 	/// <summary> The first normal attack of a weapon kind: skill id equal to the kind's value. </summary>
