@@ -41,7 +41,7 @@ public class ClearSight : MonoBehaviour
 			if (targets[i] == null)
 				continue;
 			Vector3 direction = targets[i].position - eye;
-			RaycastHit[] hits = Physics.RaycastAll(new Ray(eye, direction.normalized), direction.magnitude, ~0);
+			RaycastHit[] hits = Physics.RaycastAll(new Ray(eye, direction.normalized), direction.magnitude);
 			for (int j = 0; j < hits.Length; j++)
 			{
 				if (hits[j].transform.IsChildOf(targets[i]))

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -7,7 +6,7 @@ using UnityEngine;
 /// shows it and hands it the open parameters, closing asks the screen first (OnCloseUI) and hides
 /// it only when the screen agrees.
 /// </summary>
-public class UIController : MonoBehaviourEx
+public partial class UIController : MonoBehaviourEx
 {
 	/// <summary> Opening this screen hides the one before it, which closing it shows again. </summary>
 	public bool havePrevious;
@@ -26,19 +25,6 @@ public class UIController : MonoBehaviourEx
 	public bool isVisible
 	{
 		get { return gameObject.activeSelf; }
-	}
-
-	/// <summary> Popups opened from this screen, opened again when it is shown again by the screen after it closing. </summary>
-	private List<UIs.UIInfo> popupRecords = new List<UIs.UIInfo>();
-
-	public void Popup_AddRecord<T>(params object[] paramList)
-	{
-		popupRecords.Add(new UIs.UIInfo(typeof(T).ToString(), paramList));
-	}
-
-	public void Popup_Clear()
-	{
-		popupRecords.Clear();
 	}
 
 	public virtual bool CanOpenUI(params object[] paramList)
@@ -61,17 +47,16 @@ public class UIController : MonoBehaviourEx
 			gameObject.SetActive(true);
 			OnOpenUI(callByPrevius, paramList);
 			if (callByPrevius)
-			{
-				UIs.UIInfo[] records = popupRecords.ToArray();
-				for (int i = 0; i < records.Length; i++)
-					UIs.OpenUI(Type.GetType(records[i].name), records[i].paramList);
-			}
+				OpenPopupRecords();
 		}
 		else if (OnCloseUI(paramList))
 		{
 			gameObject.SetActive(false);
 		}
 	}
+
+	/// <summary> Opens again the popups recorded on this screen (UIController.2.cs). </summary>
+	partial void OpenPopupRecords();
 
 	protected virtual void OnLoadComplete()
 	{
