@@ -240,13 +240,29 @@ public static class Extension
 	}
 
 	/// <summary>
-	/// An attribute effect is a rate when the attribute it raises or lowers is; effects above 100
-	/// lower the attribute of their value less 100.
+	/// An attribute effect is a rate when FightFormula reads it as one: the percent bonuses to
+	/// health, outer and inner attack (7, 10, 12) and the effects on the rate attributes (13, 14,
+	/// 16 to 20). Effects above 100 lower the attribute of their value less 100.
 	/// </summary>
 	public static bool IsShowRate(this EAttributeEffect iEffect)
 	{
-		int attribute = (byte)iEffect > 100 ? (byte)iEffect - 100 : (byte)iEffect;
-		return attribute > 0 && IsShowRate((EAdvAttribute)(attribute - 1));
+		int effect = (byte)iEffect > 100 ? (byte)iEffect - 100 : (byte)iEffect;
+		switch (effect)
+		{
+		case 7:
+		case 10:
+		case 12:
+		case 13:
+		case 14:
+		case 16:
+		case 17:
+		case 18:
+		case 19:
+		case 20:
+			return true;
+		default:
+			return false;
+		}
 	}
 
 	/// <summary> The attribute's name. </summary>
