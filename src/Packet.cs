@@ -621,6 +621,14 @@ public class Packet
     }
 
     /// <summary>
+    /// Get(T) from a fresh value: an empty string, a new instance of a class, or T's default.
+    /// </summary>
+    public T Get<T>()
+    {
+        return Get((T)(typeof(T) == typeof(string) ? string.Empty : (object)default(T) ?? Activator.CreateInstance<T>()));
+    }
+
+    /// <summary>
     /// Invalid ranges are ignored without writing anything, so callers get no error.
     /// </summary>
     public void Add(byte[] value, int index, int length)

@@ -39,7 +39,7 @@ public class ProtocolErrorCodeManager : Singleton<ProtocolErrorCodeManager>
     /// Unknown codes return the fixed "not recorded" text instead of throwing. The caller always
     /// gets a string to show.
     /// </summary>
-    public string Get_ErrorMsg(int iDicIndex1, int iDicIndex2, int iDicIndex3, int iDicIndex4, int iDicIndex5)
+    public string Get_ErrorMsg(int iDicIndex1, int iDicIndex2, int iDicIndex3, int iDicIndex4 = 0, int iDicIndex5 = 0)
     {
         string iConvertedKey = Get_ConvertedKey(iDicIndex1, iDicIndex2, iDicIndex3, iDicIndex4, iDicIndex5);
         if (ErrorCode_TextDic.ContainsKey(iConvertedKey) == false)
