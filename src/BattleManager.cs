@@ -449,7 +449,7 @@ public abstract class BattleManager
     #region 抽象方法
     public abstract void LoadStageFinish();
     public abstract void PlayAnimationFinish();
-    public abstract void LeaveStage(bool bSuccess);
+    public abstract void LeaveStage(bool bSuccess = false);
     public abstract void InputRoleAction(RoleAction iAction);
     #endregion
     #region 静态：访问器

@@ -1296,7 +1296,7 @@ public class Effect: MonoBehaviourEx
 	/// Returns the particle GameObjects of every playing effect whose ownerId appears in the list.
 	/// Entries with ownerId 0 match a 0 in the list.
 	/// </summary>
-	public static UnityEngine.GameObject[] GetEffectsByOwnerId(uint[] onwerIdAy)
+	public static UnityEngine.GameObject[] GetEffectsByOwnerId(params uint[] onwerIdAy)
 	{
 		List<UnityEngine.GameObject> gosList = new List<UnityEngine.GameObject>();
 		for(int i = 0; i < effManager.playingEffects.Count; i++) 

@@ -385,7 +385,7 @@ public class MTenshaDanData : Singleton<MTenshaDanData>
 
         ClientSocket.Send((byte)ECmdGroup.Cmd_Fandan, (byte)ECmd_Fandan.FanDanInfo, true, true);
     }
-    public void GetDanTip(bool iFirst)
+    public void GetDanTip(bool iFirst = false)
     {
 
         UIMain tMain = UIs.GetUI<UIMain>();

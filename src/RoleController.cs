@@ -419,7 +419,7 @@ public class RoleController : BaseRoleController, ICanIndex, ResourceManagement.
         }
     }
 
-    public void TeleportToPosition(Vector3 targetPosition, EObjectTeleport kind)
+    public void TeleportToPosition(Vector3 targetPosition, EObjectTeleport kind = EObjectTeleport.None)
     {
         if (UIDebug.battleLog)
             D.LogWarning("Role [" + roleId + "] Teleport [" + targetPosition + "] " + Time.time);

@@ -1619,7 +1619,7 @@ public class Stage : Singleton<Stage>
     }
 
     // 角色出現
-    public void RoleAppear(EObject kind, Appearance appearance, Vector3 position, Quaternion rotation, bool showApproach, bool showImmediate,bool isStatic =false,List<SkillSaveData> skills = null, List<ushort> status = null)
+    public void RoleAppear(EObject kind, Appearance appearance, Vector3 position, Quaternion rotation, bool showApproach = false, bool showImmediate = false,bool isStatic =false,List<SkillSaveData> skills = null, List<ushort> status = null)
     {
         try
         {
@@ -2856,7 +2856,7 @@ if(roles.ContainsKey(Singleton<Role>.Inst.roleId) && !roles[Singleton<Role>.Inst
         return true;
     }
 
-    public bool CheckPosOnesCanStand(Vector3 iPosToBuild, float iRadius,Vector3 iStandardPos , bool iIgnoreRole, bool iOrigenPosCheck = false)
+    public bool CheckPosOnesCanStand(Vector3 iPosToBuild, float iRadius,Vector3 iStandardPos , bool iIgnoreRole = true, bool iOrigenPosCheck = false)
     {
         iRadius *= 1.5f;
         if (!iOrigenPosCheck)

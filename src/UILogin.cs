@@ -657,7 +657,7 @@ public class UILogin : UIController{
 	/// then fade the UI in over 1.5s. The middle wait is iTime+(3-iTime), which is always 3s, so an
 	/// iTime above 3 has the UI fade in before the background fade ends.
 	/// </summary>
-	public IEnumerator PlayWhiteBG(float iTime)  
+	public IEnumerator PlayWhiteBG(float iTime = 3f)  
 	{
         m_TWLoginBtn.isEnabled = true;
 		if(!m_IsPlayWhiteBG)

@@ -753,7 +753,7 @@ public class UIMain : UIController
     /// 切換介面 - 顯示/隱藏城市、人物
     /// </summary>
     /// <param name="iShow"></param>
-    public void HideScenes(bool iShow)
+    public void HideScenes(bool iShow = false)
     {
         if (Main.state == EScene.Lobby)
         {

@@ -58,7 +58,7 @@ public class UISkillFrame : MonoBehaviour {
     /// The icon is looked up only for a non-zero ID, so an empty slot keeps its old sprite name
     /// while hidden; a non-zero ID missing from the skill table throws here.
     /// </summary>
-    public void SetSkillBtn(ushort iID, bool iIsLock, bool iIsCD, byte iChooseBox = 0, int iSkillIndex = 0) {
+    public void SetSkillBtn(ushort iID, bool iIsLock = false, bool iIsCD = false, byte iChooseBox = 0, int iSkillIndex = 0) {
         if (iID != 0) {
             Dictionary<ushort, SkillData> iSkillData = Singleton<Data>.Inst.m_SkillData;
             m_Sprite_Skill.spriteName = "" + iSkillData[iID].icon;
