@@ -130,7 +130,7 @@ public partial class ProtocolController
         }
         // The score screen is opened before the reward data is handed over, so the rewards are set
         // on the eye-sight screen once the score screen already exists.
-        UIs.OpenUI<UIScores_Activities>(new object[5]{ (object) EActivityType.HeroEatHamburger, (object) UIs.GetUI<UIEyeSight>().m_Score.ToString(), (object) UIs.GetUI<UIEyeSight>().m_HistoryScore.ToString(), (object) new UIScores_Activities.GetRewardCallBack(UIs.GetUI<UIEyeSight>().ShowReward), (object) str, (object) num2 });
+        UIs.OpenUI<UIScores_Activities>(new object[6]{ (object) EActivityType.HeroEatHamburger, (object) UIs.GetUI<UIEyeSight>().m_Score.ToString(), (object) UIs.GetUI<UIEyeSight>().m_HistoryScore.ToString(), (object) new UIScores_Activities.GetRewardCallBack(UIs.GetUI<UIEyeSight>().ShowReward), (object) str, (object) num2 });
         UIs.GetUI<UIEyeSight>().GetRewardData(data);
         break;
       case 2:
@@ -893,7 +893,7 @@ public partial class ProtocolController
       // The best score shown is the larger of the stored best and this round's score, so a new
       // record appears before the server data is refreshed; both are widened to long so the
       // comparison cannot overflow or mix signedness.
-      UIs.OpenUI<UIScores_Activities>(new object[5]{ (object) EActivityType.PinJiu, (object) UIs.GetUI<UIActivity_Pinjiu>().m_ClassPinjiuGame.m_Score.ToString(), (object) System.Math.Max((long) UIActivity_Pinjiu.m_Data.m_MaxHeightScore, (long) UIs.GetUI<UIActivity_Pinjiu>().m_ClassPinjiuGame.m_Score).ToString(), (object) new UIScores_Activities.GetRewardCallBack(UIs.GetUI<UIActivity_Pinjiu>().GetReward), (object) empty, (object) num1 });
+      UIs.OpenUI<UIScores_Activities>(new object[6]{ (object) EActivityType.PinJiu, (object) UIs.GetUI<UIActivity_Pinjiu>().m_ClassPinjiuGame.m_Score.ToString(), (object) System.Math.Max((long) UIActivity_Pinjiu.m_Data.m_MaxHeightScore, (long) UIs.GetUI<UIActivity_Pinjiu>().m_ClassPinjiuGame.m_Score).ToString(), (object) new UIScores_Activities.GetRewardCallBack(UIs.GetUI<UIActivity_Pinjiu>().GetReward), (object) empty, (object) num1 });
     }
   }
 

@@ -58,7 +58,7 @@ public class MBtnFriend : MonoBehaviour {
 
 		HeroData m_Data = null;
 
-		if( Singleton<Data>.Inst.m_HeroData.TryGetValue( (uint)FriendID, out m_Data ) ) {
+		if( Singleton<Data>.Inst.m_HeroData.TryGetValue( FriendID, out m_Data ) ) {
 			m_Icon.spriteName = m_Data.IconIndex.ToString();
 		} else {
 			D.Log( "HeroData" + FriendID + "Error!!" );

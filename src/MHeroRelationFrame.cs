@@ -125,7 +125,7 @@ public class MHeroRelationFrame : MonoBehaviour
 
             byte HeroID = iHeroRelation.HeroIDs[i];
             m_LabelHeroName[i].text = Text.Get( Singleton< Data >.Inst.m_HeroData[HeroID].NameStrIndex );
-            m_UIHeroFrame[i].SetRelationHeroPic( HeroID, needColor: true , isOff: false );
+            m_UIHeroFrame[i].SetRelationHeroPic( HeroID, true , false );
             m_UIHeroFrame[i].gameObject.name = string.Format("{0}{1}", Relation_HeroFrame_Prefix, iHeroRelation.HeroIDs[i] );
         } // For
     }
@@ -212,7 +212,7 @@ public class MHeroRelationFrame : MonoBehaviour
         // HeroInquire fills the index and kind through ref, and the switch call needs both.
         UIs.GetUI<UIRoleMoreInfo>().m_UIOverviewInfo.HeroInquire( _ClickedHeroID, ref InformationHeroIndex, ref InformationHeroKind );
 
-        UIs.GetUI<UIRoleMoreInfo>().m_UIMoreInfo.SwitchingDesignationWarrior( isSwitching: true, roleMoreInfo: ERoleMoreInfo.UIMoreInfo, heroID: _ClickedHeroID, WarriorIndex: InformationHeroIndex, WarriorKind: InformationHeroKind );
+        UIs.GetUI<UIRoleMoreInfo>().m_UIMoreInfo.SwitchingDesignationWarrior( true, ERoleMoreInfo.UIMoreInfo, _ClickedHeroID, InformationHeroIndex, InformationHeroKind );
     }
     #endregion
 

@@ -204,8 +204,8 @@ public partial class ProtocolController
 		}
 		
 		//----- 獲得公會建設情報
-		Singleton<Role>.Inst.Send_20_060((ushort)eEventID.GUILD_BUILD);
-		Singleton<Role>.Inst.Send_20_060((ushort)eEventID.GUILD_CONTINUE);
+		Singleton<Role>.Inst.Send_20_060((byte)eEventID.GUILD_BUILD);
+		Singleton<Role>.Inst.Send_20_060((byte)eEventID.GUILD_CONTINUE);
 
 //      公會建設次數更新
 		UISociety UISociety = UIs.GetUI<UISociety>();
@@ -471,8 +471,8 @@ public partial class ProtocolController
 			Singleton<SDKFunction>.Inst.SendEvent("Login","Login",JsonConvert.SerializeObject(new LogData(Singleton<Role>.Inst.loginAccount, Singleton<Role>.Inst.serverDateTime.ToString()))); 
 
 			//----- 獲得公會建設情報
-			Singleton<Role>.Inst.Send_20_060((ushort)eEventID.GUILD_BUILD);
-			Singleton<Role>.Inst.Send_20_060((ushort)eEventID.GUILD_CONTINUE);
+			Singleton<Role>.Inst.Send_20_060((byte)eEventID.GUILD_BUILD);
+			Singleton<Role>.Inst.Send_20_060((byte)eEventID.GUILD_CONTINUE);
 
 			Singleton<Twenty>.Inst.SendSteelTodayScore();
 

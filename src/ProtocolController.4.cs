@@ -539,8 +539,8 @@ public partial class ProtocolController
                     sophisticatedUI.m_ScratchNo = packet.Get<ushort>();
                     // Button 0 is hidden and button 2 shown, switching the panel from its
                     // first-open state into the refined state.
-                    sophisticatedUI.m_BtnSophisticated[0].SetActive(value: false);
-                    sophisticatedUI.m_BtnSophisticated[2].SetActive(value: true);
+                    sophisticatedUI.m_BtnSophisticated[0].SetActive(false);
+                    sophisticatedUI.m_BtnSophisticated[2].SetActive(true);
                     sophisticatedUI.m_IsFirstOpening = false;
                     byte count = packet.Get<byte>();
                     // Only the last bag data is stored on the warrior. When count is 1 the base
@@ -675,7 +675,7 @@ public partial class ProtocolController
         Effect.Play(5128, false, 5, UIs.GetUI<UIRoleMoreInfo>().m_UIEquipmentInfo.m_BackgroundProperties.parent);
         // Wait 1.5 seconds so the particle can play before the upgrade state is reset.
         yield return new WaitForSeconds(1.5f);
-        UIs.GetUI<UIRoleMoreInfo>().m_UIEquipmentInfo.ResetUpgradeEquip(state: false);
+        UIs.GetUI<UIRoleMoreInfo>().m_UIEquipmentInfo.ResetUpgradeEquip(false);
     }
 
     public void Protocol_006_065(Packet packet)
@@ -695,8 +695,8 @@ public partial class ProtocolController
                     sophisticatedUI.m_IsFirstOpening = true;
                     WarriorBagData bagData = packet.Get<WarriorBagData>();
                     Singleton<Warrior>.Inst.SetWarriorBag(warriorId, slot - 1, bagData);
-                    sophisticatedUI.m_BtnSophisticated[0].SetActive(value: true);
-                    sophisticatedUI.m_BtnSophisticated[2].SetActive(value: false);
+                    sophisticatedUI.m_BtnSophisticated[0].SetActive(true);
+                    sophisticatedUI.m_BtnSophisticated[2].SetActive(false);
                     sophisticatedUI.m_Consume = 0;
                     sophisticatedUI.m_SophisticatedNumber = 0;
                     sophisticatedUI.m_EffectIdx = bagData.EffectIdx;
