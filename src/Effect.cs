@@ -745,7 +745,7 @@ public class Effect: MonoBehaviourEx
 			));
 	}
 	
-	public static void Play(ushort particleId, bool loop, int layer, UnityEngine.Vector3 position, UnityEngine.Vector3 rotation, float scale = 1f, float speed = 1f, float lifeTime = 0f, float startDelay = 0f, EndCallback callback = null, uint ownerId = 0)
+	public static void Play(ushort particleId, bool loop, int layer, UnityEngine.Vector3 position, UnityEngine.Vector3 rotation = default(UnityEngine.Vector3), float scale = 1f, float speed = 1f, float lifeTime = 0f, float startDelay = 0f, EndCallback callback = null, uint ownerId = 0)
 	{
 		CoroutineMgr.StartCoroutineEx(Play(
 			particleId,
@@ -768,7 +768,7 @@ public class Effect: MonoBehaviourEx
 			));
 	}
 
-	public static void Play(ushort particleId, bool loop, UnityEngine.Transform parent, UnityEngine.Vector3 position, UnityEngine.Vector3 rotation, float scale = 1f, float speed = 1f, float lifeTime = 0f, float startDelay = 0f, EndCallback callback = null, uint ownerId = 0)
+	public static void Play(ushort particleId, bool loop, UnityEngine.Transform parent, UnityEngine.Vector3 position = default(UnityEngine.Vector3), UnityEngine.Vector3 rotation = default(UnityEngine.Vector3), float scale = 1f, float speed = 1f, float lifeTime = 0f, float startDelay = 0f, EndCallback callback = null, uint ownerId = 0)
 	{
 		CoroutineMgr.StartCoroutineEx(Play(
 			particleId,

@@ -797,6 +797,11 @@ public static class Function
         return string.Format("{0:D2}：{1:D2}：{2:D2}", hours, minutes, seconds);
     }
 
+    public static string ToTimeString(this int seconds)
+    {
+        return TimeSpan.FromSeconds(seconds).ToTimeString();
+    }
+
 
     //針對formula0X_XX中vlaue表儲存的formula id, 配置該def中需要的參數算出value,
     //pramsList中A的填法是: 公式中變動性的參數如formula1_14的星級,formula3_24中的等級、formula5_4中的次數

@@ -16,7 +16,7 @@ public static class MallUtil
         }
         else
         {
-            switch (iData.itemTag)
+            switch ((ushort)iData.itemTag)
             {
                 case (ushort)EMallItemTag.LIMITED_TIME:
                     _iTagSpriteName = "ICON_064A";

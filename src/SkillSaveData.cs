@@ -420,7 +420,7 @@ public struct SkillSaveData
         int statusPara = iPara % 10;
         if (0 <= statusIndex && 3 >= statusIndex)
         {
-            Status status = StatusFactory.Get(this.m_SkillData.statusAdds[statusIndex].statusID, (int)this.Level, true);
+            Status status = StatusFactory.Get(this.m_SkillData.statusAdds[statusIndex].statusID, this.Level, true);
             return status.GetDescriptionPara(statusPara);
         }
         return string.Empty;

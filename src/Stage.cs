@@ -137,7 +137,7 @@ public class Stage : Singleton<Stage>
     public Vector3 StartPointRotation;
 
     public Dictionary<ushort, PlantObjectController> plantObjects = new Dictionary<ushort, PlantObjectController>();
-    public Dictionary<ushort, Dictionary<EPlantObject, List<PlantObjectController>>> plantObjectSearchTable = new Dictionary<ushort, Dictionary<EPlantObject, List<PlantObjectController>>>();
+    public Dictionary<int, Dictionary<EPlantObject, List<PlantObjectController>>> plantObjectSearchTable = new Dictionary<int, Dictionary<EPlantObject, List<PlantObjectController>>>();
     public Dictionary<uint, SkillController> skillObjects = new Dictionary<uint, SkillController>();
 
     private uint lastCreateRoleId = uint.MaxValue;
@@ -1994,7 +1994,7 @@ public class Stage : Singleton<Stage>
     private float GetHeightByRaycastFromUp(Vector3 oriPosition, float radius, Vector3 dir)
     {
         RaycastHit hit = new RaycastHit();
-        if (Physics.Raycast(oriPosition + dir * radius + Vector3.up * 1000.0f, Vector3.down, out hit, Mathf.Infinity, Function.GetLayerMask(false, (int)LayerMask.Floor)))
+        if (Physics.Raycast(oriPosition + dir * radius + Vector3.up * 1000.0f, Vector3.down, out hit, Mathf.Infinity, Function.GetLayerMask(false, (int)Consts.Unity_Layer_Floor)))
         {
             return hit.point.y;
         }
@@ -2008,7 +2008,7 @@ public class Stage : Singleton<Stage>
     {
         RaycastHit hit = new RaycastHit();
 
-        if (Physics.Raycast(oriPosition + Vector3.up * 1000.0f, Vector3.down, out hit, Mathf.Infinity, Function.GetLayerMask(false, (int)LayerMask.Floor)))
+        if (Physics.Raycast(oriPosition + Vector3.up * 1000.0f, Vector3.down, out hit, Mathf.Infinity, Function.GetLayerMask(false, (int)Consts.Unity_Layer_Floor)))
         {
             return new Vector3(oriPosition.x, hit.point.y + 0.1f, oriPosition.z);
         }
