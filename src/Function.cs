@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using UnityEngine;
 
@@ -800,6 +799,13 @@ public static class Function
     public static string ToTimeString(this int seconds)
     {
         return TimeSpan.FromSeconds(seconds).ToTimeString();
+    }
+
+    public static string Reverse(this string iText)
+    {
+        char[] tChar = iText.ToCharArray();
+        Array.Reverse(tChar);
+        return new string(tChar);
     }
 
 

@@ -405,7 +405,7 @@ public class MNewRoleManager : MonoBehaviour
 		}
 	}
 	//Set Callback
-	public void SetFashion(CheckCallback iFashion, object[] iObject = null)
+	public void SetFashion(CheckCallback iFashion, params object[] iObject)
 	{
 		m_Callback = iFashion;
 		m_FashionData = iObject;

@@ -297,7 +297,7 @@ public partial class ProtocolController
         {
             // Error text comes from a table keyed by main protocol 6, sub protocol 51 and the
             // error code.
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 51u, errorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 51, errorCode);
             UIs.AddCenterMessage(content);
             UIIndiana indianaUI = UIs.GetUI<UIIndiana>();
             // On failure the selected index is passed as 0, because no index field follows an
@@ -317,7 +317,7 @@ public partial class ProtocolController
         byte iErrorCode = iPacket.Get<byte>();
         if (iErrorCode != 1)
         {
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 52u, iErrorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 52, iErrorCode);
             UIs.AddCenterMessage(content);
         }
         // This is called on both success and failure, so the UI receives the error code and the
@@ -331,7 +331,7 @@ public partial class ProtocolController
         if (errorCode != 1)
         {
             D.Log("Error. Error Code : " + errorCode);
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 53u, errorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 53, errorCode);
             UIs.AddCenterMessage(content);
         }
         UIs.GetUI<UIIndiana>().m_SelectFriendOrFoeUI.ReceiveProtocol_PlayerDataPacket(errorCode, iPacket);
@@ -343,7 +343,7 @@ public partial class ProtocolController
         if (errorCode != 1)
         {
             D.Log("Error. Error Code : " + errorCode);
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 54u, errorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 54, errorCode);
             UIs.AddCenterMessage(content);
         }
         UIIndianaSingleRunReward rewardUI = UIs.GetUI<UIIndianaSingleRunReward>();
@@ -355,7 +355,7 @@ public partial class ProtocolController
         byte iErrorCode = iPacket.Get<byte>();
         if (iErrorCode != 1)
         {
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 55u, iErrorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 55, iErrorCode);
             UIs.AddCenterMessage(content);
         }
         UIIndiana indianaUI = UIs.GetUI<UIIndiana>();
@@ -368,7 +368,7 @@ public partial class ProtocolController
         if (errorCode != 1)
         {
             D.Log("Error. Error Code : " + errorCode);
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 56u, errorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 56, errorCode);
             UIs.AddCenterMessage(content);
         }
         UIs.GetUI<UIIndiana>().m_SelectFriendOrFoeUI.ReceiveProtocol_PlayerDataPacket(errorCode, iPacket);
@@ -379,7 +379,7 @@ public partial class ProtocolController
         byte errorCode = iPacket.Get<byte>();
         if (errorCode != 1)
         {
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 57u, errorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 57, errorCode);
             UIs.AddCenterMessage(content);
             UIIndiana indianaUI = UIs.GetUI<UIIndiana>();
             indianaUI.m_SelectFriendOrFoeUI.ReceiveProtocol_FindTreasureResult(errorCode, 0, iPacket);
@@ -434,7 +434,7 @@ public partial class ProtocolController
         if (errorCode != 1)
         {
             D.Log("Error. Error Code : " + errorCode);
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 59u, errorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 59, errorCode);
             UIs.AddCenterMessage(content);
         }
         // If the stage has already ended, the reward UI shows the result now. Otherwise the result

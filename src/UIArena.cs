@@ -564,7 +564,7 @@ public class UIArena : UIController
             if (Singleton<Role>.Inst.CheckPrice(ECurrency.Money, value) == false)
                 return;
 
-            Singleton<Mall>.Inst.Send_UIConsume(EUISell.ArenaSilverReset, 1, 0, m_BuyParams);
+            Singleton<Mall>.Inst.Send_UIConsume(EUISell.ArenaSilverReset, 1, 0, new UIConsumerParams[] { m_BuyParams });
         }
 
         D.Log("換一批");
@@ -704,7 +704,7 @@ public class UIArena : UIController
                 if (Singleton<Role>.Inst.CheckPrice(ECurrency.Cash, value) == false)
                     return;
 
-                Singleton<Mall>.Inst.Send_UIConsume(EUISell.ArenaResetCDTime, 1, 0, m_BuyParams);
+                Singleton<Mall>.Inst.Send_UIConsume(EUISell.ArenaResetCDTime, 1, 0, new UIConsumerParams[] { m_BuyParams });
                 D.Log("購買挑戰CD確定");
                 break;
 

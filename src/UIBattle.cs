@@ -1079,9 +1079,9 @@ public class UIBattle : UIController
     {
         // player is read without a null check. This only runs while m_CheckScroll is true, which
         // is after a scroll was used with a player present.
-        for (int i = 0; i < Singleton<Stage>.Inst.player.status.Length; i++)
+        foreach (ushort tStatus in Singleton<Stage>.Inst.player.status)
         {
-            if (Singleton<Stage>.Inst.player.status[i] == m_PlayID)
+            if (tStatus == m_PlayID)
             {
                 return;
             }

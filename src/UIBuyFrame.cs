@@ -182,7 +182,7 @@ public class UIBuyFrame : UIController
             index = Singleton<Mall>.Inst.m_PVPItemData.FindIndex(Item => Item.id == m_MallData.id) + 1;
 
         // The total goes out as an int, so a uint total above int.MaxValue arrives negative.
-        Singleton<Mall>.Inst.Send_BuyItem(m_MallData.id, m_BuyNum, (int)m_MallData.costType, (int)(m_BuyNum * m_ItemPrice), index);
+        Singleton<Mall>.Inst.Send_BuyItem(m_MallData.id, m_BuyNum, (int)m_MallData.costType, (uint)(m_BuyNum * m_ItemPrice), index);
 		UIs.CloseUI<UIBuyFrame>();
 	}
 

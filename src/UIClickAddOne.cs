@@ -208,7 +208,7 @@ public class UIClickAddOne : UIController
         {
             UIs.OpenUI<UIDialog>((ushort)30024, 0u, new UIDialog.UIDialogCallback(DialogCallBack), false);
         }
-        else if (Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, (ulong)EFlagsIndex.FLAGS_2411) == false)
+        else if (Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, (int)EFlagsIndex.FLAGS_2411) == false)
         {
             UIs.OpenUI<UIStar_Activities>(EActivityType.ClickAddOne, new UIStar_Activities.UIStarCallBack(UIActivitiesCallback));
         }
@@ -276,7 +276,7 @@ public class UIClickAddOne : UIController
         Packet packet = new Packet();
         packet.Add((byte)2);
         ClientSocket.Send((byte)msg_define.MsgMain.MINIGAME_MSG, (byte)msg_define.MsgSub.MINIGAME_ACTIVEINST_PARTINSTR_QUERY, packet, true, true);
-        if (Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, (ulong)EFlagsIndex.FLAGS_2411) == false)
+        if (Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, (int)EFlagsIndex.FLAGS_2411) == false)
         {
             UIs.OpenUI<UIStar_Activities>(EActivityType.ClickAddOne, new UIStar_Activities.UIStarCallBack(UIActivitiesCallback));
         }

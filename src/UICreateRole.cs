@@ -414,15 +414,15 @@ public class UICreateRole : UIController
         {
             uint _InstanceID = (uint)m_Man.m_ArrID[1];
             //play
-            Effect.Play(Convert.ToUInt16(m_Man.m_ArrID[1]), true, 13, m_Man3DModel, Vector3.zero, Vector3.zero, 1f, 1, 0, 0, onEffectEnd: null, InsID: _InstanceID);
+            Effect.Play(Convert.ToUInt16(m_Man.m_ArrID[1]), true, 13, m_Man3DModel, Vector3.zero, Vector3.zero, 1f, 1, 0, 0, null, _InstanceID);
             _InstanceID = (uint)m_Women.m_ArrID[1];
-            Effect.Play(Convert.ToUInt16(m_Women.m_ArrID[1]), true, 0, m_Women3DModel, Vector3.zero, Vector3.zero, 1f, 1, 0, 0, onEffectEnd: null, InsID: _InstanceID);
+            Effect.Play(Convert.ToUInt16(m_Women.m_ArrID[1]), true, 0, m_Women3DModel, Vector3.zero, Vector3.zero, 1f, 1, 0, 0, null, _InstanceID);
 
             //GlobalEffect
             _InstanceID = (uint)m_Man.m_ArrID[3];
-            Effect.Play(Convert.ToUInt16(m_Man.m_ArrID[3]), true, 0, m_Man3DModel, Vector3.zero, Vector3.zero, 1f, 1, 0, 0, onEffectEnd: null, InsID: _InstanceID);
+            Effect.Play(Convert.ToUInt16(m_Man.m_ArrID[3]), true, 0, m_Man3DModel, Vector3.zero, Vector3.zero, 1f, 1, 0, 0, null, _InstanceID);
             _InstanceID = (uint)m_Women.m_ArrID[3];
-            Effect.Play(Convert.ToUInt16(m_Women.m_ArrID[3]), true, 0, m_Women3DModel, Vector3.zero, Vector3.zero, 1f, 1, 0, 0, onEffectEnd: null, InsID: _InstanceID);
+            Effect.Play(Convert.ToUInt16(m_Women.m_ArrID[3]), true, 0, m_Women3DModel, Vector3.zero, Vector3.zero, 1f, 1, 0, 0, null, _InstanceID);
         }
         else
         {
@@ -456,7 +456,7 @@ public class UICreateRole : UIController
             EffectsProcessing(_Gender.m_ArrID[1], 0);
 
             uint _InstanceID = (uint)_Gender.m_ArrID[2];
-            Effect.Play(Convert.ToUInt16(_Gender.m_ArrID[2]), false, 13, _Transform, Vector3.zero, Vector3.zero, 1f, 1, 0, 0, onEffectEnd: null, InsID: _InstanceID);
+            Effect.Play(Convert.ToUInt16(_Gender.m_ArrID[2]), false, 13, _Transform, Vector3.zero, Vector3.zero, 1f, 1, 0, 0, null, _InstanceID);
             EffectsProcessing(_Gender.m_ArrID[3], 13);
 
             Audio.PlayDialogSound(m_LastAudioID);

@@ -977,7 +977,7 @@ public class UIGuildActivity : UIController
                         // The hero id goes along with the purchase so the server knows which hero
                         // receives the donation.
                         Singleton<Mall>.Inst.Send_UIConsume(uisell, 1, 0, new
-                                                            UIConsumerParams(id, 0));
+                                                            UIConsumerParams[] { new UIConsumerParams(id, 0) });
                         break;
                     }
                 case UICheckBox.ECheckResult.False:

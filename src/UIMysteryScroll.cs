@@ -455,7 +455,7 @@ public class UIMysteryScroll : UIController
         {
             // The cost is computed again at confirm time from current role data rather than taken
             // from the label.
-            uint _Cost = Singleton<Role>.Inst.m_MysteryScrollPoint[0] * 100;
+            uint _Cost = Singleton<Role>.Inst.m_MysteryScrollPoint[0] * 100u;
             if (!Singleton<Role>.Inst.CheckPrice(ECurrency.Cash, _Cost))
             {
                 return;

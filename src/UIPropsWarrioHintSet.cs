@@ -306,7 +306,7 @@ public class UIPropsWarrioHintSet : MonoBehaviour
 					m_FoundryValue.FindChild( "Object/G0" + ( i + 1 ) ).SetActive( true );
 					m_ContentHigh += 30;
 				}
-				else if( EItemColor.Blue + i - anotherColorSub <= m_ItemData.color )
+				else if( (int)EItemColor.Blue + i - anotherColorSub <= (int)m_ItemData.color )
 				{
 					m_FoundryValue.FindChild( "Object/G0" + ( i + 1 ) ).SetActive( true );
 					m_ContentHigh += 30;
@@ -388,7 +388,7 @@ public class UIPropsWarrioHintSet : MonoBehaviour
 			{
 				// Gem slot i opens at Purple + i. Open slots with an unknown gem id show the
 				// empty-slot text.
-				if( m_ItemData.color >= EItemColor.Purple + i )
+				if( (int)m_ItemData.color >= (int)EItemColor.Purple + i )
 				{
 					m_MosaicValue.FindChild( "Object/G0" + ( i + 1 ) ).gameObject.SetActive( true );
 					

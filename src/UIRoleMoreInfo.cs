@@ -92,7 +92,7 @@ public class UIRoleMoreInfo : UIController
     /// </summary>
     /// <param name="callByPrevius">true:這層開啟; false:上一層傳遞上來</param>
     /// <param name="paramList">要傳入的參數</param>
-    public void DataUpdate(bool callByPrevius, object[] paramList)
+    public void DataUpdate(bool callByPrevius, params object[] paramList)
     {
         RenderSettingsController.SetRender(ERenderKind.UI3D, EQuality.None, eWeatherType.None);
         Singleton<Warrior>.Inst.UpdateMyHeroIDAy(EMyRolesState.MyRoles);

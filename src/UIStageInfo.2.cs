@@ -691,7 +691,7 @@ public partial class UIStageInfo : UIController
         {
             if (m_RemainCount < MAX_QUICK_COUNT) // 1< RemainCount < 10
                 iMaxCount = m_RemainCount;
-            m_Label_Challenge.text = Text.Get(iMaxCount == 0 ? 550015 : 2038); // Challenge : Challenge) enter Stage
+            m_Label_Challenge.text = Text.Get(iMaxCount == 0 ? 550015u : 2038u); // Challenge : Challenge) enter Stage
         }
         else
             m_Label_Challenge.text = Text.Get(2038);

@@ -142,7 +142,7 @@ public partial class UIStageInfo : UIController
         if (m_QuickItemCount < iCount)
         {
             // Only one sweep item is priced and bought, whatever number the sweep needs.
-            uint iPrice = Singleton<Mall>.Inst.GetUISellPrice(EUISell.BuyQuickItem, (uint)1);
+            uint iPrice = Singleton<Mall>.Inst.GetUISellPrice(EUISell.BuyQuickItem, (byte)1);
             object[] iParam = { Text.Get(2151), string.Format(Text.Get(2152), iPrice), Text.Get(111), Text.Get(112), string.Empty, (UICheckBox.CheckCallback)Callback_QuickItem, iPrice, null };
             UIs.OpenUI<UICheckBox>(iParam);
             return false;
