@@ -312,12 +312,12 @@ public partial class RMSData
 
 
 
-    public IEnumerator LoadLateAssets()
+    public IEnumerator LoadFromAssetsBundle()
     {
         yield return null;
     }
 
-    IEnumerator LoadFromPatchData(EBundlePackage[] iPackageAy, bool iIscompare = false)
+    IEnumerator DownLoadBasePackage(EBundlePackage[] iPackageAy, bool iIscompare = false)
     {
         if (RMS.VersionState == EVersionState.SaveDataError)
         {
