@@ -621,11 +621,17 @@ public class Packet
     }
 
     /// <summary>
-    /// Get(T) from a fresh value: an empty string, a new instance of a class, or T's default.
+    /// Get(T) from a fresh value: an empty string, T's default, or a new instance of a class (one
+    /// without a parameterless constructor, like HEVector3, is made with its fields zeroed).
     /// </summary>
     public T Get<T>()
     {
-        return Get((T)(typeof(T) == typeof(string) ? string.Empty : (object)default(T) ?? Activator.CreateInstance<T>()));
+        Type type = typeof(T);
+        if (type == typeof(string))
+            return Get((T)(object)string.Empty);
+        if (type.IsValueType || type.GetConstructor(Type.EmptyTypes) != null)
+            return Get(Activator.CreateInstance<T>());
+        return Get((T)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type));
     }
 
     /// <summary>
