@@ -99,7 +99,6 @@ namespace UnityEngine
 	public class WWWForm
 	{
 		readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
-
 		readonly List<(string field, byte[] contents, string fileName)> m_Files = new List<(string, byte[], string)>();
 		public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName) { m_Files.Add((fieldName, contents, fileName)); }
