@@ -6,7 +6,7 @@ using UnityEngine;
 /// shows it and hands it the open parameters, closing asks the screen first (OnCloseUI) and hides
 /// it only when the screen agrees.
 /// </summary>
-public class UIController : MonoBehaviourEx
+public partial class UIController : MonoBehaviourEx
 {
 	/// <summary> Opening this screen hides the one before it, which closing it shows again. </summary>
 	public bool havePrevious;
@@ -46,12 +46,17 @@ public class UIController : MonoBehaviourEx
 			openTime = DateTime.Now;
 			gameObject.SetActive(true);
 			OnOpenUI(callByPrevius, paramList);
+			if (callByPrevius)
+				OpenPopupRecords();
 		}
 		else if (OnCloseUI(paramList))
 		{
 			gameObject.SetActive(false);
 		}
 	}
+
+	/// <summary> Opens again the popups recorded on this screen (UIController.2.cs). </summary>
+	partial void OpenPopupRecords();
 
 	protected virtual void OnLoadComplete()
 	{

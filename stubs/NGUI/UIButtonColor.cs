@@ -7,19 +7,13 @@ public class UIButtonColor : MonoBehaviour
 
 	public GameObject tweenTarget;
 	public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
-	public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
+	protected Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
 	public Color disabledColor = Color.grey;
 
 	protected State mState = State.Normal;
 	protected Color mDefaultColor = Color.white;
 	protected bool mInitDone = false;
 	protected UIWidget mWidget;
-
-	public State state
-	{
-		get { return mState; }
-		set { SetState(value, false); }
-	}
 
 	public Color defaultColor
 	{

@@ -6,7 +6,7 @@ public class UIRoot : MonoBehaviour
 {
 	public static List<UIRoot> list = new List<UIRoot>();
 
-	public int manualHeight = 720;
+	public int manualWidth = 1280;
 
 	protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
 

@@ -1,0 +1,5 @@
+public enum BattleKind : byte
+{
+	BK_Player,
+	BK_NPC
+}

@@ -1,0 +1,7 @@
+public enum EActionKind : byte
+{
+	Move,
+	Attack,
+	Summoner,
+	Else
+}

@@ -1,0 +1,6 @@
+public enum EActivityRedDotType : byte
+{
+	Normal,
+	Pvp,
+	Interface
+}

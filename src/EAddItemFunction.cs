@@ -1,0 +1,8 @@
+public enum EAddItemFunction : byte
+{
+	AddGluttonyAction,
+	AddHP,
+	AddStrength,
+	AddEnergy,
+	AddSpirit
+}

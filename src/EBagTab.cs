@@ -1,0 +1,9 @@
+public enum EBagTab : byte
+{
+	All,
+	LuckyBag,
+	Enhance,
+	Equip,
+	Hero,
+	Max
+}

@@ -1,0 +1,8 @@
+public enum EBtnCDType : byte
+{
+	Ready,
+	FriendExsit,
+	Start,
+	Running,
+	StopPartical
+}

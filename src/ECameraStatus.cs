@@ -1,0 +1,9 @@
+public enum ECameraStatus : byte
+{
+	CameraWanPath,
+	PlayRole,
+	NPC,
+	Scene,
+	WordMap,
+	GuildChallenge
+}

@@ -1,0 +1,5 @@
+public enum EDialogueFlagIndex : byte
+{
+	AutkCity,
+	BattleWL
+}

@@ -1,0 +1,4 @@
+public enum EItemLimitFlag : byte
+{
+	Sale
+}

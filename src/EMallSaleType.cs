@@ -1,0 +1,5 @@
+public enum EMallSaleType : byte
+{
+	PERMANENT,
+	DAY
+}

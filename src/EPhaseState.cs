@@ -1,0 +1,11 @@
+public enum EPhaseState : byte
+{
+	None,
+	WaitForLink,
+	Loading,
+	DelayEnd,
+	PlayAnimation,
+	Ready,
+	Running,
+	NotReady
+}

@@ -1,0 +1,6 @@
+public enum EPowerGetState : byte
+{
+	NotGet,
+	WaitGet,
+	GetEnd
+}

@@ -1,0 +1,5 @@
+public enum EPowerSendState : byte
+{
+	NotSend,
+	SendEnd
+}

@@ -1,0 +1,7 @@
+public enum EQuality : byte
+{
+	None,
+	Low,
+	Medium,
+	High
+}

@@ -1,0 +1,6 @@
+public enum ERandomEventType : byte
+{
+	DailyLimited,
+	ChanceTrigger,
+	TimeTrigger
+}

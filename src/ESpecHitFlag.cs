@@ -1,0 +1,8 @@
+public enum ESpecHitFlag : byte
+{
+	AtkForceCrit,
+	RemoveDebuff,
+	RemoveBuff,
+	RemoveDOT,
+	AtkHalfDamage
+}

@@ -1,0 +1,6 @@
+public enum EStagePhase : byte
+{
+	Now,
+	Next_Success,
+	Next_Fail
+}

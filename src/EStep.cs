@@ -1,0 +1,6 @@
+public enum EStep : byte
+{
+	Non,
+	TransportInfo,
+	EditTeam
+}

@@ -1,0 +1,10 @@
+public enum ETansporTopTab : byte
+{
+	CanAccept,
+	Tansporting,
+	TansportFinish,
+	CanRobbery,
+	Robberying,
+	RobberyFinish,
+	CanRevenge
+}

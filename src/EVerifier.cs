@@ -1,0 +1,6 @@
+public enum EVerifier : byte
+{
+	None,
+	Client,
+	Server
+}

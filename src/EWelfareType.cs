@@ -1,0 +1,9 @@
+public enum EWelfareType : byte
+{
+	Discount,
+	Daily,
+	Mission,
+	FightUp,
+	Levelup,
+	Consume
+}

@@ -1,0 +1,2 @@
+// Another name of EItem, the kind of an item.
+global using ItemKind = EItem;
