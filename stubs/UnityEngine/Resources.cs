@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Resources: loads from the asset folder Resources.AssetRoot (or the UNITY_RESOURCES variable).
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -8,7 +7,6 @@ namespace UnityEngine
 	public partial class Resources
 	{
 		static string s_Root;
-		static readonly Dictionary<string, Object> s_Registered = new Dictionary<string, Object>();
 
 		// The folder that stands for the project's Resources folders.
 		public static string AssetRoot
@@ -29,8 +27,6 @@ namespace UnityEngine
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			Object reg;
-			if (s_Registered.TryGetValue(path, out reg) && reg != null && systemTypeInstance.IsInstanceOfType(reg)) return reg;
 			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
 			string file = FindFile(path);
 			if (file == null) return null;

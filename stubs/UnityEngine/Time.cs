@@ -15,13 +15,11 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float smoothDeltaTime { get; private set; }
 		public static float fixedTime { get; internal set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float maximumDeltaTime { get; set; } = 0.333333343f;
+		internal const float maximumDeltaTime = 0.333333343f;
 		public static int frameCount { get; private set; }
 
-		public static int captureFramerate { get; set; }
 
 		public static float realtimeSinceStartup { get { return NowRealtime(); } }
 		public static float timeScale
@@ -34,7 +32,6 @@ namespace UnityEngine
 
 		internal static void Advance(float unscaled)
 		{
-			if (captureFramerate > 0) unscaled = 1f / captureFramerate;
 			s_FirstFrame = false;
 			s_LastFrameRealtime = NowRealtime();
 			frameCount++;
@@ -42,7 +39,6 @@ namespace UnityEngine
 			unscaledTime += unscaled;
 			deltaTime = unscaled * s_TimeScale;
 			time += deltaTime;
-			smoothDeltaTime = smoothDeltaTime == 0f ? deltaTime : smoothDeltaTime * 0.8f + deltaTime * 0.2f;
 		}
 	}
 }
