@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Texture, Texture2D and TextureFormat: keeps its size and pixels; nothing is drawn on screen.
+// Stand-in for UnityEngine.Texture, Texture2D, RenderTexture and TextureFormat: keeps its size and pixels; nothing is drawn on screen.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -85,6 +85,11 @@ namespace UnityEngine
 			PutInt(b, 8 + data.Length, (int)~crc);
 			s.Write(b, 0, b.Length);
 		}
+	}
+
+	public class RenderTexture : Texture
+	{
+		public void Release() { }
 	}
 
 	public enum TextureFormat
