@@ -745,7 +745,7 @@ public class Effect: MonoBehaviourEx
 			));
 	}
 	
-	public static void Play(ushort particleId, bool loop, int layer, UnityEngine.Vector3 position, UnityEngine.Vector3 rotation, float scale = 1f, float speed = 1f, float lifeTime = 0f, float startDelay = 0f, EndCallback callback = null, uint ownerId = 0)
+	public static void Play(ushort particleId, bool loop, int layer, UnityEngine.Vector3 position, UnityEngine.Vector3 rotation = default(UnityEngine.Vector3), float scale = 1f, float speed = 1f, float lifeTime = 0f, float startDelay = 0f, EndCallback callback = null, uint ownerId = 0)
 	{
 		CoroutineMgr.StartCoroutineEx(Play(
 			particleId,
@@ -768,7 +768,7 @@ public class Effect: MonoBehaviourEx
 			));
 	}
 
-	public static void Play(ushort particleId, bool loop, UnityEngine.Transform parent, UnityEngine.Vector3 position, UnityEngine.Vector3 rotation, float scale = 1f, float speed = 1f, float lifeTime = 0f, float startDelay = 0f, EndCallback callback = null, uint ownerId = 0)
+	public static void Play(ushort particleId, bool loop, UnityEngine.Transform parent, UnityEngine.Vector3 position = default(UnityEngine.Vector3), UnityEngine.Vector3 rotation = default(UnityEngine.Vector3), float scale = 1f, float speed = 1f, float lifeTime = 0f, float startDelay = 0f, EndCallback callback = null, uint ownerId = 0)
 	{
 		CoroutineMgr.StartCoroutineEx(Play(
 			particleId,
@@ -1296,7 +1296,7 @@ public class Effect: MonoBehaviourEx
 	/// Returns the particle GameObjects of every playing effect whose ownerId appears in the list.
 	/// Entries with ownerId 0 match a 0 in the list.
 	/// </summary>
-	public static UnityEngine.GameObject[] GetEffectsByOwnerId(uint[] onwerIdAy)
+	public static UnityEngine.GameObject[] GetEffectsByOwnerId(params uint[] onwerIdAy)
 	{
 		List<UnityEngine.GameObject> gosList = new List<UnityEngine.GameObject>();
 		for(int i = 0; i < effManager.playingEffects.Count; i++) 

@@ -4,10 +4,16 @@ using UnityEngine;
 
 public class UIPopupList : MonoBehaviour
 {
+	public delegate void OnDelete(string item);
+
 	public static UIPopupList current;
 
+	// Called with an item the player deletes from the list.
+	public OnDelete onDelete;
+	public Font ambigiousFont;
+
 	public List<string> items = new List<string>();
-	public List<object> itemData = new List<object>();
+	List<object> mItemData = new List<object>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField] string mSelectedItem;
@@ -21,7 +27,7 @@ public class UIPopupList : MonoBehaviour
 			if (mSelectedItem == value) return;
 			mSelectedItem = value;
 			int index = (value != null) ? items.IndexOf(value) : -1;
-			mData = (index >= 0 && index < itemData.Count) ? itemData[index] : null;
+			mData = (index >= 0 && index < mItemData.Count) ? mItemData[index] : null;
 			UIPopupList before = current;
 			current = this;
 			EventDelegate.Execute(onChange);
@@ -34,14 +40,12 @@ public class UIPopupList : MonoBehaviour
 	public void Clear()
 	{
 		items.Clear();
-		itemData.Clear();
+		mItemData.Clear();
 	}
-
-	public void AddItem(string text) { AddItem(text, null); }
 
 	public void AddItem(string text, object data)
 	{
 		items.Add(text);
-		itemData.Add(data);
+		mItemData.Add(data);
 	}
 }

@@ -1,0 +1,5 @@
+public enum EGameModeResult : byte
+{
+	ToLobby,
+	ToGame
+}

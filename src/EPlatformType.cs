@@ -1,0 +1,6 @@
+public enum EPlatformType : byte
+{
+	Android_Submittal,
+	Android,
+	Max
+}

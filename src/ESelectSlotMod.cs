@@ -1,0 +1,5 @@
+public enum ESelectSlotMod : byte
+{
+	Resident,
+	AutoSelect
+}

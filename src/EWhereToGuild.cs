@@ -1,0 +1,7 @@
+public enum EWhereToGuild : byte
+{
+	Non,
+	Main,
+	Feats,
+	Mission
+}

@@ -1,0 +1,5 @@
+public enum EWorldMapMgrMsgType : byte
+{
+	RequestOpenUI,
+	DoneDisplayUI
+}
