@@ -59,7 +59,7 @@ public static class NGUITools
 		return go;
 	}
 
-	public static T AddMissingComponent<T>(GameObject go) where T : Component
+	public static T AddMissingComponent<T>(this GameObject go) where T : Component
 	{
 		T comp = go.GetComponent<T>();
 		if (comp == null) comp = go.AddComponent<T>();
