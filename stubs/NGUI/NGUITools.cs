@@ -3,33 +3,10 @@ using UnityEngine;
 
 public static class NGUITools
 {
-	static float mGlobalVolume = 1f;
-	static bool mLoaded = false;
+	// The volume of the UI's sounds, 0 to 1.
+	public static float soundVolume = 1f;
 
-	// Kept in PlayerPrefs, as the sound setting outlives the session.
-	public static float soundVolume
-	{
-		get
-		{
-			if (!mLoaded)
-			{
-				mLoaded = true;
-				mGlobalVolume = PlayerPrefs.GetFloat("Sound", 1f);
-			}
-			return mGlobalVolume;
-		}
-		set
-		{
-			if (mGlobalVolume != value)
-			{
-				mLoaded = true;
-				mGlobalVolume = value;
-				PlayerPrefs.SetFloat("Sound", value);
-			}
-		}
-	}
-
-	public static AudioSource PlaySound(AudioClip clip, float volume, float pitch)
+	internal static AudioSource PlaySound(AudioClip clip, float volume, float pitch)
 	{
 		volume *= soundVolume;
 		if (clip == null || volume <= 0.01f) return null;
