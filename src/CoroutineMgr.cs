@@ -60,6 +60,7 @@ public class CoroutineMgr : MonoSingleton<CoroutineMgr>
 			triggered++;
 		}
 
+		/// <summary> Readies the event for reuse; nothing to clear, as a waiter looks for a new trigger. </summary>
 		public void Reset()
 		{
 		}
