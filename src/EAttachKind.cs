@@ -1,0 +1,8 @@
+public enum EAttachKind : byte
+{
+	Non,
+	Common,
+	Lucky,
+	Hero,
+	AddCash
+}

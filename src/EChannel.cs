@@ -1,0 +1,8 @@
+public enum EChannel : byte
+{
+	World,
+	Guild,
+	Public,
+	Whisper,
+	System
+}

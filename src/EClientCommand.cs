@@ -1,0 +1,4 @@
+public enum EClientCommand : byte
+{
+	C2GS_PlayerExData
+}

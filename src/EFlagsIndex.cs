@@ -1,0 +1,4 @@
+public enum EFlagsIndex : ushort
+{
+	FLAGS_2411 = 2411
+}

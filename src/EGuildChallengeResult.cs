@@ -1,0 +1,7 @@
+public enum EGuildChallengeResult : byte
+{
+	Win,
+	Lose,
+	Draw,
+	Engage
+}

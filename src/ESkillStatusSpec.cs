@@ -1,0 +1,5 @@
+public enum ESkillStatusSpec : byte
+{
+	NormalHitEnemy,
+	Whirlwind
+}

@@ -1,0 +1,6 @@
+public enum ESlotState : byte
+{
+	ImIn,
+	Lock,
+	Empty
+}

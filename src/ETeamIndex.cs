@@ -1,0 +1,6 @@
+public enum ETeamIndex : byte
+{
+	Stage,
+	AtkCity,
+	BattleWL
+}
