@@ -136,6 +136,12 @@ public static partial class Extension
 		return skills;
 	}
 
+	/// <summary> The name of the skeleton's animation controller: the skeleton's own name. </summary>
+	public static string GetName(this ESkeleton iSkeleton)
+	{
+		return iSkeleton.ToString();
+	}
+
 	/// <summary> The first normal attack of a weapon kind: skill id equal to the kind's value. </summary>
 	public static ushort GetNormalAttackID(this EWeapon iWeapon)
 	{

@@ -33,6 +33,13 @@ public static partial class Extension
 		return child != null ? child.GetComponent<T>() : null;
 	}
 
+	/// <summary> Adds a T to the child at the path; null when there is no such child. </summary>
+	public static T AddComponent<T>(this GameObject iObj, string iPath) where T : Component
+	{
+		Transform child = iObj.transform.Find(iPath);
+		return child != null ? child.gameObject.AddComponent<T>() : null;
+	}
+
 	public static T AddComponent<T>(this Component iComponent) where T : Component
 	{
 		return iComponent.gameObject.AddComponent<T>();
@@ -132,7 +139,7 @@ public static partial class Extension
 
 	#region Values
 
-	public static bool IsNullOrEmpty(string iText)
+	public static bool IsNullOrEmpty(this string iText)
 	{
 		return string.IsNullOrEmpty(iText);
 	}
