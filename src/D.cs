@@ -1,50 +1,35 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's log. Each call hands the message on to the engine's Debug; a message with
-/// arguments is formatted first.
+/// The game's log. Each call hands the message on to the engine's Debug; a message given with
+/// arguments is a format that they are put into.
 /// </summary>
 public static class D
 {
-	public static void Log(object message)
+	public static void Log(object message, params object[] args)
 	{
-		Debug.Log(message);
+		Debug.Log(Format(message, args));
 	}
 
-	public static void Log(string format, params object[] args)
+	public static void LogWarning(object message, params object[] args)
 	{
-		Debug.Log(Format(format, args));
+		Debug.LogWarning(Format(message, args));
 	}
 
-	public static void LogWarning(object message)
+	public static void Warn(object message, params object[] args)
 	{
-		Debug.LogWarning(message);
+		Debug.LogWarning(Format(message, args));
 	}
 
-	public static void LogWarning(string format, params object[] args)
+	public static void LogError(object message, params object[] args)
 	{
-		Debug.LogWarning(Format(format, args));
+		Debug.LogError(Format(message, args));
 	}
 
-	public static void Warn(string format, params object[] args)
+	private static object Format(object message, object[] args)
 	{
-		Debug.LogWarning(Format(format, args));
-	}
-
-	public static void LogError(object message)
-	{
-		Debug.LogError(message);
-	}
-
-	public static void LogError(string format, params object[] args)
-	{
-		Debug.LogError(Format(format, args));
-	}
-
-	private static string Format(string format, object[] args)
-	{
-		if (args == null || args.Length == 0)
-			return format;
-		return string.Format(format, args);
+		if (args == null || args.Length == 0 || !(message is string))
+			return message;
+		return string.Format((string)message, args);
 	}
 }
