@@ -150,6 +150,30 @@ public static partial class Extension
 
 	#endregion
 
+	#region Packets
+
+	/// <summary>
+	/// Reads a guild's buildings into the list, as the guild data holds them: a count byte, then
+	/// each building's kind and level bytes and experience uint.
+	/// </summary>
+	public static void ReceiveServerBuildDatas(this Packet iPacket, ref List<ServerBuildData> iBuilds)
+	{
+		if (iBuilds == null)
+			iBuilds = new List<ServerBuildData>();
+		iBuilds.Clear();
+		byte count = iPacket.Get<byte>(0);
+		for (int i = 0; i < count; ++i)
+		{
+			ServerBuildData build = new ServerBuildData();
+			build.m_KindNum = iPacket.Get<byte>(0);
+			build.m_Level = iPacket.Get<byte>(0);
+			build.m_Exp = iPacket.Get<uint>(0);
+			iBuilds.Add(build);
+		}
+	}
+
+	#endregion
+
 	#region Role states and statuses
 
 	/// <summary> A role in this state can start any skill: it is free or may cut its action. </summary>
