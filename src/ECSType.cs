@@ -1,4 +1,7 @@
+/// <summary>
+/// Main kinds of protocol; missions are 11 (Protocol_011_051 to 053).
+/// </summary>
 public enum ECSType : byte
 {
-	Mission
+	Mission = 11
 }

@@ -1,4 +1,7 @@
+/// <summary>
+/// Sub kinds of protocol 20; Role.Send_20_060 sends Operate (60).
+/// </summary>
 public enum ECatActivityRedDot : byte
 {
-	Operate
+	Operate = 60
 }

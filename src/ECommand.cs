@@ -1,5 +1,8 @@
+/// <summary>
+/// Main kinds of protocol; the Steel game is 22 (Protocol_022_031).
+/// </summary>
 public enum ECommand : byte
 {
-	Steel,
+	Steel = 22,
 	Activity
 }

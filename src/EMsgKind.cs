@@ -1,7 +1,10 @@
+/// <summary>
+/// Result byte of the minigame replies: 0 failed, 1 succeeded, then the reasons.
+/// </summary>
 public enum EMsgKind : byte
 {
-	SUCCESS,
 	FAIL,
+	SUCCESS,
 	GET_REWARD_LIMIT,
 	HAVE_NOT_ACTIVITY,
 	ENOUGH_GOLD_LEAF,

@@ -1,4 +1,4 @@
 public enum LEADERBOARD : byte
 {
-	GET_LEADERBOARD
+	GET_LEADERBOARD = 3
 }

@@ -1,4 +1,7 @@
+/// <summary>
+/// Main kinds of protocol; teams are 8 (Protocol_008_*).
+/// </summary>
 public enum NetworkCommand : byte
 {
-	HeroSetTeam
+	HeroSetTeam = 8
 }

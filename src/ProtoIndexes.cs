@@ -1,3 +1,6 @@
+/// <summary>
+/// Main (S_, C_) and sub (I_) kinds of the item protocols; using an item is 5/58, as Protocol_005_058.
+/// </summary>
 public enum ProtoIndexes : byte
 {
 	S_QUERY_VIP_INFO,
@@ -15,8 +18,8 @@ public enum ProtoIndexes : byte
 	C_GEM_LV_UP,
 	C_EQUIP_ENHANCE,
 	C_ENHANCE_MAKE_SUIT,
-	S_USE_ITEM,
-	I_USE_ITEM,
 	S_QUERY_INFO,
-	I_QUERY_GET_VIP_AWARD
+	I_QUERY_GET_VIP_AWARD,
+	S_USE_ITEM = 5,
+	I_USE_ITEM = 58
 }

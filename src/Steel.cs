@@ -1,4 +1,7 @@
+/// <summary>
+/// Steel game requests (main kind 22), as Protocol_022_031.
+/// </summary>
 public enum Steel : byte
 {
-	Switch
+	Switch = 31
 }
