@@ -297,7 +297,7 @@ public partial class ProtocolController
         {
             // Error text comes from a table keyed by main protocol 6, sub protocol 51 and the
             // error code.
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 51u, errorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 51, errorCode);
             UIs.AddCenterMessage(content);
             UIIndiana indianaUI = UIs.GetUI<UIIndiana>();
             // On failure the selected index is passed as 0, because no index field follows an
@@ -317,7 +317,7 @@ public partial class ProtocolController
         byte iErrorCode = iPacket.Get<byte>();
         if (iErrorCode != 1)
         {
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 52u, iErrorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 52, iErrorCode);
             UIs.AddCenterMessage(content);
         }
         // This is called on both success and failure, so the UI receives the error code and the
@@ -331,7 +331,7 @@ public partial class ProtocolController
         if (errorCode != 1)
         {
             D.Log("Error. Error Code : " + errorCode);
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 53u, errorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 53, errorCode);
             UIs.AddCenterMessage(content);
         }
         UIs.GetUI<UIIndiana>().m_SelectFriendOrFoeUI.ReceiveProtocol_PlayerDataPacket(errorCode, iPacket);
@@ -343,7 +343,7 @@ public partial class ProtocolController
         if (errorCode != 1)
         {
             D.Log("Error. Error Code : " + errorCode);
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 54u, errorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 54, errorCode);
             UIs.AddCenterMessage(content);
         }
         UIIndianaSingleRunReward rewardUI = UIs.GetUI<UIIndianaSingleRunReward>();
@@ -355,7 +355,7 @@ public partial class ProtocolController
         byte iErrorCode = iPacket.Get<byte>();
         if (iErrorCode != 1)
         {
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 55u, iErrorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 55, iErrorCode);
             UIs.AddCenterMessage(content);
         }
         UIIndiana indianaUI = UIs.GetUI<UIIndiana>();
@@ -368,7 +368,7 @@ public partial class ProtocolController
         if (errorCode != 1)
         {
             D.Log("Error. Error Code : " + errorCode);
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 56u, errorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 56, errorCode);
             UIs.AddCenterMessage(content);
         }
         UIs.GetUI<UIIndiana>().m_SelectFriendOrFoeUI.ReceiveProtocol_PlayerDataPacket(errorCode, iPacket);
@@ -379,7 +379,7 @@ public partial class ProtocolController
         byte errorCode = iPacket.Get<byte>();
         if (errorCode != 1)
         {
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 57u, errorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 57, errorCode);
             UIs.AddCenterMessage(content);
             UIIndiana indianaUI = UIs.GetUI<UIIndiana>();
             indianaUI.m_SelectFriendOrFoeUI.ReceiveProtocol_FindTreasureResult(errorCode, 0, iPacket);
@@ -434,7 +434,7 @@ public partial class ProtocolController
         if (errorCode != 1)
         {
             D.Log("Error. Error Code : " + errorCode);
-            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6u, 59u, errorCode);
+            string content = Singleton<ProtocolErrorCodeManager>.Inst.Get_ErrorMsg(6, 59, errorCode);
             UIs.AddCenterMessage(content);
         }
         // If the stage has already ended, the reward UI shows the result now. Otherwise the result
@@ -539,8 +539,8 @@ public partial class ProtocolController
                     sophisticatedUI.m_ScratchNo = packet.Get<ushort>();
                     // Button 0 is hidden and button 2 shown, switching the panel from its
                     // first-open state into the refined state.
-                    sophisticatedUI.m_BtnSophisticated[0].SetActive(value: false);
-                    sophisticatedUI.m_BtnSophisticated[2].SetActive(value: true);
+                    sophisticatedUI.m_BtnSophisticated[0].SetActive(false);
+                    sophisticatedUI.m_BtnSophisticated[2].SetActive(true);
                     sophisticatedUI.m_IsFirstOpening = false;
                     byte count = packet.Get<byte>();
                     // Only the last bag data is stored on the warrior. When count is 1 the base
@@ -675,7 +675,7 @@ public partial class ProtocolController
         Effect.Play(5128, false, 5, UIs.GetUI<UIRoleMoreInfo>().m_UIEquipmentInfo.m_BackgroundProperties.parent);
         // Wait 1.5 seconds so the particle can play before the upgrade state is reset.
         yield return new WaitForSeconds(1.5f);
-        UIs.GetUI<UIRoleMoreInfo>().m_UIEquipmentInfo.ResetUpgradeEquip(state: false);
+        UIs.GetUI<UIRoleMoreInfo>().m_UIEquipmentInfo.ResetUpgradeEquip(false);
     }
 
     public void Protocol_006_065(Packet packet)
@@ -695,8 +695,8 @@ public partial class ProtocolController
                     sophisticatedUI.m_IsFirstOpening = true;
                     WarriorBagData bagData = packet.Get<WarriorBagData>();
                     Singleton<Warrior>.Inst.SetWarriorBag(warriorId, slot - 1, bagData);
-                    sophisticatedUI.m_BtnSophisticated[0].SetActive(value: true);
-                    sophisticatedUI.m_BtnSophisticated[2].SetActive(value: false);
+                    sophisticatedUI.m_BtnSophisticated[0].SetActive(true);
+                    sophisticatedUI.m_BtnSophisticated[2].SetActive(false);
                     sophisticatedUI.m_Consume = 0;
                     sophisticatedUI.m_SophisticatedNumber = 0;
                     sophisticatedUI.m_EffectIdx = bagData.EffectIdx;

@@ -6,7 +6,9 @@ public class UIEventTrigger : MonoBehaviour
 {
 	public static UIEventTrigger current;
 
-	public List<EventDelegate> onPress = new List<EventDelegate>();
+	// Whatever the caller keeps with this trigger, read back when it fires.
+	public object triggerInfo;
+
 	public List<EventDelegate> onRelease = new List<EventDelegate>();
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	public List<EventDelegate> onDrag = new List<EventDelegate>();
@@ -19,7 +21,7 @@ public class UIEventTrigger : MonoBehaviour
 		current = before;
 	}
 
-	public void OnPress(bool pressed) { Fire(pressed ? onPress : onRelease); }
+	public void OnPress(bool pressed) { if (!pressed) Fire(onRelease); }
 
 	public void OnClick() { Fire(onClick); }
 
