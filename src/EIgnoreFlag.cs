@@ -10,5 +10,7 @@ public enum EIgnoreFlag
     Block = 2,      //忽略格挡
     Defence = 3,    //忽略防御
     DamageRedu = 4, //忽略伤害减免
-    NoCrit = 5      //忽略暴击
+    NoCrit = 5,     //忽略暴击
+    DamageReduRate = DamageRedu,
+    Critical = NoCrit
 }

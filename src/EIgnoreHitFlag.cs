@@ -1,11 +1,2 @@
-/// <summary>
-/// Bits of DamageParas.IgnoreFlag; the same numbers as EIgnoreFlag.
-/// </summary>
-public enum EIgnoreHitFlag : byte
-{
-	Dodge = 1,
-	Block = 2,
-	Defence = 3,
-	DamageReduRate = 4,
-	Critical = 5
-}
+// Another name of EIgnoreFlag, the bits of DamageParas.IgnoreFlag.
+global using EIgnoreHitFlag = EIgnoreFlag;

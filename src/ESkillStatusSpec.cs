@@ -1,5 +1,2 @@
-public enum ESkillStatusSpec : byte
-{
-	NormalHitEnemy,
-	Whirlwind
-}
+// Another name of ESpecHitFlag, the bits of DamageParas.SpecFlag.
+global using ESkillStatusSpec = ESpecHitFlag;

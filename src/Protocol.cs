@@ -3,4 +3,5 @@
 /// </summary>
 public enum Protocol : byte
 {
+	WELFARE_REQUEST = 9
 }
