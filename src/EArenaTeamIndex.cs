@@ -1,7 +1,7 @@
 /// <summary>
-/// Arena teams: the arena slots are 1 to 3.
+/// Arena teams: the arena slots are 1 to 3. UIBattle_PVP unboxes it as an int.
 /// </summary>
-public enum EArenaTeamIndex : byte
+public enum EArenaTeamIndex
 {
 	Non = 0,
 	Arena3 = 1,

@@ -1,4 +1,7 @@
-public enum EBagNextPage : byte
+/// <summary>
+/// Page the bag opens on; UIBag unboxes it as an int tab index.
+/// </summary>
+public enum EBagNextPage
 {
 	Material
 }

@@ -1,7 +1,7 @@
 /// <summary>
-/// What UIStageInfo shows; Puzzle and the two activities are also the team slots (ETeamIndex) 0 to 2.
+/// What UIStageInfo shows; Puzzle and the two activities are also the team slots (ETeamIndex) 0 to 2. UIStageAward unboxes it as an int.
 /// </summary>
-public enum EStageInfoType : byte
+public enum EStageInfoType
 {
 	Puzzle,
 	Activity_AtkCity,
