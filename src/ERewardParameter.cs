@@ -1,4 +1,7 @@
+/// <summary>
+/// Index into RewardData.parameters; the amount is parameters[1].
+/// </summary>
 public enum ERewardParameter : byte
 {
-	Amount
+	Amount = 1
 }
