@@ -25,6 +25,27 @@ public struct WarriorSaveData
 		return ret;
 	}
 
+	/// <summary>
+	/// The captain bonus text: the first captain effect, and from star 4 on the second after " ; ".
+	/// </summary>
+	public string GetCaptionEffectDescription()
+	{
+		HeroData hero;
+		if (!Singleton<Data>.Inst.m_HeroData.TryGetValue((byte)npcId, out hero))
+		{
+			return string.Empty;
+		}
+
+		AttributeEffect[] effects = new AttributeEffect[2];
+		hero.GetCaptainEffect(ref effects, star);
+		string text = effects[0].GetAttributeText("[FCFAD2]");
+		if (star >= 4)
+		{
+			text += " ; " + effects[1].GetAttributeText("[FCFAD2]");
+		}
+		return text;
+	}
+
 	public EWeapon WeaponType
 	{
 		get
