@@ -82,4 +82,22 @@ public struct StageData
     public bool m_BattleStartMOvie {get{return Function.GetFlag( m_DeathFlag, 5 );}}
     public bool m_StageResultEffect {get{return Function.GetFlag( m_DeathFlag, 6 );}}
     public bool m_LvAddAndCorrect {get{return Function.GetFlag( m_DeathFlag, 7 );}}
+
+    /// <summary>
+    /// The protocol that reports the end of a stage of this type, the one each entry to such a
+    /// stage names; other types report none.
+    /// </summary>
+    public ProtocolIndex GetLeaveStageProtocol()
+    {
+        switch ((EStage)m_StageType)
+        {
+            case EStage.Quest: return new ProtocolIndex(10, 59);
+            case EStage.Activity_AtkCity: return new ProtocolIndex(20, 62);
+            case EStage.Activity_BattleWL: return new ProtocolIndex(20, 67);
+            case EStage.ChipPlunder: return new ProtocolIndex(6, 59);
+            case EStage.WorldRandomEvent: return new ProtocolIndex(10, 62);
+            case EStage.Arena: return new ProtocolIndex(31, 2);
+            default: return ProtocolIndex.None;
+        }
+    }
 }
