@@ -64,14 +64,14 @@ public struct BattleAttribute
         FixedAttrEffects[9] = iNpcGrowData.ExternalAttack;
         FixedAttrEffects[11] = iNpcGrowData.InternalAttack;
         // Rates are scaled by 100, e.g. a hit rate of 15 is stored as 1500.
-        FixedAttrEffects[13] = iNpcGrowData.HitRate * 100;
-        FixedAttrEffects[14] = iNpcGrowData.DodgeRate * 100;
+        FixedAttrEffects[13] = iNpcGrowData.HitRate * 100u;
+        FixedAttrEffects[14] = iNpcGrowData.DodgeRate * 100u;
         FixedAttrEffects[15] = iNpcGrowData.Defense;
-        FixedAttrEffects[16] = iNpcGrowData.CriticalRate * 100;
-        FixedAttrEffects[17] = iNpcGrowData.CriticalMultiple * 100;
-        FixedAttrEffects[18] = iNpcGrowData.AntiCriticalRate * 100;
-        FixedAttrEffects[19] = iNpcGrowData.DamageReduction * 100;
-        FixedAttrEffects[20] = iNpcGrowData.BlockRate * 100;
+        FixedAttrEffects[16] = iNpcGrowData.CriticalRate * 100u;
+        FixedAttrEffects[17] = iNpcGrowData.CriticalMultiple * 100u;
+        FixedAttrEffects[18] = iNpcGrowData.AntiCriticalRate * 100u;
+        FixedAttrEffects[19] = iNpcGrowData.DamageReduction * 100u;
+        FixedAttrEffects[20] = iNpcGrowData.BlockRate * 100u;
         FixedAttrEffects[21] = iNpcGrowData.NormalAttackSpeed;
         FixedAttrEffects[22] = iNpcGrowData.ExtraDamage;
         FixedAttrEffects[23] = iNpcGrowData.ExtraDamageRedu;
