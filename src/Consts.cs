@@ -136,6 +136,8 @@ public partial class Consts
 	public const byte Status_Attribute_Max = 3; // 技能參數
 	public const byte Status_Effect_Max = 2; // 狀態欄效果數量
 	public const int MaxStatusNum = 40; // 狀態欄位數量
+	public const byte SkillNumberPerHero = 6; // battle skill slots: Common, Special, Active1-4 (FightUnit keeps 6 skill CDs)
+	public const byte SkillNumberPerCharacter = 8; // skill columns of a character: NPC 1+5+2, hero Common+Special+6 SkillIDs
 	
 	// 道具
 	public const byte Item_Model_Max = 5; // 武器相同部位組合法數量
@@ -201,6 +203,7 @@ public partial class Consts
 	public const byte Warrior_FightingSkill_Max = 3; // 上陣武將的技能欄數
 	public const byte Warrior_Star_Min = 1; // 資質星數下限
 	public const byte Warrior_Star_Max = 5; // 資質星數上限
+	public const byte GodUpStar = (byte)EHeroRank.God; // star from which a hero takes its GodUp model and material
 	public const byte Warrior_Relation_Max = 3; // 武將關連度數量
 	public const byte Warrior_Hotkey_RequireLv = 40; // 武將皮影戲設定開啟等級
 	public const byte Warrior_Hotkey_Max = 3; // 武將皮影戲功能熱鍵
@@ -363,6 +366,7 @@ public partial class Consts
 
 	// 3DUI
 	public const byte ShowUI_3DModel_Max = 4; // 顯示3DUI中的模型上限
+	public const float WIDTH_SCALE3D = 105f; // base scale of a model in the 3D UI
 
 	// 市集(分享市集)
 	public const int Market_AddGoodsMinMoney = 5000; // 上架物品最低售價
