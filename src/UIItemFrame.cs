@@ -63,6 +63,15 @@ public class UIItemFrame : MonoBehaviour
         }
     }
 
+    /// <summary> Scales the frame so its background covers the sprite that marks its place. </summary>
+    public void AdjustToSize(UISprite iSprite)
+    {
+        Vector2 bgSize = BackgroundSize;
+        Vector2 size = iSprite.localSize;
+        Vector3 scale = transform.localScale;
+        transform.localScale = new Vector3(scale.x * size.x / bgSize.x, scale.y * size.y / bgSize.y, scale.z);
+    }
+
     /// <summary>
     /// MaterialData
     /// </summary>
