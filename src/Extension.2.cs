@@ -111,8 +111,9 @@ public static partial class Extension
 	}
 
 	/// <summary>
-	/// A hero's skills at the levels saved for it, slot by slot. For the player's own heroes a
-	/// skill not yet learned (level 0) is left out; other heroes use it at level 1.
+	/// A hero's skills at the levels saved for it. The normal attack (Common) has no saved level and
+	/// fights at level 1; the saved levels start at Special. For the player's own heroes a skill
+	/// not yet learned (level 0) is left out; other heroes use it at level 1.
 	/// </summary>
 	public static List<SkillSaveData> GetBattleSkills(Appearance iAppearance, WarriorSaveData iSave, bool iIsSelf)
 	{
@@ -124,7 +125,7 @@ public static partial class Extension
 		{
 			if (ids[i] == 0)
 				continue;
-			ushort level = iSave.skillLv != null && i < iSave.skillLv.Length ? iSave.skillLv[i] : (ushort)0;
+			ushort level = i == (int)ESkillIndex.Common ? (ushort)1 : iSave.skillLv != null && i - 1 < iSave.skillLv.Length ? iSave.skillLv[i - 1] : (ushort)0;
 			if (level == 0)
 			{
 				if (iIsSelf)
