@@ -39,12 +39,6 @@ public struct WarriorSaveData
 			return hero.Weapon;
 		}
 	}
-
-	/// <summary> The leader bonus this hero gives at its star, as the team screen shows it. </summary>
-	public string GetCaptionEffectDescription()
-	{
-		return Singleton<Warrior>.Inst.GETLeaderADD(npcId);
-	}
 }
 
 /// <summary>
