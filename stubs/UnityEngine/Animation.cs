@@ -24,7 +24,6 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public string name;
 		public bool enabled;
-		public float weight;
 		public float speed = 1f;
 		public float time;
 		public int layer;
@@ -82,23 +81,14 @@ namespace UnityEngine
 		{
 			AnimationState s = this[animation];
 			s.enabled = true;
-			s.weight = 1f;
 			return true;
 		}
 		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 		public void Stop()
 		{
 			foreach (AnimationState s in m_States.Values) { s.enabled = false; s.time = 0f; }
 		}
-		public void Stop(string name)
-		{
-			AnimationState s = this[name];
-			s.enabled = false;
-			s.time = 0f;
-		}
 		public void Rewind() { foreach (AnimationState s in m_States.Values) s.time = 0f; }
-		public void Rewind(string name) { this[name].time = 0f; }
 		public void Sample() { }
 
 	}

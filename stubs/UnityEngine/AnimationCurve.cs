@@ -29,14 +29,6 @@ namespace UnityEngine
 			if (keys != null) foreach (Keyframe k in keys) Insert(k);
 		}
 
-		public Keyframe[] keys
-		{
-			get { return m_Keys.ToArray(); }
-			set { m_Keys.Clear(); if (value != null) foreach (Keyframe k in value) Insert(k); }
-		}
-		public int length { get { return m_Keys.Count; } }
-		public Keyframe this[int index] { get { return m_Keys[index]; } }
-
 		int Insert(Keyframe key)
 		{
 			int i = 0;
@@ -46,7 +38,6 @@ namespace UnityEngine
 			return i;
 		}
 
-		public int AddKey(Keyframe key) { return Insert(key); }
 		// A key added by time and value gets a smooth tangent from its neighbours (flat at the ends).
 		public int AddKey(float time, float value)
 		{

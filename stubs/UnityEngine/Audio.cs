@@ -19,14 +19,9 @@ namespace UnityEngine
 		public bool isPlaying { get { return false; } }
 		public void Play() { }
 		public void Stop() { time = 0f; }
-		public void Pause() { }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
 	public sealed class AudioListener : Behaviour
 	{
-		public static float volume = 1f;
-		public static bool pause;
 	}
 }

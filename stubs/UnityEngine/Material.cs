@@ -32,10 +32,10 @@ namespace UnityEngine
 		}
 		public void SetFloat(string propertyName, float value) { m_Values[propertyName] = value; }
 		public float GetFloat(string propertyName) { return Get<float>(propertyName); }
-		public void SetColor(string propertyName, Color value) { m_Values[propertyName] = value; }
-		public Color GetColor(string propertyName) { return Get<Color>(propertyName); }
+		void SetColor(string propertyName, Color value) { m_Values[propertyName] = value; }
+		Color GetColor(string propertyName) { return Get<Color>(propertyName); }
 		public void SetVector(string propertyName, Vector4 value) { m_Values[propertyName] = value; }
 		public void SetTexture(string propertyName, Texture value) { m_Values[propertyName] = value; }
-		public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName); }
+		Texture GetTexture(string propertyName) { return Get<Texture>(propertyName); }
 	}
 }

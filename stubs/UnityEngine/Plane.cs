@@ -11,8 +11,6 @@ namespace UnityEngine
 			m_Normal = inNormal.normalized;
 			m_Distance = -Vector3.Dot(m_Normal, inPoint);
 		}
-		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-		public float distance { get { return m_Distance; } set { m_Distance = value; } }
 
 		// The distance along the ray to the plane; false when the ray runs parallel to it or points away.
 		public bool Raycast(Ray ray, out float enter)
