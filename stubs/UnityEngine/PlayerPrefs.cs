@@ -50,7 +50,7 @@ namespace UnityEngine
 			StringBuilder b = new StringBuilder();
 			foreach (KeyValuePair<string, string> kv in Values) b.Append(Escape(kv.Key)).Append('\t').Append(Escape(kv.Value)).Append('\n');
 			Directory.CreateDirectory(Application.DataRoot);
-			File.WriteAllText(FilePath, b.ToString(), Encoding.UTF8);
+			File.WriteAllText(FilePath, b.ToString(), new UTF8Encoding(false));
 		}
 
 		static void Set(string key, string value) { Values[key] = value; Save(); }
