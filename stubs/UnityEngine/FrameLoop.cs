@@ -32,7 +32,7 @@ namespace UnityEngine
 		// Runs one frame, timed by the real clock.
 		public static void RunFrame()
 		{
-			float dt = Time.s_FirstFrame ? 0f : Math.Min(Time.NowRealtime() - Time.s_LastFrameRealtime, Time.maximumDeltaTime);
+			float dt = Time.s_FirstFrame ? Time.fixedDeltaTime : Math.Min(Time.NowRealtime() - Time.s_LastFrameRealtime, Time.maximumDeltaTime);
 			RunFrame(dt);
 		}
 
