@@ -37,13 +37,16 @@ namespace Holoville.HOTween
 				started = true;
 				members = new Member[parms.props.Count];
 				for (int i = 0; i < members.Length; i++)
-					members[i] = new Member(target, parms.props[i].Key, parms.props[i].Value);
+					members[i] = Member.Find(target, parms.props[i].Key, parms.props[i].Value);
 			}
 			float time = elapsed - parms.delay;
 			bool done = time >= duration;
 			float t = done || duration <= 0 ? 1f : Easing.Evaluate(parms.easeType, time / duration);
 			for (int i = 0; i < members.Length; i++)
-				members[i].Set(t);
+			{
+				if (members[i] != null)
+					members[i].Set(t);
+			}
 			if (!done)
 				return false;
 			if (parms.onComplete != null)
@@ -60,19 +63,28 @@ namespace Holoville.HOTween
 			readonly object from;
 			readonly object to;
 
-			public Member(object target, string name, object endValue)
+			/// <summary>The field or property name of target, or null (with a warning) where it has none.</summary>
+			public static Member Find(object target, string name, object endValue)
+			{
+				const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+				for (Type t = target.GetType(); t != null; t = t.BaseType)
+				{
+					PropertyInfo property = t.GetProperty(name, flags);
+					if (property != null && property.CanWrite)
+						return new Member(target, property, null, endValue);
+					FieldInfo field = t.GetField(name, flags);
+					if (field != null)
+						return new Member(target, null, field, endValue);
+				}
+				Debug.LogWarning("HOTween: " + target.GetType().Name + " has no field or property named " + name);
+				return null;
+			}
+
+			Member(object target, PropertyInfo property, FieldInfo field, object endValue)
 			{
 				this.target = target;
-				const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-				Type type = target.GetType();
-				for (Type t = type; t != null && property == null && field == null; t = t.BaseType)
-				{
-					property = t.GetProperty(name, flags | BindingFlags.DeclaredOnly);
-					if (property == null)
-						field = t.GetField(name, flags | BindingFlags.DeclaredOnly);
-				}
-				if (property == null && field == null)
-					throw new ArgumentException("HOTween: " + type.Name + " has no field or property named " + name);
+				this.property = property;
+				this.field = field;
 				Type valueType = property != null ? property.PropertyType : field.FieldType;
 				from = property != null ? property.GetValue(target, null) : field.GetValue(target);
 				to = endValue != null && endValue.GetType() != valueType && endValue is IConvertible ? Convert.ChangeType(endValue, valueType) : endValue;
