@@ -14,6 +14,8 @@ public partial class UIController : MonoBehaviourEx
 	public bool isStaticInScene;
 	[HideInInspector]
 	public DateTime openTime;
+	/// <summary> Screens that check an animation clear this once their parts are built (OnLoadComplete). </summary>
+	protected bool m_IsCheckAni;
 
 	private bool download;
 	/// <summary> The screen was loaded from a downloaded bundle. </summary>
