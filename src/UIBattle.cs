@@ -505,7 +505,7 @@ public class UIBattle : UIController
                 index = ETeamIndex.Stage;
                 break;
         }
-        m_Lablel_LeaderADD.text = Singleton<Warrior>.Inst.GETLeaderADD(Singleton<Warrior>.Inst.m_DeploySaveData.teamInfo[(int)index].HeroIDAy[0]) + Text.Get(429);
+        m_Lablel_LeaderADD.text = Singleton<Warrior>.Inst.GETLeaderADD((ushort)Singleton<Warrior>.Inst.m_DeploySaveData.teamInfo[(int)index].HeroIDAy[0]) + Text.Get(429);
         for (int i = 0; i < m_ShowStageTitle.Length; i++)
         {
             if (istagedata.m_StageType == m_ShowStageTitle[i])
