@@ -1,25 +1,54 @@
+using System;
 using Xunit;
 
-// The packet reader in the form the protocol handlers call it: Get<T>() with no default value.
+// Packets carry the protocol fields little-endian, strings as a UTF-16 count and units, records
+// field by field; handlers read them back in the same order.
 public class PacketTests
 {
 	[Fact]
-	public void GetWithoutDefaultReadsValuesStringsEnumsAndClassesInOrder()
+	public void FieldsAndRecordsComeBackInOrder()
+	{
+		MergeData merge = new MergeData { id = 7, itemId = 513, itemStrId = 70000, btnShowType = 2, compositeMoney = 900 };
+		merge.materialData = new MaterialData[4];
+		merge.materialData[3] = new MaterialData { materialID = 1200, num = 5 };
+		DateTime when = new DateTime(2024, 3, 15, 12, 30, 0);
+
+		Packet packet = new Packet();
+		packet.Add((ushort)0x1234);
+		packet.Add((short)-1);
+		packet.Add("武林");
+		packet.Add(-70000);
+		packet.Add(when);
+		packet.Add(merge);
+		packet.Add((byte)EGender.Girl);
+
+		Assert.Equal(new byte[] { 0x34, 0x12, 0xFF, 0xFF }, packet.GetBytes(4));
+		Assert.Equal("武林", packet.Get<string>());
+		Assert.Equal(-70000, packet.Get<int>());
+		Assert.Equal(when, packet.Get<DateTime>());
+		// A record's null array gets its length from the field's myatt attribute.
+		MergeData back = packet.Get<MergeData>();
+		Assert.Equal(4, back.materialData.Length);
+		Assert.Equal(new object[] { (ushort)7, (ushort)513, 70000u, (byte)2, (ushort)1200, (byte)5, 900u },
+			new object[] { back.id, back.itemId, back.itemStrId, back.btnShowType, back.materialData[3].materialID, back.materialData[3].num, back.compositeMoney });
+		Assert.Equal(EGender.Girl, packet.Get<EGender>());
+		Assert.Equal(0, packet.Length);
+	}
+
+	[Fact]
+	public void ShortDataGivesNothingAndMovingOnlyTakesWhatIsThere()
 	{
 		Packet packet = new Packet();
-		packet.Add((byte)2);
-		packet.Add((ushort)513);
-		packet.Add("abc");
-		packet.Add(1);
-		packet.Add(-2);
-		packet.Add(3);
-		packet.Add((byte)EGender.Boy);
+		packet.Add((ushort)5);
+		// Bytes past the unread ones are refused and the cursor stays.
+		Assert.Null(packet.GetBytes(3));
+		Assert.Equal(2, packet.Length);
 
-		Assert.Equal((byte)2, packet.Get<byte>());
-		Assert.Equal((ushort)513, packet.Get<ushort>());
-		Assert.Equal("abc", packet.Get<string>());
-		HEVector3 position = packet.Get<HEVector3>();
-		Assert.Equal(new[] { 1, -2, 3 }, new[] { position.x, position.y, position.z });
-		Assert.Equal(EGender.Boy, packet.Get<EGender>());
+		Packet target = new Packet();
+		target.Add(packet, 3);
+		Assert.Equal(0, target.Length);
+		target.Add(packet, 2);
+		Assert.Equal(0, packet.Length);
+		Assert.Equal((ushort)5, target.Get<ushort>());
 	}
 }
