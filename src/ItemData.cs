@@ -1,6 +1,5 @@
 /// <summary>
-/// Item row (ItemData_C), as StructReader.ReadItemData fills it. NullID is read twice, the
-/// second value standing.
+/// Item row (ItemData_C), as StructReader.ReadItemData fills it.
 /// </summary>
 public class ItemData
 {
