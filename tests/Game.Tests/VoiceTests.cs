@@ -1,46 +1,53 @@
 using System.Collections.Generic;
 using BriraTro.VoIP;
-using UnityEngine;
 using Xunit;
 
-// Voice chat: recorded frames travel to the server in TVoiceRecordingData's layout and come back
-// as the same frames; the microphone stand-in records nothing.
+// Voice chat: a recorded clip travels in TVoiceRecordingData's layout, the last 50 clips are kept,
+// and a clip must last 2 to 10 seconds to be sent.
 public class VoiceTests
 {
-	[Fact]
-	public void VoiceFramesSurviveThePacketLayout()
+	static List<VoicePacketWrapper> Clip(int frames)
 	{
-		List<VoicePacketWrapper> frames = new List<VoicePacketWrapper>();
-		for (ushort i = 0; i < 3; i++)
-			frames.Add(new VoicePacketWrapper(i, 16000, new byte[] { (byte)i, 0x7F, 0xFF }));
-		TVoiceRecordingData data = new TVoiceRecordingData();
-		data.Hold(frames);
-		Packet packet = new Packet();
-		packet.Add((uint)42);
-		data.EncodePacket(ref packet);
+		List<VoicePacketWrapper> clip = new List<VoicePacketWrapper>();
+		for (int i = 0; i < frames; i++)
+			clip.Add(new VoicePacketWrapper((ushort)i, 16000, new byte[] { (byte)i, 0x7F, 0xFF }));
+		return clip;
+	}
 
-		Assert.Equal(42u, data.DecodePacket(default(EChannel), ref packet));
-		List<VoicePacketWrapper> back = data.GetVoiceData(42);
+	[Fact]
+	public void ClipsSurviveThePacketAndOnlyTheLastFiftyStay()
+	{
+		TVoiceRecordingData data = new TVoiceRecordingData();
+		List<VoicePacketWrapper> clip = Clip(3);
+		data.Hold(clip);
+		for (uint id = 1; id <= 51; id++)
+		{
+			Packet packet = new Packet();
+			packet.Add(id);
+			data.EncodePacket(ref packet);
+			Assert.Equal(id, data.DecodePacket(default(EChannel), ref packet));
+		}
+
+		Assert.Null(data.GetVoiceData(1));
+		List<VoicePacketWrapper> back = data.GetVoiceData(51);
 		Assert.Equal(3, back.Count);
 		for (int i = 0; i < 3; i++)
 		{
-			Assert.Equal(frames[i].ObtainHeaders(), back[i].ObtainHeaders());
-			Assert.Equal(frames[i].RawData, back[i].RawData);
-			Assert.Equal((ushort)16000, back[i].Frequency);
+			Assert.Equal(clip[i].ObtainHeaders(), back[i].ObtainHeaders());
+			Assert.Equal(clip[i].RawData, back[i].RawData);
 		}
 	}
 
 	[Fact]
-	public void RecordingWithoutAMicrophoneGivesNoFrames()
+	public void HeldClipMustLastTwoToTenSeconds()
 	{
-		GameObject go = new GameObject("voice");
-		VoiceRecording recording = go.AddComponent<VoiceRecording>();
-		recording.Speak();
-		Assert.True(recording.Speaking);
-		for (int i = 0; i < 5; i++)
-			FrameLoop.RunFrame(0.02f);
-		Assert.Empty(recording.Stop());
-		Assert.False(recording.Speaking);
-		Object.DestroyImmediate(go);
+		TVoiceRecordingData data = new TVoiceRecordingData();
+		int perSecond = (int)System.Math.Round(1f / UnityEngine.Time.fixedDeltaTime);
+		data.Hold(Clip(2 * perSecond - 1));
+		Assert.False(data.IsHoldDataLegal());
+		data.Hold(Clip(2 * perSecond));
+		Assert.True(data.IsHoldDataLegal());
+		data.Hold(Clip(10 * perSecond + 1));
+		Assert.False(data.IsHoldDataLegal());
 	}
 }

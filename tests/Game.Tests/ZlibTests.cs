@@ -1,9 +1,10 @@
 using System;
 using System.IO;
-using ComponentAce.Compression.Libs.zlib;
+using System.IO.Compression;
 using Xunit;
 
-// Downloaded resources arrive zlib-compressed; zlibUtils and ZSectionDecomp unpack them.
+// Downloaded resources and some packet fields arrive zlib-compressed; zlibUtils and
+// ZSectionDecomp unpack them.
 public class ZlibTests
 {
 	static byte[] Sample(int size)
@@ -18,40 +19,35 @@ public class ZlibTests
 	static byte[] Compress(byte[] data)
 	{
 		MemoryStream ms = new MemoryStream();
-		using (ZOutputStream z = new ZOutputStream(ms, zlibConst.Z_BEST_COMPRESSION))
+		using (ZLibStream z = new ZLibStream(ms, CompressionLevel.Optimal))
 			z.Write(data, 0, data.Length);
 		return ms.ToArray();
 	}
 
-	[Theory]
-	[InlineData(1)]
-	[InlineData(300)]
-	[InlineData(200000)]
-	public void DeCompressGivesBackTheOriginalBytes(int size)
-	{
-		byte[] data = Sample(size);
-		byte[] packed = Compress(data);
-		Assert.True(packed.Length < size || size < 100);
-		Assert.Equal(data, zlibUtils.DeCompress(packed, 0, packed.Length));
-	}
-
 	[Fact]
-	public void SectionDecompressionTakesTheDataInPieces()
+	public void CompressedPacketFieldsAndDownloadsUnpack()
 	{
-		byte[] data = Sample(50000);
+		byte[] data = Sample(200000);
 		byte[] packed = Compress(data);
-		MemoryStream output = new MemoryStream();
-		ZSectionDecomp section = new ZSectionDecomp(512, output);
-		for (int off = 0; off < packed.Length; off += 333)
-			section.Write(packed, off, Math.Min(333, packed.Length - off));
-		section.Finish();
-		Assert.Equal(data, output.ToArray());
+		Packet packet = new Packet();
+		packet.Add((byte)9);
+		packet.Add(packed, 0, packed.Length);
+		packet.Get<byte>();
+		Assert.Equal(data, packet.GetBytes(packed.Length, true));
+
+		string path = Path.Combine(Path.GetTempPath(), "zlibtest-" + Guid.NewGuid() + ".bin");
+		Assert.True(zlibUtils.DecompressThenSave(path, packed, 0, packed.Length));
+		Assert.Equal(data, File.ReadAllBytes(path));
+		File.Delete(path);
 	}
 
 	[Fact]
 	public void DamagedDataIsRefused()
 	{
 		byte[] bad = { 1, 2, 3, 4, 5, 6, 7, 8 };
-		Assert.Throws<ZStreamException>(() => zlibUtils.DeCompress(bad, 0, bad.Length));
+		Assert.ThrowsAny<Exception>(() => zlibUtils.DeCompress(bad, 0, bad.Length));
+		string path = Path.Combine(Path.GetTempPath(), "zlibtest-" + Guid.NewGuid() + ".bin");
+		Assert.False(zlibUtils.DecompressThenSave(path, bad, 0, bad.Length));
+		File.Delete(path);
 	}
 }

@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// The game's connection: commands framed as {123, 125, length, main, sub, fields}, every byte
+// XORed with 168, split or joined by TCP as it likes, each handed to its ProtocolController handler.
+public class NetworkTests
+{
+	static byte[] Frame(byte main, byte sub, byte[] fields)
+	{
+		byte[] frame = new byte[6 + fields.Length];
+		frame[0] = 123;
+		frame[1] = 125;
+		frame[2] = (byte)frame.Length;
+		frame[3] = (byte)(frame.Length >> 8);
+		frame[4] = main;
+		frame[5] = sub;
+		fields.CopyTo(frame, 6);
+		for (int i = 0; i < frame.Length; i++)
+			frame[i] ^= 168;
+		return frame;
+	}
+
+	[Fact]
+	public void ServerCommandsReachTheirHandlersAndRepliesGoBackFramed()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		DateTime serverNow = DateTime.Now.AddHours(1);
+		byte[] echo = { 5, 6, 7, 8, 9 };
+		byte[] reply = null;
+		Thread server = new Thread(() =>
+		{
+			using (TcpClient client = listener.AcceptTcpClient())
+			{
+				NetworkStream stream = client.GetStream();
+				byte[] time = Frame(1, 2, BitConverter.GetBytes(serverNow.ToOADate()));
+				byte[] ask = Frame(1, 9, echo);
+				byte[] both = new byte[time.Length + ask.Length];
+				time.CopyTo(both, 0);
+				ask.CopyTo(both, time.Length);
+				stream.Write(both, 0, time.Length + 3);
+				stream.Flush();
+				Thread.Sleep(100);
+				stream.Write(both, time.Length + 3, both.Length - time.Length - 3);
+				reply = new byte[ask.Length];
+				stream.ReadTimeout = 3000;
+				try
+				{
+					for (int read = 0; read < reply.Length; )
+						read += stream.Read(reply, read, reply.Length - read);
+				}
+				catch (IOException)
+				{
+				}
+			}
+		});
+		server.Start();
+
+		ClientSocket socket = MonoSingleton<ClientSocket>.Inst;
+		socket.serverList.Add(new ServerData { address = "localhost", port = ((IPEndPoint)listener.LocalEndpoint).Port });
+		socket.Connect();
+		for (DateTime end = DateTime.Now.AddSeconds(10); server.IsAlive && DateTime.Now < end; )
+		{
+			FrameLoop.RunFrame(0.02f);
+			Thread.Sleep(5);
+		}
+		server.Join();
+		listener.Stop();
+		socket.Reset();
+
+		// The reply to 1-9 is the same command sent back, framed and masked the same way.
+		Assert.Equal(Frame(1, 9, echo), reply);
+		Assert.InRange((Singleton<Role>.Inst.serverTimeSpan - TimeSpan.FromHours(1)).Duration().TotalSeconds, 0, 5);
+	}
+}
