@@ -66,6 +66,18 @@ public static class Text {
     public static Color darkpurple = new Color(105f / 255f, 55f / 255f, 105f / 255f);
     public static Color darkgold = new Color(175f / 255f, 155f / 255f, 128f / 255f);
     
+    /// <summary>
+    /// Text ids come in blocks of a thousand, one block a kind: 550025 is the 25th system hint.
+    /// </summary>
+    public enum Type : uint {
+        SYSTEM_HINT = 550,
+        UI_WELFARE_SURPRISE = 611,
+    }
+
+    public static string Get(Type type, uint index) {
+        return Get((uint)type * 1000 + index);
+    }
+
     public static string Get(uint key) {
         if ( Singleton<Data>.Inst.textDictionary == null || Singleton<Data>.Inst.textDictionary.Count <= 0 ) {
             D.LogWarning("Text is not loaded.");
