@@ -1,9 +1,41 @@
+using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// Main's time-scale rules: reward speed-ups and the pause around them.
+// The start: the version check before loading and login, the screen history, Main's time scale.
 public class StartFlowTests
 {
+	[Fact]
+	public void UnreachablePatchServerStopsTheStart()
+	{
+		RMSGlobal.ResetRMS();
+		Assert.True(RMSGlobal.CheckVersionState());
+		IEnumerator check = RMSGlobal.LoadResourcePath();
+		while (check.MoveNext())
+		{
+			WWW download = check.Current as WWW;
+			while (download != null && !download.isDone)
+				System.Threading.Thread.Sleep(10);
+		}
+		Assert.Equal(RMSGlobal.EVersionState.NetworkError, RMS.VersionState);
+		Assert.False(RMSGlobal.CheckVersionState());
+	}
+
+	[Fact]
+	public void ClearingTheHistoryPopsDownToTheNamedScreen()
+	{
+		UIs.ClearUIStack();
+		UIs.AddUIStack(typeof(UIMain));
+		UIs.AddUIStack(typeof(UIBag));
+		UIs.AddUIStack(typeof(UIMall));
+		UIs.ClearUIStack(typeof(UIFriends));
+		Assert.Equal(3, UIs.prevUIStackNum);
+		UIs.ClearUIStack(typeof(UIBag));
+		Assert.Equal(1, UIs.prevUIStackNum);
+		UIs.ClearUIStack();
+		Assert.Equal(0, UIs.prevUIStackNum);
+	}
+
 	[Fact]
 	public void SpeedUpNeedsADurationAndPauseRestoresIt()
 	{
