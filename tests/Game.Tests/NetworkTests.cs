@@ -47,12 +47,20 @@ public class NetworkTests
 				stream.Flush();
 				Thread.Sleep(100);
 				stream.Write(both, time.Length + 3, both.Length - time.Length - 3);
-				reply = new byte[ask.Length];
 				stream.ReadTimeout = 3000;
 				try
 				{
-					for (int read = 0; read < reply.Length; )
-						read += stream.Read(reply, read, reply.Length - read);
+					// Other commands the game sends meanwhile are passed over.
+					while (reply == null)
+					{
+						byte[] head = new byte[6];
+						stream.ReadExactly(head, 0, 6);
+						byte[] frame = new byte[(head[2] ^ 168) | (head[3] ^ 168) << 8];
+						head.CopyTo(frame, 0);
+						stream.ReadExactly(frame, 6, frame.Length - 6);
+						if ((head[4] ^ 168) == 1 && (head[5] ^ 168) == 9)
+							reply = frame;
+					}
 				}
 				catch (IOException)
 				{
