@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 
 // A fighter's battle numbers come from its table rows through FightFormula.
@@ -29,5 +30,39 @@ public class BattleTests
 		Assert.Equal(7u, attr.AdvAttrs[(int)EAdvAttribute.ExtraDamage]);
 		// Normal attack: (1 + (2 * 20 + 100 + 50) / 1500) * (444 + 112) / 2.
 		Assert.Equal(313, attr.BattleAttrs[0]);
+	}
+
+	static FightUnit Fighter(uint hp, uint maxHp)
+	{
+		RoleBattleData role = new RoleBattleData { m_Appearance = new Appearance { currentHp = hp, maxHp = maxHp }, m_Skills = new List<SkillSaveData>(), m_Statuses = new List<ushort>() };
+		role.m_Attr.Initial();
+		return new FightUnit(role, new FightSimulator());
+	}
+
+	[Fact]
+	public void HitsAreCutByImmunityElseResistanceAndHpStaysInRange()
+	{
+		FightUnit attacker = Fighter(100, 100), target = Fighter(80, 100);
+
+		Assert.Equal(50, DamageCalculate.HitValueWithResistAndImmune(attacker, target, 50, EDamageType.Heal));
+		target.m_ImmuneRate = 30;
+		target.m_ImmuneFlag[(int)EImmuneFlag.External] = true;
+		// Immunity rounds toward zero: -101 at 30% gives -70; other damage types pass.
+		Assert.Equal(-70, DamageCalculate.HitValueWithResistAndImmune(attacker, target, -101, EDamageType.External));
+		Assert.Equal(-101, DamageCalculate.HitValueWithResistAndImmune(attacker, target, -101, EDamageType.Internal));
+		target.m_ImmuneFlag[(int)EImmuneFlag.HpRateDamage] = true;
+		Assert.Equal(0, DamageCalculate.HitValueWithResistAndImmune(attacker, target, -300, EDamageType.NowHpRate));
+
+		// Resistance needs the attacker's kind among those the target resists.
+		target.m_ImmuneRate = 0;
+		target.m_ResistRate = 50;
+		target.m_ResistFlag[3] = true;
+		Assert.Equal(-101, DamageCalculate.HitValueWithResistAndImmune(attacker, target, -101, EDamageType.Internal));
+		attacker.m_BeResistFlag[3] = true;
+		Assert.Equal(-50, DamageCalculate.HitValueWithResistAndImmune(attacker, target, -101, EDamageType.Internal));
+
+		Assert.Equal(0u, target.GetNewHP(-500));
+		Assert.Equal(100u, target.GetNewHP(500));
+		Assert.Equal(70u, target.GetNewHP(-10));
 	}
 }
