@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 using Xunit;
 
@@ -6,19 +5,25 @@ using Xunit;
 public class StartFlowTests
 {
 	[Fact]
-	public void UnreachablePatchServerStopsTheStart()
+	public void StartStopsAtTheVersionCheckWhenThePatchServerIsOutOfReach()
 	{
 		RMSGlobal.ResetRMS();
-		Assert.True(RMSGlobal.CheckVersionState());
-		IEnumerator check = RMSGlobal.LoadResourcePath();
-		while (check.MoveNext())
+		GameObject main = new GameObject("Main");
+		main.AddComponent<Main>();
+		for (int frame = 0; frame < 200 && RMS.VersionState != RMSGlobal.EVersionState.NetworkError; frame++)
 		{
-			WWW download = check.Current as WWW;
-			while (download != null && !download.isDone)
-				System.Threading.Thread.Sleep(10);
+			FrameLoop.RunFrame(0.05f);
+			System.Threading.Thread.Sleep(5);
 		}
+		for (int frame = 0; frame < 10; frame++)
+			FrameLoop.RunFrame(0.05f);
+
+		// Logo, then loading: the check fails, so neither loading nor login starts.
 		Assert.Equal(RMSGlobal.EVersionState.NetworkError, RMS.VersionState);
 		Assert.False(RMSGlobal.CheckVersionState());
+		Assert.Equal(EScene.ToLoadData, Main.state);
+		Assert.Equal(EGameState.None, Main.Loadstate);
+		Object.DestroyImmediate(main);
 	}
 
 	[Fact]
