@@ -79,7 +79,7 @@ public class Notifications
 	{
 		Debug.Log("mNotificationsList Count = " + mNotificationsList.Count);
 		string serialized = JsonConvert.SerializeObject(mNotificationsList, Formatting.Indented);
-		RMSGlobal.SaveFile(StringUtil.ToBytes(serialized), mFileName);
+		RMSGlobal.SaveFile(StringUtil.ToBytes(serialized), mFileName, false);
 	}
 	/// <summary>
 	/// Cancels every recorded id and then forgets it. A null list does nothing.
