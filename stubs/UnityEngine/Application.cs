@@ -56,7 +56,6 @@ namespace UnityEngine
 		public static bool isLoadingLevel { get; internal set; }
 
 		public static AsyncOperation LoadLevelAsync(string name) { return FrameLoop.LoadLevel(name); }
-		public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(index.ToString()); }
 
 		public static void Quit() { FrameLoop.QuitRequested = true; }
 		// The URLs that OpenURL was asked to open, kept as no browser is started.

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's script attributes (SerializeField, RequireComponent, Range, ...).
+// Stand-in for UnityEngine's script attributes (SerializeField, HideInInspector, RequireComponent, ExecuteInEditMode, AddComponentMenu).
 using System;
 
 namespace UnityEngine
@@ -12,14 +12,9 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0;
-		public Type m_Type1;
-		public Type m_Type2;
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+		internal readonly Type m_Type;
+		public RequireComponent(Type requiredComponent) { m_Type = requiredComponent; }
 	}
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class DisallowMultipleComponent : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ExecuteInEditMode : Attribute { }
@@ -28,15 +23,5 @@ namespace UnityEngine
 	public sealed class AddComponentMenu : Attribute
 	{
 		public AddComponentMenu(string menuName) { }
-	}
-
-	public abstract class PropertyAttribute : Attribute
-	{
-	}
-
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-	public class SpaceAttribute : PropertyAttribute
-	{
-		public readonly float height;
 	}
 }

@@ -12,8 +12,6 @@ namespace UnityEngine
 
 	public enum ColorSpace
 	{
-		Gamma = 0,
-		Linear = 1
 	}
 
 	public enum DeviceType

@@ -95,49 +95,16 @@ namespace UnityEngine
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(string className)
-		{
-			Type t = TypeByName(className);
-			if (t == null) { Debug.LogError("AddComponent: no script class named " + className); return null; }
-			return AddComponent(t);
-		}
 		public Component AddComponent(Type componentType)
 		{
 			if (componentType == typeof(Transform)) return m_Transform;
-			foreach (object a in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				RequireComponent rc = (RequireComponent)a;
-				foreach (Type req in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (req != null && GetComponent(req) == null) AddComponent(req);
-			}
-			if (componentType.GetCustomAttributes(typeof(DisallowMultipleComponent), true).Length > 0)
-			{
-				Component have = GetComponent(componentType);
-				if (have != null) return have;
-			}
+			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+				if (rc.m_Type != null && GetComponent(rc.m_Type) == null) AddComponent(rc.m_Type);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			Attach(c);
 			Behaviour b = c as Behaviour;
 			if (b != null) b.Refresh();
 			return c;
-		}
-
-		internal static Type TypeByName(string name)
-		{
-			foreach (System.Reflection.Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = asm.GetType(name, false);
-				if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
-			}
-			foreach (System.Reflection.Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type[] types;
-				try { types = asm.GetTypes(); }
-				catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types; }
-				foreach (Type t in types)
-					if (t != null && t.Name == name && typeof(Component).IsAssignableFrom(t)) return t;
-			}
-			return null;
 		}
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
@@ -154,7 +121,7 @@ namespace UnityEngine
 			return null;
 		}
 		public T[] GetComponents<T>() { return Cast<T>(GetComponents(typeof(T))); }
-		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
+
 		public Component[] GetComponents(Type type)
 		{
 			List<Component> r = new List<Component>();

@@ -57,7 +57,7 @@ namespace UnityEngine
 		static string Get(string key) { string v; return Values.TryGetValue(key, out v) ? v : null; }
 
 		public static void SetInt(string key, int value) { Set(key, "i" + value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, "f" + value.ToString("R", CultureInfo.InvariantCulture)); }
+
 		public static void SetString(string key, string value) { Set(key, "s" + (value ?? "")); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
@@ -65,13 +65,6 @@ namespace UnityEngine
 			string v = Get(key);
 			int r;
 			return v != null && v[0] == 'i' && int.TryParse(v.Substring(1), NumberStyles.Integer, CultureInfo.InvariantCulture, out r) ? r : defaultValue;
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			string v = Get(key);
-			float r;
-			return v != null && v[0] == 'f' && float.TryParse(v.Substring(1), NumberStyles.Float, CultureInfo.InvariantCulture, out r) ? r : defaultValue;
 		}
 
 		public static string GetString(string key, string defaultValue)

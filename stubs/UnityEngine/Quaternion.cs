@@ -28,7 +28,7 @@ namespace UnityEngine
 			if (m < Mathf.Epsilon) return identity;
 			return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
 		}
-		public Quaternion normalized { get { return Normalize(this); } }
+
 		public static Quaternion Inverse(Quaternion q)
 		{
 			float n = Dot(q, q);

@@ -13,10 +13,8 @@ namespace UnityEngine
 			get { return s_Seed; }
 			set { s_Seed = value; s_Rng = new System.Random(value); }
 		}
-		public static float value { get { return (float)s_Rng.NextDouble(); } }
+
 		public static float Range(float min, float max) { return min + (float)s_Rng.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : s_Rng.Next(min, max); }
-
-		public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
 	}
 }
