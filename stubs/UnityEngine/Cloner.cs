@@ -10,7 +10,7 @@ namespace UnityEngine
 	{
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-		public static Object Clone(Object original, Transform parent, bool place, Vector3 position, Quaternion rotation)
+		public static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
 		{
 			if ((object)original == null || original.m_Destroyed)
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -31,12 +31,10 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, Object> p in map)
 				if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, map);
 			root.name = src.name + "(Clone)";
-			Transform rt = root.transform;
-			if (parent != null) rt.SetParent(parent, false);
 			if (place)
 			{
-				rt.position = position;
-				rt.rotation = rotation;
+				root.transform.position = position;
+				root.transform.rotation = rotation;
 			}
 			root.SetActive(src.activeSelf);
 			return comp != null ? map[comp] : root;

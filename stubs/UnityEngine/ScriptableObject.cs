@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.ScriptableObject.
-using System;
-
 namespace UnityEngine
 {
 	public class ScriptableObject : Object
