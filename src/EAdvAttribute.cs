@@ -1,22 +1,24 @@
 /// <summary>
-/// Advanced attributes, the 14 slots of BattleAttribute.AdvAttrs in NumericalVerify.ServerAdvAttrIdx order; the other names stand for the same slots.
+/// Advanced attributes, the 14 slots of BattleAttribute.AdvAttrs in the order of FightFormula's switch (hit at 4 and
+/// critical multiple at 7, where GetAdvAttribute takes their bases off); NumericalVerify.ServerAdvAttrIdx maps the
+/// server's order onto them. The other names stand for the same slots.
 /// </summary>
 public enum EAdvAttribute : byte
 {
 	Health,
 	ExternalAttack,
 	InternalAttack,
+	Defense,
 	HitRate,
 	DodgeRate,
-	Defense,
 	CriticalRate,
 	CriticalMultiple,
 	AntiCriticalRate,
 	DamageReductionRate,
+	BlockRate,
 	NormalAttackSpeed,
 	ExtraDamage,
 	ExtraDamageReduction,
-	BlockRate,
 	MaxHP = Health,
 	MaxHp = Health,
 	Attack = ExternalAttack,

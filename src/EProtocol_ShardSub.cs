@@ -1,4 +1,4 @@
 public enum EProtocol_ShardSub : byte
 {
-	HiddenTreasureAllRecord
+	HiddenTreasureAllRecord = 50
 }

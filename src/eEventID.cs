@@ -1,5 +1,5 @@
 public enum eEventID : ushort
 {
-	GUILD_BUILD,
+	GUILD_BUILD = 1,
 	GUILD_CONTINUE
 }
