@@ -17,6 +17,9 @@ public class BattleTests
 			Health = 1000,
 			ExternalAttack = 200,
 			ExtraDamage = 7,
+			HitRate = 95,
+			Defense = 5000,
+			BlockRate = 95,
 		};
 		BattleAttribute attr = new BattleAttribute();
 		attr.CalcBattleAttribute(grow);
@@ -28,6 +31,10 @@ public class BattleTests
 		Assert.Equal(444u, attr.AdvAttrs[(int)EAdvAttribute.ExternalAttack]);
 		Assert.Equal(112u, attr.AdvAttrs[(int)EAdvAttribute.InternalAttack]);
 		Assert.Equal(7u, attr.AdvAttrs[(int)EAdvAttribute.ExtraDamage]);
+		// Rates are kept times 100 and cut to the NPC limits: hit 95% (with 20 from the base attributes) stays, block stops at 90%, defense at 4500.
+		Assert.Equal(9520u, attr.AdvAttrs[(int)EAdvAttribute.HitRate]);
+		Assert.Equal(9000u, attr.AdvAttrs[(int)EAdvAttribute.BlockRate]);
+		Assert.Equal(4500u, attr.AdvAttrs[(int)EAdvAttribute.Defense]);
 		// Normal attack: (1 + (2 * 20 + 100 + 50) / 1500) * (444 + 112) / 2.
 		Assert.Equal(313, attr.BattleAttrs[0]);
 	}
