@@ -1,0 +1,13 @@
+public static partial class Tables
+{
+    static void ActivityData_C()
+    {
+        Table("ActivityData_C", StructReader.ReadActivityDataArray, @"
+            Id:u8 available:u8 name:u32 activityKind:u8 requireLv:u16 timesLimit:u8 UiSellId:u16
+            leaderboardId:u8 ShowInfo:u32 ActivityNeed:{kind:u8 parameters:2*u32} parameter:5*u16 startDays:u8
+            durationDays:u8 weekFlag:{flag:u8} startYear:u8 startMonth:u8 startDay:u8 startHour:u8
+            startMinute:u8 endYear:u8 endMonth:u8 endDay:u8 endHour:u8 endMinute:u8 descriptionText:u32
+            rewards:4*{kind:u8 parameters:2*u32} PicID:str", @"
+");
+    }
+}

@@ -1,0 +1,9 @@
+public static partial class Tables
+{
+    static void DirtywordData_C()
+    {
+        Table("DirtywordData_C", StructReader.ReadIllegalNameDataArray, @"
+            Id:u16 Text:str", @"
+");
+    }
+}

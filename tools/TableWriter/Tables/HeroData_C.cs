@@ -1,0 +1,13 @@
+public static partial class Tables
+{
+    static void HeroData_C()
+    {
+        Table("HeroData_C", DataReader.ReadHeroDataArray, @"
+            ID:u8 NameStrIndex:u32 IsOpen:bool ModelName:str MaterialName:str GodUpModelName:str
+            GodUpMaterialName:str AnimatorIndex:u8 Weapon:u8 Radius:u16 Height:u16 DamageType:u8 Gender:u8
+            Sect:u8 Feature:u8 LowestRank:u8 Attributes:5*5*u8 SpecialSkillID:u16 SkillIDs:6*u16 AIID:u16
+            CaptainEffect:7*{kind:u8 value:u16} IconIndex:u16 ExplainStrIndex:u32
+            Relations:2*{DescriptionStrIndex:u32 HeroIDs:3*u8 AttrEffects:2*{kind:u8 value:u16}} Voice:2*u8", @"
+");
+    }
+}

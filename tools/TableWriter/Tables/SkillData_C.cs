@@ -1,0 +1,20 @@
+public static partial class Tables
+{
+    static void SkillData_C()
+    {
+        Table("SkillData_C", DataReader.ReadSkillDataArray, @"
+            Id:u16 name:u32 ActiveType:u8 DamageType:u8 kind:u8 attackKind:u8 TriggerCond:u8 TargetKind:u8
+            UseKind:u8 TargetRoleKind:u8 targetLimit:u8 targetCondition:u8 EffectKind:u8 picture:u16 icon:u16
+            OpenRank:u8 UpgradeCond:{Level:u8 PreSkillID:u16 CostSkillPoint:u8 CostItemID:u16
+            CostItemNumFormula:u16 CostMoneyFormula:u16} calculateRadius:bool ScopeKind:u8 ScopePara1Formula:u16
+            ScopePara2Formula:u16 minDistance:u16 MaxDistanceFormula:u16 spellTime:u16 SpellingMove:u8
+            GuideIntervalTime:u16 DurationFormula:u16 CoolDownFormula:u16 HitRate:u16 CostHPFormula:u16
+            IngoreBits:u8 MustCriticalBits:u8 TriggerRateFormula:u16 statusAdds:3*{targetRoleKind:u8
+            statusID:u16} attributeAdd:3*{kind:u8 value:u16} VampireRateFormula:u16 DamageFormula:u16
+            description:u32 DescriptionParas:4*u8 animationAccelerate:u16 animationMove:bool
+            CanInterruptSkill:bool roleSoundId:u16 soundDelay:u8 cameraEffect:u8 FlySpeed:u16 flyMode:u8
+            flyThrough:bool SkillMultiple:u8 MoveKind:u8 ChargeAttackMode:u8 ChargePosition:u8 NextSkillID:u16
+            ActionDataID:u16", @"
+");
+    }
+}

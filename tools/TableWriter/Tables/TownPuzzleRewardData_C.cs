@@ -1,0 +1,9 @@
+public static partial class Tables
+{
+    static void TownPuzzleRewardData_C()
+    {
+        Table("TownPuzzleRewardData_C", StructReader.ReadTownPuzzleRewardDataArray, @"
+            Id:u8 reward:3*{condition:u16 reward:u16}", @"
+");
+    }
+}

@@ -1,0 +1,13 @@
+public static partial class Tables
+{
+    static void VipData_C()
+    {
+        Table("VipData_C", StructReader.ReadVipDataArray, @"
+            Id:u8 require:u32 freeGiftID:u16 buyGiftID:u16 buyGiftPrice:u16 buyWLFlagCount:u8 buyEnergyCount:u8
+            buyCoinCount:u8 freeTicketNum:u8 PVPExtraCount:u8 freeRefineCount:u8 freeEnchantCount:u8
+            resetMissionCount:u8 refreshSecretShopCount:u8 keep:u8 eventExtraCount:34*u8 buyCoinBaseValue:u16
+            buyCoinMaxValue:u16 buyCoinRate:u8 missionRefreshCount:u8 secretShopExtraItem:u8
+            GuildActivitySalaryAddtion:u8 flag:2*u8 description:u32", @"
+");
+    }
+}
