@@ -60,7 +60,7 @@ public static partial class Tables
             {
                 byte[] bytes = Build(d);
                 File.WriteAllBytes(Path.Combine(dir, d.Name + ".bytes"), bytes);
-                Console.WriteLine(d.Name + ": " + d.Rows.Count + " rows, " + bytes.Length + " bytes");
+                Console.WriteLine(d.Name + ": " + (d.Bytes == null ? d.Rows.Count + " rows, " : "") + bytes.Length + " bytes");
             }
             catch (Exception e)
             {

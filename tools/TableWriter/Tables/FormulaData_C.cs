@@ -4,6 +4,11 @@ public static partial class Tables
     {
         Table("FormulaData_C", StructReader.ReadFormulaDataArray, @"
             Id:u16 formulaNo:u8 A:u16 B:u16 C:u16 D:u16 E:u16", @"
+# Id formulaNo A B C D E (1: A; 2: A + B x param)
+1 2 100 10
+2 1 3000
+3 1 300
+4 1 2000
 ");
     }
 }

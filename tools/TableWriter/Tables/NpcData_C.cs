@@ -8,6 +8,10 @@ public static partial class Tables
             AIIntervalTime:u16 MoveIntervalTime:u16 moveSpeed:u16 NormalSkill:u16 ActiveSkills:5*u16
             PassiveSkills:2*u16 SkillMultiple:u16 grow:u16 ResistFlag:u16 ResistRate:u8 ImmuneFlag:u16
             ImmuneRate:u8 Score:u16", @"
+# Id name available ModelName MaterialName AnimatorIndex Weapon icon scale radius height ...
+101 12001 true NPC_101 NPC_101 Man Sword icon=101 scale=100 radius=50 height=180 chaseDistance=1000 AIID=2 AIIntervalTime=1000 MoveIntervalTime=1000 moveSpeed=300 NormalSkill=1001 ActiveSkills.0=1004 grow=101 Score=10
+102 12002 true NPC_102 NPC_102 Big HeavyWeapon icon=102 scale=120 radius=60 height=200 chaseDistance=1000 AIID=2 AIIntervalTime=1000 MoveIntervalTime=1000 moveSpeed=280 NormalSkill=1001 ActiveSkills.0=1004 ActiveSkills.1=1002 grow=102 Score=30
+103 12003 true NPC_103 NPC_103 Man None icon=103 scale=100 radius=50 height=180 moveSpeed=0 grow=103
 ");
     }
 }

@@ -9,6 +9,10 @@ public static partial class Tables
             SuccessParameter:u16 FailRequirement:u8 FailParameter:u16 ContinueRequirement:u8
             ContinueParameter:u16 BranchRequirement:u8 BranceParameter:u16 SuccessBranch:u16 FailBranch:u16
             AcomplishSign:u16", @"
+# Id sceneId plantId phase ... MessageOfStart ... SuccessBranch FailBranch (0: the last phase)
+1 0 1 1
+102 102 102 1 MessageOfStart=10202
+103 103 103 1 MessageOfStart=10202
 ");
     }
 }

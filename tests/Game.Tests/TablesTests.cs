@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The committed tables load through the game's own readers, and what a row names stands in its table.
+public class TablesTests
+{
+	[Fact]
+	public void CommittedTablesLoadAndWhatTheirRowsNameExists()
+	{
+		string root = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(root, "src", "Game.csproj"))) root = Path.GetDirectoryName(root);
+		Resources.AssetRoot = Path.Combine(root, "Assets", "Resources");
+		Tables.Declare();
+		Dictionary<string, Array> t = new Dictionary<string, Array>();
+		foreach (string name in Tables.Names)
+		{
+			TextAsset asset = Resources.Load<TextAsset>("Data/" + name);
+			Assert.True(asset != null, name);
+			t[name] = Tables.Read(name, asset.bytes);
+		}
+		Assert.NotNull(BinaryDataAssetDict<ushort, ParticleSysData>.CreateFromTextAsset(Resources.Load<TextAsset>("Data/PSData")));
+		Assert.NotNull(BinaryAPI.Binary2Data<RecordEditorData>(Resources.Load<TextAsset>("Data/RecordEditorData")));
+
+		Dictionary<uint, string> text = Rows<UseTextData>(t, "TextData_C").ToDictionary(r => r.idx, r => r.text);
+		Assert.True(text[121].Length >= 2);
+		HashSet<long> items = Ids(t, "ItemData_C", (ItemData r) => r.Id), skills = Ids(t, "SkillData_C", (SkillData r) => r.Id);
+		HashSet<long> ais = Ids(t, "AIData", (AIData r) => r.ID), npcStages = Ids(t, "NpcStageData_C", (NpcStageData r) => r.Id);
+		Action<string, IEnumerable<long>, HashSet<long>> named = (what, ids, set) =>
+		{
+			foreach (long id in ids.Where(i => i != 0)) Assert.True(set.Contains(id), what + " " + id);
+		};
+		HashSet<long> texts = new HashSet<long>(text.Keys.Select(k => (long)k));
+
+		foreach (ItemData r in Rows<ItemData>(t, "ItemData_C"))
+		{
+			named("item text", new long[] { r.name, r.description }, texts);
+			if (r.kind == EItem.LuckyBag) named("lucky bag", new long[] { r.effects[0].kind }, Ids(t, "LuckyBagData_C", (LuckyBagData b) => b.Id));
+		}
+		foreach (LuckyBagData r in Rows<LuckyBagData>(t, "LuckyBagData_C"))
+			named("lucky bag item", r.rewards.Where(w => w.kind == EReward.Item).Select(w => (long)w.parameters[0]), items);
+		named("gem", Rows<GemData>(t, "GemData_C").Select(r => (long)r.id), items);
+		foreach (HeroData r in Rows<HeroData>(t, "HeroData_C"))
+		{
+			named("hero text", new long[] { r.NameStrIndex, r.ExplainStrIndex }, texts);
+			named("hero skill", r.SkillIDs.Select(s => (long)s).Concat(new long[] { r.SpecialSkillID }), skills);
+			named("hero AI", new long[] { r.AIID }, ais);
+		}
+		foreach (NpcData r in Rows<NpcData>(t, "NpcData_C"))
+		{
+			named("NPC text", new long[] { r.name }, texts);
+			named("NPC skill", r.ActiveSkills.Concat(r.PassiveSkills).Select(s => (long)s).Concat(new long[] { r.NormalSkill }), skills);
+			named("NPC AI", new long[] { r.AIID }, ais);
+			named("NPC growth", new long[] { r.grow }, Ids(t, "NpcGrowData_C", (NpcGrowData g) => g.ID));
+		}
+		foreach (NpcStageData r in Rows<NpcStageData>(t, "NpcStageData_C"))
+		{
+			named("stage NPC", new long[] { r.npcId }, Ids(t, "NpcData_C", (NpcData n) => n.Id));
+			named("stage NPC text", new long[] { r.name, r.title }, texts);
+		}
+		HashSet<long> formulas = Ids(t, "FormulaData_C", (FormulaData r) => r.Id);
+		foreach (SkillData r in Rows<SkillData>(t, "SkillData_C"))
+		{
+			named("skill text", new long[] { r.name, r.description }, texts);
+			named("skill action", new long[] { r.ActionDataID }, Ids(t, "ActionData_C", (ActionData a) => a.m_Id));
+			named("skill status", r.statusAdds.Select(s => (long)s.statusID), Ids(t, "StatusData_C", (StatusData s) => s.Id));
+			named("skill formula", new long[] { r.DamageFormula, r.CoolDownFormula, r.MaxDistanceFormula, r.DurationFormula }, formulas);
+		}
+		Dictionary<ushort, StageLogicData> logic = Rows<StageLogicData>(t, "StageLogicData_C").ToDictionary(r => r.Id);
+		Assert.Contains(Rows<StageData>(t, "StageData_C"), r => r.m_ID == 102);
+		foreach (StageData r in Rows<StageData>(t, "StageData_C"))
+		{
+			named("stage text", new long[] { r.m_Name, r.m_LoadingTip }, texts);
+			StageLogicData l = logic[r.m_StageBranchId];
+			named("stage start text", new long[] { l.MessageOfStart }, texts);
+			Packet plant = new Packet();
+			byte[] bytes = Resources.Load<TextAsset>("Data/" + PlantController.Plant_Id_To_Name(l.plantId)).bytes;
+			plant.Add(bytes, 0, bytes.Length);
+			plant.Get<ushort>(0);
+			int count = plant.Get<ushort>(0);
+			List<PlantObjectData> objects = Enumerable.Range(0, count).Select(i => plant.Get(new PlantObjectData())).ToList();
+			Assert.Contains(objects, o => o.kind == EPlantObject.StartPoint);
+			named("placed NPC", objects.Where(o => o.kind == EPlantObject.Npc).Select(o => (long)o.parameter), npcStages);
+		}
+	}
+
+	static IEnumerable<T> Rows<T>(Dictionary<string, Array> t, string name)
+	{
+		return t[name].Cast<T>();
+	}
+
+	static HashSet<long> Ids<T>(Dictionary<string, Array> t, string name, Func<T, long> id)
+	{
+		return new HashSet<long>(Rows<T>(t, name).Select(id));
+	}
+}
