@@ -28,12 +28,14 @@ public class TablesTests
 		Dictionary<uint, string> text = Rows<UseTextData>(t, "TextData_C").ToDictionary(r => r.idx, r => r.text);
 		Assert.True(text[121].Length >= 2);
 		HashSet<long> items = Ids(t, "ItemData_C", (ItemData r) => r.Id), skills = Ids(t, "SkillData_C", (SkillData r) => r.Id);
-		HashSet<long> ais = Ids(t, "AIData", (AIData r) => r.ID), npcStages = Ids(t, "NpcStageData_C", (NpcStageData r) => r.Id);
+		HashSet<long> ais = Ids(t, "AIData", (AIData r) => r.ID);
 		Action<string, IEnumerable<long>, HashSet<long>> named = (what, ids, set) =>
 		{
 			foreach (long id in ids.Where(i => i != 0)) Assert.True(set.Contains(id), what + " " + id);
 		};
 		HashSet<long> texts = new HashSet<long>(text.Keys.Select(k => (long)k));
+		Dictionary<ushort, NpcData> npcs = Rows<NpcData>(t, "NpcData_C").ToDictionary(r => r.Id);
+		Dictionary<ushort, NpcStageData> stageNpcs = Rows<NpcStageData>(t, "NpcStageData_C").ToDictionary(r => r.Id);
 
 		foreach (ItemData r in Rows<ItemData>(t, "ItemData_C"))
 		{
@@ -53,12 +55,11 @@ public class TablesTests
 		{
 			named("NPC text", new long[] { r.name }, texts);
 			named("NPC skill", r.ActiveSkills.Concat(r.PassiveSkills).Select(s => (long)s).Concat(new long[] { r.NormalSkill }), skills);
-			named("NPC AI", new long[] { r.AIID }, ais);
 			named("NPC growth", new long[] { r.grow }, Ids(t, "NpcGrowData_C", (NpcGrowData g) => g.ID));
 		}
 		foreach (NpcStageData r in Rows<NpcStageData>(t, "NpcStageData_C"))
 		{
-			named("stage NPC", new long[] { r.npcId }, Ids(t, "NpcData_C", (NpcData n) => n.Id));
+			named("stage NPC", new long[] { r.npcId }, new HashSet<long>(npcs.Keys.Select(k => (long)k)));
 			named("stage NPC text", new long[] { r.name, r.title }, texts);
 		}
 		HashSet<long> formulas = Ids(t, "FormulaData_C", (FormulaData r) => r.Id);
@@ -83,7 +84,10 @@ public class TablesTests
 			int count = plant.Get<ushort>(0);
 			List<PlantObjectData> objects = Enumerable.Range(0, count).Select(i => plant.Get(new PlantObjectData())).ToList();
 			Assert.Contains(objects, o => o.kind == EPlantObject.StartPoint);
-			named("placed NPC", objects.Where(o => o.kind == EPlantObject.Npc).Select(o => (long)o.parameter), npcStages);
+			List<long> placed = objects.Where(o => o.kind == EPlantObject.Npc).Select(o => (long)o.parameter).ToList();
+			named("placed NPC", placed, new HashSet<long>(stageNpcs.Keys.Select(k => (long)k)));
+			// A town NPC's AIID names the screen it opens (UINpcData), a fighter's its AI.
+			named("placed NPC's AI or screen", placed.Select(p => (long)npcs[stageNpcs[(ushort)p].npcId].AIID), r.m_StageType == (byte)EStage.Town ? Ids(t, "UINpcData_C", (UINpcData u) => u.Id) : ais);
 		}
 	}
 

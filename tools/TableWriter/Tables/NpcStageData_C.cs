@@ -10,6 +10,7 @@ public static partial class Tables
 1001 101 12001 12101 Soldier levelCorrection=0 mode=ActiveAttack faction=2 hpBarCount=1
 1002 102 12002 12102 Captain levelCorrection=1 mode=ActiveAttack faction=2 hpBarCount=2
 2001 103 12003 12103 Exchange mode=NoAttack faction=1 hpBarCount=1
+2002 104 12004 12104 Mission mode=NoAttack faction=1 hpBarCount=1
 ");
     }
 }

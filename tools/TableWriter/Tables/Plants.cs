@@ -14,6 +14,7 @@ public static partial class Tables
         Plant(1, @"
 StartPoint 1 0 """" 0 0 0 0
 Npc 1 2001 """" 300 0 500 180
+Npc 1 2002 """" -300 0 500 180
 ");
         Plant(102, @"
 StartPoint 1 0 """" 0 0 0 0

@@ -49,10 +49,12 @@ public static partial class Tables
 # NPCs: names, titles
 12001 ""Bandit""
 12002 ""Bandit Chief""
-12003 ""Innkeeper""
+12003 ""Shopkeeper""
+12004 ""Elder""
 12101 ""Road Robber""
 12102 ""Leader of the Gang""
-12103 ""Town Inn""
+12103 ""General Store""
+12104 ""Town Elder""
 # skills: names, descriptions
 13001 ""Slash""
 13002 ""Whirl Slash""

@@ -8,6 +8,9 @@ public static partial class Tables
             resetMissionCount:u8 refreshSecretShopCount:u8 keep:u8 eventExtraCount:34*u8 buyCoinBaseValue:u16
             buyCoinMaxValue:u16 buyCoinRate:u8 missionRefreshCount:u8 secretShopExtraItem:u8
             GuildActivitySalaryAddtion:u8 flag:2*u8 description:u32", @"
+# Id require freeGiftID buyGiftID buyGiftPrice buyWLFlagCount buyEnergyCount buyCoinCount ...
+0 0 0 0 0 1 1 1
+1 100 0 0 0 2 2 2
 ");
     }
 }
