@@ -70,8 +70,15 @@ public class TablesTests
 			named("skill status", r.statusAdds.Select(s => (long)s.statusID), Ids(t, "StatusData_C", (StatusData s) => s.Id));
 			named("skill formula", new long[] { r.DamageFormula, r.CoolDownFormula, r.MaxDistanceFormula, r.DurationFormula }, formulas);
 		}
+		HashSet<long> stages = Ids(t, "StageData_C", (StageData r) => r.m_ID);
+		foreach (WorldData r in Rows<WorldData>(t, "WorldData_C"))
+		{
+			named("chapter text", new long[] { r.AreaName, r.ChaptersStr }, texts);
+			named("chapter stage", new long[] { r.StartStage }, stages);
+		}
+		named("chapter reward", Rows<TownPuzzleRewardData>(t, "TownPuzzleRewardData_C").SelectMany(r => r.reward.Select(w => (long)w.reward)), Ids(t, "LuckyBagData_C", (LuckyBagData b) => b.Id));
 		Dictionary<ushort, StageLogicData> logic = Rows<StageLogicData>(t, "StageLogicData_C").ToDictionary(r => r.Id);
-		Assert.Contains(Rows<StageData>(t, "StageData_C"), r => r.m_ID == 102);
+		Assert.Contains(102L, stages);
 		foreach (StageData r in Rows<StageData>(t, "StageData_C"))
 		{
 			named("stage text", new long[] { r.m_Name, r.m_LoadingTip }, texts);

@@ -4,6 +4,9 @@ public static partial class Tables
     {
         Table("IllegalNameData_C", StructReader.ReadIllegalNameDataArray, @"
             Id:u16 Text:str", @"
+# Id Text (a name holding it is refused)
+1 admin
+2 GM
 ");
     }
 }

@@ -12,7 +12,7 @@ public static partial class Tables
 # Id sceneId plantId phase ... MessageOfStart ... SuccessBranch FailBranch (0: the last phase)
 1 0 1 1
 102 102 102 1 MessageOfStart=10202
-103 103 103 1 MessageOfStart=10202
+1011 1011 1011 1 MessageOfStart=10202
 ");
     }
 }

@@ -39,6 +39,8 @@ public static partial class Tables
 10001 ""Riverside Town""
 10102 ""First Battle""
 10103 ""Bamboo Path""
+10301 ""Chapter 1""
+10302 ""The Outskirts""
 10201 ""Defeat every foe to clear the stage.""
 10202 ""The bandits are coming!""
 # heroes
