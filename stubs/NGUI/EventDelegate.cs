@@ -1,28 +1,52 @@
 // Stand-in for NGUI's EventDelegate: a callback kept in a list and called when the list is executed.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
+	// What a prefab or a copy keeps: the script and its method's name (a copy points at the copied script).
+	[SerializeField] MonoBehaviour mTarget;
+	[SerializeField] string mMethodName;
 	Callback mCallback;
 
-	public EventDelegate(Callback call) { mCallback = call; }
+	EventDelegate() { }
+
+	public EventDelegate(Callback call)
+	{
+		mCallback = call;
+		mTarget = call != null ? call.Target as MonoBehaviour : null;
+		mMethodName = call != null ? call.Method.Name : null;
+	}
 
 	// Calls the target's parameterless method of that name.
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
-		if (target == null || string.IsNullOrEmpty(methodName)) return;
-		MethodInfo mi = target.GetType().GetMethod(methodName,
-			BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-		if (mi != null && mi.ReturnType == typeof(void)) mCallback = (Callback)Delegate.CreateDelegate(typeof(Callback), target, mi);
+		mTarget = target;
+		mMethodName = methodName;
+		Resolve();
+	}
+
+	// The method of that name on the target, or on another script of its object (a prefab names the object).
+	void Resolve()
+	{
+		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return;
+		foreach (MonoBehaviour mb in new MonoBehaviour[] { mTarget }.Concat(mTarget.GetComponents<MonoBehaviour>()))
+		{
+			MethodInfo mi = mb.GetType().GetMethod(mMethodName,
+				BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			if (mi != null && mi.ReturnType == typeof(void)) { mCallback = (Callback)Delegate.CreateDelegate(typeof(Callback), mb, mi); return; }
+		}
 	}
 
 	public bool Execute()
 	{
+		if (mCallback == null) Resolve();
 		if (mCallback == null) return false;
 		mCallback();
 		return true;

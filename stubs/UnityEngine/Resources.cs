@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources: loads from the asset folder Resources.AssetRoot (or the UNITY_RESOURCES variable).
+// Stand-in for UnityEngine.Resources: loads from the asset folder Resources.AssetRoot (or the UNITY_RESOURCES variable); each kind of asset by its file's extension.
 using System;
 using System.IO;
 
@@ -27,10 +27,27 @@ namespace UnityEngine
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
 			string file = FindFile(path);
 			if (file == null) return null;
-			return new TextAsset(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
+			Object asset = Asset(file);
+			return systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
+		}
+
+		// The asset a file holds, by its extension, named after the file; only prefabs and text are read.
+		static Object Asset(string file)
+		{
+			Object asset;
+			switch (Path.GetExtension(file).ToLowerInvariant())
+			{
+				case ".prefab": return Prefab.Load(file);
+				case ".png": asset = new Texture2D(0, 0); break;
+				case ".wav": asset = new AudioClip(); break;
+				case ".controller": asset = new RuntimeAnimatorController(); break;
+				case ".ttf": asset = new Font(); break;
+				default: return new TextAsset(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
+			}
+			asset.name = Path.GetFileNameWithoutExtension(file);
+			return asset;
 		}
 
 		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
