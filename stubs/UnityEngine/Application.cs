@@ -35,7 +35,8 @@ namespace UnityEngine
 		public static string persistentDataPath { get { return Sub("Persistent"); } }
 
 		public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
-		public static string absoluteURL { get { return "file://" + dataPath + "/"; } }
+		// Empty, as in a player that no web page hosts.
+		public static string absoluteURL { get { return ""; } }
 
 		public static bool isPlaying { get { return true; } }
 
