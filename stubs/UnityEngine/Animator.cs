@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animator, AnimatorStateInfo and RuntimeAnimatorController: keeps its parameters and the state last asked for; nothing moves.
+// Stand-in for UnityEngine.Animator, AnimatorStateInfo and RuntimeAnimatorController: keeps its parameters and the state last asked for or led to by a trigger; nothing moves.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,6 +22,10 @@ namespace UnityEngine
 		readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
 		readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
 		int m_State;
+		// What the controller does that the scripts wait on, as a prefab gives it: the state it starts in,
+		// and the state each trigger leads to (pairs: trigger, state).
+		public string entryState = "";
+		public string[] triggerStates = new string[0];
 
 		// The CRC-32 of the name, as the engine hashes names.
 		public static int StringToHash(string name)
@@ -40,14 +44,19 @@ namespace UnityEngine
 		public void SetBool(int id, bool value) { m_Bools[id] = value; }
 		public bool GetBool(int id) { bool v; return m_Bools.TryGetValue(id, out v) && v; }
 		// A trigger stays set until reset: no state machine runs to use it up.
-		public void SetTrigger(int id) { m_Bools[id] = true; }
+		public void SetTrigger(int id)
+		{
+			m_Bools[id] = true;
+			for (int i = 0; i + 1 < triggerStates.Length; i += 2)
+				if (StringToHash(triggerStates[i]) == id) m_State = StringToHash(triggerStates[i + 1]);
+		}
 		public void ResetTrigger(int id) { m_Bools[id] = false; }
 
 		public bool IsInTransition(int layerIndex) { return false; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			AnimatorStateInfo info = new AnimatorStateInfo();
-			info.m_NameHash = m_State;
+			info.m_NameHash = m_State != 0 ? m_State : StringToHash(entryState);
 			return info;
 		}
 
