@@ -1,33 +1,65 @@
-// Stand-in for the Unity player: loads the first scene by creating the objects it holds, then runs frames.
+// Stand-in for the Unity player: loads the first scene by creating the objects it holds, then runs frames; a script or standard input stands in for the finger on the screen.
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Text;
 using System.Threading;
 using UnityEngine;
 
 static class Player
 {
+	static readonly ConcurrentQueue<string> s_Lines = new ConcurrentQueue<string>();
+	// The drag under way: its object, its move a frame and the frames left.
+	static GameObject s_DragObject;
+	static Vector2 s_DragStep;
+	static int s_DragFrames;
+
 	static int Main(string[] args)
 	{
 		int frames = -1;
+		string script = null;
 		for (int i = 0; i + 1 < args.Length; i++)
-			if (args[i] == "--frames")
-				frames = int.Parse(args[i + 1]);
+		{
+			if (args[i] == "--frames") frames = int.Parse(args[i + 1]);
+			if (args[i] == "--script") script = args[i + 1];
+		}
+		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_RESOURCES")))
+			Environment.SetEnvironmentVariable("UNITY_RESOURCES", Path.Combine(RepoRoot(), "Assets", "Resources"));
 
 		bool stop = false;
 		Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop = true; };
+		if (script != null) foreach (string line in File.ReadAllLines(script)) s_Lines.Enqueue(line);
+		else new Thread(() => { string line; while ((line = Console.ReadLine()) != null) s_Lines.Enqueue(line); }) { IsBackground = true }.Start();
 
 		UnityEngine.Debug.Log("Player: loading " + RMSGlobal.PROJECT_MAIN_SCENE);
-		LoadMainScene();
+		FrameLoop.SceneLoader = LoadScene;
+		FrameLoop.LoadFirstLevel(Path.GetFileNameWithoutExtension(RMSGlobal.PROJECT_MAIN_SCENE));
 
 		Stopwatch clock = Stopwatch.StartNew();
+		int wait = 0;
+		string next;
 		for (int n = 0; n != frames && !stop && !FrameLoop.QuitRequested; n++)
 		{
+			while (wait == 0 && !FrameLoop.QuitRequested && s_Lines.TryDequeue(out next)) wait = Command(next.Trim());
+			if (FrameLoop.QuitRequested) break;
+			if (s_DragFrames > 0)
+			{
+				FrameLoop.SendTo(s_DragObject, "OnDrag", s_DragStep);
+				if (--s_DragFrames == 0)
+				{
+					FrameLoop.SendTo(s_DragObject, "OnPress", false);
+					FrameLoop.SendTo(s_DragObject, "OnDragEnd", null);
+				}
+			}
 			FrameLoop.RunFrame();
+			if (wait > 0) wait--;
 			if (Application.targetFrameRate > 0)
 			{
-				int wait = (int)((n + 1) * 1000L / Application.targetFrameRate - clock.ElapsedMilliseconds);
-				if (wait > 0)
-					Thread.Sleep(wait);
+				int sleep = (int)((n + 1) * 1000L / Application.targetFrameRate - clock.ElapsedMilliseconds);
+				if (sleep > 0)
+					Thread.Sleep(sleep);
 			}
 		}
 		FrameLoop.Quit();
@@ -35,27 +67,115 @@ static class Player
 		return 0;
 	}
 
-	// The objects of Assets/01.Scenes/Main.unity that the scripts look up rather than create: Main first,
-	// then the main camera with its fisheye effect and the NGUI root with its camera, UIs and UI light.
-	static void LoadMainScene()
+	// The folder that holds src/Game.csproj, above the player's own.
+	static string RepoRoot()
 	{
+		string dir = AppContext.BaseDirectory;
+		while (dir != null && !File.Exists(Path.Combine(dir, "src", "Game.csproj"))) dir = Path.GetDirectoryName(dir.TrimEnd('/', '\\'));
+		return dir ?? Directory.GetCurrentDirectory();
+	}
+
+	// Runs one input line; gives the frames to run before the next.
+	static int Command(string line)
+	{
+		if (line.Length == 0 || line[0] == '#') return 0;
+		Console.WriteLine("> " + line);
+		string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		GameObject go = w.Length > 1 ? GameObject.Find(w[1]) : null;
+		if (w[0] == "frames") return int.Parse(w[1]);
+		if (w[0] == "screen") { Screen(); return 0; }
+		if (w[0] == "quit") { Application.Quit(); return 0; }
+		if (go == null) { Console.WriteLine("Player: no active object " + (w.Length > 1 ? w[1] : "")); return 0; }
+		switch (w[0])
+		{
+			case "click":
+				// What NGUI's camera sends to the object under a tap: press, release, click.
+				FrameLoop.SendTo(go, "OnPress", true);
+				FrameLoop.SendTo(go, "OnPress", false);
+				FrameLoop.SendTo(go, "OnClick", null);
+				break;
+			case "type":
+				UIInput input = go.GetComponent<UIInput>();
+				string[] text = line.Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
+				if (input != null) input.value = text.Length > 2 ? text[2].Trim() : "";
+				else Console.WriteLine("Player: no UIInput at " + w[1]);
+				break;
+			case "drag":
+				int n = int.Parse(w[4]);
+				s_DragObject = go;
+				s_DragStep = new Vector2(float.Parse(w[2], CultureInfo.InvariantCulture) / n, float.Parse(w[3], CultureInfo.InvariantCulture) / n);
+				s_DragFrames = n;
+				FrameLoop.SendTo(go, "OnPress", true);
+				FrameLoop.SendTo(go, "OnDragStart", null);
+				return n;
+			default:
+				Console.WriteLine("Player: unknown command " + w[0]);
+				break;
+		}
+		return 0;
+	}
+
+	// Each open screen (an active UIController), and under it each active widget with what it shows.
+	static void Screen()
+	{
+		foreach (UIController ui in UnityEngine.Object.FindObjectsOfType(typeof(UIController)))
+		{
+			Console.WriteLine("screen " + ui.name);
+			Widgets(ui.transform, PathOf(ui.transform));
+		}
+	}
+
+	static void Widgets(Transform t, string path)
+	{
+		StringBuilder sb = new StringBuilder();
+		UILabel label = t.GetComponent<UILabel>();
+		UISprite sprite = t.GetComponent<UISprite>();
+		UIInput input = t.GetComponent<UIInput>();
+		UIToggle toggle = t.GetComponent<UIToggle>();
+		UIProgressBar bar = t.GetComponent<UIProgressBar>();
+		if (label != null) sb.Append(" text \"" + label.text.Replace("\n", "\\n") + "\"");
+		if (sprite != null) sb.Append(" sprite " + sprite.spriteName);
+		if (input != null) sb.Append(" input \"" + input.value + "\"");
+		if (toggle != null) sb.Append(toggle.value ? " on" : " off");
+		if (bar != null) sb.Append(" value " + bar.value.ToString(CultureInfo.InvariantCulture));
+		if (t.GetComponent<UIButton>() != null || t.GetComponent<UIEventListener>() != null || t.GetComponent<UIEventTrigger>() != null) sb.Append(" button");
+		if (sb.Length > 0) Console.WriteLine("  " + path + sb);
+		foreach (Transform c in t)
+			if (c.gameObject.activeSelf && c.GetComponent<UIController>() == null) Widgets(c, path + "/" + c.name);
+	}
+
+	static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+	// The objects of Assets/01.Scenes/Main.unity that the scripts look up rather than create: Main first,
+	// then the main camera with its fisheye effect and camera path object, and the NGUI root with its camera, UIs and UI light.
+	static void LoadScene(string level)
+	{
+		if (level != "Main") return;
 		new GameObject("Main").AddComponent<Main>();
 
 		GameObject mainCamera = new GameObject("Main Camera");
 		mainCamera.tag = "MainCamera";
 		mainCamera.AddComponent<Camera>();
 		Fisheye fishEye = mainCamera.AddComponent<Fisheye>();
-		mainCamera.AddComponent<CameraController>().m_FishEye = fishEye;
+		GameObject wanPathPos = new GameObject("WanPathPos");
+		wanPathPos.SetActive(false);
+		wanPathPos.AddComponent<TweenPosition>().enabled = false;
+		wanPathPos.AddComponent<TweenScale>().enabled = false;
+		UnityEngine.Object.DontDestroyOnLoad(wanPathPos);
+		CameraController cameraController = mainCamera.AddComponent<CameraController>();
+		cameraController.m_FishEye = fishEye;
+		cameraController.m_WanPathPos = wanPathPos;
 
-		GameObject uiRoot = new GameObject("UI Root");
+		GameObject uiRoot = new GameObject("UIRoot");
 		uiRoot.AddComponent<UIRoot>();
-		GameObject uiCamera = new GameObject("Camera");
+		GameObject uiCamera = new GameObject("UICamera");
 		uiCamera.transform.parent = uiRoot.transform;
+		Camera camera = uiCamera.AddComponent<Camera>();
 		uiCamera.AddComponent<UICamera>();
 		GameObject uiLight = new GameObject("UILight");
 		uiLight.transform.parent = uiRoot.transform;
 		uiLight.AddComponent<UILightController>();
 		UIs uis = uiRoot.AddComponent<UIs>();
-		uis.m_Camera = uiCamera.AddComponent<Camera>();
+		uis.m_Camera = camera;
 	}
 }

@@ -89,6 +89,16 @@ namespace UnityEngine
 				if (!go.m_Destroyed && go.activeInHierarchy) Messages.SendTo(go, message, value);
 		}
 
+		// Sends a message to every script of one object (the host's input: a tap, a drag).
+		public static void SendTo(GameObject go, string message, object value) { Messages.SendTo(go, message, value); }
+
+		// The host's start: names the first level, then builds its objects.
+		public static void LoadFirstLevel(string name)
+		{
+			Application.s_LoadedLevelName = name;
+			if (SceneLoader != null) SceneLoader(name);
+		}
+
 		// Calls OnApplicationQuit on every script, then destroys every object.
 		public static void Quit()
 		{
