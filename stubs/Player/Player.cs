@@ -28,6 +28,8 @@ static class Player
 		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_RESOURCES")))
 			Environment.SetEnvironmentVariable("UNITY_RESOURCES", Path.Combine(RepoRoot(), "Assets", "Resources"));
 
+		// The servers' stand-ins start here, on loopback in this process.
+
 		bool stop = false;
 		Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop = true; };
 		if (script != null) foreach (string line in File.ReadAllLines(script)) s_Lines.Enqueue(line);
@@ -85,6 +87,7 @@ static class Player
 		if (w[0] == "frames") return int.Parse(w[1]);
 		if (w[0] == "screen") { Screen(); return 0; }
 		if (w[0] == "quit") { Application.Quit(); return 0; }
+		if (w[0] != "click" && w[0] != "type" && w[0] != "drag") { Console.WriteLine("Player: unknown command " + w[0]); return 0; }
 		if (go == null) { Console.WriteLine("Player: no active object " + (w.Length > 1 ? w[1] : "")); return 0; }
 		switch (w[0])
 		{
@@ -108,9 +111,6 @@ static class Player
 				FrameLoop.SendTo(go, "OnPress", true);
 				FrameLoop.SendTo(go, "OnDragStart", null);
 				return n;
-			default:
-				Console.WriteLine("Player: unknown command " + w[0]);
-				break;
 		}
 		return 0;
 	}
