@@ -1,4 +1,7 @@
+/// <summary>
+/// Main kinds of protocol; the activities of kind 22 (the drinking game's Protocol_022_017).
+/// </summary>
 public enum CommandID : byte
 {
-	ACTIVITY
+	ACTIVITY = 22
 }

@@ -1,4 +1,7 @@
+/// <summary>
+/// Main kinds of protocol; the Tensha pills are 22 (Protocol_022_023 to 026).
+/// </summary>
 public enum ECmdGroup : byte
 {
-	Cmd_Fandan
+	Cmd_Fandan = 22
 }

@@ -6,8 +6,8 @@
 /// </summary>
 public struct ProtocolIndex
 {
-	/// <summary> Sub kind of the rookie guide's lesson flag change. </summary>
-	public const byte FlagChange = 1;
+	/// <summary> Sub kind of the rookie guide's lesson flag change, as its echo Protocol_002_003. </summary>
+	public const byte FlagChange = 3;
 
 	public static readonly ProtocolIndex None = new ProtocolIndex(0, 0);
 	public static readonly ProtocolIndex PlayerMove = new ProtocolIndex(4, 2);
