@@ -1,6 +1,7 @@
 // Stand-in for the Unity player: loads the first scene by creating the objects it holds, then runs frames.
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Threading;
 using UnityEngine;
 
@@ -15,6 +16,12 @@ static class Player
 
 		bool stop = false;
 		Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop = true; };
+
+		// The patch server stand-in, reached through the proxy setting as the phone reaches the real one over its network.
+		string root = Directory.GetCurrentDirectory();
+		while (!Directory.Exists(Path.Combine(root, "stubs/PatchServer/WL")) && Path.GetDirectoryName(root) != null)
+			root = Path.GetDirectoryName(root);
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + PatchServer.Start(Path.Combine(root, "stubs/PatchServer/WL")));
 
 		UnityEngine.Debug.Log("Player: loading " + RMSGlobal.PROJECT_MAIN_SCENE);
 		LoadMainScene();

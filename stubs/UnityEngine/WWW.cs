@@ -1,8 +1,7 @@
-// Stand-in for UnityEngine.WWW: reads file:// URLs and loopback http:// URLs; anything else ends in an error.
+// Stand-in for UnityEngine.WWW: reads file:// URLs, and http:// URLs through HttpClient (which takes the http_proxy setting); anything else ends in an error.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -10,7 +9,6 @@ namespace UnityEngine
 {
 	public partial class WWW : IDisposable
 	{
-		static readonly HttpClient s_Http = new HttpClient();
 		readonly string m_Url;
 		byte[] m_Bytes;
 		string m_Error;
@@ -34,19 +32,12 @@ namespace UnityEngine
 				catch (Exception e) { m_Error = "Couldn't open file " + uri.LocalPath + ": " + e.Message; }
 				return;
 			}
-			if ((uri.Scheme == "http" || uri.Scheme == "https") && IsLoopback(uri))
+			if (uri.Scheme == "http" || uri.Scheme == "https")
 			{
 				m_Task = Fetch(uri, postData, headers);
 				return;
 			}
-			m_Error = "Error: ConnectFailure (" + uri.Host + " can't be reached: only file:// and loopback http:// are served)";
-		}
-
-		static bool IsLoopback(Uri uri)
-		{
-			if (uri.IsLoopback) return true;
-			IPAddress ip;
-			return IPAddress.TryParse(uri.Host, out ip) && IPAddress.IsLoopback(ip);
+			m_Error = "Error: ConnectFailure (" + uri.Scheme + "://" + uri.Host + " can't be reached: only file:// and http(s):// are served)";
 		}
 
 		async Task Fetch(Uri uri, byte[] postData, Dictionary<string, string> headers)
@@ -59,7 +50,9 @@ namespace UnityEngine
 					foreach (KeyValuePair<string, string> h in headers)
 						if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value) && req.Content != null)
 							req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
-				HttpResponseMessage resp = await s_Http.SendAsync(req).ConfigureAwait(false);
+				// A client a request, so each one takes HttpClient.DefaultProxy (http_proxy unless set) as it stands then.
+				using HttpClient http = new HttpClient();
+				HttpResponseMessage resp = await http.SendAsync(req).ConfigureAwait(false);
 				byte[] body = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 				Dictionary<string, string> rh = new Dictionary<string, string>();
 				foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
