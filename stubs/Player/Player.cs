@@ -33,6 +33,9 @@ static class Player
 		if (script != null) foreach (string line in File.ReadAllLines(script)) s_Lines.Enqueue(line);
 		else new Thread(() => { string line; while ((line = Console.ReadLine()) != null) s_Lines.Enqueue(line); }) { IsBackground = true }.Start();
 
+		// The patch server stand-in, reached through the proxy setting as the phone reaches the real one over its network.
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + PatchServer.Start(Path.Combine(RepoRoot(), "stubs", "PatchServer", "WL")));
+
 		UnityEngine.Debug.Log("Player: loading " + RMSGlobal.PROJECT_MAIN_SCENE);
 		FrameLoop.SceneLoader = LoadScene;
 		FrameLoop.LoadFirstLevel(Path.GetFileNameWithoutExtension(RMSGlobal.PROJECT_MAIN_SCENE));
