@@ -13,6 +13,9 @@ public class EventDelegate
 	// What a prefab or a copy keeps: the script and its method's name (a copy points at the copied script).
 	[SerializeField] MonoBehaviour mTarget;
 	[SerializeField] string mMethodName;
+	// An argument the prefab gives the method: the object it names (NGUI's parameters, as the scripts take them: one GameObject).
+	[Serializable] public class Parameter { public UnityEngine.Object obj; }
+	[SerializeField] List<Parameter> mParameters;
 	Callback mCallback;
 
 	EventDelegate() { }
@@ -38,9 +41,16 @@ public class EventDelegate
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return;
 		foreach (MonoBehaviour mb in new MonoBehaviour[] { mTarget }.Concat(mTarget.GetComponents<MonoBehaviour>()))
 		{
+			bool arg = mParameters != null && mParameters.Count == 1;
 			MethodInfo mi = mb.GetType().GetMethod(mMethodName,
-				BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-			if (mi != null && mi.ReturnType == typeof(void)) { mCallback = (Callback)Delegate.CreateDelegate(typeof(Callback), mb, mi); return; }
+				BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, arg ? new[] { typeof(GameObject) } : Type.EmptyTypes, null);
+			if (mi == null || mi.ReturnType != typeof(void)) continue;
+			if (!arg) { mCallback = (Callback)Delegate.CreateDelegate(typeof(Callback), mb, mi); return; }
+			Component c = mParameters[0].obj as Component;
+			object go = c != null ? c.gameObject : mParameters[0].obj;
+			MonoBehaviour self = mb;
+			mCallback = () => mi.Invoke(self, new[] { go });
+			return;
 		}
 	}
 
