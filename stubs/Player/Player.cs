@@ -28,8 +28,6 @@ static class Player
 		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_RESOURCES")))
 			Environment.SetEnvironmentVariable("UNITY_RESOURCES", Path.Combine(RepoRoot(), "Assets", "Resources"));
 
-		// The servers' stand-ins start here, on loopback in this process.
-
 		bool stop = false;
 		Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop = true; };
 		if (script != null) foreach (string line in File.ReadAllLines(script)) s_Lines.Enqueue(line);
