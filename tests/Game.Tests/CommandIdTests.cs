@@ -92,6 +92,6 @@ public class CommandIdTests
 			}
 
 		Assert.True(requests.Count > 40, "send sites found: " + requests.Count);
-		Assert.Empty(faults);
+		Assert.True(faults.Count == 0, string.Join("\n", faults));
 	}
 }
