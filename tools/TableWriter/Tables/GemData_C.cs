@@ -7,6 +7,7 @@ public static partial class Tables
             needGemId:u16 needGemValue:u16 needSpecialId:u16 needSpecialValue:u16 lvPicture:u16", @"
 # index id effectId1 value1 effectId2 value2 nextId needMoney ...
 1 1301 1 10 0 0 0 100
+2 1302 2 10 0 0 0 100
 ");
     }
 }

@@ -16,6 +16,13 @@ public static partial class Tables
 1201 14005 true LuckyBag icon=1201 stackLimit=99 price=10 color=2 effects.0.kind=1 description=14105
 1301 14006 true Gem icon=1301 stackLimit=99 price=200 color=3 description=14106
 1401 14007 true ComposeMaterial icon=1401 stackLimit=999 price=5 color=1 description=14107
+1003 14008 true PoleWeapon icon=1003 stackLimit=1 price=150 color=2 effects.0.kind=1 effects.0.value=30 description=14108
+1004 14009 true Clothes icon=1004 stackLimit=1 price=120 color=2 effects.0.kind=2 effects.0.value=15 description=14109
+1103 14010 true Tonic icon=1103 stackLimit=99 price=60 color=2 effects.0.kind=1 effects.0.value=600 description=14103
+1104 14011 true WarriorTonic icon=1104 stackLimit=99 price=150 color=3 effects.0.kind=1 effects.0.value=500 effects.1.kind=9 description=14104
+1202 14012 true LuckyBag icon=1202 stackLimit=99 price=30 color=3 effects.0.kind=2 description=14105
+1302 14013 true Gem icon=1302 stackLimit=99 price=200 color=3 description=14110
+1402 14014 true ComposeMaterial icon=1402 stackLimit=999 price=3 color=1 description=14107
 ");
     }
 }

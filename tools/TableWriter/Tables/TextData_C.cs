@@ -46,8 +46,10 @@ public static partial class Tables
 # heroes
 11001 ""Swordsman""
 11002 ""Spearman""
+11003 ""Swordswoman""
 11101 ""A young fighter with a sword.""
 11102 ""A steady fighter with a spear.""
+11103 ""A quick fighter with a light sword.""
 # NPCs: names, titles
 12001 ""Bandit""
 12002 ""Bandit Chief""
@@ -76,6 +78,13 @@ public static partial class Tables
 14005 ""Small Lucky Bag""
 14006 ""Red Gem""
 14007 ""Iron Ore""
+14008 ""Iron Spear""
+14009 ""Leather Vest""
+14010 ""Large Healing Pill""
+14011 ""Big Experience Pill""
+14012 ""Large Lucky Bag""
+14013 ""Blue Gem""
+14014 ""Cloth Scrap""
 14101 ""A plain sword.""
 14102 ""A plain robe.""
 14103 ""Restores some health.""
@@ -83,6 +92,9 @@ public static partial class Tables
 14105 ""Open it for a surprise.""
 14106 ""Set it in gear for more attack.""
 14107 ""Used to make gear.""
+14108 ""A plain spear.""
+14109 ""A sturdy vest.""
+14110 ""Set it in gear for more defence.""
 ");
     }
 }
