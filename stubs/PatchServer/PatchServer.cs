@@ -43,7 +43,7 @@ public static class PatchServer
 				byte[] tBody = null;
 				if (tRequest.Length == 3 && tRequest[0] == "GET" && tRequest[1].StartsWith(HOST_PATH, StringComparison.OrdinalIgnoreCase))
 				{
-					string tPath = Uri.UnescapeDataString(tRequest[1].Substring(HOST_PATH.Length).Split('?')[0]);
+					string tPath = Uri.UnescapeDataString(tRequest[1].Substring(HOST_PATH.Length).Split('?')[0]).TrimStart('/');	// "WL//Android/..." as a web server takes it
 					string tFile = Path.Combine(iRoot, tPath);
 					if (File.Exists(tFile))
 						tBody = File.ReadAllBytes(tFile);

@@ -1,3 +1,7 @@
+using System.Collections;
+using System.IO;
+using System.Net;
+using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +28,42 @@ public class StartFlowTests
 		Assert.Equal(EScene.ToLoadData, Main.state);
 		Assert.Equal(EGameState.None, Main.Loadstate);
 		Object.DestroyImmediate(main);
+	}
+
+	// The version check against the patch server stand-in: its own folder's version passes and
+	// names the platform's folder; another version is the game-version error.
+	[Fact]
+	public void TheVersionCheckPassesOnlyTheClientsVersion()
+	{
+		string served = Path.Combine(System.AppContext.BaseDirectory, "../../../../../stubs/PatchServer/WL");
+		string other = Directory.CreateTempSubdirectory().FullName;
+		File.WriteAllText(Path.Combine(other, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.6\"}]");
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		try
+		{
+			HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(served));
+			Run(RMSGlobal.LoadResourcePath());
+			Assert.Equal(RMSGlobal.EVersionState.Normal, RMS.VersionState);
+			Assert.Equal("/Android/", RMSGlobal.RESOURCES_VERSION_PATH);
+
+			HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(other));
+			Run(RMSGlobal.LoadResourcePath());
+			Assert.Equal(RMSGlobal.EVersionState.GameVersionError, RMS.VersionState);
+			Assert.False(RMSGlobal.CheckVersionState());
+		}
+		finally
+		{
+			HttpClient.DefaultProxy = proxy;
+			RMSGlobal.ResetRMS();
+			Directory.Delete(other, true);
+		}
+	}
+
+	static void Run(IEnumerator routine)
+	{
+		while (routine.MoveNext())
+			for (WWW www = routine.Current as WWW; www != null && !www.isDone; )
+				System.Threading.Thread.Sleep(5);
 	}
 
 	[Fact]
