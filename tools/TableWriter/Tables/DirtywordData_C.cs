@@ -5,7 +5,7 @@ public static partial class Tables
         Table("DirtywordData_C", StructReader.ReadIllegalNameDataArray, @"
             Id:u16 Text:str", @"
 # Id Text (masked in chat)
-1 damn
+1 混蛋
 ");
     }
 }

@@ -7,6 +7,7 @@ public static partial class Tables
 # Id Text (a name holding it is refused)
 1 admin
 2 GM
+3 管理員
 ");
     }
 }

@@ -6,9 +6,9 @@ public static partial class Tables
             groupIndex:u8 combineName:bool lastName:str firstNameBoySingle:str firstNameGirlSingle:str
             firstNameBoyDouble:str firstNameGirlDouble:str", @"
 # groupIndex combineName lastName firstNameBoySingle firstNameGirlSingle firstNameBoyDouble firstNameGirlDouble
-0 true Lin Feng Lan Yun Mei
-0 true Chen Hao Xue Tian Hua
-0 true Wang Jun Yan Long Qing
+0 true 林 風 蘭 天宇 美華
+0 true 陳 浩 雪 長青 若蘭
+0 true 王 俊 燕 雲飛 婉清
 ");
     }
 }
