@@ -166,6 +166,7 @@ public partial class Role : Singleton< Role >
 			switch( accountKind )
 			{
 			case EAccount.Dev:
+			case EAccount.Server:
 				sendPacket.Add( loginAccount );
 				sendPacket.Add( loginPassword );
 				break;

@@ -16,6 +16,7 @@ static class Player
 		bool stop = false;
 		Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop = true; };
 
+		GameServer.Start(29100);
 		UnityEngine.Debug.Log("Player: loading " + RMSGlobal.PROJECT_MAIN_SCENE);
 		LoadMainScene();
 

@@ -1,4 +1,6 @@
 using System;
+using System.Threading;
+using UnityEngine;
 using Xunit;
 
 // The login reply: a fresh login starts the role over, a reconnect keeps it; the account is saved
@@ -46,5 +48,88 @@ public class LoginTests
 		Assert.Equal(30, role.roleData.level);
 		Assert.Equal("hero@fb", role.loginAccount);
 		Assert.Equal((ushort)7, Singleton<Setting>.Inst.accounts[Singleton<Setting>.Inst.accounts.Count - 1].serverList[0]);
+	}
+
+	static void RunUntil(Func<bool> done)
+	{
+		for (DateTime end = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < end; )
+		{
+			FrameLoop.RunFrame(0.02f);
+			Thread.Sleep(5);
+		}
+		Assert.True(done());
+	}
+
+	// Connects to the game server stand-in and logs in as Role.SendLogin does once the version check
+	// (which asks the patch server) has passed.
+	static void Login(int port, ELogin kind, EAccount accountKind)
+	{
+		ClientSocket socket = MonoSingleton<ClientSocket>.Inst;
+		socket.Reset();
+		socket.serverList.Add(new ServerData { address = "127.0.0.1", port = port });
+		socket.Connect();
+		RunUntil(() => socket.status == ENetStatus.CanLogin);
+		Role role = Singleton<Role>.Inst;
+		role.loginKind = kind;
+		role.accountKind = accountKind;
+		Packet packet = new Packet();
+		packet.Add((uint)EProtocol.AppAuth);
+		packet.Add((byte)EAppAuth.Login);
+		packet.Add(role.loginCheckCode);
+		packet.Add((byte)kind);
+		packet.Add((byte)accountKind);
+		if (accountKind == EAccount.Server)
+		{
+			packet.Add(role.loginAccount);
+			packet.Add(role.loginPassword);
+		}
+		ClientSocket.Send(1, 1, packet);
+	}
+
+	static void CreateRole(string name)
+	{
+		Packet packet = new Packet();
+		packet.Add((byte)EGender.Girl);
+		packet.Add((byte)0);
+		packet.Add((byte)EWeapon.Sword);
+		packet.Add(name);
+		ClientSocket.Send(2, 2, packet);
+	}
+
+	[Fact]
+	public void QuickLoginCreatesARoleThatTheNextLoginReaches()
+	{
+		Singleton<Data>.Inst.WorldDataDic = new System.Collections.Generic.Dictionary<ushort, WorldData>();
+		Singleton<Setting>.Inst.Load();
+		Role role = Singleton<Role>.Inst;
+		int port = GameServer.Start(0);
+
+		// Someone else takes the name first.
+		Login(port, ELogin.Rigister, EAccount.Quick);
+		RunUntil(() => Main.state == EScene.ToCreateRole);
+		CreateRole("Taken");
+		RunUntil(() => role.appearanceData.name == "Taken");
+
+		// A quick login makes a new account and opens the create-role screen; the taken name is
+		// refused, the next one makes the role and its data arrives.
+		Main.state = EScene.Login;
+		Login(port, ELogin.Rigister, EAccount.Quick);
+		RunUntil(() => Main.state == EScene.ToCreateRole);
+		string account = role.loginAccount;
+		Assert.Equal(account, Singleton<Setting>.Inst.accounts[Singleton<Setting>.Inst.accounts.Count - 1].account);
+		CreateRole("Taken");
+		CreateRole("Moon");
+		RunUntil(() => role.appearanceData.name != "");
+		Assert.Equal("Moon", role.appearanceData.name);
+		Assert.Equal(GameServer.accounts[account].role.data.money, role.roleData.money);
+
+		// Logging in again with the account's name and password reaches the same role, as the server holds it.
+		GameServer.accounts[account].role.data.money += 250;
+		AppearanceData before = role.appearanceData;
+		Login(port, ELogin.Login, EAccount.Server);
+		RunUntil(() => role.appearanceData != before && role.appearanceData.name != "");
+		Assert.Equal(new object[] { "Moon", GameServer.accounts[account].role.data.money, GameServer.accounts[account].roleId },
+			new object[] { role.appearanceData.name, role.roleData.money, role.roleId });
+		MonoSingleton<ClientSocket>.Inst.Reset();
 	}
 }

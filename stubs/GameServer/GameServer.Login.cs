@@ -1,0 +1,81 @@
+// Game server stand-in, main kind 1 (system): login (1-1) and the keep-alive's echo (1-9).
+using System;
+
+public partial class GameServer
+{
+	/// <summary> This server's id in the reply to a login (the Id that ServerList.txt gives it). </summary>
+	public const ushort ServerId = 1;
+	static readonly DateTime startTime = DateTime.Now;
+	static readonly Random random = new Random();
+	static uint lastRoleId = 10000;
+
+	static readonly bool systemKinds = On((byte)EPacketReceiver.AppAuth, (byte)EAppAuth.Login, Login)
+		&& On(1, 9, (client, packet) => { });
+
+	/// <summary>
+	/// Role.SendLogin: a quick login makes a new account; any other names its account and password.
+	/// ServerList is answered with the account's roles on this server; Login and Register log in
+	/// and then push the create-role screen (2-1) or the role's data (2-3); a reconnect only logs in.
+	/// </summary>
+	static void Login(Client client, Packet packet)
+	{
+		packet.Get<uint>();
+		packet.Get<byte>();
+		packet.Get<uint>();
+		ELogin kind = (ELogin)packet.Get<byte>();
+		EAccount accountKind = (EAccount)packet.Get<byte>();
+
+		Account account;
+		if (kind != ELogin.Reconnect && accountKind == EAccount.Quick)
+		{
+			lastRoleId++;
+			account = new Account { name = "guest" + lastRoleId, password = random.Next(100000, 1000000).ToString(), roleId = lastRoleId };
+			accounts.Add(account.name, account);
+		}
+		else
+		{
+			string name = packet.Get<string>();
+			string password = packet.Get<string>();
+			byte error = !accounts.TryGetValue(name, out account) ? (byte)1 : account.password != password ? (byte)3 : (byte)0;
+			if (error != 0)
+			{
+				Packet refused = new Packet();
+				refused.Add((byte)0);
+				refused.Add(error);
+				client.Send(1, 1, refused);
+				return;
+			}
+		}
+		client.account = account;
+
+		Packet reply = new Packet();
+		if (kind == ELogin.ServerList)
+		{
+			reply.Add((byte)2);
+			reply.Add((byte)(account.role == null ? 0 : 1));
+			if (account.role != null)
+				reply.Add(new ServerAccountData { Id = ServerId, Name = account.role.name, level = account.role.data.level });
+			client.Send(1, 1, reply);
+			return;
+		}
+		reply.Add((byte)1);
+		reply.Add(account.roleId);
+		reply.Add((ushort)1);
+		reply.Add((ushort)1);
+		reply.Add(ServerId);
+		reply.Add((uint)random.Next());
+		reply.Add(account.name);
+		reply.Add(account.password);
+		reply.Add(new byte[4], 0, 4);
+		reply.Add(DateTime.Now.ToOADate());
+		reply.Add(startTime.ToOADate());
+		client.Send(1, 1, reply);
+
+		if (kind == ELogin.Reconnect)
+			return;
+		if (account.role == null)
+			client.Send(2, 1);
+		else
+			SendRole(client);
+	}
+}

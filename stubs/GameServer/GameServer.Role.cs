@@ -1,0 +1,144 @@
+// Game server stand-in, main kind 2 (role): the name check (2-4), creating the role (2-2), the role's
+// data pushed after login (2-3), and the start-up queries of the role (2-45, platform).
+using System;
+
+public partial class GameServer
+{
+	static readonly bool roleKinds = On(2, 4, CheckName) && On(2, 2, CreateRole)
+		&& On(2, 45, Deposit) && On((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform, Platform);
+
+	static bool NameTaken(string name)
+	{
+		foreach (Account account in accounts.Values)
+			if (account.role != null && account.role.name == name)
+				return true;
+		return false;
+	}
+
+	/// <summary> UICreateRole.Create_OnClick: 1 the name is free, 2 it is taken. </summary>
+	static void CheckName(Client client, Packet packet)
+	{
+		Packet reply = new Packet();
+		reply.Add((byte)(NameTaken(packet.Get<string>()) ? 2 : 1));
+		client.Send(2, 4, reply);
+	}
+
+	/// <summary> UICreateRole.SendCreateRole: gender, tutorial, weapon, name; 1 made, 2 name taken, 7 no role may be made. </summary>
+	static void CreateRole(Client client, Packet packet)
+	{
+		RoleState role = new RoleState { gender = (EGender)packet.Get<byte>() };
+		packet.Get<byte>();
+		role.weapon = packet.Get<byte>();
+		role.name = packet.Get<string>();
+		role.data.createOADate = DateTime.Now.ToOADate();
+
+		byte result = client.account == null || client.account.role != null ? (byte)7 : NameTaken(role.name) ? (byte)2 : (byte)1;
+		Packet reply = new Packet();
+		reply.Add(result);
+		client.Send(2, 2, reply);
+		if (result != 1)
+			return;
+		client.account.role = role;
+		SendRole(client);
+	}
+
+	/// <summary> The role's data as Protocol_002_003 reads it, type by type, ending with 0 (start the game). </summary>
+	static void SendRole(Client client)
+	{
+		RoleState role = client.account.role;
+		Packet packet = RoleData(1);
+		packet.Add(role.name);
+		packet.Add((byte)role.gender);
+		client.Send(2, 3, packet);
+
+		packet = RoleData(2);
+		packet.Add(role.data);
+		client.Send(2, 3, packet);
+
+		packet = RoleData(4);
+		packet.Add(role.specialMission);
+		foreach (DailyMission mission in role.dailyMissions)
+			packet.Add(mission);
+		packet.Add(role.missionRefreshes);
+		packet.Add(role.missionsDone);
+		packet.Add(role.missionScore);
+		client.Send(2, 3, packet);
+
+		packet = RoleData(15);
+		packet.Add((byte)role.towns.Count);
+		foreach (byte town in role.towns)
+			packet.Add(town);
+		client.Send(2, 3, packet);
+
+		packet = RoleData(20);
+		packet.Add(role.bagLimit);
+		byte sections = 0;
+		foreach (MyBagItem item in role.bag)
+			sections = Math.Max(sections, item.bagIndex);
+		packet.Add(sections);
+		for (byte section = 1; section <= sections; section++)
+		{
+			MyBagItem[] items = role.bag.FindAll(item => item.bagIndex == section).ToArray();
+			packet.Add((byte)items.Length);
+			foreach (MyBagItem item in items)
+			{
+				packet.Add(item.itemIndex);
+				packet.Add(item.item);
+			}
+		}
+		packet.Add(role.bagLimitMax);
+		client.Send(2, 3, packet);
+
+		packet = RoleData(22);
+		packet.Add((ushort)role.heroes.Count);
+		foreach (Hero hero in role.heroes)
+		{
+			packet.Add(hero.data);
+			packet.Add(hero.bag);
+		}
+		client.Send(2, 3, packet);
+
+		packet = RoleData(23);
+		packet.Add((ushort)role.heroCoins.Count);
+		foreach (var coin in role.heroCoins)
+		{
+			packet.Add(coin.Key);
+			packet.Add(coin.Value);
+		}
+		client.Send(2, 3, packet);
+
+		packet = RoleData(24);
+		packet.Add(role.deploy);
+		client.Send(2, 3, packet);
+
+		packet = RoleData(50);
+		packet.Add(role.flags);
+		client.Send(2, 3, packet);
+
+		client.Send(2, 3, RoleData(0));
+	}
+
+	static Packet RoleData(byte type)
+	{
+		Packet packet = new Packet();
+		packet.Add(type);
+		return packet;
+	}
+
+	/// <summary> Protocol_002_045: deposit flags, the three funds, the month card's due date; none bought. </summary>
+	static void Deposit(Client client, Packet packet)
+	{
+		Packet reply = new Packet();
+		reply.Add(0u);
+		for (int i = 0; i < 3; i++)
+			reply.Add((ushort)0);
+		reply.Add(0d);
+		client.Send(2, 45, reply);
+	}
+
+	/// <summary> Role.SendPlatform: no handler reads the answer; the same pair back ends the client's wait. </summary>
+	static void Platform(Client client, Packet packet)
+	{
+		client.Send((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform);
+	}
+}
