@@ -1,11 +1,12 @@
 // Game server stand-in, main kind 2 (role): the name check (2-4), creating the role (2-2), the role's
-// data pushed after login (2-3), and the start-up queries of the role (2-45, platform).
+// data pushed after login (2-3), and the start-up queries of the role (deposit 2-45, VIP, platform).
 using System;
 
 public partial class GameServer
 {
 	static readonly bool roleKinds = On(2, 4, CheckName) && On(2, 2, CreateRole)
-		&& On(2, 45, Deposit) && On((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform, Platform);
+		&& On(2, 45, Deposit) && On((byte)ProtoIndexes.S_QUERY_VIP_INFO, (byte)ProtoIndexes.I_QUERY_VIP_INFO, Vip)
+		&& On((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform, Platform);
 
 	static bool NameTaken(string name)
 	{
@@ -134,6 +135,17 @@ public partial class GameServer
 			reply.Add((ushort)0);
 		reply.Add(0d);
 		client.Send(2, 45, reply);
+	}
+
+	/// <summary> Item.Protocol_RecQueryVipInfo: the VIP level, all deposited, then the award flags (none taken). </summary>
+	static void Vip(Client client, Packet packet)
+	{
+		Packet reply = new Packet();
+		reply.Add(client.account.role.data.vip);
+		reply.Add(client.account.role.data.totalDepositCash);
+		reply.Add(0u);
+		reply.Add(0u);
+		client.Send((byte)ProtoIndexes.S_QUERY_VIP_INFO, (byte)ProtoIndexes.I_QUERY_VIP_INFO, reply);
 	}
 
 	/// <summary> Role.SendPlatform: no handler reads the answer; the same pair back ends the client's wait. </summary>
