@@ -14,7 +14,7 @@ public partial class GameServer
 
 	/// <summary>
 	/// Role.SendLogin: a quick login makes a new account; any other names its account and password.
-	/// ServerList is answered with the account's roles on this server; Login and Register log in
+	/// ServerList is answered with the account's roles on this server, and the connection closed; Login and Register log in
 	/// and then push the create-role screen (2-1) or the role's data (2-3); a reconnect only logs in.
 	/// </summary>
 	static void Login(Client client, Packet packet)
@@ -56,6 +56,8 @@ public partial class GameServer
 			if (account.role != null)
 				reply.Add(new ServerAccountData { Id = ServerId, Name = account.role.name, level = account.role.data.level });
 			client.Send(1, 1, reply);
+			// The client logs in on a new connection once this one is closed (UILogin.ReOpenSeverList).
+			client.close = true;
 			return;
 		}
 		reply.Add((byte)1);

@@ -56,6 +56,8 @@ public partial class GameServer
 	{
 		public Account account;
 		public Stream stream;
+		/// <summary> Set by a handler to close the connection after its reply. </summary>
+		public bool close;
 
 		public void Send(byte main, byte sub, Packet packet = null)
 		{
@@ -148,6 +150,8 @@ public partial class GameServer
 							D.LogError("GameServer: [" + head[4] + "][" + head[5] + "] " + ex);
 						}
 				}
+				if (client.close)
+					break;
 			}
 		}
 		catch (IOException)
