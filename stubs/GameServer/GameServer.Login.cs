@@ -14,8 +14,9 @@ public partial class GameServer
 
 	/// <summary>
 	/// Role.SendLogin: a quick login makes a new account; any other names its account and password.
-	/// ServerList is answered with the account's roles on this server, and the connection closed; Login and Register log in
-	/// and then push the create-role screen (2-1) or the role's data (2-3); a reconnect only logs in.
+	/// ServerList is answered with the account's roles on this server, and the connection closed;
+	/// Login and Register log in and then push the create-role screen (2-1) or the role's data
+	/// (2-3); a reconnect only logs in.
 	/// </summary>
 	static void Login(Client client, Packet packet)
 	{
