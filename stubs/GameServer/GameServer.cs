@@ -154,8 +154,9 @@ public partial class GameServer
 					break;
 			}
 		}
-		catch (IOException)
+		catch (Exception)
 		{
+			// The client closed the connection, or sent what isn't a frame.
 		}
 		finally
 		{
