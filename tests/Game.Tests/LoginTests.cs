@@ -105,6 +105,7 @@ public class LoginTests
 		int port = GameServer.Start(0);
 
 		// Someone else takes the name first.
+		Main.state = EScene.Login;
 		Login(port, ELogin.Rigister, EAccount.Quick);
 		RunUntil(() => Main.state == EScene.ToCreateRole);
 		CreateRole("Taken");
