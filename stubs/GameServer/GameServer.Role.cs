@@ -148,9 +148,12 @@ public partial class GameServer
 		client.Send((byte)ProtoIndexes.S_QUERY_VIP_INFO, (byte)ProtoIndexes.I_QUERY_VIP_INFO, reply);
 	}
 
-	/// <summary> Role.SendPlatform: no handler reads the answer; the same pair back ends the client's wait. </summary>
+	/// <summary> Role.SendPlatform: the role's platform (ERolePlatform), kept; Protocol_002_100 reads the result, 1. </summary>
 	static void Platform(Client client, Packet packet)
 	{
-		client.Send((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform);
+		client.account.role.platform = packet.Get<byte>();
+		Packet reply = new Packet();
+		reply.Add((byte)1);
+		client.Send((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform, reply);
 	}
 }

@@ -35,6 +35,7 @@ public partial class GameServer
 		public string name;
 		public EGender gender;
 		public byte weapon;
+		public byte platform;
 		public RoleData data = new RoleData { level = 1, money = 1000, physical = 100, physicalLimit = 100, energy = 100, energyLimit = 100 };
 		public List<byte> towns = new List<byte> { 0 };
 		public ushort bagLimit = 72;

@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -60,30 +63,15 @@ public class LoginTests
 		Assert.True(done());
 	}
 
-	// Connects to the game server stand-in and logs in as Role.SendLogin does once the version check
-	// (which asks the patch server) has passed.
+	// Connects to the game server stand-in; once it allows a login, Role.SendLogin sends it.
 	static void Login(int port, ELogin kind, EAccount accountKind)
 	{
+		Singleton<Role>.Inst.loginKind = kind;
+		Singleton<Role>.Inst.accountKind = accountKind;
 		ClientSocket socket = MonoSingleton<ClientSocket>.Inst;
 		socket.Reset();
 		socket.serverList.Add(new ServerData { address = "127.0.0.1", port = port });
 		socket.Connect();
-		RunUntil(() => socket.status == ENetStatus.CanLogin);
-		Role role = Singleton<Role>.Inst;
-		role.loginKind = kind;
-		role.accountKind = accountKind;
-		Packet packet = new Packet();
-		packet.Add((uint)EProtocol.AppAuth);
-		packet.Add((byte)EAppAuth.Login);
-		packet.Add(role.loginCheckCode);
-		packet.Add((byte)kind);
-		packet.Add((byte)accountKind);
-		if (accountKind == EAccount.Server)
-		{
-			packet.Add(role.loginAccount);
-			packet.Add(role.loginPassword);
-		}
-		ClientSocket.Send(1, 1, packet);
 	}
 
 	static void CreateRole(string name)
@@ -103,6 +91,11 @@ public class LoginTests
 		Singleton<Setting>.Inst.Load();
 		Role role = Singleton<Role>.Inst;
 		int port = GameServer.Start(0);
+		// SendLogin first asks the patch server for the version.
+		string patchFolder = Directory.CreateTempSubdirectory().FullName;
+		File.WriteAllText(Path.Combine(patchFolder, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(patchFolder));
 
 		// Someone else takes the name first.
 		Main.state = EScene.Login;
@@ -132,5 +125,6 @@ public class LoginTests
 		Assert.Equal(new object[] { "Moon", GameServer.accounts[account].role.data.money, GameServer.accounts[account].roleId },
 			new object[] { role.appearanceData.name, role.roleData.money, role.roleId });
 		MonoSingleton<ClientSocket>.Inst.Reset();
+		HttpClient.DefaultProxy = proxy;
 	}
 }
