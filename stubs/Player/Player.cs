@@ -178,5 +178,11 @@ static class Player
 		uiLight.AddComponent<UILightController>();
 		UIs uis = uiRoot.AddComponent<UIs>();
 		uis.m_Camera = camera;
+		// The input-blocking mask that UIMain shows while the camera moves (UI_Mask/Collider, UIMain.cs:206).
+		GameObject mask = new GameObject("UI_Mask");
+		mask.transform.parent = uiRoot.transform;
+		GameObject collider = new GameObject("Collider");
+		collider.transform.parent = mask.transform;
+		collider.SetActive(false);
 	}
 }
