@@ -271,7 +271,7 @@ public class Main : MonoBehaviourEx
 				}
 				else
 				{
-					UIs.OpenUI<UILogin>();
+					UIs.OpenUI<UILogin>(true);
 				}
 
 				yield return CoroutineMgr.StartCoroutineEx(Singleton<Stage>.Inst.ChangeScene(EStaticScene.Login, 0, 0, 0)).coroutine;

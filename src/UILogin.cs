@@ -542,6 +542,7 @@ public class UILogin : UIController{
         {
             m_ServerList.SetActive(true);
             m_Spr_ServerBG.SetActive(true);
+            UpdateServerList();
         }  
     }
 
