@@ -153,6 +153,7 @@ static class Player
 	{
 		if (level != "Main") return;
 		new GameObject("Main").AddComponent<Main>();
+		new GameObject("CombineManager").AddComponent<CombineManager>();
 
 		GameObject mainCamera = new GameObject("Main Camera");
 		mainCamera.tag = "MainCamera";
