@@ -35,23 +35,29 @@ public class EventDelegate
 		Resolve();
 	}
 
-	// The method of that name on the target, or on another script of its object (a prefab names the object).
+	// The method of that name on the target, or on another script of its object (a prefab names the object):
+	// with one argument, a GameObject or Transform one; without, one whose parameters all have defaults.
 	void Resolve()
 	{
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return;
+		bool arg = mParameters != null && mParameters.Count == 1;
 		foreach (MonoBehaviour mb in new MonoBehaviour[] { mTarget }.Concat(mTarget.GetComponents<MonoBehaviour>()))
-		{
-			bool arg = mParameters != null && mParameters.Count == 1;
-			MethodInfo mi = mb.GetType().GetMethod(mMethodName,
-				BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, arg ? new[] { typeof(GameObject) } : Type.EmptyTypes, null);
-			if (mi == null || mi.ReturnType != typeof(void)) continue;
-			if (!arg) { mCallback = (Callback)Delegate.CreateDelegate(typeof(Callback), mb, mi); return; }
-			Component c = mParameters[0].obj as Component;
-			object go = c != null ? c.gameObject : mParameters[0].obj;
-			MonoBehaviour self = mb;
-			mCallback = () => mi.Invoke(self, new[] { go });
-			return;
-		}
+			foreach (MethodInfo mi in mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				ParameterInfo[] ps = mi.GetParameters();
+				if (mi.Name != mMethodName || mi.ReturnType != typeof(void)) continue;
+				if (arg ? ps.Length != 1 || (ps[0].ParameterType != typeof(GameObject) && ps[0].ParameterType != typeof(Transform)) : ps.Any(p => !p.IsOptional)) continue;
+				object[] args = ps.Select(p => p.DefaultValue).ToArray();
+				if (arg)
+				{
+					Component c = mParameters[0].obj as Component;
+					GameObject go = c != null ? c.gameObject : mParameters[0].obj as GameObject;
+					args[0] = ps[0].ParameterType == typeof(Transform) ? (object)(go != null ? go.transform : null) : go;
+				}
+				MonoBehaviour self = mb;
+				mCallback = ps.Length == 0 ? (Callback)Delegate.CreateDelegate(typeof(Callback), mb, mi) : () => mi.Invoke(self, args);
+				return;
+			}
 	}
 
 	public bool Execute()
