@@ -112,6 +112,11 @@ public partial class GameServer
 		packet.Add(role.deploy);
 		client.Send(2, 3, packet);
 
+		// The illustrations' shards (Bag.IndianaShardBag, which counting an item not in the bag reads): none.
+		packet = RoleData(38);
+		packet.Add((byte)0);
+		client.Send(2, 3, packet);
+
 		packet = RoleData(50);
 		packet.Add(role.flags);
 		client.Send(2, 3, packet);

@@ -40,7 +40,7 @@ public partial class GameServer
 		public List<byte> towns = new List<byte> { 0 };
 		public ushort bagLimit = 72;
 		public ushort bagLimitMax = 144;
-		public List<MyBagItem> bag = new List<MyBagItem>();
+		public List<MyBagItem> bag = StartingBag();
 		public List<Hero> heroes = new List<Hero>();
 		public Dictionary<ushort, ushort> heroCoins = new Dictionary<ushort, ushort>();
 		public DeploySaveData deploy = new DeploySaveData();

@@ -53,7 +53,7 @@ public class LoginTests
 		Assert.Equal((ushort)7, Singleton<Setting>.Inst.accounts[Singleton<Setting>.Inst.accounts.Count - 1].serverList[0]);
 	}
 
-	static void RunUntil(Func<bool> done)
+	internal static void RunUntil(Func<bool> done)
 	{
 		for (DateTime end = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < end; )
 		{
@@ -64,7 +64,7 @@ public class LoginTests
 	}
 
 	// Connects to the game server stand-in; once it allows a login, Role.SendLogin sends it.
-	static void Login(int port, ELogin kind, EAccount accountKind)
+	internal static void Login(int port, ELogin kind, EAccount accountKind)
 	{
 		Singleton<Role>.Inst.loginKind = kind;
 		Singleton<Role>.Inst.accountKind = accountKind;
@@ -74,7 +74,7 @@ public class LoginTests
 		socket.Connect();
 	}
 
-	static void CreateRole(string name)
+	internal static void CreateRole(string name)
 	{
 		Packet packet = new Packet();
 		packet.Add((byte)EGender.Girl);

@@ -1,0 +1,97 @@
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using UnityEngine;
+using Xunit;
+
+// The bag's jobs through the client's own requests and the game server stand-in: the bag a new role
+// starts with arrives and fills its tabs; using, opening, selling and merging change the bag, the
+// money and the role as the server computes them from the tables; what the state doesn't allow is
+// refused and changes nothing.
+public class BagTests
+{
+	static GameServer.RoleState NewRole()
+	{
+		string root = System.AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(root, "src", "Game.csproj"))) root = Path.GetDirectoryName(root);
+		Resources.AssetRoot = Path.Combine(root, "Assets", "Resources");
+		Data data = Singleton<Data>.Inst;
+		data.WorldDataDic = new System.Collections.Generic.Dictionary<ushort, WorldData>();
+		data.itemData = StructReader.ReadItemDataArray(Resources.Load<TextAsset>("Data/ItemData_C").bytes).ToDictionary(i => i.Id);
+		data.luckyBagData = StructReader.ReadLuckyBagDataArray(Resources.Load<TextAsset>("Data/LuckyBagData_C").bytes).ToDictionary(i => i.Id);
+		data.mergeData = StructReader.ReadMergeDataArray(Resources.Load<TextAsset>("Data/MergeData_C").bytes).ToDictionary(i => i.id);
+		Singleton<Setting>.Inst.Load();
+		Singleton<Bag>.Inst.Reset();
+
+		int port = GameServer.Start(0);
+		// Role.SendLogin first asks the patch server for the version.
+		string patchFolder = Directory.CreateTempSubdirectory().FullName;
+		File.WriteAllText(Path.Combine(patchFolder, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(patchFolder));
+		Main.state = EScene.Login;
+		LoginTests.Login(port, ELogin.Rigister, EAccount.Quick);
+		LoginTests.RunUntil(() => Main.state == EScene.ToCreateRole);
+		string account = Singleton<Role>.Inst.loginAccount;
+		LoginTests.CreateRole("Bag" + port);
+		LoginTests.RunUntil(() => Singleton<Bag>.Inst.bags.Count > 0);
+		return GameServer.accounts[account].role;
+	}
+
+	static int Count(ushort id)
+	{
+		return Singleton<Bag>.Inst.GetItemCount(id);
+	}
+
+	[Fact]
+	public void TheBagIsUsedSoldAndMergedAsTheServerComputesIt()
+	{
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		GameServer.RoleState state = NewRole();
+		Bag bag = Singleton<Bag>.Inst;
+		RoleData role = Singleton<Role>.Inst.roleData;
+		try
+		{
+			// The bag: every item the server holds; the equipment tab only the scraps, the other tab the rest.
+			Assert.Equal(state.bag.Sum(i => i.item.stackCount), bag.bags.Sum(i => i.item.stackCount));
+			Assert.Equal(new ushort[] { 41006 }, bag.GetBagTabItem(EBagTab.Equip).Select(i => i.item.itemId));
+			Assert.Equal(5, bag.GetBagTabItem(EBagTab.LuckyBag).Count);
+
+			// Use: two tonics add twice their stamina; a lucky bag gives its scraps and money.
+			int tonics = Count(41001), physical = role.physical;
+			bag.SendUseBagItem(41001, 2, 0);
+			LoginTests.RunUntil(() => Count(41001) == tonics - 2);
+			LoginTests.RunUntil(() => role.physical == physical + 40);
+			uint money = role.money;
+			int scraps = Count(41006);
+			bag.SendUseBagItem(41002, 1, 0);
+			LoginTests.RunUntil(() => Count(41006) == scraps + 3);
+			LoginTests.RunUntil(() => role.money == money + 300);
+
+			// Merge: 5 scraps and 200 silver make the sword; with too few scraps nothing changes.
+			money = role.money;
+			bag.SendMergeScrap(41007, 2);
+			bag.SendMergeScrap(41007, 1);
+			LoginTests.RunUntil(() => Count(41007) == 1);
+			Assert.Equal(scraps + 3 - 5, Count(41006));
+			Assert.Equal(money - 200, role.money);
+
+			// Sell: the item's price back; the sword sold out leaves the bag, junk sells all at once.
+			money = role.money;
+			bag.SendSellBagItem(41007, 1);
+			LoginTests.RunUntil(() => role.money == money + 500);
+			Assert.Equal(0, Count(41007));
+			money = role.money;
+			int junk = Count(41005);
+			bag.SendSellJunk();
+			LoginTests.RunUntil(() => Count(41005) == 0);
+			LoginTests.RunUntil(() => role.money == money + 40u * (uint)junk);
+			Assert.Equal(role.money, state.data.money);
+		}
+		finally
+		{
+			MonoSingleton<ClientSocket>.Inst.Reset();
+			HttpClient.DefaultProxy = proxy;
+		}
+	}
+}

@@ -1,0 +1,66 @@
+// Rows of the bag's jobs (issue 21): the items a new role starts with (GameServer.Item.cs), the lucky
+// bag they open, the recipe that merges the scraps, and their names.
+public static partial class Tables
+{
+    static void BagRows()
+    {
+        Rows("ItemData_C", @"
+            # Id name available kind icon modelType stackLimit ...
+            41001 941001 true Tonic 1 stackLimit=99 effects.1.kind=0 effects.1.value=20 description=941101
+            41002 941002 true LuckyBag 2 stackLimit=99 effects.0.kind=41002 effects.1.kind=1 description=941102
+            41003 941003 true LuckyBag 2 stackLimit=99 effects.0.kind=41002 effects.1.kind=30 description=941103
+            41004 941004 true Normal 3 stackLimit=99 price=150 description=941104
+            41005 941005 true SellMoney 4 stackLimit=99 price=40 description=941105
+            41006 941006 true NotCaptureScrap 5 stackLimit=99 price=10 equipNextLevelItem=41007 description=941106
+            41007 941007 true Sword 6 stackLimit=1 price=500 color=Blue equipMergeID=41007 description=941107
+        ");
+        Rows("LuckyBagData_C", @"
+            # Id name available kind broadcastIndex rewards
+            41002 941002 true GetAll 0 rewards.0.kind=Item rewards.0.parameters.0=41006 rewards.0.parameters.1=3 rewards.1.kind=Money rewards.1.parameters.1=300
+        ");
+        Rows("MergeData_C", @"
+            # id itemId itemStrId btnShowType materialData
+            41007 41007 941007 0 materialData.1.materialID=41006 materialData.1.num=5 compositeMoney=200
+        ");
+        Rows("TextData_C", @"
+            941001 ""體力丹""
+            941002 ""紅包""
+            941003 ""長老紅包""
+            941004 ""玉珮""
+            941005 ""鏽銅錢""
+            941006 ""劍之碎片""
+            941007 ""精鋼劍""
+            941101 ""回復20點體力。""
+            941102 ""內含3個劍之碎片與300銀兩。""
+            941103 ""30級方可開啟。""
+            941104 ""可賣得150銀兩。""
+            941105 ""雜物：可賣得40銀兩。""
+            941106 ""集滿5個可合成精鋼劍。""
+            941107 ""以碎片合成的劍。""
+            # the bag's labels and messages
+            118 ""分解""
+            127 ""詳情""
+            154 ""背包 ""
+            199 ""出售""
+            200 ""合成""
+            201 ""使用""
+            217 ""花費""
+            218 ""擁有：{0}""
+            1027 ""銀兩""
+            700021 ""獲得{0}銀兩！""
+            700023 ""使用了{0}，尚餘{1}個。""
+            700026 ""合成成功！""
+            700027 ""合成材料不足""
+            700032 ""銀兩不足""
+            700055 ""出售所有雜物，可得""
+            700066 ""此物品無法出售""
+            700099 ""此物品無法合成""
+            700146 ""碎片不足，無法合成""
+            700182 ""等級不足，無法開啟""
+            610022 ""開啟了{0}""
+            622030 ""請選擇使用數量""
+            622046 ""道具使用失敗""
+            622047 ""獲得{0} x{1}""
+        ");
+    }
+}
