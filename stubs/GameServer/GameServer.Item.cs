@@ -149,30 +149,37 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// Bag.SendSellJunk: the kind of item to sell, all of it. Protocol_005_059 reads three amounts and
-	/// shows the second with the text that the single sale shows its silver with (and the third with
-	/// the honour text), so the money comes back second.
+	/// Bag.SendSellJunk: the kind of item to sell, all of it. As UISellJunk prices it, a junk item whose
+	/// effects[0].kind is 1 sells for its price in money, 2 for its effects[0].value in energy.
+	/// 1 sold (money, energy, 0); 2 none held.
 	/// </summary>
 	static void SellJunk(Client client, Packet packet)
 	{
 		byte kind = packet.Get<byte>();
-		uint money = 0;
-		foreach (MyBagItem item in client.account.role.bag.ToArray())
+		RoleState role = client.account.role;
+		uint money = 0, energy = 0;
+		foreach (MyBagItem item in role.bag.ToArray())
 		{
 			ItemData data = ItemOf(item.item.itemId);
-			if (data == null || (byte)data.kind != kind || data.price == 0)
+			if (data == null || (byte)data.kind != kind)
 				continue;
-			money += data.price * item.item.stackCount;
+			if (data.effects[0].kind == 1)
+				money += data.price * item.item.stackCount;
+			else if (data.effects[0].kind == 2)
+				energy += (uint)data.effects[0].value * item.item.stackCount;
 			TakeItem(client, item.item.itemId, item.item.stackCount);
 		}
 		Packet reply = new Packet();
-		reply.Add((byte)(money == 0 ? 2 : 1));
-		if (money != 0)
+		reply.Add((byte)(money + energy == 0 ? 2 : 1));
+		if (money + energy != 0)
 		{
 			AddMoney(client, money);
-			reply.Add(0u);
+			role.data.energy = (ushort)Math.Min(Consts.PHYSICAL_ENERGY_MAX_NUM, role.data.energy + energy);
+			SendRoleValue(client, 60, role.data.energy);
 			reply.Add(money);
+			reply.Add(energy);
 			reply.Add(0u);
+			client.Send(5, 52);
 		}
 		client.Send(5, 59, reply);
 	}

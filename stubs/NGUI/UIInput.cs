@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIInput: a text field; keeps its value, shows it (or the default text) on its label, and calls onChange.
+// Stand-in for NGUI's UIInput: a text field; keeps its value, shows it (or the default text) on its label, and calls onChange (not again from inside it).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,6 +6,9 @@ public class UIInput : MonoBehaviour
 {
 	public UILabel label;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
+
+	// The input whose onChange is running; a value set from inside onChange doesn't call it again.
+	public static UIInput current;
 
 	[SerializeField] string mValue = "";
 	string mDefaultText = "";
@@ -29,7 +32,10 @@ public class UIInput : MonoBehaviour
 			if (mValue == text) return;
 			mValue = text;
 			if (label != null) label.text = (text.Length == 0) ? mDefaultText : text;
-			EventDelegate.Execute(onChange);
+			if (current != null) return;
+			current = this;
+			try { EventDelegate.Execute(onChange); }
+			finally { current = null; }
 		}
 	}
 }

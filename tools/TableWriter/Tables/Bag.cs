@@ -9,10 +9,12 @@ public static partial class Tables
             41001 941001 true Tonic 1 stackLimit=99 effects.1.kind=0 effects.1.value=20 description=941101
             41002 941002 true LuckyBag 2 stackLimit=99 effects.0.kind=41002 effects.1.kind=1 description=941102
             41003 941003 true LuckyBag 2 stackLimit=99 effects.0.kind=41002 effects.1.kind=30 description=941103
-            41004 941004 true Normal 3 stackLimit=99 price=150 description=941104
-            41005 941005 true SellMoney 4 stackLimit=99 price=40 description=941105
+            41004 941004 true Normal 3 stackLimit=99 price=150 description=941104 tip.0=1011
+            41005 941005 true SellMoney 4 stackLimit=99 price=40 effects.0.kind=1 description=941105
             41006 941006 true NotCaptureScrap 5 stackLimit=99 price=10 equipNextLevelItem=41007 description=941106
             41007 941007 true Sword 6 stackLimit=1 price=500 color=Blue equipMergeID=41007 description=941107
+            # money as a reward shows as this item (RewardData.itemId)
+            65401 941008 true ForValueUse 65401 stackLimit=9999 description=941108
         ");
         Rows("LuckyBagData_C", @"
             # Id name available kind broadcastIndex rewards
@@ -30,6 +32,7 @@ public static partial class Tables
             941005 ""鏽銅錢""
             941006 ""劍之碎片""
             941007 ""精鋼劍""
+            941008 ""銀兩""
             941101 ""回復20點體力。""
             941102 ""內含3個劍之碎片與300銀兩。""
             941103 ""30級方可開啟。""
@@ -37,6 +40,7 @@ public static partial class Tables
             941105 ""雜物：可賣得40銀兩。""
             941106 ""集滿5個可合成精鋼劍。""
             941107 ""以碎片合成的劍。""
+            941108 ""江湖通用的貨幣。""
             # the bag's labels and messages
             118 ""分解""
             127 ""詳情""
@@ -58,7 +62,10 @@ public static partial class Tables
             700146 ""碎片不足，無法合成""
             700182 ""等級不足，無法開啟""
             610022 ""開啟了{0}""
+            622026 ""請選擇開啟數量""
             622030 ""請選擇使用數量""
+            622031 ""開啟後隨機獲得以下其中一項：""
+            622032 ""開啟後獲得以下所有物品：""
             622046 ""道具使用失敗""
             622047 ""獲得{0} x{1}""
         ");
