@@ -9,9 +9,9 @@ public static partial class Tables
             CaptainEffect:7*{kind:u8 value:u16} IconIndex:u16 ExplainStrIndex:u32
             Relations:2*{DescriptionStrIndex:u32 HeroIDs:3*u8 AttrEffects:2*{kind:u8 value:u16}} Voice:2*u8", @"
 # ID NameStrIndex IsOpen ModelName MaterialName GodUpModelName GodUpMaterialName ...
-1 11001 true HERO_001 HERO_001 HERO_001 HERO_001 AnimatorIndex=Man Weapon=Sword Radius=50 Height=180 Feature=Attack LowestRank=Normal SpecialSkillID=1003 SkillIDs.0=1001 SkillIDs.1=1002 AIID=1 IconIndex=1 ExplainStrIndex=11101
-2 11002 true HERO_002 HERO_002 HERO_002 HERO_002 AnimatorIndex=Man Weapon=PoleWeapon Radius=50 Height=180 Feature=Defend LowestRank=Normal SpecialSkillID=1003 SkillIDs.0=1001 SkillIDs.1=1002 AIID=1 IconIndex=2 ExplainStrIndex=11102
-3 11003 true HERO_003 HERO_003 HERO_003 HERO_003 AnimatorIndex=Woman Weapon=Sword Radius=45 Height=165 Gender=1 Feature=Support LowestRank=Normal SpecialSkillID=1003 SkillIDs.0=1001 SkillIDs.1=1002 AIID=1 IconIndex=3 ExplainStrIndex=11103
+1 11001 true M_HERO_001 T_HERO_001 M_HERO_001 T_HERO_001 AnimatorIndex=Man Weapon=Sword Radius=50 Height=180 Feature=Attack LowestRank=Normal SpecialSkillID=1003 SkillIDs.0=1001 SkillIDs.1=1002 AIID=1 IconIndex=1 ExplainStrIndex=11101
+2 11002 true M_HERO_002 T_HERO_002 M_HERO_002 T_HERO_002 AnimatorIndex=Man Weapon=PoleWeapon Radius=50 Height=180 Feature=Defend LowestRank=Normal SpecialSkillID=1003 SkillIDs.0=1001 SkillIDs.1=1002 AIID=1 IconIndex=2 ExplainStrIndex=11102
+3 11003 true M_HERO_003 T_HERO_003 M_HERO_003 T_HERO_003 AnimatorIndex=Woman Weapon=Sword Radius=45 Height=165 Gender=1 Feature=Support LowestRank=Normal SpecialSkillID=1003 SkillIDs.0=1001 SkillIDs.1=1002 AIID=1 IconIndex=3 ExplainStrIndex=11103
 ");
     }
 }
