@@ -8,8 +8,12 @@ public static partial class Tables
 5012 12005 true A01 A01 Man None icon=5012 scale=100 radius=50 height=180
 5013 12006 true A02 A02 Woman None icon=5013 scale=100 radius=50 height=170
 ");
-        // the drinking game's activity, whose id the role data's end asks for (UIActivity_DrinkWineData.GetPinJinData)
+        // the activities that the role data's end reads: the guild's build and continue events and the steel game (their
+        // opening level, Role.Send_20_060, Twenty.SendSteelTodayScore) and the drinking game (UIActivity_DrinkWineData.GetPinJinData sends its id)
         Rows("ActivityData_C", @"
+1 requireLv=20
+2 requireLv=20
+19 requireLv=20
 3
 ");
         Rows("TextData_C", @"
