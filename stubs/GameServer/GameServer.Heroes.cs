@@ -1,0 +1,180 @@
+// Game server stand-in, main kind 8 (heroes): recruiting a hero (8-23), ranking one up (8-22), a skill's
+// level (8-5) and the team (8-10), each checked against the role's heroes, bag and money as the tables price them.
+using System;
+
+public partial class GameServer
+{
+	static readonly bool heroKinds = On((byte)NetType.Send_And_Receive_Client2Game, (byte)Protocol_Game.Hero_Invite_Begin, Recruit)
+		&& On(8, 22, RankUp) && On(8, 5, SkillUp) && On((byte)NetworkCommand.HeroSetTeam, (byte)HeroTeamCommand.DepolySaveTeam, SetTeam);
+
+	static Hero FindHero(RoleState role, ushort npcId)
+	{
+		return role.heroes.Find(hero => hero.data.npcId == npcId);
+	}
+
+	/// <summary> A hero's fighting power: its five base attributes at its rank, times its level. </summary>
+	static uint Fighting(WarriorSaveData hero)
+	{
+		int[] attributes = null;
+		FightFormula.GetOriBaseAttribute((byte)hero.npcId, (EHeroRank)hero.star, ref attributes);
+		int sum = 0;
+		foreach (int attribute in attributes)
+			sum += attribute;
+		return (uint)(sum * hero.level);
+	}
+
+	/// <summary> Warrior.InviteWarriorCheckCallback: the hero's id. 2 unknown or already had, 3 too few of its tokens
+	/// (item 42000 + id, as many as Consts.Hero_Upgrade_Require_Shards asks at its lowest rank), 4 too little money
+	/// (formula EHeroUpgradeType.Invite); 1: the tokens and money taken, the hero added (8-1), then 8-23. </summary>
+	static void Recruit(Client client, Packet packet)
+	{
+		RoleState role = client.account.role;
+		ushort npcId = packet.Get<ushort>();
+		HeroData heroData = null;
+		byte result = 1;
+		int shards = 0, money = 0;
+		if (npcId > byte.MaxValue || !Singleton<Data>.Inst.m_HeroData.TryGetValue((byte)npcId, out heroData) || !heroData.IsOpen || FindHero(role, npcId) != null)
+			result = 2;
+		else
+		{
+			shards = Consts.Hero_Upgrade_Require_Shards[(byte)heroData.LowestRank - 1];
+			money = Function.GetFormulaResult((ushort)EHeroUpgradeType.Invite, (byte)heroData.LowestRank);
+			if (CountOf(role, (ushort)(42000 + npcId)) < shards)
+				result = 3;
+			else if (role.data.money < money)
+				result = 4;
+		}
+		Packet reply = new Packet();
+		reply.Add(result);
+		if (result != 1)
+		{
+			client.Send(8, 23, reply);
+			return;
+		}
+		TakeItem(client, (ushort)(42000 + npcId), shards);
+		AddMoney(client, -money);
+		Hero hero = new Hero { data = new WarriorSaveData { npcId = npcId, level = 1, star = (byte)heroData.LowestRank, trainningValue = new uint[8], skillLv = new ushort[] { 1, 1, 1, (ushort)(heroData.LowestRank < EHeroRank.Nonpareil ? 0 : 1), 1, 1, 0 }, PillsUsed = new byte[15] } };
+		hero.bag.WarriorBagData = new WarriorBagData[6];
+		for (int i = 0; i < 6; i++)
+			hero.bag.WarriorBagData[i] = new WarriorBagData { EffectIdx = new ushort[5], GemID = new ushort[3], Yubi = new byte[14] };
+		hero.data.Fighting = Fighting(hero.data);
+		role.heroes.Add(hero);
+		Packet added = new Packet();
+		added.Add((byte)1);
+		added.Add(npcId);
+		added.Add(hero.bag);
+		added.Add(hero.data.Fighting);
+		client.Send(8, 1, added);
+		reply.Add(npcId);
+		client.Send(8, 23, reply);
+	}
+
+	/// <summary> MUpgradeInfo.SendProtocol_HeroUpgrade: the hero's id. 2 not had, 4 at the top rank already, 3 too few
+	/// tokens for the next rank, 5 too little money (formula EHeroUpgradeType.Upgrade); 1: taken, the hero's new record
+	/// (3-0 type 64), then 1, id, rank. </summary>
+	static void RankUp(Client client, Packet packet)
+	{
+		RoleState role = client.account.role;
+		ushort npcId = packet.Get<ushort>();
+		Hero hero = FindHero(role, npcId);
+		int shards = 0, money = 0;
+		byte result = 1;
+		if (hero == null)
+			result = 2;
+		else if (hero.data.star >= (byte)EHeroRank.Legend)
+			result = 4;
+		else
+		{
+			shards = Consts.Hero_Upgrade_Require_Shards[hero.data.star];
+			money = Function.GetFormulaResult((ushort)EHeroUpgradeType.Upgrade, hero.data.star);
+			if (CountOf(role, (ushort)(42000 + npcId)) < shards)
+				result = 3;
+			else if (role.data.money < money)
+				result = 5;
+		}
+		Packet reply = new Packet();
+		reply.Add(result);
+		if (result != 1)
+		{
+			client.Send(8, 22, reply);
+			return;
+		}
+		TakeItem(client, (ushort)(42000 + npcId), shards);
+		AddMoney(client, -money);
+		hero.data.star++;
+		if (hero.data.star >= (byte)EHeroRank.Nonpareil)
+			hero.data.skillLv[3] = Math.Max(hero.data.skillLv[3], (ushort)1);
+		hero.data.Fighting = Fighting(hero.data);
+		SendRoleValue(client, 64, hero.data);
+		reply.Add(npcId);
+		reply.Add(hero.data.star);
+		client.Send(8, 22, reply);
+	}
+
+	/// <summary> MMoreInfo.SendSetCaptain, UITeam: the team's index and its three heroes (0 an empty place), the first
+	/// its leader; kept when each is a hero of the role, and told back as 8-11 (index, the three), which ResetTeam reads. </summary>
+	static void SetTeam(Client client, Packet packet)
+	{
+		RoleState role = client.account.role;
+		byte team = packet.Get<byte>();
+		uint[] ids = new uint[3];
+		for (int i = 0; i < 3; i++)
+			ids[i] = packet.Get<uint>();
+		if (team < 1 || team > role.deploy.teamInfo.Length || ids[0] == 0 || Array.Exists(ids, id => id != 0 && FindHero(role, (ushort)id) == null))
+		{
+			Packet refused = new Packet();
+			refused.Add((byte)2);
+			client.Send(8, 10, refused);
+			return;
+		}
+		role.deploy.teamInfo[team - 1].HeroIDAy = ids;
+		Packet reply = new Packet();
+		reply.Add(team);
+		foreach (uint id in ids)
+			reply.Add(id);
+		client.Send(8, 11, reply);
+	}
+
+	/// <summary> MSkillInfo.SendSkillLVUP: the hero's id and the skill's place 1-7 (1 its special skill, then its
+	/// skills in HeroData.SkillIDs). 254 not had, 252/253 no such place, 247 not open at its rank or level 0 (the
+	/// seventh, learned from its book, aside), 250 at the hero's level, 243 too little money, 246 too few of the skill's
+	/// item (SkillSaveData's costs at its level); 1: taken, the level up, the hero's new record (3-0 type 64) first. </summary>
+	static void SkillUp(Client client, Packet packet)
+	{
+		RoleState role = client.account.role;
+		Hero hero = FindHero(role, packet.Get<ushort>());
+		byte place = packet.Get<byte>();
+		Packet reply = new Packet();
+		int slot = place - 1;
+		byte result = hero == null ? (byte)254 : place < 1 ? (byte)252 : place > 7 ? (byte)253 : (byte)1;
+		SkillSaveData skill = default(SkillSaveData);
+		int money = 0, items = 0;
+		if (result == 1)
+		{
+			HeroData heroData = Singleton<Data>.Inst.m_HeroData[(byte)hero.data.npcId];
+			ushort level = hero.data.skillLv[slot];
+			skill = new SkillSaveData(slot == 0 ? heroData.SpecialSkillID : heroData.SkillIDs[slot - 1], level);
+			bool learning = slot == 6 && level == 0;
+			money = level == 0 ? 0 : skill.UpgradeCostMoney;
+			items = learning ? Function.GetFormulaResult(285, 1) : skill.UpgradeCostItemNum;
+			if ((level == 0 && !learning) || hero.data.star < (byte)Singleton<Data>.Inst.m_SkillData[skill.ID].OpenRank)
+				result = 247;
+			else if (level >= hero.data.level)
+				result = 250;
+			else if (role.data.money < money)
+				result = 243;
+			else if (CountOf(role, Singleton<Data>.Inst.m_SkillData[skill.ID].UpgradeCond.CostItemID) < items)
+				result = 246;
+		}
+		reply.Add(result);
+		if (result == 1)
+		{
+			TakeItem(client, Singleton<Data>.Inst.m_SkillData[skill.ID].UpgradeCond.CostItemID, items);
+			if (money > 0)
+				AddMoney(client, -money);
+			hero.data.skillLv[slot]++;
+			SendRoleValue(client, 64, hero.data);
+		}
+		client.Send(8, 5, reply);
+	}
+}

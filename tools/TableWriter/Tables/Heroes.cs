@@ -1,0 +1,47 @@
+public static partial class Tables
+{
+    // The heroes' jobs: a hero of the Other sect to recruit (attributes at each rank, six skills), each hero's
+    // tokens (item 42000 + id), the prices of recruiting, ranking up and the skill book, the heroes' screens' words.
+    static void Heroes()
+    {
+        Rows("HeroData_C", @"
+4 11004 true M_HERO_001 T_HERO_001 M_HERO_001 T_HERO_001 AnimatorIndex=Man Weapon=Sword Radius=50 Height=180 Sect=6 Feature=Attack LowestRank=Normal Attributes.0.0=10 Attributes.0.1=8 Attributes.0.2=6 Attributes.0.3=5 Attributes.0.4=4 Attributes.1.0=14 Attributes.1.1=11 Attributes.1.2=9 Attributes.1.3=7 Attributes.1.4=6 Attributes.2.0=19 Attributes.2.1=15 Attributes.2.2=12 Attributes.2.3=10 Attributes.2.4=8 SpecialSkillID=1003 SkillIDs.0=1001 SkillIDs.1=1002 SkillIDs.2=1004 SkillIDs.3=1001 SkillIDs.4=1002 SkillIDs.5=1004 AIID=1 IconIndex=4 ExplainStrIndex=11104
+");
+        Rows("ItemData_C", @"
+42004 14204 true HeroOrder icon=42004 stackLimit=999 color=2 description=14205
+");
+        Rows("FormulaData_C", @"
+# rank up (EHeroUpgradeType.Upgrade): 2000 x star; recruit (Invite): 500 x lowest rank
+279 2 0 2000
+280 2 0 500
+");
+        Rows("TextData_C", @"
+11004 ""Wandering Monk""
+11104 ""A monk of no sect, strong with his fists.""
+14204 ""Monk's Token""
+14205 ""Tokens of the Wandering Monk: gather them to recruit him or raise his rank.""
+242 ""Hero""
+243 ""My Heroes""
+334 ""Recruit""
+5134 ""Recruit {0} with his tokens?""
+2282 ""{0} has joined you!""
+20430 ""All Heroes""
+20433 ""Rank Up""
+408 ""Rank Up""
+2289 ""Get Tokens""
+20504 ""{0} more tokens needed""
+5133 ""Not enough silver.""
+2233 ""The leader is set.""
+380 ""Leader""
+381 ""Make Leader""
+500039 ""Level""
+20505 ""Fighting""
+1002 ""Strength""
+1003 ""Agility""
+1004 ""Vitality""
+1005 ""Intellect""
+1006 ""Spirit""
+20054 ""Other""
+");
+    }
+}
