@@ -16,6 +16,8 @@ public class UIChat : UIController
 
 	public UILabel m_Lab_Content;
 	public UIInput m_Input;
+	/// <summary> Held down to record a voice message, let go to send it. </summary>
+	public GameObject m_BtnVoice;
 
 	public bool m_IsUIOpen;
 
@@ -24,10 +26,16 @@ public class UIChat : UIController
 	private string m_WhisperRoleName = string.Empty;
 	private ItemSaveData m_AttachedItem;
 
+	protected override void OnLoadComplete()
+	{
+		UIEventListener.Get(m_BtnVoice).onPress = Voice_OnPress;
+	}
+
 	protected override void OnOpenUI(bool callByPrevius, params object[] paramList)
 	{
 		base.OnOpenUI(callByPrevius, paramList);
 		m_IsUIOpen = true;
+		SendGetHistory();
 		UpdateUI();
 	}
 
@@ -45,7 +53,26 @@ public class UIChat : UIController
 	public void SetChannel(EChannel iChannel)
 	{
 		m_Channel = iChannel;
+		SendGetHistory();
 		UpdateUI();
+	}
+
+	public void World_OnClick()
+	{
+		SetChannel(EChannel.World);
+	}
+
+	public void Guild_OnClick()
+	{
+		SetChannel(EChannel.Guild);
+	}
+
+	/// <summary> Asks for the channel's history, which the server answers 9-12. </summary>
+	private void SendGetHistory()
+	{
+		Packet packet = new Packet();
+		packet.Add((byte)m_Channel);
+		ClientSocket.Send(PROTOCOL_MAIN, 12, packet, false);
 	}
 
 	/// <summary> Opens on the world channel, as a link to chat does. </summary>
@@ -64,6 +91,12 @@ public class UIChat : UIController
 		m_WhisperRoleId = iInfo.RoleId;
 		m_WhisperRoleName = iInfo.Name ?? string.Empty;
 		UpdateUI();
+	}
+
+	/// <summary> Opens the bag from chat, where an item's centre button attaches it here (UIBag.OnCenterBtnClicked). </summary>
+	public void Item_OnClick()
+	{
+		UIs.OpenUI<UIBag>(true);
 	}
 
 	/// <summary> Attaches the item to the next message, and names it in the input. </summary>
@@ -100,6 +133,41 @@ public class UIChat : UIController
 			m_Input.value = string.Empty;
 	}
 
+	/// <summary>
+	/// Pressed, the microphone records; let go, a message of 2 to 10 seconds is sent on the current
+	/// channel as kind 2 with its frames, a shorter or longer one is dropped.
+	/// </summary>
+	public void Voice_OnPress(GameObject iObj, bool iPressed)
+	{
+		if (iPressed)
+		{
+			MVoiceRecordingMgr.Self.Speak();
+			return;
+		}
+		MVoiceRecordingMgr.Self.Stop();
+		if (!Singleton<TVoiceRecordingData>.Inst.IsHoldDataLegal())
+			return;
+		Packet packet = new Packet();
+		packet.Add((byte)m_Channel);
+		if (m_Channel == EChannel.Whisper)
+			packet.Add(m_WhisperRoleId);
+		packet.Add((byte)2);
+		Singleton<TVoiceRecordingData>.Inst.EncodePacket(ref packet);
+		ClientSocket.Send(PROTOCOL_MAIN, PROTOCOL_SEND, packet, false);
+	}
+
+	/// <summary> Asks for the frames of the channel's last voice message (9-14), which then plays. </summary>
+	public void PlayVoice_OnClick()
+	{
+		List<ChatData> list = Singleton<Chat>.Inst.GetMessages(m_Channel);
+		ChatData voice = list.FindLast(data => data.RoleMessageType == 2);
+		if (voice == null)
+			return;
+		Packet packet = new Packet();
+		packet.Add(voice.RoleChatId);
+		ClientSocket.Send(PROTOCOL_MAIN, 14, packet, false);
+	}
+
 	/// <summary> Shows the current channel's messages, oldest first. </summary>
 	public void UpdateUI()
 	{
@@ -114,6 +182,8 @@ public class UIChat : UIController
 				continue;
 			if (!string.IsNullOrEmpty(data.TalkRoleName))
 				sb.Append(data.TalkRoleName).Append(": ");
+			if (data.RoleMessageType == 2)
+				sb.Append("(").Append(data.VoiceSec).Append("\")");
 			sb.Append(data.RoleMessage).Append('\n');
 		}
 		m_Lab_Content.text = sb.ToString();

@@ -88,6 +88,8 @@ public partial class GameServer
 
 	static Dictionary<int, Handler> handlers;
 	public static Dictionary<string, Account> accounts = new Dictionary<string, Account>();
+	/// <summary> The connections open now, so a message reaches the roles it is for. </summary>
+	static readonly List<Client> clients = new List<Client>();
 
 	static bool On(byte main, byte sub, Handler handler)
 	{
@@ -116,6 +118,8 @@ public partial class GameServer
 	static void Serve(TcpClient tcp)
 	{
 		Client client = new Client { stream = tcp.GetStream() };
+		lock (clients)
+			clients.Add(client);
 		// Sent every 10 seconds; the client sends it back (1-9).
 		Timer keepAlive = new Timer(_ => client.Send(1, 9, Time()), null, 10000, 10000);
 		try
@@ -162,6 +166,8 @@ public partial class GameServer
 		finally
 		{
 			keepAlive.Dispose();
+			lock (clients)
+				clients.Remove(client);
 			tcp.Close();
 		}
 	}

@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// Friends, chat and mail as the game sends them to the game server stand-in and reads its replies.
+public class SocialJobTests
+{
+	static void RunUntil(Func<bool> done)
+	{
+		for (DateTime end = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < end; )
+		{
+			FrameLoop.RunFrame(0.02f);
+			Thread.Sleep(5);
+		}
+		Assert.True(done());
+	}
+
+	// A new role on the stand-in, logged in by a quick login as the create-role screen sends it.
+	static GameServer.Account NewRole(string name)
+	{
+		Singleton<Data>.Inst.WorldDataDic = new Dictionary<ushort, WorldData>();
+		Singleton<Data>.Inst.lvData = new Dictionary<ushort, LVData> { { 1, new LVData { m_Level = 1, m_FriendsMAX = 20 } } };
+		Singleton<Data>.Inst.itemData = new Dictionary<ushort, ItemData>();
+		Singleton<Setting>.Inst.Load();
+		// The login first asks the patch server for the version.
+		string patch = Directory.CreateTempSubdirectory().FullName;
+		File.WriteAllText(Path.Combine(patch, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(patch));
+		Singleton<Role>.Inst.loginKind = ELogin.Rigister;
+		Singleton<Role>.Inst.accountKind = EAccount.Quick;
+		Main.state = EScene.Login;
+		ClientSocket socket = MonoSingleton<ClientSocket>.Inst;
+		socket.Reset();
+		socket.serverList.Add(new ServerData { address = "127.0.0.1", port = GameServer.Start(0) });
+		socket.Connect();
+		RunUntil(() => Main.state == EScene.ToCreateRole);
+		Packet packet = new Packet();
+		packet.Add((byte)EGender.Girl);
+		packet.Add((byte)0);
+		packet.Add((byte)EWeapon.Sword);
+		packet.Add(name);
+		ClientSocket.Send(2, 2, packet);
+		RunUntil(() => Singleton<Role>.Inst.appearanceData.name == name);
+		return GameServer.accounts[Singleton<Role>.Inst.loginAccount];
+	}
+
+	[Fact]
+	public void AFriendIsMadeByRequestAndByAcceptingAndEnergyGoesBothWays()
+	{
+		NewRole("Lark");
+		Friends friends = Singleton<Friends>.Inst;
+		ClientSocket.Send(15, 5, false);
+		ClientSocket.Send(15, 8, false);
+		RunUntil(() => friends.m_ApplyList.Count == 1);
+		Assert.Equal(GameServer.CraneId, friends.GetApplyRoleId(0));
+
+		// Azure takes a request at once; Crane's own request is accepted.
+		friends.SendApplyFriend(GameServer.AzureId);
+		friends.SendAccept(0, GameServer.CraneId);
+		RunUntil(() => friends.m_FriendList.Count == 2 && friends.m_ApplyList.Count == 0);
+
+		// Energy sent to Azure comes back and is collected once; a second collection is refused.
+		friends.m_CurGetSetPowerType = EGetSetPowerType.Once;
+		Packet energy = new Packet();
+		energy.Add(GameServer.AzureId);
+		ClientSocket.Send(15, 31, energy);
+		RunUntil(() => friends.GetNotGetRoleID().Contains(GameServer.AzureId));
+		energy = new Packet();
+		energy.Add(GameServer.AzureId);
+		ClientSocket.Send(15, 32, energy);
+		RunUntil(() => friends.GetFriendData(friends.GetFriendIndex(GameServer.AzureId)).GetPowerState == 2);
+		Assert.False(friends.IsHaveCanGet());
+
+		friends.SendRemoveFriend(friends.GetFriendIndex(GameServer.CraneId), GameServer.CraneId);
+		RunUntil(() => friends.m_FriendList.Count == 1);
+		Assert.True(friends.IsFriend(GameServer.AzureId));
+		MonoSingleton<ClientSocket>.Inst.Reset();
+	}
+
+	[Fact]
+	public void AWorldMessageUsesAHornAndAWhisperReachesItsTwoRoles()
+	{
+		GameServer.Account account = NewRole("Wren");
+		UIChat chat = new GameObject("UIChat").AddComponent<UIChat>();
+		chat.m_Input = new GameObject("Input").AddComponent<UIInput>();
+		Chat messages = Singleton<Chat>.Inst;
+		messages.Reset();
+
+		// Without a horn the world message is refused, an empty one is not sent; the whisper reaches
+		// both its roles; with a horn the world message goes out and uses it up.
+		chat.m_Input.value = "hello all";
+		chat.SendProto();
+		chat.m_Input.value = "";
+		chat.SendProto();
+		chat.StartChat(new PlayerDetailInfo { RoleId = GameServer.AzureId, Name = "Azure" });
+		chat.m_Input.value = "hi Azure";
+		chat.SendProto();
+		RunUntil(() => messages.GetMessages(EChannel.Whisper).Count == 1);
+		ChatData whisper = messages.GetMessages(EChannel.Whisper)[0];
+		Assert.Equal(new object[] { GameServer.AzureId, "Wren", "hi Azure" }, new object[] { whisper.RecRoleId, whisper.TalkRoleName, whisper.RoleMessage });
+		Assert.Empty(messages.GetMessages(EChannel.World));
+
+		account.role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 0, item = new ItemSaveData(GameServer.WorldHorn, 1) });
+		chat.SetChannel(EChannel.World);
+		chat.m_Input.value = "hello again";
+		chat.SendProto();
+		RunUntil(() => messages.GetMessages(EChannel.World).Count == 1);
+		Assert.Equal("hello again", messages.GetMessages(EChannel.World)[0].RoleMessage);
+		Assert.Empty(account.role.bag);
+		MonoSingleton<ClientSocket>.Inst.Reset();
+	}
+
+	[Fact]
+	public void MailItemsGoIntoTheBagOnceAndASecondClaimIsRefused()
+	{
+		GameServer.Account account = NewRole("Finch");
+		Letter letter = Singleton<Letter>.Inst;
+		letter.ReSet();
+		letter.SendGetMail(false);
+		RunUntil(() => letter.m_Mails.Count == 2);
+		MailData reward = new List<MailData>(letter.m_Mails.Values).Find(m => m.IsHaveAttach);
+
+		Packet claim = new Packet();
+		claim.Add((ushort)1);
+		claim.Add((byte)EMailState.ReadGain);
+		claim.Add(reward.Id);
+		ClientSocket.Send(30, 2, claim, false);
+		RunUntil(() => Singleton<Bag>.Inst.bags.Exists(b => b.item.itemId == GameServer.WorldHorn && b.item.stackCount == 5));
+		Assert.True(Singleton<Bag>.Inst.bags.Exists(b => b.item.itemId == 1101 && b.item.stackCount == 2));
+		ClientSocket.Send(30, 2, claim, false);
+		letter.SendGetMail(false);
+		RunUntil(() => letter.m_Mails.Count == 1);
+		Assert.Equal(5, account.role.bag.Find(b => b.item.itemId == GameServer.WorldHorn).item.stackCount);
+		MonoSingleton<ClientSocket>.Inst.Reset();
+	}
+}
