@@ -8,6 +8,11 @@ public static partial class Tables
             durationDays:u8 weekFlag:{flag:u8} startYear:u8 startMonth:u8 startDay:u8 startHour:u8
             startMinute:u8 endYear:u8 endMonth:u8 endDay:u8 endHour:u8 endMinute:u8 descriptionText:u32
             rewards:4*{kind:u8 parameters:2*u32} PicID:str", @"
+# Id (EActivityType: 1 siege, 2 martial contest, 3 drinking contest, 19 daily challenge; the start-game reply reads 1, 2, 3 and 19, each level-up 1 and 3) available name activityKind requireLv timesLimit ...
+1 1 15001 Normal 10 1 descriptionText=15101
+2 1 15002 War 15 1 descriptionText=15102
+3 1 15003 Normal 5 3 descriptionText=15103
+19 1 15019 Normal 20 1 descriptionText=15119
 ");
     }
 }
