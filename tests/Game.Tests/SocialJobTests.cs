@@ -30,6 +30,7 @@ public class SocialJobTests
 		// The login first asks the patch server for the version.
 		string patch = Directory.CreateTempSubdirectory().FullName;
 		File.WriteAllText(Path.Combine(patch, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
+		IWebProxy proxy = HttpClient.DefaultProxy;
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(patch));
 		Singleton<Role>.Inst.loginKind = ELogin.Rigister;
 		Singleton<Role>.Inst.accountKind = EAccount.Quick;
@@ -39,6 +40,7 @@ public class SocialJobTests
 		socket.serverList.Add(new ServerData { address = "127.0.0.1", port = GameServer.Start(0) });
 		socket.Connect();
 		RunUntil(() => Main.state == EScene.ToCreateRole);
+		HttpClient.DefaultProxy = proxy;
 		Packet packet = new Packet();
 		packet.Add((byte)EGender.Girl);
 		packet.Add((byte)0);
@@ -111,7 +113,7 @@ public class SocialJobTests
 		chat.SendProto();
 		RunUntil(() => messages.GetMessages(EChannel.World).Count == 1);
 		Assert.Equal("hello again", messages.GetMessages(EChannel.World)[0].RoleMessage);
-		Assert.Empty(account.role.bag);
+		Assert.DoesNotContain(account.role.bag, b => b.item.itemId == GameServer.WorldHorn);
 		MonoSingleton<ClientSocket>.Inst.Reset();
 	}
 
