@@ -1,12 +1,15 @@
 // Game server stand-in, main kind 2 (role): the name check (2-4), creating the role (2-2), the role's
-// data pushed after login (2-3), and the start-up queries of the role (deposit 2-45, VIP, platform).
+// data pushed after login (2-3), and the start-up queries of the role (deposit 2-45, VIP,
+// platform) and its file hash.
 using System;
 
 public partial class GameServer
 {
 	static readonly bool roleKinds = On(2, 4, CheckName) && On(2, 2, CreateRole)
 		&& On(2, 45, Deposit) && On((byte)ProtoIndexes.S_QUERY_VIP_INFO, (byte)ProtoIndexes.I_QUERY_VIP_INFO, Vip)
-		&& On((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform, Platform);
+		&& On((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform, Platform)
+		// FileVerify's hash of the client, sent after login without waiting: nothing answers it.
+		&& On((byte)TCPCmdGroup.CmdGroupPlayerEx, (byte)PlayerExProtocol.EPEP_ClinetVersionMD5, (client, packet) => { });
 
 	static bool NameTaken(string name)
 	{
