@@ -32,18 +32,33 @@ public class StartJobTests
 
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
-	[Fact]
-	public void TheStartReachesLoginAndAQuickLoginOpensCreateRole()
+	static string s_Assets, s_Data, s_Patch;
+	static IWebProxy s_Proxy;
+	static GameObject[] s_Scene;
+
+	// A first start of the player (no saved settings or account) with the patch and game server stand-ins.
+	static void Start(bool contractAccepted)
 	{
-		string assets = Resources.AssetRoot, data = Application.DataRoot;
-		IWebProxy proxy = HttpClient.DefaultProxy;
-		// A first start: no saved settings, no account.
+		s_Assets = Resources.AssetRoot;
+		s_Data = Application.DataRoot;
+		s_Proxy = HttpClient.DefaultProxy;
 		Application.DataRoot = Directory.CreateTempSubdirectory().FullName;
 		Singleton<Setting>.Inst.Load();
-		Resources.AssetRoot = Path.Combine(Repo, "Assets/Resources");
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(Path.Combine(Repo, "stubs/PatchServer/WL")));
-		GameServer.Start(29100);
+		Singleton<Setting>.Inst.acceptedContract = contractAccepted;
 		Singleton<Setting>.Inst.SelectDLType = EBundleDLType.Normal;
+		Resources.AssetRoot = Path.Combine(Repo, "Assets/Resources");
+		// The patch server's folder, its server list pointing at a game server on a free port.
+		if (s_Patch == null)
+		{
+			s_Patch = Directory.CreateTempSubdirectory().FullName;
+			foreach (string f in Directory.GetFiles(Path.Combine(Repo, "stubs/PatchServer/WL"), "*", SearchOption.AllDirectories))
+			{
+				string to = Path.Combine(s_Patch, Path.GetRelativePath(Path.Combine(Repo, "stubs/PatchServer/WL"), f));
+				Directory.CreateDirectory(Path.GetDirectoryName(to));
+				File.WriteAllText(to, File.ReadAllText(f).Replace(":29100,", ":" + GameServer.Start(0) + ","));
+			}
+		}
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(s_Patch));
 		// The first scene's objects, as the player makes them.
 		GameObject main = new GameObject("Main");
 		main.AddComponent<Main>();
@@ -64,6 +79,49 @@ public class StartJobTests
 		uiCamera.transform.parent = uiRoot.transform;
 		new GameObject("UILight").AddComponent<UILightController>().transform.parent = uiRoot.transform;
 		uiRoot.AddComponent<UIs>().m_Camera = uiCamera.AddComponent<Camera>();
+		GameObject mask = new GameObject("UI_Mask");
+		mask.transform.parent = uiRoot.transform;
+		new GameObject("Collider").transform.parent = mask.transform;
+		s_Scene = new[] { main, combine, camera, controller.m_WanPathPos, uiRoot };
+	}
+
+	static void Stop()
+	{
+		MonoSingleton<ClientSocket>.Inst.Reset();
+		UIs.UnloadDownloadUI();
+		foreach (string local in new[] { "UIWaiting", "UICheckBox", "UILogin", "UIDLAssetsBundle", "UIDLBox" }) UIs.FreeUI(local);
+		foreach (GameObject go in s_Scene) UnityEngine.Object.DestroyImmediate(go);
+		HttpClient.DefaultProxy = s_Proxy;
+		Resources.AssetRoot = s_Assets;
+		Application.DataRoot = s_Data;
+		Singleton<Setting>.Inst.Load();
+	}
+
+	// From the login screen of a first start: a quick login on the second server, then create role.
+	static void QuickLoginAndCreateRole()
+	{
+		RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
+		Click("UIRoot/UILogin/ServerList/Btn_QuickLogin");
+		Assert.Equal("[ffcc00]白虎[-]", Text("UIRoot/UILogin/ServerList/ScrollView_Server/ScrollController/Item1/Label_Name"));
+		Click("UIRoot/UILogin/ServerList/ScrollView_Server/ScrollController/Item1/Sprite_BG");
+		Assert.Equal((ushort)2, MonoSingleton<ClientSocket>.Inst.serverList[0].Id);
+		RunUntil(() => Main.state == EScene.CreateRole && UIs.Visible<UICreateRole>());
+
+		// Create role: an empty name is the client's own refusal; a random name from RandomNameData is taken.
+		RunUntil(() => UIs.GetUI<UICreateRole>().m_GenderStatus != EGender.Max);
+		Click("UIRoot/UICreateRole/Bottom/Btn_Create");
+		RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == global::Text.Get(2022));
+		Click("UIRoot/UICreateRole/Bottom/Btn_RandomName");
+		string name = GameObject.Find("UIRoot/UICreateRole/Bottom/Input_Name").GetComponent<UIInput>().value;
+		Assert.NotEqual("", name);
+		Click("UIRoot/UICreateRole/Bottom/Btn_Create");
+		RunUntil(() => Singleton<Role>.Inst.appearanceData.name == name);
+	}
+
+	[Fact]
+	public void TheStartReachesLoginAndAQuickLoginOpensCreateRole()
+	{
+		Start(false);
 		try
 		{
 			// The contract, from Contract.txt: refused while unchecked, then checked and accepted.
@@ -74,35 +132,38 @@ public class StartJobTests
 			Click("UIRoot/UIContract/Btn_Yes");
 			Singleton<Setting>.Inst.Load();
 			Assert.True(Singleton<Setting>.Inst.acceptedContract);
-
-			// The login screen: the server list names the two servers; a tap on the second logs in quickly.
-			RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
-			Click("UIRoot/UILogin/ServerList/Btn_QuickLogin");
-			Assert.Equal("[ffcc00]白虎[-]", Text("UIRoot/UILogin/ServerList/ScrollView_Server/ScrollController/Item1/Label_Name"));
-			Click("UIRoot/UILogin/ServerList/ScrollView_Server/ScrollController/Item1/Sprite_BG");
-			Assert.Equal((ushort)2, MonoSingleton<ClientSocket>.Inst.serverList[0].Id);
-			RunUntil(() => Main.state == EScene.CreateRole && UIs.Visible<UICreateRole>());
-
-			// Create role: an empty name is the client's own refusal; a random name from RandomNameData is taken.
-			RunUntil(() => UIs.GetUI<UICreateRole>().m_GenderStatus != EGender.Max);
-			Click("UIRoot/UICreateRole/Bottom/Btn_Create");
-			RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == global::Text.Get(2022));
-			Click("UIRoot/UICreateRole/Bottom/Btn_RandomName");
-			string name = GameObject.Find("UIRoot/UICreateRole/Bottom/Input_Name").GetComponent<UIInput>().value;
-			Assert.NotEqual("", name);
-			Click("UIRoot/UICreateRole/Bottom/Btn_Create");
-			RunUntil(() => Singleton<Role>.Inst.appearanceData.name == name);
+			QuickLoginAndCreateRole();
 		}
 		finally
 		{
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			UIs.UnloadDownloadUI();
-			foreach (string local in new[] { "UIWaiting", "UICheckBox", "UILogin", "UIDLAssetsBundle", "UIDLBox" }) UIs.FreeUI(local);
-			foreach (GameObject go in new[] { main, combine, camera, controller.m_WanPathPos, uiRoot }) UnityEngine.Object.DestroyImmediate(go);
-			HttpClient.DefaultProxy = proxy;
-			Resources.AssetRoot = assets;
-			Application.DataRoot = data;
-			Singleton<Setting>.Inst.Load();
+			Stop();
+		}
+	}
+
+	// The town: a role past its first stage logs in again with its saved account and enters the lobby, whose
+	// screens show the role's state as the server holds it; a button of the town opens its screen.
+	[Fact]
+	public void AReturningRoleEntersTheTown()
+	{
+		Start(true);
+		try
+		{
+			QuickLoginAndCreateRole();
+			GameServer.Account account = GameServer.accounts[Singleton<Role>.Inst.loginAccount];
+			account.role.flags.m_FlagsByteArray.SetFlag((int)Singleton<Data>.Inst.stageData[102].m_StageSign, true);
+			account.role.data.money = 12345;
+
+			// The connection drops; its dialog's confirm goes back to login, and the saved account logs in again.
+			Main.DisconnectCheckCallback(UICheckBox.ECheckResult.True, null, false);
+			RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
+			Click("UIRoot/UILogin/UILogin/UILoginAlpha/ServerList_Group/Btn_ChangeAccount");
+			Click("UIRoot/UILogin/UILogin/UILoginAlpha/Login2/Btn_Login");
+			RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIMain>() && UIs.Visible<UIMain_interface>());
+			Assert.Equal(Function.NumKComma(12345), Text("UIRoot/UIMain_interface/Top/ObjSilver/Label_MeLing"));
+		}
+		finally
+		{
+			Stop();
 		}
 	}
 }

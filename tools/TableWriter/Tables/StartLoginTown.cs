@@ -8,13 +8,30 @@ public static partial class Tables
 5012 12005 true A01 A01 Man None icon=5012 scale=100 radius=50 height=180
 5013 12006 true A02 A02 Woman None icon=5013 scale=100 radius=50 height=170
 ");
-        // the activities that the role data's end reads: the guild's build and continue events and the steel game (their
-        // opening level, Role.Send_20_060, Twenty.SendSteelTodayScore) and the drinking game (UIActivity_DrinkWineData.GetPinJinData sends its id)
+        // the activities, keyed 1 to 19 without a gap (ActivityRedDot reads key i+1 for each of the table's rows):
+        // the role data's end reads the guild's build and continue events' and 19's opening level (Role.Send_20_060,
+        // Twenty.SendSteelTodayScore) and sends the drinking game's id (UIActivity_DrinkWineData.GetPinJinData);
+        // the others stay closed
         Rows("ActivityData_C", @"
 1 requireLv=20
 2 requireLv=20
-19 requireLv=20
 3
+4 requireLv=99
+5 requireLv=99
+6 requireLv=99
+7 requireLv=99
+8 requireLv=99
+9 requireLv=99
+10 requireLv=99
+11 requireLv=99
+12 requireLv=99
+13 requireLv=99
+14 requireLv=99
+15 requireLv=99
+16 requireLv=99
+17 requireLv=99
+18 requireLv=99
+19 requireLv=20
 ");
         Rows("TextData_C", @"
 248 ""等級 {0}""
