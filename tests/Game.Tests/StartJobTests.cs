@@ -6,9 +6,8 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// The start and the login run from Main, as the player starts them, against the patch and game server stand-ins,
-// through the screens' views: the contract is refused until it is checked and is kept once accepted; the login
-// screen lists the servers, a tap on one makes a quick account and opens create role, whose empty name is stopped.
+// The start, login, town and settings run from Main, as the player starts them, against the patch and game server
+// stand-ins, through the screens' views.
 public class StartJobTests
 {
 	static readonly string Repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
@@ -118,13 +117,14 @@ public class StartJobTests
 		RunUntil(() => Singleton<Role>.Inst.appearanceData.name == name);
 	}
 
+	// One start (the game keeps its state in statics, so the player starts once a process), its jobs in turn.
 	[Fact]
-	public void TheStartReachesLoginAndAQuickLoginOpensCreateRole()
+	public void StartLoginTownAndSettingsRunFromMain()
 	{
 		Start(false);
 		try
 		{
-			// The contract, from Contract.txt: refused while unchecked, then checked and accepted.
+			// Start-up: the contract, from Contract.txt, refused while unchecked, then checked and kept.
 			RunUntil(() => UIs.Visible<UIContract>() && Text("UIRoot/UIContract/ScrollView/Lab_ScrollView") != "");
 			Click("UIRoot/UIContract/Btn_Yes");
 			Assert.False(Singleton<Setting>.Inst.acceptedContract);
@@ -132,34 +132,37 @@ public class StartJobTests
 			Click("UIRoot/UIContract/Btn_Yes");
 			Singleton<Setting>.Inst.Load();
 			Assert.True(Singleton<Setting>.Inst.acceptedContract);
-			QuickLoginAndCreateRole();
-		}
-		finally
-		{
-			Stop();
-		}
-	}
 
-	// The town: a role past its first stage logs in again with its saved account and enters the lobby, whose
-	// screens show the role's state as the server holds it; a button of the town opens its screen.
-	[Fact]
-	public void AReturningRoleEntersTheTown()
-	{
-		Start(true);
-		try
-		{
+			// Login and create role; then the role, past its first stage, loses its connection, whose dialog's
+			// confirm goes back to login, and its saved account logs in again into the town.
 			QuickLoginAndCreateRole();
 			GameServer.Account account = GameServer.accounts[Singleton<Role>.Inst.loginAccount];
 			account.role.flags.m_FlagsByteArray.SetFlag((int)Singleton<Data>.Inst.stageData[102].m_StageSign, true);
 			account.role.data.money = 12345;
-
-			// The connection drops; its dialog's confirm goes back to login, and the saved account logs in again.
 			Main.DisconnectCheckCallback(UICheckBox.ECheckResult.True, null, false);
 			RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
 			Click("UIRoot/UILogin/UILogin/UILoginAlpha/ServerList_Group/Btn_ChangeAccount");
 			Click("UIRoot/UILogin/UILogin/UILoginAlpha/Login2/Btn_Login");
 			RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIMain>() && UIs.Visible<UIMain_interface>());
+
+			// Town: the top bar and the role's frame show its state as the server holds it; a function column
+			// (the bag) opens its screen.
 			Assert.Equal(Function.NumKComma(12345), Text("UIRoot/UIMain_interface/Top/ObjSilver/Label_MeLing"));
+			Assert.Equal("1", Text("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)/LVLabel"));
+			RunUntil(() => GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4") != null);
+			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");
+			RunUntil(() => UIs.Visible("UIBag"));
+			UIs.CloseUI<UIBag>();
+
+			// Settings: the role's frame opens the system screen, whose music switch is saved and read back.
+			Click("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)");
+			RunUntil(() => UIs.Visible<UISystem>());
+			Assert.Equal(Singleton<Role>.Inst.appearanceData.name, Text("UIRoot/UISystem/RoleNameLabel"));
+			bool music = Singleton<Setting>.Inst.musicEnable;
+			Click("UIRoot/UISystem/MusicMuteBtn");
+			Singleton<Setting>.Inst.Load();
+			Assert.Equal(!music, Singleton<Setting>.Inst.musicEnable);
+			Assert.Equal(music, GameObject.Find("UIRoot/UISystem/MusicMuteBtn").GetComponent<UIToggle>().value);
 		}
 		finally
 		{

@@ -11,10 +11,10 @@ public static partial class Tables
         // the activities, keyed 1 to 19 without a gap (ActivityRedDot reads key i+1 for each of the table's rows):
         // the role data's end reads the guild's build and continue events' and 19's opening level (Role.Send_20_060,
         // Twenty.SendSteelTodayScore) and sends the drinking game's id (UIActivity_DrinkWineData.GetPinJinData);
-        // the others stay closed
+        // the others stay closed; the guild's kind is kept out of the 18 red-dot counts (Role.ActivityRedPoint)
         Rows("ActivityData_C", @"
-1 requireLv=20
-2 requireLv=20
+1 activityKind=Guild requireLv=20
+2 activityKind=Guild requireLv=20
 3
 4 requireLv=99
 5 requireLv=99
@@ -31,7 +31,14 @@ public static partial class Tables
 16 requireLv=99
 17 requireLv=99
 18 requireLv=99
-19 requireLv=20
+19 activityKind=Guild requireLv=20
+");
+        // the system screen's frames (types 1, 4) and icons (2, 3: 3 for one gender), UISystem.CreateIconComponent
+        Rows("HeadData_C", @"
+1 1 0 0 1 0
+2 2 0 0 2 0
+3 3 1 0 3 0
+4 3 2 0 4 0
 ");
         Rows("TextData_C", @"
 248 ""等級 {0}""
