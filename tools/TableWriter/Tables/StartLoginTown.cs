@@ -3,6 +3,13 @@ public static partial class Tables
     // Rows that the start, login, create role, town and settings (issue 18) read.
     static void StartLoginTown()
     {
+        // the system screen's frames (types 1, 4) and icons (2, 3: 3 for one gender), UISystem.CreateIconComponent
+        Rows("HeadData_C", @"
+1 1 0 0 1 0
+2 2 0 0 2 0
+3 3 1 0 3 0
+4 3 2 0 4 0
+");
         Rows("TextData_C", @"
 248 ""等級 {0}""
 249 ""角色編號 {0}""
