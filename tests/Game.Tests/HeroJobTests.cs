@@ -31,7 +31,7 @@ public class HeroJobTests
 		socket.Connect();
 	}
 
-	// A new role on the stand-in, logged in again once the server holds the tokens given.
+	// A new role on the stand-in, logged in again once its stack of the monk's tokens holds the number given.
 	static GameServer.RoleState NewRole(int port, ushort tokens)
 	{
 		Role role = Singleton<Role>.Inst;
@@ -46,7 +46,8 @@ public class HeroJobTests
 		ClientSocket.Send(2, 2, packet);
 		RunUntil(() => role.appearanceData.name != "");
 		GameServer.RoleState state = GameServer.accounts[role.loginAccount].role;
-		state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 20, item = new ItemSaveData(42004, tokens) });
+		lock (GameServer.accounts)
+			state.bag.Find(item => item.item.itemId == 42004).item.stackCount = tokens;
 		LogInAgain(port, tokens);
 		return state;
 	}

@@ -11,8 +11,8 @@ public static partial class Tables
 42004 14204 true HeroOrder icon=42004 stackLimit=999 color=2 description=14205
 ");
         Rows("FormulaData_C", @"
-# rank up (EHeroUpgradeType.Upgrade): 2000 x star; recruit (Invite): 500 x lowest rank
-279 2 0 2000
+# rank up (EHeroUpgradeType.Upgrade): 300 x star; recruit (Invite): 500 x lowest rank
+279 2 0 300
 280 2 0 500
 ");
         Rows("TextData_C", @"
