@@ -1,5 +1,6 @@
 // Game server stand-in, main kind 8 (heroes): recruiting a hero (8-23), ranking one up (8-22), a skill's
-// level (8-5) and the team (8-10), each checked against the role's heroes, bag and money as the tables price them.
+// level (8-5) and the team (8-10), each checked against the role's heroes, bag and money as the tables price them;
+// and a hero's experience from a pill (5-102, GameServer.Item.cs).
 using System;
 
 public partial class GameServer
@@ -10,6 +11,21 @@ public partial class GameServer
 	static Hero FindHero(RoleState role, ushort npcId)
 	{
 		return role.heroes.Find(hero => hero.data.npcId == npcId);
+	}
+
+	/// <summary> UITeamHero's pills (5-102 with the hero): the experience, and a level for each next level's
+	/// LVData.m_KnightExp it reaches, the rest kept; the hero's record told (3-0 type 64). </summary>
+	static void GiveHeroExp(Client client, Hero hero, int exp)
+	{
+		hero.data.exp += (uint)exp;
+		LVData next;
+		while (Singleton<Data>.Inst.lvData.TryGetValue((ushort)(hero.data.level + 1), out next) && hero.data.exp >= next.m_KnightExp)
+		{
+			hero.data.exp -= next.m_KnightExp;
+			hero.data.level++;
+		}
+		hero.data.Fighting = Fighting(hero.data);
+		SendRoleValue(client, 64, hero.data);
 	}
 
 	/// <summary> A hero's fighting power: its five base attributes at its rank, times its level. </summary>
@@ -136,7 +152,7 @@ public partial class GameServer
 	}
 
 	/// <summary> MSkillInfo.SendSkillLVUP: the hero's id and the skill's place 1-7 (1 its special skill, then its
-	/// skills in HeroData.SkillIDs). 254 not had, 252/253 no such place, 247 not open at its rank or level 0 (the
+	/// skills in HeroData.SkillIDs). 254 not had, 252/253 no such place, 251 no such skill, 247 not open at its rank or level 0 (the
 	/// seventh, learned from its book, aside), 250 at the hero's level, 243 too little money, 246 too few of the skill's
 	/// item (SkillSaveData's costs at its level); 1: taken, the level up, the hero's new record (3-0 type 64) first. </summary>
 	static void SkillUp(Client client, Packet packet)
@@ -147,29 +163,32 @@ public partial class GameServer
 		Packet reply = new Packet();
 		int slot = place - 1;
 		byte result = hero == null ? (byte)254 : place < 1 ? (byte)252 : place > 7 ? (byte)253 : (byte)1;
-		SkillSaveData skill = default(SkillSaveData);
+		SkillData data = null;
 		int money = 0, items = 0;
 		if (result == 1)
 		{
 			HeroData heroData = Singleton<Data>.Inst.m_HeroData[(byte)hero.data.npcId];
 			ushort level = hero.data.skillLv[slot];
-			skill = new SkillSaveData(slot == 0 ? heroData.SpecialSkillID : heroData.SkillIDs[slot - 1], level);
+			SkillSaveData skill = new SkillSaveData(slot == 0 ? heroData.SpecialSkillID : heroData.SkillIDs[slot - 1], level);
+			Singleton<Data>.Inst.m_SkillData.TryGetValue(skill.ID, out data);
 			bool learning = slot == 6 && level == 0;
 			money = level == 0 ? 0 : skill.UpgradeCostMoney;
 			items = learning ? Function.GetFormulaResult(285, 1) : skill.UpgradeCostItemNum;
-			if ((level == 0 && !learning) || hero.data.star < (byte)Singleton<Data>.Inst.m_SkillData[skill.ID].OpenRank)
+			if (data == null)
+				result = 251;
+			else if ((level == 0 && !learning) || hero.data.star < (byte)data.OpenRank)
 				result = 247;
 			else if (level >= hero.data.level)
 				result = 250;
 			else if (role.data.money < money)
 				result = 243;
-			else if (CountOf(role, Singleton<Data>.Inst.m_SkillData[skill.ID].UpgradeCond.CostItemID) < items)
+			else if (CountOf(role, data.UpgradeCond.CostItemID) < items)
 				result = 246;
 		}
 		reply.Add(result);
 		if (result == 1)
 		{
-			TakeItem(client, Singleton<Data>.Inst.m_SkillData[skill.ID].UpgradeCond.CostItemID, items);
+			TakeItem(client, data.UpgradeCond.CostItemID, items);
 			if (money > 0)
 				AddMoney(client, -money);
 			hero.data.skillLv[slot]++;

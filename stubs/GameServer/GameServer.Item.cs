@@ -12,7 +12,7 @@ public partial class GameServer
 		&& On(5, 101, UseLuckyBag);
 
 	/// <summary> The items a new role starts with: id, number, each stack in its own place of the first section. </summary>
-	static readonly ushort[] startingItems = { 41001, 5, 41002, 2, 41003, 1, 41004, 3, 41005, 4, 41006, 3, 42004, 100 };
+	static readonly ushort[] startingItems = { 41001, 5, 41002, 2, 41003, 1, 41004, 3, 41005, 4, 41006, 3, 42004, 100, 42101, 5 };
 
 	static List<MyBagItem> StartingBag()
 	{
@@ -179,24 +179,27 @@ public partial class GameServer
 
 	/// <summary>
 	/// Bag.SendUseBagItem: item, number, hero. A tonic adds its effects[1].value times the number to
-	/// the role's physical strength or energy (effects[1].kind); any other usable item is used up.
-	/// 1 used (the item, the number, what is left of it); 2 not held or not usable.
+	/// the role's physical strength or energy (effects[1].kind), a hero's pill its effects[1].value to the hero's
+	/// experience (GiveHeroExp); any other usable item is used up.
+	/// 1 used (the item, the number, what is left of it); 2 not held or not usable, or a hero's pill without the hero.
 	/// </summary>
 	static void UseItem(Client client, Packet packet)
 	{
 		ushort id = (ushort)packet.Get<int>();
 		int num = packet.Get<int>();
-		packet.Get<int>();
+		Hero hero = FindHero(client.account.role, (ushort)packet.Get<int>());
 		RoleState role = client.account.role;
 		ItemData data = ItemOf(id);
 		Packet reply = new Packet();
-		if (data == null || num <= 0 || CountOf(role, id) < num || !ItemUtil.IsUseItem(data.kind) || data.kind == EItem.LuckyBag)
+		if (data == null || num <= 0 || CountOf(role, id) < num || !ItemUtil.IsUseItem(data.kind) || data.kind == EItem.LuckyBag || (data.kind == EItem.WarriorTonic && hero == null))
 		{
 			reply.Add((byte)2);
 			client.Send(5, 102, reply);
 			return;
 		}
 		TakeItem(client, id, num);
+		if (data.kind == EItem.WarriorTonic && data.effects[1].kind == (ushort)EAddWarriorExpItem.AddExp)
+			GiveHeroExp(client, hero, data.effects[1].value * num);
 		if (data.kind == EItem.Tonic)
 		{
 			int added = data.effects[1].value * num;

@@ -55,7 +55,7 @@ public class BagTests
 			// The bag: every item the server holds; the equipment tab only the scraps, the other tab the rest.
 			Assert.Equal(state.bag.Sum(i => i.item.stackCount), bag.bags.Sum(i => i.item.stackCount));
 			Assert.Equal(new ushort[] { 41006 }, bag.GetBagTabItem(EBagTab.Equip).Select(i => i.item.itemId));
-			Assert.Equal(5, bag.GetBagTabItem(EBagTab.LuckyBag).Count);
+			Assert.Equal(6, bag.GetBagTabItem(EBagTab.LuckyBag).Count);
 
 			// Use: two tonics add twice their stamina; a lucky bag gives its scraps and money.
 			int tonics = Count(41001), physical = role.physical;

@@ -1,162 +1,194 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Http;
-using System.Threading;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The heroes' jobs through the game server stand-in, as the screens send them: recruiting takes the hero's
-// tokens and silver, and too few tokens are refused; ranking up raises the rank and the hero's attributes.
+// The heroes' jobs through the client's own requests and the game server stand-in, priced by the tables
+// (tools/TableWriter/Tables/Heroes.cs): recruiting the monk takes his tokens and silver (too few tokens
+// refused), ranking up raises his rank and attributes, pills raise his level, a skill's level rises as
+// far as his, and the team takes him as its leader.
 public class HeroJobTests
 {
-	static void RunUntil(Func<bool> done)
+	const ushort Monk = 4, Tokens = 42004, Pill = 42101;
+	static int port;
+	static readonly System.Net.IWebProxy proxy = System.Net.Http.HttpClient.DefaultProxy;
+
+	static T[] Table<T>(string name, Func<byte[], T[]> read)
 	{
-		for (DateTime end = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < end; )
-		{
-			FrameLoop.RunFrame(0.02f);
-			Thread.Sleep(5);
-		}
-		Assert.True(done());
+		return read(Resources.Load<TextAsset>("Data/" + name).bytes);
 	}
 
-	static void Connect(int port, ELogin kind, EAccount account)
+	// A new role on the stand-ins, its stack of the monk's tokens set to the number given before it logs in again.
+	static GameServer.RoleState NewRole(ushort tokens)
 	{
-		Singleton<Role>.Inst.loginKind = kind;
-		Singleton<Role>.Inst.accountKind = account;
-		ClientSocket socket = MonoSingleton<ClientSocket>.Inst;
-		socket.Reset();
-		socket.serverList.Add(new ServerData { address = "127.0.0.1", port = port });
-		socket.Connect();
-	}
-
-	// A new role on the stand-in, logged in again once its stack of the monk's tokens holds the number given.
-	static GameServer.RoleState NewRole(int port, ushort tokens)
-	{
-		Role role = Singleton<Role>.Inst;
-		Main.state = EScene.Login;
-		Connect(port, ELogin.Rigister, EAccount.Quick);
-		RunUntil(() => Main.state == EScene.ToCreateRole);
-		Packet packet = new Packet();
-		packet.Add((byte)EGender.Boy);
-		packet.Add((byte)0);
-		packet.Add((byte)EWeapon.Sword);
-		packet.Add("Hero" + port);
-		ClientSocket.Send(2, 2, packet);
-		RunUntil(() => role.appearanceData.name != "");
-		GameServer.RoleState state = GameServer.accounts[role.loginAccount].role;
-		lock (GameServer.accounts)
-			state.bag.Find(item => item.item.itemId == 42004).item.stackCount = tokens;
-		LogInAgain(port, tokens);
-		return state;
-	}
-
-	static void LogInAgain(int port, ushort tokens)
-	{
-		Connect(port, ELogin.Login, EAccount.Server);
-		RunUntil(() => Singleton<Bag>.Inst.IndianaShardBag != null && Singleton<Bag>.Inst.GetItemCount(42004) == tokens);
-	}
-
-	static void Setup()
-	{
-		Singleton<Data>.Inst.WorldDataDic = new Dictionary<ushort, WorldData>();
+		string root = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(root, "src", "Game.csproj"))) root = Path.GetDirectoryName(root);
+		Resources.AssetRoot = Path.Combine(root, "Assets", "Resources");
+		Data data = Singleton<Data>.Inst;
+		data.WorldDataDic = new System.Collections.Generic.Dictionary<ushort, WorldData>();
+		data.m_HeroData = Table("HeroData_C", DataReader.ReadHeroDataArray).ToDictionary(h => h.ID);
+		data.m_SkillData = Table("SkillData_C", DataReader.ReadSkillDataArray).ToDictionary(s => s.Id);
+		data.itemData = Table("ItemData_C", StructReader.ReadItemDataArray).ToDictionary(i => i.Id);
+		data.formulaData = Table("FormulaData_C", StructReader.ReadFormulaDataArray).ToDictionary(f => f.Id);
+		data.lvData = Table("LVData_C", StructReader.ReadLVDataArray).ToDictionary(l => l.m_Level);
 		Singleton<Setting>.Inst.Load();
-		byte[,] attributes = new byte[5, 5];
-		for (int i = 0; i < 5; i++)
-			attributes[0, i] = (byte)(10 - i);
-		Singleton<Data>.Inst.m_HeroData = new Dictionary<byte, HeroData> { { 4, new HeroData { ID = 4, IsOpen = true, LowestRank = EHeroRank.Normal, Attributes = attributes } } };
-		for (int i = 0; i < 5; i++)
-			attributes[1, i] = (byte)(20 - i);
-		Singleton<Data>.Inst.formulaData = new Dictionary<ushort, FormulaData> { { (ushort)EHeroUpgradeType.Invite, new FormulaData { formulaNo = 2, B = 500 } },
-			{ (ushort)EHeroUpgradeType.Upgrade, new FormulaData { formulaNo = 2, B = 200 } } };
 		Warrior warrior = Singleton<Warrior>.Inst;
 		warrior.warriors.Clear();
 		warrior.m_WarriorsBag.Clear();
 		warrior.warriorsIndex.Clear();
-	}
 
-	// The stand-ins started, the login's version check answered by the patch server's.
-	static int StartServers()
-	{
-		Setup();
+		port = GameServer.Start(0);
 		string patchFolder = Directory.CreateTempSubdirectory().FullName;
 		File.WriteAllText(Path.Combine(patchFolder, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(patchFolder));
-		return GameServer.Start(0);
+		System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + PatchServer.Start(patchFolder));
+		Main.state = EScene.Login;
+		LoginTests.Login(port, ELogin.Rigister, EAccount.Quick);
+		LoginTests.RunUntil(() => Main.state == EScene.ToCreateRole);
+		string account = Singleton<Role>.Inst.loginAccount;
+		LoginTests.CreateRole("Hero" + port);
+		LoginTests.RunUntil(() => GameServer.accounts[account].role != null);
+		GameServer.RoleState state = GameServer.accounts[account].role;
+		SetTokens(state, tokens);
+		return state;
+	}
+
+	static void SetTokens(GameServer.RoleState state, ushort tokens)
+	{
+		lock (GameServer.accounts)
+			state.bag.Find(item => item.item.itemId == Tokens).item.stackCount = tokens;
+		LoginTests.Login(port, ELogin.Login, EAccount.Server);
+		LoginTests.RunUntil(() => Singleton<Bag>.Inst.IndianaShardBag != null && Singleton<Bag>.Inst.GetItemCount(Tokens) == tokens);
+	}
+
+	static WarriorSaveData Recruit()
+	{
+		Warrior warrior = Singleton<Warrior>.Inst;
+		warrior.InviteWarriorCheckCallback(UICheckBox.ECheckResult.True, Monk, false);
+		LoginTests.RunUntil(() => warrior.GetWarriorIndex(Monk) != 0);
+		return Hero();
+	}
+
+	static WarriorSaveData Hero()
+	{
+		return Singleton<Warrior>.Inst.GetWarrior(Singleton<Warrior>.Inst.GetWarriorIndex(Monk));
+	}
+
+	static void Done()
+	{
+		MonoSingleton<ClientSocket>.Inst.Reset();
+		System.Net.Http.HttpClient.DefaultProxy = proxy;
 	}
 
 	[Fact]
 	public void RecruitTakesTokensAndSilverAndTooFewTokensAreRefused()
 	{
-		IWebProxy proxy = HttpClient.DefaultProxy;
-		int port = StartServers();
 		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
 		try
 		{
-			Warrior warrior = Singleton<Warrior>.Inst;
-			GameServer.RoleState state = NewRole(port, 9);
+			GameServer.RoleState state = NewRole(9);
 			uint money = Singleton<Role>.Inst.roleData.money;
 
-			// Nine tokens of the ten a hero of the lowest rank asks: refused, nothing taken.
+			// Nine tokens of the ten that a hero of the lowest rank asks: refused, nothing taken.
+			StringWriter log = new StringWriter();
 			Console.SetOut(log);
-			warrior.InviteWarriorCheckCallback(UICheckBox.ECheckResult.True, (ushort)4, false);
-			RunUntil(() => log.ToString().Contains("失敗, 俠客令不足"));
+			Singleton<Warrior>.Inst.InviteWarriorCheckCallback(UICheckBox.ECheckResult.True, Monk, false);
+			LoginTests.RunUntil(() => log.ToString().Contains("失敗, 俠客令不足"));
 			Console.SetOut(console);
-			Assert.Equal(0, warrior.GetWarriorIndex(4));
-			Assert.Equal(9, Singleton<Bag>.Inst.GetItemCount(42004));
+			Assert.Equal(0, Singleton<Warrior>.Inst.GetWarriorIndex(Monk));
+			Assert.Equal(9, Singleton<Bag>.Inst.GetItemCount(Tokens));
 
-			// With twelve the hero joins at its lowest rank; ten tokens and 500 silver are taken.
-			lock (GameServer.accounts)
-				state.bag.Find(item => item.item.itemId == 42004).item.stackCount = 12;
-			LogInAgain(port, 12);
-			warrior.InviteWarriorCheckCallback(UICheckBox.ECheckResult.True, (ushort)4, false);
-			RunUntil(() => warrior.GetWarriorIndex(4) != 0);
-			WarriorSaveData hero = warrior.GetWarrior(warrior.GetWarriorIndex(4));
-			Assert.Equal(new object[] { (byte)1, (ushort)1, 40u }, new object[] { hero.star, hero.level, hero.Fighting });
-			RunUntil(() => Singleton<Bag>.Inst.GetItemCount(42004) == 2);
-			Assert.Equal(money - 500, Singleton<Role>.Inst.roleData.money);
+			// With twelve he joins at his lowest rank, fighting 10 + 8 + 6 + 5 + 4; ten tokens and 500 silver are taken.
+			SetTokens(state, 12);
+			WarriorSaveData hero = Recruit();
+			Assert.Equal(new object[] { (byte)1, (ushort)1, 33u }, new object[] { hero.star, hero.level, hero.Fighting });
+			LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetItemCount(Tokens) == 2 && Singleton<Role>.Inst.roleData.money == money - 500);
 			Assert.Equal(new object[] { money - 500, 1 }, new object[] { state.data.money, state.heroes.Count });
 		}
 		finally
 		{
 			Console.SetOut(console);
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
+			Done();
 		}
 	}
 
 	[Fact]
 	public void RankUpTakesTokensAndSilverAndRaisesTheAttributes()
 	{
-		IWebProxy proxy = HttpClient.DefaultProxy;
-		int port = StartServers();
 		try
 		{
-			Warrior warrior = Singleton<Warrior>.Inst;
-			GameServer.RoleState state = NewRole(port, 40);
-			warrior.InviteWarriorCheckCallback(UICheckBox.ECheckResult.True, (ushort)4, false);
-			RunUntil(() => warrior.GetWarriorIndex(4) != 0 && Singleton<Bag>.Inst.GetItemCount(42004) == 30);
+			GameServer.RoleState state = NewRole(100);
+			Recruit();
+			LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetItemCount(Tokens) == 90);
 			uint money = Singleton<Role>.Inst.roleData.money;
 
-			// The upgrade page's button: thirty tokens and 200 silver for the second rank.
+			// The upgrade page's button: thirty tokens and 300 silver for the second rank, whose attributes sum to 47.
 			GameObject page = new GameObject("RoleMoreInfo");
 			MUpgradeInfo upgrade = page.AddComponent<MUpgradeInfo>();
 			upgrade.m_UIRoleMoreInfo = page.AddComponent<UIRoleMoreInfo>();
-			upgrade.m_UIRoleMoreInfo.m_RoleID = 4;
+			upgrade.m_UIRoleMoreInfo.m_RoleID = Monk;
 			upgrade.OnClick_HeroUpgrade();
-			RunUntil(() => warrior.GetWarrior(warrior.GetWarriorIndex(4)).star == 2 && Singleton<Bag>.Inst.GetItemCount(42004) == 0);
-			// Fighting follows the attributes of the new rank, 20 + 19 + 18 + 17 + 16 at level 1.
-			Assert.Equal(90u, warrior.GetWarrior(warrior.GetWarriorIndex(4)).Fighting);
-			RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 200);
-			Assert.Equal(new object[] { (byte)2, money - 200 }, new object[] { state.heroes[0].data.star, state.data.money });
+			LoginTests.RunUntil(() => Hero().star == 2 && Singleton<Bag>.Inst.GetItemCount(Tokens) == 60 && Singleton<Role>.Inst.roleData.money == money - 300);
+			Assert.Equal(47u, Hero().Fighting);
+			Assert.Equal(new object[] { (byte)2, money - 300 }, new object[] { state.heroes[0].data.star, state.data.money });
 			UnityEngine.Object.DestroyImmediate(page);
 		}
 		finally
 		{
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
+			Done();
+		}
+	}
+
+	[Fact]
+	public void PillsRaiseTheLevelAndASkillRisesAsFarAsIt()
+	{
+		try
+		{
+			NewRole(100);
+			Recruit();
+			GameObject page = new GameObject("RoleMoreInfo");
+			MSkillInfo skills = page.AddComponent<MSkillInfo>();
+			skills.m_UIRoleMoreInfo = page.AddComponent<UIRoleMoreInfo>();
+			skills.m_UIRoleMoreInfo.m_RoleID = Monk;
+			skills.m_SkillIndex = 1;
+			skills.m_SkillID = Singleton<Data>.Inst.m_HeroData[(byte)Monk].SkillIDs[0];
+
+			// Two pills of 150: level 2 takes 200 (LVData), 100 is kept.
+			int pills = Singleton<Bag>.Inst.GetItemCount(Pill);
+			Singleton<Bag>.Inst.SendUseBagItem(Pill, 2, Monk);
+			LoginTests.RunUntil(() => Hero().level == 2 && Singleton<Bag>.Inst.GetItemCount(Pill) == pills - 2);
+			Assert.Equal(new object[] { 100u, 66u }, new object[] { Hero().exp, Hero().Fighting });
+
+			// The first skill goes from 1 to 2, the hero's level.
+			skills.OnClock_SkillLVUP();
+			LoginTests.RunUntil(() => Hero().skillLv[1] == 2);
+			UnityEngine.Object.DestroyImmediate(page);
+		}
+		finally
+		{
+			Done();
+		}
+	}
+
+	[Fact]
+	public void TheTeamTakesTheMonkAsItsLeader()
+	{
+		try
+		{
+			GameServer.RoleState state = NewRole(100);
+			Recruit();
+			GameObject page = new GameObject("RoleMoreInfo");
+			MMoreInfo info = page.AddComponent<MMoreInfo>();
+			info.m_UIRoleMoreInfo = page.AddComponent<UIRoleMoreInfo>();
+			info.m_UIRoleMoreInfo.m_RoleID = Monk;
+			info.SendSetCaptain();
+			LoginTests.RunUntil(() => Singleton<Warrior>.Inst.m_DeploySaveData.teamInfo[0].HeroIDAy[0] == Monk);
+			Assert.Equal((uint)Monk, state.deploy.teamInfo[0].HeroIDAy[0]);
+			UnityEngine.Object.DestroyImmediate(page);
+		}
+		finally
+		{
+			Done();
 		}
 	}
 }

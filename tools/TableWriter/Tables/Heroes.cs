@@ -9,6 +9,8 @@ public static partial class Tables
 ");
         Rows("ItemData_C", @"
 42004 14204 true HeroOrder icon=42004 stackLimit=999 color=2 description=14205
+# a hero's experience pill (effects[1]: AddExp, the experience)
+42101 14206 true WarriorTonic icon=42101 stackLimit=99 price=30 color=1 effects.1.value=150 description=14207
 ");
         Rows("FormulaData_C", @"
 # rank up (EHeroUpgradeType.Upgrade): 300 x star; recruit (Invite): 500 x lowest rank
@@ -20,6 +22,8 @@ public static partial class Tables
 11104 ""A monk of no sect, strong with his fists.""
 14204 ""Monk's Token""
 14205 ""Tokens of the Wandering Monk: gather them to recruit him or raise his rank.""
+14206 ""Hero's Experience Pill""
+14207 ""Gives a hero 150 experience.""
 242 ""Hero""
 243 ""My Heroes""
 334 ""Recruit""
