@@ -1,0 +1,20 @@
+public static partial class Tables
+{
+    // Rows that the start, login, create role, town and settings (issue 18) read.
+    static void StartLoginTown()
+    {
+        Rows("TextData_C", @"
+248 ""等級 {0}""
+249 ""角色編號 {0}""
+250 ""領獎編號 {0}""
+261 ""登出""
+329 ""確定要登出並回到登入畫面嗎？""
+379 ""帳號 {0} 的密碼""
+437 ""目前分流：""
+438 ""分流 ""
+2072 ""資源已全部下載""
+2073 ""等級 {0} 才能進城""
+5166 ""世界地圖尚未開放""
+");
+    }
+}
