@@ -141,6 +141,8 @@ public class UIChat : UIController
 	{
 		if (iPressed)
 		{
+			// The recorder's object, which puts itself away on waking, records and plays while it is out.
+			MVoiceRecordingMgr.Self.gameObject.SetActive(true);
 			MVoiceRecordingMgr.Self.Speak();
 			return;
 		}
@@ -163,6 +165,7 @@ public class UIChat : UIController
 		ChatData voice = list.FindLast(data => data.RoleMessageType == 2);
 		if (voice == null)
 			return;
+		MVoiceRecordingMgr.Self.gameObject.SetActive(true);
 		Packet packet = new Packet();
 		packet.Add(voice.RoleChatId);
 		ClientSocket.Send(PROTOCOL_MAIN, 14, packet, false);

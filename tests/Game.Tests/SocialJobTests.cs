@@ -8,8 +8,20 @@ using UnityEngine;
 using Xunit;
 
 // Friends, chat and mail as the game sends them to the game server stand-in and reads its replies.
-public class SocialJobTests
+public class SocialJobTests : IDisposable
 {
+	readonly IWebProxy proxy = HttpClient.DefaultProxy;
+	readonly string assetRoot = Resources.AssetRoot;
+	readonly float fixedDeltaTime = Time.fixedDeltaTime;
+
+	public void Dispose()
+	{
+		MonoSingleton<ClientSocket>.Inst.Reset();
+		HttpClient.DefaultProxy = proxy;
+		Resources.AssetRoot = assetRoot;
+		Time.fixedDeltaTime = fixedDeltaTime;
+	}
+
 	static void RunUntil(Func<bool> done)
 	{
 		for (DateTime end = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < end; )
@@ -79,7 +91,6 @@ public class SocialJobTests
 		friends.SendRemoveFriend(friends.GetFriendIndex(GameServer.CraneId), GameServer.CraneId);
 		RunUntil(() => friends.m_FriendList.Count == 1);
 		Assert.True(friends.IsFriend(GameServer.AzureId));
-		MonoSingleton<ClientSocket>.Inst.Reset();
 	}
 
 	[Fact]
@@ -112,7 +123,6 @@ public class SocialJobTests
 		RunUntil(() => messages.GetMessages(EChannel.World).Count == 1);
 		Assert.Equal("hello again", messages.GetMessages(EChannel.World)[0].RoleMessage);
 		Assert.Empty(account.role.bag);
-		MonoSingleton<ClientSocket>.Inst.Reset();
 	}
 
 	[Fact]
@@ -130,12 +140,38 @@ public class SocialJobTests
 		claim.Add((byte)EMailState.ReadGain);
 		claim.Add(reward.Id);
 		ClientSocket.Send(30, 2, claim, false);
-		RunUntil(() => Singleton<Bag>.Inst.bags.Exists(b => b.item.itemId == GameServer.WorldHorn && b.item.stackCount == 5));
-		Assert.True(Singleton<Bag>.Inst.bags.Exists(b => b.item.itemId == 1101 && b.item.stackCount == 2));
+		List<MyBagItem> bag = Singleton<Bag>.Inst.bags;
+		RunUntil(() => bag.Exists(b => b.item.itemId == GameServer.WorldHorn && b.item.stackCount == 5) && bag.Exists(b => b.item.itemId == 1101 && b.item.stackCount == 2));
 		ClientSocket.Send(30, 2, claim, false);
 		letter.SendGetMail(false);
 		RunUntil(() => letter.m_Mails.Count == 1);
 		Assert.Equal(5, account.role.bag.Find(b => b.item.itemId == GameServer.WorldHorn).item.stackCount);
-		MonoSingleton<ClientSocket>.Inst.Reset();
+	}
+
+	[Fact]
+	public void AVoiceMessageOfSilenceIsWhisperedAndPlaysWhenAsked()
+	{
+		NewRole("Tern");
+		Resources.AssetRoot = Path.Combine(AppContext.BaseDirectory, "../../../../../Assets/Resources");
+		GameObject screen = UnityEngine.Object.Instantiate((GameObject)Resources.Load("UI/UI_Chat"));
+		screen.SetActive(true);
+		FrameLoop.RunFrame(0.02f);
+		UIChat chat = screen.GetComponent<UIChat>();
+		List<ChatData> whispers = Singleton<Chat>.Inst.GetMessages(EChannel.Whisper);
+		whispers.Clear();
+
+		// Three seconds held: the silent microphone's frames go out as a voice message.
+		chat.StartChat(new PlayerDetailInfo { RoleId = GameServer.AzureId, Name = "Azure" });
+		chat.Voice_OnPress(null, true);
+		for (int i = 0; i < 150; i++)
+			FrameLoop.RunFrame(0.02f);
+		chat.Voice_OnPress(null, false);
+		RunUntil(() => whispers.Count == 1);
+		Assert.Equal(new object[] { (byte)2, "3" }, new object[] { whispers[0].RoleMessageType, whispers[0].VoiceSec });
+
+		chat.PlayVoice_OnClick();
+		RunUntil(() => Singleton<TVoiceRecordingData>.Inst.GetVoiceData(whispers[0].RoleChatId) != null);
+		Assert.Equal(150, Singleton<TVoiceRecordingData>.Inst.GetVoiceData(whispers[0].RoleChatId).Count);
+		Assert.Equal(whispers[0].RoleChatId, MVoiceRecordingMgr.Self.m_OldRecordID);
 	}
 }
