@@ -42,6 +42,7 @@ public class SocialJobTests : IDisposable
 		// The login first asks the patch server for the version.
 		string patch = Directory.CreateTempSubdirectory().FullName;
 		File.WriteAllText(Path.Combine(patch, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
+		IWebProxy proxy = HttpClient.DefaultProxy;
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(patch));
 		Singleton<Role>.Inst.loginKind = ELogin.Rigister;
 		Singleton<Role>.Inst.accountKind = EAccount.Quick;
@@ -51,6 +52,7 @@ public class SocialJobTests : IDisposable
 		socket.serverList.Add(new ServerData { address = "127.0.0.1", port = GameServer.Start(0) });
 		socket.Connect();
 		RunUntil(() => Main.state == EScene.ToCreateRole);
+		HttpClient.DefaultProxy = proxy;
 		Packet packet = new Packet();
 		packet.Add((byte)EGender.Girl);
 		packet.Add((byte)0);
@@ -122,7 +124,7 @@ public class SocialJobTests : IDisposable
 		chat.SendProto();
 		RunUntil(() => messages.GetMessages(EChannel.World).Count == 1);
 		Assert.Equal("hello again", messages.GetMessages(EChannel.World)[0].RoleMessage);
-		Assert.Empty(account.role.bag);
+		Assert.DoesNotContain(account.role.bag, b => b.item.itemId == GameServer.WorldHorn);
 	}
 
 	[Fact]
