@@ -58,7 +58,7 @@ public partial class GameServer
 
 		// 1 sent; 2 no horn (world) or no guild; 5 the one whispered to is not there.
 		byte state = 1;
-		if (line.channel == EChannel.World && !TakeFromBag(client, WorldHorn, 1))
+		if (line.channel == EChannel.World && CountOf(client.account.role, WorldHorn) < 1)
 			state = 2;
 		else if (line.channel == EChannel.Guild)
 			state = 2;
@@ -71,6 +71,8 @@ public partial class GameServer
 		if (state != 1)
 			return;
 
+		if (line.channel == EChannel.World)
+			TakeItem(client, WorldHorn, 1);
 		line.id = ++lastChatId;
 		chatLog.Add(line);
 		List<Client> online;
@@ -156,21 +158,4 @@ public partial class GameServer
 		client.Send(9, 14, reply);
 	}
 
-	/// <summary> Takes count of the item from the role's bag (Protocol_005_051 tells the client); false if it holds fewer. </summary>
-	static bool TakeFromBag(Client client, ushort itemId, ushort count)
-	{
-		MyBagItem slot = client.account.role.bag.Find(b => b.item.itemId == itemId && b.item.stackCount >= count);
-		if (slot == null)
-			return false;
-		slot.item.stackCount -= count;
-		if (slot.item.stackCount == 0)
-			client.account.role.bag.Remove(slot);
-		Packet packet = new Packet();
-		packet.Add((byte)1);
-		packet.Add(slot.bagIndex);
-		packet.Add(slot.itemIndex);
-		packet.Add(slot.item.stackCount);
-		client.Send(5, 51, packet);
-		return true;
-	}
 }

@@ -1,6 +1,6 @@
 // Game server stand-in, main kind 30 (mail): a role's mail (30-1), read or deleted (30-3), and read
-// or claimed with its attachments (30-2), which go into the role's bag (5-50 a new slot, 5-51 a
-// bigger stack). Each role's mailbox starts with the reward of the opening event.
+// or claimed with its attachments (30-2), which go into the role's bag (GiveItem). Each role's
+// mailbox starts with the reward of the opening event.
 using System;
 using System.Collections.Generic;
 
@@ -143,42 +143,19 @@ public partial class GameServer
 		client.Send(30, sub, reply);
 	}
 
-	/// <summary> Puts the items in the role's bag, on a stack of the same item or in a new slot; false, and nothing put, if the bag has too few slots. </summary>
+	/// <summary> Puts the items in the role's bag (GiveItem); false, and nothing put, if the bag has too few free places for the new stacks. </summary>
 	static bool PutInBag(Client client, RewardData[] items)
 	{
 		RoleState role = client.account.role;
-		int slots = 0;
+		int places = 0;
 		foreach (RewardData item in items)
 			if (item.kind == EReward.Item && item.parameters[0] != 0 && !role.bag.Exists(b => b.item.itemId == item.parameters[0]))
-				slots++;
-		if (role.bag.Count + slots > role.bagLimit)
+				places++;
+		if (role.bag.Count + places > role.bagLimit)
 			return false;
 		foreach (RewardData item in items)
-		{
-			if (item.kind != EReward.Item || item.parameters[0] == 0)
-				continue;
-			MyBagItem slot = role.bag.Find(b => b.item.itemId == item.parameters[0]);
-			Packet packet = new Packet();
-			if (slot != null)
-			{
-				slot.item.stackCount += (ushort)item.parameters[1];
-				packet.Add((byte)1);
-				packet.Add(slot.bagIndex);
-				packet.Add(slot.itemIndex);
-				packet.Add(slot.item.stackCount);
-				client.Send(5, 51, packet);
-				continue;
-			}
-			byte index = 0;
-			while (role.bag.Exists(b => b.bagIndex == 1 && b.itemIndex == index))
-				index++;
-			slot = new MyBagItem { bagIndex = 1, itemIndex = index, item = new ItemSaveData((ushort)item.parameters[0], (ushort)item.parameters[1]) };
-			role.bag.Add(slot);
-			packet.Add(slot.bagIndex);
-			packet.Add(slot.itemIndex);
-			packet.Add(slot.item);
-			client.Send(5, 50, packet);
-		}
+			if (item.kind == EReward.Item && item.parameters[0] != 0)
+				GiveItem(client, (ushort)item.parameters[0], (int)item.parameters[1]);
 		return true;
 	}
 }
