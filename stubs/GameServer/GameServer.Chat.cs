@@ -157,5 +157,4 @@ public partial class GameServer
 		}
 		client.Send(9, 14, reply);
 	}
-
 }
