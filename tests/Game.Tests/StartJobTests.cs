@@ -1,0 +1,172 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// The start, login, town and settings run from Main, as the player starts them, against the patch and game server
+// stand-ins, through the screens' views.
+public class StartJobTests
+{
+	static readonly string Repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
+
+	static void RunUntil(Func<bool> done)
+	{
+		for (DateTime end = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < end; )
+		{
+			FrameLoop.RunFrame(0.05f);
+			Thread.Sleep(2);
+		}
+		Assert.True(done());
+	}
+
+	static void Click(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		Assert.NotNull(go);
+		FrameLoop.SendTo(go, "OnClick", null);
+	}
+
+	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+	static string s_Assets, s_Data, s_Patch;
+	static IWebProxy s_Proxy;
+	static GameObject[] s_Scene;
+
+	// A first start of the player (no saved settings or account) with the patch and game server stand-ins.
+	static void Start(bool contractAccepted)
+	{
+		s_Assets = Resources.AssetRoot;
+		s_Data = Application.DataRoot;
+		s_Proxy = HttpClient.DefaultProxy;
+		Application.DataRoot = Directory.CreateTempSubdirectory().FullName;
+		Singleton<Setting>.Inst.Load();
+		Singleton<Setting>.Inst.acceptedContract = contractAccepted;
+		Singleton<Setting>.Inst.SelectDLType = EBundleDLType.Normal;
+		Resources.AssetRoot = Path.Combine(Repo, "Assets/Resources");
+		// The patch server's folder, its server list pointing at a game server on a free port.
+		if (s_Patch == null)
+		{
+			s_Patch = Directory.CreateTempSubdirectory().FullName;
+			foreach (string f in Directory.GetFiles(Path.Combine(Repo, "stubs/PatchServer/WL"), "*", SearchOption.AllDirectories))
+			{
+				string to = Path.Combine(s_Patch, Path.GetRelativePath(Path.Combine(Repo, "stubs/PatchServer/WL"), f));
+				Directory.CreateDirectory(Path.GetDirectoryName(to));
+				File.WriteAllText(to, File.ReadAllText(f).Replace(":29100,", ":" + GameServer.Start(0) + ","));
+			}
+		}
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(s_Patch));
+		// The first scene's objects, as the player makes them.
+		GameObject main = new GameObject("Main");
+		main.AddComponent<Main>();
+		GameObject combine = new GameObject("CombineManager");
+		combine.AddComponent<CombineManager>();
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		CameraController controller = camera.AddComponent<CameraController>();
+		controller.m_FishEye = camera.AddComponent<Fisheye>();
+		controller.m_WanPathPos = new GameObject("WanPathPos");
+		controller.m_WanPathPos.SetActive(false);
+		controller.m_WanPathPos.AddComponent<TweenPosition>().enabled = false;
+		controller.m_WanPathPos.AddComponent<TweenScale>().enabled = false;
+		GameObject uiRoot = new GameObject("UIRoot");
+		uiRoot.AddComponent<UIRoot>();
+		GameObject uiCamera = new GameObject("UICamera");
+		uiCamera.transform.parent = uiRoot.transform;
+		new GameObject("UILight").AddComponent<UILightController>().transform.parent = uiRoot.transform;
+		uiRoot.AddComponent<UIs>().m_Camera = uiCamera.AddComponent<Camera>();
+		GameObject mask = new GameObject("UI_Mask");
+		mask.transform.parent = uiRoot.transform;
+		new GameObject("Collider").transform.parent = mask.transform;
+		s_Scene = new[] { main, combine, camera, controller.m_WanPathPos, uiRoot };
+	}
+
+	static void Stop()
+	{
+		MonoSingleton<ClientSocket>.Inst.Reset();
+		UIs.UnloadDownloadUI();
+		foreach (string local in new[] { "UIWaiting", "UICheckBox", "UILogin", "UIDLAssetsBundle", "UIDLBox" }) UIs.FreeUI(local);
+		foreach (GameObject go in s_Scene) UnityEngine.Object.DestroyImmediate(go);
+		HttpClient.DefaultProxy = s_Proxy;
+		Resources.AssetRoot = s_Assets;
+		Application.DataRoot = s_Data;
+		Singleton<Setting>.Inst.Load();
+	}
+
+	// From the login screen of a first start: a quick login on the second server, then create role.
+	static void QuickLoginAndCreateRole()
+	{
+		RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
+		Click("UIRoot/UILogin/ServerList/Btn_QuickLogin");
+		Assert.Equal("[ffcc00]白虎[-]", Text("UIRoot/UILogin/ServerList/ScrollView_Server/ScrollController/Item1/Label_Name"));
+		Click("UIRoot/UILogin/ServerList/ScrollView_Server/ScrollController/Item1/Sprite_BG");
+		Assert.Equal((ushort)2, MonoSingleton<ClientSocket>.Inst.serverList[0].Id);
+		RunUntil(() => Main.state == EScene.CreateRole && UIs.Visible<UICreateRole>());
+
+		// Create role: an empty name is the client's own refusal; a random name from RandomNameData is taken.
+		RunUntil(() => UIs.GetUI<UICreateRole>().m_GenderStatus != EGender.Max);
+		Click("UIRoot/UICreateRole/Bottom/Btn_Create");
+		RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == global::Text.Get(2022));
+		Click("UIRoot/UICreateRole/Bottom/Btn_RandomName");
+		string name = GameObject.Find("UIRoot/UICreateRole/Bottom/Input_Name").GetComponent<UIInput>().value;
+		Assert.NotEqual("", name);
+		Click("UIRoot/UICreateRole/Bottom/Btn_Create");
+		RunUntil(() => Singleton<Role>.Inst.appearanceData.name == name);
+	}
+
+	// One start (the game keeps its state in statics, so the player starts once a process), its jobs in turn.
+	[Fact]
+	public void StartLoginTownAndSettingsRunFromMain()
+	{
+		Start(false);
+		try
+		{
+			// Start-up: the contract, from Contract.txt, refused while unchecked, then checked and kept.
+			RunUntil(() => UIs.Visible<UIContract>() && Text("UIRoot/UIContract/ScrollView/Lab_ScrollView") != "");
+			Click("UIRoot/UIContract/Btn_Yes");
+			Assert.False(Singleton<Setting>.Inst.acceptedContract);
+			Click("UIRoot/UIContract/Btn_Check");
+			Click("UIRoot/UIContract/Btn_Yes");
+			Singleton<Setting>.Inst.Load();
+			Assert.True(Singleton<Setting>.Inst.acceptedContract);
+
+			// Login and create role; then the role, past its first stage, loses its connection, whose dialog's
+			// confirm goes back to login, and its saved account logs in again into the town.
+			QuickLoginAndCreateRole();
+			GameServer.Account account = GameServer.accounts[Singleton<Role>.Inst.loginAccount];
+			account.role.flags.m_FlagsByteArray.SetFlag((int)Singleton<Data>.Inst.stageData[102].m_StageSign, true);
+			account.role.data.money = 12345;
+			Main.DisconnectCheckCallback(UICheckBox.ECheckResult.True, null, false);
+			RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
+			Click("UIRoot/UILogin/UILogin/UILoginAlpha/ServerList_Group/Btn_ChangeAccount");
+			Click("UIRoot/UILogin/UILogin/UILoginAlpha/Login2/Btn_Login");
+			RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIMain>() && UIs.Visible<UIMain_interface>());
+
+			// Town: the top bar and the role's frame show its state as the server holds it; a function column
+			// (the bag) opens its screen.
+			Assert.Equal(Function.NumKComma(12345), Text("UIRoot/UIMain_interface/Top/ObjSilver/Label_MeLing"));
+			Assert.Equal("1", Text("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)/LVLabel"));
+			RunUntil(() => GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4") != null);
+			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");
+			RunUntil(() => UIs.Visible("UIBag"));
+			UIs.CloseUI<UIBag>();
+
+			// Settings: the role's frame opens the system screen, whose music switch is saved and read back.
+			Click("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)");
+			RunUntil(() => UIs.Visible<UISystem>());
+			Assert.Equal(Singleton<Role>.Inst.appearanceData.name, Text("UIRoot/UISystem/RoleNameLabel"));
+			bool music = Singleton<Setting>.Inst.musicEnable;
+			Click("UIRoot/UISystem/MusicMuteBtn");
+			Singleton<Setting>.Inst.Load();
+			Assert.Equal(!music, Singleton<Setting>.Inst.musicEnable);
+			Assert.Equal(music, GameObject.Find("UIRoot/UISystem/MusicMuteBtn").GetComponent<UIToggle>().value);
+		}
+		finally
+		{
+			Stop();
+		}
+	}
+}
