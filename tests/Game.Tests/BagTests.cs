@@ -11,6 +11,8 @@ using Xunit;
 // refused and changes nothing.
 public class BagTests
 {
+	static int port;
+
 	static GameServer.RoleState NewRole()
 	{
 		string root = System.AppContext.BaseDirectory;
@@ -20,11 +22,13 @@ public class BagTests
 		data.WorldDataDic = new System.Collections.Generic.Dictionary<ushort, WorldData>();
 		data.itemData = StructReader.ReadItemDataArray(Resources.Load<TextAsset>("Data/ItemData_C").bytes).ToDictionary(i => i.Id);
 		data.luckyBagData = StructReader.ReadLuckyBagDataArray(Resources.Load<TextAsset>("Data/LuckyBagData_C").bytes).ToDictionary(i => i.Id);
+		data.m_HeroData = DataReader.ReadHeroDataArray(Resources.Load<TextAsset>("Data/HeroData_C").bytes).ToDictionary(i => i.ID);
+		data.formulaData = StructReader.ReadFormulaDataArray(Resources.Load<TextAsset>("Data/FormulaData_C").bytes).ToDictionary(i => i.Id);
 		data.mergeData = StructReader.ReadMergeDataArray(Resources.Load<TextAsset>("Data/MergeData_C").bytes).ToDictionary(i => i.id);
 		Singleton<Setting>.Inst.Load();
 		Singleton<Bag>.Inst.Reset();
 
-		int port = GameServer.Start(0);
+		port = GameServer.Start(0);
 		// Role.SendLogin first asks the patch server for the version.
 		string patchFolder = Directory.CreateTempSubdirectory().FullName;
 		File.WriteAllText(Path.Combine(patchFolder, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
@@ -87,6 +91,55 @@ public class BagTests
 			LoginTests.RunUntil(() => Count(41005) == 0);
 			LoginTests.RunUntil(() => role.money == money + 40u * (uint)junk);
 			Assert.Equal(role.money, state.data.money);
+		}
+		finally
+		{
+			MonoSingleton<ClientSocket>.Inst.Reset();
+			HttpClient.DefaultProxy = proxy;
+		}
+	}
+
+	[Fact]
+	public void StrengtheningTakesMoneyAndStonesUpToTheHerosLevel()
+	{
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		GameServer.RoleState state = NewRole();
+		try
+		{
+			// A level-2 hero with the Fine Sword on, as the next login tells the client.
+			GameServer.Hero hero = new GameServer.Hero { data = new WarriorSaveData { npcId = 1, level = 2, trainningValue = new uint[8], skillLv = new ushort[7], PillsUsed = new byte[15] } };
+			hero.bag.WarriorBagData = new WarriorBagData[6];
+			for (int i = 0; i < 6; i++)
+				hero.bag.WarriorBagData[i] = new WarriorBagData { EffectIdx = new ushort[5], GemID = new ushort[3], Yubi = new byte[14] };
+			hero.bag.WarriorBagData[0].Id = 41007;
+			state.heroes.Add(hero);
+			LoginTests.Login(port, ELogin.Login, EAccount.Server);
+			Warrior warrior = Singleton<Warrior>.Inst;
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41007);
+			LoginTests.RunUntil(() => Singleton<Bag>.Inst.bags.Count > 0);
+
+			// As far as it can go: to the hero's level 2, for 200 + 300 silver and a stone a level.
+			MEquipment equipment = new GameObject("Equipment").AddComponent<MEquipment>();
+			equipment.m_Equipment = new Transform[6];
+			uint money = Singleton<Role>.Inst.roleData.money;
+			equipment.SendStrengthen(1, 2, 1, false);
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).IntensifyVal1 == 2);
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 500);
+			Assert.Equal(3, Count(33016));
+
+			// At the hero's level the client refuses; a level higher, with too little money, the server does.
+			equipment.SendStrengthen(1, 1, 1, false);
+			hero.data.level = 3;
+			state.data.money = 100;
+			Packet send = new Packet();
+			send.Add((byte)1);
+			send.Add((byte)1);
+			send.Add((byte)1);
+			ClientSocket.Send(6, 62, send);
+			Singleton<Bag>.Inst.SendSellBagItem(41004, 1);
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 100 + 150);
+			Assert.Equal(2, hero.bag.WarriorBagData[0].IntensifyVal1);
+			Assert.Equal(3, Count(33016));
 		}
 		finally
 		{

@@ -13,8 +13,16 @@ public static partial class Tables
             41005 941005 true SellMoney 4 stackLimit=99 price=40 effects.0.kind=1 description=941105
             41006 941006 true NotCaptureScrap 5 stackLimit=99 price=10 equipNextLevelItem=41007 description=941106
             41007 941007 true Sword 6 stackLimit=1 price=500 color=Blue equipMergeID=41007 description=941107
+            33016 941009 true Stone 7 stackLimit=999 price=10 description=941109
             # money as a reward shows as this item (RewardData.itemId)
             65401 941008 true ForValueUse 65401 stackLimit=9999 description=941108
+        ");
+        Rows("FormulaData_C", @"
+            # strengthening a level (MEquipment.SendStrengthen): money and stones, weapons 235/236, other gear 283/284
+            235 2 100 100
+            236 1 1
+            283 2 80 80
+            284 1 1
         ");
         Rows("LuckyBagData_C", @"
             # Id name available kind broadcastIndex rewards
@@ -33,6 +41,7 @@ public static partial class Tables
             941006 ""劍之碎片""
             941007 ""精鋼劍""
             941008 ""銀兩""
+            941009 ""強化石""
             941101 ""回復20點體力。""
             941102 ""內含3個劍之碎片與300銀兩。""
             941103 ""30級方可開啟。""
@@ -41,6 +50,7 @@ public static partial class Tables
             941106 ""集滿5個可合成精鋼劍。""
             941107 ""以碎片合成的劍。""
             941108 ""江湖通用的貨幣。""
+            941109 ""強化裝備所需的材料。""
             # the bag's labels and messages
             118 ""分解""
             127 ""詳情""
