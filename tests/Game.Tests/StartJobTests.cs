@@ -6,7 +6,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// The start, login, town and settings run from Main, as the player starts them, against the patch and game server
+// The start, login, town, connection and settings run from Main, as the player starts them, against the patch and game server
 // stand-ins, through the screens' views.
 public class StartJobTests
 {
@@ -119,7 +119,7 @@ public class StartJobTests
 
 	// One start (the game keeps its state in statics, so the player starts once a process), its jobs in turn.
 	[Fact]
-	public void StartLoginTownAndSettingsRunFromMain()
+	public void StartLoginTownConnectionAndSettingsRunFromMain()
 	{
 		Start(false);
 		try
@@ -153,6 +153,17 @@ public class StartJobTests
 			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");
 			RunUntil(() => UIs.Visible("UIBag"));
 			UIs.CloseUI<UIBag>();
+
+			// The connection: the server drops it; the next message sent reconnects, logs in again as a reconnect and
+			// is sent again, as the world channel's refusal (no horn in the bag) shows.
+			foreach (GameServer.Client client in (System.Collections.Generic.List<GameServer.Client>)typeof(GameServer)
+				.GetField("clients", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))
+				client.stream.Close();
+			RunUntil(() => MonoSingleton<ClientSocket>.Inst.status == ENetStatus.Disconnected);
+			GameObject.Find("UIRoot/UIChat/Input").GetComponent<UIInput>().value = "hello";
+			Click("UIRoot/UIChat/Btn_Send");
+			RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == "靡音水不足~33001++噢");
+			Assert.Equal(ELogin.Reconnect, Singleton<Role>.Inst.loginKind);
 
 			// Settings: the role's frame opens the system screen, whose music switch is saved and read back.
 			Click("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)");
