@@ -156,9 +156,10 @@ public class StartJobTests
 
 			// The connection: the server drops it; the next message sent reconnects, logs in again as a reconnect and
 			// is sent again, as the world channel's refusal (no horn in the bag) shows.
-			foreach (GameServer.Client client in (System.Collections.Generic.List<GameServer.Client>)typeof(GameServer)
-				.GetField("clients", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))
-				client.stream.Close();
+			var clients = (System.Collections.Generic.List<GameServer.Client>)typeof(GameServer)
+				.GetField("clients", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+			lock (clients)
+				foreach (GameServer.Client client in clients.ToArray()) client.stream.Close();
 			RunUntil(() => MonoSingleton<ClientSocket>.Inst.status == ENetStatus.Disconnected);
 			GameObject.Find("UIRoot/UIChat/Input").GetComponent<UIInput>().value = "hello";
 			Click("UIRoot/UIChat/Btn_Send");
@@ -174,6 +175,10 @@ public class StartJobTests
 			Singleton<Setting>.Inst.Load();
 			Assert.Equal(!music, Singleton<Setting>.Inst.musicEnable);
 			Assert.Equal(music, GameObject.Find("UIRoot/UISystem/MusicMuteBtn").GetComponent<UIToggle>().value);
+
+			// Resources: every package of BasePackageList is in the saved copy, so the download button says so.
+			Click("UIRoot/UISystem/Buttons/Btn_3");
+			RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == global::Text.Get(2072));
 		}
 		finally
 		{
