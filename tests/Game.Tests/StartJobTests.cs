@@ -86,6 +86,7 @@ public class StartJobTests
 
 	static void Stop()
 	{
+		CoroutineMgr.StopAllCustomCoroutineEx(null);
 		MonoSingleton<ClientSocket>.Inst.Reset();
 		UIs.UnloadDownloadUI();
 		foreach (string local in new[] { "UIWaiting", "UICheckBox", "UILogin", "UIDLAssetsBundle", "UIDLBox" }) UIs.FreeUI(local);
