@@ -37,7 +37,7 @@ public class SocialJobTests : IDisposable
 	{
 		Singleton<Data>.Inst.WorldDataDic = new Dictionary<ushort, WorldData>();
 		Singleton<Data>.Inst.lvData = new Dictionary<ushort, LVData> { { 1, new LVData { m_Level = 1, m_FriendsMAX = 20 } } };
-		Singleton<Data>.Inst.itemData = new Dictionary<ushort, ItemData>();
+		Singleton<Data>.Inst.itemData = System.Linq.Enumerable.ToDictionary(StructReader.ReadItemDataArray(Resources.Load<TextAsset>("Data/ItemData_C").bytes), i => i.Id);
 		Singleton<Setting>.Inst.Load();
 		// The login first asks the patch server for the version.
 		string patch = Directory.CreateTempSubdirectory().FullName;

@@ -41,6 +41,7 @@ public class VoiceTests
 	[Fact]
 	public void HeldClipMustLastTwoToTenSeconds()
 	{
+		UnityEngine.Time.fixedDeltaTime = 0.02f; // as MVoiceRecordingMgr leaves it when recording ends
 		TVoiceRecordingData data = new TVoiceRecordingData();
 		int perSecond = (int)System.Math.Round(1f / UnityEngine.Time.fixedDeltaTime);
 		data.Hold(Clip(2 * perSecond - 1));
