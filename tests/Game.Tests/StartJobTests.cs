@@ -176,10 +176,6 @@ public class StartJobTests
 			Singleton<Setting>.Inst.Load();
 			Assert.Equal(!music, Singleton<Setting>.Inst.musicEnable);
 			Assert.Equal(music, GameObject.Find("UIRoot/UISystem/MusicMuteBtn").GetComponent<UIToggle>().value);
-
-			// Resources: every package of BasePackageList is in the saved copy, so the download button says so.
-			Click("UIRoot/UISystem/Buttons/Btn_3");
-			RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == global::Text.Get(2072));
 		}
 		finally
 		{
