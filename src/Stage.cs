@@ -310,7 +310,7 @@ public class Stage : Singleton<Stage>
             if (showInfo.kind != EStageShow.Finished && UIs.Visible<UIWaiting>())
             {
                 // 关闭unitywaiting
-                if (showInfo.kind == EStageShow.StageStartShow && m_StageStartDelayWaiting == StageStartType.Normal)
+                if ((showInfo.kind == EStageShow.StageStartShow || showInfo.kind == EStageShow.NewHandStageStart) && m_StageStartDelayWaiting == StageStartType.Normal)
                 {
                     UIs.CloseUI<UIWaiting>(UIWaiting.EWaiting.Stage);                   
                 }

@@ -23,6 +23,25 @@ public partial class GameServer
 		return (uint)(sum * hero.level);
 	}
 
+	/// <summary> The hero at level 1 and its lowest rank, with an empty equipment bag, joined to the role (8-1). </summary>
+	static Hero JoinHero(Client client, HeroData heroData)
+	{
+		RoleState role = client.account.role;
+		Hero hero = new Hero { data = new WarriorSaveData { npcId = heroData.ID, level = 1, star = (byte)heroData.LowestRank, trainningValue = new uint[8], skillLv = new ushort[] { 1, 1, 1, (ushort)(heroData.LowestRank < EHeroRank.Nonpareil ? 0 : 1), 1, 1, 0 }, PillsUsed = new byte[15] } };
+		hero.bag.WarriorBagData = new WarriorBagData[6];
+		for (int i = 0; i < 6; i++)
+			hero.bag.WarriorBagData[i] = new WarriorBagData { EffectIdx = new ushort[5], GemID = new ushort[3], Yubi = new byte[14] };
+		hero.data.Fighting = Fighting(hero.data);
+		role.heroes.Add(hero);
+		Packet added = new Packet();
+		added.Add((byte)1);
+		added.Add((ushort)heroData.ID);
+		added.Add(hero.bag);
+		added.Add(hero.data.Fighting);
+		client.Send(8, 1, added);
+		return hero;
+	}
+
 	/// <summary> Warrior.InviteWarriorCheckCallback: the hero's id. 2 unknown or already had, 3 too few of its tokens
 	/// (item 42000 + id, as many as Consts.Hero_Upgrade_Require_Shards asks at its lowest rank), 4 too little money
 	/// (formula EHeroUpgradeType.Invite); 1: the tokens and money taken, the hero added (8-1), then 8-23. </summary>
@@ -53,18 +72,7 @@ public partial class GameServer
 		}
 		TakeItem(client, (ushort)(42000 + npcId), shards);
 		AddMoney(client, -money);
-		Hero hero = new Hero { data = new WarriorSaveData { npcId = npcId, level = 1, star = (byte)heroData.LowestRank, trainningValue = new uint[8], skillLv = new ushort[] { 1, 1, 1, (ushort)(heroData.LowestRank < EHeroRank.Nonpareil ? 0 : 1), 1, 1, 0 }, PillsUsed = new byte[15] } };
-		hero.bag.WarriorBagData = new WarriorBagData[6];
-		for (int i = 0; i < 6; i++)
-			hero.bag.WarriorBagData[i] = new WarriorBagData { EffectIdx = new ushort[5], GemID = new ushort[3], Yubi = new byte[14] };
-		hero.data.Fighting = Fighting(hero.data);
-		role.heroes.Add(hero);
-		Packet added = new Packet();
-		added.Add((byte)1);
-		added.Add(npcId);
-		added.Add(hero.bag);
-		added.Add(hero.data.Fighting);
-		client.Send(8, 1, added);
+		JoinHero(client, heroData);
 		reply.Add(npcId);
 		client.Send(8, 23, reply);
 	}

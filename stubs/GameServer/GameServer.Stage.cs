@@ -1,13 +1,149 @@
-// Game server stand-in, main kind 10 (stage): entering a stage (10-1).
+// Game server stand-in, main kind 10 (stage): entering a stage (10-1), challenging one (10-51) and its
+// result (10-59), checked against the stage's rows and answered with their rewards.
+using System.Collections.Generic;
+
 public partial class GameServer
 {
-	static readonly bool stageKinds = On((byte)KindOfClient.STAGE, (byte)ProtoIndexOfStage.ENTERSTAGE, EnterStage);
+	static readonly bool stageKinds = On((byte)KindOfClient.STAGE, (byte)ProtoIndexOfStage.ENTERSTAGE, EnterStage)
+		&& On(10, 51, Challenge) && On(10, 59, StageResult);
 
-	/// <summary> Main.CreateRoleToGame: stage id, 0, 0; 1 lets a role in, 0 refuses a connection without one. </summary>
+	static Dictionary<ushort, StageData> stageTable;
+
+	static bool StageOf(ushort id, out StageData stage)
+	{
+		if (stageTable == null)
+		{
+			stageTable = new Dictionary<ushort, StageData>();
+			foreach (StageData row in Table<StageData>("StageData_C", StructReader.ReadStageDataArray))
+				stageTable[row.m_ID] = row;
+		}
+		return stageTable.TryGetValue(id, out stage);
+	}
+
+	/// <summary>
+	/// Main.CreateRoleToGame: stage id, 0, 0; 1 lets a role in, 0 refuses a connection without one. A role
+	/// that hasn't cleared the first stage (102) is then granted its challenge (10-51), which the client
+	/// fights as Role.m_CurPuzzleID and ends with 10-59; a role without heroes first gets the hero of the
+	/// weapon it chose (8-1), to lead its first team (8-11).
+	/// </summary>
 	static void EnterStage(Client client, Packet packet)
 	{
+		bool role = client.account != null && client.account.role != null;
 		Packet reply = new Packet();
-		reply.Add((byte)(client.account != null && client.account.role != null ? 1 : 0));
+		reply.Add((byte)(role ? 1 : 0));
 		client.Send((byte)KindOfClient.STAGE, (byte)ProtoIndexOfStage.ENTERSTAGE, reply);
+		StageData stage;
+		if (!role || !StageOf(packet.Get<ushort>(), out stage) || stage.m_ID != Consts.FIRST_PUZZLE_ID
+			|| Function.GetFlag(client.account.role.flags.m_FlagsByteArray, stage.m_StageSign))
+			return;
+		RoleState state = client.account.role;
+		foreach (HeroData hero in Table<HeroData>("HeroData_C", DataReader.ReadHeroDataArray))
+			if (state.heroes.Count == 0 && hero.IsOpen && (byte)hero.Weapon == state.weapon)
+			{
+				state.deploy.teamInfo[0].HeroIDAy[0] = JoinHero(client, hero).data.npcId;
+				Packet team = new Packet();
+				team.Add((byte)1);
+				foreach (uint id in state.deploy.teamInfo[0].HeroIDAy)
+					team.Add(id);
+				client.Send(8, 11, team);
+			}
+		Enter(client, stage);
+	}
+
+	/// <summary> 10-51's grant: the stage is being fought; 1, the treasure count, the two damage variances. </summary>
+	static void Enter(Client client, StageData stage)
+	{
+		client.account.role.stage = stage.m_ID;
+		Packet reply = new Packet();
+		reply.Add((byte)1);
+		reply.Add((byte)0);
+		reply.Add((ushort)random.Next(100));
+		reply.Add((ushort)random.Next(100));
+		client.Send(10, 51, reply);
+	}
+
+	/// <summary>
+	/// UIStageInfo.SendChallenge: stage, helper index, helper role, helper hero. A known stage whose level,
+	/// earlier stages and energy the role meets is entered, its energy taken (3-0 type 12); otherwise 0.
+	/// </summary>
+	static void Challenge(Client client, Packet packet)
+	{
+		RoleState role = client.account.role;
+		StageData stage;
+		bool open = StageOf(packet.Get<ushort>(), out stage) && role.data.level >= stage.m_LevelOfEnter && role.data.physical >= stage.m_Energy
+			&& (stage.m_PreposStageSignOne == 0 || Function.GetFlag(role.flags.m_FlagsByteArray, stage.m_PreposStageSignOne))
+			&& (stage.m_PreposStageSignTwo == 0 || Function.GetFlag(role.flags.m_FlagsByteArray, stage.m_PreposStageSignTwo));
+		if (!open)
+		{
+			Packet reply = new Packet();
+			reply.Add((byte)0);
+			client.Send(10, 51, reply);
+			return;
+		}
+		role.data.physical -= stage.m_Energy;
+		SendRoleValue(client, 12, role.data.physical);
+		Enter(client, stage);
+	}
+
+	/// <summary>
+	/// BattleManager_ClientVerify.SendLeaveStage: the stage and 1 (won) or 2 (lost). A win of the stage
+	/// being fought gives its bonus rewards and treasures (money and experience as 3-0, items into the bag)
+	/// and sets its flag (2-3 type 51); the answer is 1, then 1, the rewards, three empty lists and no
+	/// chests, or 0 when nothing was given (a loss, or the first stage). Any other stage is answered 0.
+	/// </summary>
+	static void StageResult(Client client, Packet packet)
+	{
+		RoleState role = client.account.role;
+		StageData stage;
+		bool known = StageOf(packet.Get<ushort>(), out stage);
+		bool won = packet.Get<byte>() == 1;
+		Packet reply = new Packet();
+		if (!known || stage.m_ID != role.stage)
+		{
+			reply.Add((byte)0);
+			client.Send(10, 59, reply);
+			return;
+		}
+		role.stage = 0;
+		List<RewardData> rewards = new List<RewardData>();
+		if (won)
+		{
+			foreach (RewardData bonus in stage.m_BonusRewardData)
+				if (bonus.kind != EReward.None)
+					rewards.Add(bonus);
+			foreach (StageTresure treasure in stage.m_ArrayTresureInfo)
+				if (treasure.m_ID != 0)
+					rewards.Add(new RewardData(EReward.Item, treasure.m_ID, treasure.m_Count));
+			foreach (RewardData reward in rewards)
+			{
+				uint amount = reward.parameters[(int)ERewardParameter.Amount];
+				if (reward.kind == EReward.Money)
+					AddMoney(client, amount);
+				else if (reward.kind == EReward.Exp)
+					SendRoleValue(client, 3, role.data.exp += amount);
+				else if (reward.kind == EReward.Item)
+					GiveItem(client, (ushort)reward.parameters[0], (int)amount);
+			}
+			Function.SetFlag(role.flags.m_FlagsByteArray, stage.m_StageSign, true);
+			Packet flag = RoleData(51);
+			flag.Add(stage.m_StageSign);
+			flag.Add(1u);
+			client.Send(2, 3, flag);
+		}
+		reply.Add((byte)1);
+		reply.Add((byte)(rewards.Count > 0 ? 1 : 0));
+		if (rewards.Count > 0)
+		{
+			reply.Add((byte)rewards.Count);
+			foreach (RewardData reward in rewards)
+			{
+				reply.Add((byte)reward.kind);
+				reply.Add(reward.parameters[0]);
+				reply.Add(reward.parameters[1]);
+			}
+			for (int i = 0; i < 4; i++)
+				reply.Add((byte)0);
+		}
+		client.Send(10, 59, reply);
 	}
 }

@@ -50,6 +50,8 @@ public partial class GameServer
 		public byte missionsDone;
 		public ushort missionScore;
 		public RDBFlagS flags = new RDBFlagS();
+		/// <summary> The stage being fought, from its challenge (10-51) to its result (10-59). </summary>
+		public ushort stage;
 	}
 
 	/// <summary> One connection: the account logged in on it, and the way back to the client. </summary>

@@ -1,0 +1,27 @@
+public static partial class Tables
+{
+    // The stages' own rows: chapter 1's second stage 1021, opened by clearing 1011 and lost when its
+    // 20 seconds run out; 1011's second phase with its cut-scene SEQ_00001; the dialogue that 1011
+    // opens once cleared (UIPuzzle.CheckDialog).
+    static void StageRows()
+    {
+        Rows("StageData_C", @"
+1021 10104 1021 2 m_PosX=400 m_StageTypeToBigorSmall=2 m_StageSign=4 m_PreposStageSignOne=3 m_StageLevel=3 m_LevelOfEnter=1 m_Energy=6 m_LimitTime=20 m_BonusRewardData.0.kind=Money m_BonusRewardData.0.parameters.1=150 m_BonusRewardData.1.kind=Exp m_BonusRewardData.1.parameters.1=40 m_LoadingTip=10201 m_AdviceLevel=3
+");
+        Rows("StageLogicData_C", @"
+# Id sceneId plantId phase ... Animation (SEQ_%05d) ... SucceussRequirement (1: the enemies cleared) ... ContinueRequirement
+1012 1011 1011 2 Animation=1 SucceussRequirement=1 ContinueRequirement=1
+1021 1011 1021 1 MessageOfStart=10202 SucceussRequirement=1 ContinueRequirement=1
+");
+        Rows("DialogData_C", @"
+# m_ID m_Caller(EPortrait) m_NpcDataID m_Name m_Color m_Content m_NextDialog
+1 Designation 0 12002 0 10401 2
+2 Player 0 0 1 10402 0
+");
+        Rows("TextData_C", @"
+10104 ""竹林深處""
+10401 ""可惡……這片竹林還有我的兄弟把守！""
+10402 ""那就一併收拾了。""
+");
+    }
+}
