@@ -2,6 +2,7 @@
 // level (8-5) and the team (8-10), each checked against the role's heroes, bag and money as the tables price them;
 // and a hero's experience from a pill (5-102, GameServer.Item.cs).
 using System;
+using System.Collections.Generic;
 
 public partial class GameServer
 {
@@ -26,6 +27,37 @@ public partial class GameServer
 		}
 		hero.data.Fighting = Fighting(hero.data);
 		SendRoleValue(client, 64, hero.data);
+	}
+
+	/// <summary> A hero as it joins: level 1 at its lowest rank, its skills as Protocol_008_001 opens them, six empty
+	/// equipment places (the arrays at their full lengths, as Packet writes them). </summary>
+	static Hero NewHero(HeroData heroData)
+	{
+		Hero hero = new Hero { data = new WarriorSaveData { npcId = heroData.ID, level = 1, star = (byte)heroData.LowestRank, trainningValue = new uint[8], skillLv = new ushort[] { 1, 1, 1, (ushort)(heroData.LowestRank < EHeroRank.Nonpareil ? 0 : 1), 1, 1, 0 }, PillsUsed = new byte[15] } };
+		hero.bag.WarriorBagData = new WarriorBagData[6];
+		for (int i = 0; i < 6; i++)
+			hero.bag.WarriorBagData[i] = new WarriorBagData { EffectIdx = new ushort[5], GemID = new ushort[3], Yubi = new byte[14] };
+		hero.data.Fighting = Fighting(hero.data);
+		return hero;
+	}
+
+	/// <summary> A new role's hero: the tables' first, who leads the first team (UIMain's team and equipment buttons
+	/// open on the team's leader). </summary>
+	static List<Hero> StartingHeroes()
+	{
+		List<Hero> heroes = new List<Hero>();
+		HeroData first;
+		if (Singleton<Data>.Inst.m_HeroData != null && Singleton<Data>.Inst.m_HeroData.TryGetValue(1, out first))
+			heroes.Add(NewHero(first));
+		return heroes;
+	}
+
+	static DeploySaveData StartingTeam()
+	{
+		DeploySaveData deploy = new DeploySaveData();
+		if (Singleton<Data>.Inst.m_HeroData != null && Singleton<Data>.Inst.m_HeroData.ContainsKey(1))
+			deploy.teamInfo[0].HeroIDAy[0] = 1;
+		return deploy;
 	}
 
 	/// <summary> A hero's fighting power: its five base attributes at its rank, times its level. </summary>
@@ -69,11 +101,7 @@ public partial class GameServer
 		}
 		TakeItem(client, (ushort)(42000 + npcId), shards);
 		AddMoney(client, -money);
-		Hero hero = new Hero { data = new WarriorSaveData { npcId = npcId, level = 1, star = (byte)heroData.LowestRank, trainningValue = new uint[8], skillLv = new ushort[] { 1, 1, 1, (ushort)(heroData.LowestRank < EHeroRank.Nonpareil ? 0 : 1), 1, 1, 0 }, PillsUsed = new byte[15] } };
-		hero.bag.WarriorBagData = new WarriorBagData[6];
-		for (int i = 0; i < 6; i++)
-			hero.bag.WarriorBagData[i] = new WarriorBagData { EffectIdx = new ushort[5], GemID = new ushort[3], Yubi = new byte[14] };
-		hero.data.Fighting = Fighting(hero.data);
+		Hero hero = NewHero(heroData);
 		role.heroes.Add(hero);
 		Packet added = new Packet();
 		added.Add((byte)1);

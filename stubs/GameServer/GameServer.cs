@@ -41,9 +41,9 @@ public partial class GameServer
 		public ushort bagLimit = 72;
 		public ushort bagLimitMax = 144;
 		public List<MyBagItem> bag = StartingBag();
-		public List<Hero> heroes = new List<Hero>();
+		public List<Hero> heroes = StartingHeroes();
 		public Dictionary<ushort, ushort> heroCoins = new Dictionary<ushort, ushort>();
-		public DeploySaveData deploy = new DeploySaveData();
+		public DeploySaveData deploy = StartingTeam();
 		public SpecialMission specialMission = new SpecialMission { _Data = new SpecialMission.RSMission[3] };
 		public DailyMission[] dailyMissions = new DailyMission[10];
 		public byte missionRefreshes;

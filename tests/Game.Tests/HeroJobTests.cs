@@ -103,7 +103,7 @@ public class HeroJobTests
 			WarriorSaveData hero = Recruit();
 			Assert.Equal(new object[] { (byte)1, (ushort)1, 33u }, new object[] { hero.star, hero.level, hero.Fighting });
 			LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetItemCount(Tokens) == 2 && Singleton<Role>.Inst.roleData.money == money - 500);
-			Assert.Equal(new object[] { money - 500, 1 }, new object[] { state.data.money, state.heroes.Count });
+			Assert.Equal(new object[] { money - 500, 2 }, new object[] { state.data.money, state.heroes.Count });
 		}
 		finally
 		{
@@ -130,7 +130,7 @@ public class HeroJobTests
 			upgrade.OnClick_HeroUpgrade();
 			LoginTests.RunUntil(() => Hero().star == 2 && Singleton<Bag>.Inst.GetItemCount(Tokens) == 60 && Singleton<Role>.Inst.roleData.money == money - 300);
 			Assert.Equal(47u, Hero().Fighting);
-			Assert.Equal(new object[] { (byte)2, money - 300 }, new object[] { state.heroes[0].data.star, state.data.money });
+			Assert.Equal(new object[] { (byte)2, money - 300 }, new object[] { state.heroes.Find(h => h.data.npcId == Monk).data.star, state.data.money });
 			UnityEngine.Object.DestroyImmediate(page);
 		}
 		finally
