@@ -2,6 +2,7 @@
 // level (8-5) and the team (8-10), each checked against the role's heroes, bag and money as the tables price them;
 // and a hero's experience from a pill (5-102, GameServer.Item.cs).
 using System;
+using System.Collections.Generic;
 
 public partial class GameServer
 {
@@ -28,6 +29,37 @@ public partial class GameServer
 		SendRoleValue(client, 64, hero.data);
 	}
 
+	/// <summary> A hero as it joins: level 1 at its lowest rank, its skills as Protocol_008_001 opens them, six empty
+	/// equipment places (the arrays at their full lengths, as Packet writes them). </summary>
+	static Hero NewHero(HeroData heroData)
+	{
+		Hero hero = new Hero { data = new WarriorSaveData { npcId = heroData.ID, level = 1, star = (byte)heroData.LowestRank, trainningValue = new uint[8], skillLv = new ushort[] { 1, 1, 1, (ushort)(heroData.LowestRank < EHeroRank.Nonpareil ? 0 : 1), 1, 1, 0 }, PillsUsed = new byte[15] } };
+		hero.bag.WarriorBagData = new WarriorBagData[6];
+		for (int i = 0; i < 6; i++)
+			hero.bag.WarriorBagData[i] = new WarriorBagData { EffectIdx = new ushort[5], GemID = new ushort[3], Yubi = new byte[14] };
+		hero.data.Fighting = Fighting(hero.data);
+		return hero;
+	}
+
+	/// <summary> A new role's hero: the tables' first, who leads the first team (UIMain's team and equipment buttons
+	/// open on the team's leader). </summary>
+	static List<Hero> StartingHeroes()
+	{
+		List<Hero> heroes = new List<Hero>();
+		HeroData first;
+		if (Singleton<Data>.Inst.m_HeroData != null && Singleton<Data>.Inst.m_HeroData.TryGetValue(1, out first))
+			heroes.Add(NewHero(first));
+		return heroes;
+	}
+
+	static DeploySaveData StartingTeam()
+	{
+		DeploySaveData deploy = new DeploySaveData();
+		if (Singleton<Data>.Inst.m_HeroData != null && Singleton<Data>.Inst.m_HeroData.ContainsKey(1))
+			deploy.teamInfo[0].HeroIDAy[0] = 1;
+		return deploy;
+	}
+
 	/// <summary> A hero's fighting power: its five base attributes at its rank, times its level. </summary>
 	static uint Fighting(WarriorSaveData hero)
 	{
@@ -37,6 +69,21 @@ public partial class GameServer
 		foreach (int attribute in attributes)
 			sum += attribute;
 		return (uint)(sum * hero.level);
+	}
+
+	/// <summary> The hero at level 1 and its lowest rank, with an empty equipment bag, joined to the role (8-1). </summary>
+	static Hero JoinHero(Client client, HeroData heroData)
+	{
+		RoleState role = client.account.role;
+		Hero hero = NewHero(heroData);
+		role.heroes.Add(hero);
+		Packet added = new Packet();
+		added.Add((byte)1);
+		added.Add((ushort)heroData.ID);
+		added.Add(hero.bag);
+		added.Add(hero.data.Fighting);
+		client.Send(8, 1, added);
+		return hero;
 	}
 
 	/// <summary> Warrior.InviteWarriorCheckCallback: the hero's id. 2 unknown or already had, 3 too few of its tokens
@@ -69,18 +116,7 @@ public partial class GameServer
 		}
 		TakeItem(client, (ushort)(42000 + npcId), shards);
 		AddMoney(client, -money);
-		Hero hero = new Hero { data = new WarriorSaveData { npcId = npcId, level = 1, star = (byte)heroData.LowestRank, trainningValue = new uint[8], skillLv = new ushort[] { 1, 1, 1, (ushort)(heroData.LowestRank < EHeroRank.Nonpareil ? 0 : 1), 1, 1, 0 }, PillsUsed = new byte[15] } };
-		hero.bag.WarriorBagData = new WarriorBagData[6];
-		for (int i = 0; i < 6; i++)
-			hero.bag.WarriorBagData[i] = new WarriorBagData { EffectIdx = new ushort[5], GemID = new ushort[3], Yubi = new byte[14] };
-		hero.data.Fighting = Fighting(hero.data);
-		role.heroes.Add(hero);
-		Packet added = new Packet();
-		added.Add((byte)1);
-		added.Add(npcId);
-		added.Add(hero.bag);
-		added.Add(hero.data.Fighting);
-		client.Send(8, 1, added);
+		JoinHero(client, heroData);
 		reply.Add(npcId);
 		client.Send(8, 23, reply);
 	}

@@ -106,13 +106,10 @@ public class BagTests
 		GameServer.RoleState state = NewRole();
 		try
 		{
-			// A level-2 hero with the Fine Sword on, as the next login tells the client.
-			GameServer.Hero hero = new GameServer.Hero { data = new WarriorSaveData { npcId = 1, level = 2, trainningValue = new uint[8], skillLv = new ushort[7], PillsUsed = new byte[15] } };
-			hero.bag.WarriorBagData = new WarriorBagData[6];
-			for (int i = 0; i < 6; i++)
-				hero.bag.WarriorBagData[i] = new WarriorBagData { EffectIdx = new ushort[5], GemID = new ushort[3], Yubi = new byte[14] };
+			// The new role's hero, at level 2 with the Fine Sword on, as the next login tells the client.
+			GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
+			hero.data.level = 2;
 			hero.bag.WarriorBagData[0].Id = 41007;
-			state.heroes.Add(hero);
 			LoginTests.Login(port, ELogin.Login, EAccount.Server);
 			Warrior warrior = Singleton<Warrior>.Inst;
 			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41007);
