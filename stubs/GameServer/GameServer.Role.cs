@@ -124,6 +124,7 @@ public partial class GameServer
 		packet.Add(role.flags);
 		client.Send(2, 3, packet);
 
+		SendMallRecords(client);
 		client.Send(2, 3, RoleData(0));
 	}
 

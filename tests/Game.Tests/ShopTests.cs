@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using UnityEngine;
+using Xunit;
+
+// The shop's jobs through the client's own requests and the game server stand-in, with the committed
+// tables: what is bought and drawn goes into the bag and is paid for; what the state doesn't allow
+// (over the limit, too little money, bought already) is refused and changes nothing.
+public class ShopTests
+{
+	static int port;
+
+	// A new role on the stand-ins, the client's tables loaded from the committed ones.
+	static GameServer.RoleState NewRole()
+	{
+		string root = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(root, "src", "Game.csproj"))) root = Path.GetDirectoryName(root);
+		Resources.AssetRoot = Path.Combine(root, "Assets", "Resources");
+		Data data = Singleton<Data>.Inst;
+		data.WorldDataDic = new Dictionary<ushort, WorldData>();
+		data.itemData = StructReader.ReadItemDataArray(Resources.Load<TextAsset>("Data/ItemData_C").bytes).ToDictionary(i => i.Id);
+		data.mallData = StructReader.ReadMallDataArray(Resources.Load<TextAsset>("Data/MallData_C").bytes).ToDictionary(i => i.id);
+		data.uiSellData = StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes).ToDictionary(i => (EUISell)i.Id);
+		data.luckyBagData = StructReader.ReadLuckyBagDataArray(Resources.Load<TextAsset>("Data/LuckyBagData_C").bytes).ToDictionary(i => i.Id);
+		data.m_HeroData = DataReader.ReadHeroDataArray(Resources.Load<TextAsset>("Data/HeroData_C").bytes).ToDictionary(i => i.ID);
+		Singleton<Setting>.Inst.Load();
+		Singleton<Bag>.Inst.Reset();
+
+		port = GameServer.Start(0);
+		string patchFolder = Directory.CreateTempSubdirectory().FullName;
+		File.WriteAllText(Path.Combine(patchFolder, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(patchFolder));
+		Main.state = EScene.Login;
+		LoginTests.Login(port, ELogin.Rigister, EAccount.Quick);
+		LoginTests.RunUntil(() => Main.state == EScene.ToCreateRole);
+		string account = Singleton<Role>.Inst.loginAccount;
+		LoginTests.CreateRole("Shop" + port);
+		LoggedIn(() => Singleton<Role>.Inst.appearanceData.name == "Shop" + port);
+		return GameServer.accounts[account].role;
+	}
+
+	// The role's data has begun to arrive; the interface sales that the client asks for after it are answered.
+	static void LoggedIn(Func<bool> started)
+	{
+		LoginTests.RunUntil(started);
+		Singleton<Mall>.Inst.uiConsumer.Clear();
+		LoginTests.RunUntil(() => Singleton<Mall>.Inst.uiConsumer.ContainsKey((EUISell)63));
+	}
+
+	static int Count(ushort id)
+	{
+		return Singleton<Bag>.Inst.GetItemCount(id);
+	}
+
+	[Fact]
+	public void MallGoodsAreBoughtUpToTheirLimitWithTheMoneyThereIs()
+	{
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		GameServer.RoleState state = NewRole();
+		Mall mall = Singleton<Mall>.Inst;
+		RoleData role = Singleton<Role>.Inst.roleData;
+		try
+		{
+			// Goods 3: a tonic for 300 silver, twice a day. Two purchases: the money goes down, the tonics stack.
+			uint money = role.money;
+			int tonics = Count(1101);
+			mall.Send_BuyItem(3, 1, EMallCostType.SILVER, 300);
+			mall.Send_BuyItem(3, 1, EMallCostType.SILVER, 300);
+			LoginTests.RunUntil(() => Count(1101) == tonics + 2 && role.money == money - 600);
+			LoginTests.RunUntil(() => Singleton<Data>.Inst.mallData[3].IsGoodsSoldOut());
+
+			// A third is over the day's limit, goods 5 (5000 silver) cost more than is left: both refused.
+			// The coupon bought after them is paid from the money still there.
+			mall.Send_BuyItem(3, 1, EMallCostType.SILVER, 300);
+			mall.Send_BuyItem(5, 1, EMallCostType.SILVER, 5000);
+			mall.Send_BuyItem(4, 1, EMallCostType.SILVER, 100);
+			LoginTests.RunUntil(() => Count(33037) == 1);
+			Assert.Equal(new object[] { tonics + 2, money - 700, money - 700 }, new object[] { Count(1101), role.money, state.data.money });
+		}
+		finally
+		{
+			MonoSingleton<ClientSocket>.Inst.Reset();
+			HttpClient.DefaultProxy = proxy;
+		}
+	}
+
+	[Fact]
+	public void TheLimitedSaleOfTheRolesLevelIsBoughtOnce()
+	{
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		GameServer.RoleState state = NewRole();
+		SaleManager sale = Singleton<SaleManager>.Inst;
+		try
+		{
+			Assert.False(sale.IsAllowEnter());
+
+			// At level 26 the next login offers the first sale; bought, its eight coupons are in the bag.
+			state.data.level = 26;
+			LoginTests.Login(port, ELogin.Login, EAccount.Server);
+			LoggedIn(() => sale.IsAllowEnter());
+			RoleData role = Singleton<Role>.Inst.roleData;
+			uint money = role.money;
+			Singleton<Mall>.Inst.Send_UIConsume((EUISell)sale.m_SellID, 1, 0);
+			LoginTests.RunUntil(() => Count(33037) == 8 && !sale.IsAllowEnter());
+
+			// Bought once: a second purchase is refused.
+			Singleton<Mall>.Inst.Send_UIConsume((EUISell)sale.m_SellID, 1, 0);
+			Singleton<Mall>.Inst.Send_BuyItem(4, 1, EMallCostType.SILVER, 100);
+			LoginTests.RunUntil(() => Count(33037) == 9);
+			Assert.Equal(new object[] { money - 700, money - 700 }, new object[] { role.money, state.data.money });
+		}
+		finally
+		{
+			MonoSingleton<ClientSocket>.Inst.Reset();
+			HttpClient.DefaultProxy = proxy;
+		}
+	}
+
+	[Fact]
+	public void GashaponDrawsAmongItsKindsItemsFreePaidOrWithACoupon()
+	{
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		GameServer.RoleState state = NewRole();
+		Mall mall = Singleton<Mall>.Inst;
+		Role role = Singleton<Role>.Inst;
+		// The hero box's items (HeroBoxData kind 2): a hero card drawn is the hero, or its token once the hero is had.
+		HashSet<ushort> prizes = new HashSet<ushort>(DataReader.ReadGashaponItemDataTypeArray(Resources.Load<TextAsset>("Data/HeroBoxData_C").bytes)
+			.Where(r => r.Kind == (byte)EGashaponKind.HeroBox).Select(r => r.ItemID));
+		Func<int> drawn = () => Singleton<Bag>.Inst.bags.Where(i => prizes.Contains(i.item.itemId) || prizes.Contains((ushort)(i.item.itemId + 1000)))
+			.Sum(i => i.item.stackCount) + Singleton<Warrior>.Inst.warriors.Count;
+		try
+		{
+			// The day's free draw, as UIGashapon sends it: nothing paid.
+			Assert.True(role.m_RDBFlagS.m_FlagsByteArray.GetFlag(Consts.FREEBOX_FLAGS[1]));
+			uint money = role.roleData.money;
+			Packet free = new Packet();
+			free.Add((byte)EUISell.GashaponHero);
+			free.Add((byte)ECurrency.Money);
+			free.Add(0u);
+			free.Add(1);
+			ClientSocket.Send(5, 90, free);
+			LoginTests.RunUntil(() => drawn() == 1 && !role.m_RDBFlagS.m_FlagsByteArray.GetFlag(Consts.FREEBOX_FLAGS[1]));
+
+			// A paid draw takes its price; ten draws cost more than the money left: refused.
+			mall.Send_UIConsume(EUISell.GashaponHero, 1, 0);
+			mall.Send_UIConsume(EUISell.GashaponHero10, 1, 0);
+			LoginTests.RunUntil(() => drawn() == 2 && role.roleData.money == money - 200);
+
+			// A hero box coupon bought in the mall is used up for a draw.
+			mall.Send_BuyItem(4, 1, EMallCostType.SILVER, 100);
+			LoginTests.RunUntil(() => Count(33037) == 1);
+			Singleton<Bag>.Inst.SendUseBagItem(33037, 1, 0);
+			LoginTests.RunUntil(() => drawn() == 3 && Count(33037) == 0);
+			Assert.Equal(new object[] { money - 300, money - 300 }, new object[] { role.roleData.money, state.data.money });
+		}
+		finally
+		{
+			MonoSingleton<ClientSocket>.Inst.Reset();
+			HttpClient.DefaultProxy = proxy;
+		}
+	}
+}

@@ -1,0 +1,112 @@
+using System.Linq;
+
+// Rows of the shop's jobs (issue 23): the mall's goods, the interface sales with the gashapon's kinds and items, the
+// top-up packs and the VIP levels, the items they sell and the texts their screens show.
+public static partial class Tables
+{
+    static void Shop()
+    {
+        // Permanent goods on sale from 2020 to 2099; cost type 1 money, 2 cash; limit 1 a day per flag.
+        Rows("MallData_C", @"
+# id open kind itemId itemNum storeTypeStr sortOrder itemTag limitedType limitedTimes limitDayBuyFlag buyLimitType buyLimitLevel costType ...
+1 1 0 1101 5 1 1 2 0 0 0 0 0 2 originPrice=60 startTime=43831 endTime=73050
+2 1 0 1301 1 1 2 3 0 0 0 0 0 2 originPrice=200 startTime=43831 endTime=73050
+3 1 0 1101 1 2 1 7 1 2 1 0 0 1 originPrice=300 startTime=43831 endTime=73050
+4 1 0 33037 1 2 2 2 0 0 0 0 0 1 originPrice=100 startTime=43831 endTime=73050
+5 1 0 1401 10 2 3 0 0 0 0 0 0 1 originPrice=5000 startTime=43831 endTime=73050
+6 1 0 1102 1 3 1 0 3 1 0 0 0 1 originPrice=150 startTime=43831 endTime=73050
+");
+        // Interface sales by EUISell: the gashapon's draws (1-9: legend box with cash, hero and tael boxes with money).
+        Rows("UISellData_C", @"
+# Id available currency price formulaId buyLimit
+1 true Cash 280
+2 true Cash 2500
+3 true Cash 100
+4 true Money 200
+5 true Money 1800
+6 true Money 100
+7 true Money 100
+8 true Money 900
+9 true Money 50
+# the limited sale of level 26 (Consts.Sale_PurchaseID 63)
+63 true Money 600
+");
+        // The limited sale's lucky bag (Consts.Sale_LuckyBagID 681): eight hero box coupons.
+        Rows("LuckyBagData_C", @"
+681 922681 true GetAll 0 rewards.0.kind=Item rewards.0.parameters.0=33037 rewards.0.parameters.1=8
+");
+        Rows("HeroBox2Data_C", @"
+# Kind Illustrate Ensure Material
+VipBox 620016 0 ""BOX_01""
+HeroBox 620017 0 ""BOX_02""
+");
+        // 36 items a kind, as the draw's board holds.
+        ushort[] prizes = { 1101, 1102, 1201, 1301, 1401, 43001, 1101, 1102, 1201, 43002, 1301, 1401 };
+        Rows("HeroBoxData_C", string.Join("\n", Enumerable.Range(0, 72).Select(i =>
+            (i + 1) + " " + (i / 36 + 1) + " " + prizes[i % 12] + " 1 0 " + (i % 36 < 5 ? 1 : 0))));
+        Rows("IAGold_C", @"
+# Id buyFlag prePaidKind currency price immediatelyCash icon titleID beforeBuyContentID afterBuyContentID feedbackPic ... sortOrder
+1 0 0 2 3 60 1 640110 640111 640112 1 sortOrder=1
+2 1 0 2 15 330 2 640113 640114 640115 3 sortOrder=2
+");
+        // VIP levels 2-15 (0 and 1 are the start's rows): what they ask, their gifts, the merchant's extra goods.
+        Rows("VipData_C", string.Join("\n", Enumerable.Range(2, 14).Select(i =>
+            i + " " + (i * i * 100) + " 1101 1301 " + (i * 50) + " secretShopExtraItem=" + (i < 3 ? 0 : 2) + " description=" + (640200 + i))));
+        Rows("ItemData_C", @"
+# Id name available kind icon ...: the gashapon's coupons, the first two heroes' tokens (42000 + id) and cards
+33036 923036 true Passive icon=33036 stackLimit=99 color=3
+33037 923037 true Passive icon=33037 stackLimit=99 color=2
+42001 942001 true HeroOrder icon=42001 stackLimit=999 color=2
+42002 942002 true HeroOrder icon=42002 stackLimit=999 color=2
+43001 943001 true Hero icon=43001 stackLimit=1 color=3
+43002 943002 true Hero icon=43002 stackLimit=1 color=3
+");
+        Rows("TextData_C", @"
+139 ""儲值""
+610016 ""剩餘：{0}""
+610017 ""已售完""
+610018 ""已購買""
+611214 ""已達購買次數上限""
+612007 ""無法再持有更多此道具""
+612017 ""剩餘{0}小時{1}分""
+620013 ""傳說寶箱僅限VIP會員開啟""
+620016 ""傳說寶箱""
+620017 ""俠客寶箱""
+620018 ""交流寶箱""
+620050 ""今日抽取次數已達上限""
+621078 ""道具已送到你的背包""
+621080 ""VIP等級不足""
+621129 ""金葉不足""
+622040 ""金葉""
+622041 ""銀兩""
+640008 ""前往儲值""
+640076 ""金葉不足""
+640077 ""金葉不足，是否前往儲值？""
+640078 ""銀兩不足""
+640079 ""銀兩不足，是否前往取得？""
+640105 ""儲值完成""
+640110 ""60金葉""
+640111 ""購物用的金葉""
+640112 ""購物用的金葉""
+640113 ""月卡""
+640114 ""330金葉，之後每日再得10金葉""
+640115 ""生效中""
+700120 ""此道具已不在販售中""
+923036 ""傳說寶箱優惠券""
+923037 ""俠客寶箱優惠券""
+942001 ""劍客信物""
+942002 ""槍客信物""
+943001 ""劍客""
+943002 ""槍客""
+922681 ""八抽禮包""
+622039 ""購買""
+621076 ""已購買""
+622265 ""{0}銀兩""
+622266 ""限定禮包已過期""
+622267 ""限定""
+622268 ""禮包""
+622278 ""花費{0}銀兩購買{1}？""
+622287 ""價值1600銀兩""
+" + string.Join("\n", Enumerable.Range(2, 14).Select(i => (640200 + i) + " \"VIP " + i + "：神秘商店" + (6 + (i < 3 ? 0 : 2)) + "件商品\"")));
+    }
+}
