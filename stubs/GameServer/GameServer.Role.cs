@@ -6,7 +6,8 @@ public partial class GameServer
 {
 	static readonly bool roleKinds = On(2, 4, CheckName) && On(2, 2, CreateRole)
 		&& On(2, 45, Deposit) && On((byte)ProtoIndexes.S_QUERY_VIP_INFO, (byte)ProtoIndexes.I_QUERY_VIP_INFO, Vip)
-		&& On((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform, Platform);
+		&& On((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform, Platform)
+		&& On((byte)ProtocolKind.Flag, ProtocolIndex.FlagChange, FlagChange);
 
 	static bool NameTaken(string name)
 	{
@@ -129,6 +130,17 @@ public partial class GameServer
 		Packet packet = new Packet();
 		packet.Add(type);
 		return packet;
+	}
+
+	/// <summary> RookieGuideMgr.SendLessonFlagToServer: a finished lesson's flag, kept and echoed as 2-3 type 51. </summary>
+	static void FlagChange(Client client, Packet packet)
+	{
+		ushort flag = packet.Get<ushort>();
+		Function.SetFlag(client.account.role.flags.m_FlagsByteArray, flag, true);
+		Packet reply = RoleData(51);
+		reply.Add(flag);
+		reply.Add(1u);
+		client.Send(2, 3, reply);
 	}
 
 	/// <summary> Protocol_002_045: deposit flags, the three funds, the month card's due date; none bought. </summary>

@@ -36,6 +36,11 @@ namespace UnityEngine
 	{
 	}
 
+	// What a ParticleSystem's renderer is.
+	public class ParticleSystemRenderer : Renderer
+	{
+	}
+
 	public class SkinnedMeshRenderer : Renderer
 	{
 		public Mesh sharedMesh;

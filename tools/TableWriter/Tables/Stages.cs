@@ -18,7 +18,19 @@ public static partial class Tables
 1 Designation 0 12002 0 10401 2
 2 Player 0 0 1 10402 0
 ");
+        // The first battle's lesson (RookieGuideMgr's FristBattle_01_Illustration_1): the guide girl's
+        // words; a tap starts the battle. The guide girls are NPCs 5032 and 5033 (MRookieGuideDialog).
+        Rows("RookieGuideData_C", @"
+# LessonID LessonFlagID ... GuideKind MotionID MaskAlpha DialogIfo.0.Context.ContextID
+2 102 GuideKind=MGirlDialog MaskAlpha=128 DialogIfo.0.Context.ContextID=10501
+");
+        Rows("NpcData_C", @"
+5032 12007 true M_NPC_5032 T_NPC_5032 Woman None icon=5032 scale=100 radius=45 height=165 grow=103
+5033 12007 true M_NPC_5033 T_NPC_5033 Woman None icon=5033 scale=100 radius=45 height=165 grow=103
+");
         Rows("TextData_C", @"
+10501 ""山賊來了！點一下畫面，開始戰鬥。""
+12007 ""引導少女""
 10104 ""竹林深處""
 10401 ""可惡……這片竹林還有我的兄弟把守！""
 10402 ""那就一併收拾了。""
