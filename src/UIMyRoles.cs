@@ -73,7 +73,7 @@ public class UIMyRoles : UIController
 		int t_Cnt = 6;
 		for (int i = 0; i < t_Cnt; i++)
 		{
-			GameObject t_Obj = UIs.GetUI<UIFrame>().GetItemFrameObj(false, false, false, false, false, true);
+			GameObject t_Obj = UIs.GetUI<UIFrame>().GetItemFrameObj(false, false, false, false, false, true, true);
 			t_Obj.transform.parent = t_Trf.FindChild("Role/Object/Sprite_" + (i + 1)).transform;
 			t_Obj.transform.localScale = Vector3.one;
 			t_Obj.transform.localPosition = Vector3.zero;

@@ -12,7 +12,7 @@ public partial class GameServer
 		&& On(5, 101, UseLuckyBag);
 
 	/// <summary> The items a new role starts with: id, number, each stack in its own place of the first section. </summary>
-	static readonly ushort[] startingItems = { 41001, 5, 41002, 2, 41003, 1, 41004, 3, 41005, 4, 41006, 3, 42004, 100, 42101, 5 };
+	static readonly ushort[] startingItems = { 41001, 5, 41002, 2, 41003, 1, 41004, 3, 41005, 4, 41006, 3, 42001, 200, 42004, 100, 42101, 5 };
 
 	static List<MyBagItem> StartingBag()
 	{

@@ -5,9 +5,10 @@ public static partial class Tables
     static void Heroes()
     {
         Rows("HeroData_C", @"
-4 11004 true M_HERO_001 T_HERO_001 M_HERO_001 T_HERO_001 AnimatorIndex=Man Weapon=Sword Radius=50 Height=180 Sect=6 Feature=Attack LowestRank=Normal Attributes.0.0=10 Attributes.0.1=8 Attributes.0.2=6 Attributes.0.3=5 Attributes.0.4=4 Attributes.1.0=14 Attributes.1.1=11 Attributes.1.2=9 Attributes.1.3=7 Attributes.1.4=6 Attributes.2.0=19 Attributes.2.1=15 Attributes.2.2=12 Attributes.2.3=10 Attributes.2.4=8 SpecialSkillID=1003 SkillIDs.0=1001 SkillIDs.1=1002 SkillIDs.2=1004 SkillIDs.3=1001 SkillIDs.4=1002 SkillIDs.5=1004 AIID=1 IconIndex=4 ExplainStrIndex=11104
+4 11004 true M_HERO_001 T_HERO_001 M_HERO_001 T_HERO_001 AnimatorIndex=Man Weapon=Sword Radius=50 Height=180 Sect=6 Feature=Attack LowestRank=Normal Attributes.0.0=10 Attributes.0.1=8 Attributes.0.2=6 Attributes.0.3=5 Attributes.0.4=4 Attributes.1.0=14 Attributes.1.1=11 Attributes.1.2=9 Attributes.1.3=7 Attributes.1.4=6 Attributes.2.0=19 Attributes.2.1=15 Attributes.2.2=12 Attributes.2.3=10 Attributes.2.4=8 Attributes.3.0=25 Attributes.3.1=20 Attributes.3.2=16 Attributes.3.3=13 Attributes.3.4=11 SpecialSkillID=1003 SkillIDs.0=1001 SkillIDs.1=1002 SkillIDs.2=1004 SkillIDs.3=1001 SkillIDs.4=1002 SkillIDs.5=1004 AIID=1 IconIndex=4 ExplainStrIndex=11104
 ");
         Rows("ItemData_C", @"
+42001 14201 true HeroOrder icon=42001 stackLimit=999 color=2 description=14202
 42004 14204 true HeroOrder icon=42004 stackLimit=999 color=2 description=14205
 # a hero's experience pill (effects[1]: AddExp, the experience)
 42101 14206 true WarriorTonic icon=42101 stackLimit=99 price=30 color=1 effects.1.value=150 description=14207
@@ -20,6 +21,8 @@ public static partial class Tables
         Rows("TextData_C", @"
 11004 ""Wandering Monk""
 11104 ""A monk of no sect, strong with his fists.""
+14201 ""Swordsman's Token""
+14202 ""Tokens of the Swordsman: gather them to raise his rank.""
 14204 ""Monk's Token""
 14205 ""Tokens of the Wandering Monk: gather them to recruit him or raise his rank.""
 14206 ""Hero's Experience Pill""
