@@ -49,6 +49,16 @@ public static partial class Tables
 1005 ""Intellect""
 1006 ""Spirit""
 20054 ""Other""
+1021 ""Normal""
+1022 ""Good""
+1023 ""Nonpareil""
+1024 ""God""
+1025 ""Legend""
+20435 ""Skills""
+2195 ""A skill can't rise past its hero's level.""
+439 ""Learn""
+440 ""Upgrade""
+448 ""Special""
 ");
     }
 }
