@@ -59,6 +59,9 @@ public static partial class Tables
 439 ""Learn""
 440 ""Upgrade""
 448 ""Special""
+20059 ""Defender""
+20060 ""Attacker""
+20061 ""Supporter""
 ");
     }
 }
