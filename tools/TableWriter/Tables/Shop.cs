@@ -56,7 +56,6 @@ HeroBox 620017 0 ""BOX_02""
 # Id name available kind icon ...: the gashapon's coupons, the first two heroes' tokens (42000 + id) and cards
 33036 923036 true Passive icon=33036 stackLimit=99 color=3
 33037 923037 true Passive icon=33037 stackLimit=99 color=2
-42001 942001 true HeroOrder icon=42001 stackLimit=999 color=2
 42002 942002 true HeroOrder icon=42002 stackLimit=999 color=2
 43001 943001 true Hero icon=43001 stackLimit=1 color=3
 43002 943002 true Hero icon=43002 stackLimit=1 color=3
@@ -94,7 +93,6 @@ HeroBox 620017 0 ""BOX_02""
 700120 ""此道具已不在販售中""
 923036 ""傳說寶箱優惠券""
 923037 ""俠客寶箱優惠券""
-942001 ""劍客信物""
 942002 ""槍客信物""
 943001 ""劍客""
 943002 ""槍客""
