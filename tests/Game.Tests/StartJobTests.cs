@@ -176,6 +176,20 @@ public class StartJobTests
 			Singleton<Setting>.Inst.Load();
 			Assert.Equal(!music, Singleton<Setting>.Inst.musicEnable);
 			Assert.Equal(music, GameObject.Find("UIRoot/UISystem/MusicMuteBtn").GetComponent<UIToggle>().value);
+
+			// The lobby's twelve NPCs each open their screen, as the joystick's tap opens it when its raycast hits the
+			// role (one that the engine stand-in never hits); the city's gate wants level 14.
+			UIs.CloseUI<UISystem>();
+			RunUntil(() => UIMain.m_SecneNpcList.Count == 12);
+			UIMain.m_SecneNpcList[EInterFaceKind.City].m_ModelController.m_RoleController.OnClickOpenUI();
+			RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == string.Format(global::Text.Get(2073), 14));
+			foreach (var (kind, ui) in new[] { (EInterFaceKind.UIMall, typeof(UIMall)), (EInterFaceKind.UIGashapon, typeof(UIGashapon)),
+				(EInterFaceKind.UIMyRoles_Gem, typeof(UIMyRoles)), (EInterFaceKind.UIDeposit, typeof(UIDeposit)), (EInterFaceKind.UIPuzzle, typeof(UIPuzzle)) })
+			{
+				UIMain.m_SecneNpcList[kind].m_ModelController.m_RoleController.OnClickOpenUI();
+				RunUntil(() => UIs.Visible(ui.Name));
+				UIs.CloseUI(ui);
+			}
 		}
 		finally
 		{

@@ -17,6 +17,17 @@ public static partial class Tables
 # a town NPC's AIID names its UINpcData row (the screen it opens), not an AI
 103 12003 true M_NPC_103 T_NPC_103 Man None icon=103 scale=100 radius=50 height=180 AIID=1 grow=103
 104 12004 true M_NPC_104 T_NPC_104 Man None icon=104 scale=100 radius=50 height=180 AIID=2 grow=103
+# the lobby's other ten (a lobby places twelve, Stage.m_NPCMax), one screen each
+105 12200 true M_NPC_105 T_NPC_105 Man None icon=105 scale=100 radius=50 height=180 AIID=3 grow=103
+106 12201 true M_NPC_106 T_NPC_106 Man None icon=106 scale=100 radius=50 height=180 AIID=4 grow=103
+107 12202 true M_NPC_107 T_NPC_107 Man None icon=107 scale=100 radius=50 height=180 AIID=5 grow=103
+108 12203 true M_NPC_108 T_NPC_108 Man None icon=108 scale=100 radius=50 height=180 AIID=6 grow=103
+109 12204 true M_NPC_109 T_NPC_109 Man None icon=109 scale=100 radius=50 height=180 AIID=7 grow=103
+110 12205 true M_NPC_110 T_NPC_110 Man None icon=110 scale=100 radius=50 height=180 AIID=8 grow=103
+111 12206 true M_NPC_111 T_NPC_111 Man None icon=111 scale=100 radius=50 height=180 AIID=9 grow=103
+112 12207 true M_NPC_112 T_NPC_112 Man None icon=112 scale=100 radius=50 height=180 AIID=10 grow=103
+113 12208 true M_NPC_113 T_NPC_113 Man None icon=113 scale=100 radius=50 height=180 AIID=11 grow=103
+114 12209 true M_NPC_114 T_NPC_114 Man None icon=114 scale=100 radius=50 height=180 AIID=12 grow=103
 ");
     }
 }

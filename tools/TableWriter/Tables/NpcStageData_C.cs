@@ -11,6 +11,16 @@ public static partial class Tables
 1002 102 12002 12102 Captain levelCorrection=1 mode=ActiveAttack faction=2 hpBarCount=2
 2001 103 12003 12103 Exchange mode=NoAttack faction=1 hpBarCount=1
 2002 104 12004 12104 Mission mode=NoAttack faction=1 hpBarCount=1
+2003 105 12200 0 Exchange mode=NoAttack faction=1 hpBarCount=1
+2004 106 12201 0 Exchange mode=NoAttack faction=1 hpBarCount=1
+2005 107 12202 0 Exchange mode=NoAttack faction=1 hpBarCount=1
+2006 108 12203 0 Exchange mode=NoAttack faction=1 hpBarCount=1
+2007 109 12204 0 Exchange mode=NoAttack faction=1 hpBarCount=1
+2008 110 12205 0 Exchange mode=NoAttack faction=1 hpBarCount=1
+2009 111 12206 0 Exchange mode=NoAttack faction=1 hpBarCount=1
+2010 112 12207 0 Exchange mode=NoAttack faction=1 hpBarCount=1
+2011 113 12208 0 Exchange mode=NoAttack faction=1 hpBarCount=1
+2012 114 12209 0 Exchange mode=NoAttack faction=1 hpBarCount=1
 ");
     }
 }

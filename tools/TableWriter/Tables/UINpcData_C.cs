@@ -8,6 +8,16 @@ public static partial class Tables
 # Id HUDShow BoxC_X BoxC_Y BoxC_Z Offset_X Offset_Y Offset_Z Scaling Improve Angle Rot Distance Wide Year Month Day Method
 1 2 200 200 200 0 100 0 100 Method=UIMall
 2 2 200 200 200 0 100 0 100 Method=UIMission
+3 2 200 200 200 0 100 0 100 Method=UIBag
+4 2 200 200 200 0 100 0 100 Method=UIMysteryScroll
+5 2 200 200 200 0 100 0 100 Method=UIPuzzle
+6 2 200 200 200 0 100 0 100 Method=UIGashapon
+7 2 200 200 200 0 100 0 100 Method=City
+8 2 200 200 200 0 100 0 100 Method=UIWelfare
+9 2 200 200 200 0 100 0 100 Method=UISociety
+10 2 200 200 200 0 100 0 100 Method=UIMyRoles_Gem
+11 2 200 200 200 0 100 0 100 Method=UIEnchanting
+12 2 200 200 200 0 100 0 100 Method=UIDeposit
 ");
     }
 }
