@@ -1,5 +1,6 @@
 public enum BattleKind : byte
 {
-	BK_Player,
-	BK_NPC
+	// As EBattleKind, which the battle's kind is cast to: a player enemy is PVP, NPCs are PVE.
+	BK_NPC,
+	BK_Player
 }

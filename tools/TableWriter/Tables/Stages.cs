@@ -6,12 +6,21 @@ public static partial class Tables
     static void StageRows()
     {
         Rows("StageData_C", @"
-1021 10104 1021 2 m_PosX=400 m_StageTypeToBigorSmall=2 m_StageSign=4 m_PreposStageSignOne=3 m_StageLevel=3 m_LevelOfEnter=1 m_Energy=6 m_LimitTime=20 m_BonusRewardData.0.kind=Money m_BonusRewardData.0.parameters.1=150 m_BonusRewardData.1.kind=Exp m_BonusRewardData.1.parameters.1=40 m_LoadingTip=10201 m_AdviceLevel=3
+1021 10104 1021 2 m_PosX=400 m_StageTypeToBigorSmall=2 m_StageSign=4 m_PreposStageSignOne=3 m_StageLevel=3 m_LevelOfEnter=1 m_Energy=6 m_LimitTime=20 m_MaxDistantOfClose=30 m_BonusRewardData.0.kind=Money m_BonusRewardData.0.parameters.1=150 m_BonusRewardData.1.kind=Exp m_BonusRewardData.1.parameters.1=40 m_LoadingTip=10201 m_AdviceLevel=3
 ");
         Rows("StageLogicData_C", @"
 # Id sceneId plantId phase ... Animation (SEQ_%05d) ... SucceussRequirement (1: the enemies cleared) ... ContinueRequirement
 1012 1011 1011 2 Animation=1 SucceussRequirement=1 ContinueRequirement=1
 1021 1011 1021 1 MessageOfStart=10202 SucceussRequirement=1 ContinueRequirement=1
+");
+        // The auto-battle's attack-only AI (AIController.UpdateAIID): the hero's first skill when it can.
+        Rows("AIData", @"
+0 101 1 Behaviors.0.CDTime=1000 Behaviors.0.Probability=100 Behaviors.0.Action.ActionKind=CastRoleSkill Behaviors.0.Action.Paras.0=0
+");
+        // The heroes' normal attacks, one a weapon (EWeapon.GetNormalAttackID), as the hand skill 1001 hits.
+        Rows("SkillData_C", @"
+1 13001 Active TargetKind=Role MaxDistanceFormula=3 CoolDownFormula=2 DurationFormula=0 HitRate=1000 DamageFormula=1 description=13101 ActionDataID=1001
+2 13001 Active TargetKind=Role MaxDistanceFormula=3 CoolDownFormula=2 DurationFormula=0 HitRate=1000 DamageFormula=1 description=13101 ActionDataID=1001
 ");
         Rows("DialogData_C", @"
 # m_ID m_Caller(EPortrait) m_NpcDataID m_Name m_Color m_Content m_NextDialog
