@@ -19,8 +19,12 @@ public static partial class Tables
 ");
         // The heroes' normal attacks, one a weapon (EWeapon.GetNormalAttackID), as the hand skill 1001 hits.
         Rows("SkillData_C", @"
-1 13001 Active TargetKind=Role MaxDistanceFormula=3 CoolDownFormula=2 DurationFormula=0 HitRate=1000 DamageFormula=1 description=13101 ActionDataID=1001
-2 13001 Active TargetKind=Role MaxDistanceFormula=3 CoolDownFormula=2 DurationFormula=0 HitRate=1000 DamageFormula=1 description=13101 ActionDataID=1001
+1 13001 Active TargetKind=Role MaxDistanceFormula=3 CoolDownFormula=5 DurationFormula=0 HitRate=1000 DamageFormula=1 description=13101 ActionDataID=1001
+2 13001 Active TargetKind=Role MaxDistanceFormula=3 CoolDownFormula=5 DurationFormula=0 HitRate=1000 DamageFormula=1 description=13101 ActionDataID=1001
+");
+        // Their cool-down: a second (CoolDownSecs).
+        Rows("FormulaData_C", @"
+5 1 1
 ");
         Rows("DialogData_C", @"
 # m_ID m_Caller(EPortrait) m_NpcDataID m_Name m_Color m_Content m_NextDialog
