@@ -1,10 +1,11 @@
 // Game server stand-in, main kind 6 (equipment and its growth): merging scraps (6-61), strengthening a
-// hero's equipment (6-62). The bag and the money change as in GameServer.Item.cs, before the reply.
+// hero's equipment (6-62), enchanting it (6-70). The bag and the money change as in GameServer.Item.cs, before the reply.
+using System;
 using System.Collections.Generic;
 
 public partial class GameServer
 {
-	static readonly bool equipKinds = On(6, 61, MergeScrap) && On(6, 62, Strengthen);
+	static readonly bool equipKinds = On(6, 61, MergeScrap) && On(6, 62, Strengthen) && On(6, 70, Enchant);
 
 	/// <summary> The strengthening stone that each level takes (MEquipment.SendStrengthen). </summary>
 	const ushort StrengthenStone = 33016;
@@ -104,5 +105,96 @@ public partial class GameServer
 			}
 		}
 		client.Send(6, 62, reply);
+	}
+
+	/// <summary>
+	/// UIEnchanting.SendProtocol_6_70: currency (1 silver, 2 gold), hero, slot (1-6), then the number of
+	/// materials and each item and number. Silver: the materials' experience as UIEnchanting counts it
+	/// (by colour), priced by formula 298, the materials taken; gold: the experience to the next level,
+	/// priced by formula 299. The experience raises EnchantLv through the levels of the item's
+	/// EnchantingData (up to 3 for purple and under). 1: hero, slot, the equipment's new record; 2 no
+	/// such hero or slot, 3 nothing on it or no enchanting, 5 enchanted to the top, 10 too few
+	/// materials, 11 too little money.
+	/// </summary>
+	static void Enchant(Client client, Packet packet)
+	{
+		byte currency = packet.Get<byte>();
+		byte heroId = packet.Get<byte>();
+		byte slot = packet.Get<byte>();
+		ushort count = packet.Get<ushort>();
+		Dictionary<ushort, int> materials = new Dictionary<ushort, int>();
+		for (int i = 0; i < count; i++)
+		{
+			ushort id = packet.Get<ushort>();
+			materials[id] = (materials.ContainsKey(id) ? materials[id] : 0) + packet.Get<ushort>();
+		}
+		RoleState role = client.account.role;
+		Hero hero = FindHero(role, heroId);
+		Packet reply = new Packet();
+		byte result = 1;
+		WarriorBagData equip = default(WarriorBagData);
+		ItemData data = null;
+		EnchantingData table = null;
+		int top = 0, exp = 0, price = 0;
+		if (hero == null || slot < 1 || slot > 6)
+			result = 2;
+		else if ((data = ItemOf((ushort)(equip = hero.bag.WarriorBagData[slot - 1]).Id)) == null
+			|| !Singleton<Data>.Inst.m_EnchantingData.TryGetValue(data.enchantValueID, out table))
+			result = 3;
+		else if (equip.EnchantLv >= (top = data.color <= EItemColor.Purple ? 3 : table.Groups.Length))
+			result = 5;
+		else if (currency == 2)
+		{
+			exp = (int)(table.Groups[equip.EnchantLv].Exp - equip.EnchantExp);
+			price = Function.GetFormulaResult(299, exp);
+			if (role.data.cash < price)
+				result = 11;
+		}
+		else
+		{
+			foreach (KeyValuePair<ushort, int> material in materials)
+			{
+				ItemData materialData = ItemOf(material.Key);
+				if (materialData == null || CountOf(role, material.Key) < material.Value)
+					result = 10;
+				else
+					exp += material.Value * (materialData.color == EItemColor.Green ? 20 : materialData.color == EItemColor.Blue ? 140
+						: materialData.color == EItemColor.Purple ? 690 : materialData.color == EItemColor.Gold ? 2500 : 0);
+			}
+			price = Function.GetFormulaResult(298, exp);
+			if (result == 1 && (materials.Count == 0 || role.data.money < price))
+				result = materials.Count == 0 ? (byte)10 : (byte)11;
+		}
+		reply.Add(result);
+		if (result == 1)
+		{
+			if (currency == 2)
+			{
+				// The gift gold goes first, then the bought; Protocol_003_000 type 7 reads both.
+				uint gift = (uint)Math.Min(role.data.HandselCash, price);
+				role.data.HandselCash -= gift;
+				role.data.DepositCash -= (uint)price - gift;
+				Packet gold = new Packet();
+				gold.Add((ushort)7);
+				gold.Add(role.data.DepositCash);
+				gold.Add(role.data.HandselCash);
+				client.Send(3, 0, gold);
+			}
+			else
+			{
+				foreach (KeyValuePair<ushort, int> material in materials)
+					TakeItem(client, material.Key, material.Value);
+				AddMoney(client, -price);
+			}
+			int total = equip.EnchantExp + exp;
+			while (equip.EnchantLv < top && total >= table.Groups[equip.EnchantLv].Exp)
+				total -= table.Groups[equip.EnchantLv++].Exp;
+			equip.EnchantExp = (ushort)total;
+			hero.bag.WarriorBagData[slot - 1] = equip;
+			reply.Add(heroId);
+			reply.Add(slot);
+			reply.Add(equip);
+		}
+		client.Send(6, 70, reply);
 	}
 }

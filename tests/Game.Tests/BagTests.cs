@@ -144,4 +144,42 @@ public class BagTests
 			HttpClient.DefaultProxy = proxy;
 		}
 	}
+
+	[Fact]
+	public void EnchantingTurnsMaterialsIntoLevelsOfItsTable()
+	{
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		GameServer.RoleState state = NewRole();
+		try
+		{
+			// The Fine Sword's enchanting levels (its enchantValueID 1): 100, 200, 300 experience.
+			EnchantingData table = new EnchantingData { Id = 1, Groups = new EnchantingGroupsData[10] };
+			for (int i = 0; i < 10; i++)
+				table.Groups[i] = new EnchantingGroupsData { LV = (byte)(i + 1), Effect = new ushort[4], Exp = (ushort)(100 * (i + 1)) };
+			Singleton<Data>.Inst.m_EnchantingData = new System.Collections.Generic.Dictionary<int, EnchantingData> { { 1, table } };
+			GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
+			hero.bag.WarriorBagData[0].Id = 41007;
+			LoginTests.Login(port, ELogin.Login, EAccount.Server);
+			Warrior warrior = Singleton<Warrior>.Inst;
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41007);
+			LoginTests.RunUntil(() => Singleton<Bag>.Inst.bags.Count > 0);
+
+			// A blue sword in the bag as the material: two asked of one held is refused, nothing taken;
+			// then the one, 140 experience as blue, for 140 silver (formula 298): level 1 and 40 over.
+			UIEnchanting screen = new GameObject("Enchanting").AddComponent<UIEnchanting>();
+			uint money = Singleton<Role>.Inst.roleData.money;
+			state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(41007, 1) });
+			screen.SendProtocol_6_70(1, 1, 1, new System.Collections.Generic.List<c_EnchantingData> { new c_EnchantingData { m_ItemID = 41007, m_Number = 2 } });
+			screen.SendProtocol_6_70(1, 1, 1, new System.Collections.Generic.List<c_EnchantingData> { new c_EnchantingData { m_ItemID = 41007, m_Number = 1 } });
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EnchantLv == 1);
+			Assert.Equal(40, warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EnchantExp);
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 140);
+			Assert.DoesNotContain(state.bag, i => i.item.itemId == 41007);
+		}
+		finally
+		{
+			MonoSingleton<ClientSocket>.Inst.Reset();
+			HttpClient.DefaultProxy = proxy;
+		}
+	}
 }

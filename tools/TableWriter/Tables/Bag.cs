@@ -12,7 +12,7 @@ public static partial class Tables
             41004 941004 true Normal 3 stackLimit=99 price=150 description=941104 tip.0=1011
             41005 941005 true SellMoney 4 stackLimit=99 price=40 effects.0.kind=1 description=941105
             41006 941006 true NotCaptureScrap 5 stackLimit=99 price=10 equipNextLevelItem=41007 description=941106
-            41007 941007 true Sword 6 stackLimit=1 price=500 color=Blue equipMergeID=41007 description=941107
+            41007 941007 true Sword 6 stackLimit=1 price=500 color=Blue equipMergeID=41007 enchantValueID=1 description=941107
             33016 941009 true Stone 7 stackLimit=999 price=10 description=941109
             # money as a reward shows as this item (RewardData.itemId)
             65401 941008 true ForValueUse 65401 stackLimit=9999 description=941108
@@ -23,6 +23,9 @@ public static partial class Tables
             236 1 1
             283 2 80 80
             284 1 1
+            # enchanting (UIEnchanting): silver and gold for the experience
+            298 2 0 1
+            299 2 0 1
         ");
         Rows("LuckyBagData_C", @"
             # Id name available kind broadcastIndex rewards
