@@ -1,11 +1,12 @@
 // Game server stand-in, main kind 6 (equipment and its growth): merging scraps (6-61), strengthening a
-// hero's equipment (6-62), enchanting it (6-70). The bag and the money change as in GameServer.Item.cs, before the reply.
+// hero's equipment (6-62), enchanting it (6-70), setting a gem in it (6-22). The bag and the money change as in GameServer.Item.cs, before the reply.
 using System;
 using System.Collections.Generic;
 
 public partial class GameServer
 {
-	static readonly bool equipKinds = On(6, 61, MergeScrap) && On(6, 62, Strengthen) && On(6, 70, Enchant);
+	static readonly bool equipKinds = On(6, 61, MergeScrap) && On(6, 62, Strengthen) && On(6, 70, Enchant)
+		&& On(6, 22, InsertGem);
 
 	/// <summary> The strengthening stone that each level takes (MEquipment.SendStrengthen). </summary>
 	const ushort StrengthenStone = 33016;
@@ -196,5 +197,51 @@ public partial class GameServer
 			reply.Add(equip);
 		}
 		client.Send(6, 70, reply);
+	}
+
+	/// <summary>
+	/// EquipGem.Send_006_022_EquipGem: hero, equipment slot (1-6), gem, gem slot (1-based). Purple gear
+	/// has one gem slot, gold two (as MEquipGem shows them); a gem already there goes back to the bag.
+	/// 1: hero, slot, the equipment's new record; 2 no such hero, 4 no such slot, 5 no such item, 6 not
+	/// a gem, 7 nothing on the slot, 8 no such gem slot, 10 the gem not in the bag.
+	/// </summary>
+	static void InsertGem(Client client, Packet packet)
+	{
+		ushort heroId = packet.Get<ushort>();
+		byte slot = packet.Get<byte>();
+		ushort gem = packet.Get<ushort>();
+		byte gemSlot = packet.Get<byte>();
+		RoleState role = client.account.role;
+		Hero hero = FindHero(role, heroId);
+		ItemData gemData = ItemOf(gem), equipData = null;
+		byte result = 1;
+		if (hero == null)
+			result = 2;
+		else if (slot < 1 || slot > 6)
+			result = 4;
+		else if (gemData == null)
+			result = 5;
+		else if (gemData.kind != EItem.Gem)
+			result = 6;
+		else if ((equipData = ItemOf((ushort)hero.bag.WarriorBagData[slot - 1].Id)) == null)
+			result = 7;
+		else if (gemSlot < 1 || gemSlot > (equipData.color >= EItemColor.Gold ? 2 : equipData.color == EItemColor.Purple ? 1 : 0))
+			result = 8;
+		else if (CountOf(role, gem) < 1)
+			result = 10;
+		Packet reply = new Packet();
+		reply.Add(result);
+		if (result == 1)
+		{
+			WarriorBagData equip = hero.bag.WarriorBagData[slot - 1];
+			TakeItem(client, gem, 1);
+			if (equip.GemID[gemSlot - 1] != 0)
+				GiveItem(client, equip.GemID[gemSlot - 1], 1);
+			equip.GemID[gemSlot - 1] = gem;
+			reply.Add(heroId);
+			reply.Add(slot);
+			reply.Add(equip);
+		}
+		client.Send(6, 22, reply);
 	}
 }

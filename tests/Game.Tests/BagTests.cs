@@ -182,4 +182,40 @@ public class BagTests
 			HttpClient.DefaultProxy = proxy;
 		}
 	}
+
+	[Fact]
+	public void AGemGoesFromTheBagIntoAGemSlotOfTheEquipment()
+	{
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		GameServer.RoleState state = NewRole();
+		try
+		{
+			// The hero wears a purple sword (one gem slot); a red gem in the bag.
+			GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
+			hero.bag.WarriorBagData[0].Id = 41008;
+			state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(1301, 1) });
+			LoginTests.Login(port, ELogin.Login, EAccount.Server);
+			Warrior warrior = Singleton<Warrior>.Inst;
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41008);
+			LoginTests.RunUntil(() => Count(1301) == 1);
+
+			// Its second gem slot is refused (purple has one); the first takes the gem out of the bag.
+			EquipGem gems = Singleton<EquipGem>.Inst;
+			gems.m_CurRoleId = 1;
+			gems.m_CurEquipIndex = 0;
+			gems.m_eCurClickSlotState = ESlotState.Empty;
+			gems.m_CurClickSlotIndex = 1;
+			gems.InserEven(1301);
+			gems.m_CurClickSlotIndex = 0;
+			gems.InserEven(1301);
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 1301);
+			LoginTests.RunUntil(() => !Singleton<Bag>.Inst.IsBagHasItem(1301));
+			Assert.Equal(new ushort[] { 1301, 0, 0 }, hero.bag.WarriorBagData[0].GemID);
+		}
+		finally
+		{
+			MonoSingleton<ClientSocket>.Inst.Reset();
+			HttpClient.DefaultProxy = proxy;
+		}
+	}
 }

@@ -13,6 +13,7 @@ public static partial class Tables
             41005 941005 true SellMoney 4 stackLimit=99 price=40 effects.0.kind=1 description=941105
             41006 941006 true NotCaptureScrap 5 stackLimit=99 price=10 equipNextLevelItem=41007 description=941106
             41007 941007 true Sword 6 stackLimit=1 price=500 color=Blue equipMergeID=41007 enchantValueID=1 description=941107
+            41008 941010 true Sword 6 stackLimit=1 price=800 color=Purple description=941110
             33016 941009 true Stone 7 stackLimit=999 price=10 description=941109
             # money as a reward shows as this item (RewardData.itemId)
             65401 941008 true ForValueUse 65401 stackLimit=9999 description=941108
@@ -45,6 +46,7 @@ public static partial class Tables
             941007 ""精鋼劍""
             941008 ""銀兩""
             941009 ""強化石""
+            941010 ""紫電劍""
             941101 ""回復20點體力。""
             941102 ""內含3個劍之碎片與300銀兩。""
             941103 ""30級方可開啟。""
@@ -54,6 +56,7 @@ public static partial class Tables
             941107 ""以碎片合成的劍。""
             941108 ""江湖通用的貨幣。""
             941109 ""強化裝備所需的材料。""
+            941110 ""可鑲嵌一顆寶石的劍。""
             # the bag's labels and messages
             118 ""分解""
             127 ""詳情""
