@@ -119,7 +119,7 @@ public class UIBuyFrame : UIController
 			switch (m_MallData.costType)
 			{
 				case EMallCostType.DIAMOND:
-				UIs.OpenUI<UICheckBox>(Text.Get(139), Text.Get(640077), Text.Get(111), Text.Get(112), string.Empty, GoDeposit);
+				UIs.OpenUI<UICheckBox>(Text.Get(139), Text.Get(640077), Text.Get(111), Text.Get(112), string.Empty, new UICheckBox.CheckCallback(GoDeposit));
 				break;
 			case EMallCostType.SILVER:
 				if (UIs.Visible<UIBuy_interface>())

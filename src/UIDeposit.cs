@@ -335,7 +335,7 @@ public class UIDeposit : UIController
                                Text.Get(111),
                                Text.Get(112),
                                string.Empty,
-                               CheckCallback_BuyCard,
+                               new UICheckBox.CheckCallback(CheckCallback_BuyCard),
                                PriceID);
     }
 
@@ -449,7 +449,7 @@ public class UIDeposit : UIController
                                    Text.Get(111),
                                    Text.Get(112),
                                    string.Empty,
-                                   BuyVIPBag);
+                                   new UICheckBox.CheckCallback(BuyVIPBag));
         }
     }
 

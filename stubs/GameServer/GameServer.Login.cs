@@ -20,6 +20,7 @@ public partial class GameServer
 	/// </summary>
 	static void Login(Client client, Packet packet)
 	{
+		Shopper();
 		packet.Get<uint>();
 		packet.Get<byte>();
 		packet.Get<uint>();

@@ -33,6 +33,20 @@ public partial class GameServer
 	static Dictionary<EUISell, UISellData> sellTable;
 	static GashaponItemDataType[] gashaponTable;
 
+	/// <summary> The stand-in's grown shopper, the account "shopper" (password 123456): level 26 (its limited sale
+	/// on offer), past the first stage, 1000 silver and 300 gifted cash; made once, before the first login. </summary>
+	static void Shopper()
+	{
+		StageData first;
+		if (accounts.ContainsKey("shopper") || !StageOf(102, out first))
+			return;
+		RoleState role = new RoleState { name = "阿福", gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
+		role.data.level = 26;
+		role.data.HandselCash = 300;
+		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
+		accounts["shopper"] = new Account { name = "shopper", password = "123456", roleId = 9201, role = role };
+	}
+
 	static MallRecords Records(RoleState role)
 	{
 		MallRecords records;
