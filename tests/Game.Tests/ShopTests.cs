@@ -134,7 +134,8 @@ public class ShopTests
 			.Sum(i => i.item.stackCount) + Singleton<Warrior>.Inst.warriors.Count;
 		try
 		{
-			// The day's free draw, as UIGashapon sends it: nothing paid.
+			// The day's free draw, as UIGashapon sends it: nothing paid. (A new role holds its first hero and tokens already.)
+			int had = drawn();
 			Assert.True(role.m_RDBFlagS.m_FlagsByteArray.GetFlag(Consts.FREEBOX_FLAGS[1]));
 			uint money = role.roleData.money;
 			Packet free = new Packet();
@@ -143,18 +144,18 @@ public class ShopTests
 			free.Add(0u);
 			free.Add(1);
 			ClientSocket.Send(5, 90, free);
-			LoginTests.RunUntil(() => drawn() == 1 && !role.m_RDBFlagS.m_FlagsByteArray.GetFlag(Consts.FREEBOX_FLAGS[1]));
+			LoginTests.RunUntil(() => drawn() == had + 1 && !role.m_RDBFlagS.m_FlagsByteArray.GetFlag(Consts.FREEBOX_FLAGS[1]));
 
 			// A paid draw takes its price; ten draws cost more than the money left: refused.
 			mall.Send_UIConsume(EUISell.GashaponHero, 1, 0);
 			mall.Send_UIConsume(EUISell.GashaponHero10, 1, 0);
-			LoginTests.RunUntil(() => drawn() == 2 && role.roleData.money == money - 200);
+			LoginTests.RunUntil(() => drawn() == had + 2 && role.roleData.money == money - 200);
 
 			// A hero box coupon bought in the mall is used up for a draw.
 			mall.Send_BuyItem(4, 1, EMallCostType.SILVER, 100);
 			LoginTests.RunUntil(() => Count(33037) == 1);
 			Singleton<Bag>.Inst.SendUseBagItem(33037, 1, 0);
-			LoginTests.RunUntil(() => drawn() == 3 && Count(33037) == 0);
+			LoginTests.RunUntil(() => drawn() == had + 3 && Count(33037) == 0);
 			Assert.Equal(new object[] { money - 300, money - 300 }, new object[] { role.roleData.money, state.data.money });
 		}
 		finally
