@@ -60,6 +60,14 @@ public partial class GameServer
 		return deploy;
 	}
 
+	/// <summary> UIPermanentRed's pills (5-102 with the hero): counted in the hero's PillsUsed at the pill's place
+	/// (ItemData effects[3].value), which FightFormula adds up; the record told (3-0 type 64). </summary>
+	static void TakePermanentPill(Client client, Hero hero, int place, int num)
+	{
+		hero.data.PillsUsed[place] += (byte)num;
+		SendRoleValue(client, 64, hero.data);
+	}
+
 	/// <summary> A hero's fighting power: its five base attributes at its rank, times its level. </summary>
 	static uint Fighting(WarriorSaveData hero)
 	{

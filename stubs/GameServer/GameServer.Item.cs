@@ -187,8 +187,9 @@ public partial class GameServer
 	/// <summary>
 	/// Bag.SendUseBagItem: item, number, hero. A tonic adds its effects[1].value times the number to
 	/// the role's physical strength or energy (effects[1].kind), a hero's pill its effects[1].value to the hero's
-	/// experience (GiveHeroExp); any other usable item is used up.
-	/// 1 used (the item, the number, what is left of it); 2 not held or not usable, or a hero's pill without the hero.
+	/// experience (GiveHeroExp), a permanent pill counted on the hero (TakePermanentPill); any other usable item is used up.
+	/// 1 used (the item, the number, what is left of it); 2 not held or not usable, a hero's pill without the hero, or a
+	/// permanent pill past its limit (effects[3].kind).
 	/// </summary>
 	static void UseItem(Client client, Packet packet)
 	{
@@ -198,7 +199,7 @@ public partial class GameServer
 		RoleState role = client.account.role;
 		ItemData data = ItemOf(id);
 		Packet reply = new Packet();
-		if (data == null || num <= 0 || CountOf(role, id) < num || !ItemUtil.IsUseItem(data.kind) || data.kind == EItem.LuckyBag || (data.kind == EItem.WarriorTonic && hero == null))
+		if (data == null || num <= 0 || CountOf(role, id) < num || !ItemUtil.IsUseItem(data.kind) || data.kind == EItem.LuckyBag || (data.kind == EItem.WarriorTonic && (hero == null || (data.effects[1].kind == (ushort)EAddWarriorExpItem.Permanent && hero.data.PillsUsed[data.effects[3].value - 1] + num > data.effects[3].kind))))
 		{
 			reply.Add((byte)2);
 			client.Send(5, 102, reply);
@@ -207,6 +208,8 @@ public partial class GameServer
 		TakeItem(client, id, num);
 		if (data.kind == EItem.WarriorTonic && data.effects[1].kind == (ushort)EAddWarriorExpItem.AddExp)
 			GiveHeroExp(client, hero, data.effects[1].value * num);
+		if (data.kind == EItem.WarriorTonic && data.effects[1].kind == (ushort)EAddWarriorExpItem.Permanent)
+			TakePermanentPill(client, hero, data.effects[3].value - 1, num);
 		if (data.kind == EItem.Tonic)
 		{
 			int added = data.effects[1].value * num;

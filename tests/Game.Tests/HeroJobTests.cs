@@ -7,7 +7,7 @@ using Xunit;
 // The heroes' jobs through the client's own requests and the game server stand-in, priced by the tables
 // (tools/TableWriter/Tables/Heroes.cs): recruiting the monk takes his tokens and silver (too few tokens
 // refused), ranking up raises his rank and attributes, pills raise his level, a skill's level rises as
-// far as his, and the team takes him as its leader.
+// far as his, the team takes him as its leader, and a permanent pill counts on him up to its limit.
 public class HeroJobTests
 {
 	const ushort Monk = 4, Tokens = 42004, Pill = 42101;
@@ -53,12 +53,17 @@ public class HeroJobTests
 		return state;
 	}
 
-	static void SetTokens(GameServer.RoleState state, ushort tokens)
+	static void SetTokens(GameServer.RoleState state, ushort tokens, ushort id = Tokens)
 	{
 		lock (GameServer.accounts)
-			state.bag.Find(item => item.item.itemId == Tokens).item.stackCount = tokens;
+		{
+			MyBagItem stack = state.bag.Find(item => item.item.itemId == id);
+			if (stack == null)
+				state.bag.Add(stack = new MyBagItem { bagIndex = 1, itemIndex = 60, item = new ItemSaveData(id) });
+			stack.item.stackCount = tokens;
+		}
 		LoginTests.Login(port, ELogin.Login, EAccount.Server);
-		LoginTests.RunUntil(() => Singleton<Bag>.Inst.IndianaShardBag != null && Singleton<Bag>.Inst.GetItemCount(Tokens) == tokens);
+		LoginTests.RunUntil(() => Singleton<Bag>.Inst.IndianaShardBag != null && Singleton<Bag>.Inst.GetItemCount(id) == tokens);
 	}
 
 	static WarriorSaveData Recruit()
@@ -185,6 +190,32 @@ public class HeroJobTests
 			LoginTests.RunUntil(() => Singleton<Warrior>.Inst.m_DeploySaveData.teamInfo[0].HeroIDAy[0] == Monk);
 			Assert.Equal((uint)Monk, state.deploy.teamInfo[0].HeroIDAy[0]);
 			UnityEngine.Object.DestroyImmediate(page);
+		}
+		finally
+		{
+			Done();
+		}
+	}
+
+	[Fact]
+	public void APermanentPillCountsOnTheHeroUpToItsLimit()
+	{
+		try
+		{
+			GameServer.RoleState state = NewRole(100);
+			ushort pill = Consts.Item_RedID[0];
+			SetTokens(state, 11, pill);
+			GameObject screen = new GameObject("PermanentRed");
+			UIPermanentRed red = screen.AddComponent<UIPermanentRed>();
+			red.m_RoleID = 1;
+			// Ten of the first pill may go on a hero (its effects[3]): ten taken, the eleventh refused.
+			red.SendProtocol_5_102(pill, 10);
+			LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarrior(Singleton<Warrior>.Inst.GetWarriorIndex(1)).PillsUsed[0] == 10);
+			red.SendProtocol_5_102(pill, 1);
+			red.SendProtocol_5_102(Pill, 1);
+			LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetItemCount(Pill) == 4);
+			Assert.Equal(1, Singleton<Bag>.Inst.GetItemCount(pill));
+			UnityEngine.Object.DestroyImmediate(screen);
 		}
 		finally
 		{
