@@ -132,10 +132,10 @@ public class ShopTests
 			.Where(r => r.Kind == (byte)EGashaponKind.HeroBox).Select(r => r.ItemID));
 		Func<int> drawn = () => Singleton<Bag>.Inst.bags.Where(i => prizes.Contains(i.item.itemId) || prizes.Contains((ushort)(i.item.itemId + 1000)))
 			.Sum(i => i.item.stackCount) + Singleton<Warrior>.Inst.warriors.Count;
+		int had = drawn();
 		try
 		{
-			// The day's free draw, as UIGashapon sends it: nothing paid. (A new role holds its first hero and tokens already.)
-			int had = drawn();
+			// The day's free draw, as UIGashapon sends it: nothing paid.
 			Assert.True(role.m_RDBFlagS.m_FlagsByteArray.GetFlag(Consts.FREEBOX_FLAGS[1]));
 			uint money = role.roleData.money;
 			Packet free = new Packet();
