@@ -1,17 +1,28 @@
 // Game server stand-in, main kind 6 (equipment and its growth): merging scraps (6-61), strengthening a
-// hero's equipment (6-62), enchanting it (6-70), setting a gem in it (6-22). The bag and the money change as in GameServer.Item.cs, before the reply.
+// hero's equipment (6-62), enchanting it (6-70), setting a gem in it (6-22) and upgrading that gem (6-23). The bag and the money change as in GameServer.Item.cs, before the reply.
 using System;
 using System.Collections.Generic;
 
 public partial class GameServer
 {
 	static readonly bool equipKinds = On(6, 61, MergeScrap) && On(6, 62, Strengthen) && On(6, 70, Enchant)
-		&& On(6, 22, InsertGem);
+		&& On(6, 22, InsertGem) && On(6, 23, UpgradeGem);
 
 	/// <summary> The strengthening stone that each level takes (MEquipment.SendStrengthen). </summary>
 	const ushort StrengthenStone = 33016;
 
 	static Dictionary<ushort, MergeData> mergeTable;
+
+	static bool RecipeOf(ushort id, out MergeData recipe)
+	{
+		if (mergeTable == null)
+		{
+			mergeTable = new Dictionary<ushort, MergeData>();
+			foreach (MergeData merge in Table<MergeData>("MergeData_C", StructReader.ReadMergeDataArray))
+				mergeTable[merge.id] = merge;
+		}
+		return mergeTable.TryGetValue(id, out recipe);
+	}
 
 	/// <summary>
 	/// Bag.SendMergeScrap: the product, the number. The product's equipMergeID names its MergeData:
@@ -23,18 +34,12 @@ public partial class GameServer
 		ushort id = (ushort)packet.Get<int>();
 		int num = packet.Get<int>();
 		RoleState role = client.account.role;
-		if (mergeTable == null)
-		{
-			mergeTable = new Dictionary<ushort, MergeData>();
-			foreach (MergeData merge in Table<MergeData>("MergeData_C", StructReader.ReadMergeDataArray))
-				mergeTable[merge.id] = merge;
-		}
 		ItemData data = ItemOf(id);
 		MergeData recipe = default(MergeData);
 		byte result = 1;
 		if (data == null || num <= 0)
 			result = 2;
-		else if (!mergeTable.TryGetValue(data.equipMergeID, out recipe))
+		else if (!RecipeOf(data.equipMergeID, out recipe))
 			result = 3;
 		else if (System.Array.Exists(recipe.materialData, m => m.materialID != 0 && CountOf(role, m.materialID) < m.num * num))
 			result = 4;
@@ -243,5 +248,49 @@ public partial class GameServer
 			reply.Add(equip);
 		}
 		client.Send(6, 22, reply);
+	}
+
+	/// <summary>
+	/// UIEquipGem.Send_006_023: hero, equipment slot, gem slot (1-based). The gem there and one more of
+	/// it from the bag make its equipNextLevelItem, for the compositeMoney of that item's MergeData
+	/// (as UIEquipGem prices it). 1: hero, slot, gem slot, the new gem; 2 no such slot (or hero), 3 no
+	/// such gem slot, 5 no gem there, 7 at the top, 8 too little money, 9 no second gem in the bag.
+	/// </summary>
+	static void UpgradeGem(Client client, Packet packet)
+	{
+		ushort heroId = packet.Get<ushort>();
+		byte slot = packet.Get<byte>();
+		byte gemSlot = packet.Get<byte>();
+		RoleState role = client.account.role;
+		Hero hero = FindHero(role, heroId);
+		ItemData gem = null, next = null;
+		MergeData recipe;
+		uint money = 0;
+		byte result = 1;
+		if (hero == null || slot < 1 || slot > 6)
+			result = 2;
+		else if (gemSlot < 1 || gemSlot > hero.bag.WarriorBagData[slot - 1].GemID.Length)
+			result = 3;
+		else if ((gem = ItemOf(hero.bag.WarriorBagData[slot - 1].GemID[gemSlot - 1])) == null)
+			result = 5;
+		else if ((next = ItemOf(gem.equipNextLevelItem)) == null)
+			result = 7;
+		else if (role.data.money < (money = RecipeOf(next.equipMergeID, out recipe) ? recipe.compositeMoney : 1))
+			result = 8;
+		else if (CountOf(role, gem.Id) < 1)
+			result = 9;
+		Packet reply = new Packet();
+		reply.Add(result);
+		if (result == 1)
+		{
+			TakeItem(client, gem.Id, 1);
+			AddMoney(client, -(long)money);
+			hero.bag.WarriorBagData[slot - 1].GemID[gemSlot - 1] = next.Id;
+			reply.Add(heroId);
+			reply.Add(slot);
+			reply.Add(gemSlot);
+			reply.Add(next.Id);
+		}
+		client.Send(6, 23, reply);
 	}
 }

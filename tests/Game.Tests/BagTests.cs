@@ -190,14 +190,14 @@ public class BagTests
 		GameServer.RoleState state = NewRole();
 		try
 		{
-			// The hero wears a purple sword (one gem slot); a red gem in the bag.
+			// The hero wears a purple sword (one gem slot); two first-tier gems in the bag.
 			GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
 			hero.bag.WarriorBagData[0].Id = 41008;
-			state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(1301, 1) });
+			state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(41101, 2) });
 			LoginTests.Login(port, ELogin.Login, EAccount.Server);
 			Warrior warrior = Singleton<Warrior>.Inst;
 			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41008);
-			LoginTests.RunUntil(() => Count(1301) == 1);
+			LoginTests.RunUntil(() => Count(41101) == 2);
 
 			// Its second gem slot is refused (purple has one); the first takes the gem out of the bag.
 			EquipGem gems = Singleton<EquipGem>.Inst;
@@ -205,12 +205,19 @@ public class BagTests
 			gems.m_CurEquipIndex = 0;
 			gems.m_eCurClickSlotState = ESlotState.Empty;
 			gems.m_CurClickSlotIndex = 1;
-			gems.InserEven(1301);
+			gems.InserEven(41101);
 			gems.m_CurClickSlotIndex = 0;
-			gems.InserEven(1301);
-			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 1301);
-			LoginTests.RunUntil(() => !Singleton<Bag>.Inst.IsBagHasItem(1301));
-			Assert.Equal(new ushort[] { 1301, 0, 0 }, hero.bag.WarriorBagData[0].GemID);
+			gems.InserEven(41101);
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 41101);
+			LoginTests.RunUntil(() => Count(41101) == 1);
+			Assert.Equal(new ushort[] { 41101, 0, 0 }, hero.bag.WarriorBagData[0].GemID);
+
+			// Upgraded in its slot with the other one and 100 silver (the second tier's recipe).
+			uint money = Singleton<Role>.Inst.roleData.money;
+			new GameObject("Gems").AddComponent<UIEquipGem>().Send_006_023();
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 41102);
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 100);
+			Assert.False(Singleton<Bag>.Inst.IsBagHasItem(41101));
 		}
 		finally
 		{

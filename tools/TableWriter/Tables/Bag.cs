@@ -14,6 +14,8 @@ public static partial class Tables
             41006 941006 true NotCaptureScrap 5 stackLimit=99 price=10 equipNextLevelItem=41007 description=941106
             41007 941007 true Sword 6 stackLimit=1 price=500 color=Blue equipMergeID=41007 enchantValueID=1 description=941107
             41008 941010 true Sword 6 stackLimit=1 price=800 color=Purple description=941110
+            41101 941011 true Gem 9 stackLimit=99 price=100 color=Green effects.0.kind=1 effects.0.value=10 effects.0.refinedID=1 equipNextLevelItem=41102 description=941111
+            41102 941012 true Gem 9 stackLimit=99 price=300 color=Blue effects.0.kind=1 effects.0.value=25 effects.0.refinedID=2 equipMergeID=41102 description=941111
             33016 941009 true Stone 7 stackLimit=999 price=10 description=941109
             # money as a reward shows as this item (RewardData.itemId)
             65401 941008 true ForValueUse 65401 stackLimit=9999 description=941108
@@ -35,6 +37,7 @@ public static partial class Tables
         Rows("MergeData_C", @"
             # id itemId itemStrId btnShowType materialData
             41007 41007 941007 0 materialData.1.materialID=41006 materialData.1.num=5 compositeMoney=200
+            41102 41102 941012 0 materialData.1.materialID=41101 materialData.1.num=2 compositeMoney=100
         ");
         Rows("TextData_C", @"
             941001 ""體力丹""
@@ -47,6 +50,8 @@ public static partial class Tables
             941008 ""銀兩""
             941009 ""強化石""
             941010 ""紫電劍""
+            941011 ""一階攻擊寶石""
+            941012 ""二階攻擊寶石""
             941101 ""回復20點體力。""
             941102 ""內含3個劍之碎片與300銀兩。""
             941103 ""30級方可開啟。""
@@ -57,6 +62,7 @@ public static partial class Tables
             941108 ""江湖通用的貨幣。""
             941109 ""強化裝備所需的材料。""
             941110 ""可鑲嵌一顆寶石的劍。""
+            941111 ""鑲嵌於裝備上可增加攻擊。""
             # the bag's labels and messages
             118 ""分解""
             127 ""詳情""
