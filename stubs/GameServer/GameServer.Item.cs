@@ -12,7 +12,7 @@ public partial class GameServer
 		&& On(5, 101, UseLuckyBag);
 
 	/// <summary> The items a new role starts with: id, number, each stack in its own place of the first section. </summary>
-	static readonly ushort[] startingItems = { 41001, 5, 41002, 2, 41003, 1, 41004, 3, 41005, 4, 41006, 3 };
+	static readonly ushort[] startingItems = { 41001, 5, 41002, 2, 41003, 1, 41004, 3, 41005, 4, 41006, 3, 42001, 200, 42004, 100, 42101, 5, 33016, 5 };
 
 	static List<MyBagItem> StartingBag()
 	{
@@ -149,54 +149,67 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// Bag.SendSellJunk: the kind of item to sell, all of it. Protocol_005_059 reads three amounts and
-	/// shows the second with the text that the single sale shows its silver with (and the third with
-	/// the honour text), so the money comes back second.
+	/// Bag.SendSellJunk: the kind of item to sell, all of it. As UISellJunk prices it, a junk item whose
+	/// effects[0].kind is 1 sells for its price in money, 2 for its effects[0].value in energy.
+	/// 1 sold (money, energy, 0); 2 none held.
 	/// </summary>
 	static void SellJunk(Client client, Packet packet)
 	{
 		byte kind = packet.Get<byte>();
-		uint money = 0;
-		foreach (MyBagItem item in client.account.role.bag.ToArray())
+		RoleState role = client.account.role;
+		uint money = 0, energy = 0;
+		foreach (MyBagItem item in role.bag.ToArray())
 		{
 			ItemData data = ItemOf(item.item.itemId);
-			if (data == null || (byte)data.kind != kind || data.price == 0)
+			if (data == null || (byte)data.kind != kind)
 				continue;
-			money += data.price * item.item.stackCount;
+			if (data.effects[0].kind == 1)
+				money += data.price * item.item.stackCount;
+			else if (data.effects[0].kind == 2)
+				energy += (uint)data.effects[0].value * item.item.stackCount;
 			TakeItem(client, item.item.itemId, item.item.stackCount);
 		}
 		Packet reply = new Packet();
-		reply.Add((byte)(money == 0 ? 2 : 1));
-		if (money != 0)
+		reply.Add((byte)(money + energy == 0 ? 2 : 1));
+		if (money + energy != 0)
 		{
 			AddMoney(client, money);
-			reply.Add(0u);
+			role.data.energy = (ushort)Math.Min(Consts.PHYSICAL_ENERGY_MAX_NUM, role.data.energy + energy);
+			SendRoleValue(client, 60, role.data.energy);
 			reply.Add(money);
+			reply.Add(energy);
 			reply.Add(0u);
+			client.Send(5, 52);
 		}
 		client.Send(5, 59, reply);
 	}
 
 	/// <summary>
 	/// Bag.SendUseBagItem: item, number, hero. A tonic adds its effects[1].value times the number to
-	/// the role's physical strength or energy (effects[1].kind); any other usable item is used up.
-	/// 1 used (the item, the number, what is left of it); 2 not held or not usable.
+	/// the role's physical strength or energy (effects[1].kind), a hero's pill its effects[1].value to the hero's
+	/// experience (GiveHeroExp), a permanent pill counted on the hero (TakePermanentPill); any other usable item is used up.
+	/// 1 used (the item, the number, what is left of it); 2 not held or not usable, a hero's pill without the hero, or a
+	/// permanent pill past its limit (effects[3].kind).
 	/// </summary>
 	static void UseItem(Client client, Packet packet)
 	{
 		ushort id = (ushort)packet.Get<int>();
 		int num = packet.Get<int>();
-		packet.Get<int>();
+		Hero hero = FindHero(client.account.role, (ushort)packet.Get<int>());
 		RoleState role = client.account.role;
 		ItemData data = ItemOf(id);
 		Packet reply = new Packet();
-		if (data == null || num <= 0 || CountOf(role, id) < num || !ItemUtil.IsUseItem(data.kind) || data.kind == EItem.LuckyBag)
+		if (data == null || num <= 0 || CountOf(role, id) < num || !ItemUtil.IsUseItem(data.kind) || data.kind == EItem.LuckyBag || (data.kind == EItem.WarriorTonic && (hero == null || (data.effects[1].kind == (ushort)EAddWarriorExpItem.Permanent && hero.data.PillsUsed[data.effects[3].value - 1] + num > data.effects[3].kind))))
 		{
 			reply.Add((byte)2);
 			client.Send(5, 102, reply);
 			return;
 		}
 		TakeItem(client, id, num);
+		if (data.kind == EItem.WarriorTonic && data.effects[1].kind == (ushort)EAddWarriorExpItem.AddExp)
+			GiveHeroExp(client, hero, data.effects[1].value * num);
+		if (data.kind == EItem.WarriorTonic && data.effects[1].kind == (ushort)EAddWarriorExpItem.Permanent)
+			TakePermanentPill(client, hero, data.effects[3].value - 1, num);
 		if (data.kind == EItem.Tonic)
 		{
 			int added = data.effects[1].value * num;
