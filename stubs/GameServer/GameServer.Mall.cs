@@ -34,7 +34,7 @@ public partial class GameServer
 	static GashaponItemDataType[] gashaponTable;
 
 	/// <summary> The stand-in's grown shopper, the account "shopper" (password 123456): level 26 (its limited sale
-	/// on offer), past the first stage, 1000 silver and 300 gifted cash; made once, before the first login. </summary>
+	/// on offer), past the first stage, 2000 silver and 300 gifted cash; made once, before the first login. </summary>
 	static void Shopper()
 	{
 		StageData first;
@@ -42,6 +42,7 @@ public partial class GameServer
 			return;
 		RoleState role = new RoleState { name = "阿福", gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
 		role.data.level = 26;
+		role.data.money = 2000;
 		role.data.HandselCash = 300;
 		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
 		accounts["shopper"] = new Account { name = "shopper", password = "123456", roleId = 9201, role = role };

@@ -31,9 +31,9 @@ public static partial class Tables
 # the limited sale of level 26 (Consts.Sale_PurchaseID 63)
 63 true Money 600
 ");
-        // The limited sale's lucky bag (Consts.Sale_LuckyBagID 681): eight hero box coupons.
+        // The limited sale's lucky bag (Consts.Sale_LuckyBagID 681): eight hero box coupons and seven more goods, the eight UISale shows.
         Rows("LuckyBagData_C", @"
-681 922681 true GetAll 0 rewards.0.kind=Item rewards.0.parameters.0=33037 rewards.0.parameters.1=8
+681 922681 true GetAll 0 rewards.0.kind=Item rewards.0.parameters.0=33037 rewards.0.parameters.1=8 rewards.1.kind=Item rewards.1.parameters.0=1101 rewards.1.parameters.1=5 rewards.2.kind=Item rewards.2.parameters.0=1102 rewards.2.parameters.1=3 rewards.3.kind=Item rewards.3.parameters.0=1201 rewards.3.parameters.1=1 rewards.4.kind=Item rewards.4.parameters.0=1301 rewards.4.parameters.1=1 rewards.5.kind=Item rewards.5.parameters.0=1401 rewards.5.parameters.1=10 rewards.6.kind=Item rewards.6.parameters.0=33036 rewards.6.parameters.1=1 rewards.7.kind=Item rewards.7.parameters.0=1103 rewards.7.parameters.1=2
 ");
         Rows("HeroBox2Data_C", @"
 # Kind Illustrate Ensure Material
