@@ -272,7 +272,7 @@ public partial class GameServer
 
 	/// <summary> Mall.Send_UIConsume and UIGashapon's free draw: sale id, currency, total, times. Mall.Protocol_RecUIConsumer
 	/// reads 1 spent (the id, the total), 2 too little cash, 3 too little money, 5 the day's limit reached or the sale
-	/// bought already, 9 the price isn't the server's, 0 unknown. Then a gashapon sale draws (5-103), its add-on gives
+	/// bought already, 9 the price isn't the server's, 0 unknown. Stamina and energy are added (3-0), a gashapon sale draws (5-103), its add-on gives
 	/// the offered items, a limited sale (Consts.Sale_PurchaseID) gives its lucky bag's items. </summary>
 	static void SellConsume(Client client, Packet packet)
 	{
@@ -314,6 +314,15 @@ public partial class GameServer
 		{
 			records.sold[id] = (byte)(records.Bought(id) + times);
 			Pay(client, sell.currency == ECurrency.Cash, total);
+		}
+		if (id == EUISell.BuyPhysical || id == EUISell.BuyEnergy)
+		{
+			// Buy_interface.m_BuyItemCount: 60 stamina or 30 energy a purchase.
+			RoleData data = role.data;
+			if (id == EUISell.BuyPhysical)
+				SendRoleValue(client, 12, data.physical = (ushort)Math.Min(Consts.PHYSICAL_ENERGY_MAX_NUM, data.physical + 60 * times));
+			else
+				SendRoleValue(client, 60, data.energy = (ushort)Math.Min(Consts.PHYSICAL_ENERGY_MAX_NUM, data.energy + 30 * times));
 		}
 		if (sale >= 0)
 		{

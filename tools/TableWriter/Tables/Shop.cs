@@ -28,6 +28,9 @@ public static partial class Tables
 7 true Money 100
 8 true Money 900
 9 true Money 50
+# stamina and energy (EUISell 13, 14) for cash, once a day as VIP 0's buyWLFlagCount and buyEnergyCount allow
+13 true Cash 50 0 1
+14 true Cash 50 0 1
 # the limited sale of level 26 (Consts.Sale_PurchaseID 63)
 63 true Money 600
 ");
