@@ -34,7 +34,7 @@ public partial class GameServer
 	static GashaponItemDataType[] gashaponTable;
 
 	/// <summary> The stand-in's grown shopper, the account "shopper" (password 123456): level 26 (its limited sale
-	/// on offer), past the first stage, 1000 silver and 300 gifted cash; made once, before the first login. </summary>
+	/// on offer), past the first stage, 2000 silver and 300 gifted cash; made once, before the first login. </summary>
 	static void Shopper()
 	{
 		StageData first;
@@ -42,6 +42,7 @@ public partial class GameServer
 			return;
 		RoleState role = new RoleState { name = "阿福", gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
 		role.data.level = 26;
+		role.data.money = 2000;
 		role.data.HandselCash = 300;
 		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
 		accounts["shopper"] = new Account { name = "shopper", password = "123456", roleId = 9201, role = role };
@@ -271,7 +272,7 @@ public partial class GameServer
 
 	/// <summary> Mall.Send_UIConsume and UIGashapon's free draw: sale id, currency, total, times. Mall.Protocol_RecUIConsumer
 	/// reads 1 spent (the id, the total), 2 too little cash, 3 too little money, 5 the day's limit reached or the sale
-	/// bought already, 9 the price isn't the server's, 0 unknown. Then a gashapon sale draws (5-103), its add-on gives
+	/// bought already, 9 the price isn't the server's, 0 unknown. Stamina and energy are added (3-0), a gashapon sale draws (5-103), its add-on gives
 	/// the offered items, a limited sale (Consts.Sale_PurchaseID) gives its lucky bag's items. </summary>
 	static void SellConsume(Client client, Packet packet)
 	{
@@ -313,6 +314,15 @@ public partial class GameServer
 		{
 			records.sold[id] = (byte)(records.Bought(id) + times);
 			Pay(client, sell.currency == ECurrency.Cash, total);
+		}
+		if (id == EUISell.BuyPhysical || id == EUISell.BuyEnergy)
+		{
+			// Buy_interface.m_BuyItemCount: 60 stamina or 30 energy a purchase.
+			RoleData data = role.data;
+			if (id == EUISell.BuyPhysical)
+				SendRoleValue(client, 12, data.physical = (ushort)Math.Min(Consts.PHYSICAL_ENERGY_MAX_NUM, data.physical + 60 * times));
+			else
+				SendRoleValue(client, 60, data.energy = (ushort)Math.Min(Consts.PHYSICAL_ENERGY_MAX_NUM, data.energy + 30 * times));
 		}
 		if (sale >= 0)
 		{
