@@ -1,6 +1,6 @@
 // Game server stand-in, main kind 2 (role): the name check (2-4), creating the role (2-2), the role's
-// data pushed after login (2-3), and the start-up queries of the role (deposit 2-45, VIP,
-// platform) and its file hash.
+// data pushed after login (2-3), the start-up queries of the role (deposit 2-45, VIP,
+// platform) and its file hash, and the login award's daily gift (2-31) and streak gift (2-32).
 using System;
 
 public partial class GameServer
@@ -8,6 +8,7 @@ public partial class GameServer
 	static readonly bool roleKinds = On(2, 4, CheckName) && On(2, 2, CreateRole)
 		&& On(2, 45, Deposit) && On((byte)ProtoIndexes.S_QUERY_VIP_INFO, (byte)ProtoIndexes.I_QUERY_VIP_INFO, Vip)
 		&& On((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform, Platform)
+		&& On(2, 31, DailyAward) && On(2, 32, StreakAward)
 		// FileVerify's hash of the client, sent after login without waiting: nothing answers it.
 		&& On((byte)TCPCmdGroup.CmdGroupPlayerEx, (byte)PlayerExProtocol.EPEP_ClinetVersionMD5, (client, packet) => { });
 
@@ -50,6 +51,7 @@ public partial class GameServer
 	static void SendRole(Client client)
 	{
 		RoleState role = client.account.role;
+		AwardDay(role);
 		Packet packet = RoleData(1);
 		packet.Add(role.name);
 		packet.Add((byte)role.gender);
@@ -59,14 +61,7 @@ public partial class GameServer
 		packet.Add(role.data);
 		client.Send(2, 3, packet);
 
-		packet = RoleData(4);
-		packet.Add(role.specialMission);
-		foreach (DailyMission mission in role.dailyMissions)
-			packet.Add(mission);
-		packet.Add(role.missionRefreshes);
-		packet.Add(role.missionsDone);
-		packet.Add(role.missionScore);
-		client.Send(2, 3, packet);
+		SendMissions(client);
 
 		packet = RoleData(15);
 		packet.Add((byte)role.towns.Count);
@@ -163,5 +158,89 @@ public partial class GameServer
 		Packet reply = new Packet();
 		reply.Add((byte)1);
 		client.Send((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform, reply);
+	}
+
+	public partial class RoleState
+	{
+		/// <summary> The day (from the daily refresh hour) that the award flags belong to. </summary>
+		public DateTime awardDay;
+	}
+
+	/// <summary> A new day clears the award flags and counts a login day, in a row when it follows the last. </summary>
+	static void AwardDay(RoleState role)
+	{
+		DateTime today = DateTime.Now.AddHours(-Consts.DAILY_REFRESH_HOUR).Date;
+		if (role.awardDay == today)
+			return;
+		if (role.awardDay != default(DateTime))
+		{
+			role.data.dailyLoginDays++;
+			role.data.continueLoginDays = role.awardDay == today.AddDays(-1) ? (byte)(role.data.continueLoginDays + 1) : (byte)0;
+		}
+		role.data.dailyAwardFlag = 0;
+		role.awardDay = today;
+	}
+
+	static void SendAward(Client client, byte sub, byte result, RewardData reward, params byte[] kinds)
+	{
+		Packet reply = new Packet();
+		reply.Add(result);
+		if (result == 1)
+		{
+			GiveReward(client, reward);
+			reply.Add(client.account.role.data.dailyAwardFlag);
+			foreach (byte kind in kinds)
+				reply.Add(kind);
+			reply.Add(reward);
+		}
+		client.Send(2, sub, reply);
+	}
+
+	/// <summary>
+	/// LoginAward.SendDailyLoginAction: today's row of DailyLoginReward (as LoginAward.CollactionAward counts the
+	/// days); 1 its gift (flag 1), again from its VIP level (flag 2, doubled), 4 below that level, 3 when taken.
+	/// </summary>
+	static void DailyAward(Client client, Packet packet)
+	{
+		RoleState role = client.account.role;
+		AwardDay(role);
+		int days = (role.data.dailyLoginDays + 1) / 31 * 30 + role.data.dailyLoginDays % 30 + 1;
+		LoginRewareData row = Array.Find(Table<LoginRewareData>("DailyLoginReward_C", StructReader.ReadLoginRewareDataArray),
+			r => r.kind == ELoginreward.DailyLogin && r.days == days);
+		if (row.kind != ELoginreward.DailyLogin)
+			SendAward(client, 31, 2, row.rewardData);
+		else if (!Function.GetFlag(role.data.dailyAwardFlag, 1))
+		{
+			role.data.dailyAwardFlag |= 1;
+			SendAward(client, 31, 1, row.rewardData, 0, 1);
+		}
+		else if (row.vipLevel == 0 || Function.GetFlag(role.data.dailyAwardFlag, 2))
+			SendAward(client, 31, 3, row.rewardData);
+		else if (role.data.vip < row.vipLevel)
+			SendAward(client, 31, 4, row.rewardData);
+		else
+		{
+			role.data.dailyAwardFlag |= 2;
+			SendAward(client, 31, 1, row.rewardData, 1, 0);
+		}
+	}
+
+	/// <summary> LoginAward.SendContinueLoginAction: id, kind; the streak's row for the days in a row, once a day (flag 3). </summary>
+	static void StreakAward(Client client, Packet packet)
+	{
+		RoleState role = client.account.role;
+		AwardDay(role);
+		ushort id = packet.Get<ushort>();
+		LoginRewareData row = Array.Find(Table<LoginRewareData>("DailyLoginReward_C", StructReader.ReadLoginRewareDataArray), r => r.Id == id);
+		if (Function.GetFlag(role.data.dailyAwardFlag, 3))
+			SendAward(client, 32, 3, row.rewardData);
+		else if (row.kind != ELoginreward.ContinueLogin || packet.Get<byte>() != (byte)row.kind || row.days != role.data.continueLoginDays + 1
+			|| DateTime.Now < row.startDate || DateTime.Now > row.endDate)
+			SendAward(client, 32, 0, row.rewardData);
+		else
+		{
+			role.data.dailyAwardFlag |= 4;
+			SendAward(client, 32, 1, row.rewardData, 1);
+		}
 	}
 }

@@ -115,20 +115,13 @@ public partial class GameServer
 				if (treasure.m_ID != 0)
 					rewards.Add(new RewardData(EReward.Item, treasure.m_ID, treasure.m_Count));
 			foreach (RewardData reward in rewards)
-			{
-				uint amount = reward.parameters[(int)ERewardParameter.Amount];
-				if (reward.kind == EReward.Money)
-					AddMoney(client, amount);
-				else if (reward.kind == EReward.Exp)
-					SendRoleValue(client, 3, role.data.exp += amount);
-				else if (reward.kind == EReward.Item)
-					GiveItem(client, (ushort)reward.parameters[0], (int)amount);
-			}
+				GiveReward(client, reward);
 			Function.SetFlag(role.flags.m_FlagsByteArray, stage.m_StageSign, true);
 			Packet flag = RoleData(51);
 			flag.Add(stage.m_StageSign);
 			flag.Add(1u);
 			client.Send(2, 3, flag);
+			SendMissions(client);
 		}
 		reply.Add((byte)1);
 		reply.Add((byte)(rewards.Count > 0 ? 1 : 0));

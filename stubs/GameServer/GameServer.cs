@@ -30,7 +30,7 @@ public partial class GameServer
 		public WarriorSaveBagData bag;
 	}
 
-	public class RoleState
+	public partial class RoleState
 	{
 		public string name;
 		public EGender gender;

@@ -12,7 +12,7 @@ public class StartJobTests
 {
 	static readonly string Repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
 
-	static void RunUntil(Func<bool> done)
+	internal static void RunUntil(Func<bool> done)
 	{
 		for (DateTime end = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < end; )
 		{
@@ -22,21 +22,21 @@ public class StartJobTests
 		Assert.True(done());
 	}
 
-	static void Click(string path)
+	internal static void Click(string path)
 	{
 		GameObject go = GameObject.Find(path);
 		Assert.NotNull(go);
 		FrameLoop.SendTo(go, "OnClick", null);
 	}
 
-	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+	internal static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
 	static string s_Assets, s_Data, s_Patch;
 	static IWebProxy s_Proxy;
 	static GameObject[] s_Scene;
 
 	// A first start of the player (no saved settings or account) with the patch and game server stand-ins.
-	static void Start(bool contractAccepted)
+	internal static void Start(bool contractAccepted)
 	{
 		s_Assets = Resources.AssetRoot;
 		s_Data = Application.DataRoot;
@@ -84,7 +84,7 @@ public class StartJobTests
 		s_Scene = new[] { main, combine, camera, controller.m_WanPathPos, uiRoot };
 	}
 
-	static void Stop()
+	internal static void Stop()
 	{
 		CoroutineMgr.StopAllCustomCoroutineEx(null);
 		MonoSingleton<ClientSocket>.Inst.Reset();
@@ -98,7 +98,7 @@ public class StartJobTests
 	}
 
 	// From the login screen of a first start: a quick login on the second server, then create role.
-	static void QuickLoginAndCreateRole()
+	internal static void QuickLoginAndCreateRole()
 	{
 		RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
 		Click("UIRoot/UILogin/ServerList/Btn_QuickLogin");
@@ -116,6 +116,21 @@ public class StartJobTests
 		Assert.NotEqual("", name);
 		Click("UIRoot/UICreateRole/Bottom/Btn_Create");
 		RunUntil(() => Singleton<Role>.Inst.appearanceData.name == name);
+	}
+
+	// The new role, past its first stage and with the money given, loses its connection, whose dialog's confirm goes
+	// back to login, and its saved account logs in again into the town.
+	internal static GameServer.RoleState ToTown(uint money)
+	{
+		GameServer.Account account = GameServer.accounts[Singleton<Role>.Inst.loginAccount];
+		account.role.flags.m_FlagsByteArray.SetFlag((int)Singleton<Data>.Inst.stageData[102].m_StageSign, true);
+		account.role.data.money = money;
+		Main.DisconnectCheckCallback(UICheckBox.ECheckResult.True, null, false);
+		RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
+		Click("UIRoot/UILogin/UILogin/UILoginAlpha/ServerList_Group/Btn_ChangeAccount");
+		Click("UIRoot/UILogin/UILogin/UILoginAlpha/Login2/Btn_Login");
+		RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIMain>() && UIs.Visible<UIMain_interface>());
+		return account.role;
 	}
 
 	// One start (the game keeps its state in statics, so the player starts once a process), its jobs in turn.
@@ -137,14 +152,7 @@ public class StartJobTests
 			// Login and create role; then the role, past its first stage, loses its connection, whose dialog's
 			// confirm goes back to login, and its saved account logs in again into the town.
 			QuickLoginAndCreateRole();
-			GameServer.Account account = GameServer.accounts[Singleton<Role>.Inst.loginAccount];
-			account.role.flags.m_FlagsByteArray.SetFlag((int)Singleton<Data>.Inst.stageData[102].m_StageSign, true);
-			account.role.data.money = 12345;
-			Main.DisconnectCheckCallback(UICheckBox.ECheckResult.True, null, false);
-			RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
-			Click("UIRoot/UILogin/UILogin/UILoginAlpha/ServerList_Group/Btn_ChangeAccount");
-			Click("UIRoot/UILogin/UILogin/UILoginAlpha/Login2/Btn_Login");
-			RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIMain>() && UIs.Visible<UIMain_interface>());
+			ToTown(12345);
 
 			// Town: the top bar and the role's frame show its state as the server holds it; a function column
 			// (the bag) opens its screen.
