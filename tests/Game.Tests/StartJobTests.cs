@@ -12,7 +12,7 @@ public class StartJobTests
 {
 	static readonly string Repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
 
-	internal static void RunUntil(Func<bool> done)
+	static void RunUntil(Func<bool> done)
 	{
 		for (DateTime end = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < end; )
 		{
@@ -22,21 +22,23 @@ public class StartJobTests
 		Assert.True(done());
 	}
 
-	internal static void Click(string path)
+	static void Click(string path)
 	{
 		GameObject go = GameObject.Find(path);
 		Assert.NotNull(go);
 		FrameLoop.SendTo(go, "OnClick", null);
 	}
 
-	internal static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+	static bool Shown(string message) { return Array.Exists(GameObject.Find("UIRoot/UIMessage").GetComponentsInChildren<UILabel>(), l => l.text == message); }
 
 	static string s_Assets, s_Data, s_Patch;
 	static IWebProxy s_Proxy;
 	static GameObject[] s_Scene;
 
 	// A first start of the player (no saved settings or account) with the patch and game server stand-ins.
-	internal static void Start(bool contractAccepted)
+	static void Start(bool contractAccepted)
 	{
 		s_Assets = Resources.AssetRoot;
 		s_Data = Application.DataRoot;
@@ -84,7 +86,7 @@ public class StartJobTests
 		s_Scene = new[] { main, combine, camera, controller.m_WanPathPos, uiRoot };
 	}
 
-	internal static void Stop()
+	static void Stop()
 	{
 		CoroutineMgr.StopAllCustomCoroutineEx(null);
 		MonoSingleton<ClientSocket>.Inst.Reset();
@@ -98,7 +100,7 @@ public class StartJobTests
 	}
 
 	// From the login screen of a first start: a quick login on the second server, then create role.
-	internal static void QuickLoginAndCreateRole()
+	static void QuickLoginAndCreateRole()
 	{
 		RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
 		Click("UIRoot/UILogin/ServerList/Btn_QuickLogin");
@@ -118,24 +120,9 @@ public class StartJobTests
 		RunUntil(() => Singleton<Role>.Inst.appearanceData.name == name);
 	}
 
-	// The new role, past its first stage and with the money given, loses its connection, whose dialog's confirm goes
-	// back to login, and its saved account logs in again into the town.
-	internal static GameServer.RoleState ToTown(uint money)
-	{
-		GameServer.Account account = GameServer.accounts[Singleton<Role>.Inst.loginAccount];
-		account.role.flags.m_FlagsByteArray.SetFlag((int)Singleton<Data>.Inst.stageData[102].m_StageSign, true);
-		account.role.data.money = money;
-		Main.DisconnectCheckCallback(UICheckBox.ECheckResult.True, null, false);
-		RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
-		Click("UIRoot/UILogin/UILogin/UILoginAlpha/ServerList_Group/Btn_ChangeAccount");
-		Click("UIRoot/UILogin/UILogin/UILoginAlpha/Login2/Btn_Login");
-		RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIMain>() && UIs.Visible<UIMain_interface>());
-		return account.role;
-	}
-
 	// One start (the game keeps its state in statics, so the player starts once a process), its jobs in turn.
 	[Fact]
-	public void StartLoginTownConnectionAndSettingsRunFromMain()
+	public void StartLoginTownAwardMissionsConnectionAndSettingsRunFromMain()
 	{
 		Start(false);
 		try
@@ -152,12 +139,45 @@ public class StartJobTests
 			// Login and create role; then the role, past its first stage, loses its connection, whose dialog's
 			// confirm goes back to login, and its saved account logs in again into the town.
 			QuickLoginAndCreateRole();
-			ToTown(12345);
+			GameServer.Account account = GameServer.accounts[Singleton<Role>.Inst.loginAccount];
+			account.role.flags.m_FlagsByteArray.SetFlag((int)Singleton<Data>.Inst.stageData[102].m_StageSign, true);
+			account.role.data.money = 12345;
+			Main.DisconnectCheckCallback(UICheckBox.ECheckResult.True, null, false);
+			RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
+			Click("UIRoot/UILogin/UILogin/UILoginAlpha/ServerList_Group/Btn_ChangeAccount");
+			Click("UIRoot/UILogin/UILogin/UILoginAlpha/Login2/Btn_Login");
+			RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIMain>() && UIs.Visible<UIMain_interface>());
 
 			// Town: the top bar and the role's frame show its state as the server holds it; a function column
 			// (the bag) opens its screen.
 			Assert.Equal(Function.NumKComma(12345), Text("UIRoot/UIMain_interface/Top/ObjSilver/Label_MeLing"));
 			Assert.Equal("1", Text("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)/LVLabel"));
+
+			// The login award opens while today's gift is unclaimed and takes it (day 1: 100) and the streak's (50) by
+			// itself; a second claim the same day is refused.
+			RunUntil(() => UIs.Visible("UILoginAward") && Singleton<Role>.Inst.roleData.money == 12345 + 150);
+			Click("UIRoot/UILoginAward/Btn_Receive");
+			RunUntil(() => Shown(global::Text.Get(550035)));
+			Click("UIRoot/UILoginAward/Btn_Back");
+			Assert.Equal(12345u + 150, account.role.data.money);
+
+			// Daily missions, dealt from MissionData: the stage mission (one stage cleared) is finished and sorted
+			// first, and pays 500 and 20 points; an unfinished one is refused; the 20 points' milestone pays 1000 once.
+			Click("UIRoot/UIMain/UI/Btn_DailyMission");
+			RunUntil(() => UIs.Visible<UIMission>());
+			Assert.Equal(new[] { "1/1", "0/100" }, new[] { Text("UIRoot/UIMission/Panel/Grid/Bin_0/Label_Count"), Text("UIRoot/UIMission/Panel/Grid/Bin_1/Label_Count") });
+			Mission mission = Singleton<Mission>.Inst;
+			Packet unfinished = new Packet();
+			unfinished.Add((byte)mission.GetDailyMissionData[1].index);
+			Click("UIRoot/UIMission/Panel/Grid/Bin_0/Btn_LinkOrReward");
+			RunUntil(() => mission.GetScore == 20 && Singleton<Role>.Inst.roleData.money == 12345 + 650 && mission.GetCompleteCount == 1);
+			ClientSocket.Send((byte)ECSType.Mission, 51, unfinished);
+			Click("UIRoot/UIMission/Btn_Receive");
+			RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2506) && Singleton<Role>.Inst.roleData.money == 12345 + 1650);
+			Assert.Equal(new object[] { (ushort)20, 12345u + 1650 }, new object[] { account.role.missionScore, account.role.data.money });
+			Assert.Equal("button_4or5_D", GameObject.Find("UIRoot/UIMission/Btn_Receive").GetComponent<UISprite>().spriteName);
+			UIs.CloseUI<UIMission>();
+
 			RunUntil(() => GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4") != null);
 			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");
 			RunUntil(() => UIs.Visible("UIBag"));

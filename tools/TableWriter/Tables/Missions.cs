@@ -22,6 +22,10 @@ public static partial class Tables
 1201 1 0 0 0 Reward 0 2506 None Reward.kind=Money Reward.parameters.0=0 Reward.parameters.1=1000 Fraction=20 GoUI=0 ICon=""""
 1202 1 0 0 0 Reward 0 2507 None Reward.kind=Item Reward.parameters.0=42101 Reward.parameters.1=2 Fraction=60 GoUI=0 ICon=""""
 ");
+        // a mission's refresh once the free ones are spent (EUISell.BuyMissionReset), whose price UIMission shows
+        Rows("UISellData_C", @"
+48 true Cash 5
+");
         Rows("TextData_C", @"
 550101 ""Clear stages""
 550102 ""Gain experience""
