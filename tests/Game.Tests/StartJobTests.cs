@@ -31,6 +31,8 @@ public class StartJobTests
 
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
+	static bool Shown(string message) { return Array.Exists(GameObject.Find("UIRoot/UIMessage").GetComponentsInChildren<UILabel>(), l => l.text == message); }
+
 	static string s_Assets, s_Data, s_Patch;
 	static IWebProxy s_Proxy;
 	static GameObject[] s_Scene;
@@ -120,7 +122,7 @@ public class StartJobTests
 
 	// One start (the game keeps its state in statics, so the player starts once a process), its jobs in turn.
 	[Fact]
-	public void StartLoginTownConnectionAndSettingsRunFromMain()
+	public void StartLoginTownAwardMissionsConnectionAndSettingsRunFromMain()
 	{
 		Start(false);
 		try
@@ -150,6 +152,32 @@ public class StartJobTests
 			// (the bag) opens its screen.
 			Assert.Equal(Function.NumKComma(12345), Text("UIRoot/UIMain_interface/Top/ObjSilver/Label_MeLing"));
 			Assert.Equal("1", Text("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)/LVLabel"));
+
+			// The login award opens while today's gift is unclaimed and takes it (day 1: 100) and the streak's (50) by
+			// itself; a second claim the same day is refused.
+			RunUntil(() => UIs.Visible("UILoginAward") && Singleton<Role>.Inst.roleData.money == 12345 + 150);
+			Click("UIRoot/UILoginAward/Btn_Receive");
+			RunUntil(() => Shown(global::Text.Get(550035)));
+			Click("UIRoot/UILoginAward/Btn_Back");
+			Assert.Equal(12345u + 150, account.role.data.money);
+
+			// Daily missions, dealt from MissionData: the stage mission (one stage cleared) is finished and sorted
+			// first, and pays 500 and 20 points; an unfinished one is refused; the 20 points' milestone pays 1000 once.
+			Click("UIRoot/UIMain/UI/Btn_DailyMission");
+			RunUntil(() => UIs.Visible<UIMission>());
+			Assert.Equal(new[] { "1/1", "0/100" }, new[] { Text("UIRoot/UIMission/Panel/Grid/Bin_0/Label_Count"), Text("UIRoot/UIMission/Panel/Grid/Bin_1/Label_Count") });
+			Mission mission = Singleton<Mission>.Inst;
+			Packet unfinished = new Packet();
+			unfinished.Add((byte)mission.GetDailyMissionData[1].index);
+			Click("UIRoot/UIMission/Panel/Grid/Bin_0/Btn_LinkOrReward");
+			RunUntil(() => mission.GetScore == 20 && Singleton<Role>.Inst.roleData.money == 12345 + 650 && mission.GetCompleteCount == 1);
+			ClientSocket.Send((byte)ECSType.Mission, 51, unfinished);
+			Click("UIRoot/UIMission/Btn_Receive");
+			RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2506) && Singleton<Role>.Inst.roleData.money == 12345 + 1650);
+			Assert.Equal(new object[] { (ushort)20, 12345u + 1650 }, new object[] { account.role.missionScore, account.role.data.money });
+			Assert.Equal("button_4or5_D", GameObject.Find("UIRoot/UIMission/Btn_Receive").GetComponent<UISprite>().spriteName);
+			UIs.CloseUI<UIMission>();
+
 			RunUntil(() => GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4") != null);
 			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");
 			RunUntil(() => UIs.Visible("UIBag"));
