@@ -11,9 +11,9 @@ using Xunit;
 // refused and changes nothing.
 public class BagTests
 {
-	static int port;
+	internal static int port;
 
-	static GameServer.RoleState NewRole()
+	internal static GameServer.RoleState NewRole()
 	{
 		string root = System.AppContext.BaseDirectory;
 		while (!File.Exists(Path.Combine(root, "src", "Game.csproj"))) root = Path.GetDirectoryName(root);

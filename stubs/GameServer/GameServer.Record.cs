@@ -1,0 +1,31 @@
+// Stand-in for the game server (not the real one): the record of chapters (main 32), as UIRecord asks for it.
+using System.Collections.Generic;
+
+public static partial class GameServer
+{
+	static readonly bool recordKinds = On(32, 2, ReadChapter);
+	static Dictionary<ushort, RecallData> recallTable;
+
+	/// <summary> A chapter opened (32-2): Success (0) and its id when the role holds its ChapterUnlockFlag, else 2 (locked). </summary>
+	static void ReadChapter(Client client, Packet packet)
+	{
+		if (recallTable == null)
+		{
+			Dictionary<ushort, RecallData> chapters = new Dictionary<ushort, RecallData>();
+			foreach (RecallData row in Table<RecallData>("RecallData_C", DataReader.ReadRecallDataArray))
+				chapters[row.ChapterID] = row;
+			recallTable = chapters;
+		}
+		ushort id = packet.Get<ushort>();
+		RecallData chapter;
+		Packet reply = new Packet();
+		if (recallTable.TryGetValue(id, out chapter) && client.account.role.flags.m_FlagsByteArray.GetFlag(chapter.ChapterUnlockFlag))
+		{
+			reply.Add((byte)EProtocolCode.Success);
+			reply.Add(id);
+		}
+		else
+			reply.Add((byte)2);
+		client.Send(32, 2, reply);
+	}
+}
