@@ -1,15 +1,28 @@
 // Game server stand-in, main kind 6 (equipment and its growth): merging scraps (6-61), strengthening a
-// hero's equipment (6-62). The bag and the money change as in GameServer.Item.cs, before the reply.
+// hero's equipment (6-62), enchanting it (6-70), setting a gem in it (6-22) and upgrading that gem (6-23). The bag and the money change as in GameServer.Item.cs, before the reply.
+using System;
 using System.Collections.Generic;
 
 public partial class GameServer
 {
-	static readonly bool equipKinds = On(6, 61, MergeScrap) && On(6, 62, Strengthen);
+	static readonly bool equipKinds = On(6, 61, MergeScrap) && On(6, 62, Strengthen) && On(6, 70, Enchant)
+		&& On(6, 22, InsertGem) && On(6, 23, UpgradeGem);
 
 	/// <summary> The strengthening stone that each level takes (MEquipment.SendStrengthen). </summary>
 	const ushort StrengthenStone = 33016;
 
 	static Dictionary<ushort, MergeData> mergeTable;
+
+	static bool RecipeOf(ushort id, out MergeData recipe)
+	{
+		if (mergeTable == null)
+		{
+			mergeTable = new Dictionary<ushort, MergeData>();
+			foreach (MergeData merge in Table<MergeData>("MergeData_C", StructReader.ReadMergeDataArray))
+				mergeTable[merge.id] = merge;
+		}
+		return mergeTable.TryGetValue(id, out recipe);
+	}
 
 	/// <summary>
 	/// Bag.SendMergeScrap: the product, the number. The product's equipMergeID names its MergeData:
@@ -21,18 +34,12 @@ public partial class GameServer
 		ushort id = (ushort)packet.Get<int>();
 		int num = packet.Get<int>();
 		RoleState role = client.account.role;
-		if (mergeTable == null)
-		{
-			mergeTable = new Dictionary<ushort, MergeData>();
-			foreach (MergeData merge in Table<MergeData>("MergeData_C", StructReader.ReadMergeDataArray))
-				mergeTable[merge.id] = merge;
-		}
 		ItemData data = ItemOf(id);
 		MergeData recipe = default(MergeData);
 		byte result = 1;
 		if (data == null || num <= 0)
 			result = 2;
-		else if (!mergeTable.TryGetValue(data.equipMergeID, out recipe))
+		else if (!RecipeOf(data.equipMergeID, out recipe))
 			result = 3;
 		else if (System.Array.Exists(recipe.materialData, m => m.materialID != 0 && CountOf(role, m.materialID) < m.num * num))
 			result = 4;
@@ -104,5 +111,186 @@ public partial class GameServer
 			}
 		}
 		client.Send(6, 62, reply);
+	}
+
+	/// <summary>
+	/// UIEnchanting.SendProtocol_6_70: currency (1 silver, 2 gold), hero, slot (1-6), then the number of
+	/// materials and each item and number. Silver: the materials' experience as UIEnchanting counts it
+	/// (by colour), priced by formula 298, the materials taken; gold: the experience to the next level,
+	/// priced by formula 299. The experience raises EnchantLv through the levels of the item's
+	/// EnchantingData (up to 3 for purple and under). 1: hero, slot, the equipment's new record; 2 no
+	/// such hero or slot, 3 nothing on it or no enchanting, 5 enchanted to the top, 10 too few
+	/// materials, 11 too little money.
+	/// </summary>
+	static void Enchant(Client client, Packet packet)
+	{
+		byte currency = packet.Get<byte>();
+		byte heroId = packet.Get<byte>();
+		byte slot = packet.Get<byte>();
+		ushort count = packet.Get<ushort>();
+		Dictionary<ushort, int> materials = new Dictionary<ushort, int>();
+		for (int i = 0; i < count; i++)
+		{
+			ushort id = packet.Get<ushort>();
+			materials[id] = (materials.ContainsKey(id) ? materials[id] : 0) + packet.Get<ushort>();
+		}
+		RoleState role = client.account.role;
+		Hero hero = FindHero(role, heroId);
+		Packet reply = new Packet();
+		byte result = 1;
+		WarriorBagData equip = default(WarriorBagData);
+		ItemData data = null;
+		EnchantingData table = null;
+		int top = 0, exp = 0, price = 0;
+		if (hero == null || slot < 1 || slot > 6)
+			result = 2;
+		else if ((data = ItemOf((ushort)(equip = hero.bag.WarriorBagData[slot - 1]).Id)) == null
+			|| !Singleton<Data>.Inst.m_EnchantingData.TryGetValue(data.enchantValueID, out table))
+			result = 3;
+		else if (equip.EnchantLv >= (top = data.color <= EItemColor.Purple ? 3 : table.Groups.Length))
+			result = 5;
+		else if (currency == 2)
+		{
+			exp = (int)(table.Groups[equip.EnchantLv].Exp - equip.EnchantExp);
+			price = Function.GetFormulaResult(299, exp);
+			if (role.data.cash < price)
+				result = 11;
+		}
+		else
+		{
+			foreach (KeyValuePair<ushort, int> material in materials)
+			{
+				ItemData materialData = ItemOf(material.Key);
+				if (materialData == null || CountOf(role, material.Key) < material.Value)
+					result = 10;
+				else
+					exp += material.Value * (materialData.color == EItemColor.Green ? 20 : materialData.color == EItemColor.Blue ? 140
+						: materialData.color == EItemColor.Purple ? 690 : materialData.color == EItemColor.Gold ? 2500 : 0);
+			}
+			price = Function.GetFormulaResult(298, exp);
+			if (result == 1 && (materials.Count == 0 || role.data.money < price))
+				result = materials.Count == 0 ? (byte)10 : (byte)11;
+		}
+		reply.Add(result);
+		if (result == 1)
+		{
+			if (currency == 2)
+			{
+				// The gift gold goes first, then the bought; Protocol_003_000 type 7 reads both.
+				uint gift = (uint)Math.Min(role.data.HandselCash, price);
+				role.data.HandselCash -= gift;
+				role.data.DepositCash -= (uint)price - gift;
+				Packet gold = new Packet();
+				gold.Add((ushort)7);
+				gold.Add(role.data.DepositCash);
+				gold.Add(role.data.HandselCash);
+				client.Send(3, 0, gold);
+			}
+			else
+			{
+				foreach (KeyValuePair<ushort, int> material in materials)
+					TakeItem(client, material.Key, material.Value);
+				AddMoney(client, -price);
+			}
+			int total = equip.EnchantExp + exp;
+			while (equip.EnchantLv < top && total >= table.Groups[equip.EnchantLv].Exp)
+				total -= table.Groups[equip.EnchantLv++].Exp;
+			equip.EnchantExp = (ushort)total;
+			hero.bag.WarriorBagData[slot - 1] = equip;
+			reply.Add(heroId);
+			reply.Add(slot);
+			reply.Add(equip);
+		}
+		client.Send(6, 70, reply);
+	}
+
+	/// <summary>
+	/// EquipGem.Send_006_022_EquipGem: hero, equipment slot (1-6), gem, gem slot (1-based). Purple gear
+	/// has one gem slot, gold two (as MEquipGem shows them); a gem already there goes back to the bag.
+	/// 1: hero, slot, the equipment's new record; 2 no such hero, 4 no such slot, 5 no such item, 6 not
+	/// a gem, 7 nothing on the slot, 8 no such gem slot, 10 the gem not in the bag.
+	/// </summary>
+	static void InsertGem(Client client, Packet packet)
+	{
+		ushort heroId = packet.Get<ushort>();
+		byte slot = packet.Get<byte>();
+		ushort gem = packet.Get<ushort>();
+		byte gemSlot = packet.Get<byte>();
+		RoleState role = client.account.role;
+		Hero hero = FindHero(role, heroId);
+		ItemData gemData = ItemOf(gem), equipData = null;
+		byte result = 1;
+		if (hero == null)
+			result = 2;
+		else if (slot < 1 || slot > 6)
+			result = 4;
+		else if (gemData == null)
+			result = 5;
+		else if (gemData.kind != EItem.Gem)
+			result = 6;
+		else if ((equipData = ItemOf((ushort)hero.bag.WarriorBagData[slot - 1].Id)) == null)
+			result = 7;
+		else if (gemSlot < 1 || gemSlot > (equipData.color >= EItemColor.Gold ? 2 : equipData.color == EItemColor.Purple ? 1 : 0))
+			result = 8;
+		else if (CountOf(role, gem) < 1)
+			result = 10;
+		Packet reply = new Packet();
+		reply.Add(result);
+		if (result == 1)
+		{
+			WarriorBagData equip = hero.bag.WarriorBagData[slot - 1];
+			TakeItem(client, gem, 1);
+			if (equip.GemID[gemSlot - 1] != 0)
+				GiveItem(client, equip.GemID[gemSlot - 1], 1);
+			equip.GemID[gemSlot - 1] = gem;
+			reply.Add(heroId);
+			reply.Add(slot);
+			reply.Add(equip);
+		}
+		client.Send(6, 22, reply);
+	}
+
+	/// <summary>
+	/// UIEquipGem.Send_006_023: hero, equipment slot, gem slot (1-based). The gem there and one more of
+	/// it from the bag make its equipNextLevelItem, for the compositeMoney of that item's MergeData
+	/// (as UIEquipGem prices it). 1: hero, slot, gem slot, the new gem; 2 no such slot (or hero), 3 no
+	/// such gem slot, 5 no gem there, 7 at the top, 8 too little money, 9 no second gem in the bag.
+	/// </summary>
+	static void UpgradeGem(Client client, Packet packet)
+	{
+		ushort heroId = packet.Get<ushort>();
+		byte slot = packet.Get<byte>();
+		byte gemSlot = packet.Get<byte>();
+		RoleState role = client.account.role;
+		Hero hero = FindHero(role, heroId);
+		ItemData gem = null, next = null;
+		MergeData recipe;
+		uint money = 0;
+		byte result = 1;
+		if (hero == null || slot < 1 || slot > 6)
+			result = 2;
+		else if (gemSlot < 1 || gemSlot > hero.bag.WarriorBagData[slot - 1].GemID.Length)
+			result = 3;
+		else if ((gem = ItemOf(hero.bag.WarriorBagData[slot - 1].GemID[gemSlot - 1])) == null)
+			result = 5;
+		else if ((next = ItemOf(gem.equipNextLevelItem)) == null)
+			result = 7;
+		else if (role.data.money < (money = RecipeOf(next.equipMergeID, out recipe) ? recipe.compositeMoney : 1))
+			result = 8;
+		else if (CountOf(role, gem.Id) < 1)
+			result = 9;
+		Packet reply = new Packet();
+		reply.Add(result);
+		if (result == 1)
+		{
+			TakeItem(client, gem.Id, 1);
+			AddMoney(client, -(long)money);
+			hero.bag.WarriorBagData[slot - 1].GemID[gemSlot - 1] = next.Id;
+			reply.Add(heroId);
+			reply.Add(slot);
+			reply.Add(gemSlot);
+			reply.Add(next.Id);
+		}
+		client.Send(6, 23, reply);
 	}
 }

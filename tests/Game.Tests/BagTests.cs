@@ -11,9 +11,9 @@ using Xunit;
 // refused and changes nothing.
 public class BagTests
 {
-	static int port;
+	internal static int port;
 
-	static GameServer.RoleState NewRole()
+	internal static GameServer.RoleState NewRole()
 	{
 		string root = System.AppContext.BaseDirectory;
 		while (!File.Exists(Path.Combine(root, "src", "Game.csproj"))) root = Path.GetDirectoryName(root);
@@ -137,6 +137,87 @@ public class BagTests
 			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 100 + 150);
 			Assert.Equal(2, hero.bag.WarriorBagData[0].IntensifyVal1);
 			Assert.Equal(3, Count(33016));
+		}
+		finally
+		{
+			MonoSingleton<ClientSocket>.Inst.Reset();
+			HttpClient.DefaultProxy = proxy;
+		}
+	}
+
+	[Fact]
+	public void EnchantingTurnsMaterialsIntoLevelsOfItsTable()
+	{
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		GameServer.RoleState state = NewRole();
+		try
+		{
+			// The Fine Sword's enchanting levels (its enchantValueID 1): 100, 200, 300 experience.
+			EnchantingData table = new EnchantingData { Id = 1, Groups = new EnchantingGroupsData[10] };
+			for (int i = 0; i < 10; i++)
+				table.Groups[i] = new EnchantingGroupsData { LV = (byte)(i + 1), Effect = new ushort[4], Exp = (ushort)(100 * (i + 1)) };
+			Singleton<Data>.Inst.m_EnchantingData = new System.Collections.Generic.Dictionary<int, EnchantingData> { { 1, table } };
+			GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
+			hero.bag.WarriorBagData[0].Id = 41007;
+			LoginTests.Login(port, ELogin.Login, EAccount.Server);
+			Warrior warrior = Singleton<Warrior>.Inst;
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41007);
+			LoginTests.RunUntil(() => Singleton<Bag>.Inst.bags.Count > 0);
+
+			// A blue sword in the bag as the material: two asked of one held is refused, nothing taken;
+			// then the one, 140 experience as blue, for 140 silver (formula 298): level 1 and 40 over.
+			UIEnchanting screen = new GameObject("Enchanting").AddComponent<UIEnchanting>();
+			uint money = Singleton<Role>.Inst.roleData.money;
+			state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(41007, 1) });
+			screen.SendProtocol_6_70(1, 1, 1, new System.Collections.Generic.List<c_EnchantingData> { new c_EnchantingData { m_ItemID = 41007, m_Number = 2 } });
+			screen.SendProtocol_6_70(1, 1, 1, new System.Collections.Generic.List<c_EnchantingData> { new c_EnchantingData { m_ItemID = 41007, m_Number = 1 } });
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EnchantLv == 1);
+			Assert.Equal(40, warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EnchantExp);
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 140);
+			Assert.DoesNotContain(state.bag, i => i.item.itemId == 41007);
+		}
+		finally
+		{
+			MonoSingleton<ClientSocket>.Inst.Reset();
+			HttpClient.DefaultProxy = proxy;
+		}
+	}
+
+	[Fact]
+	public void AGemGoesFromTheBagIntoAGemSlotOfTheEquipment()
+	{
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		GameServer.RoleState state = NewRole();
+		try
+		{
+			// The hero wears a purple sword (one gem slot); two first-tier gems in the bag.
+			GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
+			hero.bag.WarriorBagData[0].Id = 41008;
+			state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(41101, 2) });
+			LoginTests.Login(port, ELogin.Login, EAccount.Server);
+			Warrior warrior = Singleton<Warrior>.Inst;
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41008);
+			LoginTests.RunUntil(() => Count(41101) == 2);
+
+			// Its second gem slot is refused (purple has one); the first takes the gem out of the bag.
+			EquipGem gems = Singleton<EquipGem>.Inst;
+			gems.m_CurRoleId = 1;
+			gems.m_CurEquipIndex = 0;
+			gems.m_eCurClickSlotState = ESlotState.Empty;
+			gems.m_CurClickSlotIndex = 1;
+			gems.InserEven(41101);
+			gems.m_CurClickSlotIndex = 0;
+			gems.InserEven(41101);
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 41101);
+			LoginTests.RunUntil(() => Count(41101) == 1);
+			Assert.Equal(new ushort[] { 41101, 0, 0 }, hero.bag.WarriorBagData[0].GemID);
+
+			// Upgraded in its slot with the other one and 100 silver (the second tier's recipe).
+			uint money = Singleton<Role>.Inst.roleData.money;
+			new GameObject("Gems").AddComponent<UIEquipGem>().Send_006_023();
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 41102);
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 100);
+			Assert.False(Singleton<Bag>.Inst.IsBagHasItem(41101));
 		}
 		finally
 		{
