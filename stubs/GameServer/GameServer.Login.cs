@@ -37,6 +37,7 @@ public partial class GameServer
 		{
 			string name = packet.Get<string>();
 			string password = packet.Get<string>();
+			OtherGuilds();
 			byte error = !accounts.TryGetValue(name, out account) ? (byte)1 : account.password != password ? (byte)3 : (byte)0;
 			if (error != 0)
 			{

@@ -1,0 +1,234 @@
+// Game server stand-in, main kind 21 (guild): the server's guild list (21-21), joining (21-2), creating
+// (21-1), the role's guild with its members (21-0), the applicants (21-22), the message board (21-34, a
+// post 21-33), leaving (21-9) and the salary info (21-60, which the client only waits for). Two guilds
+// of its own roles: Azure's (蒼雲) Blue Dragon with room, and Crane's (白鶴) White Crane, full with its
+// disciples. A grown role of its own, the account "wanderer" (password 123456, level 20, past the
+// tutorial, 600 cash, no guild), is there for a run from the start to log in with.
+using System;
+using System.Collections.Generic;
+
+public partial class GameServer
+{
+	public class GuildMessage
+	{
+		public uint roleId;
+		public string text;
+		public DateTime time;
+	}
+
+	public class Guild
+	{
+		public uint id;
+		public string name;
+		public ushort level = 1;
+		public uint reputation;
+		public string annce = string.Empty;
+		public string info = string.Empty;
+		public DateTime created = DateTime.Now;
+		/// <summary> Members in joining order, the first the boss. </summary>
+		public List<uint> members = new List<uint>();
+		public List<GuildMessage> board = new List<GuildMessage>();
+	}
+
+	/// <summary> What creating a guild costs (MGuildListUI.OnClick_CreatGuild checks the same). </summary>
+	public const uint GuildPrice = 500;
+	public const uint WanderingId = 9003;
+	public static readonly List<Guild> guilds = new List<Guild>();
+	static uint lastGuildId = 100;
+
+	static readonly bool guildKinds = On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_GET_LIST, (c, p) => GuildList(c))
+		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_APPLY_GUILD, JoinGuild)
+		&& On((byte)PACKET_TYPE.GUILD_REQUEST, (byte)PACKET_GUILD_TYPE.CREAT_GUILD_REQUEST, CreateGuild)
+		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_GET_GUILD_INFO, (c, p) => GuildInfo(c))
+		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_APPLY_LIST, (c, p) => c.Send(21, 22, ByteReply(0)))
+		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_GET_MESSAGE_BAORD, (c, p) => Board(c))
+		&& On((byte)PACKET_TYPE.GUILD_REQUEST, (byte)PACKET_GUILD_TYPE.GET_GUILD_MESSAGE_BOARD_FAIL, Post)
+		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_LEAVE_GUILD, (c, p) => LeaveGuild(c))
+		&& On((byte)EMessage.C2G_GUILD, (byte)ESalaryManager.C2G_GET_SALARY_INFO, (c, p) => c.Send(21, 60));
+
+	static Packet ByteReply(byte value)
+	{
+		Packet packet = new Packet();
+		packet.Add(value);
+		return packet;
+	}
+
+	/// <summary> The stand-in's guilds and its grown role, made once when a request first needs them. </summary>
+	static void OtherGuilds()
+	{
+		OtherRoles();
+		if (guilds.Count > 0)
+			return;
+		guilds.Add(new Guild { id = ++lastGuildId, name = "青龍幫", level = 2, reputation = 800, info = "以武會友", members = { AzureId } });
+		Guild crane = new Guild { id = ++lastGuildId, name = "白鶴門", reputation = 300, info = "門下已滿", members = { CraneId } };
+		guilds.Add(crane);
+		for (uint i = 1; crane.members.Count < MaxMembers(crane); i++)
+		{
+			RoleState disciple = new RoleState { name = "白鶴門人" + i, gender = EGender.Girl };
+			disciple.data.level = 10;
+			accounts["disciple" + i] = new Account { name = "disciple" + i, password = random.Next(100000, 1000000).ToString(), roleId = 9100 + i, role = disciple };
+			crane.members.Add(9100 + i);
+		}
+		RoleState wanderer = new RoleState { name = "浪人", gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
+		wanderer.data.level = 20;
+		wanderer.data.HandselCash = 600;
+		wanderer.flags.m_FlagsByteArray.SetFlag(Array.Find(Table<StageData>("StageData_C", StructReader.ReadStageDataArray), s => s.m_ID == 102).m_StageSign, true);
+		accounts["wanderer"] = new Account { name = "wanderer", password = "123456", roleId = WanderingId, role = wanderer };
+	}
+
+	/// <summary> A guild's member cap at its level (OrganizeData's GuildMemberNum). </summary>
+	static int MaxMembers(Guild guild)
+	{
+		foreach (OrganizeData row in Table<OrganizeData>("OrganizeData_C", StructReader.ReadOrganizeDataArray))
+			if (row.GuildLv == guild.level)
+				return row.GuildMemberNum;
+		return 0;
+	}
+
+	public static Guild GuildOf(uint roleId)
+	{
+		OtherGuilds();
+		return guilds.Find(g => g.members.Contains(roleId));
+	}
+
+	/// <summary> Society.SetServerGuildList: each guild under its index, the place in this list plus one. </summary>
+	static void GuildList(Client client)
+	{
+		OtherGuilds();
+		Packet packet = new Packet();
+		packet.Add((ushort)guilds.Count);
+		for (int i = 0; i < guilds.Count; i++)
+		{
+			Guild guild = guilds[i];
+			packet.Add((ushort)(i + 1));
+			packet.Add(guild.id);
+			packet.Add(guild.name);
+			packet.Add(guild.level);
+			packet.Add(AccountOf(guild.members[0]).role.name);
+			packet.Add((byte)guild.members.Count);
+			packet.Add(guild.reputation);
+			AddTime(packet, guild.created);
+			packet.Add(guild.info);
+		}
+		client.Send(21, 21, packet);
+	}
+
+	/// <summary> Society.SendApplyGuild: index, guild id. 1 joined; 2 already in a guild; 0 no such guild or it is full (the client asks for the list again). </summary>
+	static void JoinGuild(Client client, Packet packet)
+	{
+		packet.Get<ushort>();
+		uint id = packet.Get<uint>();
+		uint roleId = client.account.roleId;
+		Guild guild = guilds.Find(g => g.id == id);
+		byte result = GuildOf(roleId) != null ? (byte)2 : guild == null || guild.members.Count >= MaxMembers(guild) ? (byte)0 : (byte)1;
+		client.Send(21, 2, ByteReply(result));
+		if (result != 1)
+			return;
+		guild.members.Add(roleId);
+		client.account.role.data.m_GuildId = guild.id;
+		GuildInfo(client);
+	}
+
+	/// <summary>
+	/// MGuildListUI.OnClick_OK: name, info. 1 made (the client then asks for it, 21-0); 2 already in a
+	/// guild; 3 below the level; 4 too little cash; 5 the name is taken. The price is taken from the
+	/// gifted cash first, then the deposited, and sent as 3-0 type 7.
+	/// </summary>
+	static void CreateGuild(Client client, Packet packet)
+	{
+		string name = packet.Get<string>();
+		string info = packet.Get<string>();
+		RoleState role = client.account.role;
+		byte result = GuildOf(client.account.roleId) != null ? (byte)2 : role.data.level < Singleton<Society>.Inst.CREAT_LIMIT_LV ? (byte)3
+			: role.data.cash < GuildPrice ? (byte)4 : guilds.Exists(g => g.name == name) ? (byte)5 : (byte)1;
+		client.Send(21, 1, ByteReply(result));
+		if (result != 1)
+			return;
+		uint gift = Math.Min(role.data.HandselCash, GuildPrice);
+		role.data.HandselCash -= gift;
+		role.data.DepositCash -= GuildPrice - gift;
+		Packet cash = new Packet();
+		cash.Add((ushort)7);
+		cash.Add(role.data.DepositCash);
+		cash.Add(role.data.HandselCash);
+		client.Send(3, 0, cash);
+		Guild guild = new Guild { id = ++lastGuildId, name = name, info = info, members = { client.account.roleId } };
+		guilds.Add(guild);
+		role.data.m_GuildId = guild.id;
+	}
+
+	/// <summary> Society.SetPlayerGuildInfo: 1 and the guild with its members (the first the boss), no buildings; 0 no guild. </summary>
+	static void GuildInfo(Client client)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		Packet packet = ByteReply((byte)(guild == null ? 0 : 1));
+		if (guild != null)
+		{
+			packet.Add(guild.id);
+			packet.Add(guild.name);
+			packet.Add(guild.level);
+			packet.Add(guild.reputation);
+			packet.Add(guild.annce);
+			packet.Add(guild.info);
+			packet.Add((ushort)guild.members.Count);
+			for (int i = 0; i < guild.members.Count; i++)
+			{
+				packet.Add((byte)(i + 1));
+				packet.Add((byte)(i == 0 ? EGuildCareer.Boss : EGuildCareer.Normal));
+				AddFriendData(packet, AccountOf(guild.members[i]));
+			}
+			packet.Add((byte)0);
+		}
+		client.Send(21, 0, packet);
+	}
+
+	static void AddMessage(Packet packet, GuildMessage message)
+	{
+		packet.Add(message.roleId);
+		packet.Add(AccountOf(message.roleId).role.name);
+		packet.Add(message.text);
+		AddTime(packet, message.time);
+	}
+
+	/// <summary> Society.SetMessageBoard: the guild's last 20 posts, oldest first. </summary>
+	static void Board(Client client)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		List<GuildMessage> board = guild == null ? new List<GuildMessage>() : guild.board;
+		Packet packet = ByteReply((byte)board.Count);
+		foreach (GuildMessage message in board)
+			AddMessage(packet, message);
+		client.Send(21, 34, packet);
+	}
+
+	/// <summary> MGuildInfoUI.OnClick_SendMessage: the text. 1 and the post; 0 without a guild. </summary>
+	static void Post(Client client, Packet packet)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		Packet reply = ByteReply((byte)(guild == null ? 0 : 1));
+		if (guild != null)
+		{
+			GuildMessage message = new GuildMessage { roleId = client.account.roleId, text = packet.Get<string>(), time = DateTime.Now };
+			guild.board.Add(message);
+			if (guild.board.Count > 20)
+				guild.board.RemoveAt(0);
+			AddMessage(reply, message);
+		}
+		client.Send(21, 33, reply);
+	}
+
+	/// <summary> Society.SendLeaveGuild: 1 left (the last to leave ends the guild); 2 the boss can't leave others behind; 0 no guild. </summary>
+	static void LeaveGuild(Client client)
+	{
+		uint roleId = client.account.roleId;
+		Guild guild = GuildOf(roleId);
+		byte result = guild == null ? (byte)0 : guild.members[0] == roleId && guild.members.Count > 1 ? (byte)2 : (byte)1;
+		client.Send(21, 9, ByteReply(result));
+		if (result != 1)
+			return;
+		guild.members.Remove(roleId);
+		if (guild.members.Count == 0)
+			guilds.Remove(guild);
+		client.account.role.data.m_GuildId = 0;
+	}
+}
