@@ -51,11 +51,23 @@ public partial class UIController : MonoBehaviourEx
 			if (callByPrevius)
 				OpenPopupRecords();
 		}
-		else if (OnCloseUI(paramList))
+		else if (!closing)
 		{
-			gameObject.SetActive(false);
+			// A screen closed again while it closes (UISociety.OnCloseUI closes itself) is closed once.
+			closing = true;
+			try
+			{
+				if (OnCloseUI(paramList))
+					gameObject.SetActive(false);
+			}
+			finally
+			{
+				closing = false;
+			}
 		}
 	}
+
+	private bool closing;
 
 	/// <summary> Opens again the popups recorded on this screen (UIController.2.cs). </summary>
 	partial void OpenPopupRecords();

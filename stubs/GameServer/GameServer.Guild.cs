@@ -44,7 +44,8 @@ public partial class GameServer
 		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_GET_MESSAGE_BAORD, (c, p) => Board(c))
 		&& On((byte)PACKET_TYPE.GUILD_REQUEST, (byte)PACKET_GUILD_TYPE.GET_GUILD_MESSAGE_BOARD_FAIL, Post)
 		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_LEAVE_GUILD, (c, p) => LeaveGuild(c))
-		&& On((byte)EMessage.C2G_GUILD, (byte)ESalaryManager.C2G_GET_SALARY_INFO, (c, p) => c.Send(21, 60));
+		&& On((byte)EMessage.C2G_GUILD, (byte)ESalaryManager.C2G_GET_SALARY_INFO, (c, p) => c.Send(21, 60))
+		&& On(21, 62, (c, p) => Teacher(c));
 
 	static Packet ByteReply(byte value)
 	{
@@ -59,10 +60,13 @@ public partial class GameServer
 		OtherRoles();
 		if (guilds.Count > 0)
 			return;
-		guilds.Add(new Guild { id = ++lastGuildId, name = "青龍幫", level = 2, reputation = 800, info = "以武會友", members = { AzureId } });
-		Guild crane = new Guild { id = ++lastGuildId, name = "白鶴門", reputation = 300, info = "門下已滿", members = { CraneId } };
-		guilds.Add(crane);
-		for (uint i = 1; crane.members.Count < MaxMembers(crane); i++)
+		Guild dragon = new Guild { id = lastGuildId + 1, name = "青龍幫", level = 2, reputation = 800, info = "以武會友", members = { AzureId } };
+		Guild crane = new Guild { id = lastGuildId + 2, name = "白鶴門", reputation = 300, info = "門下已滿", members = { CraneId } };
+		// Made once the guild table can be read (a test may point the assets elsewhere for a while).
+		int max = MaxMembers(crane);
+		if (max == 0)
+			return;
+		for (uint i = 1; i < max; i++)
 		{
 			RoleState disciple = new RoleState { name = "白鶴門人" + i, gender = EGender.Girl };
 			disciple.data.level = 10;
@@ -74,6 +78,9 @@ public partial class GameServer
 		wanderer.data.HandselCash = 600;
 		wanderer.flags.m_FlagsByteArray.SetFlag(Array.Find(Table<StageData>("StageData_C", StructReader.ReadStageDataArray), s => s.m_ID == 102).m_StageSign, true);
 		accounts["wanderer"] = new Account { name = "wanderer", password = "123456", roleId = WanderingId, role = wanderer };
+		lastGuildId += 2;
+		guilds.Add(dragon);
+		guilds.Add(crane);
 	}
 
 	/// <summary> A guild's member cap at its level (OrganizeData's GuildMemberNum). </summary>
@@ -230,5 +237,15 @@ public partial class GameServer
 		if (guild.members.Count == 0)
 			guilds.Remove(guild);
 		client.account.role.data.m_GuildId = 0;
+	}
+
+	/// <summary> Protocol_021_062, the teacher's state: no role teaches on this server, so none is had and none ends. </summary>
+	static void Teacher(Client client)
+	{
+		Packet packet = new Packet();
+		packet.Add(0u);
+		packet.Add(string.Empty);
+		packet.Add(new byte[10], 0, 10);
+		client.Send(21, 62, packet);
 	}
 }

@@ -27,7 +27,8 @@ public partial class GameServer
 
 	static T[] Table<T>(string name, Func<byte[], T[]> read)
 	{
-		return read(Resources.Load<TextAsset>("Data/" + name).bytes);
+		TextAsset asset = Resources.Load<TextAsset>("Data/" + name);
+		return asset == null ? new T[0] : read(asset.bytes);
 	}
 
 	static ItemData ItemOf(ushort id)

@@ -10,7 +10,7 @@ using Xunit;
 // Friends, chat and mail as the game sends them to the game server stand-in and reads its replies.
 public class SocialJobTests
 {
-	static void RunUntil(Func<bool> done)
+	internal static void RunUntil(Func<bool> done)
 	{
 		for (DateTime end = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < end; )
 		{
@@ -21,7 +21,7 @@ public class SocialJobTests
 	}
 
 	// A new role on the stand-in, logged in by a quick login as the create-role screen sends it.
-	static GameServer.Account NewRole(string name)
+	internal static GameServer.Account NewRole(string name)
 	{
 		Singleton<Data>.Inst.WorldDataDic = new Dictionary<ushort, WorldData>();
 		Singleton<Data>.Inst.lvData = new Dictionary<ushort, LVData> { { 1, new LVData { m_Level = 1, m_FriendsMAX = 20 } } };

@@ -30,6 +30,85 @@ public static partial class Tables
 2 1000 1 25 1 2 1 1
 3 3000 2 30 2 2 1 1
 ");
+        // The guild activities' rows, read by place (id - 1): 1 the teacher, 22 the salary (its level),
+        // 31-34 the gathering's lucky bags and 35-38 its exp and money by how many gathered.
+        Rows("GuildActivityRewardData_C", @"
+1 0 0 0 0 0
+2 0 0 0 0 0
+3 0 0 0 0 0
+4 0 0 0 0 0
+5 0 0 0 0 0
+6 0 0 0 0 0
+7 0 0 0 0 0
+8 0 0 0 0 0
+9 0 0 0 0 0
+10 0 0 0 0 0
+11 0 0 0 0 0
+12 0 0 0 0 0
+13 0 0 0 0 0
+14 0 0 0 0 0
+15 0 0 0 0 0
+16 0 0 0 0 0
+17 0 0 0 0 0
+18 0 0 0 0 0
+19 0 0 0 0 0
+20 0 0 0 0 0
+21 0 0 0 0 0
+22 0 0 0 10 0
+23 0 0 0 0 0
+24 0 0 0 0 0
+25 0 0 0 0 0
+26 0 0 0 0 0
+27 0 0 0 0 0
+28 0 0 0 0 0
+29 0 0 0 0 0
+30 0 0 0 0 0
+31 0 0 0 5 9 rewardData.0.kind=Item rewardData.0.parameters.0=1101 rewardData.0.parameters.1=1
+32 0 0 0 10 19 rewardData.0.kind=Item rewardData.0.parameters.0=1101 rewardData.0.parameters.1=2
+33 0 0 0 20 29 rewardData.0.kind=Item rewardData.0.parameters.0=1101 rewardData.0.parameters.1=3
+34 0 0 0 30 45 rewardData.0.kind=Item rewardData.0.parameters.0=1101 rewardData.0.parameters.1=4
+35 0 0 0 5 9 rewardData.0.kind=Money rewardData.0.parameters.1=5
+36 0 0 0 10 19 rewardData.0.kind=Money rewardData.0.parameters.1=10
+37 0 0 0 20 29 rewardData.0.kind=Money rewardData.0.parameters.1=15
+38 0 0 0 30 45 rewardData.0.kind=Money rewardData.0.parameters.1=20
+39 0 0 0 0 0
+40 0 0 0 0 0
+41 0 0 0 0 0
+");
+        // The daily login's 30-day cycle (LoginAward.IsOpenRedDot reads the day's place in it whenever the
+        // town's screen is updated, as closing the guild screen does).
+        Rows("DailyLoginReward_C", @"
+1 DailyLogin 0 0 0 0 0 1 rewardData.kind=Money rewardData.parameters.1=100
+2 DailyLogin 0 0 0 0 0 2 rewardData.kind=Money rewardData.parameters.1=200
+3 DailyLogin 0 0 0 0 0 3 rewardData.kind=Money rewardData.parameters.1=300
+4 DailyLogin 0 0 0 0 0 4 rewardData.kind=Money rewardData.parameters.1=400
+5 DailyLogin 0 0 0 0 0 5 rewardData.kind=Money rewardData.parameters.1=500
+6 DailyLogin 0 0 0 0 0 6 rewardData.kind=Money rewardData.parameters.1=600
+7 DailyLogin 0 0 0 0 0 7 rewardData.kind=Money rewardData.parameters.1=700
+8 DailyLogin 0 0 0 0 0 8 rewardData.kind=Money rewardData.parameters.1=800
+9 DailyLogin 0 0 0 0 0 9 rewardData.kind=Money rewardData.parameters.1=900
+10 DailyLogin 0 0 0 0 0 10 rewardData.kind=Money rewardData.parameters.1=1000
+11 DailyLogin 0 0 0 0 0 11 rewardData.kind=Money rewardData.parameters.1=1100
+12 DailyLogin 0 0 0 0 0 12 rewardData.kind=Money rewardData.parameters.1=1200
+13 DailyLogin 0 0 0 0 0 13 rewardData.kind=Money rewardData.parameters.1=1300
+14 DailyLogin 0 0 0 0 0 14 rewardData.kind=Money rewardData.parameters.1=1400
+15 DailyLogin 0 0 0 0 0 15 rewardData.kind=Money rewardData.parameters.1=1500
+16 DailyLogin 0 0 0 0 0 16 rewardData.kind=Money rewardData.parameters.1=1600
+17 DailyLogin 0 0 0 0 0 17 rewardData.kind=Money rewardData.parameters.1=1700
+18 DailyLogin 0 0 0 0 0 18 rewardData.kind=Money rewardData.parameters.1=1800
+19 DailyLogin 0 0 0 0 0 19 rewardData.kind=Money rewardData.parameters.1=1900
+20 DailyLogin 0 0 0 0 0 20 rewardData.kind=Money rewardData.parameters.1=2000
+21 DailyLogin 0 0 0 0 0 21 rewardData.kind=Money rewardData.parameters.1=2100
+22 DailyLogin 0 0 0 0 0 22 rewardData.kind=Money rewardData.parameters.1=2200
+23 DailyLogin 0 0 0 0 0 23 rewardData.kind=Money rewardData.parameters.1=2300
+24 DailyLogin 0 0 0 0 0 24 rewardData.kind=Money rewardData.parameters.1=2400
+25 DailyLogin 0 0 0 0 0 25 rewardData.kind=Money rewardData.parameters.1=2500
+26 DailyLogin 0 0 0 0 0 26 rewardData.kind=Money rewardData.parameters.1=2600
+27 DailyLogin 0 0 0 0 0 27 rewardData.kind=Money rewardData.parameters.1=2700
+28 DailyLogin 0 0 0 0 0 28 rewardData.kind=Money rewardData.parameters.1=2800
+29 DailyLogin 0 0 0 0 0 29 rewardData.kind=Money rewardData.parameters.1=2900
+30 DailyLogin 0 0 0 0 0 30 rewardData.kind=Money rewardData.parameters.1=3000
+");
         Rows("LVData_C", @"
 11 102400 102400 80 80 30 0
 12 120000 120000 80 80 30 0
