@@ -911,6 +911,7 @@ public static  IEnumerator StartLoad()
 				continue;
 			Destroy(value.gameObject);
 			uiDictionary.Remove(keys[i]);
+			limitUINum.RemoveAll(info => info.name == keys[i]);
 		}
 
 	}
