@@ -22,7 +22,7 @@ public class SocialJobTests : IDisposable
 		Time.fixedDeltaTime = fixedDeltaTime;
 	}
 
-	static void RunUntil(Func<bool> done)
+	internal static void RunUntil(Func<bool> done)
 	{
 		for (DateTime end = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < end; )
 		{
@@ -33,7 +33,7 @@ public class SocialJobTests : IDisposable
 	}
 
 	// A new role on the stand-in, logged in by a quick login as the create-role screen sends it.
-	static GameServer.Account NewRole(string name)
+	internal static GameServer.Account NewRole(string name)
 	{
 		Singleton<Data>.Inst.WorldDataDic = new Dictionary<ushort, WorldData>();
 		Singleton<Data>.Inst.lvData = new Dictionary<ushort, LVData> { { 1, new LVData { m_Level = 1, m_FriendsMAX = 20 } } };

@@ -1,0 +1,237 @@
+// Game server stand-in, main kind 31 (arena): a role's rank and team in each arena (31-6), its opponents
+// (31-4), the PVP shop (31-5), a challenge (31-1) and its result (31-2). Each arena (1 to 3: 3, 6 and 9
+// heroes a side) is a ladder of roles: the stand-in's own roles Azure and Crane first, then each role in
+// the order it first asks; a won challenge of a better-ranked role swaps the two. A challenge takes one of
+// the day's tries (VipData.PVPExtraCount for the role's VIP level, counted as the activity's times, 20-59).
+using System;
+using System.Collections.Generic;
+
+public partial class GameServer
+{
+	static readonly bool arenaKinds = On(31, 6, ArenaRank) && On(31, 4, (c, p) => SendOpponents(c, p.Get<byte>()))
+		&& On(31, 5, PVPShop) && On(31, 1, ArenaChallenge) && On(31, 2, ArenaResult);
+
+	/// <summary> The ladders of arenas 1 to 3 (index 0 unused), best rank first. </summary>
+	static readonly List<uint>[] ladders = new List<uint>[4];
+	/// <summary> A role's last challenge in each arena, and the opponent being fought. </summary>
+	static readonly Dictionary<uint, DateTime[]> lastChallenges = new Dictionary<uint, DateTime[]>();
+	static readonly Dictionary<uint, uint> fighting = new Dictionary<uint, uint>();
+
+	static List<uint> Ladder(byte arena, uint roleId)
+	{
+		OtherRoles();
+		List<uint> ladder = ladders[arena] ?? (ladders[arena] = new List<uint> { AzureId, CraneId });
+		if (!ladder.Contains(roleId))
+			ladder.Add(roleId);
+		return ladder;
+	}
+
+	static RoleState RoleOf(uint roleId)
+	{
+		foreach (Account account in accounts.Values)
+			if (account.roleId == roleId)
+				return account.role;
+		return null;
+	}
+
+	/// <summary> The three roles ranked just above the role, or just below it at the top. </summary>
+	static List<uint> Opponents(byte arena, uint roleId)
+	{
+		List<uint> ladder = Ladder(arena, roleId);
+		int rank = ladder.IndexOf(roleId);
+		List<uint> opponents = ladder.GetRange(Math.Max(0, rank - 3), Math.Min(3, rank));
+		for (int i = rank + 1; opponents.Count < 3 && i < ladder.Count; i++)
+			opponents.Add(ladder[i]);
+		return opponents;
+	}
+
+	/// <summary> The role's heroes that fight in the arena: its first 3, 6 or 9. </summary>
+	static List<Hero> ArenaTeam(RoleState role, byte arena)
+	{
+		return role.heroes.GetRange(0, Math.Min(role.heroes.Count, arena * 3));
+	}
+
+	/// <summary>
+	/// CArenaData.SendProtocol_31_006: arena, kind. The client sends one packet that grows by a pair for
+	/// each arena, so the last pair is the one asked. Answered as board PvpTeam: the arena, its
+	/// SArenaRankData (rank, last challenge, last reset, the team's hero ids).
+	/// </summary>
+	static void ArenaRank(Client client, Packet packet)
+	{
+		byte arena = 0;
+		while (packet.Length >= 2)
+		{
+			arena = packet.Get<byte>();
+			packet.Get<byte>();
+		}
+		if (arena < 1 || arena > 3)
+			return;
+		uint roleId = client.account.roleId;
+		ushort rank = (ushort)(Ladder(arena, roleId).IndexOf(roleId) + 1);
+		Packet reply = new Packet();
+		reply.Add(arena);
+		reply.Add((byte)EArenaTeamIndex.PvpTeam);
+		reply.Add(rank);
+		reply.Add(rank);
+		DateTime last = LastChallenges(roleId)[arena];
+		foreach (DateTime time in new[] { last, DateTime.MinValue })
+			foreach (int part in new[] { time.Year - 2000, time.Month, time.Day, time.Hour, time.Minute, time.Second })
+				reply.Add((byte)Math.Max(0, part));
+		List<Hero> team = ArenaTeam(client.account.role, arena);
+		for (int i = 0; i < 9; i++)
+			reply.Add((ushort)(i < team.Count ? team[i].data.npcId : 0));
+		client.Send(31, 6, reply);
+	}
+
+	static DateTime[] LastChallenges(uint roleId)
+	{
+		DateTime[] times;
+		if (!lastChallenges.TryGetValue(roleId, out times))
+			lastChallenges[roleId] = times = new DateTime[4];
+		return times;
+	}
+
+	/// <summary> CArenaData.SendProtocol_31_004: arena. Success, the arena, and each opponent: a role (1), its rank, fire, name, head, level. </summary>
+	static void SendOpponents(Client client, byte arena)
+	{
+		Packet reply = new Packet();
+		if (arena < 1 || arena > 3)
+		{
+			reply.Add((byte)EMsgKind.FAIL);
+			reply.Add(arena);
+			client.Send(31, 4, reply);
+			return;
+		}
+		List<uint> ladder = Ladder(arena, client.account.roleId);
+		List<uint> opponents = Opponents(arena, client.account.roleId);
+		reply.Add((byte)EMsgKind.SUCCESS);
+		reply.Add(arena);
+		reply.Add((byte)opponents.Count);
+		foreach (uint id in opponents)
+		{
+			RoleState role = RoleOf(id);
+			uint fire = 0;
+			foreach (Hero hero in ArenaTeam(role, arena))
+				fire += hero.data.Fighting;
+			reply.Add((byte)1);
+			reply.Add((ushort)(ladder.IndexOf(id) + 1));
+			reply.Add(fire);
+			reply.Add(role.name);
+			reply.Add((byte)role.gender);
+			reply.Add(role.data.level);
+		}
+		client.Send(31, 4, reply);
+	}
+
+	/// <summary> Mall's PVP shop: the mall's arena-coin goods (none here) and the seconds to the next refresh. </summary>
+	static void PVPShop(Client client, Packet packet)
+	{
+		Packet reply = new Packet();
+		reply.Add((byte)0);
+		reply.Add((int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds);
+		client.Send(31, 5, reply);
+	}
+
+	/// <summary>
+	/// MCompetitor.Click_Challenge: arena, opponent (1-based, as 31-4 listed them). With a try left the
+	/// fight is granted (the damage seeds, the arena, the opponent's heroes as WarriorAttr, no guild
+	/// buildings) and the try counted (20-59); else Error_Battle_ChallengeCountError, or
+	/// Error_Battle_ChallengeRankError for an arena or opponent that isn't there.
+	/// </summary>
+	static void ArenaChallenge(Client client, Packet packet)
+	{
+		byte arena = packet.Get<byte>(), slot = packet.Get<byte>();
+		RoleState role = client.account.role;
+		byte type = (byte)(EActivityType.Arena3 + arena - 1);
+		byte tries = 0;
+		foreach (VipData vip in Table<VipData>("VipData_C", StructReader.ReadVipDataArray))
+			if (vip.Id == role.data.vip)
+				tries = vip.PVPExtraCount;
+		Packet reply = new Packet();
+		List<uint> opponents = arena >= 1 && arena <= 3 ? Opponents(arena, client.account.roleId) : new List<uint>();
+		if (slot < 1 || slot > opponents.Count)
+			reply.Add((byte)EProtocolCode.Error_Battle_ChallengeRankError);
+		else if (ArenaTimes(client.account.roleId)[type - 1] >= tries)
+			reply.Add((byte)EProtocolCode.Error_Battle_ChallengeCountError);
+		if (reply.Length > 0)
+		{
+			client.Send(31, 1, reply);
+			return;
+		}
+		uint opponent = opponents[slot - 1];
+		fighting[client.account.roleId] = opponent;
+		LastChallenges(client.account.roleId)[arena] = DateTime.Now;
+		List<Hero> heroes = ArenaTeam(RoleOf(opponent), arena);
+		reply.Add((byte)EProtocolCode.Success);
+		reply.Add((ushort)random.Next(100));
+		reply.Add((ushort)random.Next(100));
+		reply.Add(arena);
+		reply.Add((byte)1);
+		reply.Add((byte)1);
+		reply.Add((byte)heroes.Count);
+		foreach (Hero hero in heroes)
+			reply.Add(new WarriorAttr { Self = hero.data, Equips = hero.bag });
+		reply.Add((byte)0);
+		client.Send(31, 1, reply);
+		Packet times = new Packet();
+		times.Add(type);
+		times.Add(++ArenaTimes(client.account.roleId)[type - 1]);
+		client.Send(20, 59, times);
+	}
+
+	static readonly Dictionary<uint, byte[]> arenaTimes = new Dictionary<uint, byte[]>();
+
+	/// <summary> The role's times of each activity today, by activity type less one. </summary>
+	static byte[] ArenaTimes(uint roleId)
+	{
+		byte[] times;
+		if (!arenaTimes.TryGetValue(roleId, out times))
+			arenaTimes[roleId] = times = new byte[50];
+		return times;
+	}
+
+	/// <summary>
+	/// BattleManager_ClientVerify.SendLeaveStage: arena, 1 won or 0 lost. A win over a better-ranked
+	/// opponent takes its rank; a win is paid from PVPRewardData's row for the arena's mode and the new
+	/// rank: its cash (1), arena coins (2) and silver (0), those above 0, as the award's boxes (the silver
+	/// added to the role). Answered with the arena, the rank, the rewards (none for a loss) and the opponent.
+	/// </summary>
+	static void ArenaResult(Client client, Packet packet)
+	{
+		byte arena = packet.Get<byte>();
+		bool won = packet.Get<byte>() == 1;
+		uint roleId = client.account.roleId, opponent;
+		if (arena < 1 || arena > 3 || !fighting.TryGetValue(roleId, out opponent))
+			return;
+		fighting.Remove(roleId);
+		List<uint> ladder = Ladder(arena, roleId);
+		int mine = ladder.IndexOf(roleId), theirs = ladder.IndexOf(opponent);
+		if (won && theirs >= 0 && theirs < mine)
+		{
+			ladder[theirs] = roleId;
+			ladder[mine] = opponent;
+		}
+		ushort rank = (ushort)(ladder.IndexOf(roleId) + 1);
+		List<KeyValuePair<ushort, uint>> rewards = new List<KeyValuePair<ushort, uint>>();
+		foreach (ArenaRewardData row in Table<ArenaRewardData>("PVPRewardData_C", StructReader.ReadArenaRewardDataArray))
+			if (won && row.ArenaMode == arena * 3 && rank >= row.RankOn && rank <= row.RankDown)
+			{
+				foreach (KeyValuePair<ushort, uint> reward in new[] { new KeyValuePair<ushort, uint>(1, row.CashCount),
+					new KeyValuePair<ushort, uint>(2, row.ArenaCoinCount), new KeyValuePair<ushort, uint>(0, row.SilverCount) })
+					if (reward.Value > 0)
+						rewards.Add(reward);
+				AddMoney(client, row.SilverCount);
+			}
+		Packet reply = new Packet();
+		reply.Add(arena);
+		reply.Add(rank);
+		reply.Add((byte)rewards.Count);
+		foreach (KeyValuePair<ushort, uint> reward in rewards)
+		{
+			reply.Add(reward.Key);
+			reply.Add((byte)Math.Min(255, reward.Value));
+		}
+		reply.Add(opponent);
+		client.Send(31, 2, reply);
+	}
+}
