@@ -21,6 +21,7 @@ public partial class GameServer
 	static void Login(Client client, Packet packet)
 	{
 		Shopper();
+		Fighter();
 		packet.Get<uint>();
 		packet.Get<byte>();
 		packet.Get<uint>();
