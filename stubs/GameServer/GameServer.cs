@@ -30,7 +30,7 @@ public partial class GameServer
 		public WarriorSaveBagData bag;
 	}
 
-	public class RoleState
+	public partial class RoleState
 	{
 		public string name;
 		public EGender gender;
@@ -41,15 +41,17 @@ public partial class GameServer
 		public ushort bagLimit = 72;
 		public ushort bagLimitMax = 144;
 		public List<MyBagItem> bag = StartingBag();
-		public List<Hero> heroes = new List<Hero>();
+		public List<Hero> heroes = StartingHeroes();
 		public Dictionary<ushort, ushort> heroCoins = new Dictionary<ushort, ushort>();
-		public DeploySaveData deploy = new DeploySaveData();
+		public DeploySaveData deploy = StartingTeam();
 		public SpecialMission specialMission = new SpecialMission { _Data = new SpecialMission.RSMission[3] };
 		public DailyMission[] dailyMissions = new DailyMission[10];
 		public byte missionRefreshes;
 		public byte missionsDone;
 		public ushort missionScore;
 		public RDBFlagS flags = new RDBFlagS();
+		/// <summary> The stage being fought, from its challenge (10-51) to its result (10-59). </summary>
+		public ushort stage;
 	}
 
 	/// <summary> One connection: the account logged in on it, and the way back to the client. </summary>

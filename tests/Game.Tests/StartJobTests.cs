@@ -6,7 +6,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// The start, login, town and settings run from Main, as the player starts them, against the patch and game server
+// The start, login, town, connection and settings run from Main, as the player starts them, against the patch and game server
 // stand-ins, through the screens' views.
 public class StartJobTests
 {
@@ -30,6 +30,8 @@ public class StartJobTests
 	}
 
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+	static bool Shown(string message) { return Array.Exists(GameObject.Find("UIRoot/UIMessage").GetComponentsInChildren<UILabel>(), l => l.text == message); }
 
 	static string s_Assets, s_Data, s_Patch;
 	static IWebProxy s_Proxy;
@@ -86,6 +88,7 @@ public class StartJobTests
 
 	static void Stop()
 	{
+		CoroutineMgr.StopAllCustomCoroutineEx(null);
 		MonoSingleton<ClientSocket>.Inst.Reset();
 		UIs.UnloadDownloadUI();
 		foreach (string local in new[] { "UIWaiting", "UICheckBox", "UILogin", "UIDLAssetsBundle", "UIDLBox" }) UIs.FreeUI(local);
@@ -119,7 +122,7 @@ public class StartJobTests
 
 	// One start (the game keeps its state in statics, so the player starts once a process), its jobs in turn.
 	[Fact]
-	public void StartLoginTownAndSettingsRunFromMain()
+	public void StartLoginTownAwardMissionsConnectionAndSettingsRunFromMain()
 	{
 		Start(false);
 		try
@@ -149,10 +152,48 @@ public class StartJobTests
 			// (the bag) opens its screen.
 			Assert.Equal(Function.NumKComma(12345), Text("UIRoot/UIMain_interface/Top/ObjSilver/Label_MeLing"));
 			Assert.Equal("1", Text("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)/LVLabel"));
+
+			// The login award opens while today's gift is unclaimed and takes it (day 1: 100) and the streak's (50) by
+			// itself; a second claim the same day is refused.
+			RunUntil(() => UIs.Visible("UILoginAward") && Singleton<Role>.Inst.roleData.money == 12345 + 150);
+			Click("UIRoot/UILoginAward/Btn_Receive");
+			RunUntil(() => Shown(global::Text.Get(550035)));
+			Click("UIRoot/UILoginAward/Btn_Back");
+			Assert.Equal(12345u + 150, account.role.data.money);
+
+			// Daily missions, dealt from MissionData: the stage mission (one stage cleared) is finished and sorted
+			// first, and pays 500 and 20 points; an unfinished one is refused; the 20 points' milestone pays 1000 once.
+			Click("UIRoot/UIMain/UI/Btn_DailyMission");
+			RunUntil(() => UIs.Visible<UIMission>());
+			Assert.Equal(new[] { "1/1", "0/100" }, new[] { Text("UIRoot/UIMission/Panel/Grid/Bin_0/Label_Count"), Text("UIRoot/UIMission/Panel/Grid/Bin_1/Label_Count") });
+			Mission mission = Singleton<Mission>.Inst;
+			Packet unfinished = new Packet();
+			unfinished.Add((byte)mission.GetDailyMissionData[1].index);
+			Click("UIRoot/UIMission/Panel/Grid/Bin_0/Btn_LinkOrReward");
+			RunUntil(() => mission.GetScore == 20 && Singleton<Role>.Inst.roleData.money == 12345 + 650 && mission.GetCompleteCount == 1);
+			ClientSocket.Send((byte)ECSType.Mission, 51, unfinished);
+			Click("UIRoot/UIMission/Btn_Receive");
+			RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2506) && Singleton<Role>.Inst.roleData.money == 12345 + 1650);
+			Assert.Equal(new object[] { (ushort)20, 12345u + 1650 }, new object[] { account.role.missionScore, account.role.data.money });
+			Assert.Equal("button_4or5_D", GameObject.Find("UIRoot/UIMission/Btn_Receive").GetComponent<UISprite>().spriteName);
+			UIs.CloseUI<UIMission>();
+
 			RunUntil(() => GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4") != null);
 			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");
 			RunUntil(() => UIs.Visible("UIBag"));
 			UIs.CloseUI<UIBag>();
+
+			// The connection: the server drops it; the next message sent reconnects, logs in again as a reconnect and
+			// is sent again, as the world channel's refusal (no horn in the bag) shows.
+			var clients = (System.Collections.Generic.List<GameServer.Client>)typeof(GameServer)
+				.GetField("clients", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+			lock (clients)
+				foreach (GameServer.Client client in clients.ToArray()) client.stream.Close();
+			RunUntil(() => MonoSingleton<ClientSocket>.Inst.status == ENetStatus.Disconnected);
+			GameObject.Find("UIRoot/UIChat/Input").GetComponent<UIInput>().value = "hello";
+			Click("UIRoot/UIChat/Btn_Send");
+			RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == "靡音水不足~33001++噢");
+			Assert.Equal(ELogin.Reconnect, Singleton<Role>.Inst.loginKind);
 
 			// Settings: the role's frame opens the system screen, whose music switch is saved and read back.
 			Click("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)");
@@ -163,6 +204,20 @@ public class StartJobTests
 			Singleton<Setting>.Inst.Load();
 			Assert.Equal(!music, Singleton<Setting>.Inst.musicEnable);
 			Assert.Equal(music, GameObject.Find("UIRoot/UISystem/MusicMuteBtn").GetComponent<UIToggle>().value);
+
+			// The lobby's twelve NPCs each open their screen, as the joystick's tap opens it when its raycast hits the
+			// role (one that the engine stand-in never hits); the city's gate wants level 14.
+			UIs.CloseUI<UISystem>();
+			RunUntil(() => UIMain.m_SecneNpcList.Count == 12);
+			UIMain.m_SecneNpcList[EInterFaceKind.City].m_ModelController.m_RoleController.OnClickOpenUI();
+			RunUntil(() => Shown(string.Format(global::Text.Get(2073), 14)));
+			foreach (var (kind, ui) in new[] { (EInterFaceKind.UIMall, typeof(UIMall)), (EInterFaceKind.UIGashapon, typeof(UIGashapon)),
+				(EInterFaceKind.UIMyRoles_Gem, typeof(UIMyRoles)), (EInterFaceKind.UIDeposit, typeof(UIDeposit)), (EInterFaceKind.UIMission, typeof(UIMission)), (EInterFaceKind.UIPuzzle, typeof(UIPuzzle)) })
+			{
+				UIMain.m_SecneNpcList[kind].m_ModelController.m_RoleController.OnClickOpenUI();
+				RunUntil(() => UIs.Visible(ui.Name));
+				UIs.CloseUI(ui);
+			}
 		}
 		finally
 		{

@@ -12,7 +12,24 @@ public static partial class Tables
 1 1 15001 Normal 10 1 descriptionText=15101
 2 1 15002 War 15 1 descriptionText=15102
 3 1 15003 Normal 5 3 descriptionText=15103
-19 1 15019 Normal 20 1 descriptionText=15119
+# the town (ActivityRedDot.UpActivityRedDot) reads keys 1 to the row count, into 18 red-dot slots: 4-18 (not open
+# here) close the gaps, and 19 is a guild activity, whose slot the loop skips
+4 0 0 Normal 0 0
+5 0 0 PVP 0 0
+6 0 0 Guild 0 0
+7 0 0 Guild 0 0
+8 0 0 Guild 0 0
+9 0 0 Guild 0 0
+10 0 0 Guild 0 0
+11 0 0 Normal 0 0
+12 0 0 Normal 0 0
+13 0 0 Normal 0 0
+14 0 0 Normal 0 0
+15 0 0 Arena 0 0
+16 0 0 Arena 0 0
+17 0 0 Arena 0 0
+18 0 0 Guild 0 0
+19 1 15019 Guild 20 1 descriptionText=15119
 ");
     }
 }
