@@ -25,9 +25,10 @@ public static partial class Tables
 12 0 0 Normal 0 0
 13 0 0 Normal 0 0
 14 0 0 Normal 0 0
-15 0 0 Arena 0 0
-16 0 0 Arena 0 0
-17 0 0 Arena 0 0
+# the arenas (EActivityType.Arena3/6/9) open all day, no challenge cooldown
+15 1 15015 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15115
+16 1 15016 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15116
+17 1 15017 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15117
 18 0 0 Guild 0 0
 19 1 15019 Guild 20 1 descriptionText=15119
 ");

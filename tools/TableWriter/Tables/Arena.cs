@@ -4,24 +4,6 @@ public static partial class Tables
     // the keys 1..N without a gap; 4-14 and 18 stay closed), the arenas' rank rewards, the screens' texts.
     static void Arena()
     {
-        Rows("ActivityData_C", @"
-# Id available name activityKind requireLv timesLimit ...: the arenas (15-17, EActivityType.Arena3/6/9) open all day, no challenge cooldown
-4 0 15004 Normal
-5 0 15005 PVP
-6 0 15006 Normal
-7 0 15007 Normal
-8 0 15008 Normal
-9 0 15009 Normal
-10 0 15010 Guild
-11 0 15011 Normal
-12 0 15012 Normal
-13 0 15013 Normal
-14 0 15014 Normal
-15 1 15015 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15115
-16 1 15016 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15116
-17 1 15017 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15117
-18 0 15018 Normal
-");
         Rows("PVPRewardData_C", @"
 # ID ArenaMode RankOn RankDown SilverCount CashCount ArenaCoinCount
 1 3 1 1 0 50 100
