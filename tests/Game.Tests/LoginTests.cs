@@ -66,6 +66,8 @@ public class LoginTests
 	// Connects to the game server stand-in; once it allows a login, Role.SendLogin sends it.
 	internal static void Login(int port, ELogin kind, EAccount accountKind)
 	{
+		// The stand-in reads the heroes' table through the game's Data, as the client has it after its load.
+		Singleton<Data>.Inst.m_HeroData = System.Linq.Enumerable.ToDictionary(DataReader.ReadHeroDataArray(Resources.Load<TextAsset>("Data/HeroData_C").bytes), h => h.ID);
 		Singleton<Role>.Inst.loginKind = kind;
 		Singleton<Role>.Inst.accountKind = accountKind;
 		ClientSocket socket = MonoSingleton<ClientSocket>.Inst;

@@ -39,6 +39,8 @@ public class SocialJobTests : IDisposable
 		Singleton<Data>.Inst.lvData = new Dictionary<ushort, LVData> { { 1, new LVData { m_Level = 1, m_FriendsMAX = 20 } } };
 		Singleton<Data>.Inst.itemData = System.Linq.Enumerable.ToDictionary(StructReader.ReadItemDataArray(Resources.Load<TextAsset>("Data/ItemData_C").bytes), i => i.Id);
 		Singleton<Setting>.Inst.Load();
+		// The stand-in reads the heroes' table through the game's Data, as the client has it after its load.
+		Singleton<Data>.Inst.m_HeroData = System.Linq.Enumerable.ToDictionary(DataReader.ReadHeroDataArray(Resources.Load<TextAsset>("Data/HeroData_C").bytes), h => h.ID);
 		// The login first asks the patch server for the version.
 		string patch = Directory.CreateTempSubdirectory().FullName;
 		File.WriteAllText(Path.Combine(patch, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");

@@ -58,12 +58,7 @@ public class StageTests
 		try
 		{
 			Main.state = EScene.Login;
-			role.loginKind = ELogin.Rigister;
-			role.accountKind = EAccount.Quick;
-			ClientSocket socket = MonoSingleton<ClientSocket>.Inst;
-			socket.Reset();
-			socket.serverList.Add(new ServerData { address = "127.0.0.1", port = port });
-			socket.Connect();
+			LoginTests.Login(port, ELogin.Rigister, EAccount.Quick);
 			RunUntil(() => Main.state == EScene.ToCreateRole);
 			Packet create = new Packet();
 			create.Add((byte)EGender.Boy);
