@@ -27,31 +27,31 @@ public class ArenaTests : IDisposable
 	[Fact]
 	public void AWonChallengeTakesTheOpponentsRankAndTheTriesRunOut()
 	{
-		SocialJobTests.NewRole("Heron");
+		LoginTests.NewRole("Heron");
 		Singleton<Data>.Inst.m_DactivityData = StructReader.ReadActivityDataArray(Resources.Load<TextAsset>("Data/ActivityData_C").bytes).ToDictionary(a => a.Id);
 		CArenaData arena = Singleton<CArenaData>.Inst;
 		arena.SendProtocol_31_006(1);
 		arena.SendProtocol_31_004(1);
-		SocialJobTests.RunUntil(() => arena.m_EnemyData != null && arena.m_EnemyData[0].m_EnemyCount == 2);
+		LoginTests.RunUntil(() => arena.m_EnemyData != null && arena.m_EnemyData[0].m_EnemyCount == 2);
 		Assert.Equal(3, arena.m_RankData[0].m_NowRank);
 		Assert.Equal(2, arena.m_EnemyData[0].m_EnemyInfo[1].m_Rank);
 
 		// Crane, second, is challenged and beaten (the result as the battle sends it): the rank is hers.
 		Challenge(1, 2);
-		SocialJobTests.RunUntil(() => Singleton<Role>.Inst.activityTimes[(int)EActivityType.Arena3 - 1] == 1);
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.activityTimes[(int)EActivityType.Arena3 - 1] == 1);
 		Packet result = new Packet();
 		result.Add((byte)1);
 		result.Add((byte)1);
 		ClientSocket.Send(31, 2, result);
 		arena.SendProtocol_31_006(1);
-		SocialJobTests.RunUntil(() => arena.m_RankData[0].m_NowRank == 2);
+		LoginTests.RunUntil(() => arena.m_RankData[0].m_NowRank == 2);
 
 		// The second try is the last for VIP 0: a third is refused and counts nothing (Crane, beaten, now third).
 		Challenge(1, 1);
-		SocialJobTests.RunUntil(() => Singleton<Role>.Inst.activityTimes[(int)EActivityType.Arena3 - 1] == 2);
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.activityTimes[(int)EActivityType.Arena3 - 1] == 2);
 		Challenge(1, 1);
 		arena.SendProtocol_31_004(1);
-		SocialJobTests.RunUntil(() => arena.m_EnemyData[0].m_EnemyInfo[1].m_Rank == 3);
+		LoginTests.RunUntil(() => arena.m_EnemyData[0].m_EnemyInfo[1].m_Rank == 3);
 		Assert.Equal(2, Singleton<Role>.Inst.activityTimes[(int)EActivityType.Arena3 - 1]);
 	}
 }

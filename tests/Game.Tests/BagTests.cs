@@ -11,35 +11,12 @@ using Xunit;
 // refused and changes nothing.
 public class BagTests
 {
-	internal static int port;
 
 	internal static GameServer.RoleState NewRole()
 	{
-		string root = System.AppContext.BaseDirectory;
-		while (!File.Exists(Path.Combine(root, "src", "Game.csproj"))) root = Path.GetDirectoryName(root);
-		Resources.AssetRoot = Path.Combine(root, "Assets", "Resources");
-		Data data = Singleton<Data>.Inst;
-		data.WorldDataDic = new System.Collections.Generic.Dictionary<ushort, WorldData>();
-		data.itemData = StructReader.ReadItemDataArray(Resources.Load<TextAsset>("Data/ItemData_C").bytes).ToDictionary(i => i.Id);
-		data.luckyBagData = StructReader.ReadLuckyBagDataArray(Resources.Load<TextAsset>("Data/LuckyBagData_C").bytes).ToDictionary(i => i.Id);
-		data.m_HeroData = DataReader.ReadHeroDataArray(Resources.Load<TextAsset>("Data/HeroData_C").bytes).ToDictionary(i => i.ID);
-		data.formulaData = StructReader.ReadFormulaDataArray(Resources.Load<TextAsset>("Data/FormulaData_C").bytes).ToDictionary(i => i.Id);
-		data.mergeData = StructReader.ReadMergeDataArray(Resources.Load<TextAsset>("Data/MergeData_C").bytes).ToDictionary(i => i.id);
-		Singleton<Setting>.Inst.Load();
-		Singleton<Bag>.Inst.Reset();
-
-		port = GameServer.Start(0);
-		// Role.SendLogin first asks the patch server for the version.
-		string patchFolder = Directory.CreateTempSubdirectory().FullName;
-		File.WriteAllText(Path.Combine(patchFolder, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(patchFolder));
-		Main.state = EScene.Login;
-		LoginTests.Login(port, ELogin.Rigister, EAccount.Quick);
-		LoginTests.RunUntil(() => Main.state == EScene.ToCreateRole);
-		string account = Singleton<Role>.Inst.loginAccount;
-		LoginTests.CreateRole("Bag" + port);
+		GameServer.RoleState state = LoginTests.NewRole("Bag" + GameServer.accounts.Count).role;
 		LoginTests.RunUntil(() => Singleton<Bag>.Inst.bags.Count > 0);
-		return GameServer.accounts[account].role;
+		return state;
 	}
 
 	static int Count(ushort id)
@@ -110,7 +87,7 @@ public class BagTests
 			GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
 			hero.data.level = 2;
 			hero.bag.WarriorBagData[0].Id = 41007;
-			LoginTests.Login(port, ELogin.Login, EAccount.Server);
+			LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
 			Warrior warrior = Singleton<Warrior>.Inst;
 			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41007);
 			LoginTests.RunUntil(() => Singleton<Bag>.Inst.bags.Count > 0);
@@ -159,7 +136,7 @@ public class BagTests
 			Singleton<Data>.Inst.m_EnchantingData = new System.Collections.Generic.Dictionary<int, EnchantingData> { { 1, table } };
 			GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
 			hero.bag.WarriorBagData[0].Id = 41007;
-			LoginTests.Login(port, ELogin.Login, EAccount.Server);
+			LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
 			Warrior warrior = Singleton<Warrior>.Inst;
 			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41007);
 			LoginTests.RunUntil(() => Singleton<Bag>.Inst.bags.Count > 0);
@@ -194,7 +171,7 @@ public class BagTests
 			GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
 			hero.bag.WarriorBagData[0].Id = 41008;
 			state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(41101, 2) });
-			LoginTests.Login(port, ELogin.Login, EAccount.Server);
+			LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
 			Warrior warrior = Singleton<Warrior>.Inst;
 			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41008);
 			LoginTests.RunUntil(() => Count(41101) == 2);

@@ -8,13 +8,10 @@ public class GuildJobTests
 {
 	static GameServer.Account NewRole(string name)
 	{
-		string root = System.AppContext.BaseDirectory;
-		while (!File.Exists(Path.Combine(root, "src", "Game.csproj"))) root = Path.GetDirectoryName(root);
-		Resources.AssetRoot = Path.Combine(root, "Assets", "Resources");
-		GameServer.Account account = SocialJobTests.NewRole(name);
+		GameServer.Account account = LoginTests.NewRole(name);
 		Singleton<Society>.Inst.m_PlayerGuildData = new PlayerGuildInfo();
 		Singleton<Society>.Inst.SendGetServerGuildList();
-		SocialJobTests.RunUntil(() => Singleton<Society>.Inst.m_ServerGuilds.Count >= 2);
+		LoginTests.RunUntil(() => Singleton<Society>.Inst.m_ServerGuilds.Count >= 2);
 		return account;
 	}
 
@@ -34,7 +31,7 @@ public class GuildJobTests
 		ushort full = IndexOf("白鶴門"), room = IndexOf("青龍幫");
 		society.SendApplyGuild(full, society.m_ServerGuilds[full].GuildID);
 		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
-		SocialJobTests.RunUntil(() => society.m_IsHaveGuild);
+		LoginTests.RunUntil(() => society.m_IsHaveGuild);
 		Assert.Equal("青龍幫", society.m_PlayerGuildData.GuildName);
 		Assert.Equal(new uint[] { GameServer.AzureId, account.roleId }, society.m_PlayerGuildData.GuildMemberList.ConvertAll(m => m.FriendData.roleId));
 		Assert.Equal(EGuildCareer.Normal, society.GetGuildCareer(account.roleId));
@@ -56,7 +53,7 @@ public class GuildJobTests
 		list.OnClick_OK();
 		list.m_InputName.value = "鷺鷥會";
 		list.OnClick_OK();
-		SocialJobTests.RunUntil(() => Singleton<Society>.Inst.m_PlayerGuildData.GuildName == "鷺鷥會");
+		LoginTests.RunUntil(() => Singleton<Society>.Inst.m_PlayerGuildData.GuildName == "鷺鷥會");
 		Assert.Single(GameServer.guilds.FindAll(g => g.name == "青龍幫"));
 		Assert.Equal(100u, Singleton<Role>.Inst.roleData.cash);
 		Assert.Equal(EGuildCareer.Boss, Singleton<Society>.Inst.GetGuildCareer(account.roleId));
@@ -64,7 +61,7 @@ public class GuildJobTests
 		// With a guild, a second one is refused by the server too.
 		list.m_InputName.value = "白鷺堂";
 		list.OnClick_OK();
-		SocialJobTests.RunUntil(() => !UIs.Visible<UIWaiting>());
+		LoginTests.RunUntil(() => !UIs.Visible<UIWaiting>());
 		Assert.Null(GameServer.guilds.Find(g => g.name == "白鷺堂"));
 	}
 
@@ -75,7 +72,7 @@ public class GuildJobTests
 		Society society = Singleton<Society>.Inst;
 		ushort room = IndexOf("青龍幫");
 		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
-		SocialJobTests.RunUntil(() => society.m_IsHaveGuild);
+		LoginTests.RunUntil(() => society.m_IsHaveGuild);
 
 		MGuildInfoUI info = new GameObject("GuildInfo").AddComponent<MGuildInfoUI>();
 		info.m_InputContent = new GameObject("Content").AddComponent<UIInput>();
@@ -84,11 +81,11 @@ public class GuildJobTests
 		info.m_InputContent.value = "second";
 		info.OnClick_SendMessage();
 		society.SendGetMessageBoard();
-		SocialJobTests.RunUntil(() => society.m_MessageList.Count >= 2 && society.m_MessageList[0].content == "second");
+		LoginTests.RunUntil(() => society.m_MessageList.Count >= 2 && society.m_MessageList[0].content == "second");
 		Assert.Equal("first", society.m_MessageList[1].content);
 
 		society.SendLeaveGuild();
-		SocialJobTests.RunUntil(() => !society.m_IsHaveGuild);
+		LoginTests.RunUntil(() => !society.m_IsHaveGuild);
 		Assert.Null(GameServer.GuildOf(account.roleId));
 	}
 }

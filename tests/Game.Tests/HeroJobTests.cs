@@ -11,44 +11,12 @@ using Xunit;
 public class HeroJobTests
 {
 	const ushort Monk = 4, Tokens = 42004, Pill = 42101;
-	static int port;
 	static readonly System.Net.IWebProxy proxy = System.Net.Http.HttpClient.DefaultProxy;
-
-	static T[] Table<T>(string name, Func<byte[], T[]> read)
-	{
-		return read(Resources.Load<TextAsset>("Data/" + name).bytes);
-	}
 
 	// A new role on the stand-ins, its stack of the monk's tokens set to the number given before it logs in again.
 	static GameServer.RoleState NewRole(ushort tokens)
 	{
-		string root = AppContext.BaseDirectory;
-		while (!File.Exists(Path.Combine(root, "src", "Game.csproj"))) root = Path.GetDirectoryName(root);
-		Resources.AssetRoot = Path.Combine(root, "Assets", "Resources");
-		Data data = Singleton<Data>.Inst;
-		data.WorldDataDic = new System.Collections.Generic.Dictionary<ushort, WorldData>();
-		data.m_HeroData = Table("HeroData_C", DataReader.ReadHeroDataArray).ToDictionary(h => h.ID);
-		data.m_SkillData = Table("SkillData_C", DataReader.ReadSkillDataArray).ToDictionary(s => s.Id);
-		data.itemData = Table("ItemData_C", StructReader.ReadItemDataArray).ToDictionary(i => i.Id);
-		data.formulaData = Table("FormulaData_C", StructReader.ReadFormulaDataArray).ToDictionary(f => f.Id);
-		data.lvData = Table("LVData_C", StructReader.ReadLVDataArray).ToDictionary(l => l.m_Level);
-		Singleton<Setting>.Inst.Load();
-		Warrior warrior = Singleton<Warrior>.Inst;
-		warrior.warriors.Clear();
-		warrior.m_WarriorsBag.Clear();
-		warrior.warriorsIndex.Clear();
-
-		port = GameServer.Start(0);
-		string patchFolder = Directory.CreateTempSubdirectory().FullName;
-		File.WriteAllText(Path.Combine(patchFolder, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
-		System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + PatchServer.Start(patchFolder));
-		Main.state = EScene.Login;
-		LoginTests.Login(port, ELogin.Rigister, EAccount.Quick);
-		LoginTests.RunUntil(() => Main.state == EScene.ToCreateRole);
-		string account = Singleton<Role>.Inst.loginAccount;
-		LoginTests.CreateRole("Hero" + port);
-		LoginTests.RunUntil(() => GameServer.accounts[account].role != null);
-		GameServer.RoleState state = GameServer.accounts[account].role;
+		GameServer.RoleState state = LoginTests.NewRole("Hero" + GameServer.accounts.Count).role;
 		SetTokens(state, tokens);
 		return state;
 	}
@@ -62,8 +30,9 @@ public class HeroJobTests
 				state.bag.Add(stack = new MyBagItem { bagIndex = 1, itemIndex = 60, item = new ItemSaveData(id) });
 			stack.item.stackCount = tokens;
 		}
-		LoginTests.Login(port, ELogin.Login, EAccount.Server);
-		LoginTests.RunUntil(() => Singleton<Bag>.Inst.IndianaShardBag != null && Singleton<Bag>.Inst.GetItemCount(id) == tokens);
+		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
+		// The new connection's login answered (a login makes the next one a reconnect), its bag arrived.
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.loginKind == ELogin.Reconnect && Singleton<Bag>.Inst.IndianaShardBag != null && Singleton<Bag>.Inst.GetItemCount(id) == tokens);
 	}
 
 	static WarriorSaveData Recruit()

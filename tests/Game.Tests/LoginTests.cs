@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Threading;
@@ -76,6 +78,55 @@ public class LoginTests
 		socket.Connect();
 	}
 
+	internal static int port;
+	static IWebProxy patch;
+
+	static T[] Table<T>(string name, Func<byte[], T[]> read)
+	{
+		return read(Resources.Load<TextAsset>("Data/" + name).bytes);
+	}
+
+	// Role.SendLogin first asks the patch server for the version.
+	static void UsePatchServer()
+	{
+		if (patch == null)
+		{
+			string folder = Directory.CreateTempSubdirectory().FullName;
+			File.WriteAllText(Path.Combine(folder, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
+			patch = new WebProxy("http://127.0.0.1:" + PatchServer.Start(folder));
+		}
+		HttpClient.DefaultProxy = patch;
+	}
+
+	// A new role on the stand-ins, as the client has it after its start: the tables that the jobs and
+	// the stand-in read (the committed ones), an emptied bag and hero list, a quick login through the
+	// patch server's version check, the create-role screen's request, and the role's data arrived.
+	internal static GameServer.Account NewRole(string name)
+	{
+		Data data = Singleton<Data>.Inst;
+		data.WorldDataDic = new Dictionary<ushort, WorldData>();
+		data.itemData = Table("ItemData_C", StructReader.ReadItemDataArray).ToDictionary(i => i.Id);
+		data.luckyBagData = Table("LuckyBagData_C", StructReader.ReadLuckyBagDataArray).ToDictionary(i => i.Id);
+		data.formulaData = Table("FormulaData_C", StructReader.ReadFormulaDataArray).ToDictionary(f => f.Id);
+		data.mergeData = Table("MergeData_C", StructReader.ReadMergeDataArray).ToDictionary(m => m.id);
+		data.lvData = Table("LVData_C", StructReader.ReadLVDataArray).ToDictionary(l => l.m_Level);
+		data.m_SkillData = Table("SkillData_C", DataReader.ReadSkillDataArray).ToDictionary(s => s.Id);
+		Singleton<Setting>.Inst.Load();
+		Singleton<Bag>.Inst.Reset();
+		Warrior warrior = Singleton<Warrior>.Inst;
+		warrior.warriors.Clear();
+		warrior.m_WarriorsBag.Clear();
+		warrior.warriorsIndex.Clear();
+		UsePatchServer();
+		port = GameServer.Start(0);
+		Main.state = EScene.Login;
+		Login(port, ELogin.Rigister, EAccount.Quick);
+		RunUntil(() => Main.state == EScene.ToCreateRole);
+		CreateRole(name);
+		RunUntil(() => Singleton<Role>.Inst.appearanceData.name == name);
+		return GameServer.accounts[Singleton<Role>.Inst.loginAccount];
+	}
+
 	internal static void CreateRole(string name)
 	{
 		Packet packet = new Packet();
@@ -93,11 +144,7 @@ public class LoginTests
 		Singleton<Setting>.Inst.Load();
 		Role role = Singleton<Role>.Inst;
 		int port = GameServer.Start(0);
-		// SendLogin first asks the patch server for the version.
-		string patchFolder = Directory.CreateTempSubdirectory().FullName;
-		File.WriteAllText(Path.Combine(patchFolder, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
-		IWebProxy proxy = HttpClient.DefaultProxy;
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(patchFolder));
+		UsePatchServer();
 
 		// Someone else takes the name first.
 		Main.state = EScene.Login;
@@ -127,6 +174,5 @@ public class LoginTests
 		Assert.Equal(new object[] { "Moon", GameServer.accounts[account].role.data.money, GameServer.accounts[account].roleId },
 			new object[] { role.appearanceData.name, role.roleData.money, role.roleId });
 		MonoSingleton<ClientSocket>.Inst.Reset();
-		HttpClient.DefaultProxy = proxy;
 	}
 }

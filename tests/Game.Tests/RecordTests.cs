@@ -28,7 +28,7 @@ public class RecordTests
 			// Level 7 and the first stage cleared (its sign 3) open the record and its first chapter.
 			state.data.level = 7;
 			state.flags.m_FlagsByteArray.SetFlag(3, true);
-			LoginTests.Login(BagTests.port, ELogin.Login, EAccount.Server);
+			LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
 			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.level == 7);
 
 			UIs.OpenUI<UIRecord>();

@@ -12,35 +12,17 @@ using Xunit;
 // (over the limit, too little money, bought already) is refused and changes nothing.
 public class ShopTests
 {
-	static int port;
 
-	// A new role on the stand-ins, the client's tables loaded from the committed ones.
+	// A new role on the stand-ins, the interface sales answered.
 	static GameServer.RoleState NewRole()
 	{
-		string root = AppContext.BaseDirectory;
-		while (!File.Exists(Path.Combine(root, "src", "Game.csproj"))) root = Path.GetDirectoryName(root);
-		Resources.AssetRoot = Path.Combine(root, "Assets", "Resources");
 		Data data = Singleton<Data>.Inst;
-		data.WorldDataDic = new Dictionary<ushort, WorldData>();
-		data.itemData = StructReader.ReadItemDataArray(Resources.Load<TextAsset>("Data/ItemData_C").bytes).ToDictionary(i => i.Id);
 		data.mallData = StructReader.ReadMallDataArray(Resources.Load<TextAsset>("Data/MallData_C").bytes).ToDictionary(i => i.id);
 		data.uiSellData = StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes).ToDictionary(i => (EUISell)i.Id);
-		data.luckyBagData = StructReader.ReadLuckyBagDataArray(Resources.Load<TextAsset>("Data/LuckyBagData_C").bytes).ToDictionary(i => i.Id);
-		data.m_HeroData = DataReader.ReadHeroDataArray(Resources.Load<TextAsset>("Data/HeroData_C").bytes).ToDictionary(i => i.ID);
-		Singleton<Setting>.Inst.Load();
-		Singleton<Bag>.Inst.Reset();
-
-		port = GameServer.Start(0);
-		string patchFolder = Directory.CreateTempSubdirectory().FullName;
-		File.WriteAllText(Path.Combine(patchFolder, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(patchFolder));
-		Main.state = EScene.Login;
-		LoginTests.Login(port, ELogin.Rigister, EAccount.Quick);
-		LoginTests.RunUntil(() => Main.state == EScene.ToCreateRole);
-		string account = Singleton<Role>.Inst.loginAccount;
-		LoginTests.CreateRole("Shop" + port);
-		LoggedIn(() => Singleton<Role>.Inst.appearanceData.name == "Shop" + port);
-		return GameServer.accounts[account].role;
+		GameServer.RoleState state = LoginTests.NewRole("Shop" + GameServer.accounts.Count).role;
+		Singleton<Mall>.Inst.uiConsumer.Clear();
+		LoginTests.RunUntil(() => Singleton<Mall>.Inst.uiConsumer.ContainsKey((EUISell)63));
+		return state;
 	}
 
 	// The role's data has begun to arrive; the interface sales that the client asks for after it are answered.
@@ -100,7 +82,7 @@ public class ShopTests
 
 			// At level 26 the next login offers the first sale; bought, its eight coupons are in the bag.
 			state.data.level = 26;
-			LoginTests.Login(port, ELogin.Login, EAccount.Server);
+			LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
 			LoggedIn(() => sale.IsAllowEnter());
 			RoleData role = Singleton<Role>.Inst.roleData;
 			uint money = role.money;

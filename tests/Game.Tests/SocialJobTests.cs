@@ -22,85 +22,42 @@ public class SocialJobTests : IDisposable
 		Time.fixedDeltaTime = fixedDeltaTime;
 	}
 
-	internal static void RunUntil(Func<bool> done)
-	{
-		for (DateTime end = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < end; )
-		{
-			FrameLoop.RunFrame(0.02f);
-			Thread.Sleep(5);
-		}
-		Assert.True(done());
-	}
-
-	// A new role on the stand-in, logged in by a quick login as the create-role screen sends it.
-	internal static GameServer.Account NewRole(string name)
-	{
-		Singleton<Data>.Inst.WorldDataDic = new Dictionary<ushort, WorldData>();
-		Singleton<Data>.Inst.lvData = new Dictionary<ushort, LVData> { { 1, new LVData { m_Level = 1, m_FriendsMAX = 20 } } };
-		Singleton<Data>.Inst.itemData = System.Linq.Enumerable.ToDictionary(StructReader.ReadItemDataArray(Resources.Load<TextAsset>("Data/ItemData_C").bytes), i => i.Id);
-		Singleton<Setting>.Inst.Load();
-		// The stand-in reads the heroes' table through the game's Data, as the client has it after its load.
-		Singleton<Data>.Inst.m_HeroData = System.Linq.Enumerable.ToDictionary(DataReader.ReadHeroDataArray(Resources.Load<TextAsset>("Data/HeroData_C").bytes), h => h.ID);
-		// The login first asks the patch server for the version.
-		string patch = Directory.CreateTempSubdirectory().FullName;
-		File.WriteAllText(Path.Combine(patch, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
-		IWebProxy proxy = HttpClient.DefaultProxy;
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(patch));
-		Singleton<Role>.Inst.loginKind = ELogin.Rigister;
-		Singleton<Role>.Inst.accountKind = EAccount.Quick;
-		Main.state = EScene.Login;
-		ClientSocket socket = MonoSingleton<ClientSocket>.Inst;
-		socket.Reset();
-		socket.serverList.Add(new ServerData { address = "127.0.0.1", port = GameServer.Start(0) });
-		socket.Connect();
-		RunUntil(() => Main.state == EScene.ToCreateRole);
-		HttpClient.DefaultProxy = proxy;
-		Packet packet = new Packet();
-		packet.Add((byte)EGender.Girl);
-		packet.Add((byte)0);
-		packet.Add((byte)EWeapon.Sword);
-		packet.Add(name);
-		ClientSocket.Send(2, 2, packet);
-		RunUntil(() => Singleton<Role>.Inst.appearanceData.name == name);
-		return GameServer.accounts[Singleton<Role>.Inst.loginAccount];
-	}
-
 	[Fact]
 	public void AFriendIsMadeByRequestAndByAcceptingAndEnergyGoesBothWays()
 	{
-		NewRole("Lark");
+		LoginTests.NewRole("Lark");
 		Friends friends = Singleton<Friends>.Inst;
 		ClientSocket.Send(15, 5, false);
 		ClientSocket.Send(15, 8, false);
-		RunUntil(() => friends.m_ApplyList.Count == 1);
+		LoginTests.RunUntil(() => friends.m_ApplyList.Count == 1);
 		Assert.Equal(GameServer.CraneId, friends.GetApplyRoleId(0));
 
 		// Azure takes a request at once; Crane's own request is accepted.
 		friends.SendApplyFriend(GameServer.AzureId);
 		friends.SendAccept(0, GameServer.CraneId);
-		RunUntil(() => friends.m_FriendList.Count == 2 && friends.m_ApplyList.Count == 0);
+		LoginTests.RunUntil(() => friends.m_FriendList.Count == 2 && friends.m_ApplyList.Count == 0);
 
 		// Energy sent to Azure comes back and is collected once; a second collection is refused.
 		friends.m_CurGetSetPowerType = EGetSetPowerType.Once;
 		Packet energy = new Packet();
 		energy.Add(GameServer.AzureId);
 		ClientSocket.Send(15, 31, energy);
-		RunUntil(() => friends.GetNotGetRoleID().Contains(GameServer.AzureId));
+		LoginTests.RunUntil(() => friends.GetNotGetRoleID().Contains(GameServer.AzureId));
 		energy = new Packet();
 		energy.Add(GameServer.AzureId);
 		ClientSocket.Send(15, 32, energy);
-		RunUntil(() => friends.GetFriendData(friends.GetFriendIndex(GameServer.AzureId)).GetPowerState == 2);
+		LoginTests.RunUntil(() => friends.GetFriendData(friends.GetFriendIndex(GameServer.AzureId)).GetPowerState == 2);
 		Assert.False(friends.IsHaveCanGet());
 
 		friends.SendRemoveFriend(friends.GetFriendIndex(GameServer.CraneId), GameServer.CraneId);
-		RunUntil(() => friends.m_FriendList.Count == 1);
+		LoginTests.RunUntil(() => friends.m_FriendList.Count == 1);
 		Assert.True(friends.IsFriend(GameServer.AzureId));
 	}
 
 	[Fact]
 	public void AWorldMessageUsesAHornAndAWhisperReachesItsTwoRoles()
 	{
-		GameServer.Account account = NewRole("Wren");
+		GameServer.Account account = LoginTests.NewRole("Wren");
 		UIChat chat = new GameObject("UIChat").AddComponent<UIChat>();
 		chat.m_Input = new GameObject("Input").AddComponent<UIInput>();
 		Chat messages = Singleton<Chat>.Inst;
@@ -115,7 +72,7 @@ public class SocialJobTests : IDisposable
 		chat.StartChat(new PlayerDetailInfo { RoleId = GameServer.AzureId, Name = "Azure" });
 		chat.m_Input.value = "hi Azure";
 		chat.SendProto();
-		RunUntil(() => messages.GetMessages(EChannel.Whisper).Count == 1);
+		LoginTests.RunUntil(() => messages.GetMessages(EChannel.Whisper).Count == 1);
 		ChatData whisper = messages.GetMessages(EChannel.Whisper)[0];
 		Assert.Equal(new object[] { GameServer.AzureId, "Wren", "hi Azure" }, new object[] { whisper.RecRoleId, whisper.TalkRoleName, whisper.RoleMessage });
 		Assert.Empty(messages.GetMessages(EChannel.World));
@@ -124,7 +81,7 @@ public class SocialJobTests : IDisposable
 		chat.SetChannel(EChannel.World);
 		chat.m_Input.value = "hello again";
 		chat.SendProto();
-		RunUntil(() => messages.GetMessages(EChannel.World).Count == 1);
+		LoginTests.RunUntil(() => messages.GetMessages(EChannel.World).Count == 1);
 		Assert.Equal("hello again", messages.GetMessages(EChannel.World)[0].RoleMessage);
 		Assert.DoesNotContain(account.role.bag, b => b.item.itemId == GameServer.WorldHorn);
 	}
@@ -132,11 +89,11 @@ public class SocialJobTests : IDisposable
 	[Fact]
 	public void MailItemsGoIntoTheBagOnceAndASecondClaimIsRefused()
 	{
-		GameServer.Account account = NewRole("Finch");
+		GameServer.Account account = LoginTests.NewRole("Finch");
 		Letter letter = Singleton<Letter>.Inst;
 		letter.ReSet();
 		letter.SendGetMail(false);
-		RunUntil(() => letter.m_Mails.Count == 2);
+		LoginTests.RunUntil(() => letter.m_Mails.Count == 2);
 		MailData reward = new List<MailData>(letter.m_Mails.Values).Find(m => m.IsHaveAttach);
 
 		Packet claim = new Packet();
@@ -145,17 +102,17 @@ public class SocialJobTests : IDisposable
 		claim.Add(reward.Id);
 		ClientSocket.Send(30, 2, claim, false);
 		List<MyBagItem> bag = Singleton<Bag>.Inst.bags;
-		RunUntil(() => bag.Exists(b => b.item.itemId == GameServer.WorldHorn && b.item.stackCount == 5) && bag.Exists(b => b.item.itemId == 1101 && b.item.stackCount == 2));
+		LoginTests.RunUntil(() => bag.Exists(b => b.item.itemId == GameServer.WorldHorn && b.item.stackCount == 5) && bag.Exists(b => b.item.itemId == 1101 && b.item.stackCount == 2));
 		ClientSocket.Send(30, 2, claim, false);
 		letter.SendGetMail(false);
-		RunUntil(() => letter.m_Mails.Count == 1);
+		LoginTests.RunUntil(() => letter.m_Mails.Count == 1);
 		Assert.Equal(5, account.role.bag.Find(b => b.item.itemId == GameServer.WorldHorn).item.stackCount);
 	}
 
 	[Fact]
 	public void AVoiceMessageOfSilenceIsWhisperedAndPlaysWhenAsked()
 	{
-		NewRole("Tern");
+		LoginTests.NewRole("Tern");
 		Resources.AssetRoot = Path.Combine(AppContext.BaseDirectory, "../../../../../Assets/Resources");
 		GameObject screen = UnityEngine.Object.Instantiate((GameObject)Resources.Load("UI/UI_Chat"));
 		screen.SetActive(true);
@@ -170,11 +127,11 @@ public class SocialJobTests : IDisposable
 		for (int i = 0; i < 150; i++)
 			FrameLoop.RunFrame(0.02f);
 		chat.Voice_OnPress(null, false);
-		RunUntil(() => whispers.Count == 1);
+		LoginTests.RunUntil(() => whispers.Count == 1);
 		Assert.Equal(new object[] { (byte)2, "3" }, new object[] { whispers[0].RoleMessageType, whispers[0].VoiceSec });
 
 		chat.PlayVoice_OnClick();
-		RunUntil(() => Singleton<TVoiceRecordingData>.Inst.GetVoiceData(whispers[0].RoleChatId) != null);
+		LoginTests.RunUntil(() => Singleton<TVoiceRecordingData>.Inst.GetVoiceData(whispers[0].RoleChatId) != null);
 		Assert.Equal(150, Singleton<TVoiceRecordingData>.Inst.GetVoiceData(whispers[0].RoleChatId).Count);
 		Assert.Equal(whispers[0].RoleChatId, MVoiceRecordingMgr.Self.m_OldRecordID);
 	}

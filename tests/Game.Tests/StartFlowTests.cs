@@ -11,6 +11,8 @@ public class StartFlowTests
 	[Fact]
 	public void StartStopsAtTheVersionCheckWhenThePatchServerIsOutOfReach()
 	{
+		// No proxy: the patch server's address has no route here.
+		HttpClient.DefaultProxy = new WebProxy();
 		RMSGlobal.ResetRMS();
 		GameObject main = new GameObject("Main");
 		main.AddComponent<Main>();
