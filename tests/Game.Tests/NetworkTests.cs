@@ -70,6 +70,8 @@ public class NetworkTests
 		server.Start();
 
 		ClientSocket socket = MonoSingleton<ClientSocket>.Inst;
+		// Only this server in the list (a test before may have left its own).
+		socket.Reset();
 		socket.serverList.Add(new ServerData { address = "localhost", port = ((IPEndPoint)listener.LocalEndpoint).Port });
 		socket.Connect();
 		for (DateTime end = DateTime.Now.AddSeconds(10); server.IsAlive && DateTime.Now < end; )

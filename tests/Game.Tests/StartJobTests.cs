@@ -31,6 +31,7 @@ public class StartJobTests
 
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
+	// A message in any of UIMessage's center slots (they are used in turn) or its other labels.
 	static bool Shown(string message) { return Array.Exists(GameObject.Find("UIRoot/UIMessage").GetComponentsInChildren<UILabel>(), l => l.text == message); }
 
 	static string s_Assets, s_Data, s_Patch;
@@ -112,7 +113,7 @@ public class StartJobTests
 		// Create role: an empty name is the client's own refusal; a random name from RandomNameData is taken.
 		RunUntil(() => UIs.GetUI<UICreateRole>().m_GenderStatus != EGender.Max);
 		Click("UIRoot/UICreateRole/Bottom/Btn_Create");
-		RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == global::Text.Get(2022));
+		RunUntil(() => GameObject.Find("UIRoot/UIMessage") != null && Shown(global::Text.Get(2022)));
 		Click("UIRoot/UICreateRole/Bottom/Btn_RandomName");
 		string name = GameObject.Find("UIRoot/UICreateRole/Bottom/Input_Name").GetComponent<UIInput>().value;
 		Assert.NotEqual("", name);
@@ -192,7 +193,7 @@ public class StartJobTests
 			RunUntil(() => MonoSingleton<ClientSocket>.Inst.status == ENetStatus.Disconnected);
 			GameObject.Find("UIRoot/UIChat/Input").GetComponent<UIInput>().value = "hello";
 			Click("UIRoot/UIChat/Btn_Send");
-			RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == "靡音水不足~33001++噢");
+			RunUntil(() => Shown("靡音水不足~33001++噢"));
 			Assert.Equal(ELogin.Reconnect, Singleton<Role>.Inst.loginKind);
 
 			// Settings: the role's frame opens the system screen, whose music switch is saved and read back.
