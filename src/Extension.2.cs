@@ -143,10 +143,10 @@ public static partial class Extension
 		return iSkeleton.ToString();
 	}
 
-	/// <summary> The first normal attack of a weapon kind: skill id equal to the kind's value. </summary>
+	/// <summary> The first normal attack of a weapon kind: each kind has three in a row (FightSimulator.PerWeaponNormalSkillCount), the sword's 1 to 3. </summary>
 	public static ushort GetNormalAttackID(this EWeapon iWeapon)
 	{
-		return (ushort)iWeapon;
+		return (ushort)(((byte)iWeapon - 1) * FightSimulator.PerWeaponNormalSkillCount + 1);
 	}
 
 	#endregion

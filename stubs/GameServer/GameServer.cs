@@ -6,9 +6,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 
 public partial class GameServer
 {
@@ -101,6 +105,30 @@ public partial class GameServer
 		return true;
 	}
 
+	/// <summary> The file that keeps the accounts between runs, as a server keeps its database; none keeps them for the run. </summary>
+	static string keepFile;
+	static readonly JsonSerializerSettings keeping = new JsonSerializerSettings { ContractResolver = new FieldsOnly() };
+
+	/// <summary> The accounts' fields, as they are; computed properties aside. </summary>
+	class FieldsOnly : DefaultContractResolver
+	{
+		protected override List<MemberInfo> GetSerializableMembers(Type type)
+		{
+			return type.GetFields(BindingFlags.Public | BindingFlags.Instance).Cast<MemberInfo>().ToList();
+		}
+	}
+
+	/// <summary> Keeps the accounts in the file from now on, first taking back those it holds. </summary>
+	public static void Keep(string file)
+	{
+		keepFile = file;
+		if (!File.Exists(file))
+			return;
+		accounts = JsonConvert.DeserializeObject<Dictionary<string, Account>>(File.ReadAllText(file), keeping);
+		foreach (Account account in accounts.Values)
+			lastRoleId = Math.Max(lastRoleId, account.roleId);
+	}
+
 	/// <summary> Listens on loopback (0 = any free port) and returns the port. </summary>
 	public static int Start(int port)
 	{
@@ -156,6 +184,8 @@ public partial class GameServer
 						{
 							D.LogError("GameServer: [" + head[4] + "][" + head[5] + "] " + ex);
 						}
+					if (keepFile != null)
+						File.WriteAllText(keepFile, JsonConvert.SerializeObject(accounts, keeping));
 				}
 				if (client.close)
 					break;

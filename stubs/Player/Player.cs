@@ -36,6 +36,7 @@ static class Player
 		// The patch server stand-in, reached through the proxy setting as the phone reaches the real one over its network.
 		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + PatchServer.Start(Path.Combine(RepoRoot(), "stubs", "PatchServer", "WL")));
 
+		GameServer.Keep(Path.Combine(UnityEngine.Application.DataRoot, "GameServer.json"));
 		GameServer.Start(29100);
 		UnityEngine.Debug.Log("Player: loading " + RMSGlobal.PROJECT_MAIN_SCENE);
 		FrameLoop.SceneLoader = LoadScene;

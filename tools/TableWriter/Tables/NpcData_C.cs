@@ -9,8 +9,8 @@ public static partial class Tables
             PassiveSkills:2*u16 SkillMultiple:u16 grow:u16 ResistFlag:u16 ResistRate:u8 ImmuneFlag:u16
             ImmuneRate:u8 Score:u16", @"
 # Id name available ModelName MaterialName AnimatorIndex Weapon icon scale radius height ...
-101 12001 true M_NPC_101 T_NPC_101 Man Sword icon=101 scale=100 radius=50 height=180 chaseDistance=1000 AIID=2 AIIntervalTime=1000 MoveIntervalTime=1000 moveSpeed=300 NormalSkill=1001 ActiveSkills.0=1004 grow=101 Score=10
-102 12002 true M_NPC_102 T_NPC_102 Big HeavyWeapon icon=102 scale=120 radius=60 height=200 chaseDistance=1000 AIID=2 AIIntervalTime=1000 MoveIntervalTime=1000 moveSpeed=280 NormalSkill=1001 ActiveSkills.0=1004 ActiveSkills.1=1002 grow=102 Score=30
+101 12001 true M_NPC_101 T_NPC_101 Man Sword icon=101 scale=100 radius=50 height=180 chaseDistance=1000 AIID=2 AIIntervalTime=1000 MoveIntervalTime=1000 moveSpeed=300 NormalSkill=1 ActiveSkills.0=1004 grow=101 Score=10
+102 12002 true M_NPC_102 T_NPC_102 Big HeavyWeapon icon=102 scale=120 radius=60 height=200 chaseDistance=1000 AIID=2 AIIntervalTime=1000 MoveIntervalTime=1000 moveSpeed=280 NormalSkill=7 ActiveSkills.0=1004 ActiveSkills.1=1002 grow=102 Score=30
 # the two models that role creation shows (UICreateRole: 5012 a man, 5013 a woman)
 5012 12005 true M_NPC_5012 T_NPC_5012 Man Sword icon=5012 scale=100 radius=50 height=180 grow=103
 5013 12006 true M_NPC_5013 T_NPC_5013 Woman Sword icon=5013 scale=100 radius=45 height=165 grow=103

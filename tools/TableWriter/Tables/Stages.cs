@@ -17,25 +17,40 @@ public static partial class Tables
         Rows("AIData", @"
 0 101 1 Behaviors.0.CDTime=1000 Behaviors.0.Probability=100 Behaviors.0.Action.ActionKind=CastRoleSkill Behaviors.0.Action.Paras.0=0
 ");
-        // The heroes' normal attacks, one a weapon (EWeapon.GetNormalAttackID), as the hand skill 1001 hits.
+        // The normal attacks, three a weapon (EWeapon.GetNormalAttackID, FightUnit.SetNormalSkillID's combo): the
+        // attacker's normal attack in full (EDamageType.Normal, 100%), no cool-down.
         Rows("SkillData_C", @"
-1 13001 Active TargetKind=Role MaxDistanceFormula=3 CoolDownFormula=5 DurationFormula=0 HitRate=1000 DamageFormula=1 description=13101 ActionDataID=1001
-2 13001 Active TargetKind=Role MaxDistanceFormula=3 CoolDownFormula=5 DurationFormula=0 HitRate=1000 DamageFormula=1 description=13101 ActionDataID=1001
-");
-        // Their cool-down: a second (CoolDownSecs).
-        Rows("FormulaData_C", @"
-5 1 1
+1 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
+2 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
+3 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
+4 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
+5 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
+6 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
+7 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
+8 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
+9 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
+10 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
+11 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
+12 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
 ");
         Rows("DialogData_C", @"
 # m_ID m_Caller(EPortrait) m_NpcDataID m_Name m_Color m_Content m_NextDialog
 1 Designation 0 12002 0 10401 2
 2 Player 0 0 1 10402 0
 ");
-        // The first battle's lesson (RookieGuideMgr's FristBattle_01_Illustration_1): the guide girl's
-        // words; a tap starts the battle. The guide girls are NPCs 5032 and 5033 (MRookieGuideDialog).
+        // The first battle's lessons (RookieGuideMgr's FristBattle_01 to _07, one flag): a tap starts the battle
+        // (2); once it starts the fighters stop while the guide girl (3) has the hero attack (4), use his two
+        // skills (5, 6) and attack again (7), which lets them fight on; dragging the stick (8) ends the lessons.
+        // The guide girls are NPCs 5032 and 5033 (MRookieGuideDialog).
         Rows("RookieGuideData_C", @"
-# LessonID LessonFlagID ... GuideKind MotionID MaskAlpha DialogIfo.0.Context.ContextID
-2 102 GuideKind=MGirlDialog MaskAlpha=128 DialogIfo.0.Context.ContextID=10501
+# LessonID LessonFlagID ... GuideKind MotionID MaskAlpha DialogIfo.0.Context.ContextID NextLessonID
+2 102 GuideKind=MGirlDialog MaskAlpha=128 DialogIfo.0.Context.ContextID=10501 NextLessonID=3
+3 102 GuideKind=MGirlDialog MaskAlpha=128 DialogIfo.0.Context.ContextID=10502 NextLessonID=4
+4 102 GuideKind=ArrowDialog MaskAlpha=64 DialogIfo.0.Context.ContextID=10503 NextLessonID=5
+5 102 GuideKind=ArrowDialog MaskAlpha=64 DialogIfo.0.Context.ContextID=10504 NextLessonID=6
+6 102 GuideKind=ArrowDialog MaskAlpha=64 DialogIfo.0.Context.ContextID=10505 NextLessonID=7
+7 102 GuideKind=ArrowDialog MaskAlpha=64 DialogIfo.0.Context.ContextID=10506 NextLessonID=8
+8 102 GuideKind=ArrowDialog DialogIfo.0.Context.ContextID=10507
 ");
         Rows("NpcData_C", @"
 5032 12007 true M_NPC_5032 T_NPC_5032 Woman None icon=5032 scale=100 radius=45 height=165 grow=103
@@ -43,6 +58,16 @@ public static partial class Tables
 ");
         Rows("TextData_C", @"
 10501 ""山賊來了！點一下畫面，開始戰鬥。""
+10502 ""別怕，我教你出招。""
+10503 ""點一下，出一招攻擊。""
+10504 ""這是你的第一個武功。""
+10505 ""再來是第二個武功。""
+10506 ""再攻擊一次，接下來就看你的了！""
+10507 ""拖動搖桿，走到敵人身邊。""
+20962 ""距離太遠""
+20964 ""氣血不足""
+20965 ""武功尚未冷卻""
+21048 ""距離太近""
 12007 ""引導少女""
 10104 ""竹林深處""
 10401 ""可惡……這片竹林還有我的兄弟把守！""
