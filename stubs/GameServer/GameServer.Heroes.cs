@@ -34,9 +34,11 @@ public partial class GameServer
 	static Hero NewHero(HeroData heroData)
 	{
 		Hero hero = new Hero { data = new WarriorSaveData { npcId = heroData.ID, level = 1, star = (byte)heroData.LowestRank, trainningValue = new uint[8], skillLv = new ushort[] { 1, 1, 1, (ushort)(heroData.LowestRank < EHeroRank.Nonpareil ? 0 : 1), 1, 1, 0 }, PillsUsed = new byte[15] } };
+		// The six pieces that its Heroequ row names at its lowest rank (the client reads every slot's item).
+		HeroEquipData gear = Array.Find(Table<HeroEquipData>("Heroequ_C", DataReader.ReadHeroEquipDataArray), g => g.heroID == heroData.ID && g.heroRare == (byte)heroData.LowestRank);
 		hero.bag.WarriorBagData = new WarriorBagData[6];
 		for (int i = 0; i < 6; i++)
-			hero.bag.WarriorBagData[i] = new WarriorBagData { EffectIdx = new ushort[5], GemID = new ushort[3], Yubi = new byte[14] };
+			hero.bag.WarriorBagData[i] = new WarriorBagData { Id = gear.useItemID == null ? 0 : gear.useItemID[i], EffectIdx = new ushort[5], GemID = new ushort[3], Yubi = new byte[14] };
 		hero.data.Fighting = Fighting(hero.data);
 		return hero;
 	}

@@ -152,11 +152,8 @@ public class BagTests
 		GameServer.RoleState state = NewRole();
 		try
 		{
-			// The Fine Sword's enchanting levels (its enchantValueID 1): 100, 200, 300 experience.
-			EnchantingData table = new EnchantingData { Id = 1, Groups = new EnchantingGroupsData[10] };
-			for (int i = 0; i < 10; i++)
-				table.Groups[i] = new EnchantingGroupsData { LV = (byte)(i + 1), Effect = new ushort[4], Exp = (ushort)(100 * (i + 1)) };
-			Singleton<Data>.Inst.m_EnchantingData = new System.Collections.Generic.Dictionary<int, EnchantingData> { { 1, table } };
+			// The Fine Sword's enchanting levels (its enchantValueID 1) as its table ships them: 100, 200, 300 experience.
+			Singleton<Data>.Inst.m_EnchantingData = DataReader.ReadEnchantingDataArray(Resources.Load<TextAsset>("Data/EnchantingData_C").bytes).ToDictionary(d => (int)d.Id);
 			GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
 			hero.bag.WarriorBagData[0].Id = 41007;
 			LoginTests.Login(port, ELogin.Login, EAccount.Server);

@@ -1,0 +1,42 @@
+using System.Linq;
+
+// Rows of the equipment's growth (issue 21): the six pieces that the first heroes wear from the start
+// (Heroequ_C, whose first six items at a hero's lowest rank are the pieces a new hero gets from the game
+// server stand-in), the attack and health that a piece's strengthening level adds (intensify_C, level 0-100).
+public static partial class Tables
+{
+    static void EquipmentRows()
+    {
+        Rows("ItemData_C", @"
+            # Id name available kind icon ...: weapon, clothes, boots (kind 21), necklace, ring, accessory
+            41201 941201 true Sword 41201 stackLimit=1 outValueStrengthenID=1 inValueStrengthenID=2 price=300 color=Purple effects.0.kind=1 effects.0.value=30 enchantValueID=1 description=941211
+            41202 941202 true Clothes 41202 stackLimit=1 outValueStrengthenID=2 inValueStrengthenID=2 price=200 color=Blue effects.0.kind=2 effects.0.value=60 enchantValueID=1 description=941212
+            41203 941203 true 21 41203 stackLimit=1 outValueStrengthenID=2 inValueStrengthenID=2 price=100 color=Green effects.0.kind=2 effects.0.value=30 description=941212
+            41204 941204 true Necklace 41204 stackLimit=1 outValueStrengthenID=1 inValueStrengthenID=2 price=100 color=Green effects.0.kind=1 effects.0.value=10 description=941211
+            41205 941205 true Ring 41205 stackLimit=1 outValueStrengthenID=1 inValueStrengthenID=2 price=100 color=White effects.0.kind=1 effects.0.value=10 description=941211
+            41206 941206 true Accessory 41206 stackLimit=1 outValueStrengthenID=2 inValueStrengthenID=2 price=100 color=White effects.0.kind=2 effects.0.value=20 description=941212
+        ");
+        string gear = "41201 41202 41203 41204 41205 41206";
+        Rows("Heroequ_C", @"
+            # ID heroID heroRare useItemID (the first six: the pieces worn at that rank)
+            1 1 1 " + gear + @"
+            2 2 1 " + gear + @"
+            3 3 1 " + gear + @"
+        ");
+        Rows("intensify_C", @"
+            # id valueType eachLvValue (levels 0-100)
+            1 1 " + string.Join(" ", Enumerable.Range(0, 101).Select(l => l * 10)) + @"
+            2 2 " + string.Join(" ", Enumerable.Range(0, 101).Select(l => l * 25)) + @"
+        ");
+        Rows("TextData_C", @"
+            941201 ""青鋒劍""
+            941202 ""布衣""
+            941203 ""草鞋""
+            941204 ""木墜""
+            941205 ""銅戒""
+            941206 ""腰帶""
+            941211 ""增加攻擊。""
+            941212 ""增加生命。""
+        ");
+    }
+}
