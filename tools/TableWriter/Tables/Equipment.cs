@@ -37,6 +37,14 @@ public static partial class Tables
             941206 ""腰帶""
             941211 ""增加攻擊。""
             941212 ""增加生命。""
+            # the equipment page's title and its strengthening messages (MEquipment, Protocol_006_062)
+            20434 ""裝備""
+            700031 ""強化石不足""
+            700034 ""可進階""
+            700042 ""暴擊""
+            700056 ""強化等級不可超過俠客等級""
+            700065 ""裝備已達俠客等級，無法再強化""
+            700091 ""沒有可鑄造的裝備""
         ");
     }
 }
