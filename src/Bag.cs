@@ -730,7 +730,7 @@ public class Bag : Singleton<Bag> {
                 Text.Get(700060), 
                 Text.Get(112), 
                 string.Empty,
-                CheckCallback_ByBag );
+                new UICheckBox.CheckCallback(CheckCallback_ByBag) );
         } else if(iType == EExpandBagType.ByStageInfo) {
             UIs.OpenUI<UICheckBox>( 
                 Text.Get(700058),
@@ -738,7 +738,7 @@ public class Bag : Singleton<Bag> {
                 Text.Get(700061), 
                 Text.Get(700060), 
                 Text.Get(112), 
-                CheckCallback_ByStageInfo );
+                new UICheckBox.CheckCallback(CheckCallback_ByStageInfo) );
         }      
     } 
 
@@ -802,7 +802,7 @@ public class Bag : Singleton<Bag> {
                 Text.Get(111),
                 Text.Get(112),
                 string.Empty,
-                CheckCallback_ExpandBagByItem);         
+                new UICheckBox.CheckCallback(CheckCallback_ExpandBagByItem));         
         } else {
             var _CashPrice = Singleton<Mall>.Inst.GetUISellPrice( EUISell.BuyBagSpace );
             if(!Singleton<Role>.Inst.CheckPrice(ECurrency.Cash, _CashPrice, true)) {return;}
@@ -812,7 +812,7 @@ public class Bag : Singleton<Bag> {
                 Text.Get(111),
                 Text.Get(112),
                 string.Empty,
-                CheckCallback_ExpandBag,
+                new UICheckBox.CheckCallback(CheckCallback_ExpandBag),
                 _CashPrice);            
         }
     }

@@ -30,6 +30,10 @@ public static partial class Tables
             298 2 0 1
             299 2 0 1
         ");
+        Rows("UISellData_C", @"
+            # more room in the bag (EUISell.BuyBagSpace), for cash
+            10 true Cash 50
+        ");
         Rows("LuckyBagData_C", @"
             # Id name available kind broadcastIndex rewards
             41002 941002 true GetAll 0 rewards.0.kind=Item rewards.0.parameters.0=41006 rewards.0.parameters.1=3 rewards.1.kind=Money rewards.1.parameters.1=300
@@ -84,6 +88,9 @@ public static partial class Tables
             700099 ""此物品無法合成""
             700146 ""碎片不足，無法合成""
             700182 ""等級不足，無法開啟""
+            700060 ""擴充背包""
+            700062 ""花費{0}元寶擴充背包？""
+            700124 ""背包已達上限""
             610022 ""開啟了{0}""
             622026 ""請選擇開啟數量""
             622030 ""請選擇使用數量""
