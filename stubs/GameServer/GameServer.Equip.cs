@@ -136,7 +136,6 @@ public partial class GameServer
 		}
 		RoleState role = client.account.role;
 		Hero hero = FindHero(role, heroId);
-		Packet reply = new Packet();
 		byte result = 1;
 		WarriorBagData equip = default(WarriorBagData);
 		ItemData data = null;
@@ -171,7 +170,6 @@ public partial class GameServer
 			if (result == 1 && (materials.Count == 0 || role.data.money < price))
 				result = materials.Count == 0 ? (byte)10 : (byte)11;
 		}
-		reply.Add(result);
 		if (result == 1)
 		{
 			if (currency == 2)
@@ -197,11 +195,8 @@ public partial class GameServer
 				total -= table.Groups[equip.EnchantLv++].Exp;
 			equip.EnchantExp = (ushort)total;
 			hero.bag.WarriorBagData[slot - 1] = equip;
-			reply.Add(heroId);
-			reply.Add(slot);
-			reply.Add(equip);
 		}
-		client.Send(6, 70, reply);
+		SendEquipment(client, 70, result, heroId, slot, equip);
 	}
 
 	/// <summary>
@@ -234,20 +229,30 @@ public partial class GameServer
 			result = 8;
 		else if (CountOf(role, gem) < 1)
 			result = 10;
-		Packet reply = new Packet();
-		reply.Add(result);
+		WarriorBagData equip = result == 1 ? hero.bag.WarriorBagData[slot - 1] : default(WarriorBagData);
 		if (result == 1)
 		{
-			WarriorBagData equip = hero.bag.WarriorBagData[slot - 1];
 			TakeItem(client, gem, 1);
 			if (equip.GemID[gemSlot - 1] != 0)
 				GiveItem(client, equip.GemID[gemSlot - 1], 1);
 			equip.GemID[gemSlot - 1] = gem;
+		}
+		SendEquipment(client, 22, result, heroId, slot, equip);
+	}
+
+	/// <summary> The reply of 6-70 and 6-22: the result, and when it is 1 the hero (as the request sent it), the slot
+	/// and the equipment's new record. </summary>
+	static void SendEquipment(Client client, byte sub, byte result, object heroId, byte slot, WarriorBagData equip)
+	{
+		Packet reply = new Packet();
+		reply.Add(result);
+		if (result == 1)
+		{
 			reply.Add(heroId);
 			reply.Add(slot);
 			reply.Add(equip);
 		}
-		client.Send(6, 22, reply);
+		client.Send(6, sub, reply);
 	}
 
 	/// <summary>
