@@ -1,11 +1,11 @@
 // Game server stand-in, main kind 6 (equipment and its growth): merging scraps (6-61), strengthening a
-// hero's equipment (6-62), enchanting it (6-70), setting a gem in it (6-22) and upgrading that gem (6-23). The bag and the money change as in GameServer.Item.cs, before the reply.
+// hero's equipment (6-62), forging it a level up (6-64), enchanting it (6-70), setting a gem in it (6-22) and upgrading that gem (6-23). The bag and the money change as in GameServer.Item.cs, before the reply.
 using System;
 using System.Collections.Generic;
 
 public partial class GameServer
 {
-	static readonly bool equipKinds = On(6, 61, MergeScrap) && On(6, 62, Strengthen) && On(6, 70, Enchant)
+	static readonly bool equipKinds = On(6, 61, MergeScrap) && On(6, 62, Strengthen) && On(6, 64, Forge) && On(6, 70, Enchant)
 		&& On(6, 22, InsertGem) && On(6, 23, UpgradeGem);
 
 	/// <summary> The strengthening stone that each level takes (MEquipment.SendStrengthen). </summary>
@@ -111,6 +111,46 @@ public partial class GameServer
 			}
 		}
 		client.Send(6, 62, reply);
+	}
+
+	/// <summary>
+	/// MEquipment.OnClick_Foundry: the hero. Each piece whose equipNextLevelItem the hero's level allows (its modelType)
+	/// becomes that item, for the materials of the item's MergeData after the first (the piece itself) and its
+	/// compositeMoney, while the bag and the money allow. 1: the hero, the number of pieces and each one's slot and new
+	/// record; 2 nothing forged.
+	/// </summary>
+	static void Forge(Client client, Packet packet)
+	{
+		byte heroId = packet.Get<byte>();
+		RoleState role = client.account.role;
+		Hero hero = FindHero(role, heroId);
+		Packet forged = new Packet();
+		byte count = 0;
+		for (int i = 0; hero != null && i < 6; i++)
+		{
+			ItemData data = ItemOf((ushort)hero.bag.WarriorBagData[i].Id), next = data == null ? null : ItemOf(data.equipNextLevelItem);
+			MergeData recipe;
+			if (next == null || hero.data.level < next.modelType || !RecipeOf(next.equipMergeID, out recipe) || role.data.money < recipe.compositeMoney
+				|| Array.Exists(recipe.materialData, m => m.materialID != 0 && m.materialID != data.Id && CountOf(role, m.materialID) < m.num))
+				continue;
+			foreach (MaterialData material in recipe.materialData)
+				if (material.materialID != 0 && material.materialID != data.Id)
+					TakeItem(client, material.materialID, material.num);
+			AddMoney(client, -(long)recipe.compositeMoney);
+			hero.bag.WarriorBagData[i].Id = next.Id;
+			forged.Add((byte)(i + 1));
+			forged.Add(hero.bag.WarriorBagData[i]);
+			count++;
+		}
+		Packet reply = new Packet();
+		reply.Add(count > 0 ? (byte)1 : (byte)2);
+		if (count > 0)
+		{
+			reply.Add(heroId);
+			reply.Add(count);
+			reply.Add(forged, forged.Length);
+		}
+		client.Send(6, 64, reply);
 	}
 
 	/// <summary>

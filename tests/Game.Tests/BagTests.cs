@@ -100,7 +100,7 @@ public class BagTests
 	}
 
 	[Fact]
-	public void StrengtheningTakesMoneyAndStonesUpToTheHerosLevel()
+	public void StrengtheningAndForgingTakeMoneyAndMaterials()
 	{
 		IWebProxy proxy = HttpClient.DefaultProxy;
 		GameServer.RoleState state = NewRole();
@@ -137,6 +137,22 @@ public class BagTests
 			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 100 + 150);
 			Assert.Equal(2, hero.bag.WarriorBagData[0].IntensifyVal1);
 			Assert.Equal(3, Count(33016));
+
+			// Forging (6-64) the purple sword in the second slot into its next level takes its three shards and
+			// 300 silver: with 250 nothing is forged; 150 more, and it is.
+			hero.bag.WarriorBagData[1].Id = 41201;
+			Packet forge = new Packet();
+			forge.Add((byte)1);
+			ClientSocket.Send(6, 64, forge);
+			Singleton<Bag>.Inst.SendSellBagItem(41004, 1);
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 400);
+			Assert.Equal(41201, hero.bag.WarriorBagData[1].Id);
+			forge = new Packet();
+			forge.Add((byte)1);
+			ClientSocket.Send(6, 64, forge);
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 1).Id == 41207);
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 100);
+			Assert.Equal(0, Count(41006));
 		}
 		finally
 		{

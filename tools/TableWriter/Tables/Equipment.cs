@@ -9,12 +9,17 @@ public static partial class Tables
     {
         Rows("ItemData_C", @"
             # Id name available kind icon ...: weapon, clothes, boots (kind 21), necklace, ring, accessory
-            41201 941201 true Sword 41201 stackLimit=1 outValueStrengthenID=1 inValueStrengthenID=2 price=300 color=Purple effects.0.kind=1 effects.0.value=30 enchantValueID=1 description=941211
+            41201 941201 true Sword 41201 stackLimit=1 outValueStrengthenID=1 inValueStrengthenID=2 price=300 color=Purple effects.0.kind=1 effects.0.value=30 enchantValueID=1 equipNextLevelItem=41207 description=941211
             41202 941202 true Clothes 41202 stackLimit=1 outValueStrengthenID=2 inValueStrengthenID=2 price=200 color=Blue effects.0.kind=2 effects.0.value=60 enchantValueID=1 description=941212
             41203 941203 true 21 41203 stackLimit=1 outValueStrengthenID=2 inValueStrengthenID=2 price=100 color=Green effects.0.kind=2 effects.0.value=30 description=941212
             41204 941204 true Necklace 41204 stackLimit=1 outValueStrengthenID=1 inValueStrengthenID=2 price=100 color=Green effects.0.kind=1 effects.0.value=10 description=941211
             41205 941205 true Ring 41205 stackLimit=1 outValueStrengthenID=1 inValueStrengthenID=2 price=100 color=White effects.0.kind=1 effects.0.value=10 description=941211
+            # the weapon forged a level up (6-64): the Purple sword and three sword shards, 300 silver
+            41207 941207 true Sword 41207 stackLimit=1 outValueStrengthenID=1 inValueStrengthenID=2 price=600 color=Gold effects.0.kind=1 effects.0.value=60 enchantValueID=1 equipMergeID=41207 description=941211
             41206 941206 true Accessory 41206 stackLimit=1 outValueStrengthenID=2 inValueStrengthenID=2 price=100 color=White effects.0.kind=2 effects.0.value=20 description=941212
+        ");
+        Rows("MergeData_C", @"
+            41207 41207 941207 0 materialData.0.materialID=41201 materialData.0.num=1 materialData.1.materialID=41006 materialData.1.num=3 compositeMoney=300
         ");
         string gear = "41201 41202 41203 41204 41205 41206";
         Rows("Heroequ_C", @"
@@ -35,6 +40,8 @@ public static partial class Tables
             941204 ""木墜""
             941205 ""銅戒""
             941206 ""腰帶""
+            941207 ""精鋼青鋒劍""
+            700064 ""{0}鑄造成功！""
             941211 ""增加攻擊。""
             941212 ""增加生命。""
             # the equipment page's title and its strengthening messages (MEquipment, Protocol_006_062)
