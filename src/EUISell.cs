@@ -4,6 +4,10 @@
 public enum EUISell : ushort
 {
 	None = 0,
+	// UIBuy_interface picks the icon of these three by their number (its m_IconName[1..3])
+	BuyPhysical,
+	BuySilver,
+	BuyEnergy,
 	GashaponVip,
 	GashaponVip10,
 	GashaponVipAdjunct,
@@ -16,8 +20,6 @@ public enum EUISell : ushort
 	BuyBagSpace,
 	BuyQuickItem,
 	BuyChallengCount,
-	BuyPhysical,
-	BuyEnergy,
 	AC_ChallengCount,
 	BWL_ChallengCount,
 	AC_ResetCount,
@@ -37,7 +39,6 @@ public enum EUISell : ushort
 	MonthCard,
 	LifeCard,
 	BuyWarrior,
-	BuySilver,
 	BuyAlchemy,
 	Default,
 	GiveOtherMoneyHeroFresh,

@@ -1,6 +1,6 @@
 // Game server stand-in, main kind 5 (the shop): buying the mall's goods (5-80) with the purchase records
 // (5-81), the travelling merchant's list (5-82), the interface sales: their query (5-98) and spending (5-90),
-// the gashapon's draws (5-103) and its coupons (5-105); the purchase records, the day's free draws and the
+// the gashapon's draws (5-103) and its coupons (5-105), the VIP levels' gifts (2-41); the purchase records, the day's free draws and the
 // limited sale (2-3) pushed after login. Goods, prices and draws come from the tables under
 // Assets/Resources/Data (MallData, UISellData, HeroBoxData, LuckyBagData), read with the game's own readers.
 using System;
@@ -9,7 +9,8 @@ using System.Collections.Generic;
 public partial class GameServer
 {
 	static readonly bool mallKinds = On(5, 80, BuyGoods) && On(5, 82, SecretGoods) && On(5, 98, SellQuery)
-		&& On(5, 90, SellConsume) && On(5, 105, UseCoupon);
+		&& On(5, 90, SellConsume) && On(5, 105, UseCoupon)
+		&& On((byte)ProtoIndexes.S_QUERY_INFO, (byte)ProtoIndexes.I_QUERY_GET_VIP_AWARD, VipGift);
 
 	/// <summary> A role's purchase records: the day's counts (BuyRecord, VipBuyRecords), the merchant's bits,
 	/// the interface sales bought today, and the two items each gashapon kind offers after a single draw. </summary>
@@ -18,6 +19,8 @@ public partial class GameServer
 		public byte[] daily = new BuyRecord().items;
 		public byte[] vip = new VipBuyRecords().items;
 		public byte black;
+		/// <summary> The VIP levels whose free gift (vipFree) or bought gift (vipBought) was taken, bit level + 1. </summary>
+		public uint vipFree, vipBought;
 		public Dictionary<EUISell, byte> sold = new Dictionary<EUISell, byte>();
 		public Dictionary<EGashaponKind, ushort[]> offers = new Dictionary<EGashaponKind, ushort[]>();
 
@@ -46,6 +49,44 @@ public partial class GameServer
 		role.data.HandselCash = 300;
 		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
 		accounts["shopper"] = new Account { name = "shopper", password = "123456", roleId = 9201, role = role };
+	}
+
+	/// <summary> UIDeposit's gift of a VIP level: the level, 2 its free gift or 1 its gift bought, the price. Item.Protocol_RecGetVipAward
+	/// reads 6 the role's VIP below it, 3 taken already, 5 not the level's price, 2 too little cash; 1: the
+	/// gift (VipData freeGiftID or buyGiftID) into the bag, the price paid, then the level and the price. </summary>
+	static void VipGift(Client client, Packet packet)
+	{
+		RoleState role = client.account.role;
+		MallRecords records = Records(role);
+		byte level = packet.Get<byte>(), kind = packet.Get<byte>();
+		uint price = packet.Get<uint>();
+		VipData vip;
+		bool bought = kind == 1;
+		byte result = 1;
+		if (!Singleton<Data>.Inst.vipData.TryGetValue(level, out vip) || role.data.vip < level)
+			result = 6;
+		else if (Function.GetFlag(bought ? records.vipBought : records.vipFree, level + 1))
+			result = 3;
+		else if (bought && price != vip.buyGiftPrice)
+			result = 5;
+		else if (bought && role.data.cash < price)
+			result = 2;
+		Packet reply = new Packet();
+		reply.Add(result);
+		if (result == 1)
+		{
+			if (bought)
+			{
+				Pay(client, true, price);
+				records.vipBought |= 1u << level;
+			}
+			else
+				records.vipFree |= 1u << level;
+			GiveItem(client, bought ? vip.buyGiftID : vip.freeGiftID, 1);
+			reply.Add(level);
+			reply.Add(price);
+		}
+		client.Send((byte)ProtoIndexes.S_QUERY_INFO, (byte)ProtoIndexes.I_QUERY_GET_VIP_AWARD, reply);
 	}
 
 	static MallRecords Records(RoleState role)

@@ -153,14 +153,14 @@ public partial class GameServer
 		client.Send(2, 45, reply);
 	}
 
-	/// <summary> Item.Protocol_RecQueryVipInfo: the VIP level, all deposited, then the award flags (none taken). </summary>
+	/// <summary> Item.Protocol_RecQueryVipInfo: the VIP level, all deposited, then the gifts taken (MallRecords). </summary>
 	static void Vip(Client client, Packet packet)
 	{
 		Packet reply = new Packet();
 		reply.Add(client.account.role.data.vip);
 		reply.Add(client.account.role.data.totalDepositCash);
-		reply.Add(0u);
-		reply.Add(0u);
+		reply.Add(Records(client.account.role).vipFree);
+		reply.Add(Records(client.account.role).vipBought);
 		client.Send((byte)ProtoIndexes.S_QUERY_VIP_INFO, (byte)ProtoIndexes.I_QUERY_VIP_INFO, reply);
 	}
 

@@ -27,6 +27,7 @@ public class ShopTests
 		data.uiSellData = StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes).ToDictionary(i => (EUISell)i.Id);
 		data.luckyBagData = StructReader.ReadLuckyBagDataArray(Resources.Load<TextAsset>("Data/LuckyBagData_C").bytes).ToDictionary(i => i.Id);
 		data.m_HeroData = DataReader.ReadHeroDataArray(Resources.Load<TextAsset>("Data/HeroData_C").bytes).ToDictionary(i => i.ID);
+		data.vipData = StructReader.ReadVipDataArray(Resources.Load<TextAsset>("Data/VipData_C").bytes).ToDictionary(v => (ushort)v.Id);
 		Singleton<Setting>.Inst.Load();
 		Singleton<Bag>.Inst.Reset();
 
@@ -112,6 +113,75 @@ public class ShopTests
 			Singleton<Mall>.Inst.Send_BuyItem(4, 1, EMallCostType.SILVER, 100);
 			LoginTests.RunUntil(() => Count(33037) == 9);
 			Assert.Equal(new object[] { money - 700, money - 700 }, new object[] { role.money, state.data.money });
+		}
+		finally
+		{
+			MonoSingleton<ClientSocket>.Inst.Reset();
+			HttpClient.DefaultProxy = proxy;
+		}
+	}
+
+	[Fact]
+	public void TheBuyScreenSellsStaminaForDepositedCashOnceADay()
+	{
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		GameServer.RoleState state = NewRole();
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		try
+		{
+			object rms = typeof(RMS).GetField("mRMSData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+			((RMSData)rms).AssetsInfoList = Newtonsoft.Json.JsonConvert.DeserializeObject<AssetInfoList>(File.ReadAllText(
+				Path.Combine(Resources.AssetRoot, "../../stubs/PatchServer/WL/Android/ResourceList.txt")));
+			// 60 stamina or 30 energy for 50 cash, which an interface sale takes from deposited cash only, once a day at VIP 0.
+			state.data.DepositCash = 100;
+			state.data.physical = 20;
+			state.data.energy = 10;
+			LoginTests.Login(port, ELogin.Login, EAccount.Server);
+			LoggedIn(() => Singleton<Role>.Inst.roleData.DepositCash == 100);
+			RoleData role = Singleton<Role>.Inst.roleData;
+			UIs.OpenUI<UIBuy_interface>(EUISell.BuyPhysical);
+			LoginTests.RunUntil(() => UIs.Visible<UIBuy_interface>());
+			UIBuy_interface buy = UIs.GetUI<UIBuy_interface>();
+			Assert.Equal("ICON_033", buy.m_Icon[0].spriteName);
+			buy.OnYesClicked();
+			LoginTests.RunUntil(() => role.physical == 80 && role.DepositCash == 50);
+
+			// A second stamina today is refused; the energy bought after it is paid from what is left.
+			Singleton<Mall>.Inst.Send_UIConsume(EUISell.BuyPhysical, 1, 0);
+			Singleton<Mall>.Inst.Send_UIConsume(EUISell.BuyEnergy, 1, 0);
+			LoginTests.RunUntil(() => role.energy == 40);
+			Assert.Equal(new object[] { 80, 0u }, new object[] { (int)state.data.physical, state.data.DepositCash });
+		}
+		finally
+		{
+			UIs.FreeUI<UIBuy_interface>();
+			UnityEngine.Object.DestroyImmediate(uiRoot);
+			MonoSingleton<ClientSocket>.Inst.Reset();
+			HttpClient.DefaultProxy = proxy;
+		}
+	}
+
+	[Fact]
+	public void AVipLevelsGiftsAreTakenOnceEachAndOnlyAtThatLevel()
+	{
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		GameServer.RoleState state = NewRole();
+		try
+		{
+			// VIP 2 (VipData: its free gift a tonic 1101, a gift of 1301 for 100 cash), the deposit screen's two buttons.
+			state.data.vip = 2;
+			state.data.DepositCash = 100;
+			LoginTests.Login(port, ELogin.Login, EAccount.Server);
+			LoggedIn(() => Singleton<Role>.Inst.roleData.DepositCash == 100);
+			Item item = Singleton<Item>.Inst;
+			int tonics = Count(1101);
+			item.Send_GetVipAward(2, 2, 0);
+			item.Send_GetVipAward(2, 2, 0);
+			item.Send_GetVipAward(3, 2, 0);
+			item.Send_GetVipAward(2, 1, 100);
+			LoginTests.RunUntil(() => Count(1301) == 1 && item.vipfreeFlag.GetFlag(3) && item.vippointFlag.GetFlag(3));
+			Assert.Equal(new object[] { tonics + 1, 0u }, new object[] { Count(1101), Singleton<Role>.Inst.roleData.DepositCash });
 		}
 		finally
 		{

@@ -16,21 +16,21 @@ public static partial class Tables
 5 1 0 1401 10 2 3 0 0 0 0 0 0 1 originPrice=5000 startTime=43831 endTime=73050
 6 1 0 1102 1 3 1 0 3 1 0 0 0 1 originPrice=150 startTime=43831 endTime=73050
 ");
-        // Interface sales by EUISell: the gashapon's draws (1-9: legend box with cash, hero and tael boxes with money).
+        // Interface sales by EUISell: stamina and energy (1, 3) for cash, once a day as VIP 0's buyWLFlagCount and
+        // buyEnergyCount allow; the gashapon's draws (4-12: legend box with cash, hero and tael boxes with money).
         Rows("UISellData_C", @"
 # Id available currency price formulaId buyLimit
-1 true Cash 280
-2 true Cash 2500
-3 true Cash 100
-4 true Money 200
-5 true Money 1800
-6 true Money 100
-7 true Money 100
-8 true Money 900
-9 true Money 50
-# stamina and energy (EUISell 13, 14) for cash, once a day as VIP 0's buyWLFlagCount and buyEnergyCount allow
-13 true Cash 50 0 1
-14 true Cash 50 0 1
+1 true Cash 50 0 1
+3 true Cash 50 0 1
+4 true Cash 280
+5 true Cash 2500
+6 true Cash 100
+7 true Money 200
+8 true Money 1800
+9 true Money 100
+10 true Money 100
+11 true Money 900
+12 true Money 50
 # the limited sale of level 26 (Consts.Sale_PurchaseID 63)
 63 true Money 600
 ");
@@ -81,7 +81,17 @@ HeroBox 620017 0 ""BOX_02""
 621129 ""金葉不足""
 622040 ""金葉""
 622041 ""銀兩""
+640003 ""今日剩餘次數：{0}/{1}""
+640004 ""取消""
+640005 ""購買""
 640008 ""前往儲值""
+640009 ""今日購買次數已用完""
+640010 ""提升VIP等級可增加次數""
+640012 ""購買精力""
+640017 ""花費{0}金葉購買{1}點體力""
+640020 ""花費{0}金葉購買{1}點精力""
+640024 ""購買體力""
+640096 ""等級{0}開放購買精力""
 640076 ""金葉不足""
 640077 ""金葉不足，是否前往儲值？""
 640078 ""銀兩不足""
