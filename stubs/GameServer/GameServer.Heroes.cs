@@ -1,5 +1,5 @@
 // Game server stand-in, main kind 8 (heroes): recruiting a hero (8-23), ranking one up (8-22), a skill's
-// level (8-5) and the team (8-10), each checked against the role's heroes, bag and money as the tables price them;
+// level (8-5), the team (8-10) and the role's skill book (8-6, 8-7, 8-8), each checked against the role's heroes, bag and money as the tables price them;
 // and a hero's experience from a pill (5-102, GameServer.Item.cs).
 using System;
 using System.Collections.Generic;
@@ -7,7 +7,97 @@ using System.Collections.Generic;
 public partial class GameServer
 {
 	static readonly bool heroKinds = On((byte)NetType.Send_And_Receive_Client2Game, (byte)Protocol_Game.Hero_Invite_Begin, Recruit)
-		&& On(8, 22, RankUp) && On(8, 5, SkillUp) && On((byte)NetworkCommand.HeroSetTeam, (byte)HeroTeamCommand.DepolySaveTeam, SetTeam);
+		&& On(8, 22, RankUp) && On(8, 5, SkillUp) && On((byte)NetworkCommand.HeroSetTeam, (byte)HeroTeamCommand.DepolySaveTeam, SetTeam)
+		&& On(8, 6, ResetScroll) && On(8, 7, LearnScroll) && On(8, 8, SetScrollSkills);
+
+	public partial class RoleState
+	{
+		/// <summary> The skill book: the tier learned of each of its six series, the three series in use (0 none). </summary>
+		public byte[] scrollLevel = new byte[6], scrollActive = new byte[3];
+	}
+
+	/// <summary> The skill book's points: one a level from level 2, as many as its 24 tiers; spent and left. </summary>
+	static byte ScrollSpent(RoleState role)
+	{
+		int spent = 0;
+		foreach (byte level in role.scrollLevel)
+			spent += level;
+		return (byte)spent;
+	}
+
+	/// <summary> Role data type 45 (ProtocolController.2.cs): the six series' tiers, the points spent and left, the three in use. </summary>
+	static void SendScroll(Client client)
+	{
+		RoleState role = client.account.role;
+		Packet packet = RoleData(45);
+		foreach (byte level in role.scrollLevel)
+			packet.Add(level);
+		packet.Add(ScrollSpent(role));
+		packet.Add((byte)(Math.Min(role.data.level - 1, 24) - ScrollSpent(role)));
+		foreach (byte series in role.scrollActive)
+			packet.Add(series);
+		client.Send(2, 3, packet);
+	}
+
+	/// <summary> UIMysteryScroll.SendProtocol_8_7: a series 1-6. Its next tier is learned with a point when the role's level reaches
+	/// its learnLv (SkillData, the tiers chained from Consts.MysteryScroll_Series_Final by PreSkillID); then type 45 and 1, else 2. </summary>
+	static void LearnScroll(Client client, Packet packet)
+	{
+		RoleState role = client.account.role;
+		byte series = packet.Get<byte>();
+		byte result = 2;
+		if (series >= 1 && series <= 6 && role.scrollLevel[series - 1] < 4 && Math.Min(role.data.level - 1, 24) > ScrollSpent(role))
+		{
+			ushort id = Consts.MysteryScroll_Series_Final[series - 1];
+			SkillData skill = null;
+			for (int tier = 4; tier > role.scrollLevel[series - 1] && Singleton<Data>.Inst.m_SkillData.TryGetValue(id, out skill); tier--)
+				id = skill.UpgradeCond.PreSkillID;
+			if (skill != null && role.data.level >= skill.learnLv)
+			{
+				role.scrollLevel[series - 1]++;
+				result = 1;
+				SendScroll(client);
+			}
+		}
+		Packet reply = new Packet();
+		reply.Add(result);
+		client.Send(8, 7, reply);
+	}
+
+	/// <summary> UIMysteryScroll.SendProtocol_8_8: the three series in use, each learned and once (0 none); then type 45 and 1, else 2. </summary>
+	static void SetScrollSkills(Client client, Packet packet)
+	{
+		RoleState role = client.account.role;
+		byte[] active = new byte[3];
+		for (int i = 0; i < 3; i++)
+			active[i] = packet.Get<byte>();
+		bool valid = Array.TrueForAll(active, s => s == 0 || s <= 6 && role.scrollLevel[s - 1] > 0 && Array.IndexOf(active, s) == Array.LastIndexOf(active, s));
+		if (valid)
+		{
+			role.scrollActive = active;
+			SendScroll(client);
+		}
+		Packet reply = new Packet();
+		reply.Add(valid ? (byte)1 : (byte)2);
+		client.Send(8, 8, reply);
+	}
+
+	/// <summary> UIMysteryScroll.OnClickConfirmButton up to level 20: the book reset for free, its points back; then type 45 and 1
+	/// (above level 20 it is the cash sale EUISell.ResetMysteryScroll). </summary>
+	static void ResetScroll(Client client, Packet packet)
+	{
+		RoleState role = client.account.role;
+		byte result = role.data.level <= 20 ? (byte)1 : (byte)2;
+		if (result == 1)
+		{
+			role.scrollLevel = new byte[6];
+			role.scrollActive = new byte[3];
+			SendScroll(client);
+		}
+		Packet reply = new Packet();
+		reply.Add(result);
+		client.Send(8, 6, reply);
+	}
 
 	static Hero FindHero(RoleState role, ushort npcId)
 	{

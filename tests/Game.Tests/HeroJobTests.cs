@@ -222,4 +222,36 @@ public class HeroJobTests
 			Done();
 		}
 	}
+
+	[Fact]
+	public void TheSkillBookLearnsTiersWithPointsAsFarAsTheRolesLevel()
+	{
+		try
+		{
+			// Level 12: eleven points; the first series' tiers open at levels 5, 10, 20 and 30.
+			GameServer.RoleState state = NewRole(0);
+			state.data.level = 12;
+			SetTokens(state, 0);
+			Role role = Singleton<Role>.Inst;
+			LoginTests.RunUntil(() => role.m_MysteryScrollPoint[1] == 11);
+			Action<byte, byte[]> send = (sub, values) => { Packet packet = new Packet(); foreach (byte value in values) packet.Add(value); ClientSocket.Send(8, sub, packet); };
+			send(7, new byte[] { 1 });
+			send(7, new byte[] { 1 });
+			send(7, new byte[] { 1 });
+			// In use: the second series isn't learned, refused; the first is taken.
+			send(8, new byte[] { 2, 0, 0 });
+			send(8, new byte[] { 1, 0, 0 });
+			LoginTests.RunUntil(() => role.m_MysteryScrollActive[0] == 1);
+			Assert.Equal(new byte[] { 2, 0, 0, 0, 0, 0, 2, 9 }, role.m_MysteryScrollLevel.Concat(role.m_MysteryScrollPoint));
+
+			// Up to level 20 the book is reset for free, its points back.
+			ClientSocket.Send(8, 6, new Packet());
+			LoginTests.RunUntil(() => role.m_MysteryScrollPoint[1] == 11 && role.m_MysteryScrollActive[0] == 0);
+			Assert.Equal(new byte[6], state.scrollLevel);
+		}
+		finally
+		{
+			Done();
+		}
+	}
 }

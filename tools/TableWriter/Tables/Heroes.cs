@@ -1,3 +1,5 @@
+using System.Linq;
+
 public static partial class Tables
 {
     // The heroes' jobs: a hero of the Other sect to recruit (attributes at each rank, six skills), each hero's
@@ -95,5 +97,26 @@ public static partial class Tables
 20060 ""Attacker""
 20061 ""Supporter""
 ");
-    }
+        // The skill book (UIMysteryScroll): six series of four tiers, each tier after the one before (PreSkillID), the last
+        // tiers Consts.MysteryScroll_Series_Final (364 ... 384); tier t learned from level 5, 10, 20, 30 (learnLv).
+        string[] series = { "破軍", "鐵壁", "回春", "疾風", "金鐘", "奪魄" }, tiers = { "一", "二", "三", "四" };
+        int[] learnLv = { 5, 10, 20, 30 };
+        Rows("SkillData_C", string.Join("\n", Enumerable.Range(0, 24).Select(i =>
+            (361 + i) + " " + (21361 + i) + " Active UseKind=SummonerSpell icon=" + (361 + i) + " UpgradeCond.Level=" + learnLv[i % 4]
+            + " UpgradeCond.PreSkillID=" + (i % 4 == 0 ? 0 : 360 + i) + " description=21400")));
+        Rows("TextData_C", string.Join("\n", Enumerable.Range(0, 24).Select(i =>
+            (21361 + i) + " \"" + series[i / 4] + "訣·" + tiers[i % 4] + "\""))
+            + @"
+21400 ""秘卷之技""
+21014 ""習得{0}""
+2069 ""尚未習得此卷""
+21045 ""尚未投入點數""
+21047 ""需要等級{0}""
+9065 ""20級以下可免費重置""
+20948 ""剩餘點數：{0}""
+20949 ""未達成""
+20950 ""已達成""
+21054 ""收集{0}位俠客，縮短{1}秒""
+");
+}
 }
