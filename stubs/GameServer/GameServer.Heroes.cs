@@ -29,14 +29,14 @@ public partial class GameServer
 		SendRoleValue(client, 64, hero.data);
 	}
 
-	/// <summary> A hero as it joins: level 1 at its lowest rank, its skills as Protocol_008_001 opens them, six empty
-	/// equipment places (the arrays at their full lengths, as Packet writes them). </summary>
+	/// <summary> A hero as it joins: level 1 at its lowest rank, its skills as Protocol_008_001 opens them, the six
+	/// starting pieces 41201-41206 on (the arrays at their full lengths, as Packet writes them). </summary>
 	static Hero NewHero(HeroData heroData)
 	{
 		Hero hero = new Hero { data = new WarriorSaveData { npcId = heroData.ID, level = 1, star = (byte)heroData.LowestRank, trainningValue = new uint[8], skillLv = new ushort[] { 1, 1, 1, (ushort)(heroData.LowestRank < EHeroRank.Nonpareil ? 0 : 1), 1, 1, 0 }, PillsUsed = new byte[15] } };
 		hero.bag.WarriorBagData = new WarriorBagData[6];
 		for (int i = 0; i < 6; i++)
-			hero.bag.WarriorBagData[i] = new WarriorBagData { EffectIdx = new ushort[5], GemID = new ushort[3], Yubi = new byte[14] };
+			hero.bag.WarriorBagData[i] = new WarriorBagData { Id = 41201 + i, EffectIdx = new ushort[5], GemID = new ushort[3], Yubi = new byte[14] };
 		hero.data.Fighting = Fighting(hero.data);
 		return hero;
 	}
