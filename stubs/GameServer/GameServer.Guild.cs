@@ -1,6 +1,7 @@
 // Game server stand-in, main kind 21 (guild): the server's guild list (21-21), joining (21-2), creating
 // (21-1), the role's guild with its members (21-0), the applicants (21-22), the message board (21-34, a
-// post 21-33), leaving (21-9) and the salary info (21-60, which the client only waits for). Two guilds
+// post 21-33), leaving (21-9), the salary info (21-60, which the client only waits for) and the guild's activities:
+// the salary (21-63), the gathering (21-52) and the donations' round (21-57), a donation sold through 5-90. Two guilds
 // of its own roles: Azure's (蒼雲) Blue Dragon with room, and Crane's (白鶴) White Crane, full with its
 // disciples. A grown role of its own, the account "wanderer" (password 123456, level 20, past the
 // tutorial, 600 cash, no guild), is there for a run from the start to log in with.
@@ -28,6 +29,18 @@ public partial class GameServer
 		/// <summary> Members in joining order, the first the boss. </summary>
 		public List<uint> members = new List<uint>();
 		public List<GuildMessage> board = new List<GuildMessage>();
+		/// <summary> The members who signed the gathering (21-52) this week. </summary>
+		public List<uint> signed = new List<uint>();
+	}
+
+	/// <summary> A role's guild activities: today's donations and the round of heroes to donate to (21-57). </summary>
+	public partial class RoleState
+	{
+		public byte donations;
+		public DateTime donationDay;
+		public byte[] donationRound = new byte[0];
+		public List<byte> donatedTo = new List<byte>();
+		public DateTime roundEnd;
 	}
 
 	/// <summary> What creating a guild costs (MGuildListUI.OnClick_CreatGuild checks the same). </summary>
@@ -45,7 +58,17 @@ public partial class GameServer
 		&& On((byte)PACKET_TYPE.GUILD_REQUEST, (byte)PACKET_GUILD_TYPE.GET_GUILD_MESSAGE_BOARD_FAIL, Post)
 		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_LEAVE_GUILD, (c, p) => LeaveGuild(c))
 		&& On((byte)EMessage.C2G_GUILD, (byte)ESalaryManager.C2G_GET_SALARY_INFO, (c, p) => c.Send(21, 60))
-		&& On(21, 62, (c, p) => Teacher(c));
+		&& On(21, 62, (c, p) => Teacher(c)) && On(21, 63, (c, p) => Salary(c)) && On(21, 52, Gathering) && On(21, 57, (c, p) => DonationRound(c));
+
+	static GuildActivityRewardData[] activityRows;
+
+	/// <summary> GuildActivityRewardData by place (the client reads row id - 1). </summary>
+	static GuildActivityRewardData ActivityRow(int index)
+	{
+		if (activityRows == null || activityRows.Length == 0)
+			activityRows = Table<GuildActivityRewardData>("GuildActivityRewardData_C", StructReader.ReadGuildActivityRewardDataArray);
+		return activityRows[index];
+	}
 
 	static Packet ByteReply(byte value)
 	{
@@ -247,5 +270,144 @@ public partial class GameServer
 		packet.Add(string.Empty);
 		packet.Add(new byte[10], 0, 10);
 		client.Send(21, 62, packet);
+	}
+
+	/// <summary>
+	/// UIGuildActivity.OnClick_Salary: 1 paid (the level's band of rows 21-29 with the VIP's addition, once a day: flag
+	/// 2403); 2 paid today; 3 under 200 reputation; 4 below the first band; 5 no guild.
+	/// </summary>
+	static void Salary(Client client)
+	{
+		RoleState role = client.account.role;
+		GuildActivityRewardData band = default(GuildActivityRewardData);
+		for (int i = 21; i < 30; i++)
+			if (ActivityRow(i).condition[0] <= role.data.level && role.data.level <= ActivityRow(i).condition[1])
+				band = ActivityRow(i);
+		byte result = GuildOf(client.account.roleId) == null ? (byte)5 : band.rewardData == null ? (byte)4 : role.data.m_GuildReputation < 200 ? (byte)3
+			: role.flags.m_FlagsByteArray.GetFlag(2403) ? (byte)2 : (byte)1;
+		if (result == 1)
+		{
+			SetRoleFlag(client, 2403, true);
+			VipData vip = Array.Find(Table<VipData>("VipData_C", StructReader.ReadVipDataArray), v => v.Id == role.data.vip);
+			uint money = band.rewardData[0].parameters[1];
+			AddMoney(client, money + (uint)(money * vip.GuildActivitySalaryAddtion / 100f));
+		}
+		client.Send(21, 63, ByteReply(result));
+	}
+
+	/// <summary>
+	/// The gathering (UIGuildActivity, by its first byte): 1 signs on a Friday from five o'clock (flag 2801), 2 claims
+	/// on the weekend (flag 2802) the lucky bags and money of rows 30-33 and 34-37 for the guild's signers, 3 the
+	/// signers. Each answers its kind and 1 done, 0 not.
+	/// </summary>
+	static void Gathering(Client client, Packet packet)
+	{
+		byte kind = packet.Get<byte>();
+		RoleState role = client.account.role;
+		Guild guild = GuildOf(client.account.roleId);
+		DateTime now = DateTime.Now;
+		Packet reply = ByteReply(kind);
+		if (kind == 3)
+			reply.Add((byte)(guild == null ? 0 : guild.signed.Count));
+		else if (kind == 1)
+		{
+			bool signs = guild != null && now.DayOfWeek == DayOfWeek.Friday && now.Hour > 4 && !role.flags.m_FlagsByteArray.GetFlag(2801);
+			if (signs)
+			{
+				guild.signed.Add(client.account.roleId);
+				SetRoleFlag(client, 2801, true);
+			}
+			reply.Add((byte)(signs ? 1 : 0));
+		}
+		else
+		{
+			int band = -1;
+			for (int i = 30; i < 34; i++)
+				if (guild != null && ActivityRow(i).condition[0] <= guild.signed.Count && guild.signed.Count <= ActivityRow(i).condition[1])
+					band = i;
+			bool claims = band >= 0 && (now.DayOfWeek == DayOfWeek.Saturday || now.DayOfWeek == DayOfWeek.Sunday) && now.Hour > 4
+				&& !role.flags.m_FlagsByteArray.GetFlag(2802);
+			if (claims)
+			{
+				SetRoleFlag(client, 2802, true);
+				foreach (RewardData reward in new[] { ActivityRow(band).rewardData[0], ActivityRow(band + 4).rewardData[0] })
+					if (reward.kind == EReward.Item)
+						GiveItem(client, (ushort)reward.parameters[0], (int)reward.parameters[1]);
+					else if (reward.kind == EReward.Money)
+						AddMoney(client, reward.parameters[1]);
+			}
+			reply.Add((byte)(claims ? 1 : 0));
+		}
+		client.Send(21, 52, reply);
+	}
+
+	/// <summary> The donation's heroes (rows 2-11 by place), five a round of an hour; a new round when the last has ended. </summary>
+	static void DonationRound(Client client)
+	{
+		RoleState role = client.account.role;
+		if (role.roundEnd <= DateTime.Now)
+		{
+			List<byte> heroes = new List<byte>();
+			for (byte id = 2; id <= 11; id++)
+				heroes.Insert(random.Next(heroes.Count + 1), id);
+			role.donationRound = heroes.GetRange(0, 5).ToArray();
+			role.donatedTo.Clear();
+			role.roundEnd = DateTime.Now.AddHours(1);
+		}
+		Packet packet = ByteReply(2);
+		packet.Add((byte)1);
+		packet.Add((byte)role.donationRound.Length);
+		foreach (byte id in role.donationRound)
+			packet.Add(id);
+		AddTime(packet, role.roundEnd);
+		client.Send(21, 57, packet);
+	}
+
+	/// <summary>
+	/// A donation, sold as its row's sale (5-90 with the hero as its parameter): the price paid, the guild's development
+	/// (rewardData[0], also the role's reputation, 3-0 type 66) and the role's guild money (rewardData[1], 3-0 type 65);
+	/// 21-57 1 1 with the hero and the day's count, 1 4 past the guild level's donations a day (OrganizeData buschMaxNum).
+	/// False for a sale that is no donation.
+	/// </summary>
+	static bool Donation(Client client, EUISell id, Packet packet)
+	{
+		RoleState role = client.account.role;
+		Guild guild = GuildOf(client.account.roleId);
+		int index = Array.FindIndex(role.donationRound, h => (EUISell)ActivityRow(h - 1).condition[0] == id);
+		if (guild == null || index < 0)
+			return false;
+		packet.Get<byte>();
+		uint total = packet.Get<uint>();
+		packet.Get<byte>();
+		byte hero = (byte)packet.Get<uint>();
+		if (role.donationDay != DateTime.Today)
+		{
+			role.donationDay = DateTime.Today;
+			role.donations = 0;
+		}
+		OrganizeData level = Array.Find(Table<OrganizeData>("OrganizeData_C", StructReader.ReadOrganizeDataArray), o => o.GuildLv == guild.level);
+		GuildActivityRewardData row = ActivityRow(hero - 1);
+		byte result = role.donations >= level.buschMaxNum ? (byte)4 : Array.IndexOf(role.donationRound, hero) < 0 || role.donatedTo.Contains(hero) ? (byte)0
+			: total != sellTable[id].price ? (byte)9 : role.data.money < total ? (byte)3 : (byte)1;
+		Packet sold = ByteReply(result == 4 ? (byte)5 : result);
+		if (result == 1)
+		{
+			Pay(client, false, total);
+			role.donations++;
+			role.donatedTo.Add(hero);
+			guild.reputation += row.rewardData[0].parameters[1];
+			SendRoleValue(client, 66, role.data.m_GuildReputation += row.rewardData[0].parameters[1]);
+			SendRoleValue(client, 65, role.data.m_GuildMoney += row.rewardData[1].parameters[1]);
+			sold.Add((ushort)id);
+			sold.Add(total);
+		}
+		client.Send(5, 90, sold);
+		Packet reply = ByteReply(1);
+		reply.Add(result);
+		reply.Add(hero);
+		reply.Add(role.donations);
+		if (result == 1 || result == 4)
+			client.Send(21, 57, reply);
+		return true;
 	}
 }

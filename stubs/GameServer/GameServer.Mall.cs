@@ -278,6 +278,8 @@ public partial class GameServer
 	{
 		LoadShopTables();
 		EUISell id = (EUISell)packet.Get<byte>();
+		if (Donation(client, id, packet))
+			return;
 		packet.Get<byte>();
 		uint total = packet.Get<uint>();
 		byte times = packet.Get<byte>();

@@ -91,4 +91,53 @@ public class GuildJobTests
 		SocialJobTests.RunUntil(() => !society.m_IsHaveGuild);
 		Assert.Null(GameServer.GuildOf(account.roleId));
 	}
+	// The activities (UIGuildActivity's requests): donations to the round's heroes raise the role's reputation until
+	// the salary of its level is paid, once a day; the guild level allows two donations a day.
+	[Fact]
+	public void DonationsRaiseTheReputationThatTheSalaryWantsAndBothHaveTheirDailyCaps()
+	{
+		GameServer.Account account = NewRole("Egret");
+		Data data = Singleton<Data>.Inst;
+		data.guildActivityRewardData = StructReader.ReadGuildActivityRewardDataArray(Resources.Load<TextAsset>("Data/GuildActivityRewardData_C").bytes);
+		data.organizeData = System.Linq.Enumerable.ToDictionary(StructReader.ReadOrganizeDataArray(Resources.Load<TextAsset>("Data/OrganizeData_C").bytes), o => (ushort)o.GuildLv);
+		data.uiSellData = System.Linq.Enumerable.ToDictionary(StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes), u => (EUISell)u.Id);
+		Singleton<Mall>.Inst.Send_UISellInfoQuery();
+		Society society = Singleton<Society>.Inst;
+		society.m_GiveOtherMoney = new GiveOtherMoneyData();
+		ushort room = IndexOf("青龍幫");
+		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
+		SocialJobTests.RunUntil(() => society.m_IsHaveGuild);
+		account.role.data.level = 12;
+
+		// Under 200 reputation no salary; the round's five heroes.
+		uint money = account.role.data.money;
+		ClientSocket.Send(21, 63);
+		Packet round = new Packet();
+		round.Add((byte)1);
+		ClientSocket.Send(21, 57, round);
+		GiveOtherMoneyData donations = society.m_GiveOtherMoney;
+		SocialJobTests.RunUntil(() => donations.m_MenData != null && donations.m_MenData.Length == 5);
+		Assert.Equal(money, account.role.data.money);
+
+		// Three donations as the confirm box sends them: two are had, the third is past the day's two.
+		uint price = 0;
+		for (int i = 0; i < 3; i++)
+		{
+			byte hero = donations.m_MenData[i].m_ID;
+			EUISell sale = (EUISell)data.guildActivityRewardData[hero - 1].condition[0];
+			price += i < 2 ? (uint)data.uiSellData[sale].price : 0;
+			Singleton<Mall>.Inst.Send_UIConsume(sale, 1, 0, new UIConsumerParams[] { new UIConsumerParams(hero, 0) });
+			SocialJobTests.RunUntil(() => !UIs.Visible<UIWaiting>());
+		}
+		SocialJobTests.RunUntil(() => donations.m_DoanteCount == 2 && Singleton<Role>.Inst.roleData.m_GuildReputation == 200);
+		Assert.Equal(money - price, account.role.data.money);
+
+		// With 200 the salary of levels 10-19 is paid, and once a day.
+		ClientSocket.Send(21, 63);
+		ClientSocket.Send(21, 63);
+		SocialJobTests.RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2403));
+		SocialJobTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == account.role.data.money);
+		Assert.InRange(account.role.data.money - (money - price), 1000u, 1999u);
+		GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
+	}
 }

@@ -178,4 +178,47 @@ public class SocialJobTests : IDisposable
 		Assert.Equal(150, Singleton<TVoiceRecordingData>.Inst.GetVoiceData(whispers[0].RoleChatId).Count);
 		Assert.Equal(whispers[0].RoleChatId, MVoiceRecordingMgr.Self.m_OldRecordID);
 	}
+	// The Tensha pills (UITenshaDan's requests): a role's pills beat the drum for the others; the others' pills within
+	// their hour are listed and collected once, a drum bag each, up to the day's 100.
+	[Fact]
+	public void PillsBeatTheDrumAndOthersPillsAreCollectedOnceUpToTheDaysCap()
+	{
+		GameServer.Account account = NewRole("Sandpiper");
+		lock (GameServer.pillUses)
+		{
+			GameServer.pillUses.Clear();
+			for (int i = 0; i < 2; i++)
+				GameServer.pillUses.Add(new GameServer.PillUse { roleId = GameServer.AzureId, until = DateTime.Now.AddMinutes(30) });
+		}
+		MTenshaDanData pills = Singleton<MTenshaDanData>.Inst;
+		Singleton<Data>.Inst.m_RookieGuideData = new Dictionary<ushort, RookieGuideDataType>();
+		ClientSocket.Send(22, 24, true, true);
+		RunUntil(() => pills.m_ListReciveDanData.Count == 1 && pills.m_CanUseCount == 20);
+		Assert.Equal(new object[] { "蒼雲", (byte)2 }, new object[] { pills.m_ListReciveDanData[0].m_Name, pills.m_ListReciveDanData[0].m_ItemCount });
+
+		// Four pills when three are held are refused; three beat the drum.
+		account.role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 150, item = new ItemSaveData(MTenshaDanData.m_ItmeId, 3) });
+		foreach (byte count in new byte[] { 4, 3 })
+		{
+			Packet use = new Packet();
+			use.Add(count);
+			ClientSocket.Send(22, 23, use, true, true);
+		}
+		RunUntil(() => pills.m_CanUseCount == 17);
+		Assert.DoesNotContain(account.role.bag, b => b.item.itemId == MTenshaDanData.m_ItmeId);
+		Assert.Equal(3, GameServer.pillUses.FindAll(u => u.roleId == account.roleId).Count);
+
+		// One short of the day's cap: one bag of Azure's two; what is left can't be had today.
+		account.role.bagsCollected = 99;
+		for (int i = 0; i < 2; i++)
+		{
+			Packet thanks = new Packet();
+			thanks.Add("多謝");
+			ClientSocket.Send(22, 25, thanks, true, true);
+			RunUntil(() => pills.m_HaveReceivedDanCount == 100);
+		}
+		ClientSocket.Send(22, 24, true, true);
+		RunUntil(() => pills.m_ListReciveDanData.Count == 1 && pills.m_ListReciveDanData[0].m_ItemCount == 1);
+		Assert.Equal(1, account.role.bag.Find(b => b.item.itemId == GameServer.DrumBag).item.stackCount);
+	}
 }

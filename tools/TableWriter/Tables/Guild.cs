@@ -30,20 +30,21 @@ public static partial class Tables
 2 1000 1 25 1 2 1 1
 3 3000 2 30 2 2 1 1
 ");
-        // The guild activities' rows, read by place (id - 1): 1 the teacher, 22 the salary (its level),
-        // 31-34 the gathering's lucky bags and 35-38 its exp and money by how many gathered.
+        // The guild activities' rows, read by place (id - 1): 1 the teacher, 2-11 the heroes donated to (the sale whose
+        // price is paid, the guild's development and the role's guild money), 22-30 the salary by level, 31-34 the
+        // gathering's lucky bags and 35-38 its exp and money by how many gathered.
         Rows("GuildActivityRewardData_C", @"
-1 0 0 0 0 0
-2 0 0 0 0 0
-3 0 0 0 0 0
-4 0 0 0 0 0
-5 0 0 0 0 0
-6 0 0 0 0 0
-7 0 0 0 0 0
-8 0 0 0 0 0
-9 0 0 0 0 0
-10 0 0 0 0 0
-11 0 0 0 0 0
+1 0 0 0 0 0 rewardData.0.kind=Money rewardData.0.parameters.1=500 rewardData.1.kind=Money rewardData.1.parameters.1=300 rewardData.2.kind=Money rewardData.2.parameters.1=200
+2 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=1 rewardString=512060
+3 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=2 rewardString=512060
+4 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=3 rewardString=512060
+5 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=1 rewardString=512060
+6 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=2 rewardString=512060
+7 0 0 0 57 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=20 icon=3 rewardString=512060
+8 0 0 0 57 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=20 icon=1 rewardString=512060
+9 0 0 0 57 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=20 icon=2 rewardString=512060
+10 0 0 0 57 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=20 icon=3 rewardString=512060
+11 0 0 0 57 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=20 icon=1 rewardString=512060
 12 0 0 0 0 0
 13 0 0 0 0 0
 14 0 0 0 0 0
@@ -54,15 +55,15 @@ public static partial class Tables
 19 0 0 0 0 0
 20 0 0 0 0 0
 21 0 0 0 0 0
-22 0 0 0 10 0
-23 0 0 0 0 0
-24 0 0 0 0 0
-25 0 0 0 0 0
-26 0 0 0 0 0
-27 0 0 0 0 0
-28 0 0 0 0 0
-29 0 0 0 0 0
-30 0 0 0 0 0
+22 0 0 Level 10 19 rewardData.0.kind=Money rewardData.0.parameters.1=1000
+23 0 0 Level 20 29 rewardData.0.kind=Money rewardData.0.parameters.1=2000
+24 0 0 Level 30 39 rewardData.0.kind=Money rewardData.0.parameters.1=3000
+25 0 0 Level 40 49 rewardData.0.kind=Money rewardData.0.parameters.1=4000
+26 0 0 Level 50 59 rewardData.0.kind=Money rewardData.0.parameters.1=5000
+27 0 0 Level 60 69 rewardData.0.kind=Money rewardData.0.parameters.1=6000
+28 0 0 Level 70 79 rewardData.0.kind=Money rewardData.0.parameters.1=7000
+29 0 0 Level 80 89 rewardData.0.kind=Money rewardData.0.parameters.1=8000
+30 0 0 Level 90 99 rewardData.0.kind=Money rewardData.0.parameters.1=9000
 31 0 0 0 5 9 rewardData.0.kind=Item rewardData.0.parameters.0=1101 rewardData.0.parameters.1=1
 32 0 0 0 10 19 rewardData.0.kind=Item rewardData.0.parameters.0=1101 rewardData.0.parameters.1=2
 33 0 0 0 20 29 rewardData.0.kind=Item rewardData.0.parameters.0=1101 rewardData.0.parameters.1=3
@@ -74,6 +75,74 @@ public static partial class Tables
 39 0 0 0 0 0
 40 0 0 0 0 0
 41 0 0 0 0 0
+");
+        // The donations' sales (EUISell by the rows' condition[0]), the new round and the teacher bought with cash.
+        Rows("UISellData_C", @"
+43 true Cash 20
+44 true Cash 100
+56 true Money 300
+57 true Money 200
+");
+        // The teacher's lucky bags (UIGuildActivity.ShowLucky: 639 bought, 640 joined) and the rewards' names.
+        Rows("LuckyBagData_C", @"
+639 513030 true GetAll 0 rewards.0.kind=Item rewards.0.parameters.0=1101 rewards.0.parameters.1=5
+640 513031 true GetAll 0 rewards.0.kind=Item rewards.0.parameters.0=1101 rewards.0.parameters.1=2
+");
+        Rows("ItemData_C", @"
+65409 513032 true ForValueUse 65409 stackLimit=9999
+65419 513033 true ForValueUse 65419 stackLimit=9999
+");
+        Rows("TextData_C", @"
+511001 ""幫會薪資""
+511007 ""依等級發放銀兩""
+511008 ""聲譽達200""
+511009 ""每日領取一次""
+511013 ""10-19級""
+511014 ""20-29級""
+511015 ""30-39級""
+511022 ""聲譽200""
+511023 ""1000銀兩""
+511024 ""2000銀兩""
+511025 ""3000銀兩""
+511032 ""已領取""
+511033 ""等級或聲譽不足，無法領取薪資""
+511034 ""領取薪資""
+511035 ""我的聲譽：{0}""
+512001 ""獎金捐贈""
+512007 ""幫會發展與幫貢""
+512008 ""加入幫會""
+512009 ""捐銀兩給俠客""
+512013 ""1級幫會""
+512014 ""2級幫會""
+512015 ""3級幫會""
+512022 ""今日捐贈 {0}/{1}""
+512023 ""{0}:{1:00}:{2:00} 後換人""
+512024 ""換一批俠客""
+512025 ""花費金葉換一批俠客？""
+512026 ""確定""
+512027 ""取消""
+512028 ""今日捐贈次數已滿""
+512055 ""捐贈成功""
+512056 ""捐贈俠客""
+512060 ""花費{0}銀兩，獲得幫貢{1}、幫會發展{2}""
+513030 ""師徒禮包""
+513031 ""拜師禮包""
+513032 ""幫會發展""
+513033 ""幫貢""
+514001 ""聚眾喊話""
+514004 ""週六日領取福袋""
+514006 ""加入幫會""
+514008 ""週五簽到""
+514026 ""簽到人數：{0}""
+514027 ""福袋：{0}""
+514028 ""經驗加成：{0}%""
+514029 ""銀兩加成：{0}%""
+514030 ""簽到""
+514031 ""已簽到""
+514032 ""領取""
+514033 ""已領取""
+514036 ""簽到人數不足，沒有福袋可領""
+514037 ""{0}已在聚眾喊話簽到""
 ");
         Rows("LVData_C", @"
 11 102400 102400 80 80 30 0
