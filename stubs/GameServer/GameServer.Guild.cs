@@ -31,6 +31,17 @@ public partial class GameServer
 		public List<GuildMessage> board = new List<GuildMessage>();
 		/// <summary> The members who signed the gathering (21-52) this week. </summary>
 		public List<uint> signed = new List<uint>();
+		/// <summary> Each building kind of Organizebuilding with its level and experience. </summary>
+		public SortedDictionary<byte, uint[]> buildings = Buildings();
+	}
+
+	/// <summary> A new guild's buildings: every kind of Organizebuilding at level 1. </summary>
+	static SortedDictionary<byte, uint[]> Buildings()
+	{
+		SortedDictionary<byte, uint[]> buildings = new SortedDictionary<byte, uint[]>();
+		foreach (BuildData row in Table<BuildData>("Organizebuilding_C", DataReader.ReadBuildDataArray))
+			buildings[row.Kind] = new uint[] { 1, 0 };
+		return buildings;
 	}
 
 	/// <summary> A role's guild activities: today's donations and the round of heroes to donate to (21-57). </summary>
@@ -41,6 +52,8 @@ public partial class GameServer
 		public byte[] donationRound = new byte[0];
 		public List<byte> donatedTo = new List<byte>();
 		public DateTime roundEnd;
+		public byte builds;
+		public DateTime buildDay;
 	}
 
 	/// <summary> What creating a guild costs (MGuildListUI.OnClick_CreatGuild checks the same). </summary>
@@ -187,7 +200,7 @@ public partial class GameServer
 		role.data.m_GuildId = guild.id;
 	}
 
-	/// <summary> Society.SetPlayerGuildInfo: 1 and the guild with its members (the first the boss), no buildings; 0 no guild. </summary>
+	/// <summary> Society.SetPlayerGuildInfo: 1 and the guild with its members (the first the boss) and buildings; 0 no guild. </summary>
 	static void GuildInfo(Client client)
 	{
 		Guild guild = GuildOf(client.account.roleId);
@@ -207,7 +220,9 @@ public partial class GameServer
 				packet.Add((byte)(i == 0 ? EGuildCareer.Boss : EGuildCareer.Normal));
 				AddFriendData(packet, AccountOf(guild.members[i]));
 			}
-			packet.Add((byte)0);
+			packet.Add((byte)guild.buildings.Count);
+			foreach (KeyValuePair<byte, uint[]> building in guild.buildings)
+				AddBuilding(packet, building);
 		}
 		client.Send(21, 0, packet);
 	}
@@ -408,6 +423,69 @@ public partial class GameServer
 		reply.Add(role.donations);
 		if (result == 1 || result == 4)
 			client.Send(21, 57, reply);
+		return true;
+	}
+
+	static void AddBuilding(Packet packet, KeyValuePair<byte, uint[]> building)
+	{
+		packet.Add(building.Key);
+		packet.Add((byte)building.Value[0]);
+		packet.Add(building.Value[1]);
+	}
+
+	/// <summary>
+	/// MGuildBuildUI's building with money or cash (5-90 BuildByMoney/BuildByCash, the building's kind as its
+	/// parameter), five a day (the sale's buyLimit, told as action flag 10457): the price paid, the experience of row
+	/// 40 or 41 (condition[1]) added, a level had when its Organizebuilding row's experience is reached and the guild's
+	/// level allows it, the role's guild money (rewardData[0], 3-0 type 65); 21-35 1 and the building. False for
+	/// another sale.
+	/// </summary>
+	static bool Build(Client client, EUISell id, Packet packet)
+	{
+		RoleState role = client.account.role;
+		Guild guild = GuildOf(client.account.roleId);
+		if (guild == null || id != EUISell.BuildByMoney && id != EUISell.BuildByCash)
+			return false;
+		packet.Get<byte>();
+		uint total = packet.Get<uint>();
+		packet.Get<byte>();
+		byte kind = (byte)packet.Get<uint>();
+		if (role.buildDay != DateTime.Today)
+		{
+			role.buildDay = DateTime.Today;
+			role.builds = 0;
+		}
+		UISellData sell = sellTable[id];
+		bool cash = sell.currency == ECurrency.Cash;
+		byte result = !guild.buildings.ContainsKey(kind) ? (byte)0 : role.builds >= sell.buyLimit ? (byte)5 : total != sell.price ? (byte)9
+			: cash && role.data.cash < total ? (byte)2 : !cash && role.data.money < total ? (byte)3 : (byte)1;
+		Packet sold = ByteReply(result);
+		if (result == 1)
+		{
+			Pay(client, cash, total);
+			Packet flag = RoleData(51);
+			flag.Add((ushort)10457);
+			flag.Add((uint)++role.builds);
+			client.Send(2, 3, flag);
+			GuildActivityRewardData row = ActivityRow(id == EUISell.BuildByMoney ? 39 : 40);
+			SendRoleValue(client, 65, role.data.m_GuildMoney += row.rewardData[0].parameters[1]);
+			uint[] building = guild.buildings[kind];
+			building[1] += row.condition[1];
+			BuildData next = Array.Find(Table<BuildData>("Organizebuilding_C", DataReader.ReadBuildDataArray), b => b.Kind == kind && b.BuildLv == building[0] + 1);
+			if (next.BuildLv != 0 && building[1] >= next.NeedExp && guild.level >= next.LimitLv)
+			{
+				building[1] -= next.NeedExp;
+				building[0]++;
+			}
+			sold.Add((ushort)id);
+			sold.Add(total);
+		}
+		client.Send(5, 90, sold);
+		if (result != 1)
+			return true;
+		Packet reply = ByteReply(1);
+		AddBuilding(reply, new KeyValuePair<byte, uint[]>(kind, guild.buildings[kind]));
+		client.Send(21, 35, reply);
 		return true;
 	}
 }

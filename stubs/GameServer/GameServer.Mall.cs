@@ -278,7 +278,7 @@ public partial class GameServer
 	{
 		LoadShopTables();
 		EUISell id = (EUISell)packet.Get<byte>();
-		if (Donation(client, id, packet))
+		if (Donation(client, id, packet) || Build(client, id, packet))
 			return;
 		packet.Get<byte>();
 		uint total = packet.Get<uint>();

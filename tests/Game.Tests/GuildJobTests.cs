@@ -12,6 +12,7 @@ public class GuildJobTests
 		while (!File.Exists(Path.Combine(root, "src", "Game.csproj"))) root = Path.GetDirectoryName(root);
 		Resources.AssetRoot = Path.Combine(root, "Assets", "Resources");
 		GameServer.Account account = SocialJobTests.NewRole(name);
+		Singleton<Data>.Inst.m_BuildData = System.Linq.Enumerable.ToDictionary(DataReader.ReadBuildDataArray(Resources.Load<TextAsset>("Data/Organizebuilding_C").bytes), b => b.Id);
 		Singleton<Society>.Inst.m_PlayerGuildData = new PlayerGuildInfo();
 		Singleton<Society>.Inst.SendGetServerGuildList();
 		SocialJobTests.RunUntil(() => Singleton<Society>.Inst.m_ServerGuilds.Count >= 2);
@@ -91,10 +92,11 @@ public class GuildJobTests
 		SocialJobTests.RunUntil(() => !society.m_IsHaveGuild);
 		Assert.Null(GameServer.GuildOf(account.roleId));
 	}
-	// The activities (UIGuildActivity's requests): donations to the round's heroes raise the role's reputation until
-	// the salary of its level is paid, once a day; the guild level allows two donations a day.
+	// The activities (UIGuildActivity's requests and the build page): donations to the round's heroes raise the role's
+	// reputation until the salary of its level is paid, once a day; the guild level allows two donations a day, the
+	// build page five builds.
 	[Fact]
-	public void DonationsRaiseTheReputationThatTheSalaryWantsAndBothHaveTheirDailyCaps()
+	public void DonationsRaiseTheReputationThatTheSalaryWantsAndBuildsRaiseAHallWithinTheirDailyCaps()
 	{
 		GameServer.Account account = NewRole("Egret");
 		Data data = Singleton<Data>.Inst;
@@ -138,6 +140,18 @@ public class GuildJobTests
 		SocialJobTests.RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2403));
 		SocialJobTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == account.role.data.money);
 		Assert.InRange(account.role.data.money - (money - price), 1000u, 1999u);
+
+		// The attack hall built with money as MGuildBuildUI sends it: five builds of 20 reach level 2; a sixth is
+		// past the day's five.
+		society.RecordUpgradTypeId = 40;
+		for (int i = 0; i < 6; i++)
+		{
+			Singleton<Mall>.Inst.Send_UIConsume(EUISell.BuildByMoney, 1, 0, new UIConsumerParams[] { new UIConsumerParams((uint)EBuildKind.Power_Atk, 0) });
+			SocialJobTests.RunUntil(() => !UIs.Visible<UIWaiting>());
+		}
+		SocialJobTests.RunUntil(() => society.GetBuildLv((byte)EBuildKind.Power_Atk) == 2);
+		Assert.Equal(5u, Function.GetFlag(Singleton<Role>.Inst.m_DicActionFlag, (ushort)10457));
+		Assert.Equal(new uint[] { 2, 0 }, GameServer.GuildOf(account.roleId).buildings[(byte)EBuildKind.Power_Atk]);
 		GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
 	}
 }

@@ -32,7 +32,8 @@ public static partial class Tables
 ");
         // The guild activities' rows, read by place (id - 1): 1 the teacher, 2-11 the heroes donated to (the sale whose
         // price is paid, the guild's development and the role's guild money), 22-30 the salary by level, 31-34 the
-        // gathering's lucky bags and 35-38 its exp and money by how many gathered.
+        // gathering's lucky bags and 35-38 its exp and money by how many gathered, 40 and 41 a building's
+        // experience (condition[1]) and guild money for money and for cash.
         Rows("GuildActivityRewardData_C", @"
 1 0 0 0 0 0 rewardData.0.kind=Money rewardData.0.parameters.1=500 rewardData.1.kind=Money rewardData.1.parameters.1=300 rewardData.2.kind=Money rewardData.2.parameters.1=200
 2 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=1 rewardString=512060
@@ -73,13 +74,57 @@ public static partial class Tables
 37 0 0 0 20 29 rewardData.0.kind=Money rewardData.0.parameters.1=15
 38 0 0 0 30 45 rewardData.0.kind=Money rewardData.0.parameters.1=20
 39 0 0 0 0 0
-40 0 0 0 0 0
-41 0 0 0 0 0
+40 0 0 0 0 20 rewardData.0.kind=GuildMoney rewardData.0.parameters.1=10
+41 0 0 0 0 60 rewardData.0.kind=GuildMoney rewardData.0.parameters.1=30
+");
+        // The guild's buildings (Organizebuilding: Id ChuldTab Kind LimitLv BuildLv NeedExp AttributesId BuildValue
+        // BuildPicId MainAttribStr SecAttribStr BuildStr): attack and defence halls, levels 1-10, on the main tab.
+        Rows("Organizebuilding_C", @"
+101 1 1 1 1 50 0 10 1 517101 517102 517103
+102 1 1 1 2 100 0 20 1 517101 517102 517103
+103 1 1 1 3 150 0 30 1 517101 517102 517103
+104 1 1 2 4 200 0 40 1 517101 517102 517103
+105 1 1 2 5 250 0 50 1 517101 517102 517103
+106 1 1 2 6 300 0 60 1 517101 517102 517103
+107 1 1 3 7 350 0 70 1 517101 517102 517103
+108 1 1 3 8 400 0 80 1 517101 517102 517103
+109 1 1 3 9 450 0 90 1 517101 517102 517103
+110 1 1 3 10 500 0 100 1 517101 517102 517103
+1101 1 11 1 1 50 0 10 11 517104 517105 517106
+1102 1 11 1 2 100 0 20 11 517104 517105 517106
+1103 1 11 1 3 150 0 30 11 517104 517105 517106
+1104 1 11 2 4 200 0 40 11 517104 517105 517106
+1105 1 11 2 5 250 0 50 11 517104 517105 517106
+1106 1 11 2 6 300 0 60 11 517104 517105 517106
+1107 1 11 3 7 350 0 70 11 517104 517105 517106
+1108 1 11 3 8 400 0 80 11 517104 517105 517106
+1109 1 11 3 9 450 0 90 11 517104 517105 517106
+1110 1 11 3 10 500 0 100 11 517104 517105 517106
+");
+        Rows("UISellData_C", @"
+46 true Money 100 0 5
+47 true Cash 20 0 5
+");
+        Rows("TextData_C", @"
+517005 ""今日建設 {0}/{1}""
+517010 ""經驗 {0}/{1}""
+517012 ""建築升級了！""
+517015 ""今日建設次數已滿""
+517017 ""Lv.{0}""
+517035 ""幫會等級不足，無法建設""
+517036 ""提升全幫{0}""
+517044 ""建設經驗 +{0}""
+517101 ""攻擊""
+517102 ""演武堂""
+517103 ""攻擊 +{0}""
+517104 ""防禦""
+517105 ""鐵壁堂""
+517106 ""防禦 +{0}""
 ");
         // The donations' sales (EUISell by the rows' condition[0]), the new round and the teacher bought with cash.
         Rows("UISellData_C", @"
-43 true Cash 20
-44 true Cash 100
+37 true Cash 20
+38 true Cash 100
 56 true Money 300
 57 true Money 200
 ");
