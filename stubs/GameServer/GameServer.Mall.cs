@@ -319,6 +319,8 @@ public partial class GameServer
 	{
 		LoadShopTables();
 		EUISell id = (EUISell)packet.Get<byte>();
+		if (Donation(client, id, packet) || Build(client, id, packet))
+			return;
 		packet.Get<byte>();
 		uint total = packet.Get<uint>();
 		byte times = packet.Get<byte>();
