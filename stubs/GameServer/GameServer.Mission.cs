@@ -128,11 +128,7 @@ public partial class GameServer
 		foreach (MissionData row in Missions().Values)
 			if (row.Sort == EMissionSort.Reward && row.Fraction <= role.missionScore && !Function.GetFlag(role.flags.m_FlagsByteArray, row.FlagId))
 			{
-				Function.SetFlag(role.flags.m_FlagsByteArray, row.FlagId, true);
-				Packet flag = RoleData(51);
-				flag.Add(row.FlagId);
-				flag.Add(1u);
-				client.Send(2, 3, flag);
+				SetRoleFlag(client, row.FlagId);
 				GiveReward(client, row.Reward);
 				rewards.Add(row.Reward);
 			}

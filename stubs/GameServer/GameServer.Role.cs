@@ -134,7 +134,12 @@ public partial class GameServer
 	/// <summary> RookieGuideMgr.SendLessonFlagToServer: a finished lesson's flag, kept and echoed as 2-3 type 51. </summary>
 	static void FlagChange(Client client, Packet packet)
 	{
-		ushort flag = packet.Get<ushort>();
+		SetRoleFlag(client, packet.Get<ushort>());
+	}
+
+	/// <summary> A flag of the role set and sent as 2-3 type 51. </summary>
+	static void SetRoleFlag(Client client, ushort flag)
+	{
 		Function.SetFlag(client.account.role.flags.m_FlagsByteArray, flag, true);
 		Packet reply = RoleData(51);
 		reply.Add(flag);

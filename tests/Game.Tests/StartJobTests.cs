@@ -178,6 +178,25 @@ public class StartJobTests
 			Assert.Equal("button_4or5_D", GameObject.Find("UIRoot/UIMission/Btn_Receive").GetComponent<UISprite>().spriteName);
 			UIs.CloseUI<UIMission>();
 
+			// Achievements, from AchievementData: the stand-in marks the one-hero title done, so its tab's red dot is lit
+			// and the screen jumps to it; claimed (300), the dot is out; a level-10 one (not done) and the same one again
+			// are refused; the title is then worn (17-3).
+			Click("UIRoot/UIMain/UI/Btn_Achievement");
+			RunUntil(() => UIs.Visible<UIFeats>() && Text("UIRoot/UIFeats/List/Grid/Row_0/Label_Name") == global::Text.Get(550414));
+			Assert.True(GameObject.Find("UIRoot/UIFeats/Tabs/Tab_1/Red").activeInHierarchy);
+			Click("UIRoot/UIFeats/List/Grid/Row_0/Btn");
+			RunUntil(() => Singleton<Role>.Inst.roleData.money == 12345 + 1950 && !GameObject.Find("UIRoot/UIFeats/Tabs/Tab_1").transform.Find("Red").gameObject.activeSelf);
+			foreach (ushort id in new ushort[] { 1, 4 })
+			{
+				Packet claim = new Packet();
+				claim.Add(id);
+				ClientSocket.Send(17, 2, claim);
+			}
+			Click("UIRoot/UIFeats/List/Grid/Row_0/Btn");
+			RunUntil(() => Text("UIRoot/UIFeats/List/Grid/Row_0/Btn/Label").Contains(global::Text.Get(550063)));
+			Assert.Equal(12345u + 1950, account.role.data.money);
+			Click("UIRoot/UIFeats/Btn_Back");
+
 			RunUntil(() => GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4") != null);
 			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");
 			RunUntil(() => UIs.Visible("UIBag"));
