@@ -197,6 +197,25 @@ public class StartJobTests
 			Assert.Equal(12345u + 1950, account.role.data.money);
 			Click("UIRoot/UIFeats/Btn_Back");
 
+			// The leaderboard: each board (19-3) ranks the stand-in's roles by its value, highest first, ties by id; the
+			// role's own rank is shown, and on the next look the rank it had.
+			Click("UIRoot/UIMain/UI/Btn_Leaderboard");
+			RunUntil(() => GameObject.Find("UIRoot/UILeaderboard/MainPage/Btn_2") != null);
+			Click("UIRoot/UILeaderboard/MainPage/Btn_2");
+			RunUntil(() => GameObject.Find("UIRoot/UILeaderboard/Contents/Scroll/0") != null
+				&& Text("UIRoot/UILeaderboard/Contents/Scroll/0/Animation/Label_Info") == global::Text.Get(500203));
+			var ranked = new System.Collections.Generic.List<GameServer.Account>(GameServer.accounts.Values).FindAll(a => a.role != null);
+			ranked.Sort((a, b) => a.role.data.money != b.role.data.money ? b.role.data.money.CompareTo(a.role.data.money) : a.roleId.CompareTo(b.roleId));
+			Assert.Equal(new[] { ranked[0].role.name, ranked[1].role.data.money.ToString() },
+				new[] { Text("UIRoot/UILeaderboard/Contents/Scroll/0/Animation/Label_Name"), Text("UIRoot/UILeaderboard/Contents/Scroll/1/Animation/Label_Value") });
+			string rank = (ranked.IndexOf(account) + 1).ToString();
+			Assert.Equal(rank, Text("UIRoot/UILeaderboard/Contents/Label_Rank"));
+			Click("UIRoot/UILeaderboard/MainPage/Btn_1");
+			Click("UIRoot/UILeaderboard/MainPage/Btn_2");
+			RunUntil(() => GameObject.Find("UIRoot/UILeaderboard/Contents/Label_Grade") != null && Text("UIRoot/UILeaderboard/Contents/Label_Grade") == "0");
+			Assert.Equal(rank, Text("UIRoot/UILeaderboard/Contents/Label_Rank"));
+			UIs.CloseUI<UILeaderboard>();
+
 			RunUntil(() => GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4") != null);
 			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");
 			RunUntil(() => UIs.Visible("UIBag"));

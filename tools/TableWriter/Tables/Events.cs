@@ -1,0 +1,33 @@
+public static partial class Tables
+{
+    // The leaderboard (issue 26, UILeaderboard): the first tab's level and heroes boards, the second's silver; the game
+    // server stand-in ranks its roles by the value that each board names (GameServer.Rank.cs).
+    static void Events()
+    {
+        Rows("LeaderboardData_C", @"
+# Id group RankKind RankName RankInfo ValueInfo StartTime EndTime
+1 1 1 500101 500201 500301
+2 1 2 500102 500202 500302
+3 2 1 500103 500203 500303
+");
+        Rows("TextData_C", @"
+500001 ""Hall of Fame""
+500004 ""Ranked by the server every few minutes""
+500007 ""Strength""
+500008 ""Wealth""
+500009 ""Arena""
+500010 ""Guilds""
+500011 ""Events""
+500012 ""Others""
+500101 ""Level""
+500102 ""Heroes""
+500103 ""Silver""
+500201 ""Level:""
+500202 ""Heroes:""
+500203 ""Silver:""
+500301 ""The roles of the highest level""
+500302 ""The roles with the most heroes""
+500303 ""The roles with the most silver""
+");
+    }
+}
