@@ -158,9 +158,16 @@ public partial class GameServer
 		client.Send(2, 45, reply);
 	}
 
-	/// <summary> Item.Protocol_RecQueryVipInfo: the VIP level, all deposited, then the award flags (none taken). </summary>
+	/// <summary>
+	/// Item.Protocol_RecQueryVipInfo: the VIP level (the highest of VipData whose need the role's deposits meet), all
+	/// deposited, then the award flags (none taken).
+	/// </summary>
 	static void Vip(Client client, Packet packet)
 	{
+		RoleData data = client.account.role.data;
+		foreach (VipData row in Table<VipData>("VipData_C", StructReader.ReadVipDataArray))
+			if (row.require <= data.totalDepositCash && row.Id > data.vip)
+				data.vip = row.Id;
 		Packet reply = new Packet();
 		reply.Add(client.account.role.data.vip);
 		reply.Add(client.account.role.data.totalDepositCash);

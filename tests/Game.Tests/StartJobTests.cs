@@ -200,10 +200,11 @@ public class StartJobTests
 			// The leaderboard: each board (19-3) ranks the stand-in's roles by its value, highest first, ties by id; the
 			// role's own rank is shown, and on the next look the rank it had.
 			Click("UIRoot/UIMain/UI/Btn_Leaderboard");
-			RunUntil(() => GameObject.Find("UIRoot/UILeaderboard/MainPage/Btn_2") != null);
+			Func<uint, bool> shown = info => GameObject.Find("UIRoot/UILeaderboard/Contents/Scroll/0") != null
+				&& Text("UIRoot/UILeaderboard/Contents/Scroll/0/Animation/Label_Info") == global::Text.Get(info);
+			RunUntil(() => shown(500201));
 			Click("UIRoot/UILeaderboard/MainPage/Btn_2");
-			RunUntil(() => GameObject.Find("UIRoot/UILeaderboard/Contents/Scroll/0") != null
-				&& Text("UIRoot/UILeaderboard/Contents/Scroll/0/Animation/Label_Info") == global::Text.Get(500203));
+			RunUntil(() => shown(500203));
 			var ranked = new System.Collections.Generic.List<GameServer.Account>(GameServer.accounts.Values).FindAll(a => a.role != null);
 			ranked.Sort((a, b) => a.role.data.money != b.role.data.money ? b.role.data.money.CompareTo(a.role.data.money) : a.roleId.CompareTo(b.roleId));
 			Assert.Equal(new[] { ranked[0].role.name, ranked[1].role.data.money.ToString() },
@@ -215,6 +216,14 @@ public class StartJobTests
 			RunUntil(() => GameObject.Find("UIRoot/UILeaderboard/Contents/Label_Grade") != null && Text("UIRoot/UILeaderboard/Contents/Label_Grade") == "0");
 			Assert.Equal(rank, Text("UIRoot/UILeaderboard/Contents/Label_Rank"));
 			UIs.CloseUI<UILeaderboard>();
+
+			// VIP shown: the stand-in's VIP level follows the role's deposits (150 meets VipData's need for VIP 1); the
+			// top-up screen's bar shows the total against the next level's need.
+			account.role.data.totalDepositCash = 150;
+			Click("UIRoot/UIMain/UI/BtnDeposit");
+			RunUntil(() => GameObject.Find("UIRoot/UIDeposit/Bar/Exp") != null && Text("UIRoot/UIDeposit/Bar/Exp") == "150 / 400");
+			Assert.Equal(new[] { "1", "2" }, new[] { Text("UIRoot/UIDeposit/Bar/NowVIP"), Text("UIRoot/UIDeposit/Bar/NextVIP") });
+			UIs.CloseUI<UIDeposit>();
 
 			RunUntil(() => GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4") != null);
 			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");

@@ -1,7 +1,8 @@
 public static partial class Tables
 {
     // The leaderboard (issue 26, UILeaderboard): the first tab's level and heroes boards, the second's silver; the game
-    // server stand-in ranks its roles by the value that each board names (GameServer.Rank.cs).
+    // server stand-in ranks its roles by the value that each board names (GameServer.Rank.cs). VIP 1's privileges and
+    // the VIP gifts' buttons (UIDeposit).
     static void Events()
     {
         Rows("LeaderboardData_C", @"
@@ -28,6 +29,9 @@ public static partial class Tables
 500301 ""The roles of the highest level""
 500302 ""The roles with the most heroes""
 500303 ""The roles with the most silver""
+640201 ""VIP 1：競技場每日挑戰3次，體力每日可買2次""
+621063 ""領取VIP{0}禮包""
+621064 ""購買禮包""
 ");
     }
 }

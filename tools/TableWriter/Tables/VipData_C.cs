@@ -10,7 +10,7 @@ public static partial class Tables
             GuildActivitySalaryAddtion:u8 flag:2*u8 description:u32", @"
 # Id require freeGiftID buyGiftID buyGiftPrice buyWLFlagCount buyEnergyCount buyCoinCount ...
 0 0 0 0 0 1 1 1 PVPExtraCount=2
-1 100 0 0 0 2 2 2 PVPExtraCount=3
+1 100 0 0 0 2 2 2 PVPExtraCount=3 description=640201
 ");
     }
 }
