@@ -10,6 +10,14 @@ using Xunit;
 // and its page laid out from the pack of RecordEditorData that the chapter names.
 public class RecordTests
 {
+	// The patch server's list, as the start downloads it, so RMS finds the views and the tables.
+	internal static void LoadResourceList()
+	{
+		object rms = typeof(RMS).GetField("mRMSData", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		((RMSData)rms).AssetsInfoList = JsonConvert.DeserializeObject<AssetInfoList>(File.ReadAllText(
+			Path.Combine(Resources.AssetRoot, "../../stubs/PatchServer/WL/Android/ResourceList.txt")));
+	}
+
 	[Fact]
 	public void AnOpenedChapterShowsItsPageFromTheEditorsData()
 	{
@@ -19,10 +27,7 @@ public class RecordTests
 		uiRoot.AddComponent<UIRoot>();
 		try
 		{
-			// The patch server's list, as the start downloads it, so RMS finds the view and the tables.
-			object rms = typeof(RMS).GetField("mRMSData", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-			((RMSData)rms).AssetsInfoList = JsonConvert.DeserializeObject<AssetInfoList>(File.ReadAllText(
-				Path.Combine(Resources.AssetRoot, "../../stubs/PatchServer/WL/Android/ResourceList.txt")));
+			LoadResourceList();
 			CoroutineMgr.StartCoroutineEx(Singleton<Data>.Inst.RecordEditor_LoadTextData());
 			Singleton<Data>.Inst.m_RecallData = DataReader.ReadRecallDataArray(Resources.Load<TextAsset>("Data/RecallData_C").bytes).ToDictionary(r => r.ChapterID);
 			// Level 7 and the first stage cleared (its sign 3) open the record and its first chapter.

@@ -1,0 +1,194 @@
+// Stand-in for the game server (not the real one): the mini-games that the activity screen starts (main 20
+// and 22, only their own subs): click-add-one (22-41..45) and the eyesight game (20-71, 20-72). Entering
+// costs the five energy that MActivityGUI checks, counts as the activity's times (20-59) up to the
+// ActivityData row's timesLimit, and needs its requireLv; a game's result is kept on the role until it
+// is claimed, and paid from the row's rewards by the score bands that the client's score bar shows.
+using System;
+using System.Collections.Generic;
+
+public static partial class GameServer
+{
+	static readonly bool miniGameKinds = On(22, 43, EnterClickAddOne) && On(22, 42, ClickAddOneRecord)
+		&& On(22, 41, ClickAddOneHint) && On(22, 44, ClickAddOneOver) && On(22, 45, ClickAddOneTake);
+
+	/// <summary> A role's games: the best score and combo of each, the result not yet claimed, the game entered. </summary>
+	class MiniGameRecord
+	{
+		public Dictionary<EActivityType, uint> best = new Dictionary<EActivityType, uint>();
+		public uint bestCombo;
+		public uint total;
+		public EActivityType playing;
+		public uint unclaimed;
+		public EActivityType unclaimedGame;
+	}
+
+	static readonly Dictionary<uint, MiniGameRecord> miniGames = new Dictionary<uint, MiniGameRecord>();
+
+	static MiniGameRecord MiniGamesOf(uint roleId)
+	{
+		MiniGameRecord record;
+		if (!miniGames.TryGetValue(roleId, out record))
+			miniGames[roleId] = record = new MiniGameRecord();
+		return record;
+	}
+
+	static ActivityData? ActivityRow(EActivityType type)
+	{
+		foreach (ActivityData row in Table<ActivityData>("ActivityData_C", StructReader.ReadActivityDataArray))
+			if (row.Id == (byte)type && row.available != 0)
+				return row;
+		return null;
+	}
+
+	/// <summary>
+	/// A game entered: Fail_Activity_NotInTime when its row isn't open, Fail_Activity_LevelNotReach below its
+	/// requireLv, Error_Role_EnergyNotEnough under 5 energy, Unsuccessful_Role_PlayCountOver past timesLimit;
+	/// else the energy taken (3-0 type 60), the time counted (20-59) and Success.
+	/// </summary>
+	static EProtocolCode EnterMiniGame(Client client, EActivityType type)
+	{
+		RoleState role = client.account.role;
+		ActivityData? row = ActivityRow(type);
+		byte[] times = ArenaTimes(client.account.roleId);
+		if (row == null)
+			return EProtocolCode.Fail_Activity_NotInTime;
+		if (role.data.level < row.Value.requireLv)
+			return EProtocolCode.Fail_Activity_LevelNotReach;
+		if (role.data.energy < 5)
+			return EProtocolCode.Error_Role_EnergyNotEnough;
+		if (times[(byte)type - 1] >= row.Value.timesLimit)
+			return EProtocolCode.Unsuccessful_Role_PlayCountOver;
+		SendRoleValue(client, 60, role.data.energy -= 5);
+		Packet packet = new Packet();
+		packet.Add((byte)type);
+		packet.Add(++times[(byte)type - 1]);
+		client.Send(20, 59, packet);
+		MiniGamesOf(client.account.roleId).playing = type;
+		return EProtocolCode.Success;
+	}
+
+	/// <summary> The score of a game ended, kept to be claimed; false when no game was entered. </summary>
+	static bool EndMiniGame(Client client, EActivityType type, uint score)
+	{
+		MiniGameRecord record = MiniGamesOf(client.account.roleId);
+		if (record.playing != type)
+			return false;
+		record.playing = EActivityType.None;
+		record.unclaimed = score;
+		record.unclaimedGame = type;
+		record.total += score;
+		uint best;
+		record.best.TryGetValue(type, out best);
+		record.best[type] = Math.Max(best, score);
+		return true;
+	}
+
+	/// <summary> The rewards of the unclaimed result: the row's first always, each next one for each band of
+	/// the score bar passed (UIScores_Activities' ranges, one after another); each given to the role. </summary>
+	static List<RewardData> ClaimMiniGame(Client client, EActivityType type, int[] bands)
+	{
+		MiniGameRecord record = MiniGamesOf(client.account.roleId);
+		List<RewardData> rewards = new List<RewardData>();
+		ActivityData? row = ActivityRow(type);
+		if (record.unclaimedGame != type || row == null)
+			return rewards;
+		record.unclaimedGame = EActivityType.None;
+		long passed = record.unclaimed;
+		for (int i = 0; i < row.Value.rewards.Length && row.Value.rewards[i].kind != 0; i++)
+		{
+			if (i > 0 && (passed -= bands[i - 1]) < 0)
+				break;
+			rewards.Add(row.Value.rewards[i]);
+			GiveReward(client, row.Value.rewards[i]);
+		}
+		return rewards;
+	}
+
+	/// <summary> MActivityGUI.StartActivity (22-43): the result of entering. </summary>
+	static void EnterClickAddOne(Client client, Packet packet)
+	{
+		Packet reply = new Packet();
+		reply.Add((byte)EnterMiniGame(client, EActivityType.ClickAddOne));
+		client.Send(22, 43, reply);
+	}
+
+	/// <summary> UIClickAddOne.OnOpenUI (22-42): Success, the role's best score and best combo. </summary>
+	static void ClickAddOneRecord(Client client, Packet packet)
+	{
+		MiniGameRecord record = MiniGamesOf(client.account.roleId);
+		uint best;
+		record.best.TryGetValue(EActivityType.ClickAddOne, out best);
+		Packet reply = new Packet();
+		reply.Add((byte)EProtocolCode.Success);
+		reply.Add(best);
+		reply.Add(record.bestCombo);
+		client.Send(22, 42, reply);
+	}
+
+	/// <summary> The game's introductions seen (22-41): kind 1 the titles (flag 2411), 2 the dialogue (flag 1210). </summary>
+	static void ClickAddOneHint(Client client, Packet packet)
+	{
+		byte kind = packet.Get<byte>();
+		Packet reply = new Packet();
+		if (kind == 1 || kind == 2)
+		{
+			SetRoleFlag(client, kind == 1 ? (int)EFlagsIndex.FLAGS_2411 : 1210, true);
+			reply.Add((byte)(kind == 1 ? EProtocolCode.Success_Set_Story_Hint1 : EProtocolCode.Success_Set_Story_Hint2));
+		}
+		else
+			reply.Add((byte)EProtocolCode.Error_Unknow_kind);
+		client.Send(22, 41, reply);
+	}
+
+	/// <summary>
+	/// UIClickAddOne.SendScoreAndCombo (22-44): score, combo, largest number. Success, the role's total and,
+	/// for the banner, the other role whose best this score beat by the least, and that best ("" and 0 for
+	/// none); Error_Server when no game was entered.
+	/// </summary>
+	static void ClickAddOneOver(Client client, Packet packet)
+	{
+		uint score = packet.Get<uint>(), combo = packet.Get<uint>();
+		Packet reply = new Packet();
+		if (!EndMiniGame(client, EActivityType.ClickAddOne, score))
+		{
+			reply.Add((byte)EProtocolCode.Error_Server);
+			client.Send(22, 44, reply);
+			return;
+		}
+		MiniGameRecord record = MiniGamesOf(client.account.roleId);
+		record.bestCombo = Math.Max(record.bestCombo, combo);
+		string beaten = string.Empty;
+		uint beatenScore = 0;
+		foreach (Account account in accounts.Values)
+		{
+			uint best;
+			if (account.role != null && account.roleId != client.account.roleId
+				&& MiniGamesOf(account.roleId).best.TryGetValue(EActivityType.ClickAddOne, out best)
+				&& best < score && best >= beatenScore)
+			{
+				beaten = account.role.name;
+				beatenScore = best;
+			}
+		}
+		reply.Add((byte)EProtocolCode.Success);
+		reply.Add(record.total);
+		reply.Add(beatenScore);
+		reply.Add(beaten);
+		client.Send(22, 44, reply);
+	}
+
+	/// <summary> UIScores_Activities' claim (22-45): Success and the rewards given; Error_Activity_RunOutOf with no result to claim. </summary>
+	static void ClickAddOneTake(Client client, Packet packet)
+	{
+		List<RewardData> rewards = ClaimMiniGame(client, EActivityType.ClickAddOne, new[] { 15000, 15000, 35000, 135000 });
+		Packet reply = new Packet();
+		reply.Add((byte)(rewards.Count > 0 ? EProtocolCode.Success : EProtocolCode.Error_Activity_RunOutOf));
+		if (rewards.Count > 0)
+		{
+			reply.Add((byte)rewards.Count);
+			foreach (RewardData reward in rewards)
+				reply.Add(reward);
+		}
+		client.Send(22, 45, reply);
+	}
+}
