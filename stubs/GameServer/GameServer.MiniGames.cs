@@ -9,7 +9,8 @@ using System.Collections.Generic;
 public static partial class GameServer
 {
 	static readonly bool miniGameKinds = On(22, 43, EnterClickAddOne) && On(22, 42, ClickAddOneRecord)
-		&& On(22, 41, ClickAddOneHint) && On(22, 44, ClickAddOneOver) && On(22, 45, ClickAddOneTake);
+		&& On(22, 41, ClickAddOneHint) && On(22, 44, ClickAddOneOver) && On(22, 45, ClickAddOneTake)
+		&& On(20, 71, EnterEyeSight) && On(20, 72, EyeSightOver);
 
 	/// <summary> A role's games: the best score and combo of each, the result not yet claimed, the game entered. </summary>
 	class MiniGameRecord
@@ -104,6 +105,24 @@ public static partial class GameServer
 		return rewards;
 	}
 
+	/// <summary> The other role whose best of the game this score beat by the least ("" for none), and that best. </summary>
+	static string Beaten(Client client, EActivityType type, uint score, out uint beatenScore)
+	{
+		string beaten = string.Empty;
+		beatenScore = 0;
+		foreach (Account account in accounts.Values)
+		{
+			uint best;
+			if (account.role != null && account.roleId != client.account.roleId
+				&& MiniGamesOf(account.roleId).best.TryGetValue(type, out best) && best < score && best >= beatenScore)
+			{
+				beaten = account.role.name;
+				beatenScore = best;
+			}
+		}
+		return beaten;
+	}
+
 	/// <summary> MActivityGUI.StartActivity (22-43): the result of entering. </summary>
 	static void EnterClickAddOne(Client client, Packet packet)
 	{
@@ -157,19 +176,8 @@ public static partial class GameServer
 		}
 		MiniGameRecord record = MiniGamesOf(client.account.roleId);
 		record.bestCombo = Math.Max(record.bestCombo, combo);
-		string beaten = string.Empty;
-		uint beatenScore = 0;
-		foreach (Account account in accounts.Values)
-		{
-			uint best;
-			if (account.role != null && account.roleId != client.account.roleId
-				&& MiniGamesOf(account.roleId).best.TryGetValue(EActivityType.ClickAddOne, out best)
-				&& best < score && best >= beatenScore)
-			{
-				beaten = account.role.name;
-				beatenScore = best;
-			}
-		}
+		uint beatenScore;
+		string beaten = Beaten(client, EActivityType.ClickAddOne, score, out beatenScore);
 		reply.Add((byte)EProtocolCode.Success);
 		reply.Add(record.total);
 		reply.Add(beatenScore);
@@ -190,5 +198,44 @@ public static partial class GameServer
 				reply.Add(reward);
 		}
 		client.Send(22, 45, reply);
+	}
+
+	/// <summary> MActivityGUI.StartActivity (20-71): 1 entered, else 0. </summary>
+	static void EnterEyeSight(Client client, Packet packet)
+	{
+		Packet reply = new Packet();
+		reply.Add((byte)(EnterMiniGame(client, EActivityType.HeroEatHamburger) == EProtocolCode.Success ? 1 : 0));
+		client.Send(20, 71, reply);
+	}
+
+	/// <summary>
+	/// UIMatching.SendGameFinished (20-72): the score. 1, the rewards given at once (by UIScores_Activities'
+	/// eyesight bands), then 1 with the role it beat (0, its best, its name) or 0; 0 when no game was entered.
+	/// </summary>
+	static void EyeSightOver(Client client, Packet packet)
+	{
+		uint score = packet.Get<uint>();
+		Packet reply = new Packet();
+		if (!EndMiniGame(client, EActivityType.HeroEatHamburger, score))
+		{
+			reply.Add((byte)0);
+			client.Send(20, 72, reply);
+			return;
+		}
+		List<RewardData> rewards = ClaimMiniGame(client, EActivityType.HeroEatHamburger, new[] { 10000, 10000, 45000, 85000 });
+		reply.Add((byte)1);
+		reply.Add((byte)rewards.Count);
+		foreach (RewardData reward in rewards)
+			reply.Add(reward);
+		uint beatenScore;
+		string beaten = Beaten(client, EActivityType.HeroEatHamburger, score, out beatenScore);
+		reply.Add((byte)(beaten.Length > 0 ? 1 : 0));
+		if (beaten.Length > 0)
+		{
+			reply.Add(0u);
+			reply.Add(beatenScore);
+			reply.Add(beaten);
+		}
+		client.Send(20, 72, reply);
 	}
 }

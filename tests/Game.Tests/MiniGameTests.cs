@@ -15,11 +15,11 @@ public class MiniGameTests
 				board[c, r].GetComponent<UIUnit>().m_Number = number(c, r);
 	}
 
-	static void Frames(int count)
+	static void Frames(int count, float step = 0.02f)
 	{
 		for (int i = 0; i < count; i++)
 		{
-			FrameLoop.RunFrame(0.02f);
+			FrameLoop.RunFrame(step);
 			System.Threading.Thread.Sleep(5);
 		}
 	}
@@ -106,12 +106,97 @@ public class MiniGameTests
 
 			scores.OnClick_RewardOK();
 			Assert.False(UIs.Visible<UIClickAddOne>());
+			LoginTests.RunUntil(() => UIs.Visible<UIMain_interface>() && UIs.Visible<UIChat>());
 		}
 		finally
 		{
 			UIs.FreeUI<UIScores_Activities>();
 			UIs.FreeUI<UIClickAddOne>();
 			UIs.FreeUI<UIStar_Activities>();
+			UIs.FreeUI<UIFrame>();
+			UIs.FreeUI<UIMain_interface>();
+			UIs.FreeUI<UIChat>();
+			Object.DestroyImmediate(uiRoot);
+			MonoSingleton<ClientSocket>.Inst.Reset();
+			HttpClient.DefaultProxy = proxy;
+		}
+	}
+
+	static object Field(object owner, string name)
+	{
+		return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
+	}
+
+	[Fact]
+	public void EyeSightMatchesAPairMissesOneAndEndsWithItsRewards()
+	{
+		System.Net.IWebProxy proxy = HttpClient.DefaultProxy;
+		GameServer.RoleState state = BagTests.NewRole();
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		try
+		{
+			RecordTests.LoadResourceList();
+			Singleton<Data>.Inst.achievementData2 = StructReader.ReadAchievementDataArray2(Resources.Load<TextAsset>("Data/AchievementData_C").bytes).ToDictionary(a => a.Id);
+			Singleton<Data>.Inst.m_DactivityData = StructReader.ReadActivityDataArray(Resources.Load<TextAsset>("Data/ActivityData_C").bytes).ToDictionary(a => a.Id);
+			UIStar_Activities.InitTitle();
+			UIs.OpenUI<UIFrame>();
+			LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
+			RoleData role = Singleton<Role>.Inst.roleData;
+			// Level 5; the game's dialogue seen before (UIDialog fits itself to a camera that a test lacks).
+			state.data.level = 5;
+			Function.SetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, (int)ERoleDailyBehaviorFlag.TIPS_HERO_EYE_SIGHT, true);
+			ClientSocket.Send((byte)20, (byte)71, new Packet(), true, true);
+			LoginTests.RunUntil(() => UIs.Visible<UIEyeSight>());
+			UIEyeSight ui = UIs.GetUI<UIEyeSight>();
+			UIMatching game = (UIMatching)Field(ui, "m_GameScript");
+			// The titles close by themselves (3 s), then the tip; its tap starts stage 1 after the countdown.
+			LoginTests.RunUntil(() => ((GameObject)Field(ui, "m_GameTipObj")).activeSelf);
+			((GameObject)Field(ui, "m_ShowTipBGObj")).SendMessage("OnClick");
+			LoginTests.RunUntil(() => Field(game, "m_Gamephase_HIDE").ToString() == "Play");
+
+			// The game's own hint finds a pair; both tapped, they go, 15 points each at stage 1.
+			game.BTN_Click_Tip();
+			object finder = Field(game, "m_EAS");
+			object tip = Field(finder, "TipData");
+			GameObject[][] board = (GameObject[][])Field(Field(game, "m_Checkerboard_GameObj"), "m_DataT");
+			GameObject first = board[(byte)Field(tip, "_X")][(byte)Field(tip, "_Y")];
+			GameObject second = board[(byte)Field(tip, "_X_Target")][(byte)Field(tip, "_Y_Target")];
+			string kind = first.GetComponent<Eye_Cube>().m_IconSprite.spriteName;
+			Assert.Equal(kind, second.GetComponent<Eye_Cube>().m_IconSprite.spriteName);
+			first.SendMessage("OnClick");
+			Frames(2);
+			second.SendMessage("OnClick");
+			LoginTests.RunUntil(() => ui.m_Score == 30);
+			Assert.False(first.GetComponent<Eye_Cube>().Show);
+
+			// A tile tapped with one of another kind: nothing goes, nothing scores.
+			GameObject[] shown = board.SelectMany(column => column).Where(o => o != null && o.GetComponent<Eye_Cube>().Show).ToArray();
+			GameObject a = shown[0], b = shown.First(o => o.GetComponent<Eye_Cube>().m_IconSprite.spriteName != a.GetComponent<Eye_Cube>().m_IconSprite.spriteName);
+			a.SendMessage("OnClick");
+			Frames(2);
+			b.SendMessage("OnClick");
+			Frames(20);
+			Assert.True(a.GetComponent<Eye_Cube>().Show && b.GetComponent<Eye_Cube>().Show);
+			Assert.Equal(30u, ui.m_Score);
+
+			// Stage 1's 21 seconds run out: the score is sent (20-72) and the row's first reward paid at once.
+			uint money = role.money;
+			Frames(250, 0.1f);
+			LoginTests.RunUntil(() => UIs.Visible<UIScores_Activities>() && role.money == money + 500);
+			UIScores_Activities scores = UIs.GetUI<UIScores_Activities>();
+			Assert.Equal("30", scores.m_LabelHighScore[0].text);
+			scores.OnClick_GetReward();
+			Assert.True(scores.m_RewardPage.activeSelf);
+		}
+		finally
+		{
+			UIs.FreeUI<UIScores_Activities>();
+			UIs.FreeUI<UIEyeSight>();
+			UIs.FreeUI<UIStar_Activities>();
+			UIs.FreeUI<UIFrame>();
+			UIs.FreeUI<UIMain_interface>();
+			UIs.FreeUI<UIChat>();
 			Object.DestroyImmediate(uiRoot);
 			MonoSingleton<ClientSocket>.Inst.Reset();
 			HttpClient.DefaultProxy = proxy;
