@@ -28,7 +28,7 @@ public class MiniGameTests
 	public void ClickAddOneIsScoredEndedAndClaimedOnce()
 	{
 		System.Net.IWebProxy proxy = HttpClient.DefaultProxy;
-		GameServer.RoleState state = BagTests.NewRole();
+		GameServer.RoleState state = LoginTests.NewRole("Mini" + GameServer.accounts.Count).role;
 		GameObject uiRoot = new GameObject("UI Root");
 		uiRoot.AddComponent<UIRoot>();
 		try
@@ -93,7 +93,6 @@ public class MiniGameTests
 			LoginTests.RunUntil(() => UIs.Visible<UIScores_Activities>());
 			UIScores_Activities scores = UIs.GetUI<UIScores_Activities>();
 			Assert.Equal(expected.ToString(), scores.m_LabelHighScore[0].text);
-			GameServer.Account account = GameServer.accounts.Values.First(a => a.role == state);
 
 			// The claim pays the row's first reward (the score is under the bar's first band) once.
 			uint money = role.money;
@@ -131,7 +130,7 @@ public class MiniGameTests
 	public void EyeSightMatchesAPairMissesOneAndEndsWithItsRewards()
 	{
 		System.Net.IWebProxy proxy = HttpClient.DefaultProxy;
-		GameServer.RoleState state = BagTests.NewRole();
+		GameServer.RoleState state = LoginTests.NewRole("Mini" + GameServer.accounts.Count).role;
 		GameObject uiRoot = new GameObject("UI Root");
 		uiRoot.AddComponent<UIRoot>();
 		try
