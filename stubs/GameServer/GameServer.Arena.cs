@@ -208,9 +208,10 @@ public partial class GameServer
 
 	/// <summary>
 	/// BattleManager_ClientVerify.SendLeaveStage: arena, 1 won or 0 lost. A win over a better-ranked
-	/// opponent takes its rank; a win is paid from PVPRewardData's row for the arena's mode and the new
-	/// rank: its cash (1), arena coins (2) and silver (0), those above 0, as the award's boxes (the silver
-	/// added to the role). Answered with the arena, the rank, the rewards (none for a loss) and the opponent.
+	/// opponent takes its rank; a win is paid from PVPRewardData's row for the arena's mode and new rank:
+	/// its silver, cash and arena coins as the items that show them (RewardData.itemId), one for each of
+	/// UIArena_Award's three boxes, the silver added to the role. Answered with the arena, the rank, the
+	/// rewards (none for a loss) and the opponent.
 	/// </summary>
 	static void ArenaResult(Client client, Packet packet)
 	{
@@ -228,24 +229,23 @@ public partial class GameServer
 			ladder[mine] = opponent;
 		}
 		ushort rank = (ushort)(ladder.IndexOf(roleId) + 1);
-		List<KeyValuePair<ushort, uint>> rewards = new List<KeyValuePair<ushort, uint>>();
+		List<RewardData> rewards = new List<RewardData>();
 		foreach (ArenaRewardData row in Table<ArenaRewardData>("PVPRewardData_C", StructReader.ReadArenaRewardDataArray))
 			if (won && row.ArenaMode == arena * 3 && rank >= row.RankOn && rank <= row.RankDown)
 			{
-				foreach (KeyValuePair<ushort, uint> reward in new[] { new KeyValuePair<ushort, uint>(1, row.CashCount),
-					new KeyValuePair<ushort, uint>(2, row.ArenaCoinCount), new KeyValuePair<ushort, uint>(0, row.SilverCount) })
-					if (reward.Value > 0)
-						rewards.Add(reward);
+				rewards.Add(new RewardData { kind = EReward.Money, parameters = new uint[] { 0, row.SilverCount } });
+				rewards.Add(new RewardData { kind = EReward.Cash, parameters = new uint[] { 0, row.CashCount } });
+				rewards.Add(new RewardData { kind = EReward.PVPMoney, parameters = new uint[] { 0, row.ArenaCoinCount } });
 				AddMoney(client, row.SilverCount);
 			}
 		Packet reply = new Packet();
 		reply.Add(arena);
 		reply.Add(rank);
 		reply.Add((byte)rewards.Count);
-		foreach (KeyValuePair<ushort, uint> reward in rewards)
+		foreach (RewardData reward in rewards)
 		{
-			reply.Add(reward.Key);
-			reply.Add((byte)Math.Min(255, reward.Value));
+			reply.Add(reward.itemId);
+			reply.Add((byte)Math.Min(255, reward.parameters[1]));
 		}
 		reply.Add(opponent);
 		client.Send(31, 2, reply);

@@ -45,6 +45,8 @@ public class ArenaTests : IDisposable
 		ClientSocket.Send(31, 2, result);
 		arena.SendProtocol_31_006(1);
 		SocialJobTests.RunUntil(() => arena.m_RankData[0].m_NowRank == 2);
+		// Rank 2's row of PVPRewardData pays its 200 silver to the role, as the client's money shows.
+		SocialJobTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 1200);
 
 		// The second try is the last for VIP 0: a third is refused and counts nothing (Crane, beaten, now third).
 		Challenge(1, 1);

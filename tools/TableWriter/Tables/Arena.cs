@@ -4,17 +4,46 @@ public static partial class Tables
     // the keys 1..N without a gap; 4-14 and 18 stay closed), the arenas' rank rewards, the screens' texts.
     static void Arena()
     {
+        // The arena's stages: 54100 + 1..4 + five a mode (ProtocolController.Protocol_031_001), type 12
+        // (EStage.Arena), the hard level naming the mode on UIBattle_PVP; one branch, its scene the
+        // bamboo grove's and its placement the two sides' points, won when the other side is cleared.
+        Rows("StageData_C", @"
+54101 80040 54101 12 m_HardLevel=1 m_LimitTime=90 m_MaxDistantOfClose=30 m_LoadingTip=10201
+54102 80040 54101 12 m_HardLevel=1 m_LimitTime=90 m_MaxDistantOfClose=30 m_LoadingTip=10201
+54103 80040 54101 12 m_HardLevel=1 m_LimitTime=90 m_MaxDistantOfClose=30 m_LoadingTip=10201
+54104 80040 54101 12 m_HardLevel=1 m_LimitTime=90 m_MaxDistantOfClose=30 m_LoadingTip=10201
+54106 80040 54101 12 m_HardLevel=2 m_LimitTime=90 m_MaxDistantOfClose=30 m_LoadingTip=10201
+54107 80040 54101 12 m_HardLevel=2 m_LimitTime=90 m_MaxDistantOfClose=30 m_LoadingTip=10201
+54108 80040 54101 12 m_HardLevel=2 m_LimitTime=90 m_MaxDistantOfClose=30 m_LoadingTip=10201
+54109 80040 54101 12 m_HardLevel=2 m_LimitTime=90 m_MaxDistantOfClose=30 m_LoadingTip=10201
+54111 80040 54101 12 m_HardLevel=3 m_LimitTime=90 m_MaxDistantOfClose=30 m_LoadingTip=10201
+54112 80040 54101 12 m_HardLevel=3 m_LimitTime=90 m_MaxDistantOfClose=30 m_LoadingTip=10201
+54113 80040 54101 12 m_HardLevel=3 m_LimitTime=90 m_MaxDistantOfClose=30 m_LoadingTip=10201
+54114 80040 54101 12 m_HardLevel=3 m_LimitTime=90 m_MaxDistantOfClose=30 m_LoadingTip=10201
+");
+        Rows("StageLogicData_C", @"
+54101 1011 54101 1 SucceussRequirement=1 ContinueRequirement=1
+");
+        Plant(54101, @"
+StartPoint 1 0 """" 0 0 0 0
+EnemyPoint 1 0 """" 0 0 800 180
+");
         Rows("PVPRewardData_C", @"
-# ID ArenaMode RankOn RankDown SilverCount CashCount ArenaCoinCount
-1 3 1 1 0 50 100
-2 3 2 3 0 20 60
-3 3 4 10000 200 0 20
-4 6 1 1 0 60 120
-5 6 2 3 0 30 80
-6 6 4 10000 220 0 30
-7 9 1 1 0 80 150
-8 9 2 3 0 40 100
-9 9 4 10000 250 0 40
+# ID ArenaMode RankOn RankDown SilverCount CashCount ArenaCoinCount (each a box of UIArena_Award)
+1 3 1 1 250 50 100
+2 3 2 3 200 20 60
+3 3 4 10000 150 5 20
+4 6 1 1 250 60 120
+5 6 2 3 220 30 80
+6 6 4 10000 180 5 30
+7 9 1 1 250 80 150
+8 9 2 3 240 40 100
+9 9 4 10000 200 5 40
+");
+        // The cash and the arena coins as the award's boxes show them (RewardData.itemId).
+        Rows("ItemData_C", @"
+65402 80076 true ForValueUse 65402 stackLimit=9999 color=3 description=80076
+65424 80077 true ForValueUse 65424 stackLimit=9999 color=2 description=80077
 ");
         Rows("TextData_C", @"
 15015 ""三人比武""
@@ -28,6 +57,8 @@ public static partial class Tables
 80052 ""英雄不足""
 80053 ""尚未開放""
 80075 ""獲得獎勵""
+80076 ""元寶""
+80077 ""比武幣""
 ");
     }
 }
