@@ -140,7 +140,7 @@ public class SocialJobTests : IDisposable
 	[Fact]
 	public void PillsBeatTheDrumAndOthersPillsAreCollectedOnceUpToTheDaysCap()
 	{
-		GameServer.Account account = NewRole("Sandpiper");
+		GameServer.Account account = LoginTests.NewRole("Sandpiper");
 		lock (GameServer.pillUses)
 		{
 			GameServer.pillUses.Clear();
@@ -150,7 +150,7 @@ public class SocialJobTests : IDisposable
 		MTenshaDanData pills = Singleton<MTenshaDanData>.Inst;
 		Singleton<Data>.Inst.m_RookieGuideData = new Dictionary<ushort, RookieGuideDataType>();
 		ClientSocket.Send(22, 24, true, true);
-		RunUntil(() => pills.m_ListReciveDanData.Count == 1 && pills.m_CanUseCount == 20);
+		LoginTests.RunUntil(() => pills.m_ListReciveDanData.Count == 1 && pills.m_CanUseCount == 20);
 		Assert.Equal(new object[] { "蒼雲", (byte)2 }, new object[] { pills.m_ListReciveDanData[0].m_Name, pills.m_ListReciveDanData[0].m_ItemCount });
 
 		// Four pills when three are held are refused; three beat the drum.
@@ -161,7 +161,7 @@ public class SocialJobTests : IDisposable
 			use.Add(count);
 			ClientSocket.Send(22, 23, use, true, true);
 		}
-		RunUntil(() => pills.m_CanUseCount == 17);
+		LoginTests.RunUntil(() => pills.m_CanUseCount == 17);
 		Assert.DoesNotContain(account.role.bag, b => b.item.itemId == MTenshaDanData.m_ItmeId);
 		Assert.Equal(3, GameServer.pillUses.FindAll(u => u.roleId == account.roleId).Count);
 
@@ -172,10 +172,10 @@ public class SocialJobTests : IDisposable
 			Packet thanks = new Packet();
 			thanks.Add("多謝");
 			ClientSocket.Send(22, 25, thanks, true, true);
-			RunUntil(() => pills.m_HaveReceivedDanCount == 100);
+			LoginTests.RunUntil(() => pills.m_HaveReceivedDanCount == 100);
 		}
 		ClientSocket.Send(22, 24, true, true);
-		RunUntil(() => pills.m_ListReciveDanData.Count == 1 && pills.m_ListReciveDanData[0].m_ItemCount == 1);
+		LoginTests.RunUntil(() => pills.m_ListReciveDanData.Count == 1 && pills.m_ListReciveDanData[0].m_ItemCount == 1);
 		Assert.Equal(1, account.role.bag.Find(b => b.item.itemId == GameServer.DrumBag).item.stackCount);
 	}
 }

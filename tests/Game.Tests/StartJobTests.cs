@@ -214,8 +214,9 @@ public class StartJobTests
 			Assert.Equal(rank, Text("UIRoot/UILeaderboard/Contents/Label_Rank"));
 			Click("UIRoot/UILeaderboard/MainPage/Btn_1");
 			Click("UIRoot/UILeaderboard/MainPage/Btn_2");
-			RunUntil(() => GameObject.Find("UIRoot/UILeaderboard/Contents/Label_Grade") != null && Text("UIRoot/UILeaderboard/Contents/Label_Grade") == "0");
-			Assert.Equal(rank, Text("UIRoot/UILeaderboard/Contents/Label_Rank"));
+			// (the first board's page stays until the second's answer comes)
+			RunUntil(() => GameObject.Find("UIRoot/UILeaderboard/Contents/Label_Grade") != null && Text("UIRoot/UILeaderboard/Contents/Label_Grade") == "0"
+				&& Text("UIRoot/UILeaderboard/Contents/Label_Rank") == rank);
 			UIs.CloseUI<UILeaderboard>();
 
 			// VIP shown: the stand-in's VIP level follows the role's deposits (150 meets VipData's need for VIP 1); the

@@ -32,7 +32,7 @@ public static partial class Tables
         ");
         Rows("UISellData_C", @"
             # more room in the bag (EUISell.BuyBagSpace), for cash
-            10 true Cash 50
+            13 true Cash 50
         ");
         Rows("LuckyBagData_C", @"
             # Id name available kind broadcastIndex rewards
