@@ -12,7 +12,7 @@ public class StartJobTests
 {
 	static readonly string Repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
 
-	static void RunUntil(Func<bool> done)
+	internal static void RunUntil(Func<bool> done)
 	{
 		for (DateTime end = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < end; )
 		{
@@ -22,7 +22,7 @@ public class StartJobTests
 		Assert.True(done());
 	}
 
-	static void Click(string path)
+	internal static void Click(string path)
 	{
 		GameObject go = GameObject.Find(path);
 		Assert.NotNull(go);
@@ -38,7 +38,7 @@ public class StartJobTests
 	static GameObject[] s_Scene;
 
 	// A first start of the player (no saved settings or account) with the patch and game server stand-ins.
-	static void Start(bool contractAccepted)
+	internal static void Start(bool contractAccepted)
 	{
 		s_Assets = Resources.AssetRoot;
 		s_Data = Application.DataRoot;
@@ -86,7 +86,7 @@ public class StartJobTests
 		s_Scene = new[] { main, combine, camera, controller.m_WanPathPos, uiRoot };
 	}
 
-	static void Stop()
+	internal static void Stop()
 	{
 		CoroutineMgr.StopAllCustomCoroutineEx(null);
 		MonoSingleton<ClientSocket>.Inst.Reset();
@@ -100,7 +100,7 @@ public class StartJobTests
 	}
 
 	// From the login screen of a first start: a quick login on the second server, then create role.
-	static void QuickLoginAndCreateRole()
+	internal static void QuickLoginAndCreateRole()
 	{
 		RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
 		Click("UIRoot/UILogin/ServerList/Btn_QuickLogin");
