@@ -305,8 +305,8 @@ public static class Function
         {
             tWarriorBagData = Singleton<Warrior>.Inst.GetWarriorBag(Singleton<Warrior>.Inst.GetWarriorIndex(iRoleId), i);
             Singleton<Data>.Inst.itemData.TryGetValue((ushort)tWarriorBagData.Id, out tItemData);
-            // This uses strictly above Blue, unlike FirstEquipment, which accepts Blue itself.
-            if ((byte)tItemData.color > (byte)EItemColor.Blue)
+            // This uses strictly above Blue, unlike FirstEquipment, which accepts Blue itself; an empty place (id 0) has no item.
+            if (tItemData != null && (byte)tItemData.color > (byte)EItemColor.Blue)
             {
                 tHaveRed = true;
                 break;

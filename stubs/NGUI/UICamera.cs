@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UICamera: the UI's event camera; with nothing drawn, no pointer ray hits a widget.
+// Stand-in for NGUI's UICamera: the UI's event camera; with nothing drawn, a pointer ray hits only the widget under the host's finger (FrameLoop.Pointed).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -30,12 +30,12 @@ public class UICamera : MonoBehaviour
 		}
 	}
 
-	// Nothing is drawn, so a screen point lies on no widget: no hit and no hovered object.
+	// Nothing is drawn, so a screen point lies on the object the host's finger is on, if any.
 	public static bool Raycast(Vector3 inPos)
 	{
 		currentTouch.pos = new Vector2(inPos.x, inPos.y);
-		hoveredObject = null;
-		return false;
+		hoveredObject = FrameLoop.Pointed;
+		return hoveredObject != null;
 	}
 
 	void Awake() { if (currentCamera == null) currentCamera = GetComponent<Camera>(); }

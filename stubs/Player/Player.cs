@@ -58,6 +58,9 @@ static class Player
 				}
 			}
 			FrameLoop.RunFrame();
+			// The drag's finger: down for a frame, then a step each frame, lifted for a frame after the last.
+			if (FrameLoop.Touches.Length > 0 && FrameLoop.Touches[0].phase == TouchPhase.Ended) { FrameLoop.Touches = new Touch[0]; FrameLoop.Pointed = null; }
+			else if (FrameLoop.Touches.Length > 0) { FrameLoop.Touches[0].position += s_DragStep; FrameLoop.Touches[0].phase = s_DragFrames > 0 ? TouchPhase.Moved : TouchPhase.Ended; }
 			if (wait > 0) wait--;
 			if (Application.targetFrameRate > 0)
 			{
@@ -94,10 +97,13 @@ static class Player
 		switch (w[0])
 		{
 			case "click":
-				// What NGUI's camera sends to the object under a tap: press, release, click.
+				// What NGUI's camera sends to the object under a tap: press, release, click; a second path names the
+				// scene object (a role) under the finger, which the tap's ray into the scene hits.
+				FrameLoop.Pointed = w.Length > 2 ? GameObject.Find(w[2]) : null;
 				FrameLoop.SendTo(go, "OnPress", true);
 				FrameLoop.SendTo(go, "OnPress", false);
 				FrameLoop.SendTo(go, "OnClick", null);
+				FrameLoop.Pointed = null;
 				break;
 			case "type":
 				UIInput input = go.GetComponent<UIInput>();
@@ -110,6 +116,8 @@ static class Player
 				s_DragObject = go;
 				s_DragStep = new Vector2(float.Parse(w[2], CultureInfo.InvariantCulture) / n, float.Parse(w[3], CultureInfo.InvariantCulture) / n);
 				s_DragFrames = n;
+				FrameLoop.Pointed = go;
+				FrameLoop.Touches = new[] { new Touch { position = new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2), phase = TouchPhase.Began } };
 				FrameLoop.SendTo(go, "OnPress", true);
 				FrameLoop.SendTo(go, "OnDragStart", null);
 				return n;

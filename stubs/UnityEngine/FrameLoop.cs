@@ -28,6 +28,10 @@ namespace UnityEngine
 		public static Action<string> SceneLoader;
 		// Set by Application.Quit; the host stops running frames and calls Quit.
 		public static bool QuitRequested { get; internal set; }
+		// Set by the host: the fingers on the screen now (Input's touches), and the object under the first,
+		// which a ray from the camera through it hits (Physics.Raycast, UICamera.Raycast).
+		public static Touch[] Touches = new Touch[0];
+		public static GameObject Pointed;
 
 		// Runs one frame, timed by the real clock.
 		public static void RunFrame()

@@ -84,13 +84,25 @@ namespace UnityEngine
 					if (go.m_Destroyed || !go.activeInHierarchy || go.name != first) continue;
 					if (rooted && go.transform.parent != null) continue;
 					if (slash < 0) return go;
-					Transform t = go.transform.Find(path.Substring(slash + 1));
-					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+					GameObject found = FindActive(go.transform, path.Substring(slash + 1).Split('/'), 0);
+					if (found != null) return found;
 				}
 				return null;
 			}
 			foreach (GameObject go in s_All)
 				if (!go.m_Destroyed && go.name == name && go.activeInHierarchy) return go;
+			return null;
+		}
+
+		// The active object down the path's names from t (of children with one name, the active one).
+		static GameObject FindActive(Transform t, string[] names, int i)
+		{
+			if (i == names.Length) return t.gameObject;
+			foreach (Transform c in t)
+			{
+				GameObject found = c.name == names[i] && c.gameObject.activeSelf ? FindActive(c, names, i + 1) : null;
+				if (found != null) return found;
+			}
 			return null;
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input, Touch and TouchPhase: there is no input device, so nothing is pressed or touched.
+// Stand-in for UnityEngine.Input, Touch and TouchPhase: no mouse or keys; the touches are the host's finger (FrameLoop.Touches).
 namespace UnityEngine
 {
 	public static class Input
@@ -7,9 +7,9 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static Vector3 acceleration { get { return Vector3.zero; } }
-		public static int touchCount { get { return 0; } }
-		public static Touch[] touches { get { return new Touch[0]; } }
-		public static Touch GetTouch(int index) { return new Touch(); }
+		public static int touchCount { get { return FrameLoop.Touches.Length; } }
+		public static Touch[] touches { get { return FrameLoop.Touches; } }
+		public static Touch GetTouch(int index) { return FrameLoop.Touches[index]; }
 
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }

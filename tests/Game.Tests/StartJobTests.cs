@@ -29,6 +29,14 @@ public class StartJobTests
 		FrameLoop.SendTo(go, "OnClick", null);
 	}
 
+	// A tap on the screen at PATH whose ray into the scene lands on the object under the finger (a role).
+	static void Tap(string path, GameObject under)
+	{
+		FrameLoop.Pointed = under;
+		Click(path);
+		FrameLoop.Pointed = null;
+	}
+
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
 	static bool Shown(string message) { return Array.Exists(GameObject.Find("UIRoot/UIMessage").GetComponentsInChildren<UILabel>(), l => l.text == message); }
@@ -218,6 +226,37 @@ public class StartJobTests
 				RunUntil(() => UIs.Visible(ui.Name));
 				UIs.CloseUI(ui);
 			}
+			UIs.OpenUI<UIPuzzle>(true);
+			RunUntil(() => UIs.Visible<UIPuzzle>());
+			UIs.GetUI<UIPuzzle>().OnClick_Close();
+			RunUntil(() => UIs.Visible<UIJoystick>());
+
+			// The city, at level 14: its gate NPC tapped (the joystick's pad takes the tap, its ray lands on the NPC) enters
+			// it (4-1); its scene loaded (4-11), the role stands there with the stand-in's two roles (4-0). A drag on the
+			// pad moves the role, and the server learns where it went (4-2); the bag's NPC, tapped, is walked to, and
+			// tapped again opens the bag.
+			Singleton<Role>.Inst.roleData.level = account.role.data.level = 14;
+			Tap("UIRoot/UIJoystick/Joystick", UIMain.m_SecneNpcList[EInterFaceKind.City].m_ModelController.gameObject);
+			Stage stage = Singleton<Stage>.Inst;
+			RunUntil(() => Main.state == EScene.Multiplayer && stage.stageId == Consts.CITY_PUZZLE_ID && stage.player != null
+				&& stage.roles.ContainsKey(GameServer.AzureId) && stage.roles.ContainsKey(GameServer.CraneId));
+			FrameLoop.Pointed = GameObject.Find("UIRoot/UIJoystick/Joystick");
+			FrameLoop.Touches = new[] { new Touch { position = new Vector2(640, 360), phase = TouchPhase.Began } };
+			for (int i = 0; i < 30; i++)
+			{
+				FrameLoop.RunFrame(0.05f);
+				FrameLoop.Touches[0].position += new Vector2(0, 10);
+				FrameLoop.Touches[0].phase = i < 29 ? TouchPhase.Moved : TouchPhase.Ended;
+			}
+			FrameLoop.RunFrame(0.05f);
+			FrameLoop.Touches = new Touch[0];
+			FrameLoop.Pointed = null;
+			RunUntil(() => account.role.position.z > 100 && Math.Abs(account.role.position.z - stage.player.position.z * 100) < 50);
+			RoleController bagNpc = UIMain.m_SecneNpcList[EInterFaceKind.UIBag].m_ModelController.m_RoleController;
+			Tap("UIRoot/UIJoystick/Joystick", bagNpc.gameObject);
+			RunUntil(() => (bagNpc.position - stage.player.position).magnitude < 1);
+			Tap("UIRoot/UIJoystick/Joystick", bagNpc.gameObject);
+			RunUntil(() => UIs.Visible("UIBag"));
 		}
 		finally
 		{
