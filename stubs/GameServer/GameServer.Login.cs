@@ -1,4 +1,4 @@
-// Game server stand-in, main kind 1 (system): login (1-1) and the keep-alive's echo (1-9).
+// Game server stand-in, main kind 1 (system): login (1-1), the keep-alive's echo (1-9) and logout (1-12).
 using System;
 
 public partial class GameServer
@@ -10,7 +10,23 @@ public partial class GameServer
 	static uint lastRoleId = 10000;
 
 	static readonly bool systemKinds = On((byte)EPacketReceiver.AppAuth, (byte)EAppAuth.Login, Login)
-		&& On(1, 9, (client, packet) => { });
+		&& On(1, 9, (client, packet) => { }) && On(1, 12, Logout);
+
+	/// <summary>
+	/// UISystem.SendLogout: the session ends. 1-12, then the end's cause (1-10: 13, back to the login screen,
+	/// Main.DisconnectCheckCallback), and the connection closed; the role leaves the city.
+	/// </summary>
+	static void Logout(Client client, Packet packet)
+	{
+		client.Send(1, 12);
+		Packet cause = new Packet();
+		cause.Add((byte)13);
+		client.Send(1, 10, cause);
+		if (client.account != null && client.account.role != null)
+			client.account.role.cityLine = 0;
+		client.account = null;
+		client.close = true;
+	}
 
 	/// <summary>
 	/// Role.SendLogin: a quick login makes a new account; any other names its account and password.

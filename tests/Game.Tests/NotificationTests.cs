@@ -35,4 +35,26 @@ public class NotificationTests
 		// Stamina: 2 * 300 + 40; lunch at 12:30:15; the duel at 20:00:15; the hero box in 90 minutes.
 		Assert.Equal(new long[] { 640, 4200, 5400, 31200 }, reminders.Values.Select(r => r.DelayTime).OrderBy(d => d));
 	}
+
+	// The next start's login reads the reminders saved when the game was left, cancels them and schedules anew.
+	[Fact]
+	public void TheNextStartCancelsTheSavedRemindersAndSchedulesAnew()
+	{
+		Singleton<Setting>.Inst.Load();
+		Role role = Singleton<Role>.Inst;
+		role.serverDateTime = DateTime.Now;
+		role.roleData.physicalLimit = 100;
+		role.roleData.physical = 97;
+		role.physicalRestoreTime = role.serverDateTime.AddSeconds(40);
+		RMSGlobal.SaveFile(StringUtil.ToBytes("{\"424242\":{\"Idx\":424242,\"DelayTime\":60}}"), "NotificationsInfo.xml", false);
+		bool init = Notifications.init;
+		Notifications.init = false;
+
+		Notifications.Init();
+
+		Dictionary<int, Notifications.sNotifications> reminders = JsonConvert.DeserializeObject<Dictionary<int, Notifications.sNotifications>>(StringUtil.ToText(RMSGlobal.LoadFile("NotificationsInfo.xml")));
+		Notifications.init = init;
+		Assert.DoesNotContain(424242, reminders.Keys);
+		Assert.Contains(640L, reminders.Values.Select(r => r.DelayTime));
+	}
 }

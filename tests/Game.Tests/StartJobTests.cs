@@ -193,6 +193,8 @@ public class StartJobTests
 
 			// The connection: the server drops it; the next message sent reconnects, logs in again as a reconnect and
 			// is sent again, as the world channel's refusal (no horn in the bag) shows.
+			UIs.OpenUI<UIChat>();
+			RunUntil(() => UIs.Visible<UIChat>());
 			var clients = (System.Collections.Generic.List<GameServer.Client>)typeof(GameServer)
 				.GetField("clients", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
 			lock (clients)
@@ -202,6 +204,8 @@ public class StartJobTests
 			Click("UIRoot/UIChat/Btn_Send");
 			RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == "靡音水不足~33001++噢");
 			Assert.Equal(ELogin.Reconnect, Singleton<Role>.Inst.loginKind);
+			UIs.CloseUI<UIChat>();
+			RunUntil(() => UIs.Visible<UIMain>());
 
 			// Settings: the role's frame opens the system screen, whose music switch is saved and read back.
 			Click("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)");
@@ -257,6 +261,17 @@ public class StartJobTests
 			RunUntil(() => (bagNpc.position - stage.player.position).magnitude < 1);
 			Tap("UIRoot/UIJoystick/Joystick", bagNpc.gameObject);
 			RunUntil(() => UIs.Visible("UIBag"));
+			UIs.CloseUI<UIBag>();
+
+			// Logout from the system screen, confirmed in its check box: the server ends the session (1-12, then 1-10
+			// cause 13), and the game goes back to its login screen; the role has left the city.
+			Click("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)");
+			RunUntil(() => UIs.Visible<UISystem>());
+			Click("UIRoot/UISystem/Buttons/Btn_5");
+			RunUntil(() => UIs.Visible<UICheckBox>());
+			Click("UIRoot/UICheckBox/Button_1");
+			RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>() && MonoSingleton<ClientSocket>.Inst.status == ENetStatus.Disconnected);
+			Assert.Equal(0, account.role.cityLine);
 		}
 		finally
 		{
