@@ -77,6 +77,36 @@ public class BagTests
 	}
 
 	[Fact]
+	public void ExpandingTheBagAsksInTheConfirmBoxWhoseAnswerReachesTheBag()
+	{
+		// The bag at 72 of 144 places: its expansion's box opens, and its No reaches the bag's callback, which closes it.
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		NewRole();
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		GameObject uiCamera = new GameObject("UICamera");
+		uiCamera.transform.parent = uiRoot.transform;
+		uiRoot.AddComponent<UIs>().m_Camera = uiCamera.AddComponent<Camera>();
+		Bag bag = Singleton<Bag>.Inst;
+		Singleton<Data>.Inst.uiSellData = StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes).ToDictionary(u => (EUISell)u.Id);
+		try
+		{
+			UIs.LoadLocalUI();
+			bag.ExpandBag();
+			LoginTests.RunUntil(() => UIs.Visible<UICheckBox>());
+			UIs.GetUI<UICheckBox>().Button_2_OnClick();
+			Assert.False(UIs.Visible<UICheckBox>());
+		}
+		finally
+		{
+			foreach (string local in new[] { "UIWaiting", "UICheckBox", "UILogin", "UIDLAssetsBundle", "UIDLBox" }) UIs.FreeUI(local);
+			UnityEngine.Object.DestroyImmediate(uiRoot);
+			MonoSingleton<ClientSocket>.Inst.Reset();
+			HttpClient.DefaultProxy = proxy;
+		}
+	}
+
+	[Fact]
 	public void StrengtheningAndForgingTakeMoneyAndMaterials()
 	{
 		IWebProxy proxy = HttpClient.DefaultProxy;
