@@ -37,7 +37,7 @@ public partial class GameServer
 	static GashaponItemDataType[] gashaponTable;
 
 	/// <summary> The stand-in's grown shopper, the account "shopper" (password 123456): level 26 (its limited sale
-	/// on offer), past the first stage, 2000 silver and 300 gifted cash; made once, before the first login. </summary>
+	/// on offer), past the first stage, 2000 silver, 300 gifted cash and three permanent pills (UIPermanentRed) and five experience pills (UITeamHero); made once, before the first login. </summary>
 	static void Shopper()
 	{
 		StageData first;
@@ -47,6 +47,8 @@ public partial class GameServer
 		role.data.level = 26;
 		role.data.money = 2000;
 		role.data.HandselCash = 300;
+		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(Consts.Item_RedID[0], 3) });
+		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(Consts.Permanent_ExpPill_Item_Array[0], 5) });
 		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
 		accounts["shopper"] = new Account { name = "shopper", password = "123456", roleId = 9201, role = role };
 	}

@@ -9,6 +9,7 @@ public class UIEventTrigger : MonoBehaviour
 	// Whatever the caller keeps with this trigger, read back when it fires.
 	public object triggerInfo;
 
+	public List<EventDelegate> onPress = new List<EventDelegate>();
 	public List<EventDelegate> onRelease = new List<EventDelegate>();
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	public List<EventDelegate> onDrag = new List<EventDelegate>();
@@ -21,7 +22,7 @@ public class UIEventTrigger : MonoBehaviour
 		current = before;
 	}
 
-	public void OnPress(bool pressed) { if (!pressed) Fire(onRelease); }
+	public void OnPress(bool pressed) { Fire(pressed ? onPress : onRelease); }
 
 	public void OnClick() { Fire(onClick); }
 

@@ -174,6 +174,8 @@ public class HeroJobTests
 			GameServer.RoleState state = NewRole(100);
 			ushort pill = Consts.Item_RedID[0];
 			SetTokens(state, 11, pill);
+			// The bag's permanent pills, which UIPermanentRed lists and the bag opens it for (effects[1] EAddWarriorExpItem.Permanent).
+			Assert.Equal(new[] { pill }, Singleton<Bag>.Inst.GetPermanent().Select(i => i.item.itemId));
 			GameObject screen = new GameObject("PermanentRed");
 			UIPermanentRed red = screen.AddComponent<UIPermanentRed>();
 			red.m_RoleID = 1;

@@ -12,24 +12,29 @@ public static partial class Tables
         Rows("ItemData_C", @"
 42001 14201 true HeroOrder icon=42001 stackLimit=999 color=2 description=14202
 42004 14204 true HeroOrder icon=42004 stackLimit=999 color=2 description=14205
-# the permanent pills (Consts.Item_RedID; effects[1] Permanent, [2] the attribute and its gain, [3] how many a hero may take and its place in PillsUsed)
-33042 14300 true WarriorTonic icon=33042 stackLimit=99 price=50 color=3 effects.1.kind=1 effects.2.kind=2 effects.2.value=5 effects.3.kind=10 effects.3.value=1 description=14299
-33043 14301 true WarriorTonic icon=33043 stackLimit=99 price=50 color=3 effects.1.kind=1 effects.2.kind=3 effects.2.value=5 effects.3.kind=10 effects.3.value=2 description=14299
-33044 14302 true WarriorTonic icon=33044 stackLimit=99 price=50 color=3 effects.1.kind=1 effects.2.kind=4 effects.2.value=5 effects.3.kind=10 effects.3.value=3 description=14299
-33045 14303 true WarriorTonic icon=33045 stackLimit=99 price=50 color=3 effects.1.kind=1 effects.2.kind=5 effects.2.value=5 effects.3.kind=10 effects.3.value=4 description=14299
-33046 14304 true WarriorTonic icon=33046 stackLimit=99 price=50 color=3 effects.1.kind=1 effects.2.kind=6 effects.2.value=5 effects.3.kind=10 effects.3.value=5 description=14299
-33047 14305 true WarriorTonic icon=33047 stackLimit=99 price=50 color=3 effects.1.kind=1 effects.2.kind=2 effects.2.value=5 effects.3.kind=10 effects.3.value=6 description=14299
-33048 14306 true WarriorTonic icon=33048 stackLimit=99 price=50 color=3 effects.1.kind=1 effects.2.kind=3 effects.2.value=5 effects.3.kind=10 effects.3.value=7 description=14299
-33049 14307 true WarriorTonic icon=33049 stackLimit=99 price=50 color=3 effects.1.kind=1 effects.2.kind=4 effects.2.value=5 effects.3.kind=10 effects.3.value=8 description=14299
-33050 14308 true WarriorTonic icon=33050 stackLimit=99 price=50 color=3 effects.1.kind=1 effects.2.kind=5 effects.2.value=5 effects.3.kind=10 effects.3.value=9 description=14299
-33051 14309 true WarriorTonic icon=33051 stackLimit=99 price=50 color=3 effects.1.kind=1 effects.2.kind=6 effects.2.value=5 effects.3.kind=10 effects.3.value=10 description=14299
-33052 14310 true WarriorTonic icon=33052 stackLimit=99 price=50 color=3 effects.1.kind=1 effects.2.kind=2 effects.2.value=5 effects.3.kind=10 effects.3.value=11 description=14299
-33053 14311 true WarriorTonic icon=33053 stackLimit=99 price=50 color=3 effects.1.kind=1 effects.2.kind=3 effects.2.value=5 effects.3.kind=10 effects.3.value=12 description=14299
-33054 14312 true WarriorTonic icon=33054 stackLimit=99 price=50 color=3 effects.1.kind=1 effects.2.kind=4 effects.2.value=5 effects.3.kind=10 effects.3.value=13 description=14299
-33055 14313 true WarriorTonic icon=33055 stackLimit=99 price=50 color=3 effects.1.kind=1 effects.2.kind=5 effects.2.value=5 effects.3.kind=10 effects.3.value=14 description=14299
-33056 14314 true WarriorTonic icon=33056 stackLimit=99 price=50 color=3 effects.1.kind=1 effects.2.kind=6 effects.2.value=5 effects.3.kind=10 effects.3.value=15 description=14299
+# the pills: unsold (price 0), so the bag offers them for use; the permanent pills (Consts.Item_RedID; effects[1] Permanent, [2] the attribute and its gain, [3] how many a hero may take and its place in PillsUsed)
+33042 14300 true WarriorTonic icon=33042 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=2 effects.2.value=5 effects.3.kind=10 effects.3.value=1 description=14299
+33043 14301 true WarriorTonic icon=33043 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=3 effects.2.value=5 effects.3.kind=10 effects.3.value=2 description=14299
+33044 14302 true WarriorTonic icon=33044 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=4 effects.2.value=5 effects.3.kind=10 effects.3.value=3 description=14299
+33045 14303 true WarriorTonic icon=33045 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=5 effects.2.value=5 effects.3.kind=10 effects.3.value=4 description=14299
+33046 14304 true WarriorTonic icon=33046 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=6 effects.2.value=5 effects.3.kind=10 effects.3.value=5 description=14299
+33047 14305 true WarriorTonic icon=33047 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=2 effects.2.value=5 effects.3.kind=10 effects.3.value=6 description=14299
+33048 14306 true WarriorTonic icon=33048 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=3 effects.2.value=5 effects.3.kind=10 effects.3.value=7 description=14299
+33049 14307 true WarriorTonic icon=33049 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=4 effects.2.value=5 effects.3.kind=10 effects.3.value=8 description=14299
+33050 14308 true WarriorTonic icon=33050 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=5 effects.2.value=5 effects.3.kind=10 effects.3.value=9 description=14299
+33051 14309 true WarriorTonic icon=33051 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=6 effects.2.value=5 effects.3.kind=10 effects.3.value=10 description=14299
+33052 14310 true WarriorTonic icon=33052 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=2 effects.2.value=5 effects.3.kind=10 effects.3.value=11 description=14299
+33053 14311 true WarriorTonic icon=33053 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=3 effects.2.value=5 effects.3.kind=10 effects.3.value=12 description=14299
+33054 14312 true WarriorTonic icon=33054 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=4 effects.2.value=5 effects.3.kind=10 effects.3.value=13 description=14299
+33055 14313 true WarriorTonic icon=33055 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=5 effects.2.value=5 effects.3.kind=10 effects.3.value=14 description=14299
+33056 14314 true WarriorTonic icon=33056 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=6 effects.2.value=5 effects.3.kind=10 effects.3.value=15 description=14299
 # a hero's experience pill (effects[1]: AddExp, the experience)
-42101 14206 true WarriorTonic icon=42101 stackLimit=99 price=30 color=1 effects.1.value=150 description=14207
+42101 14206 true WarriorTonic icon=42101 stackLimit=99 price=0 color=1 effects.1.kind=9 effects.1.value=150 description=14207
+# the experience pills that UITeamHero offers (Consts.Permanent_ExpPill_Item_Array)
+33003 14206 true WarriorTonic icon=33003 stackLimit=99 price=0 color=1 effects.1.kind=9 effects.1.value=150 description=14207
+33004 14216 true WarriorTonic icon=33004 stackLimit=99 price=0 color=2 effects.1.kind=9 effects.1.value=500 description=14219
+33005 14217 true WarriorTonic icon=33005 stackLimit=99 price=0 color=3 effects.1.kind=9 effects.1.value=1500 description=14219
+33006 14218 true WarriorTonic icon=33006 stackLimit=99 price=0 color=4 effects.1.kind=9 effects.1.value=5000 description=14219
 ");
         Rows("FormulaData_C", @"
 # rank up (EHeroUpgradeType.Upgrade): 300 x star; recruit (Invite): 500 x lowest rank
@@ -44,6 +49,10 @@ public static partial class Tables
 14204 ""Monk's Token""
 14205 ""Tokens of the Wandering Monk: gather them to recruit him or raise his rank.""
 14206 ""Hero's Experience Pill""
+14216 ""Good Experience Pill""
+14217 ""Great Experience Pill""
+14218 ""Master's Experience Pill""
+14219 ""Gives a hero experience.""
 14300 ""Permanent Pill 1""
 14301 ""Permanent Pill 2""
 14302 ""Permanent Pill 3""
