@@ -8,14 +8,11 @@ public class GuildJobTests
 {
 	static GameServer.Account NewRole(string name)
 	{
-		string root = System.AppContext.BaseDirectory;
-		while (!File.Exists(Path.Combine(root, "src", "Game.csproj"))) root = Path.GetDirectoryName(root);
-		Resources.AssetRoot = Path.Combine(root, "Assets", "Resources");
-		GameServer.Account account = SocialJobTests.NewRole(name);
+		GameServer.Account account = LoginTests.NewRole(name);
 		Singleton<Data>.Inst.m_BuildData = System.Linq.Enumerable.ToDictionary(DataReader.ReadBuildDataArray(Resources.Load<TextAsset>("Data/Organizebuilding_C").bytes), b => b.Id);
 		Singleton<Society>.Inst.m_PlayerGuildData = new PlayerGuildInfo();
 		Singleton<Society>.Inst.SendGetServerGuildList();
-		SocialJobTests.RunUntil(() => Singleton<Society>.Inst.m_ServerGuilds.Count >= 2);
+		LoginTests.RunUntil(() => Singleton<Society>.Inst.m_ServerGuilds.Count >= 2);
 		return account;
 	}
 
@@ -35,7 +32,7 @@ public class GuildJobTests
 		ushort full = IndexOf("白鶴門"), room = IndexOf("青龍幫");
 		society.SendApplyGuild(full, society.m_ServerGuilds[full].GuildID);
 		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
-		SocialJobTests.RunUntil(() => society.m_IsHaveGuild);
+		LoginTests.RunUntil(() => society.m_IsHaveGuild);
 		Assert.Equal("青龍幫", society.m_PlayerGuildData.GuildName);
 		Assert.Equal(new uint[] { GameServer.AzureId, account.roleId }, society.m_PlayerGuildData.GuildMemberList.ConvertAll(m => m.FriendData.roleId));
 		Assert.Equal(EGuildCareer.Normal, society.GetGuildCareer(account.roleId));
@@ -57,7 +54,7 @@ public class GuildJobTests
 		list.OnClick_OK();
 		list.m_InputName.value = "鷺鷥會";
 		list.OnClick_OK();
-		SocialJobTests.RunUntil(() => Singleton<Society>.Inst.m_PlayerGuildData.GuildName == "鷺鷥會");
+		LoginTests.RunUntil(() => Singleton<Society>.Inst.m_PlayerGuildData.GuildName == "鷺鷥會");
 		Assert.Single(GameServer.guilds.FindAll(g => g.name == "青龍幫"));
 		Assert.Equal(100u, Singleton<Role>.Inst.roleData.cash);
 		Assert.Equal(EGuildCareer.Boss, Singleton<Society>.Inst.GetGuildCareer(account.roleId));
@@ -65,7 +62,7 @@ public class GuildJobTests
 		// With a guild, a second one is refused by the server too.
 		list.m_InputName.value = "白鷺堂";
 		list.OnClick_OK();
-		SocialJobTests.RunUntil(() => !UIs.Visible<UIWaiting>());
+		LoginTests.RunUntil(() => !UIs.Visible<UIWaiting>());
 		Assert.Null(GameServer.guilds.Find(g => g.name == "白鷺堂"));
 	}
 
@@ -76,7 +73,7 @@ public class GuildJobTests
 		Society society = Singleton<Society>.Inst;
 		ushort room = IndexOf("青龍幫");
 		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
-		SocialJobTests.RunUntil(() => society.m_IsHaveGuild);
+		LoginTests.RunUntil(() => society.m_IsHaveGuild);
 
 		MGuildInfoUI info = new GameObject("GuildInfo").AddComponent<MGuildInfoUI>();
 		info.m_InputContent = new GameObject("Content").AddComponent<UIInput>();
@@ -85,11 +82,11 @@ public class GuildJobTests
 		info.m_InputContent.value = "second";
 		info.OnClick_SendMessage();
 		society.SendGetMessageBoard();
-		SocialJobTests.RunUntil(() => society.m_MessageList.Count >= 2 && society.m_MessageList[0].content == "second");
+		LoginTests.RunUntil(() => society.m_MessageList.Count >= 2 && society.m_MessageList[0].content == "second");
 		Assert.Equal("first", society.m_MessageList[1].content);
 
 		society.SendLeaveGuild();
-		SocialJobTests.RunUntil(() => !society.m_IsHaveGuild);
+		LoginTests.RunUntil(() => !society.m_IsHaveGuild);
 		Assert.Null(GameServer.GuildOf(account.roleId));
 	}
 	// The activities (UIGuildActivity's requests and the build page): donations to the round's heroes raise the role's
@@ -108,7 +105,7 @@ public class GuildJobTests
 		society.m_GiveOtherMoney = new GiveOtherMoneyData();
 		ushort room = IndexOf("青龍幫");
 		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
-		SocialJobTests.RunUntil(() => society.m_IsHaveGuild);
+		LoginTests.RunUntil(() => society.m_IsHaveGuild);
 		account.role.data.level = 12;
 
 		// Under 200 reputation no salary; the round's five heroes.
@@ -118,7 +115,7 @@ public class GuildJobTests
 		round.Add((byte)1);
 		ClientSocket.Send(21, 57, round);
 		GiveOtherMoneyData donations = society.m_GiveOtherMoney;
-		SocialJobTests.RunUntil(() => donations.m_MenData != null && donations.m_MenData.Length == 5);
+		LoginTests.RunUntil(() => donations.m_MenData != null && donations.m_MenData.Length == 5);
 		Assert.Equal(money, account.role.data.money);
 
 		// Three donations as the confirm box sends them: two are had, the third is past the day's two.
@@ -129,16 +126,16 @@ public class GuildJobTests
 			EUISell sale = (EUISell)data.guildActivityRewardData[hero - 1].condition[0];
 			price += i < 2 ? (uint)data.uiSellData[sale].price : 0;
 			Singleton<Mall>.Inst.Send_UIConsume(sale, 1, 0, new UIConsumerParams[] { new UIConsumerParams(hero, 0) });
-			SocialJobTests.RunUntil(() => !UIs.Visible<UIWaiting>());
+			LoginTests.RunUntil(() => !UIs.Visible<UIWaiting>());
 		}
-		SocialJobTests.RunUntil(() => donations.m_DoanteCount == 2 && Singleton<Role>.Inst.roleData.m_GuildReputation == 200);
+		LoginTests.RunUntil(() => donations.m_DoanteCount == 2 && Singleton<Role>.Inst.roleData.m_GuildReputation == 200);
 		Assert.Equal(money - price, account.role.data.money);
 
 		// With 200 the salary of levels 10-19 is paid, and once a day.
 		ClientSocket.Send(21, 63);
 		ClientSocket.Send(21, 63);
-		SocialJobTests.RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2403));
-		SocialJobTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == account.role.data.money);
+		LoginTests.RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2403));
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == account.role.data.money);
 		Assert.InRange(account.role.data.money - (money - price), 1000u, 1999u);
 
 		// The attack hall built with money as MGuildBuildUI sends it: five builds of 20 reach level 2; a sixth is
@@ -147,9 +144,9 @@ public class GuildJobTests
 		for (int i = 0; i < 6; i++)
 		{
 			Singleton<Mall>.Inst.Send_UIConsume(EUISell.BuildByMoney, 1, 0, new UIConsumerParams[] { new UIConsumerParams((uint)EBuildKind.Power_Atk, 0) });
-			SocialJobTests.RunUntil(() => !UIs.Visible<UIWaiting>());
+			LoginTests.RunUntil(() => !UIs.Visible<UIWaiting>());
 		}
-		SocialJobTests.RunUntil(() => society.GetBuildLv((byte)EBuildKind.Power_Atk) == 2);
+		LoginTests.RunUntil(() => society.GetBuildLv((byte)EBuildKind.Power_Atk) == 2);
 		Assert.Equal(5u, Function.GetFlag(Singleton<Role>.Inst.m_DicActionFlag, (ushort)10457));
 		Assert.Equal(new uint[] { 2, 0 }, GameServer.GuildOf(account.roleId).buildings[(byte)EBuildKind.Power_Atk]);
 		GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
