@@ -1,7 +1,8 @@
 // Game server stand-in, main kind 21 (guild): the server's guild list (21-21), joining (21-2), creating
 // (21-1), the role's guild with its members (21-0), the applicants (21-22), the message board (21-34, a
 // post 21-33), leaving (21-9), the salary info (21-60, which the client only waits for) and the guild's activities:
-// the salary (21-63), the gathering (21-52) and the donations' round (21-57), a donation sold through 5-90. Two guilds
+// the salary (21-63), the gathering (21-52) and the donations' round (21-57), a donation sold through 5-90; the
+// buildings (with 21-0, built through 5-90, 21-35); the guild challenge (main 200: 200-102, 200-107). Two guilds
 // of its own roles: Azure's (蒼雲) Blue Dragon with room, and Crane's (白鶴) White Crane, full with its
 // disciples. A grown role of its own, the account "wanderer" (password 123456, level 20, past the
 // tutorial, 600 cash, no guild), is there for a run from the start to log in with.
@@ -71,7 +72,8 @@ public partial class GameServer
 		&& On((byte)PACKET_TYPE.GUILD_REQUEST, (byte)PACKET_GUILD_TYPE.GET_GUILD_MESSAGE_BOARD_FAIL, Post)
 		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_LEAVE_GUILD, (c, p) => LeaveGuild(c))
 		&& On((byte)EMessage.C2G_GUILD, (byte)ESalaryManager.C2G_GET_SALARY_INFO, (c, p) => c.Send(21, 60))
-		&& On(21, 62, (c, p) => Teacher(c)) && On(21, 63, (c, p) => Salary(c)) && On(21, 52, Gathering) && On(21, 57, (c, p) => DonationRound(c));
+		&& On(21, 62, (c, p) => Teacher(c)) && On(21, 63, (c, p) => Salary(c)) && On(21, 52, Gathering) && On(21, 57, (c, p) => DonationRound(c))
+		&& On(200, 102, (c, p) => Challenge(c)) && On(200, 107, (c, p) => ChallengeRank(c));
 
 	static GuildActivityRewardData[] activityRows;
 
@@ -487,5 +489,89 @@ public partial class GameServer
 		AddBuilding(reply, new KeyValuePair<byte, uint[]>(kind, guild.buildings[kind]));
 		client.Send(21, 35, reply);
 		return true;
+	}
+
+	/// <summary> When this week's guild challenge begins (Saturday 20:00, an hour long); null for the week's own. </summary>
+	public static DateTime? challengeStart;
+
+	/// <summary>
+	/// GuildChallengeSingleton.ReceiveGuildChallengeData: the stage (0 no guild or below level 2, 1 no other guild to
+	/// meet, 2 preparing, 3 engaged, 4 over), the seconds to the start and to the end, the role's side (1), then both
+	/// guilds: each member as a player (the team's leader, its heroes' fighting as its combat), the first six engaged
+	/// and the rest ready (1-based places); over, the side of more combat wins.
+	/// </summary>
+	static void Challenge(Client client)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		Guild other = guild == null ? null : guilds.Find(g => g != guild);
+		DateTime start = challengeStart ?? DateTime.Today.AddDays(5 - ((int)DateTime.Today.DayOfWeek + 6) % 7).AddHours(20), now = DateTime.Now;
+		byte stage = guild == null || guild.level < 2 ? (byte)0 : other == null ? (byte)1 : now < start ? (byte)2 : now < start.AddHours(1) ? (byte)3 : (byte)4;
+		GuildChallengeTotalData data = new GuildChallengeTotalData();
+		data.Init();
+		Guild[] sides = { guild, other };
+		for (int i = 0; i < 2; i++)
+		{
+			data.TeamArray[i].EngageGroup = new byte[Consts.GuildChallenge_PlayerInBattleMax];
+			data.TeamArray[i].ReadyGroup = new byte[Consts.GuildChallenge_PlayerInGuildMax];
+			data.TeamArray[i].DeadGroup = new byte[Consts.GuildChallenge_PlayerInGuildMax];
+			if (stage < 2)
+				continue;
+			data.TeamArray[i].GuildID = sides[i].id;
+			data.TeamArray[i].GuildName = sides[i].name;
+			data.TeamArray[i].GuildLevel = sides[i].level;
+			for (int j = 0; j < sides[i].members.Count; j++)
+			{
+				RoleState role = AccountOf(sides[i].members[j]).role;
+				uint combat = Combat(role);
+				data.TeamArray[i].PlayerData[j] = new GuildChallengePlayerData { PlayerID = sides[i].members[j], PlayerName = role.name, PlayerVIP = role.data.vip,
+					LeaderID = (ushort)role.deploy.teamInfo[0].HeroIDAy[0], OriginCombat = combat, CurrentCombat = combat, ResurrectionChance = 1 };
+				if (j < Consts.GuildChallenge_PlayerInBattleMax)
+					data.TeamArray[i].EngageGroup[j] = (byte)(j + 1);
+				else
+					data.TeamArray[i].ReadyGroup[j - Consts.GuildChallenge_PlayerInBattleMax] = (byte)(j + 1);
+			}
+		}
+		long difference = stage == 4 ? (long)SideCombat(guild) - SideCombat(other) : 0;
+		data.TeamArray[0].BattleResult = (byte)(stage < 4 ? EGuildChallengeResult.Engage : difference > 0 ? EGuildChallengeResult.Win : difference < 0 ? EGuildChallengeResult.Lose : EGuildChallengeResult.Draw);
+		data.TeamArray[1].BattleResult = (byte)(stage < 4 || difference == 0 ? (EGuildChallengeResult)data.TeamArray[0].BattleResult : difference > 0 ? EGuildChallengeResult.Lose : EGuildChallengeResult.Win);
+		Packet packet = ByteReply(stage);
+		packet.Add((uint)(stage == 2 ? (start - now).TotalSeconds : 0));
+		packet.Add((uint)(stage == 3 ? (start.AddHours(1) - now).TotalSeconds : 0));
+		packet.Add((byte)1);
+		packet.Add(data);
+		client.Send(200, 102, packet);
+	}
+
+	/// <summary> A role's combat: the fighting of its heroes. </summary>
+	static uint Combat(RoleState role)
+	{
+		uint combat = 0;
+		foreach (Hero hero in role.heroes)
+			combat += hero.data.Fighting;
+		return combat;
+	}
+
+	static uint SideCombat(Guild guild)
+	{
+		uint combat = 0;
+		foreach (uint member in guild.members)
+			combat += Combat(AccountOf(member).role);
+		return combat;
+	}
+
+	/// <summary> Protocol_200_107: Success, the other guild's combat left (the boss's HP), the role's place in its guild by
+	/// combat, the other guild's whole combat and the damage done (no battle is fought here, so none). </summary>
+	static void ChallengeRank(Client client)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		Guild other = guild == null ? null : guilds.Find(g => g != guild);
+		uint combat = other == null ? 0 : SideCombat(other);
+		uint mine = Combat(client.account.role);
+		Packet packet = ByteReply((byte)EProtocolCode.Success);
+		packet.Add(combat);
+		packet.Add((uint)(guild == null ? 0 : 1 + guild.members.FindAll(m => Combat(AccountOf(m).role) > mine).Count));
+		packet.Add(combat);
+		packet.Add(0u);
+		client.Send(200, 107, packet);
 	}
 }

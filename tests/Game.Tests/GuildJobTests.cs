@@ -151,4 +151,40 @@ public class GuildJobTests
 		Assert.Equal(new uint[] { 2, 0 }, GameServer.GuildOf(account.roleId).buildings[(byte)EBuildKind.Power_Atk]);
 		GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
 	}
+	// The guild challenge (main 200 as GuildChallengeSingleton asks it): none without a guild; the role's guild meets the
+	// other, engaged within its hour with every member a player; over, the side of less combat has lost.
+	[Fact]
+	public void TheChallengeMeetsTheOtherGuildAndIsLostToMoreCombat()
+	{
+		GameServer.Account account = NewRole("Crake");
+		GuildChallengeSingleton challenge = GuildChallengeSingleton.Inst;
+		challenge.m_AskDataState = EGuildChallengeAskDataState.MainUI;
+		challenge.m_IsNoData = false;
+		challenge.SendGuildChallengeDataRequest();
+		LoginTests.RunUntil(() => challenge.m_IsNoData);
+
+		Society society = Singleton<Society>.Inst;
+		ushort room = IndexOf("青龍幫");
+		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
+		LoginTests.RunUntil(() => society.m_IsHaveGuild);
+		try
+		{
+			GameServer.challengeStart = System.DateTime.Now.AddMinutes(-10);
+			challenge.SendGuildChallengeDataRequest();
+			LoginTests.RunUntil(() => challenge.m_IsEngage);
+			Assert.Equal(new object[] { "青龍幫", "白鶴門", 20 }, new object[] { challenge.m_MyGuildData.GuildName, challenge.m_CurrentTotalData.TeamArray[1].GuildName, challenge.m_RemainPlayerAmount[1] });
+			Assert.Contains(challenge.m_MyGuildData.PlayerData, p => p.PlayerID == account.roleId && p.CurrentCombat > 0);
+
+			GameServer.challengeStart = System.DateTime.Now.AddHours(-2);
+			challenge.SendGuildChallengeDataRequest();
+			challenge.SendGuildChallengeRankDataRequest();
+			LoginTests.RunUntil(() => challenge.m_IsGameOver && challenge.m_BossCurrentHP > 0);
+			Assert.Equal((byte)EGuildChallengeResult.Lose, challenge.m_MyGuildData.BattleResult);
+		}
+		finally
+		{
+			GameServer.challengeStart = null;
+			GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
+		}
+	}
 }
