@@ -1,3 +1,4 @@
+using System.Linq;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -152,7 +153,8 @@ public class GuildJobTests
 		GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
 	}
 	// The guild challenge (main 200 as GuildChallengeSingleton asks it): none without a guild; the role's guild meets the
-	// other, engaged within its hour with every member a player; over, the side of less combat has lost.
+	// other, engaged within its hour with every member a player, shown on the challenge's screen; over, the side of
+	// less combat has lost.
 	[Fact]
 	public void TheChallengeMeetsTheOtherGuildAndIsLostToMoreCombat()
 	{
@@ -167,6 +169,7 @@ public class GuildJobTests
 		ushort room = IndexOf("青龍幫");
 		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
 		LoginTests.RunUntil(() => society.m_IsHaveGuild);
+		var servers = Singleton<Data>.Inst.serverData;
 		try
 		{
 			GameServer.challengeStart = System.DateTime.Now.AddMinutes(-10);
@@ -174,6 +177,11 @@ public class GuildJobTests
 			LoginTests.RunUntil(() => challenge.m_IsEngage);
 			Assert.Equal(new object[] { "青龍幫", "白鶴門", 20 }, new object[] { challenge.m_MyGuildData.GuildName, challenge.m_CurrentTotalData.TeamArray[1].GuildName, challenge.m_RemainPlayerAmount[1] });
 			Assert.Contains(challenge.m_MyGuildData.PlayerData, p => p.PlayerID == account.roleId && p.CurrentCombat > 0);
+			Singleton<Data>.Inst.serverData = new System.Collections.Generic.Dictionary<int, ServerData>();
+			GameObject screen = Object.Instantiate((GameObject)Resources.Load("UI/UI_GuildChallengeMain"));
+			screen.SetActive(true);
+			screen.GetComponent<UIGuildChallengeMain>().UpdateInfomation();
+			Assert.Equal(new[] { "青龍幫", "白鶴門", ": 20" }, new[] { "Left/Label_GuildName", "Right/Label_GuildName", "Right/Label_GuildSurvivor" }.Select(l => screen.transform.Find(l).GetComponent<UILabel>().text));
 
 			GameServer.challengeStart = System.DateTime.Now.AddHours(-2);
 			challenge.SendGuildChallengeDataRequest();
@@ -183,6 +191,7 @@ public class GuildJobTests
 		}
 		finally
 		{
+			Singleton<Data>.Inst.serverData = servers;
 			GameServer.challengeStart = null;
 			GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
 		}
