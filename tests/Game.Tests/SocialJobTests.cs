@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Threading;
@@ -152,6 +153,13 @@ public class SocialJobTests : IDisposable
 		ClientSocket.Send(22, 24, true, true);
 		LoginTests.RunUntil(() => pills.m_ListReciveDanData.Count == 1 && pills.m_CanUseCount == 20);
 		Assert.Equal(new object[] { "蒼雲", (byte)2 }, new object[] { pills.m_ListReciveDanData[0].m_Name, pills.m_ListReciveDanData[0].m_ItemCount });
+		Singleton<Data>.Inst.m_HeadIconData = DataReader.ReadHeadIconDataTypeArray(Resources.Load<TextAsset>("Data/HeadData_C").bytes).ToDictionary(h => h.ID);
+		UITenshaDan screen = UnityEngine.Object.Instantiate((GameObject)Resources.Load("UI/UI_TenshaDan")).GetComponent<UITenshaDan>();
+		screen.CompleteLoad(false);
+		screen.gameObject.SetActive(true);
+		screen.GetPageDetail(UITenshaDan.DanPage.HelpPower);
+		screen.m_Scroview.RsInit(pills.m_ListReciveDanData.Count);
+		Assert.Equal(new[] { "蒼雲", "X2" }, new[] { "Lab_Name", "Lab_ItemCount" }.Select(l => screen.m_Scroview.transform.GetChild(0).Find(l).GetComponent<UILabel>().text));
 
 		// Four pills when three are held are refused; three beat the drum.
 		account.role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 150, item = new ItemSaveData(MTenshaDanData.m_ItmeId, 3) });
