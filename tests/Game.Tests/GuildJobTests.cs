@@ -150,6 +150,18 @@ public class GuildJobTests
 		LoginTests.RunUntil(() => society.GetBuildLv((byte)EBuildKind.Power_Atk) == 2);
 		Assert.Equal(5u, Function.GetFlag(Singleton<Role>.Inst.m_DicActionFlag, (ushort)10457));
 		Assert.Equal(new uint[] { 2, 0 }, GameServer.GuildOf(account.roleId).buildings[(byte)EBuildKind.Power_Atk]);
+
+		// The gathering: a claim with too few of the guild's signers for a lucky bag is refused whatever the day; the
+		// signers (none) follow it.
+		society.m_GatherGroundOfPeople.Init(9);
+		foreach (byte kind in new byte[] { 2, 3 })
+		{
+			Packet gathering = new Packet();
+			gathering.Add(kind);
+			ClientSocket.Send(21, 52, gathering);
+		}
+		LoginTests.RunUntil(() => society.m_GatherGroundOfPeople.m_SingMenCount == 0);
+		Assert.False(account.role.flags.m_FlagsByteArray.GetFlag(2802));
 		GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
 	}
 	// The guild challenge (main 200 as GuildChallengeSingleton asks it): none without a guild; the role's guild meets the
