@@ -121,6 +121,7 @@ public partial class GameServer
 		client.Send(2, 3, packet);
 
 		SendMallRecords(client);
+		SendScroll(client);
 		client.Send(2, 3, RoleData(0));
 	}
 
@@ -134,7 +135,12 @@ public partial class GameServer
 	/// <summary> RookieGuideMgr.SendLessonFlagToServer: a finished lesson's flag, kept and echoed as 2-3 type 51. </summary>
 	static void FlagChange(Client client, Packet packet)
 	{
-		ushort flag = packet.Get<ushort>();
+		SetRoleFlag(client, packet.Get<ushort>());
+	}
+
+	/// <summary> A flag of the role set and sent as 2-3 type 51. </summary>
+	static void SetRoleFlag(Client client, ushort flag)
+	{
 		Function.SetFlag(client.account.role.flags.m_FlagsByteArray, flag, true);
 		Packet reply = RoleData(51);
 		reply.Add(flag);
@@ -153,14 +159,21 @@ public partial class GameServer
 		client.Send(2, 45, reply);
 	}
 
-	/// <summary> Item.Protocol_RecQueryVipInfo: the VIP level, all deposited, then the award flags (none taken). </summary>
+	/// <summary>
+	/// Item.Protocol_RecQueryVipInfo: the VIP level (the highest of VipData whose need the role's deposits meet), all
+	/// deposited, then the gifts taken (MallRecords).
+	/// </summary>
 	static void Vip(Client client, Packet packet)
 	{
+		RoleData data = client.account.role.data;
+		foreach (VipData row in Table<VipData>("VipData_C", StructReader.ReadVipDataArray))
+			if (row.require <= data.totalDepositCash && row.Id > data.vip)
+				data.vip = row.Id;
 		Packet reply = new Packet();
 		reply.Add(client.account.role.data.vip);
 		reply.Add(client.account.role.data.totalDepositCash);
-		reply.Add(0u);
-		reply.Add(0u);
+		reply.Add(Records(client.account.role).vipFree);
+		reply.Add(Records(client.account.role).vipBought);
 		client.Send((byte)ProtoIndexes.S_QUERY_VIP_INFO, (byte)ProtoIndexes.I_QUERY_VIP_INFO, reply);
 	}
 

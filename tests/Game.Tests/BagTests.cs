@@ -77,7 +77,7 @@ public class BagTests
 	}
 
 	[Fact]
-	public void StrengtheningTakesMoneyAndStonesUpToTheHerosLevel()
+	public void StrengtheningAndForgingTakeMoneyAndMaterials()
 	{
 		IWebProxy proxy = HttpClient.DefaultProxy;
 		GameServer.RoleState state = NewRole();
@@ -114,6 +114,22 @@ public class BagTests
 			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 100 + 150);
 			Assert.Equal(2, hero.bag.WarriorBagData[0].IntensifyVal1);
 			Assert.Equal(3, Count(33016));
+
+			// Forging (6-64) the purple sword in the second slot into its next level takes its three shards and
+			// 300 silver: with 250 nothing is forged; 150 more, and it is.
+			hero.bag.WarriorBagData[1].Id = 41201;
+			Packet forge = new Packet();
+			forge.Add((byte)1);
+			ClientSocket.Send(6, 64, forge);
+			Singleton<Bag>.Inst.SendSellBagItem(41004, 1);
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 400);
+			Assert.Equal(41201, hero.bag.WarriorBagData[1].Id);
+			forge = new Packet();
+			forge.Add((byte)1);
+			ClientSocket.Send(6, 64, forge);
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 1).Id == 41207);
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 100);
+			Assert.Equal(0, Count(41006));
 		}
 		finally
 		{
@@ -129,11 +145,8 @@ public class BagTests
 		GameServer.RoleState state = NewRole();
 		try
 		{
-			// The Fine Sword's enchanting levels (its enchantValueID 1): 100, 200, 300 experience.
-			EnchantingData table = new EnchantingData { Id = 1, Groups = new EnchantingGroupsData[10] };
-			for (int i = 0; i < 10; i++)
-				table.Groups[i] = new EnchantingGroupsData { LV = (byte)(i + 1), Effect = new ushort[4], Exp = (ushort)(100 * (i + 1)) };
-			Singleton<Data>.Inst.m_EnchantingData = new System.Collections.Generic.Dictionary<int, EnchantingData> { { 1, table } };
+			// The Fine Sword's enchanting levels (its enchantValueID 1) as its table ships them: 100, 200, 300 experience.
+			Singleton<Data>.Inst.m_EnchantingData = DataReader.ReadEnchantingDataArray(Resources.Load<TextAsset>("Data/EnchantingData_C").bytes).ToDictionary(d => (int)d.Id);
 			GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
 			hero.bag.WarriorBagData[0].Id = 41007;
 			LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
