@@ -1,3 +1,4 @@
+using System.Linq;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -149,6 +150,62 @@ public class GuildJobTests
 		LoginTests.RunUntil(() => society.GetBuildLv((byte)EBuildKind.Power_Atk) == 2);
 		Assert.Equal(5u, Function.GetFlag(Singleton<Role>.Inst.m_DicActionFlag, (ushort)10457));
 		Assert.Equal(new uint[] { 2, 0 }, GameServer.GuildOf(account.roleId).buildings[(byte)EBuildKind.Power_Atk]);
+
+		// The gathering: a claim with too few of the guild's signers for a lucky bag is refused whatever the day; the
+		// signers (none) follow it.
+		society.m_GatherGroundOfPeople.Init(9);
+		foreach (byte kind in new byte[] { 2, 3 })
+		{
+			Packet gathering = new Packet();
+			gathering.Add(kind);
+			ClientSocket.Send(21, 52, gathering);
+		}
+		LoginTests.RunUntil(() => society.m_GatherGroundOfPeople.m_SingMenCount == 0);
+		Assert.False(account.role.flags.m_FlagsByteArray.GetFlag(2802));
 		GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
+	}
+	// The guild challenge (main 200 as GuildChallengeSingleton asks it): none without a guild; the role's guild meets the
+	// other, engaged within its hour with every member a player, shown on the challenge's screen; over, the side of
+	// less combat has lost.
+	[Fact]
+	public void TheChallengeMeetsTheOtherGuildAndIsLostToMoreCombat()
+	{
+		GameServer.Account account = NewRole("Crake");
+		GuildChallengeSingleton challenge = GuildChallengeSingleton.Inst;
+		challenge.m_AskDataState = EGuildChallengeAskDataState.MainUI;
+		challenge.m_IsNoData = false;
+		challenge.SendGuildChallengeDataRequest();
+		LoginTests.RunUntil(() => challenge.m_IsNoData);
+
+		Society society = Singleton<Society>.Inst;
+		ushort room = IndexOf("青龍幫");
+		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
+		LoginTests.RunUntil(() => society.m_IsHaveGuild);
+		var servers = Singleton<Data>.Inst.serverData;
+		try
+		{
+			GameServer.challengeStart = System.DateTime.Now.AddMinutes(-10);
+			challenge.SendGuildChallengeDataRequest();
+			LoginTests.RunUntil(() => challenge.m_IsEngage);
+			Assert.Equal(new object[] { "青龍幫", "白鶴門", 20 }, new object[] { challenge.m_MyGuildData.GuildName, challenge.m_CurrentTotalData.TeamArray[1].GuildName, challenge.m_RemainPlayerAmount[1] });
+			Assert.Contains(challenge.m_MyGuildData.PlayerData, p => p.PlayerID == account.roleId && p.CurrentCombat > 0);
+			Singleton<Data>.Inst.serverData = new System.Collections.Generic.Dictionary<int, ServerData>();
+			GameObject screen = Object.Instantiate((GameObject)Resources.Load("UI/UI_GuildChallengeMain"));
+			screen.SetActive(true);
+			screen.GetComponent<UIGuildChallengeMain>().UpdateInfomation();
+			Assert.Equal(new[] { "青龍幫", "白鶴門", ": 20" }, new[] { "Left/Label_GuildName", "Right/Label_GuildName", "Right/Label_GuildSurvivor" }.Select(l => screen.transform.Find(l).GetComponent<UILabel>().text));
+
+			GameServer.challengeStart = System.DateTime.Now.AddHours(-2);
+			challenge.SendGuildChallengeDataRequest();
+			challenge.SendGuildChallengeRankDataRequest();
+			LoginTests.RunUntil(() => challenge.m_IsGameOver && challenge.m_BossCurrentHP > 0);
+			Assert.Equal((byte)EGuildChallengeResult.Lose, challenge.m_MyGuildData.BattleResult);
+		}
+		finally
+		{
+			Singleton<Data>.Inst.serverData = servers;
+			GameServer.challengeStart = null;
+			GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
+		}
 	}
 }
