@@ -212,8 +212,10 @@ public class StartJobTests
 			string rank = (ranked.IndexOf(account) + 1).ToString();
 			Assert.Equal(rank, Text("UIRoot/UILeaderboard/Contents/Label_Rank"));
 			Click("UIRoot/UILeaderboard/MainPage/Btn_1");
+			RunUntil(() => shown(500201));
 			Click("UIRoot/UILeaderboard/MainPage/Btn_2");
-			RunUntil(() => GameObject.Find("UIRoot/UILeaderboard/Contents/Label_Grade") != null && Text("UIRoot/UILeaderboard/Contents/Label_Grade") == "0");
+			RunUntil(() => shown(500203));
+			Assert.Equal("0", Text("UIRoot/UILeaderboard/Contents/Label_Grade"));
 			Assert.Equal(rank, Text("UIRoot/UILeaderboard/Contents/Label_Rank"));
 			UIs.CloseUI<UILeaderboard>();
 
@@ -224,6 +226,26 @@ public class StartJobTests
 			RunUntil(() => GameObject.Find("UIRoot/UIDeposit/Bar/Exp") != null && Text("UIRoot/UIDeposit/Bar/Exp") == "150 / 400");
 			Assert.Equal(new[] { "1", "2" }, new[] { Text("UIRoot/UIDeposit/Bar/NowVIP"), Text("UIRoot/UIDeposit/Bar/NextVIP") });
 			UIs.CloseUI<UIDeposit>();
+
+			// Activities, from ActivityData: below level 22 the events tab is refused with the game's message; at 26 it lists
+			// its kind's open rows (the drinking contest, then the siege) with their red dots lit while tries are left; the
+			// server's count of today's contests (20-59) clears the contest's dot.
+			Click("UIRoot/UIMain/UI/Btn_NormalActivity");
+			RunUntil(() => Shown(string.Format(global::Text.Get(2073), 22)));
+			ushort level = Singleton<Role>.Inst.roleData.level;
+			Singleton<Role>.Inst.roleData.level = 26;
+			Click("UIRoot/UIMain/UI/Btn_NormalActivity");
+			RunUntil(() => GameObject.Find("UIRoot/UIActivity/Contents/Slide/Grid/Card(Clone)") != null);
+			MActivityGUI[] cards = GameObject.Find("UIRoot/UIActivity/Contents/Slide/Grid").GetComponentsInChildren<MActivityGUI>();
+			Assert.Equal(new[] { global::Text.Get(15003), global::Text.Get(15001) }, Array.ConvertAll(cards, c => c.m_ActivityName.text));
+			Assert.True(cards[0].m_RedDot.gameObject.activeSelf);
+			Packet contests = new Packet();
+			contests.Add(new byte[] { (byte)EActivityType.PinJiu, 3 }, 0, 2);
+			new ProtocolController().Protocol_020_059(contests);
+			RunUntil(() => !cards[0].m_RedDot.gameObject.activeSelf);
+			Assert.True(cards[1].m_RedDot.gameObject.activeSelf);
+			UIs.CloseUI<UIActivity>();
+			Singleton<Role>.Inst.roleData.level = level;
 
 			RunUntil(() => GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4") != null);
 			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");

@@ -8,13 +8,15 @@ public static partial class Tables
             durationDays:u8 weekFlag:{flag:u8} startYear:u8 startMonth:u8 startDay:u8 startHour:u8
             startMinute:u8 endYear:u8 endMonth:u8 endDay:u8 endHour:u8 endMinute:u8 descriptionText:u32
             rewards:4*{kind:u8 parameters:2*u32} PicID:str", @"
+# UIActivity's tabs (issue 26) list the open rows of their kind on the days of weekFlag (all day): 1 and 3 on
+# the first, 4 on the PVP one, 14 (from level 30) on the interface one.
 # Id (EActivityType: 1 siege, 2 martial contest, 3 drinking contest, 19 daily challenge; the start-game reply reads 1, 2, 3 and 19, each level-up 1 and 3) available name activityKind requireLv timesLimit ...
-1 1 15001 Normal 10 1 descriptionText=15101
+1 1 15001 Normal 10 1 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15101
 2 1 15002 War 15 1 descriptionText=15102
-3 1 15003 Normal 5 3 descriptionText=15103
-# the town (ActivityRedDot.UpActivityRedDot) reads keys 1 to the row count, into 18 red-dot slots: 4-18 (not open
+3 1 15003 Normal 5 3 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15103
+# the town (ActivityRedDot.UpActivityRedDot) reads keys 1 to the row count, into 18 red-dot slots: the rest of 4-18 (not open
 # here) close the gaps, and 19 is a guild activity, whose slot the loop skips
-4 0 0 Normal 0 0
+4 1 15004 PVP 16 2 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15104
 5 0 0 PVP 0 0
 6 0 0 Guild 0 0
 7 0 0 Guild 0 0
@@ -24,7 +26,7 @@ public static partial class Tables
 11 0 0 Normal 0 0
 12 0 0 Normal 0 0
 13 0 0 Normal 0 0
-14 0 0 Normal 0 0
+14 1 15014 Interface 30 1 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15114
 # the arenas (EActivityType.Arena3/6/9) open all day, no challenge cooldown
 15 1 15015 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15115
 16 1 15016 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15116
