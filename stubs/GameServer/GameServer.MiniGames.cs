@@ -1,5 +1,5 @@
 // Stand-in for the game server (not the real one): the mini-games that the activity screen starts (main 20
-// and 22, only their own subs): click-add-one (22-41..45) and the eyesight game (20-71, 20-72). Entering
+// and 22, only their own subs): click-add-one (22-41..45), the eyesight game (20-71, 20-72) and steel (twenty, 22-31). Entering
 // costs the five energy that MActivityGUI checks, counts as the activity's times (20-59) up to the
 // ActivityData row's timesLimit, and needs its requireLv; a game's result is kept on the role until it
 // is claimed, and paid from the row's rewards by the score bands that the client's score bar shows.
@@ -8,9 +8,12 @@ using System.Collections.Generic;
 
 public static partial class GameServer
 {
-	static readonly bool miniGameKinds = On(22, 43, EnterClickAddOne) && On(22, 42, ClickAddOneRecord)
-		&& On(22, 41, ClickAddOneHint) && On(22, 44, ClickAddOneOver) && On(22, 45, ClickAddOneTake)
-		&& On(20, 71, EnterEyeSight) && On(20, 72, EyeSightOver);
+	static readonly bool miniGameKinds = On(22, 43, EnterClickAddOne)
+		&& On((byte)msg_define.MsgMain.MINIGAME_MSG, (byte)msg_define.MsgSub.MINIGAME_ACTIVEINST_QUERY, ClickAddOneRecord)
+		&& On((byte)msg_define.MsgMain.MINIGAME_MSG, (byte)msg_define.MsgSub.MINIGAME_ACTIVEINST_PARTINSTR_QUERY, ClickAddOneHint)
+		&& On((byte)msg_define.MsgMain.MINIGAME_MSG, (byte)msg_define.MsgSub.MINIGAME_ACTIVEINST_OVER, ClickAddOneOver)
+		&& On((byte)msg_define.MsgMain.MINIGAME_MSG, (byte)msg_define.MsgSub.MINIGAME_ACTIVEINST_TAKE, ClickAddOneTake)
+		&& On(20, 71, EnterEyeSight) && On(20, 72, EyeSightOver) && On((byte)ECommand.Steel, (byte)Steel.Switch, SteelSwitch);
 
 	/// <summary> A role's games: the best score and combo of each, the result not yet claimed, the game entered. </summary>
 	class MiniGameRecord
@@ -237,5 +240,64 @@ public static partial class GameServer
 			reply.Add(beaten);
 		}
 		client.Send(20, 72, reply);
+	}
+
+	/// <summary>
+	/// Twenty's requests (22-31), by their first byte: 5 the entry's cost (answered 5: SUCCESS after EnterMiniGame,
+	/// GET_REWARD_LIMIT past the times, HAVE_NOT_ACTIVITY when closed or below the level, ENOUGH_GOLD_LEAF
+	/// without the energy), 1 the board opened (1: SUCCESS for the game entered, else FAIL), 2 the result
+	/// (largest cube, score, seconds): 2 with the rewards by the score bar's steel bands, paid at once, then 4
+	/// with the role's best, the role it beat and that role's best (GET_REWARD HAVE_NOT_ACTIVITY without a game).
+	/// </summary>
+	static void SteelSwitch(Client client, Packet packet)
+	{
+		byte state = packet.Get<byte>();
+		Packet reply = new Packet();
+		if (state == 5)
+		{
+			EProtocolCode entered = EnterMiniGame(client, EActivityType.Steel);
+			reply.Add((byte)EProtocolKind.ADD_ATTACK_TIME);
+			reply.Add((byte)(entered == EProtocolCode.Success ? EMsgKind.SUCCESS : entered == EProtocolCode.Unsuccessful_Role_PlayCountOver ? EMsgKind.GET_REWARD_LIMIT
+				: entered == EProtocolCode.Error_Role_EnergyNotEnough ? EMsgKind.ENOUGH_GOLD_LEAF : EMsgKind.HAVE_NOT_ACTIVITY));
+		}
+		else if (state == 1)
+		{
+			// Opened: its introductions (the dialogue, the titles) are seen, once in a life and today (flags 1209, 2401).
+			bool playing = MiniGamesOf(client.account.roleId).playing == EActivityType.Steel;
+			if (playing)
+			{
+				SetRoleFlag(client, 1209, true);
+				SetRoleFlag(client, 2401, true);
+			}
+			reply.Add((byte)EProtocolKind.GAME_OPEN);
+			reply.Add((byte)(playing ? EMsgKind.SUCCESS : EMsgKind.FAIL));
+		}
+		else if (state == 2)
+		{
+			packet.Get<byte>();
+			uint score = packet.Get<uint>();
+			reply.Add((byte)EProtocolKind.GET_REWARD);
+			if (!EndMiniGame(client, EActivityType.Steel, score))
+				reply.Add((byte)EMsgKind.HAVE_NOT_ACTIVITY);
+			else
+			{
+				List<RewardData> rewards = ClaimMiniGame(client, EActivityType.Steel, new[] { 500, 500, 2000, 12000 });
+				reply.Add((byte)EMsgKind.SUCCESS);
+				reply.Add((byte)rewards.Count);
+				foreach (RewardData reward in rewards)
+					reply.Add(reward);
+				client.Send((byte)ECommand.Steel, (byte)Steel.Switch, reply);
+				uint beatenScore;
+				string beaten = Beaten(client, EActivityType.Steel, score, out beatenScore);
+				reply = new Packet();
+				reply.Add((byte)EProtocolKind.ENTER_RANKING_CONDITION);
+				reply.Add(MiniGamesOf(client.account.roleId).best[EActivityType.Steel]);
+				reply.Add(beatenScore);
+				reply.Add(beaten);
+			}
+		}
+		else
+			return;
+		client.Send((byte)ECommand.Steel, (byte)Steel.Switch, reply);
 	}
 }

@@ -201,4 +201,65 @@ public class MiniGameTests
 			HttpClient.DefaultProxy = proxy;
 		}
 	}
+
+	[Fact]
+	public void SteelIsEnteredPlayedToItsEndAndPaid()
+	{
+		System.Net.IWebProxy proxy = HttpClient.DefaultProxy;
+		GameServer.Account account = LoginTests.NewRole("Mini" + GameServer.accounts.Count);
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		// The board measures itself against the screen's camera (UISteel.Init).
+		GameObject camera = new GameObject("UICamera");
+		camera.AddComponent<Camera>();
+		try
+		{
+			RecordTests.LoadResourceList();
+			Singleton<Data>.Inst.achievementData2 = StructReader.ReadAchievementDataArray2(Resources.Load<TextAsset>("Data/AchievementData_C").bytes).ToDictionary(a => a.Id);
+			Singleton<Data>.Inst.m_DactivityData = StructReader.ReadActivityDataArray(Resources.Load<TextAsset>("Data/ActivityData_C").bytes).ToDictionary(a => a.Id);
+			UIStar_Activities.InitTitle();
+			UIs.OpenUI<UIFrame>();
+			LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
+			RoleData role = Singleton<Role>.Inst.roleData;
+			Twenty twenty = Singleton<Twenty>.Inst;
+
+			// As MActivityGUI starts it: its firsts from the role's flags (the dialogue, flag 1209, seen before:
+			// UIDialog fits itself to a camera that a test lacks), then the entry's cost; below level 5 refused.
+			Function.SetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 1209, true);
+			twenty.m_IsLifeFirstOpen = !Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 1209);
+			twenty.m_IsTodayFirstOpen = !Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2401);
+			twenty.SendSteelDeduct();
+			Frames(50);
+			Assert.False(UIs.Visible<UISteel>());
+			account.role.data.level = 5;
+			twenty.SendSteelDeduct();
+			LoginTests.RunUntil(() => UIs.Visible<UISteel>() && role.energy == 95);
+			UISteel steel = UIs.GetUI<UISteel>();
+			// The titles once (their flags set on the server's word), then the rules; a tap on them starts the board.
+			LoginTests.RunUntil(() => steel.m_InfoPanel.activeSelf);
+			Assert.True(Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2401));
+			steel.m_InfoBkObj.SendMessage("OnClick");
+			LoginTests.RunUntil(() => steel.m_eGameProcess == EGameProcess.InGame);
+
+			// Untouched, the rows rise until one crosses the border or the time runs out: the score is sent,
+			// the row's first reward paid, and the score screen opens on the server's ranking reply.
+			uint money = role.money;
+			Frames(700, 0.5f);
+			LoginTests.RunUntil(() => UIs.Visible<UIScores_Activities>() && role.money == money + 500);
+			Assert.Equal(twenty.m_RecordGameScore.ToString(), UIs.GetUI<UIScores_Activities>().m_LabelHighScore[0].text);
+		}
+		finally
+		{
+			UIs.FreeUI<UIScores_Activities>();
+			UIs.FreeUI<UISteel>();
+			UIs.FreeUI<UIStar_Activities>();
+			UIs.FreeUI<UIFrame>();
+			UIs.FreeUI<UIMain_interface>();
+			UIs.FreeUI<UIChat>();
+			Object.DestroyImmediate(uiRoot);
+			Object.DestroyImmediate(camera);
+			MonoSingleton<ClientSocket>.Inst.Reset();
+			HttpClient.DefaultProxy = proxy;
+		}
+	}
 }
