@@ -1,0 +1,57 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Transport (the escort) as the game asks the game server stand-in: the runs open at the role's level, a run
+// started with a team, a hero already on the road, a reward asked for before the run has arrived.
+public class TransportTests : IDisposable
+{
+	readonly float fixedDeltaTime = Time.fixedDeltaTime;
+
+	public void Dispose()
+	{
+		MonoSingleton<ClientSocket>.Inst.Reset();
+		Time.fixedDeltaTime = fixedDeltaTime;
+	}
+
+	// Sends a request and waits for the runs pushed after it (2-3 type 63), which set the runs left again.
+	static void Ask(Action send)
+	{
+		Transport transport = Singleton<Transport>.Inst;
+		transport.m_TransportCount = 255;
+		send();
+		SocialJobTests.RunUntil(() => transport.m_TransportCount != 255);
+	}
+
+	[Fact]
+	public void ARunNeedsItsLevelTakesATryAndItsHeroesAndPaysNothingBeforeItArrives()
+	{
+		GameServer.Account account = SocialJobTests.NewRole("Egret");
+		Transport transport = Singleton<Transport>.Inst;
+		transport.m_CurTransportTeam = new ushort[] { 1, 0, 0, 0 };
+
+		// At level 1 no run is open, and one asked for is refused.
+		Ask(() => transport.Send_Request_Transport(1, transport.m_CurTransportTeam));
+		Assert.Empty(transport.m_MissionIdList);
+		Assert.Empty(transport.m_TransportTeamList);
+		Assert.Equal(3, transport.m_TransportCount);
+
+		// At level 32 the two runs of level 30 are open; the first, started with the lone hero (below its
+		// enemies' fighting power), is on the road and will fail; it takes a try and leaves the list.
+		account.role.data.level = 32;
+		Ask(() => transport.Send_Request_Transport(1, transport.m_CurTransportTeam));
+		Assert.Equal(new ushort[] { 2 }, transport.m_MissionIdList);
+		TransportTeamData team = Assert.Single(transport.m_TransportTeamList);
+		Assert.Equal(ETransportState.Fail, team.eState);
+		Assert.False(team.IsFinish);
+		Assert.Equal(2, transport.m_TransportCount);
+
+		// The same hero can't go on a second run, and the first pays nothing.
+		Ask(() => transport.Send_Request_Transport(2, transport.m_CurTransportTeam));
+		Ask(() => transport.Send_GetReward(team.Index));
+		Assert.Single(transport.m_TransportTeamList);
+		Assert.Equal(2, transport.m_TransportCount);
+		Assert.Equal(1000u, account.role.data.money);
+	}
+}
