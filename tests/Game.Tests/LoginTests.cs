@@ -111,6 +111,7 @@ public class LoginTests
 		data.mergeData = Table("MergeData_C", StructReader.ReadMergeDataArray).ToDictionary(m => m.id);
 		data.lvData = Table("LVData_C", StructReader.ReadLVDataArray).ToDictionary(l => l.m_Level);
 		data.m_SkillData = Table("SkillData_C", DataReader.ReadSkillDataArray).ToDictionary(s => s.Id);
+		data.m_DactivityData = Table("ActivityData_C", StructReader.ReadActivityDataArray).ToDictionary(a => a.Id);
 		Singleton<Setting>.Inst.Load();
 		Singleton<Bag>.Inst.Reset();
 		Warrior warrior = Singleton<Warrior>.Inst;
@@ -122,8 +123,10 @@ public class LoginTests
 		Main.state = EScene.Login;
 		Login(port, ELogin.Rigister, EAccount.Quick);
 		RunUntil(() => Main.state == EScene.ToCreateRole);
+		// The role's data ends with its type 0, which sets the mini-games' titles anew.
+		UIStar_Activities.m_IdsCount = null;
 		CreateRole(name);
-		RunUntil(() => Singleton<Role>.Inst.appearanceData.name == name);
+		RunUntil(() => Singleton<Role>.Inst.appearanceData.name == name && UIStar_Activities.m_IdsCount != null);
 		return GameServer.accounts[Singleton<Role>.Inst.loginAccount];
 	}
 

@@ -126,38 +126,4 @@ public class StageTests
 			Resources.AssetRoot = assets;
 		}
 	}
-
-	// A new role's first stage (102), as the player runs it from Main: the first lesson's tap starts the battle, the guide's
-	// lessons (a tap each) have the hero attack and use his skills, auto battle (attacks and skills) fights on until the
-	// bandits fall to the client's own battle code; its result (10/59) sets the stage's flag and the town is entered.
-	[Fact]
-	public void ANewRolesTutorialStageIsFoughtToItsEndAndTheTownEntered()
-	{
-		// What an earlier start of Main left: the stage logic rows that Data adds to, the models that CombineManager keeps.
-		Singleton<Data>.Inst.m_DicStageLogicData = null;
-		foreach (System.Reflection.FieldInfo cache in typeof(CombineManager).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
-			(cache.GetValue(null) as System.Collections.IDictionary)?.Clear();
-		StartJobTests.Start(true);
-		try
-		{
-			StartJobTests.QuickLoginAndCreateRole();
-			for (uint lesson = 10501; lesson <= 10506; lesson++)
-			{
-				StartJobTests.RunUntil(() => UIs.Visible<UIRookieGuide>() && !UIs.GetUI<UIRookieGuide>().IsDisablePressAnyKey
-					&& Array.Exists(UIs.GetUI<UIRookieGuide>().GetComponentsInChildren<UILabel>(), l => l.text == global::Text.Get(lesson)));
-				StartJobTests.Click("UIRoot/UIRookieGuide/Mask");
-			}
-			StartJobTests.RunUntil(() => !UIs.Visible<UIRookieGuide>());
-			StartJobTests.Click("UIRoot/UIBattle/Btn_Auto");
-			StartJobTests.Click("UIRoot/UIBattle/Btn_Auto");
-			Assert.Equal(EBattle_Auto.AtkAndSkill, Singleton<Stage>.Inst.player.AI.AutoBattle);
-			ushort sign = Singleton<Data>.Inst.stageData[102].m_StageSign;
-			StartJobTests.RunUntil(() => Main.state == EScene.ToLobby && Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, sign));
-			Assert.True(Function.GetFlag(GameServer.accounts[Singleton<Role>.Inst.loginAccount].role.flags.m_FlagsByteArray, sign));
-		}
-		finally
-		{
-			StartJobTests.Stop();
-		}
-	}
 }

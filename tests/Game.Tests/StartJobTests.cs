@@ -12,7 +12,7 @@ public class StartJobTests
 {
 	static readonly string Repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
 
-	internal static void RunUntil(Func<bool> done)
+	static void RunUntil(Func<bool> done)
 	{
 		for (DateTime end = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < end; )
 		{
@@ -22,7 +22,7 @@ public class StartJobTests
 		Assert.True(done());
 	}
 
-	internal static void Click(string path)
+	static void Click(string path)
 	{
 		GameObject go = GameObject.Find(path);
 		Assert.NotNull(go);
@@ -47,8 +47,12 @@ public class StartJobTests
 	static GameObject[] s_Scene;
 
 	// A first start of the player (no saved settings or account) with the patch and game server stand-ins.
-	internal static void Start(bool contractAccepted)
+	static void Start(bool contractAccepted)
 	{
+		// What tests before may have left: the stage logic rows that Data adds to, the models that CombineManager keeps.
+		Singleton<Data>.Inst.m_DicStageLogicData = null;
+		foreach (System.Reflection.FieldInfo cache in typeof(CombineManager).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+			(cache.GetValue(null) as System.Collections.IDictionary)?.Clear();
 		s_Assets = Resources.AssetRoot;
 		s_Data = Application.DataRoot;
 		s_Proxy = HttpClient.DefaultProxy;
@@ -95,7 +99,7 @@ public class StartJobTests
 		s_Scene = new[] { main, combine, camera, controller.m_WanPathPos, uiRoot };
 	}
 
-	internal static void Stop()
+	static void Stop()
 	{
 		CoroutineMgr.StopAllCustomCoroutineEx(null);
 		MonoSingleton<ClientSocket>.Inst.Reset();
@@ -109,7 +113,7 @@ public class StartJobTests
 	}
 
 	// From the login screen of a first start: a quick login on the second server, then create role.
-	internal static void QuickLoginAndCreateRole()
+	static void QuickLoginAndCreateRole()
 	{
 		RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
 		Click("UIRoot/UILogin/ServerList/Btn_QuickLogin");
@@ -145,11 +149,36 @@ public class StartJobTests
 			Singleton<Setting>.Inst.Load();
 			Assert.True(Singleton<Setting>.Inst.acceptedContract);
 
-			// Login and create role; then the role, past its first stage, loses its connection, whose dialog's
-			// confirm goes back to login, and its saved account logs in again into the town.
+			// Login and create role; the new role's first stage (102): the first lesson's tap starts the battle, the
+			// guide's lessons (a tap each) have the hero attack and use his skills, auto battle (attacks and skills)
+			// fights on until the bandits fall to the client's own battle code; its result (10/59) sets the stage's flag
+			// and the town is entered. Then the role loses its connection, whose dialog's confirm goes back to login,
+			// and its saved account logs in again into the town.
 			QuickLoginAndCreateRole();
+			for (uint lesson = 10501; lesson <= 10506; lesson++)
+			{
+				RunUntil(() => UIs.Visible<UIRookieGuide>() && !UIs.GetUI<UIRookieGuide>().IsDisablePressAnyKey
+					&& Array.Exists(UIs.GetUI<UIRookieGuide>().GetComponentsInChildren<UILabel>(), l => l.text == global::Text.Get(lesson)));
+				Click("UIRoot/UIRookieGuide/Mask");
+			}
+			RunUntil(() => !UIs.Visible<UIRookieGuide>());
+			Click("UIRoot/UIBattle/Btn_Auto");
+			Click("UIRoot/UIBattle/Btn_Auto");
+			Assert.Equal(EBattle_Auto.AtkAndSkill, Singleton<Stage>.Inst.player.AI.AutoBattle);
+			ushort sign = Singleton<Data>.Inst.stageData[102].m_StageSign;
+			RunUntil(() => Main.state == EScene.ToLobby && Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, sign));
 			GameServer.Account account = GameServer.accounts[Singleton<Role>.Inst.loginAccount];
-			account.role.flags.m_FlagsByteArray.SetFlag((int)Singleton<Data>.Inst.stageData[102].m_StageSign, true);
+			Assert.True(Function.GetFlag(account.role.flags.m_FlagsByteArray, sign));
+			uint money = Singleton<Role>.Inst.roleData.money;
+
+			// The login award opens while today's gift is unclaimed and takes it (day 1: 100) and the streak's (50) by
+			// itself; a second claim the same day is refused.
+			RunUntil(() => UIs.Visible("UILoginAward") && Singleton<Role>.Inst.roleData.money == money + 150);
+			Click("UIRoot/UILoginAward/Btn_Receive");
+			RunUntil(() => Shown(global::Text.Get(550035)));
+			Click("UIRoot/UILoginAward/Btn_Back");
+			Assert.Equal(money + 150, account.role.data.money);
+			RunUntil(() => Main.state == EScene.Lobby);
 			account.role.data.money = 12345;
 			Main.DisconnectCheckCallback(UICheckBox.ECheckResult.True, null, false);
 			RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
@@ -162,14 +191,6 @@ public class StartJobTests
 			Assert.Equal(Function.NumKComma(12345), Text("UIRoot/UIMain_interface/Top/ObjSilver/Label_MeLing"));
 			Assert.Equal("1", Text("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)/LVLabel"));
 
-			// The login award opens while today's gift is unclaimed and takes it (day 1: 100) and the streak's (50) by
-			// itself; a second claim the same day is refused.
-			RunUntil(() => UIs.Visible("UILoginAward") && Singleton<Role>.Inst.roleData.money == 12345 + 150);
-			Click("UIRoot/UILoginAward/Btn_Receive");
-			RunUntil(() => Shown(global::Text.Get(550035)));
-			Click("UIRoot/UILoginAward/Btn_Back");
-			Assert.Equal(12345u + 150, account.role.data.money);
-
 			// Daily missions, dealt from MissionData: the stage mission (one stage cleared) is finished and sorted
 			// first, and pays 500 and 20 points; an unfinished one is refused; the 20 points' milestone pays 1000 once.
 			Click("UIRoot/UIMain/UI/Btn_DailyMission");
@@ -179,11 +200,11 @@ public class StartJobTests
 			Packet unfinished = new Packet();
 			unfinished.Add((byte)mission.GetDailyMissionData[1].index);
 			Click("UIRoot/UIMission/Panel/Grid/Bin_0/Btn_LinkOrReward");
-			RunUntil(() => mission.GetScore == 20 && Singleton<Role>.Inst.roleData.money == 12345 + 650 && mission.GetCompleteCount == 1);
+			RunUntil(() => mission.GetScore == 20 && Singleton<Role>.Inst.roleData.money == 12345 + 500 && mission.GetCompleteCount == 1);
 			ClientSocket.Send((byte)ECSType.Mission, 51, unfinished);
 			Click("UIRoot/UIMission/Btn_Receive");
-			RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2506) && Singleton<Role>.Inst.roleData.money == 12345 + 1650);
-			Assert.Equal(new object[] { (ushort)20, 12345u + 1650 }, new object[] { account.role.missionScore, account.role.data.money });
+			RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2506) && Singleton<Role>.Inst.roleData.money == 12345 + 1500);
+			Assert.Equal(new object[] { (ushort)20, 12345u + 1500 }, new object[] { account.role.missionScore, account.role.data.money });
 			Assert.Equal("button_4or5_D", GameObject.Find("UIRoot/UIMission/Btn_Receive").GetComponent<UISprite>().spriteName);
 			UIs.CloseUI<UIMission>();
 
@@ -194,7 +215,7 @@ public class StartJobTests
 			RunUntil(() => UIs.Visible<UIFeats>() && Text("UIRoot/UIFeats/List/Grid/Row_0/Label_Name") == global::Text.Get(550414));
 			Assert.True(GameObject.Find("UIRoot/UIFeats/Tabs/Tab_1/Red").activeInHierarchy);
 			Click("UIRoot/UIFeats/List/Grid/Row_0/Btn");
-			RunUntil(() => Singleton<Role>.Inst.roleData.money == 12345 + 1950 && !GameObject.Find("UIRoot/UIFeats/Tabs/Tab_1").transform.Find("Red").gameObject.activeSelf);
+			RunUntil(() => Singleton<Role>.Inst.roleData.money == 12345 + 1800 && !GameObject.Find("UIRoot/UIFeats/Tabs/Tab_1").transform.Find("Red").gameObject.activeSelf);
 			foreach (ushort id in new ushort[] { 1, 4 })
 			{
 				Packet claim = new Packet();
@@ -203,7 +224,7 @@ public class StartJobTests
 			}
 			Click("UIRoot/UIFeats/List/Grid/Row_0/Btn");
 			RunUntil(() => Text("UIRoot/UIFeats/List/Grid/Row_0/Btn/Label").Contains(global::Text.Get(550063)));
-			Assert.Equal(12345u + 1950, account.role.data.money);
+			Assert.Equal(12345u + 1800, account.role.data.money);
 			Click("UIRoot/UIFeats/Btn_Back");
 
 			// The leaderboard: each board (19-3) ranks the stand-in's roles by its value, highest first, ties by id; the
