@@ -270,7 +270,8 @@ public partial class RMSData
         _WWW.Dispose();
         _WWW = null;
 
-        //讀取原始的AssetList
+        //讀取原始的AssetList (none saved yet: an empty list, as at the first start)
+        RMSGlobal.m_PAInfoList_Local = new AssetInfoList();
         _URL = RMSGlobal.GetSaveDataUrl("BasePackageList.txt");
         _WWW = new WWW(_URL);
         yield return _WWW;
@@ -323,6 +324,48 @@ public partial class RMSData
         {
             yield break;
         }
+        // The asked packages' files that the saved list lacks, fetched from the patch server's Package folder and saved;
+        // each is added to the saved list (BasePackageList.txt) once saved.
+        if (RMSGlobal.m_PAInfoList_FTP == null)
+        {
+            yield break;
+        }
+        List<AssetsInfo> files = new List<AssetsInfo>();
+        foreach (AssetsInfo info in RMSGlobal.m_PAInfoList_FTP.Infos.Values)
+        {
+            if (Array.IndexOf(iPackageAy, info.Package) >= 0 && CheckNeedLoad(info.Name, RMSGlobal.PackageKind.All, !RMSGlobal.m_PAInfoList_Local.Infos.ContainsKey(info.Name)))
+            {
+                files.Add(info);
+            }
+        }
+        totalFile = files.Count;
+        downloadFile = 0;
+        RMSGlobal.m_IsDLing = true;
+        foreach (AssetsInfo info in files)
+        {
+            string fileName = info.AssetName + RMSGlobal.RESOURCES_EXTENSION;
+            WWW www = new WWW(RMSGlobal.GetBasePackageUrl(fileName));
+            while (!www.isDone)
+            {
+                RMSGlobal.m_CurFilePercent = www.progress;
+                RMSGlobal.m_CurFileProgressStr = string.Format("[bbff00]( {0}% )[-]", (www.progress * 100).ToString("F1"));
+                yield return null;
+            }
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                SelectErrorState(www.error);
+                break;
+            }
+            if (!RMSGlobal.SaveFile(www.bytes, fileName, false))
+            {
+                RMS.VersionState = EVersionState.SaveDataError;
+                break;
+            }
+            ResetLoaclResourcesList(ref RMSGlobal.m_PAInfoList_Local, ref RMSGlobal.m_PAInfoList_FTP, info.Name);
+            RMSGlobal.SaveFile(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(RMSGlobal.m_PAInfoList_Local)), "BasePackageList.txt", false);
+            downloadFile++;
+        }
+        RMSGlobal.m_IsDLing = false;
     }
 
 

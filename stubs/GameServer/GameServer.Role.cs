@@ -10,8 +10,18 @@ public partial class GameServer
 		&& On((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform, Platform)
 		&& On(2, 31, DailyAward) && On(2, 32, StreakAward)
 		&& On((byte)ProtocolKind.Flag, ProtocolIndex.FlagChange, FlagChange)
-		// FileVerify's hash of the client, sent after login without waiting: nothing answers it.
-		&& On((byte)TCPCmdGroup.CmdGroupPlayerEx, (byte)PlayerExProtocol.EPEP_ClinetVersionMD5, (client, packet) => { });
+		// FileVerify's hash of the client's scripts, sent after login without waiting: kept with the account (and
+		// logged); nothing answers it.
+		&& On((byte)TCPCmdGroup.CmdGroupPlayerEx, (byte)PlayerExProtocol.EPEP_ClinetVersionMD5, FileHash);
+
+	/// <summary> FileVerify.SendFileHashToServer: the command (C2GS_PlayerExData), the system (2: Android), the hash. </summary>
+	static void FileHash(Client client, Packet packet)
+	{
+		packet.Get<uint>();
+		packet.Get<byte>();
+		client.account.fileHash = packet.Get<string>();
+		D.Log("GameServer: " + client.account.name + "'s scripts' hash " + client.account.fileHash);
+	}
 
 	static bool NameTaken(string name)
 	{

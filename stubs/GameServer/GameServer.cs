@@ -21,6 +21,8 @@ public partial class GameServer
 		public string password;
 		public uint roleId;
 		public RoleState role;
+		/// <summary> The hash of its client's scripts, as FileVerify sent it after the last login. </summary>
+		public string fileHash;
 	}
 
 	/// <summary> A hero: its record and its bag, as 2-3 type 22 sends them (arrays at their full lengths). </summary>

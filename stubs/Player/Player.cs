@@ -36,6 +36,11 @@ static class Player
 		// The patch server stand-in, reached through the proxy setting as the phone reaches the real one over its network.
 		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + PatchServer.Start(Path.Combine(RepoRoot(), "stubs", "PatchServer", "WL")));
 
+		// The installed app: the game's scripts where the phone's package holds them (FileVerify hashes them).
+		string managed = Path.Combine(Application.dataPath, "assets", "bin", "Data", "Managed");
+		Directory.CreateDirectory(managed);
+		File.Copy(typeof(Main).Assembly.Location, Path.Combine(managed, "Assembly-CSharp.dll"), true);
+
 		GameServer.Start(29100);
 		UnityEngine.Debug.Log("Player: loading " + RMSGlobal.PROJECT_MAIN_SCENE);
 		FrameLoop.SceneLoader = LoadScene;

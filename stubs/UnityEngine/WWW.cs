@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW: reads file:// URLs, and http:// URLs through HttpClient (which takes the http_proxy setting); anything else ends in an error.
+// Stand-in for UnityEngine.WWW: reads file:// URLs, jar:file:// entries of the app's package (on this player the package is a folder), and http:// URLs through HttpClient (which takes the http_proxy setting); anything else ends in an error.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,6 +20,13 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			m_Url = url;
+			if (url != null && url.StartsWith("jar:file://"))
+			{
+				string[] entry = url.Substring(11).Split(new[] { "!/" }, 2, StringSplitOptions.None);
+				try { m_Bytes = File.ReadAllBytes(Path.Combine(entry[0], entry[entry.Length - 1])); }
+				catch (Exception e) { m_Error = "Couldn't open " + url + ": " + e.Message; }
+				return;
+			}
 			Uri uri;
 			if (url == null || !Uri.TryCreate(url, UriKind.Absolute, out uri))
 			{

@@ -52,6 +52,9 @@ public class StartJobTests
 		s_Data = Application.DataRoot;
 		s_Proxy = HttpClient.DefaultProxy;
 		Application.DataRoot = Directory.CreateTempSubdirectory().FullName;
+		// The installed app's scripts, where FileVerify reads them (the player installs them so).
+		Directory.CreateDirectory(Application.dataPath + "/assets/bin/Data/Managed");
+		File.Copy(typeof(Main).Assembly.Location, Application.dataPath + "/assets/bin/Data/Managed/Assembly-CSharp.dll");
 		Singleton<Setting>.Inst.Load();
 		Singleton<Setting>.Inst.acceptedContract = contractAccepted;
 		Singleton<Setting>.Inst.SelectDLType = EBundleDLType.Normal;
@@ -216,6 +219,18 @@ public class StartJobTests
 			Singleton<Setting>.Inst.Load();
 			Assert.Equal(!music, Singleton<Setting>.Inst.musicEnable);
 			Assert.Equal(music, GameObject.Find("UIRoot/UISystem/MusicMuteBtn").GetComponent<UIToggle>().value);
+
+			// Resources: the login sent the hash of the app's scripts (FileVerify). The patch server lists a package (the
+			// Taiwanese voices) that the normal download left out: the system screen's resource button offers it, the
+			// download screen saves it with the saved list, and then all is downloaded.
+			Assert.Equal(Convert.ToHexString(System.Security.Cryptography.MD5.HashData(File.ReadAllBytes(typeof(Main).Assembly.Location))).ToLowerInvariant(), account.fileHash);
+			Click("UIRoot/UISystem/Buttons/Btn_3");
+			RunUntil(() => UIs.Visible<UICheckBox>());
+			Click("UIRoot/UICheckBox/Button_1");
+			RunUntil(() => RMSGlobal.IsDLPackage(EBundlePackage.AUDIO_TW) && !UIs.Visible<UIDLAssetsBundle>());
+			Assert.True(RMSGlobal.ChkSaveDataHaveAB("AUDIO_TW_001.unity3d"));
+			Click("UIRoot/UISystem/Buttons/Btn_3");
+			RunUntil(() => Shown(global::Text.Get(2072)));
 
 			// The lobby's twelve NPCs each open their screen, as the joystick's tap opens it when its raycast hits the
 			// role (one that the engine stand-in never hits); the city's gate wants level 14.
