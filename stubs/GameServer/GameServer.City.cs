@@ -1,5 +1,6 @@
 // Game server stand-in, main kind 4 (zones), the city's part: entering the city (4-1), its scene loaded (4-11),
-// with the roles there shown (4-0 type 2, 4-3 to those already in), and a role's moves (4-2) passed to the others.
+// with the roles there shown (4-0 type 2, 4-3 to those already in), a role's moves (4-2) passed to the others, and
+// leaving it (10-14, ProtocolIndex.LeaveTown: back to the town through 4-1's zone 0, 4-4 to the others).
 // The city is the stage Consts.CITY_PUZZLE_ID, in lines (分流) of its own; the stand-in's two roles stand in it.
 using System.Collections.Generic;
 
@@ -16,7 +17,8 @@ public partial class GameServer
 	const ushort CityMoveSpeed = 500;
 
 	static readonly bool cityKinds = On((byte)EPacketReceiver.StageBasic, (byte)EStageBasic.EnterNewStage, EnterCity)
-		&& On(4, 11, CityLoaded) && On((byte)ProtocolIndex.PlayerMove.Main, ProtocolIndex.PlayerMove.Sub, CityMove);
+		&& On(4, 11, CityLoaded) && On((byte)ProtocolIndex.PlayerMove.Main, ProtocolIndex.PlayerMove.Sub, CityMove)
+		&& On(ProtocolIndex.LeaveTown.Main, ProtocolIndex.LeaveTown.Sub, LeaveCity);
 
 	/// <summary>
 	/// Role.SendToEnterCity: 2, the line asked for (0: any). 1, the city's stage, the line, no teleport; 3 for a
@@ -87,6 +89,31 @@ public partial class GameServer
 		move.Add(client.account.roleId);
 		move.Add(role.position);
 		ToCity(client.account, 2, move);
+	}
+
+	/// <summary>
+	/// BattleManager_ServerVerify.LeaveStage in the city (0, 0): 1, then zone 0 (4-1), which takes the client back to
+	/// the town, and the role gone (4-4) for the others; 0 for a role not in the city.
+	/// </summary>
+	static void LeaveCity(Client client, Packet packet)
+	{
+		Account me = client.account;
+		Packet reply = new Packet();
+		reply.Add((byte)(me.role.cityLine == 0 ? 0 : 1));
+		client.Send(ProtocolIndex.LeaveTown.Main, ProtocolIndex.LeaveTown.Sub, reply);
+		if (me.role.cityLine == 0)
+			return;
+		Packet gone = new Packet();
+		gone.Add(me.roleId);
+		gone.Add((byte)EObjectDisappear.Immediate);
+		ToCity(me, 4, gone);
+		me.role.cityLine = 0;
+		Packet town = new Packet();
+		town.Add((byte)1);
+		town.Add((ushort)0);
+		town.Add((ushort)0);
+		town.Add((ushort)0);
+		client.Send((byte)EPacketReceiver.StageBasic, (byte)EStageBasic.EnterNewStage, town);
 	}
 
 	/// <summary> Sends to every other role online in the account's line of the city. </summary>

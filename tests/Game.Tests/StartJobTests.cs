@@ -278,15 +278,22 @@ public class StartJobTests
 			RunUntil(() => UIs.Visible("UIBag"));
 			UIs.CloseUI<UIBag>();
 
+			// The gate's guard takes the role back to the town: leaving (10-14) is answered with zone 0 (4-1).
+			RoleController guard = UIMain.m_SecneNpcList[EInterFaceKind.Town].m_ModelController.m_RoleController;
+			Tap("UIRoot/UIJoystick/Joystick", guard.gameObject);
+			RunUntil(() => (guard.position - stage.player.position).magnitude < 1);
+			Tap("UIRoot/UIJoystick/Joystick", guard.gameObject);
+			RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIMain>());
+			Assert.Equal(0, account.role.cityLine);
+
 			// Logout from the system screen, confirmed in its check box: the server ends the session (1-12, then 1-10
-			// cause 13), and the game goes back to its login screen; the role has left the city.
+			// cause 13), and the game goes back to its login screen.
 			Click("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)");
 			RunUntil(() => UIs.Visible<UISystem>());
 			Click("UIRoot/UISystem/Buttons/Btn_5");
 			RunUntil(() => UIs.Visible<UICheckBox>());
 			Click("UIRoot/UICheckBox/Button_1");
 			RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>() && MonoSingleton<ClientSocket>.Inst.status == ENetStatus.Disconnected);
-			Assert.Equal(0, account.role.cityLine);
 		}
 		finally
 		{

@@ -45,7 +45,17 @@ Npc 1 2002 """" -600 0 1000 180
 Npc 1 2003 """" -200 0 1000 180
 Npc 1 2006 """" 200 0 1000 180
 Npc 1 2010 """" 600 0 1000 180
-Npc 1 2012 """" 1000 0 1000 180
+Npc 1 2013 """" 0 0 -500 0
+");
+        // its gate's guard, who takes the role back to the town (EInterFaceKind.Town)
+        Rows("NpcStageData_C", @"
+2013 115 12204 0 Exchange mode=NoAttack faction=1 hpBarCount=1
+");
+        Rows("NpcData_C", @"
+115 12204 true M_NPC_115 T_NPC_115 Man None icon=115 scale=100 radius=50 height=180 AIID=13 grow=103
+");
+        Rows("UINpcData_C", @"
+13 2 200 200 200 0 100 0 100 Method=Town
 ");
     }
 }
