@@ -67,6 +67,9 @@ public partial class GameServer
 			}
 		}
 		client.account = account;
+		// A new session starts in the town (a reconnect stays where it was).
+		if (kind != ELogin.Reconnect && account.role != null)
+			account.role.cityLine = 0;
 
 		Packet reply = new Packet();
 		if (kind == ELogin.ServerList)
