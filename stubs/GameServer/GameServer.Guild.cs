@@ -2,7 +2,8 @@
 // (21-1), the role's guild with its members (21-0), the applicants (21-22), the message board (21-34, a
 // post 21-33), leaving (21-9), the salary info (21-60, which the client only waits for) and the guild's activities:
 // the salary (21-63), the gathering (21-52) and the donations' round (21-57), a donation sold through 5-90; the
-// buildings (with 21-0, built through 5-90, 21-35); the guild challenge (main 200: 200-102, 200-107). Two guilds
+// buildings (with 21-0, built through 5-90, 21-35), the guilds' board (19-3's board 6); the guild challenge (main
+// 200: 200-102, 200-107). Two guilds
 // of its own roles: Azure's (蒼雲) Blue Dragon with room, and Crane's (白鶴) White Crane, full with its
 // disciples. A grown role of its own, the account "wanderer" (password 123456, level 20, past the
 // tutorial, 600 cash, no guild), is there for a run from the start to log in with.
@@ -573,5 +574,36 @@ public partial class GameServer
 		packet.Add(combat);
 		packet.Add(0u);
 		client.Send(200, 107, packet);
+	}
+
+	/// <summary> The guilds' board of Society.Send_GuildRank (19-3). </summary>
+	const byte GuildBoard = 6;
+
+	/// <summary> Protocol_019_003 for the guilds' board: the board, the role's guild's old and new place, then each guild
+	/// (kind 2) by level, then reputation: name, level, boss, members, info. </summary>
+	static void GuildRank(Client client)
+	{
+		OtherGuilds();
+		List<Guild> ranked = new List<Guild>(guilds);
+		ranked.Sort((a, b) => a.level != b.level ? b.level.CompareTo(a.level) : b.reputation.CompareTo(a.reputation));
+		RoleState role = client.account.role;
+		ushort old;
+		role.ranks.TryGetValue(GuildBoard, out old);
+		ushort now = (ushort)(ranked.IndexOf(GuildOf(client.account.roleId)) + 1);
+		role.ranks[GuildBoard] = now;
+		Packet packet = ByteReply(GuildBoard);
+		packet.Add(old);
+		packet.Add(now);
+		packet.Add((byte)ranked.Count);
+		foreach (Guild guild in ranked)
+		{
+			packet.Add((byte)2);
+			packet.Add(guild.name);
+			packet.Add(guild.level);
+			packet.Add(AccountOf(guild.members[0]).role.name);
+			packet.Add((ushort)guild.members.Count);
+			packet.Add(guild.info);
+		}
+		client.Send(19, 3, packet);
 	}
 }

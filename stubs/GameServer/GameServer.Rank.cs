@@ -30,6 +30,11 @@ public partial class GameServer
 	static void Rank(Client client, Packet packet)
 	{
 		byte board = packet.Get<byte>();
+		if (board == GuildBoard)
+		{
+			GuildRank(client);
+			return;
+		}
 		OtherRoles();
 		List<Account> ranked;
 		lock (accounts)

@@ -68,7 +68,7 @@ public class GuildJobTests
 	}
 
 	[Fact]
-	public void PostsAreReadBackNewestFirstAndLeavingEndsTheMembership()
+	public void PostsAreReadBackNewestFirstTheGuildsAreRankedAndLeavingEndsTheMembership()
 	{
 		GameServer.Account account = NewRole("Plover");
 		Society society = Singleton<Society>.Inst;
@@ -85,6 +85,11 @@ public class GuildJobTests
 		society.SendGetMessageBoard();
 		LoginTests.RunUntil(() => society.m_MessageList.Count >= 2 && society.m_MessageList[0].content == "second");
 		Assert.Equal("first", society.m_MessageList[1].content);
+
+		// The guilds' board ranks the role's level-2 guild above the full level-1 one.
+		society.Send_GuildRank();
+		LoginTests.RunUntil(() => society.m_GuildRankList.Count == GameServer.guilds.Count);
+		Assert.Equal(new[] { "青龍幫", "白鶴門" }, society.m_GuildRankList.Take(2).Select(g => g.GuildName));
 
 		society.SendLeaveGuild();
 		LoginTests.RunUntil(() => !society.m_IsHaveGuild);
