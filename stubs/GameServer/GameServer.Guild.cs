@@ -1,6 +1,6 @@
 // Game server stand-in, main kind 21 (guild): the server's guild list (21-21), joining (21-2), creating
 // (21-1), the role's guild with its members (21-0), the applicants (21-22), the message board (21-34, a
-// post 21-33), leaving (21-9), the salary info (21-60, which the client only waits for) and the guild's activities:
+// post 21-33), leaving (21-9), upgrading (21-13), the salary info (21-60, which the client only waits for) and the guild's activities:
 // the salary (21-63), the gathering (21-52) and the donations' round (21-57), a donation sold through 5-90; the
 // buildings (with 21-0, built through 5-90, 21-35), the guilds' board (19-3's board 6); the guild challenge (main
 // 200: 200-102, 200-107). Two guilds
@@ -72,6 +72,7 @@ public partial class GameServer
 		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_GET_MESSAGE_BAORD, (c, p) => Board(c))
 		&& On((byte)PACKET_TYPE.GUILD_REQUEST, (byte)PACKET_GUILD_TYPE.GET_GUILD_MESSAGE_BOARD_FAIL, Post)
 		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_LEAVE_GUILD, (c, p) => LeaveGuild(c))
+		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_UPGRADE_GUILD, (c, p) => UpgradeGuild(c))
 		&& On((byte)EMessage.C2G_GUILD, (byte)ESalaryManager.C2G_GET_SALARY_INFO, (c, p) => c.Send(21, 60))
 		&& On(21, 62, (c, p) => Teacher(c)) && On(21, 63, (c, p) => Salary(c)) && On(21, 52, Gathering) && On(21, 57, (c, p) => DonationRound(c))
 		&& On(200, 102, (c, p) => Challenge(c)) && On(200, 107, (c, p) => ChallengeRank(c));
@@ -263,6 +264,22 @@ public partial class GameServer
 			AddMessage(reply, message);
 		}
 		client.Send(21, 33, reply);
+	}
+
+	/// <summary> Society.SendUpgradeGuild: 1 and the new level, the next OrganizeData level's development spent from the
+	/// guild's reputation, for its boss; 0 not. </summary>
+	static void UpgradeGuild(Client client)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		OrganizeData next = guild == null ? default(OrganizeData) : Array.Find(Table<OrganizeData>("OrganizeData_C", StructReader.ReadOrganizeDataArray), o => o.GuildLv == guild.level + 1);
+		bool upgrades = next.GuildLv != 0 && guild.members[0] == client.account.roleId && guild.reputation >= next.GuildDevelope;
+		Packet packet = ByteReply((byte)(upgrades ? 1 : 0));
+		if (upgrades)
+		{
+			guild.reputation -= next.GuildDevelope;
+			packet.Add((byte)++guild.level);
+		}
+		client.Send(21, 13, packet);
 	}
 
 	/// <summary> Society.SendLeaveGuild: 1 left (the last to leave ends the guild); 2 the boss can't leave others behind; 0 no guild. </summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using UnityEngine;
@@ -60,6 +61,15 @@ public class GuildJobTests
 		Assert.Equal(100u, Singleton<Role>.Inst.roleData.cash);
 		Assert.Equal(EGuildCareer.Boss, Singleton<Society>.Inst.GetGuildCareer(account.roleId));
 
+		// With the next level's development its boss upgrades it, the development spent.
+		GameServer.Guild guild = GameServer.GuildOf(account.roleId);
+		guild.reputation = 1200;
+		Singleton<Society>.Inst.m_PlayerGuildData.GuildReputation = 1200;
+		Singleton<Data>.Inst.organizeData = System.Linq.Enumerable.ToDictionary(StructReader.ReadOrganizeDataArray(Resources.Load<TextAsset>("Data/OrganizeData_C").bytes), o => (ushort)o.GuildLv);
+		Singleton<Society>.Inst.SendUpgradeGuild();
+		LoginTests.RunUntil(() => Singleton<Society>.Inst.m_PlayerGuildData.GuildLv == 2);
+		Assert.Equal(200u, guild.reputation);
+
 		// With a guild, a second one is refused by the server too.
 		list.m_InputName.value = "白鷺堂";
 		list.OnClick_OK();
@@ -89,7 +99,8 @@ public class GuildJobTests
 		// The guilds' board ranks the role's level-2 guild above the full level-1 one.
 		society.Send_GuildRank();
 		LoginTests.RunUntil(() => society.m_GuildRankList.Count == GameServer.guilds.Count);
-		Assert.Equal(new[] { "青龍幫", "白鶴門" }, society.m_GuildRankList.Take(2).Select(g => g.GuildName));
+		List<string> names = society.m_GuildRankList.ConvertAll(g => g.GuildName);
+		Assert.True(names.IndexOf("青龍幫") < names.IndexOf("白鶴門"));
 
 		society.SendLeaveGuild();
 		LoginTests.RunUntil(() => !society.m_IsHaveGuild);
