@@ -1,6 +1,6 @@
 // Game server stand-in, main kind 21 (guild): the server's guild list (21-21), joining (21-2), creating
 // (21-1), the role's guild with its members (21-0), the applicants (21-22), the message board (21-34, a
-// post 21-33), leaving (21-9), upgrading (21-13), the salary info (21-60, which the client only waits for) and the guild's activities:
+// post 21-33), leaving (21-9), upgrading (21-13), the salary info (21-60, which the client only waits for), the teacher (21-62, learning 21-61, bought through 5-90) and the guild's activities:
 // the salary (21-63), the gathering (21-52) and the donations' round (21-57), a donation sold through 5-90; the
 // buildings (with 21-0, built through 5-90, 21-35), the guilds' board (19-3's board 6); the guild challenge (main
 // 200: 200-102, 200-107). Two guilds
@@ -33,6 +33,10 @@ public partial class GameServer
 		public List<GuildMessage> board = new List<GuildMessage>();
 		/// <summary> The members who signed the gathering (21-52) this week. </summary>
 		public List<uint> signed = new List<uint>();
+		/// <summary> The member teaching now (bought with cash, 5-90 BuyMasterTeachMe) until teachEnd, and who learnt. </summary>
+		public uint teacher;
+		public DateTime teachEnd;
+		public List<uint> pupils = new List<uint>();
 		/// <summary> Each building kind of Organizebuilding with its level and experience. </summary>
 		public SortedDictionary<byte, uint[]> buildings = Buildings();
 	}
@@ -56,6 +60,7 @@ public partial class GameServer
 		public DateTime roundEnd;
 		public byte builds;
 		public DateTime buildDay;
+		public DateTime taughtDay;
 	}
 
 	/// <summary> What creating a guild costs (MGuildListUI.OnClick_CreatGuild checks the same). </summary>
@@ -74,7 +79,7 @@ public partial class GameServer
 		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_LEAVE_GUILD, (c, p) => LeaveGuild(c))
 		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_UPGRADE_GUILD, (c, p) => UpgradeGuild(c))
 		&& On((byte)EMessage.C2G_GUILD, (byte)ESalaryManager.C2G_GET_SALARY_INFO, (c, p) => c.Send(21, 60))
-		&& On(21, 62, (c, p) => Teacher(c)) && On(21, 63, (c, p) => Salary(c)) && On(21, 52, Gathering) && On(21, 57, (c, p) => DonationRound(c))
+		&& On(21, 62, (c, p) => Teacher(c)) && On(21, 61, (c, p) => Learn(c)) && On(21, 63, (c, p) => Salary(c)) && On(21, 52, Gathering) && On(21, 57, (c, p) => DonationRound(c))
 		&& On(200, 102, (c, p) => Challenge(c)) && On(200, 107, (c, p) => ChallengeRank(c));
 
 	static GuildActivityRewardData[] activityRows;
@@ -297,14 +302,84 @@ public partial class GameServer
 		client.account.role.data.m_GuildId = 0;
 	}
 
-	/// <summary> Protocol_021_062, the teacher's state: no role teaches on this server, so none is had and none ends. </summary>
+	/// <summary> Protocol_021_062, the teacher's state: the guild's teacher (id, name, head, VIP) and the cycle's end (no
+	/// year when none runs), whether the role taught today and whether it learnt in this cycle. </summary>
 	static void Teacher(Client client)
 	{
+		Guild guild = GuildOf(client.account.roleId);
+		bool teaching = guild != null && guild.teachEnd > DateTime.Now;
+		RoleState teacher = teaching ? AccountOf(guild.teacher).role : null;
 		Packet packet = new Packet();
-		packet.Add(0u);
-		packet.Add(string.Empty);
-		packet.Add(new byte[10], 0, 10);
+		packet.Add(teaching ? guild.teacher : 0u);
+		packet.Add(teaching ? teacher.name : string.Empty);
+		packet.Add((byte)(teaching ? teacher.gender : 0));
+		packet.Add(teaching ? teacher.data.vip : (byte)0);
+		if (teaching)
+			AddTime(packet, guild.teachEnd);
+		else
+			packet.Add(new byte[6], 0, 6);
+		packet.Add((byte)(client.account.role.taughtDay == DateTime.Today ? 1 : 0));
+		packet.Add((byte)(teaching && guild.pupils.Contains(client.account.roleId) ? 1 : 0));
 		client.Send(21, 62, packet);
+	}
+
+	/// <summary>
+	/// The teacher's cycle bought (5-90 BuyMasterTeachMe, once a day): two hours of teaching for the guild and lucky bag
+	/// 639's items; 21-58 1 1, or 1 7 while another teaches. False for another sale.
+	/// </summary>
+	static bool Teach(Client client, EUISell id, Packet packet)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		if (guild == null || id != EUISell.BuyMasterTeachMe)
+			return false;
+		RoleState role = client.account.role;
+		packet.Get<byte>();
+		uint total = packet.Get<uint>();
+		UISellData sell = sellTable[id];
+		byte result = role.taughtDay == DateTime.Today ? (byte)5 : total != sell.price ? (byte)9 : role.data.cash < total ? (byte)2
+			: guild.teachEnd > DateTime.Now ? (byte)7 : (byte)1;
+		Packet sold = ByteReply(result == 7 ? (byte)0 : result);
+		if (result == 1)
+		{
+			Pay(client, true, total);
+			role.taughtDay = DateTime.Today;
+			guild.teacher = client.account.roleId;
+			guild.teachEnd = DateTime.Now.AddHours(2);
+			guild.pupils.Clear();
+			GiveBag(client, 639);
+			sold.Add((ushort)id);
+			sold.Add(total);
+		}
+		client.Send(5, 90, sold);
+		Packet reply = ByteReply(1);
+		reply.Add(result);
+		if (result == 1 || result == 7)
+			client.Send(21, 58, reply);
+		return true;
+	}
+
+	/// <summary> UIGuildActivity.OnClick_MasterTeachMe (21-61): learning from the guild's teacher, once a cycle and not from
+	/// oneself: lucky bag 640's items; 21-58 2 1, or 2 0. </summary>
+	static void Learn(Client client)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		bool learns = guild != null && guild.teachEnd > DateTime.Now && guild.teacher != client.account.roleId && !guild.pupils.Contains(client.account.roleId);
+		if (learns)
+		{
+			guild.pupils.Add(client.account.roleId);
+			GiveBag(client, 640);
+		}
+		Packet reply = ByteReply(2);
+		reply.Add((byte)(learns ? 1 : 0));
+		client.Send(21, 58, reply);
+	}
+
+	static void GiveBag(Client client, ushort bagId)
+	{
+		LuckyBagData bag = Array.Find(Table<LuckyBagData>("LuckyBagData_C", StructReader.ReadLuckyBagDataArray), b => b.Id == bagId);
+		foreach (RewardData reward in bag.rewards ?? new RewardData[0])
+			if (reward.kind == EReward.Item)
+				GiveItem(client, (ushort)reward.parameters[0], (int)reward.parameters[1]);
 	}
 
 	/// <summary>

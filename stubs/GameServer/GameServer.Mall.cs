@@ -319,7 +319,7 @@ public partial class GameServer
 	{
 		LoadShopTables();
 		EUISell id = (EUISell)packet.Get<byte>();
-		if (Donation(client, id, packet) || Build(client, id, packet))
+		if (Donation(client, id, packet) || Build(client, id, packet) || Teach(client, id, packet))
 			return;
 		packet.Get<byte>();
 		uint total = packet.Get<uint>();

@@ -224,4 +224,45 @@ public class GuildJobTests
 			GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
 		}
 	}
+	// The teacher (UIGuildActivity's fourth panel): while Azure teaches, buying a cycle is refused and the role learns once;
+	// once it ends the role buys its own for cash.
+	[Fact]
+	public void ARoleLearnsOnceFromTheTeacherAndTeachesWhenNoneDoes()
+	{
+		GameServer.Account account = NewRole("Ibis");
+		Data data = Singleton<Data>.Inst;
+		data.guildActivityRewardData = StructReader.ReadGuildActivityRewardDataArray(Resources.Load<TextAsset>("Data/GuildActivityRewardData_C").bytes);
+		data.uiSellData = System.Linq.Enumerable.ToDictionary(StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes), u => (EUISell)u.Id);
+		Singleton<Mall>.Inst.Send_UISellInfoQuery();
+		Society society = Singleton<Society>.Inst;
+		ushort room = IndexOf("青龍幫");
+		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
+		LoginTests.RunUntil(() => society.m_IsHaveGuild);
+		GameServer.Guild guild = GameServer.GuildOf(account.roleId);
+		guild.teacher = GameServer.AzureId;
+		guild.teachEnd = System.DateTime.Now.AddHours(1);
+		account.role.data.DepositCash = Singleton<Role>.Inst.roleData.DepositCash = 200;
+		try
+		{
+			ClientSocket.Send(21, 62);
+			LoginTests.RunUntil(() => society.m_MasterTeachMe.m_ZedeanName == "蒼雲" && society.m_MasterTeachMe.m_PageKind == 2);
+			Singleton<Mall>.Inst.Send_UIConsume(EUISell.BuyMasterTeachMe);
+			LoginTests.RunUntil(() => !UIs.Visible<UIWaiting>());
+			ClientSocket.Send(21, 61, false);
+			ClientSocket.Send(21, 61, false);
+			LoginTests.RunUntil(() => society.m_MasterTeachMe.m_Baijin == 1);
+			ClientSocket.Send(21, 62);
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.DepositCash == 200 && !UIs.Visible<UIWaiting>());
+			Assert.Equal(new uint[] { account.roleId }, guild.pupils);
+
+			guild.teachEnd = System.DateTime.Now.AddSeconds(-1);
+			Singleton<Mall>.Inst.Send_UIConsume(EUISell.BuyMasterTeachMe);
+			LoginTests.RunUntil(() => society.m_MasterTeachMe.m_Zendean == 1 && Singleton<Role>.Inst.roleData.DepositCash == 100);
+			Assert.Equal(account.roleId, guild.teacher);
+		}
+		finally
+		{
+			guild.members.Remove(account.roleId);
+		}
+	}
 }
