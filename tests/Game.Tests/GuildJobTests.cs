@@ -112,7 +112,7 @@ public class GuildJobTests
 	[Fact]
 	public void DonationsRaiseTheReputationThatTheSalaryWantsAndBuildsRaiseAHallWithinTheirDailyCaps()
 	{
-		GameServer.Account account = NewRole("Egret");
+		GameServer.Account account = NewRole("Bittern");
 		Data data = Singleton<Data>.Inst;
 		data.guildActivityRewardData = StructReader.ReadGuildActivityRewardDataArray(Resources.Load<TextAsset>("Data/GuildActivityRewardData_C").bytes);
 		data.organizeData = System.Linq.Enumerable.ToDictionary(StructReader.ReadOrganizeDataArray(Resources.Load<TextAsset>("Data/OrganizeData_C").bytes), o => (ushort)o.GuildLv);
