@@ -121,6 +121,7 @@ public partial class GameServer
 		client.Send(2, 3, packet);
 
 		SendMallRecords(client);
+		SendWelfareOpen(client);
 		client.Send(2, 3, RoleData(0));
 	}
 

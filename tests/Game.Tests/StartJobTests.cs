@@ -247,6 +247,22 @@ public class StartJobTests
 			UIs.CloseUI<UIActivity>();
 			Singleton<Role>.Inst.roleData.level = level;
 
+			// The newcomers' welfare, opened by the server at login (9-60): the first day's gift is claimed (9-56) once;
+			// the second day's, not yet due, and the first again are refused with the game's messages.
+			Click("UIRoot/UIMain/UI/BtnWelfare");
+			RunUntil(() => GameObject.Find("UIRoot/UIWelfare/Free/Scroll/0/Animation/Btn") != null);
+			Click("UIRoot/UIWelfare/Free/Scroll/0/Animation/Btn");
+			RunUntil(() => Text("UIRoot/UIWelfare/Free/Scroll/0/Animation/Btn/Animation/Label") == global::Text.Get(114));
+			Assert.True(Function.GetFlag(account.role.flags.m_FlagsByteArray, 2701));
+			foreach (ushort id in new ushort[] { 602, 601 })
+			{
+				Packet claim = new Packet();
+				claim.Add(id);
+				ClientSocket.Send(9, 56, claim);
+			}
+			RunUntil(() => Shown(global::Text.Get(611058)) && Shown(global::Text.Get(611150)));
+			UIs.CloseUI<UIWelfare>();
+
 			RunUntil(() => GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4") != null);
 			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");
 			RunUntil(() => UIs.Visible("UIBag"));

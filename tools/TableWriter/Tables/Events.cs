@@ -5,6 +5,15 @@ public static partial class Tables
     // the VIP gifts' buttons (UIDeposit).
     static void Events()
     {
+        // The newcomers' welfare (UIWelfare, MallEventData MainKind 6): the gifts of the server's first and second day
+        // (TargetKind 0) and of levels 20 and 30 (TargetKind 2), each claimed once under its TagID flag (9-56).
+        Rows("MallEventData_C", @"
+# Id Open MainKind Days TargetKind TargetNum welfaredata TagKind TagID
+601 true 6 1 0 0 welfaredata.0.Item_ID=42101 welfaredata.0.Item_Count=1 TagID=2701
+602 true 6 2 0 0 welfaredata.0.Item_ID=42101 welfaredata.0.Item_Count=2 TagID=2702
+611 true 6 1 2 20 welfaredata.0.Item_ID=42101 welfaredata.0.Item_Count=3 TagID=2711
+612 true 6 1 2 30 welfaredata.0.Item_ID=42101 welfaredata.0.Item_Count=5 TagID=2712
+");
         Rows("LeaderboardData_C", @"
 # Id group RankKind RankName RankInfo ValueInfo StartTime EndTime
 1 1 1 500101 500201 500301
@@ -33,6 +42,33 @@ public static partial class Tables
 621063 ""領取VIP{0}禮包""
 621064 ""購買禮包""
 225 ""一般活動""
+114 ""已領取""
+611021 ""開服福利""
+611022 ""每日登入""
+611023 ""通關獎勵""
+611024 ""戰力提升""
+611025 ""等級提升""
+611026 ""儲值消費""
+611027 ""限時特價""
+611028 ""第一天""
+611029 ""第二天""
+611045 ""等級達到{0}級""
+611058 ""尚未達成領取條件""
+611060 ""已經領取過了""
+611075 ""特價剩餘 {0} 天""
+611081 ""已售出 {0} 份""
+611112 ""開""
+611113 ""服""
+611114 ""特""
+611115 ""價""
+611116 ""開服限時特價""
+611117 ""距離結束 {0} 天 {1}:{2}""
+611118 ""折扣剩餘 {0} 天 {1}:{2}""
+611147 ""特價已結束""
+611119 ""開服第一天登入禮""
+611120 ""開服第二天登入禮""
+611149 ""領取成功""
+611150 ""領取失敗""
 226 ""PVP活動""
 227 ""介面活動""
 550001 ""{0:00}:{1:00} ~ {2:00}:{3:00}""
