@@ -1,11 +1,11 @@
 // Game server stand-in, main kind 6 (equipment and its growth): merging scraps (6-61), strengthening a
-// hero's equipment (6-62), enchanting it (6-70), setting a gem in it (6-22) and upgrading that gem (6-23). The bag and the money change as in GameServer.Item.cs, before the reply.
+// hero's equipment (6-62), forging it a level up (6-64), enchanting it (6-70), setting a gem in it (6-22) and upgrading that gem (6-23). The bag and the money change as in GameServer.Item.cs, before the reply.
 using System;
 using System.Collections.Generic;
 
 public partial class GameServer
 {
-	static readonly bool equipKinds = On(6, 61, MergeScrap) && On(6, 62, Strengthen) && On(6, 70, Enchant)
+	static readonly bool equipKinds = On(6, 61, MergeScrap) && On(6, 62, Strengthen) && On(6, 64, Forge) && On(6, 70, Enchant)
 		&& On(6, 22, InsertGem) && On(6, 23, UpgradeGem);
 
 	/// <summary> The strengthening stone that each level takes (MEquipment.SendStrengthen). </summary>
@@ -114,6 +114,46 @@ public partial class GameServer
 	}
 
 	/// <summary>
+	/// MEquipment.OnClick_Foundry: the hero. Each piece whose equipNextLevelItem the hero's level allows (its modelType)
+	/// becomes that item, for the materials of the item's MergeData after the first (the piece itself) and its
+	/// compositeMoney, while the bag and the money allow. 1: the hero, the number of pieces and each one's slot and new
+	/// record; 2 nothing forged.
+	/// </summary>
+	static void Forge(Client client, Packet packet)
+	{
+		byte heroId = packet.Get<byte>();
+		RoleState role = client.account.role;
+		Hero hero = FindHero(role, heroId);
+		Packet forged = new Packet();
+		byte count = 0;
+		for (int i = 0; hero != null && i < 6; i++)
+		{
+			ItemData data = ItemOf((ushort)hero.bag.WarriorBagData[i].Id), next = data == null ? null : ItemOf(data.equipNextLevelItem);
+			MergeData recipe;
+			if (next == null || hero.data.level < next.modelType || !RecipeOf(next.equipMergeID, out recipe) || role.data.money < recipe.compositeMoney
+				|| Array.Exists(recipe.materialData, m => m.materialID != 0 && m.materialID != data.Id && CountOf(role, m.materialID) < m.num))
+				continue;
+			foreach (MaterialData material in recipe.materialData)
+				if (material.materialID != 0 && material.materialID != data.Id)
+					TakeItem(client, material.materialID, material.num);
+			AddMoney(client, -(long)recipe.compositeMoney);
+			hero.bag.WarriorBagData[i].Id = next.Id;
+			forged.Add((byte)(i + 1));
+			forged.Add(hero.bag.WarriorBagData[i]);
+			count++;
+		}
+		Packet reply = new Packet();
+		reply.Add(count > 0 ? (byte)1 : (byte)2);
+		if (count > 0)
+		{
+			reply.Add(heroId);
+			reply.Add(count);
+			reply.Add(forged, forged.Length);
+		}
+		client.Send(6, 64, reply);
+	}
+
+	/// <summary>
 	/// UIEnchanting.SendProtocol_6_70: currency (1 silver, 2 gold), hero, slot (1-6), then the number of
 	/// materials and each item and number. Silver: the materials' experience as UIEnchanting counts it
 	/// (by colour), priced by formula 298, the materials taken; gold: the experience to the next level,
@@ -136,7 +176,6 @@ public partial class GameServer
 		}
 		RoleState role = client.account.role;
 		Hero hero = FindHero(role, heroId);
-		Packet reply = new Packet();
 		byte result = 1;
 		WarriorBagData equip = default(WarriorBagData);
 		ItemData data = null;
@@ -171,7 +210,6 @@ public partial class GameServer
 			if (result == 1 && (materials.Count == 0 || role.data.money < price))
 				result = materials.Count == 0 ? (byte)10 : (byte)11;
 		}
-		reply.Add(result);
 		if (result == 1)
 		{
 			if (currency == 2)
@@ -197,11 +235,8 @@ public partial class GameServer
 				total -= table.Groups[equip.EnchantLv++].Exp;
 			equip.EnchantExp = (ushort)total;
 			hero.bag.WarriorBagData[slot - 1] = equip;
-			reply.Add(heroId);
-			reply.Add(slot);
-			reply.Add(equip);
 		}
-		client.Send(6, 70, reply);
+		SendEquipment(client, 70, result, heroId, slot, equip);
 	}
 
 	/// <summary>
@@ -234,20 +269,30 @@ public partial class GameServer
 			result = 8;
 		else if (CountOf(role, gem) < 1)
 			result = 10;
-		Packet reply = new Packet();
-		reply.Add(result);
+		WarriorBagData equip = result == 1 ? hero.bag.WarriorBagData[slot - 1] : default(WarriorBagData);
 		if (result == 1)
 		{
-			WarriorBagData equip = hero.bag.WarriorBagData[slot - 1];
 			TakeItem(client, gem, 1);
 			if (equip.GemID[gemSlot - 1] != 0)
 				GiveItem(client, equip.GemID[gemSlot - 1], 1);
 			equip.GemID[gemSlot - 1] = gem;
+		}
+		SendEquipment(client, 22, result, heroId, slot, equip);
+	}
+
+	/// <summary> The reply of 6-70 and 6-22: the result, and when it is 1 the hero (as the request sent it), the slot
+	/// and the equipment's new record. </summary>
+	static void SendEquipment(Client client, byte sub, byte result, object heroId, byte slot, WarriorBagData equip)
+	{
+		Packet reply = new Packet();
+		reply.Add(result);
+		if (result == 1)
+		{
 			reply.Add(heroId);
 			reply.Add(slot);
 			reply.Add(equip);
 		}
-		client.Send(6, 22, reply);
+		client.Send(6, sub, reply);
 	}
 
 	/// <summary>

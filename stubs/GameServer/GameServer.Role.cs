@@ -121,6 +121,8 @@ public partial class GameServer
 		client.Send(2, 3, packet);
 
 		SendMallRecords(client);
+		SendScroll(client);
+		SendTransports(client);
 		SendWelfareOpen(client);
 		client.Send(2, 3, RoleData(0));
 	}
@@ -161,7 +163,7 @@ public partial class GameServer
 
 	/// <summary>
 	/// Item.Protocol_RecQueryVipInfo: the VIP level (the highest of VipData whose need the role's deposits meet), all
-	/// deposited, then the award flags (none taken).
+	/// deposited, then the gifts taken (MallRecords).
 	/// </summary>
 	static void Vip(Client client, Packet packet)
 	{
@@ -172,8 +174,8 @@ public partial class GameServer
 		Packet reply = new Packet();
 		reply.Add(client.account.role.data.vip);
 		reply.Add(client.account.role.data.totalDepositCash);
-		reply.Add(0u);
-		reply.Add(0u);
+		reply.Add(Records(client.account.role).vipFree);
+		reply.Add(Records(client.account.role).vipBought);
 		client.Send((byte)ProtoIndexes.S_QUERY_VIP_INFO, (byte)ProtoIndexes.I_QUERY_VIP_INFO, reply);
 	}
 

@@ -11,44 +11,12 @@ using Xunit;
 public class HeroJobTests
 {
 	const ushort Monk = 4, Tokens = 42004, Pill = 42101;
-	static int port;
 	static readonly System.Net.IWebProxy proxy = System.Net.Http.HttpClient.DefaultProxy;
-
-	static T[] Table<T>(string name, Func<byte[], T[]> read)
-	{
-		return read(Resources.Load<TextAsset>("Data/" + name).bytes);
-	}
 
 	// A new role on the stand-ins, its stack of the monk's tokens set to the number given before it logs in again.
 	static GameServer.RoleState NewRole(ushort tokens)
 	{
-		string root = AppContext.BaseDirectory;
-		while (!File.Exists(Path.Combine(root, "src", "Game.csproj"))) root = Path.GetDirectoryName(root);
-		Resources.AssetRoot = Path.Combine(root, "Assets", "Resources");
-		Data data = Singleton<Data>.Inst;
-		data.WorldDataDic = new System.Collections.Generic.Dictionary<ushort, WorldData>();
-		data.m_HeroData = Table("HeroData_C", DataReader.ReadHeroDataArray).ToDictionary(h => h.ID);
-		data.m_SkillData = Table("SkillData_C", DataReader.ReadSkillDataArray).ToDictionary(s => s.Id);
-		data.itemData = Table("ItemData_C", StructReader.ReadItemDataArray).ToDictionary(i => i.Id);
-		data.formulaData = Table("FormulaData_C", StructReader.ReadFormulaDataArray).ToDictionary(f => f.Id);
-		data.lvData = Table("LVData_C", StructReader.ReadLVDataArray).ToDictionary(l => l.m_Level);
-		Singleton<Setting>.Inst.Load();
-		Warrior warrior = Singleton<Warrior>.Inst;
-		warrior.warriors.Clear();
-		warrior.m_WarriorsBag.Clear();
-		warrior.warriorsIndex.Clear();
-
-		port = GameServer.Start(0);
-		string patchFolder = Directory.CreateTempSubdirectory().FullName;
-		File.WriteAllText(Path.Combine(patchFolder, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
-		System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + PatchServer.Start(patchFolder));
-		Main.state = EScene.Login;
-		LoginTests.Login(port, ELogin.Rigister, EAccount.Quick);
-		LoginTests.RunUntil(() => Main.state == EScene.ToCreateRole);
-		string account = Singleton<Role>.Inst.loginAccount;
-		LoginTests.CreateRole("Hero" + port);
-		LoginTests.RunUntil(() => GameServer.accounts[account].role != null);
-		GameServer.RoleState state = GameServer.accounts[account].role;
+		GameServer.RoleState state = LoginTests.NewRole("Hero" + GameServer.accounts.Count).role;
 		SetTokens(state, tokens);
 		return state;
 	}
@@ -62,8 +30,9 @@ public class HeroJobTests
 				state.bag.Add(stack = new MyBagItem { bagIndex = 1, itemIndex = 60, item = new ItemSaveData(id) });
 			stack.item.stackCount = tokens;
 		}
-		LoginTests.Login(port, ELogin.Login, EAccount.Server);
-		LoginTests.RunUntil(() => Singleton<Bag>.Inst.IndianaShardBag != null && Singleton<Bag>.Inst.GetItemCount(id) == tokens);
+		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
+		// The new connection's login answered (a login makes the next one a reconnect), its bag arrived.
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.loginKind == ELogin.Reconnect && Singleton<Bag>.Inst.IndianaShardBag != null && Singleton<Bag>.Inst.GetItemCount(id) == tokens);
 	}
 
 	static WarriorSaveData Recruit()
@@ -205,6 +174,8 @@ public class HeroJobTests
 			GameServer.RoleState state = NewRole(100);
 			ushort pill = Consts.Item_RedID[0];
 			SetTokens(state, 11, pill);
+			// The bag's permanent pills, which UIPermanentRed lists and the bag opens it for (effects[1] EAddWarriorExpItem.Permanent).
+			Assert.Equal(new[] { pill }, Singleton<Bag>.Inst.GetPermanent().Select(i => i.item.itemId));
 			GameObject screen = new GameObject("PermanentRed");
 			UIPermanentRed red = screen.AddComponent<UIPermanentRed>();
 			red.m_RoleID = 1;
@@ -216,6 +187,38 @@ public class HeroJobTests
 			LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetItemCount(Pill) == 4);
 			Assert.Equal(1, Singleton<Bag>.Inst.GetItemCount(pill));
 			UnityEngine.Object.DestroyImmediate(screen);
+		}
+		finally
+		{
+			Done();
+		}
+	}
+
+	[Fact]
+	public void TheSkillBookLearnsTiersWithPointsAsFarAsTheRolesLevel()
+	{
+		try
+		{
+			// Level 12: eleven points; the first series' tiers open at levels 5, 10, 20 and 30.
+			GameServer.RoleState state = NewRole(0);
+			state.data.level = 12;
+			SetTokens(state, 0);
+			Role role = Singleton<Role>.Inst;
+			LoginTests.RunUntil(() => role.m_MysteryScrollPoint[1] == 11);
+			Action<byte, byte[]> send = (sub, values) => { Packet packet = new Packet(); foreach (byte value in values) packet.Add(value); ClientSocket.Send(8, sub, packet); };
+			send(7, new byte[] { 1 });
+			send(7, new byte[] { 1 });
+			send(7, new byte[] { 1 });
+			// In use: the second series isn't learned, refused; the first is taken.
+			send(8, new byte[] { 2, 0, 0 });
+			send(8, new byte[] { 1, 0, 0 });
+			LoginTests.RunUntil(() => role.m_MysteryScrollActive[0] == 1);
+			Assert.Equal(new byte[] { 2, 0, 0, 0, 0, 0, 2, 9 }, role.m_MysteryScrollLevel.Concat(role.m_MysteryScrollPoint));
+
+			// Up to level 20 the book is reset for free, its points back.
+			ClientSocket.Send(8, 6, new Packet());
+			LoginTests.RunUntil(() => role.m_MysteryScrollPoint[1] == 11 && role.m_MysteryScrollActive[0] == 0);
+			Assert.Equal(new byte[6], state.scrollLevel);
 		}
 		finally
 		{

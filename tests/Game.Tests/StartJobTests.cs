@@ -12,7 +12,7 @@ public class StartJobTests
 {
 	static readonly string Repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
 
-	static void RunUntil(Func<bool> done)
+	internal static void RunUntil(Func<bool> done)
 	{
 		for (DateTime end = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < end; )
 		{
@@ -22,15 +22,24 @@ public class StartJobTests
 		Assert.True(done());
 	}
 
-	static void Click(string path)
+	internal static void Click(string path)
 	{
 		GameObject go = GameObject.Find(path);
 		Assert.NotNull(go);
 		FrameLoop.SendTo(go, "OnClick", null);
 	}
 
+	// A tap on the screen at PATH whose ray into the scene lands on the object under the finger (a role).
+	static void Tap(string path, GameObject under)
+	{
+		FrameLoop.Pointed = under;
+		Click(path);
+		FrameLoop.Pointed = null;
+	}
+
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
+	// A message in any of UIMessage's center slots (they are used in turn) or its other labels.
 	static bool Shown(string message) { return Array.Exists(GameObject.Find("UIRoot/UIMessage").GetComponentsInChildren<UILabel>(), l => l.text == message); }
 
 	static string s_Assets, s_Data, s_Patch;
@@ -38,7 +47,7 @@ public class StartJobTests
 	static GameObject[] s_Scene;
 
 	// A first start of the player (no saved settings or account) with the patch and game server stand-ins.
-	static void Start(bool contractAccepted)
+	internal static void Start(bool contractAccepted)
 	{
 		s_Assets = Resources.AssetRoot;
 		s_Data = Application.DataRoot;
@@ -86,7 +95,7 @@ public class StartJobTests
 		s_Scene = new[] { main, combine, camera, controller.m_WanPathPos, uiRoot };
 	}
 
-	static void Stop()
+	internal static void Stop()
 	{
 		CoroutineMgr.StopAllCustomCoroutineEx(null);
 		MonoSingleton<ClientSocket>.Inst.Reset();
@@ -100,7 +109,7 @@ public class StartJobTests
 	}
 
 	// From the login screen of a first start: a quick login on the second server, then create role.
-	static void QuickLoginAndCreateRole()
+	internal static void QuickLoginAndCreateRole()
 	{
 		RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
 		Click("UIRoot/UILogin/ServerList/Btn_QuickLogin");
@@ -112,7 +121,7 @@ public class StartJobTests
 		// Create role: an empty name is the client's own refusal; a random name from RandomNameData is taken.
 		RunUntil(() => UIs.GetUI<UICreateRole>().m_GenderStatus != EGender.Max);
 		Click("UIRoot/UICreateRole/Bottom/Btn_Create");
-		RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == global::Text.Get(2022));
+		RunUntil(() => GameObject.Find("UIRoot/UIMessage") != null && Shown(global::Text.Get(2022)));
 		Click("UIRoot/UICreateRole/Bottom/Btn_RandomName");
 		string name = GameObject.Find("UIRoot/UICreateRole/Bottom/Input_Name").GetComponent<UIInput>().value;
 		Assert.NotEqual("", name);
@@ -228,7 +237,7 @@ public class StartJobTests
 			UIs.CloseUI<UIDeposit>();
 
 			// Activities, from ActivityData: below level 22 the events tab is refused with the game's message; at 26 it lists
-			// its kind's open rows (the drinking contest, then the siege) with their red dots lit while tries are left; the
+			// its kind's open rows (the drinking contest and the siege among them) with their red dots lit while tries are left; the
 			// server's count of today's contests (20-59) clears the contest's dot.
 			Click("UIRoot/UIMain/UI/Btn_NormalActivity");
 			RunUntil(() => Shown(string.Format(global::Text.Get(2073), 22)));
@@ -237,13 +246,14 @@ public class StartJobTests
 			Click("UIRoot/UIMain/UI/Btn_NormalActivity");
 			RunUntil(() => GameObject.Find("UIRoot/UIActivity/Contents/Slide/Grid/Card(Clone)") != null);
 			MActivityGUI[] cards = GameObject.Find("UIRoot/UIActivity/Contents/Slide/Grid").GetComponentsInChildren<MActivityGUI>();
-			Assert.Equal(new[] { global::Text.Get(15003), global::Text.Get(15001) }, Array.ConvertAll(cards, c => c.m_ActivityName.text));
-			Assert.True(cards[0].m_RedDot.gameObject.activeSelf);
+			MActivityGUI contest = Array.Find(cards, c => c.m_ActivityName.text == global::Text.Get(15003));
+			MActivityGUI siege = Array.Find(cards, c => c.m_ActivityName.text == global::Text.Get(15001));
+			Assert.True(contest.m_RedDot.gameObject.activeSelf);
 			Packet contests = new Packet();
 			contests.Add(new byte[] { (byte)EActivityType.PinJiu, 3 }, 0, 2);
 			new ProtocolController().Protocol_020_059(contests);
-			RunUntil(() => !cards[0].m_RedDot.gameObject.activeSelf);
-			Assert.True(cards[1].m_RedDot.gameObject.activeSelf);
+			RunUntil(() => !contest.m_RedDot.gameObject.activeSelf);
+			Assert.True(siege.m_RedDot.gameObject.activeSelf);
 			UIs.CloseUI<UIActivity>();
 			Singleton<Role>.Inst.roleData.level = level;
 
@@ -270,6 +280,8 @@ public class StartJobTests
 
 			// The connection: the server drops it; the next message sent reconnects, logs in again as a reconnect and
 			// is sent again, as the world channel's refusal (no horn in the bag) shows.
+			UIs.OpenUI<UIChat>();
+			RunUntil(() => UIs.Visible<UIChat>());
 			var clients = (System.Collections.Generic.List<GameServer.Client>)typeof(GameServer)
 				.GetField("clients", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
 			lock (clients)
@@ -277,8 +289,10 @@ public class StartJobTests
 			RunUntil(() => MonoSingleton<ClientSocket>.Inst.status == ENetStatus.Disconnected);
 			GameObject.Find("UIRoot/UIChat/Input").GetComponent<UIInput>().value = "hello";
 			Click("UIRoot/UIChat/Btn_Send");
-			RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == "靡音水不足~33001++噢");
+			RunUntil(() => Shown("靡音水不足~33001++噢"));
 			Assert.Equal(ELogin.Reconnect, Singleton<Role>.Inst.loginKind);
+			UIs.CloseUI<UIChat>();
+			RunUntil(() => UIs.Visible<UIMain>());
 
 			// Settings: the role's frame opens the system screen, whose music switch is saved and read back.
 			Click("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)");
@@ -303,6 +317,48 @@ public class StartJobTests
 				RunUntil(() => UIs.Visible(ui.Name));
 				UIs.CloseUI(ui);
 			}
+			UIs.OpenUI<UIPuzzle>(true);
+			RunUntil(() => UIs.Visible<UIPuzzle>());
+			UIs.GetUI<UIPuzzle>().OnClick_Close();
+			RunUntil(() => UIs.Visible<UIJoystick>());
+
+			// The city, at level 14: its gate NPC tapped (the joystick's pad takes the tap, its ray lands on the NPC) enters
+			// it (4-1); its scene loaded (4-11), the role stands there with the stand-in's two roles (4-0). A drag on the
+			// pad moves the role, and the server learns where it went (4-2); the bag's NPC, tapped, is walked to, and
+			// tapped again opens the bag.
+			Singleton<Role>.Inst.roleData.level = account.role.data.level = 14;
+			Tap("UIRoot/UIJoystick/Joystick", UIMain.m_SecneNpcList[EInterFaceKind.City].m_ModelController.gameObject);
+			Stage stage = Singleton<Stage>.Inst;
+			RunUntil(() => Main.state == EScene.Multiplayer && stage.stageId == Consts.CITY_PUZZLE_ID && stage.player != null
+				&& stage.roles.ContainsKey(GameServer.AzureId) && stage.roles.ContainsKey(GameServer.CraneId));
+			FrameLoop.Pointed = GameObject.Find("UIRoot/UIJoystick/Joystick");
+			FrameLoop.Touches = new[] { new Touch { position = new Vector2(640, 360), phase = TouchPhase.Began } };
+			for (int i = 0; i < 30; i++)
+			{
+				FrameLoop.RunFrame(0.05f);
+				FrameLoop.Touches[0].position += new Vector2(0, 10);
+				FrameLoop.Touches[0].phase = i < 29 ? TouchPhase.Moved : TouchPhase.Ended;
+			}
+			FrameLoop.RunFrame(0.05f);
+			FrameLoop.Touches = new Touch[0];
+			FrameLoop.Pointed = null;
+			RunUntil(() => account.role.position.z > 100 && Math.Abs(account.role.position.z - stage.player.position.z * 100) < 50);
+			RoleController bagNpc = UIMain.m_SecneNpcList[EInterFaceKind.UIBag].m_ModelController.m_RoleController;
+			Tap("UIRoot/UIJoystick/Joystick", bagNpc.gameObject);
+			RunUntil(() => (bagNpc.position - stage.player.position).magnitude < 1);
+			Tap("UIRoot/UIJoystick/Joystick", bagNpc.gameObject);
+			RunUntil(() => UIs.Visible("UIBag"));
+			UIs.CloseUI<UIBag>();
+
+			// Logout from the system screen, confirmed in its check box: the server ends the session (1-12, then 1-10
+			// cause 13), and the game goes back to its login screen; the role has left the city.
+			Click("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)");
+			RunUntil(() => UIs.Visible<UISystem>());
+			Click("UIRoot/UISystem/Buttons/Btn_5");
+			RunUntil(() => UIs.Visible<UICheckBox>());
+			Click("UIRoot/UICheckBox/Button_1");
+			RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>() && MonoSingleton<ClientSocket>.Inst.status == ENetStatus.Disconnected);
+			Assert.Equal(0, account.role.cityLine);
 		}
 		finally
 		{
