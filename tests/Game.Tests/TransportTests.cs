@@ -21,13 +21,13 @@ public class TransportTests : IDisposable
 		Transport transport = Singleton<Transport>.Inst;
 		transport.m_TransportCount = 255;
 		send();
-		SocialJobTests.RunUntil(() => transport.m_TransportCount != 255);
+		LoginTests.RunUntil(() => transport.m_TransportCount != 255);
 	}
 
 	[Fact]
 	public void ARunNeedsItsLevelTakesATryAndItsHeroesAndPaysNothingBeforeItArrives()
 	{
-		GameServer.Account account = SocialJobTests.NewRole("Egret");
+		GameServer.Account account = LoginTests.NewRole("Egret");
 		Transport transport = Singleton<Transport>.Inst;
 		transport.m_CurTransportTeam = new ushort[] { 1, 0, 0, 0 };
 

@@ -9,14 +9,14 @@ public static partial class Tables
             startMinute:u8 endYear:u8 endMonth:u8 endDay:u8 endHour:u8 endMinute:u8 descriptionText:u32
             rewards:4*{kind:u8 parameters:2*u32} PicID:str", @"
 # UIActivity's tabs (issue 26) list the open rows of their kind on the days of weekFlag (all day): 1, 3 and the
-# mini-games 12-14 on the first, 4 on the PVP one.
+# mini-games 12-14 on the first, 4 (from level 30) on the PVP one.
 # Id (EActivityType: 1 siege, 2 martial contest, 3 drinking contest, 19 daily challenge; the start-game reply reads 1, 2, 3 and 19, each level-up 1 and 3) available name activityKind requireLv timesLimit ...
 1 1 15001 Normal 10 1 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15101
 2 1 15002 War 15 1 descriptionText=15102
 3 1 15003 Normal 5 3 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15103
 # the town (ActivityRedDot.UpActivityRedDot) reads keys 1 to the row count, into 18 red-dot slots: the rest of 4-18 (not open
 # here) close the gaps, and 19 is a guild activity, whose slot the loop skips
-4 1 15004 PVP 16 2 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15104
+4 1 15004 PVP 30 2 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15104
 5 0 0 PVP 0 0
 6 0 0 Guild 0 0
 7 0 0 Guild 0 0
