@@ -133,6 +133,7 @@ public partial class GameServer
 		SendMallRecords(client);
 		SendScroll(client);
 		SendTransports(client);
+		SendWelfareOpen(client);
 		client.Send(2, 3, RoleData(0));
 	}
 

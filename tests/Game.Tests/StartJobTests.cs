@@ -261,7 +261,7 @@ public class StartJobTests
 			UIs.CloseUI<UIDeposit>();
 
 			// Activities, from ActivityData: below level 22 the events tab is refused with the game's message; at 26 it lists
-			// its kind's open rows (the drinking contest, then the siege) with their red dots lit while tries are left; the
+			// its kind's open rows (the drinking contest and the siege among them) with their red dots lit while tries are left; the
 			// server's count of today's contests (20-59) clears the contest's dot.
 			Click("UIRoot/UIMain/UI/Btn_NormalActivity");
 			RunUntil(() => Shown(string.Format(global::Text.Get(2073), 22)));
@@ -270,15 +270,32 @@ public class StartJobTests
 			Click("UIRoot/UIMain/UI/Btn_NormalActivity");
 			RunUntil(() => GameObject.Find("UIRoot/UIActivity/Contents/Slide/Grid/Card(Clone)") != null);
 			MActivityGUI[] cards = GameObject.Find("UIRoot/UIActivity/Contents/Slide/Grid").GetComponentsInChildren<MActivityGUI>();
-			Assert.Equal(new[] { global::Text.Get(15003), global::Text.Get(15001) }, Array.ConvertAll(cards, c => c.m_ActivityName.text));
-			Assert.True(cards[0].m_RedDot.gameObject.activeSelf);
+			MActivityGUI contest = Array.Find(cards, c => c.m_ActivityName.text == global::Text.Get(15003));
+			MActivityGUI siege = Array.Find(cards, c => c.m_ActivityName.text == global::Text.Get(15001));
+			Assert.True(contest.m_RedDot.gameObject.activeSelf);
 			Packet contests = new Packet();
 			contests.Add(new byte[] { (byte)EActivityType.PinJiu, 3 }, 0, 2);
 			new ProtocolController().Protocol_020_059(contests);
-			RunUntil(() => !cards[0].m_RedDot.gameObject.activeSelf);
-			Assert.True(cards[1].m_RedDot.gameObject.activeSelf);
+			RunUntil(() => !contest.m_RedDot.gameObject.activeSelf);
+			Assert.True(siege.m_RedDot.gameObject.activeSelf);
 			UIs.CloseUI<UIActivity>();
 			Singleton<Role>.Inst.roleData.level = level;
+
+			// The newcomers' welfare, opened by the server at login (9-60): the first day's gift is claimed (9-56) once;
+			// the second day's, not yet due, and the first again are refused with the game's messages.
+			Click("UIRoot/UIMain/UI/BtnWelfare");
+			RunUntil(() => GameObject.Find("UIRoot/UIWelfare/Free/Scroll/0/Animation/Btn") != null);
+			Click("UIRoot/UIWelfare/Free/Scroll/0/Animation/Btn");
+			RunUntil(() => Text("UIRoot/UIWelfare/Free/Scroll/0/Animation/Btn/Animation/Label") == global::Text.Get(114));
+			Assert.True(Function.GetFlag(account.role.flags.m_FlagsByteArray, 2701));
+			foreach (ushort id in new ushort[] { 602, 601 })
+			{
+				Packet claim = new Packet();
+				claim.Add(id);
+				ClientSocket.Send(9, 56, claim);
+			}
+			RunUntil(() => Shown(global::Text.Get(611058)) && Shown(global::Text.Get(611150)));
+			UIs.CloseUI<UIWelfare>();
 
 			RunUntil(() => GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4") != null);
 			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");
