@@ -6,7 +6,7 @@ public static partial class Tables
     static void StageRows()
     {
         Rows("StageData_C", @"
-1021 10104 1021 2 m_PosX=400 m_StageTypeToBigorSmall=2 m_StageSign=4 m_PreposStageSignOne=3 m_StageLevel=3 m_LevelOfEnter=1 m_Energy=6 m_LimitTime=20 m_MaxDistantOfClose=30 m_BonusRewardData.0.kind=Money m_BonusRewardData.0.parameters.1=150 m_BonusRewardData.1.kind=Exp m_BonusRewardData.1.parameters.1=40 m_LoadingTip=10201 m_AdviceLevel=3
+1021 10104 1021 2 m_HardLevel=1 m_PosX=400 m_WhatNumberIsBigStage=2 m_ChallengCount=5 m_StageTypeToBigorSmall=2 m_StageSign=4 m_PreposStageSignOne=3 m_StageLevel=3 m_LevelOfEnter=1 m_Energy=6 m_LimitTime=20 m_MaxDistantOfClose=30 m_BonusRewardData.0.kind=Money m_BonusRewardData.0.parameters.1=150 m_BonusRewardData.1.kind=Exp m_BonusRewardData.1.parameters.1=40 m_LoadingTip=10201 m_AdviceLevel=3
 ");
         Rows("StageLogicData_C", @"
 # Id sceneId plantId phase ... Animation (SEQ_%05d) ... SucceussRequirement (1: the enemies cleared) ... ContinueRequirement
@@ -64,6 +64,7 @@ public static partial class Tables
 10505 ""再來是第二個武功。""
 10506 ""再攻擊一次，接下來就看你的了！""
 10507 ""拖動搖桿，走到敵人身邊。""
+2178 ""請先通過前一關""
 20962 ""距離太遠""
 20964 ""氣血不足""
 20965 ""武功尚未冷卻""
