@@ -1,17 +1,18 @@
 /// <summary>
-/// Lesson ids (RookieGuideMgr.CheckTriggerLesson) of the puzzle screen's guide.
+/// Lesson ids (RookieGuideMgr.CheckTriggerLesson) of the puzzle screen's guide: general lessons, so above
+/// ESpecailLessonID.Max (RookieGuideMgr.IsSpecialLesson), where the first battle's special lessons don't answer them.
 /// </summary>
 public static class ERookieID
 {
-	public const ushort puzzle_UIIllustration_2 = 1;
-	public const ushort puzzle_UIIllustration_3 = 2;
-	public const ushort puzzle_UIIllustration_4 = 3;
-	public const ushort puzzle_UIIllustration_5 = 4;
-	public const ushort puzzle_OpenTiredUI = 5;
-	public const ushort puzzle_UIIllustration_6 = 6;
-	public const ushort puzzle_UIIllustration_7 = 7;
-	public const ushort puzzle_UIIllustration_8 = 8;
-	public const ushort puzzle_UIIllustration_9 = 9;
-	public const ushort puzzle_UIIllustration_10 = 10;
-	public const ushort puzzle_UIIllustration_11 = 11;
+	public const ushort puzzle_UIIllustration_2 = 601;
+	public const ushort puzzle_UIIllustration_3 = 602;
+	public const ushort puzzle_UIIllustration_4 = 603;
+	public const ushort puzzle_UIIllustration_5 = 604;
+	public const ushort puzzle_OpenTiredUI = 605;
+	public const ushort puzzle_UIIllustration_6 = 606;
+	public const ushort puzzle_UIIllustration_7 = 607;
+	public const ushort puzzle_UIIllustration_8 = 608;
+	public const ushort puzzle_UIIllustration_9 = 609;
+	public const ushort puzzle_UIIllustration_10 = 610;
+	public const ushort puzzle_UIIllustration_11 = 611;
 }

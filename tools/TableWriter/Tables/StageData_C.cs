@@ -15,7 +15,7 @@ public static partial class Tables
             m_DialogueID:u16 m_TroopHealthPoints:u32", @"
 # m_ID m_Name m_StageBranchId(StageLogicData) m_StageType(EStage: 1 town, 2 quest, 5 new hand) ... (m_StageSign: the role flag set once cleared)
 1 10001 1 1 m_StageLevel=1 m_LoadingTip=10201
-102 10102 102 5 m_StageSign=2 m_StageLevel=1 m_LimitTime=300 m_MaxDistantOfClose=30 m_LoadingTip=10201 m_AdviceLevel=1
+102 10102 102 5 m_StageSign=2 m_DialogueID=1 m_StageLevel=1 m_LimitTime=300 m_MaxDistantOfClose=30 m_LoadingTip=10201 m_AdviceLevel=1
 # chapter (WorldData) W's stages are W*1000 + 10*n + 1 (normal)
 1011 10103 1011 2 m_HardLevel=1 m_WhatNumberIsBigStage=1 m_ChallengCount=5 m_StageTypeToBigorSmall=2 m_StageSign=3 m_PreposStageSignOne=2 m_StageSignCount=1 m_StageLevel=1 m_LevelOfEnter=1 m_Energy=6 m_LimitTime=300 m_MaxDistantOfClose=30 m_BonusRewardData.0.kind=Money m_BonusRewardData.0.parameters.1=100 m_BonusRewardData.1.kind=Exp m_BonusRewardData.1.parameters.1=30 m_ArrayTresureInfo.0.m_ID=1101 m_ArrayTresureInfo.0.m_Count=1 m_LoadingTip=10201 m_AdviceLevel=2 m_DialogueID=1
 ");
