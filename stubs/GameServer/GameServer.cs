@@ -122,7 +122,7 @@ public partial class GameServer
 	public static void Keep(string file)
 	{
 		keepFile = file;
-		if (!File.Exists(file))
+		if (file == null || !File.Exists(file))
 			return;
 		accounts = JsonConvert.DeserializeObject<Dictionary<string, Account>>(File.ReadAllText(file), keeping);
 		foreach (Account account in accounts.Values)

@@ -160,4 +160,48 @@ public class StageTests
 			StartJobTests.Stop();
 		}
 	}
+
+	// The game server stand-in keeps its accounts in the file that the player names, after each request; the next start
+	// takes them back, so the role created before logs in again where it was (its stage flags with it).
+	[Fact]
+	public void TheKeptAccountsAreTakenBackByTheNextStart()
+	{
+		Dictionary<string, GameServer.Account> accounts = GameServer.accounts;
+		string file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "GameServer.json");
+		string patchFolder = Directory.CreateTempSubdirectory().FullName;
+		File.WriteAllText(Path.Combine(patchFolder, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(patchFolder));
+		try
+		{
+			Singleton<Data>.Inst.WorldDataDic = new Dictionary<ushort, WorldData>();
+			Singleton<Setting>.Inst.Load();
+			GameServer.Keep(file);
+			int port = GameServer.Start(0);
+			Main.state = EScene.Login;
+			LoginTests.Login(port, ELogin.Rigister, EAccount.Quick);
+			RunUntil(() => Main.state == EScene.ToCreateRole);
+			LoginTests.CreateRole("Keeper");
+			RunUntil(() => Singleton<Role>.Inst.appearanceData.name == "Keeper");
+			GameServer.Account account = GameServer.accounts[Singleton<Role>.Inst.loginAccount];
+			account.role.flags.m_FlagsByteArray.SetFlag(2, true);
+			LoginTests.Login(port, ELogin.Login, EAccount.Server);
+			// The login's answer (the role's flags) is sent before its request is kept.
+			RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2));
+			Thread.Sleep(200);
+
+			GameServer.accounts = new Dictionary<string, GameServer.Account>();
+			GameServer.Keep(file);
+			GameServer.Account kept = GameServer.accounts[account.name];
+			Assert.Equal(new object[] { account.password, account.roleId, "Keeper", true },
+				new object[] { kept.password, kept.roleId, kept.role.name, Function.GetFlag(kept.role.flags.m_FlagsByteArray, 2) });
+		}
+		finally
+		{
+			GameServer.Keep(null);
+			GameServer.accounts = accounts;
+			MonoSingleton<ClientSocket>.Inst.Reset();
+			HttpClient.DefaultProxy = proxy;
+		}
+	}
 }
