@@ -1,6 +1,8 @@
 // Game server stand-in, main kind 21 (guild): the server's guild list (21-21), joining (21-2), creating
 // (21-1), the role's guild with its members (21-0), the applicants (21-22), the message board (21-34, a
-// post 21-33), leaving (21-9) and the salary info (21-60, which the client only waits for). Two guilds
+// post 21-33), leaving (21-9), the salary info (21-60, which the client only waits for) and the guild's activities:
+// the salary (21-63), the gathering (21-52) and the donations' round (21-57), a donation sold through 5-90; the
+// buildings (with 21-0, built through 5-90, 21-35); the guild challenge (main 200: 200-102, 200-107). Two guilds
 // of its own roles: Azure's (蒼雲) Blue Dragon with room, and Crane's (白鶴) White Crane, full with its
 // disciples. A grown role of its own, the account "wanderer" (password 123456, level 20, past the
 // tutorial, 600 cash, no guild), is there for a run from the start to log in with.
@@ -28,6 +30,31 @@ public partial class GameServer
 		/// <summary> Members in joining order, the first the boss. </summary>
 		public List<uint> members = new List<uint>();
 		public List<GuildMessage> board = new List<GuildMessage>();
+		/// <summary> The members who signed the gathering (21-52) this week. </summary>
+		public List<uint> signed = new List<uint>();
+		/// <summary> Each building kind of Organizebuilding with its level and experience. </summary>
+		public SortedDictionary<byte, uint[]> buildings = Buildings();
+	}
+
+	/// <summary> A new guild's buildings: every kind of Organizebuilding at level 1. </summary>
+	static SortedDictionary<byte, uint[]> Buildings()
+	{
+		SortedDictionary<byte, uint[]> buildings = new SortedDictionary<byte, uint[]>();
+		foreach (BuildData row in Table<BuildData>("Organizebuilding_C", DataReader.ReadBuildDataArray))
+			buildings[row.Kind] = new uint[] { 1, 0 };
+		return buildings;
+	}
+
+	/// <summary> A role's guild activities: today's donations and the round of heroes to donate to (21-57). </summary>
+	public partial class RoleState
+	{
+		public byte donations;
+		public DateTime donationDay;
+		public byte[] donationRound = new byte[0];
+		public List<byte> donatedTo = new List<byte>();
+		public DateTime roundEnd;
+		public byte builds;
+		public DateTime buildDay;
 	}
 
 	/// <summary> What creating a guild costs (MGuildListUI.OnClick_CreatGuild checks the same). </summary>
@@ -45,7 +72,18 @@ public partial class GameServer
 		&& On((byte)PACKET_TYPE.GUILD_REQUEST, (byte)PACKET_GUILD_TYPE.GET_GUILD_MESSAGE_BOARD_FAIL, Post)
 		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_LEAVE_GUILD, (c, p) => LeaveGuild(c))
 		&& On((byte)EMessage.C2G_GUILD, (byte)ESalaryManager.C2G_GET_SALARY_INFO, (c, p) => c.Send(21, 60))
-		&& On(21, 62, (c, p) => Teacher(c));
+		&& On(21, 62, (c, p) => Teacher(c)) && On(21, 63, (c, p) => Salary(c)) && On(21, 52, Gathering) && On(21, 57, (c, p) => DonationRound(c))
+		&& On(200, 102, (c, p) => Challenge(c)) && On(200, 107, (c, p) => ChallengeRank(c));
+
+	static GuildActivityRewardData[] activityRows;
+
+	/// <summary> GuildActivityRewardData by place (the client reads row id - 1). </summary>
+	static GuildActivityRewardData ActivityRow(int index)
+	{
+		if (activityRows == null || activityRows.Length == 0)
+			activityRows = Table<GuildActivityRewardData>("GuildActivityRewardData_C", StructReader.ReadGuildActivityRewardDataArray);
+		return activityRows[index];
+	}
 
 	static Packet ByteReply(byte value)
 	{
@@ -164,7 +202,7 @@ public partial class GameServer
 		role.data.m_GuildId = guild.id;
 	}
 
-	/// <summary> Society.SetPlayerGuildInfo: 1 and the guild with its members (the first the boss), no buildings; 0 no guild. </summary>
+	/// <summary> Society.SetPlayerGuildInfo: 1 and the guild with its members (the first the boss) and buildings; 0 no guild. </summary>
 	static void GuildInfo(Client client)
 	{
 		Guild guild = GuildOf(client.account.roleId);
@@ -184,7 +222,9 @@ public partial class GameServer
 				packet.Add((byte)(i == 0 ? EGuildCareer.Boss : EGuildCareer.Normal));
 				AddFriendData(packet, AccountOf(guild.members[i]));
 			}
-			packet.Add((byte)0);
+			packet.Add((byte)guild.buildings.Count);
+			foreach (KeyValuePair<byte, uint[]> building in guild.buildings)
+				AddBuilding(packet, building);
 		}
 		client.Send(21, 0, packet);
 	}
@@ -247,5 +287,291 @@ public partial class GameServer
 		packet.Add(string.Empty);
 		packet.Add(new byte[10], 0, 10);
 		client.Send(21, 62, packet);
+	}
+
+	/// <summary>
+	/// UIGuildActivity.OnClick_Salary: 1 paid (the level's band of rows 21-29 with the VIP's addition, once a day: flag
+	/// 2403); 2 paid today; 3 under 200 reputation; 4 below the first band; 5 no guild.
+	/// </summary>
+	static void Salary(Client client)
+	{
+		RoleState role = client.account.role;
+		GuildActivityRewardData band = default(GuildActivityRewardData);
+		for (int i = 21; i < 30; i++)
+			if (ActivityRow(i).condition[0] <= role.data.level && role.data.level <= ActivityRow(i).condition[1])
+				band = ActivityRow(i);
+		byte result = GuildOf(client.account.roleId) == null ? (byte)5 : band.rewardData == null ? (byte)4 : role.data.m_GuildReputation < 200 ? (byte)3
+			: role.flags.m_FlagsByteArray.GetFlag(2403) ? (byte)2 : (byte)1;
+		if (result == 1)
+		{
+			SetRoleFlag(client, 2403, true);
+			VipData vip = Array.Find(Table<VipData>("VipData_C", StructReader.ReadVipDataArray), v => v.Id == role.data.vip);
+			uint money = band.rewardData[0].parameters[1];
+			AddMoney(client, money + (uint)(money * vip.GuildActivitySalaryAddtion / 100f));
+		}
+		client.Send(21, 63, ByteReply(result));
+	}
+
+	/// <summary>
+	/// The gathering (UIGuildActivity, by its first byte): 1 signs on a Friday from five o'clock (flag 2801), 2 claims
+	/// on the weekend (flag 2802) the lucky bags and money of rows 30-33 and 34-37 for the guild's signers, 3 the
+	/// signers. Each answers its kind and 1 done, 0 not.
+	/// </summary>
+	static void Gathering(Client client, Packet packet)
+	{
+		byte kind = packet.Get<byte>();
+		RoleState role = client.account.role;
+		Guild guild = GuildOf(client.account.roleId);
+		DateTime now = DateTime.Now;
+		Packet reply = ByteReply(kind);
+		if (kind == 3)
+			reply.Add((byte)(guild == null ? 0 : guild.signed.Count));
+		else if (kind == 1)
+		{
+			bool signs = guild != null && now.DayOfWeek == DayOfWeek.Friday && now.Hour > 4 && !role.flags.m_FlagsByteArray.GetFlag(2801);
+			if (signs)
+			{
+				guild.signed.Add(client.account.roleId);
+				SetRoleFlag(client, 2801, true);
+			}
+			reply.Add((byte)(signs ? 1 : 0));
+		}
+		else
+		{
+			int band = -1;
+			for (int i = 30; i < 34; i++)
+				if (guild != null && ActivityRow(i).condition[0] <= guild.signed.Count && guild.signed.Count <= ActivityRow(i).condition[1])
+					band = i;
+			bool claims = band >= 0 && (now.DayOfWeek == DayOfWeek.Saturday || now.DayOfWeek == DayOfWeek.Sunday) && now.Hour > 4
+				&& !role.flags.m_FlagsByteArray.GetFlag(2802);
+			if (claims)
+			{
+				SetRoleFlag(client, 2802, true);
+				foreach (RewardData reward in new[] { ActivityRow(band).rewardData[0], ActivityRow(band + 4).rewardData[0] })
+					if (reward.kind == EReward.Item)
+						GiveItem(client, (ushort)reward.parameters[0], (int)reward.parameters[1]);
+					else if (reward.kind == EReward.Money)
+						AddMoney(client, reward.parameters[1]);
+			}
+			reply.Add((byte)(claims ? 1 : 0));
+		}
+		client.Send(21, 52, reply);
+	}
+
+	/// <summary> The donation's heroes (rows 2-11 by place), five a round of an hour; a new round when the last has ended. </summary>
+	static void DonationRound(Client client)
+	{
+		RoleState role = client.account.role;
+		if (role.roundEnd <= DateTime.Now)
+		{
+			List<byte> heroes = new List<byte>();
+			for (byte id = 2; id <= 11; id++)
+				heroes.Insert(random.Next(heroes.Count + 1), id);
+			role.donationRound = heroes.GetRange(0, 5).ToArray();
+			role.donatedTo.Clear();
+			role.roundEnd = DateTime.Now.AddHours(1);
+		}
+		Packet packet = ByteReply(2);
+		packet.Add((byte)1);
+		packet.Add((byte)role.donationRound.Length);
+		foreach (byte id in role.donationRound)
+			packet.Add(id);
+		AddTime(packet, role.roundEnd);
+		client.Send(21, 57, packet);
+	}
+
+	/// <summary>
+	/// A donation, sold as its row's sale (5-90 with the hero as its parameter): the price paid, the guild's development
+	/// (rewardData[0], also the role's reputation, 3-0 type 66) and the role's guild money (rewardData[1], 3-0 type 65);
+	/// 21-57 1 1 with the hero and the day's count, 1 4 past the guild level's donations a day (OrganizeData buschMaxNum).
+	/// False for a sale that is no donation.
+	/// </summary>
+	static bool Donation(Client client, EUISell id, Packet packet)
+	{
+		RoleState role = client.account.role;
+		Guild guild = GuildOf(client.account.roleId);
+		int index = Array.FindIndex(role.donationRound, h => (EUISell)ActivityRow(h - 1).condition[0] == id);
+		if (guild == null || index < 0)
+			return false;
+		packet.Get<byte>();
+		uint total = packet.Get<uint>();
+		packet.Get<byte>();
+		byte hero = (byte)packet.Get<uint>();
+		if (role.donationDay != DateTime.Today)
+		{
+			role.donationDay = DateTime.Today;
+			role.donations = 0;
+		}
+		OrganizeData level = Array.Find(Table<OrganizeData>("OrganizeData_C", StructReader.ReadOrganizeDataArray), o => o.GuildLv == guild.level);
+		GuildActivityRewardData row = ActivityRow(hero - 1);
+		byte result = role.donations >= level.buschMaxNum ? (byte)4 : Array.IndexOf(role.donationRound, hero) < 0 || role.donatedTo.Contains(hero) ? (byte)0
+			: total != sellTable[id].price ? (byte)9 : role.data.money < total ? (byte)3 : (byte)1;
+		Packet sold = ByteReply(result == 4 ? (byte)5 : result);
+		if (result == 1)
+		{
+			Pay(client, false, total);
+			role.donations++;
+			role.donatedTo.Add(hero);
+			guild.reputation += row.rewardData[0].parameters[1];
+			SendRoleValue(client, 66, role.data.m_GuildReputation += row.rewardData[0].parameters[1]);
+			SendRoleValue(client, 65, role.data.m_GuildMoney += row.rewardData[1].parameters[1]);
+			sold.Add((ushort)id);
+			sold.Add(total);
+		}
+		client.Send(5, 90, sold);
+		Packet reply = ByteReply(1);
+		reply.Add(result);
+		reply.Add(hero);
+		reply.Add(role.donations);
+		if (result == 1 || result == 4)
+			client.Send(21, 57, reply);
+		return true;
+	}
+
+	static void AddBuilding(Packet packet, KeyValuePair<byte, uint[]> building)
+	{
+		packet.Add(building.Key);
+		packet.Add((byte)building.Value[0]);
+		packet.Add(building.Value[1]);
+	}
+
+	/// <summary>
+	/// MGuildBuildUI's building with money or cash (5-90 BuildByMoney/BuildByCash, the building's kind as its
+	/// parameter), five a day (the sale's buyLimit, told as action flag 10457): the price paid, the experience of row
+	/// 40 or 41 (condition[1]) added, a level had when its Organizebuilding row's experience is reached and the guild's
+	/// level allows it, the role's guild money (rewardData[0], 3-0 type 65); 21-35 1 and the building. False for
+	/// another sale.
+	/// </summary>
+	static bool Build(Client client, EUISell id, Packet packet)
+	{
+		RoleState role = client.account.role;
+		Guild guild = GuildOf(client.account.roleId);
+		if (guild == null || id != EUISell.BuildByMoney && id != EUISell.BuildByCash)
+			return false;
+		packet.Get<byte>();
+		uint total = packet.Get<uint>();
+		packet.Get<byte>();
+		byte kind = (byte)packet.Get<uint>();
+		if (role.buildDay != DateTime.Today)
+		{
+			role.buildDay = DateTime.Today;
+			role.builds = 0;
+		}
+		UISellData sell = sellTable[id];
+		bool cash = sell.currency == ECurrency.Cash;
+		byte result = !guild.buildings.ContainsKey(kind) ? (byte)0 : role.builds >= sell.buyLimit ? (byte)5 : total != sell.price ? (byte)9
+			: cash && role.data.cash < total ? (byte)2 : !cash && role.data.money < total ? (byte)3 : (byte)1;
+		Packet sold = ByteReply(result);
+		if (result == 1)
+		{
+			Pay(client, cash, total);
+			Packet flag = RoleData(51);
+			flag.Add((ushort)10457);
+			flag.Add((uint)++role.builds);
+			client.Send(2, 3, flag);
+			GuildActivityRewardData row = ActivityRow(id == EUISell.BuildByMoney ? 39 : 40);
+			SendRoleValue(client, 65, role.data.m_GuildMoney += row.rewardData[0].parameters[1]);
+			uint[] building = guild.buildings[kind];
+			building[1] += row.condition[1];
+			BuildData next = Array.Find(Table<BuildData>("Organizebuilding_C", DataReader.ReadBuildDataArray), b => b.Kind == kind && b.BuildLv == building[0] + 1);
+			if (next.BuildLv != 0 && building[1] >= next.NeedExp && guild.level >= next.LimitLv)
+			{
+				building[1] -= next.NeedExp;
+				building[0]++;
+			}
+			sold.Add((ushort)id);
+			sold.Add(total);
+		}
+		client.Send(5, 90, sold);
+		if (result != 1)
+			return true;
+		Packet reply = ByteReply(1);
+		AddBuilding(reply, new KeyValuePair<byte, uint[]>(kind, guild.buildings[kind]));
+		client.Send(21, 35, reply);
+		return true;
+	}
+
+	/// <summary> When this week's guild challenge begins (Saturday 20:00, an hour long); null for the week's own. </summary>
+	public static DateTime? challengeStart;
+
+	/// <summary>
+	/// GuildChallengeSingleton.ReceiveGuildChallengeData: the stage (0 no guild or below level 2, 1 no other guild to
+	/// meet, 2 preparing, 3 engaged, 4 over), the seconds to the start and to the end, the role's side (1), then both
+	/// guilds: each member as a player (the team's leader, its heroes' fighting as its combat), the first six engaged
+	/// and the rest ready (1-based places); over, the side of more combat wins.
+	/// </summary>
+	static void Challenge(Client client)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		Guild other = guild == null ? null : guilds.Find(g => g != guild);
+		DateTime start = challengeStart ?? DateTime.Today.AddDays(5 - ((int)DateTime.Today.DayOfWeek + 6) % 7).AddHours(20), now = DateTime.Now;
+		byte stage = guild == null || guild.level < 2 ? (byte)0 : other == null ? (byte)1 : now < start ? (byte)2 : now < start.AddHours(1) ? (byte)3 : (byte)4;
+		GuildChallengeTotalData data = new GuildChallengeTotalData();
+		data.Init();
+		Guild[] sides = { guild, other };
+		for (int i = 0; i < 2; i++)
+		{
+			data.TeamArray[i].EngageGroup = new byte[Consts.GuildChallenge_PlayerInBattleMax];
+			data.TeamArray[i].ReadyGroup = new byte[Consts.GuildChallenge_PlayerInGuildMax];
+			data.TeamArray[i].DeadGroup = new byte[Consts.GuildChallenge_PlayerInGuildMax];
+			if (stage < 2)
+				continue;
+			data.TeamArray[i].GuildID = sides[i].id;
+			data.TeamArray[i].GuildName = sides[i].name;
+			data.TeamArray[i].GuildLevel = sides[i].level;
+			for (int j = 0; j < sides[i].members.Count; j++)
+			{
+				RoleState role = AccountOf(sides[i].members[j]).role;
+				uint combat = Combat(role);
+				data.TeamArray[i].PlayerData[j] = new GuildChallengePlayerData { PlayerID = sides[i].members[j], PlayerName = role.name, PlayerVIP = role.data.vip,
+					LeaderID = (ushort)role.deploy.teamInfo[0].HeroIDAy[0], OriginCombat = combat, CurrentCombat = combat, ResurrectionChance = 1 };
+				if (j < Consts.GuildChallenge_PlayerInBattleMax)
+					data.TeamArray[i].EngageGroup[j] = (byte)(j + 1);
+				else
+					data.TeamArray[i].ReadyGroup[j - Consts.GuildChallenge_PlayerInBattleMax] = (byte)(j + 1);
+			}
+		}
+		long difference = stage == 4 ? (long)SideCombat(guild) - SideCombat(other) : 0;
+		data.TeamArray[0].BattleResult = (byte)(stage < 4 ? EGuildChallengeResult.Engage : difference > 0 ? EGuildChallengeResult.Win : difference < 0 ? EGuildChallengeResult.Lose : EGuildChallengeResult.Draw);
+		data.TeamArray[1].BattleResult = (byte)(stage < 4 || difference == 0 ? (EGuildChallengeResult)data.TeamArray[0].BattleResult : difference > 0 ? EGuildChallengeResult.Lose : EGuildChallengeResult.Win);
+		Packet packet = ByteReply(stage);
+		packet.Add((uint)(stage == 2 ? (start - now).TotalSeconds : 0));
+		packet.Add((uint)(stage == 3 ? (start.AddHours(1) - now).TotalSeconds : 0));
+		packet.Add((byte)1);
+		packet.Add(data);
+		client.Send(200, 102, packet);
+	}
+
+	/// <summary> A role's combat: the fighting of its heroes. </summary>
+	static uint Combat(RoleState role)
+	{
+		uint combat = 0;
+		foreach (Hero hero in role.heroes)
+			combat += hero.data.Fighting;
+		return combat;
+	}
+
+	static uint SideCombat(Guild guild)
+	{
+		uint combat = 0;
+		foreach (uint member in guild.members)
+			combat += Combat(AccountOf(member).role);
+		return combat;
+	}
+
+	/// <summary> Protocol_200_107: Success, the other guild's combat left (the boss's HP), the role's place in its guild by
+	/// combat, the other guild's whole combat and the damage done (no battle is fought here, so none). </summary>
+	static void ChallengeRank(Client client)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		Guild other = guild == null ? null : guilds.Find(g => g != guild);
+		uint combat = other == null ? 0 : SideCombat(other);
+		uint mine = Combat(client.account.role);
+		Packet packet = ByteReply((byte)EProtocolCode.Success);
+		packet.Add(combat);
+		packet.Add((uint)(guild == null ? 0 : 1 + guild.members.FindAll(m => Combat(AccountOf(m).role) > mine).Count));
+		packet.Add(combat);
+		packet.Add(0u);
+		client.Send(200, 107, packet);
 	}
 }

@@ -12,7 +12,7 @@ public class StartJobTests
 {
 	static readonly string Repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
 
-	internal static void RunUntil(Func<bool> done)
+	static void RunUntil(Func<bool> done)
 	{
 		for (DateTime end = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < end; )
 		{
@@ -22,15 +22,24 @@ public class StartJobTests
 		Assert.True(done());
 	}
 
-	internal static void Click(string path)
+	static void Click(string path)
 	{
 		GameObject go = GameObject.Find(path);
 		Assert.NotNull(go);
 		FrameLoop.SendTo(go, "OnClick", null);
 	}
 
+	// A tap on the screen at PATH whose ray into the scene lands on the object under the finger (a role).
+	static void Tap(string path, GameObject under)
+	{
+		FrameLoop.Pointed = under;
+		Click(path);
+		FrameLoop.Pointed = null;
+	}
+
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
+	// A message in any of UIMessage's center slots (they are used in turn) or its other labels.
 	static bool Shown(string message) { return Array.Exists(GameObject.Find("UIRoot/UIMessage").GetComponentsInChildren<UILabel>(), l => l.text == message); }
 
 	static string s_Assets, s_Data, s_Patch;
@@ -38,8 +47,12 @@ public class StartJobTests
 	static GameObject[] s_Scene;
 
 	// A first start of the player (no saved settings or account) with the patch and game server stand-ins.
-	internal static void Start(bool contractAccepted)
+	static void Start(bool contractAccepted)
 	{
+		// What tests before may have left: the stage logic rows that Data adds to, the models that CombineManager keeps.
+		Singleton<Data>.Inst.m_DicStageLogicData = null;
+		foreach (System.Reflection.FieldInfo cache in typeof(CombineManager).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+			(cache.GetValue(null) as System.Collections.IDictionary)?.Clear();
 		s_Assets = Resources.AssetRoot;
 		s_Data = Application.DataRoot;
 		s_Proxy = HttpClient.DefaultProxy;
@@ -86,7 +99,7 @@ public class StartJobTests
 		s_Scene = new[] { main, combine, camera, controller.m_WanPathPos, uiRoot };
 	}
 
-	internal static void Stop()
+	static void Stop()
 	{
 		CoroutineMgr.StopAllCustomCoroutineEx(null);
 		MonoSingleton<ClientSocket>.Inst.Reset();
@@ -100,7 +113,7 @@ public class StartJobTests
 	}
 
 	// From the login screen of a first start: a quick login on the second server, then create role.
-	internal static void QuickLoginAndCreateRole()
+	static void QuickLoginAndCreateRole()
 	{
 		RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
 		Click("UIRoot/UILogin/ServerList/Btn_QuickLogin");
@@ -112,7 +125,7 @@ public class StartJobTests
 		// Create role: an empty name is the client's own refusal; a random name from RandomNameData is taken.
 		RunUntil(() => UIs.GetUI<UICreateRole>().m_GenderStatus != EGender.Max);
 		Click("UIRoot/UICreateRole/Bottom/Btn_Create");
-		RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == global::Text.Get(2022));
+		RunUntil(() => GameObject.Find("UIRoot/UIMessage") != null && Shown(global::Text.Get(2022)));
 		Click("UIRoot/UICreateRole/Bottom/Btn_RandomName");
 		string name = GameObject.Find("UIRoot/UICreateRole/Bottom/Input_Name").GetComponent<UIInput>().value;
 		Assert.NotEqual("", name);
@@ -136,11 +149,36 @@ public class StartJobTests
 			Singleton<Setting>.Inst.Load();
 			Assert.True(Singleton<Setting>.Inst.acceptedContract);
 
-			// Login and create role; then the role, past its first stage, loses its connection, whose dialog's
-			// confirm goes back to login, and its saved account logs in again into the town.
+			// Login and create role; the new role's first stage (102): the first lesson's tap starts the battle, the
+			// guide's lessons (a tap each) have the hero attack and use his skills, auto battle (attacks and skills)
+			// fights on until the bandits fall to the client's own battle code; its result (10/59) sets the stage's flag
+			// and the town is entered. Then the role loses its connection, whose dialog's confirm goes back to login,
+			// and its saved account logs in again into the town.
 			QuickLoginAndCreateRole();
+			for (uint lesson = 10501; lesson <= 10506; lesson++)
+			{
+				RunUntil(() => UIs.Visible<UIRookieGuide>() && !UIs.GetUI<UIRookieGuide>().IsDisablePressAnyKey
+					&& Array.Exists(UIs.GetUI<UIRookieGuide>().GetComponentsInChildren<UILabel>(), l => l.text == global::Text.Get(lesson)));
+				Click("UIRoot/UIRookieGuide/Mask");
+			}
+			RunUntil(() => !UIs.Visible<UIRookieGuide>());
+			Click("UIRoot/UIBattle/Btn_Auto");
+			Click("UIRoot/UIBattle/Btn_Auto");
+			Assert.Equal(EBattle_Auto.AtkAndSkill, Singleton<Stage>.Inst.player.AI.AutoBattle);
+			ushort sign = Singleton<Data>.Inst.stageData[102].m_StageSign;
+			RunUntil(() => Main.state == EScene.ToLobby && Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, sign));
 			GameServer.Account account = GameServer.accounts[Singleton<Role>.Inst.loginAccount];
-			account.role.flags.m_FlagsByteArray.SetFlag((int)Singleton<Data>.Inst.stageData[102].m_StageSign, true);
+			Assert.True(Function.GetFlag(account.role.flags.m_FlagsByteArray, sign));
+			uint money = Singleton<Role>.Inst.roleData.money;
+
+			// The login award opens while today's gift is unclaimed and takes it (day 1: 100) and the streak's (50) by
+			// itself; a second claim the same day is refused.
+			RunUntil(() => UIs.Visible("UILoginAward") && Singleton<Role>.Inst.roleData.money == money + 150);
+			Click("UIRoot/UILoginAward/Btn_Receive");
+			RunUntil(() => Shown(global::Text.Get(550035)));
+			Click("UIRoot/UILoginAward/Btn_Back");
+			Assert.Equal(money + 150, account.role.data.money);
+			RunUntil(() => Main.state == EScene.Lobby);
 			account.role.data.money = 12345;
 			Main.DisconnectCheckCallback(UICheckBox.ECheckResult.True, null, false);
 			RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
@@ -153,14 +191,6 @@ public class StartJobTests
 			Assert.Equal(Function.NumKComma(12345), Text("UIRoot/UIMain_interface/Top/ObjSilver/Label_MeLing"));
 			Assert.Equal("1", Text("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)/LVLabel"));
 
-			// The login award opens while today's gift is unclaimed and takes it (day 1: 100) and the streak's (50) by
-			// itself; a second claim the same day is refused.
-			RunUntil(() => UIs.Visible("UILoginAward") && Singleton<Role>.Inst.roleData.money == 12345 + 150);
-			Click("UIRoot/UILoginAward/Btn_Receive");
-			RunUntil(() => Shown(global::Text.Get(550035)));
-			Click("UIRoot/UILoginAward/Btn_Back");
-			Assert.Equal(12345u + 150, account.role.data.money);
-
 			// Daily missions, dealt from MissionData: the stage mission (one stage cleared) is finished and sorted
 			// first, and pays 500 and 20 points; an unfinished one is refused; the 20 points' milestone pays 1000 once.
 			Click("UIRoot/UIMain/UI/Btn_DailyMission");
@@ -170,13 +200,82 @@ public class StartJobTests
 			Packet unfinished = new Packet();
 			unfinished.Add((byte)mission.GetDailyMissionData[1].index);
 			Click("UIRoot/UIMission/Panel/Grid/Bin_0/Btn_LinkOrReward");
-			RunUntil(() => mission.GetScore == 20 && Singleton<Role>.Inst.roleData.money == 12345 + 650 && mission.GetCompleteCount == 1);
+			RunUntil(() => mission.GetScore == 20 && Singleton<Role>.Inst.roleData.money == 12345 + 500 && mission.GetCompleteCount == 1);
 			ClientSocket.Send((byte)ECSType.Mission, 51, unfinished);
 			Click("UIRoot/UIMission/Btn_Receive");
-			RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2506) && Singleton<Role>.Inst.roleData.money == 12345 + 1650);
-			Assert.Equal(new object[] { (ushort)20, 12345u + 1650 }, new object[] { account.role.missionScore, account.role.data.money });
+			RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2506) && Singleton<Role>.Inst.roleData.money == 12345 + 1500);
+			Assert.Equal(new object[] { (ushort)20, 12345u + 1500 }, new object[] { account.role.missionScore, account.role.data.money });
 			Assert.Equal("button_4or5_D", GameObject.Find("UIRoot/UIMission/Btn_Receive").GetComponent<UISprite>().spriteName);
 			UIs.CloseUI<UIMission>();
+
+			// Achievements, from AchievementData: the stand-in marks the one-hero title done, so its tab's red dot is lit
+			// and the screen jumps to it; claimed (300), the dot is out; a level-10 one (not done) and the same one again
+			// are refused; the title is then worn (17-3).
+			Click("UIRoot/UIMain/UI/Btn_Achievement");
+			RunUntil(() => UIs.Visible<UIFeats>() && Text("UIRoot/UIFeats/List/Grid/Row_0/Label_Name") == global::Text.Get(550414));
+			Assert.True(GameObject.Find("UIRoot/UIFeats/Tabs/Tab_1/Red").activeInHierarchy);
+			Click("UIRoot/UIFeats/List/Grid/Row_0/Btn");
+			RunUntil(() => Singleton<Role>.Inst.roleData.money == 12345 + 1800 && !GameObject.Find("UIRoot/UIFeats/Tabs/Tab_1").transform.Find("Red").gameObject.activeSelf);
+			foreach (ushort id in new ushort[] { 1, 4 })
+			{
+				Packet claim = new Packet();
+				claim.Add(id);
+				ClientSocket.Send(17, 2, claim);
+			}
+			Click("UIRoot/UIFeats/List/Grid/Row_0/Btn");
+			RunUntil(() => Text("UIRoot/UIFeats/List/Grid/Row_0/Btn/Label").Contains(global::Text.Get(550063)));
+			Assert.Equal(12345u + 1800, account.role.data.money);
+			Click("UIRoot/UIFeats/Btn_Back");
+
+			// The leaderboard: each board (19-3) ranks the stand-in's roles by its value, highest first, ties by id; the
+			// role's own rank is shown, and on the next look the rank it had.
+			Click("UIRoot/UIMain/UI/Btn_Leaderboard");
+			Func<uint, bool> shown = info => GameObject.Find("UIRoot/UILeaderboard/Contents/Scroll/0") != null
+				&& Text("UIRoot/UILeaderboard/Contents/Scroll/0/Animation/Label_Info") == global::Text.Get(info);
+			RunUntil(() => shown(500201));
+			Click("UIRoot/UILeaderboard/MainPage/Btn_2");
+			RunUntil(() => shown(500203));
+			var ranked = new System.Collections.Generic.List<GameServer.Account>(GameServer.accounts.Values).FindAll(a => a.role != null);
+			ranked.Sort((a, b) => a.role.data.money != b.role.data.money ? b.role.data.money.CompareTo(a.role.data.money) : a.roleId.CompareTo(b.roleId));
+			Assert.Equal(new[] { ranked[0].role.name, ranked[1].role.data.money.ToString() },
+				new[] { Text("UIRoot/UILeaderboard/Contents/Scroll/0/Animation/Label_Name"), Text("UIRoot/UILeaderboard/Contents/Scroll/1/Animation/Label_Value") });
+			string rank = (ranked.IndexOf(account) + 1).ToString();
+			Assert.Equal(rank, Text("UIRoot/UILeaderboard/Contents/Label_Rank"));
+			Click("UIRoot/UILeaderboard/MainPage/Btn_1");
+			RunUntil(() => shown(500201));
+			Click("UIRoot/UILeaderboard/MainPage/Btn_2");
+			RunUntil(() => shown(500203));
+			Assert.Equal("0", Text("UIRoot/UILeaderboard/Contents/Label_Grade"));
+			Assert.Equal(rank, Text("UIRoot/UILeaderboard/Contents/Label_Rank"));
+			UIs.CloseUI<UILeaderboard>();
+
+			// VIP shown: the stand-in's VIP level follows the role's deposits (150 meets VipData's need for VIP 1); the
+			// top-up screen's bar shows the total against the next level's need.
+			account.role.data.totalDepositCash = 150;
+			Click("UIRoot/UIMain/UI/BtnDeposit");
+			RunUntil(() => GameObject.Find("UIRoot/UIDeposit/Bar/Exp") != null && Text("UIRoot/UIDeposit/Bar/Exp") == "150 / 400");
+			Assert.Equal(new[] { "1", "2" }, new[] { Text("UIRoot/UIDeposit/Bar/NowVIP"), Text("UIRoot/UIDeposit/Bar/NextVIP") });
+			UIs.CloseUI<UIDeposit>();
+
+			// Activities, from ActivityData: below level 22 the events tab is refused with the game's message; at 26 it lists
+			// its kind's open rows (the drinking contest, then the siege) with their red dots lit while tries are left; the
+			// server's count of today's contests (20-59) clears the contest's dot.
+			Click("UIRoot/UIMain/UI/Btn_NormalActivity");
+			RunUntil(() => Shown(string.Format(global::Text.Get(2073), 22)));
+			ushort level = Singleton<Role>.Inst.roleData.level;
+			Singleton<Role>.Inst.roleData.level = 26;
+			Click("UIRoot/UIMain/UI/Btn_NormalActivity");
+			RunUntil(() => GameObject.Find("UIRoot/UIActivity/Contents/Slide/Grid/Card(Clone)") != null);
+			MActivityGUI[] cards = GameObject.Find("UIRoot/UIActivity/Contents/Slide/Grid").GetComponentsInChildren<MActivityGUI>();
+			Assert.Equal(new[] { global::Text.Get(15003), global::Text.Get(15001) }, Array.ConvertAll(cards, c => c.m_ActivityName.text));
+			Assert.True(cards[0].m_RedDot.gameObject.activeSelf);
+			Packet contests = new Packet();
+			contests.Add(new byte[] { (byte)EActivityType.PinJiu, 3 }, 0, 2);
+			new ProtocolController().Protocol_020_059(contests);
+			RunUntil(() => !cards[0].m_RedDot.gameObject.activeSelf);
+			Assert.True(cards[1].m_RedDot.gameObject.activeSelf);
+			UIs.CloseUI<UIActivity>();
+			Singleton<Role>.Inst.roleData.level = level;
 
 			RunUntil(() => GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4") != null);
 			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");
@@ -185,6 +284,8 @@ public class StartJobTests
 
 			// The connection: the server drops it; the next message sent reconnects, logs in again as a reconnect and
 			// is sent again, as the world channel's refusal (no horn in the bag) shows.
+			UIs.OpenUI<UIChat>();
+			RunUntil(() => UIs.Visible<UIChat>());
 			var clients = (System.Collections.Generic.List<GameServer.Client>)typeof(GameServer)
 				.GetField("clients", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
 			lock (clients)
@@ -192,8 +293,10 @@ public class StartJobTests
 			RunUntil(() => MonoSingleton<ClientSocket>.Inst.status == ENetStatus.Disconnected);
 			GameObject.Find("UIRoot/UIChat/Input").GetComponent<UIInput>().value = "hello";
 			Click("UIRoot/UIChat/Btn_Send");
-			RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == "靡音水不足~33001++噢");
+			RunUntil(() => Shown("靡音水不足~33001++噢"));
 			Assert.Equal(ELogin.Reconnect, Singleton<Role>.Inst.loginKind);
+			UIs.CloseUI<UIChat>();
+			RunUntil(() => UIs.Visible<UIMain>());
 
 			// Settings: the role's frame opens the system screen, whose music switch is saved and read back.
 			Click("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)");
@@ -218,6 +321,48 @@ public class StartJobTests
 				RunUntil(() => UIs.Visible(ui.Name));
 				UIs.CloseUI(ui);
 			}
+			UIs.OpenUI<UIPuzzle>(true);
+			RunUntil(() => UIs.Visible<UIPuzzle>());
+			UIs.GetUI<UIPuzzle>().OnClick_Close();
+			RunUntil(() => UIs.Visible<UIJoystick>());
+
+			// The city, at level 14: its gate NPC tapped (the joystick's pad takes the tap, its ray lands on the NPC) enters
+			// it (4-1); its scene loaded (4-11), the role stands there with the stand-in's two roles (4-0). A drag on the
+			// pad moves the role, and the server learns where it went (4-2); the bag's NPC, tapped, is walked to, and
+			// tapped again opens the bag.
+			Singleton<Role>.Inst.roleData.level = account.role.data.level = 14;
+			Tap("UIRoot/UIJoystick/Joystick", UIMain.m_SecneNpcList[EInterFaceKind.City].m_ModelController.gameObject);
+			Stage stage = Singleton<Stage>.Inst;
+			RunUntil(() => Main.state == EScene.Multiplayer && stage.stageId == Consts.CITY_PUZZLE_ID && stage.player != null
+				&& stage.roles.ContainsKey(GameServer.AzureId) && stage.roles.ContainsKey(GameServer.CraneId));
+			FrameLoop.Pointed = GameObject.Find("UIRoot/UIJoystick/Joystick");
+			FrameLoop.Touches = new[] { new Touch { position = new Vector2(640, 360), phase = TouchPhase.Began } };
+			for (int i = 0; i < 30; i++)
+			{
+				FrameLoop.RunFrame(0.05f);
+				FrameLoop.Touches[0].position += new Vector2(0, 10);
+				FrameLoop.Touches[0].phase = i < 29 ? TouchPhase.Moved : TouchPhase.Ended;
+			}
+			FrameLoop.RunFrame(0.05f);
+			FrameLoop.Touches = new Touch[0];
+			FrameLoop.Pointed = null;
+			RunUntil(() => account.role.position.z > 100 && Math.Abs(account.role.position.z - stage.player.position.z * 100) < 50);
+			RoleController bagNpc = UIMain.m_SecneNpcList[EInterFaceKind.UIBag].m_ModelController.m_RoleController;
+			Tap("UIRoot/UIJoystick/Joystick", bagNpc.gameObject);
+			RunUntil(() => (bagNpc.position - stage.player.position).magnitude < 1);
+			Tap("UIRoot/UIJoystick/Joystick", bagNpc.gameObject);
+			RunUntil(() => UIs.Visible("UIBag"));
+			UIs.CloseUI<UIBag>();
+
+			// Logout from the system screen, confirmed in its check box: the server ends the session (1-12, then 1-10
+			// cause 13), and the game goes back to its login screen; the role has left the city.
+			Click("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)");
+			RunUntil(() => UIs.Visible<UISystem>());
+			Click("UIRoot/UISystem/Buttons/Btn_5");
+			RunUntil(() => UIs.Visible<UICheckBox>());
+			Click("UIRoot/UICheckBox/Button_1");
+			RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>() && MonoSingleton<ClientSocket>.Inst.status == ENetStatus.Disconnected);
+			Assert.Equal(0, account.role.cityLine);
 		}
 		finally
 		{
