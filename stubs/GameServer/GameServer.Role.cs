@@ -135,7 +135,12 @@ public partial class GameServer
 	/// <summary> RookieGuideMgr.SendLessonFlagToServer: a finished lesson's flag, kept and echoed as 2-3 type 51. </summary>
 	static void FlagChange(Client client, Packet packet)
 	{
-		ushort flag = packet.Get<ushort>();
+		SetRoleFlag(client, packet.Get<ushort>());
+	}
+
+	/// <summary> A flag of the role set and sent as 2-3 type 51. </summary>
+	static void SetRoleFlag(Client client, ushort flag)
+	{
 		Function.SetFlag(client.account.role.flags.m_FlagsByteArray, flag, true);
 		Packet reply = RoleData(51);
 		reply.Add(flag);
@@ -154,9 +159,16 @@ public partial class GameServer
 		client.Send(2, 45, reply);
 	}
 
-	/// <summary> Item.Protocol_RecQueryVipInfo: the VIP level, all deposited, then the gifts taken (MallRecords). </summary>
+	/// <summary>
+	/// Item.Protocol_RecQueryVipInfo: the VIP level (the highest of VipData whose need the role's deposits meet), all
+	/// deposited, then the gifts taken (MallRecords).
+	/// </summary>
 	static void Vip(Client client, Packet packet)
 	{
+		RoleData data = client.account.role.data;
+		foreach (VipData row in Table<VipData>("VipData_C", StructReader.ReadVipDataArray))
+			if (row.require <= data.totalDepositCash && row.Id > data.vip)
+				data.vip = row.Id;
 		Packet reply = new Packet();
 		reply.Add(client.account.role.data.vip);
 		reply.Add(client.account.role.data.totalDepositCash);

@@ -12,7 +12,7 @@ public class StartJobTests
 {
 	static readonly string Repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
 
-	static void RunUntil(Func<bool> done)
+	internal static void RunUntil(Func<bool> done)
 	{
 		for (DateTime end = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < end; )
 		{
@@ -22,7 +22,7 @@ public class StartJobTests
 		Assert.True(done());
 	}
 
-	static void Click(string path)
+	internal static void Click(string path)
 	{
 		GameObject go = GameObject.Find(path);
 		Assert.NotNull(go);
@@ -31,6 +31,7 @@ public class StartJobTests
 
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
+	// A message in any of UIMessage's center slots (they are used in turn) or its other labels.
 	static bool Shown(string message) { return Array.Exists(GameObject.Find("UIRoot/UIMessage").GetComponentsInChildren<UILabel>(), l => l.text == message); }
 
 	static string s_Assets, s_Data, s_Patch;
@@ -38,7 +39,7 @@ public class StartJobTests
 	static GameObject[] s_Scene;
 
 	// A first start of the player (no saved settings or account) with the patch and game server stand-ins.
-	static void Start(bool contractAccepted)
+	internal static void Start(bool contractAccepted)
 	{
 		s_Assets = Resources.AssetRoot;
 		s_Data = Application.DataRoot;
@@ -86,7 +87,7 @@ public class StartJobTests
 		s_Scene = new[] { main, combine, camera, controller.m_WanPathPos, uiRoot };
 	}
 
-	static void Stop()
+	internal static void Stop()
 	{
 		CoroutineMgr.StopAllCustomCoroutineEx(null);
 		MonoSingleton<ClientSocket>.Inst.Reset();
@@ -100,7 +101,7 @@ public class StartJobTests
 	}
 
 	// From the login screen of a first start: a quick login on the second server, then create role.
-	static void QuickLoginAndCreateRole()
+	internal static void QuickLoginAndCreateRole()
 	{
 		RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
 		Click("UIRoot/UILogin/ServerList/Btn_QuickLogin");
@@ -112,7 +113,7 @@ public class StartJobTests
 		// Create role: an empty name is the client's own refusal; a random name from RandomNameData is taken.
 		RunUntil(() => UIs.GetUI<UICreateRole>().m_GenderStatus != EGender.Max);
 		Click("UIRoot/UICreateRole/Bottom/Btn_Create");
-		RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == global::Text.Get(2022));
+		RunUntil(() => GameObject.Find("UIRoot/UIMessage") != null && Shown(global::Text.Get(2022)));
 		Click("UIRoot/UICreateRole/Bottom/Btn_RandomName");
 		string name = GameObject.Find("UIRoot/UICreateRole/Bottom/Input_Name").GetComponent<UIInput>().value;
 		Assert.NotEqual("", name);
@@ -178,6 +179,54 @@ public class StartJobTests
 			Assert.Equal("button_4or5_D", GameObject.Find("UIRoot/UIMission/Btn_Receive").GetComponent<UISprite>().spriteName);
 			UIs.CloseUI<UIMission>();
 
+			// Achievements, from AchievementData: the stand-in marks the one-hero title done, so its tab's red dot is lit
+			// and the screen jumps to it; claimed (300), the dot is out; a level-10 one (not done) and the same one again
+			// are refused; the title is then worn (17-3).
+			Click("UIRoot/UIMain/UI/Btn_Achievement");
+			RunUntil(() => UIs.Visible<UIFeats>() && Text("UIRoot/UIFeats/List/Grid/Row_0/Label_Name") == global::Text.Get(550414));
+			Assert.True(GameObject.Find("UIRoot/UIFeats/Tabs/Tab_1/Red").activeInHierarchy);
+			Click("UIRoot/UIFeats/List/Grid/Row_0/Btn");
+			RunUntil(() => Singleton<Role>.Inst.roleData.money == 12345 + 1950 && !GameObject.Find("UIRoot/UIFeats/Tabs/Tab_1").transform.Find("Red").gameObject.activeSelf);
+			foreach (ushort id in new ushort[] { 1, 4 })
+			{
+				Packet claim = new Packet();
+				claim.Add(id);
+				ClientSocket.Send(17, 2, claim);
+			}
+			Click("UIRoot/UIFeats/List/Grid/Row_0/Btn");
+			RunUntil(() => Text("UIRoot/UIFeats/List/Grid/Row_0/Btn/Label").Contains(global::Text.Get(550063)));
+			Assert.Equal(12345u + 1950, account.role.data.money);
+			Click("UIRoot/UIFeats/Btn_Back");
+
+			// The leaderboard: each board (19-3) ranks the stand-in's roles by its value, highest first, ties by id; the
+			// role's own rank is shown, and on the next look the rank it had.
+			Click("UIRoot/UIMain/UI/Btn_Leaderboard");
+			Func<uint, bool> shown = info => GameObject.Find("UIRoot/UILeaderboard/Contents/Scroll/0") != null
+				&& Text("UIRoot/UILeaderboard/Contents/Scroll/0/Animation/Label_Info") == global::Text.Get(info);
+			RunUntil(() => shown(500201));
+			Click("UIRoot/UILeaderboard/MainPage/Btn_2");
+			RunUntil(() => shown(500203));
+			var ranked = new System.Collections.Generic.List<GameServer.Account>(GameServer.accounts.Values).FindAll(a => a.role != null);
+			ranked.Sort((a, b) => a.role.data.money != b.role.data.money ? b.role.data.money.CompareTo(a.role.data.money) : a.roleId.CompareTo(b.roleId));
+			Assert.Equal(new[] { ranked[0].role.name, ranked[1].role.data.money.ToString() },
+				new[] { Text("UIRoot/UILeaderboard/Contents/Scroll/0/Animation/Label_Name"), Text("UIRoot/UILeaderboard/Contents/Scroll/1/Animation/Label_Value") });
+			string rank = (ranked.IndexOf(account) + 1).ToString();
+			Assert.Equal(rank, Text("UIRoot/UILeaderboard/Contents/Label_Rank"));
+			Click("UIRoot/UILeaderboard/MainPage/Btn_1");
+			Click("UIRoot/UILeaderboard/MainPage/Btn_2");
+			// (the first board's page stays until the second's answer comes)
+			RunUntil(() => GameObject.Find("UIRoot/UILeaderboard/Contents/Label_Grade") != null && Text("UIRoot/UILeaderboard/Contents/Label_Grade") == "0"
+				&& Text("UIRoot/UILeaderboard/Contents/Label_Rank") == rank);
+			UIs.CloseUI<UILeaderboard>();
+
+			// VIP shown: the stand-in's VIP level follows the role's deposits (150 meets VipData's need for VIP 1); the
+			// top-up screen's bar shows the total against the next level's need.
+			account.role.data.totalDepositCash = 150;
+			Click("UIRoot/UIMain/UI/BtnDeposit");
+			RunUntil(() => GameObject.Find("UIRoot/UIDeposit/Bar/Exp") != null && Text("UIRoot/UIDeposit/Bar/Exp") == "150 / 400");
+			Assert.Equal(new[] { "1", "2" }, new[] { Text("UIRoot/UIDeposit/Bar/NowVIP"), Text("UIRoot/UIDeposit/Bar/NextVIP") });
+			UIs.CloseUI<UIDeposit>();
+
 			RunUntil(() => GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4") != null);
 			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");
 			RunUntil(() => UIs.Visible("UIBag"));
@@ -192,7 +241,7 @@ public class StartJobTests
 			RunUntil(() => MonoSingleton<ClientSocket>.Inst.status == ENetStatus.Disconnected);
 			GameObject.Find("UIRoot/UIChat/Input").GetComponent<UIInput>().value = "hello";
 			Click("UIRoot/UIChat/Btn_Send");
-			RunUntil(() => GameObject.Find("UIRoot/UIMessage/CenterMsg/Label") != null && Text("UIRoot/UIMessage/CenterMsg/Label") == "靡音水不足~33001++噢");
+			RunUntil(() => Shown("靡音水不足~33001++噢"));
 			Assert.Equal(ELogin.Reconnect, Singleton<Role>.Inst.loginKind);
 
 			// Settings: the role's frame opens the system screen, whose music switch is saved and read back.
