@@ -465,6 +465,7 @@ public class UITeam : UIController{
             e_ArenaKind = (EArenaTeamIndex)iParamList[0];
             e_Stagkind = ETeamIndex.Stage;
             // Arena modes have no recommended-hero list; this clears the list shared with Team.
+            m_FireTeam = Singleton<Team>.Inst.m_FireAy;
             m_FireTeam.Clear();
         }
         if (iParamList.Length >= 2 && iParamList[1] is uint[])

@@ -61,9 +61,12 @@ public partial class GameServer
 		return opponents;
 	}
 
-	/// <summary> The role's heroes that fight in the arena: its first 3, 6 or 9. </summary>
+	/// <summary> The role's heroes that fight in the arena: the team it set (8-31), else its first 3, 6 or 9. </summary>
 	static List<Hero> ArenaTeam(RoleState role, byte arena)
 	{
+		List<Hero> team;
+		if (role.arenaTeams.TryGetValue(arena, out team))
+			return team;
 		return role.heroes.GetRange(0, Math.Min(role.heroes.Count, arena * 3));
 	}
 

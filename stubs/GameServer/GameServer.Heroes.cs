@@ -8,12 +8,49 @@ public partial class GameServer
 {
 	static readonly bool heroKinds = On((byte)NetType.Send_And_Receive_Client2Game, (byte)Protocol_Game.Hero_Invite_Begin, Recruit)
 		&& On(8, 22, RankUp) && On(8, 5, SkillUp) && On((byte)NetworkCommand.HeroSetTeam, (byte)HeroTeamCommand.DepolySaveTeam, SetTeam)
-		&& On(8, 6, ResetScroll) && On(8, 7, LearnScroll) && On(8, 8, SetScrollSkills);
+		&& On(8, 6, ResetScroll) && On(8, 7, LearnScroll) && On(8, 8, SetScrollSkills) && On(8, 31, SetArenaTeam);
 
 	public partial class RoleState
 	{
 		/// <summary> The skill book: the tier learned of each of its six series, the three series in use (0 none). </summary>
 		public byte[] scrollLevel = new byte[6], scrollActive = new byte[3];
+		/// <summary> The heroes each arena (EArenaTeamIndex 1-3) fights with, once the role has set them. </summary>
+		public Dictionary<byte, List<Hero>> arenaTeams = new Dictionary<byte, List<Hero>>();
+	}
+
+	/// <summary> UITeam.SendProtocol_8_31: the arena (1-3), the count, the heroes' ids (0 an empty place). ProtocolController's
+	/// 8-31 reads 2 no such arena or more heroes than its 3, 6 or 9, 3 one not the role's or twice; 1 kept, then the arena, the
+	/// count and the ids. </summary>
+	static void SetArenaTeam(Client client, Packet packet)
+	{
+		RoleState role = client.account.role;
+		byte arena = packet.Get<byte>(), count = packet.Get<byte>();
+		ushort[] ids = new ushort[count];
+		for (int i = 0; i < count; i++)
+			ids[i] = packet.Get<ushort>();
+		List<Hero> team = new List<Hero>();
+		byte result = arena < 1 || arena > 3 ? (byte)2 : (byte)1;
+		foreach (ushort id in ids)
+			if (result == 1 && id != 0)
+			{
+				Hero hero = FindHero(role, id);
+				if (hero == null || team.Contains(hero))
+					result = 3;
+				team.Add(hero);
+			}
+		if (result == 1 && (team.Count == 0 || team.Count > arena * 3))
+			result = 2;
+		Packet reply = new Packet();
+		reply.Add(result);
+		if (result == 1)
+		{
+			role.arenaTeams[arena] = team;
+			reply.Add(arena);
+			reply.Add(count);
+			foreach (ushort id in ids)
+				reply.Add(id);
+		}
+		client.Send(8, 31, reply);
 	}
 
 	/// <summary> The skill book's points: one a level from level 2, as many as its 24 tiers; spent and left. </summary>

@@ -225,4 +225,28 @@ public class HeroJobTests
 			Done();
 		}
 	}
+
+	[Fact]
+	public void AnArenasTeamIsKeptWhenEachHeroIsTheRolesOnce()
+	{
+		try
+		{
+			NewRole(100);
+			Recruit();
+			// As UITeam sends it (8-31): the arena (the nine-hero one, whose ladder no other test joins), the count, the ids; the monk leads. Then a hero twice, or one not had: refused.
+			Action<ushort[]> send = ids => { Packet packet = new Packet(); packet.Add((byte)EArenaTeamIndex.Arena9); packet.Add((byte)ids.Length); foreach (ushort id in ids) packet.Add(id); ClientSocket.Send(8, 31, packet); };
+			send(new ushort[] { Monk, 1, 0 });
+			send(new ushort[] { 1, 1, 0 });
+			send(new ushort[] { 9, 1, 0 });
+			Singleton<Data>.Inst.m_DactivityData = StructReader.ReadActivityDataArray(Resources.Load<TextAsset>("Data/ActivityData_C").bytes).ToDictionary(a => a.Id);
+			CArenaData arena = Singleton<CArenaData>.Inst;
+			arena.SendProtocol_31_006(3);
+			LoginTests.RunUntil(() => arena.m_RankData != null && arena.m_RankData[2].m_ArenaTeam != null && arena.m_RankData[2].m_ArenaTeam[0] == Monk);
+			Assert.Equal(new ushort[] { Monk, 1, 0 }, arena.m_RankData[2].m_ArenaTeam.Take(3));
+		}
+		finally
+		{
+			Done();
+		}
+	}
 }

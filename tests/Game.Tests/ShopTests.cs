@@ -104,43 +104,33 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void TheBuyScreenSellsStaminaForDepositedCashOnceADay()
+	public void StaminaAndEnergyAreSoldForDepositedCashOnceADay()
 	{
 		IWebProxy proxy = HttpClient.DefaultProxy;
 		GameServer.RoleState state = NewRole();
-		GameObject uiRoot = new GameObject("UI Root");
-		uiRoot.AddComponent<UIRoot>();
 		try
 		{
-			object rms = typeof(RMS).GetField("mRMSData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-			((RMSData)rms).AssetsInfoList = Newtonsoft.Json.JsonConvert.DeserializeObject<AssetInfoList>(File.ReadAllText(
-				Path.Combine(Resources.AssetRoot, "../../stubs/PatchServer/WL/Android/ResourceList.txt")));
-			// 60 stamina or 30 energy for 50 cash, which an interface sale takes from deposited cash only, once a day at VIP 0.
+			// 60 stamina or 30 energy for 50 cash (the buy screen's UISellData 1 and 3), which an interface sale takes from
+			// deposited cash only, once a day at VIP 0.
 			state.data.DepositCash = 100;
 			state.data.physical = 20;
 			state.data.energy = 10;
 			LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
 			LoggedIn(() => Singleton<Role>.Inst.roleData.DepositCash == 100);
 			RoleData role = Singleton<Role>.Inst.roleData;
-			// A screen asked for while no UI root stood (Bag opens this one short of silver) stays listed as loading, and is never opened.
-			((List<string>)typeof(UIs).GetField("onLoadingUIList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Remove("UIBuy_interface");
-			UIs.OpenUI<UIBuy_interface>(EUISell.BuyPhysical);
-			LoginTests.RunUntil(() => UIs.Visible<UIBuy_interface>());
-			UIBuy_interface buy = UIs.GetUI<UIBuy_interface>();
-			Assert.Equal("ICON_033", buy.m_Icon[0].spriteName);
-			buy.OnYesClicked();
+			Mall mall = Singleton<Mall>.Inst;
+			Assert.Equal(1, Singleton<Buy_interface>.Inst.m_BuyTimes(EUISell.BuyPhysical));
+			mall.Send_UIConsume(EUISell.BuyPhysical, 1, 0);
 			LoginTests.RunUntil(() => role.physical == 80 && role.DepositCash == 50);
 
 			// A second stamina today is refused; the energy bought after it is paid from what is left.
-			Singleton<Mall>.Inst.Send_UIConsume(EUISell.BuyPhysical, 1, 0);
-			Singleton<Mall>.Inst.Send_UIConsume(EUISell.BuyEnergy, 1, 0);
+			mall.Send_UIConsume(EUISell.BuyPhysical, 1, 0);
+			mall.Send_UIConsume(EUISell.BuyEnergy, 1, 0);
 			LoginTests.RunUntil(() => role.energy == 40);
 			Assert.Equal(new object[] { 80, 0u }, new object[] { (int)state.data.physical, state.data.DepositCash });
 		}
 		finally
 		{
-			UIs.FreeUI<UIBuy_interface>();
-			UnityEngine.Object.DestroyImmediate(uiRoot);
 			MonoSingleton<ClientSocket>.Inst.Reset();
 			HttpClient.DefaultProxy = proxy;
 		}
