@@ -119,7 +119,13 @@ public class ShopTests
 			LoggedIn(() => Singleton<Role>.Inst.roleData.DepositCash == 100);
 			RoleData role = Singleton<Role>.Inst.roleData;
 			Mall mall = Singleton<Mall>.Inst;
-			Assert.Equal(1, Singleton<Buy_interface>.Inst.m_BuyTimes(EUISell.BuyPhysical));
+			// The buy screen on stamina, as UIMain_interface opens it: its icon is the kind's (m_IconName by the kind's number).
+			GameObject view = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/UI_Buy_interface"));
+			UIBuy_interface buy = view.GetComponent<UIBuy_interface>();
+			buy.CompleteLoad(false);
+			buy.SetVisible(true, false, EUISell.BuyPhysical);
+			Assert.Equal("ICON_033", buy.m_Icon[0].spriteName);
+			UnityEngine.Object.DestroyImmediate(view);
 			mall.Send_UIConsume(EUISell.BuyPhysical, 1, 0);
 			LoginTests.RunUntil(() => role.physical == 80 && role.DepositCash == 50);
 
