@@ -1,7 +1,9 @@
 // Game server stand-in, main kind 21 (guild): the server's guild list (21-21), joining (21-2), creating
 // (21-1), the role's guild with its members (21-0), the applicants (21-22), the message board (21-34, a
-// post 21-33), leaving (21-9), the salary info (21-60, which the client only waits for) and the guild's activities:
-// the salary (21-63), the gathering (21-52) and the donations' round (21-57), a donation sold through 5-90. Two guilds
+// post 21-33), leaving (21-9), upgrading (21-13), the salary info (21-60, which the client only waits for), the teacher (21-62, learning 21-61, bought through 5-90) and the guild's activities:
+// the salary (21-63), the gathering (21-52) and the donations' round (21-57), a donation sold through 5-90; the
+// buildings (with 21-0, built through 5-90, 21-35), the guilds' board (19-3's board 6); the guild challenge (main
+// 200: 200-102, 200-107). Two guilds
 // of its own roles: Azure's (蒼雲) Blue Dragon with room, and Crane's (白鶴) White Crane, full with its
 // disciples. A grown role of its own, the account "wanderer" (password 123456, level 20, past the
 // tutorial, 600 cash, no guild), is there for a run from the start to log in with.
@@ -31,6 +33,10 @@ public partial class GameServer
 		public List<GuildMessage> board = new List<GuildMessage>();
 		/// <summary> The members who signed the gathering (21-52) this week. </summary>
 		public List<uint> signed = new List<uint>();
+		/// <summary> The member teaching now (bought with cash, 5-90 BuyMasterTeachMe) until teachEnd, and who learnt. </summary>
+		public uint teacher;
+		public DateTime teachEnd;
+		public List<uint> pupils = new List<uint>();
 		/// <summary> Each building kind of Organizebuilding with its level and experience. </summary>
 		public SortedDictionary<byte, uint[]> buildings = Buildings();
 	}
@@ -54,6 +60,7 @@ public partial class GameServer
 		public DateTime roundEnd;
 		public byte builds;
 		public DateTime buildDay;
+		public DateTime taughtDay;
 	}
 
 	/// <summary> What creating a guild costs (MGuildListUI.OnClick_CreatGuild checks the same). </summary>
@@ -70,8 +77,10 @@ public partial class GameServer
 		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_GET_MESSAGE_BAORD, (c, p) => Board(c))
 		&& On((byte)PACKET_TYPE.GUILD_REQUEST, (byte)PACKET_GUILD_TYPE.GET_GUILD_MESSAGE_BOARD_FAIL, Post)
 		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_LEAVE_GUILD, (c, p) => LeaveGuild(c))
+		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_UPGRADE_GUILD, (c, p) => UpgradeGuild(c))
 		&& On((byte)EMessage.C2G_GUILD, (byte)ESalaryManager.C2G_GET_SALARY_INFO, (c, p) => c.Send(21, 60))
-		&& On(21, 62, (c, p) => Teacher(c)) && On(21, 63, (c, p) => Salary(c)) && On(21, 52, Gathering) && On(21, 57, (c, p) => DonationRound(c));
+		&& On(21, 62, (c, p) => Teacher(c)) && On(21, 61, (c, p) => Learn(c)) && On(21, 63, (c, p) => Salary(c)) && On(21, 52, Gathering) && On(21, 57, (c, p) => DonationRound(c))
+		&& On(200, 102, (c, p) => Challenge(c)) && On(200, 107, (c, p) => ChallengeRank(c));
 
 	static GuildActivityRewardData[] activityRows;
 
@@ -262,6 +271,22 @@ public partial class GameServer
 		client.Send(21, 33, reply);
 	}
 
+	/// <summary> Society.SendUpgradeGuild: 1 and the new level, the next OrganizeData level's development spent from the
+	/// guild's reputation, for its boss; 0 not. </summary>
+	static void UpgradeGuild(Client client)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		OrganizeData next = guild == null ? default(OrganizeData) : Array.Find(Table<OrganizeData>("OrganizeData_C", StructReader.ReadOrganizeDataArray), o => o.GuildLv == guild.level + 1);
+		bool upgrades = next.GuildLv != 0 && guild.members[0] == client.account.roleId && guild.reputation >= next.GuildDevelope;
+		Packet packet = ByteReply((byte)(upgrades ? 1 : 0));
+		if (upgrades)
+		{
+			guild.reputation -= next.GuildDevelope;
+			packet.Add((byte)++guild.level);
+		}
+		client.Send(21, 13, packet);
+	}
+
 	/// <summary> Society.SendLeaveGuild: 1 left (the last to leave ends the guild); 2 the boss can't leave others behind; 0 no guild. </summary>
 	static void LeaveGuild(Client client)
 	{
@@ -277,14 +302,84 @@ public partial class GameServer
 		client.account.role.data.m_GuildId = 0;
 	}
 
-	/// <summary> Protocol_021_062, the teacher's state: no role teaches on this server, so none is had and none ends. </summary>
+	/// <summary> Protocol_021_062, the teacher's state: the guild's teacher (id, name, head, VIP) and the cycle's end (no
+	/// year when none runs), whether the role taught today and whether it learnt in this cycle. </summary>
 	static void Teacher(Client client)
 	{
+		Guild guild = GuildOf(client.account.roleId);
+		bool teaching = guild != null && guild.teachEnd > DateTime.Now;
+		RoleState teacher = teaching ? AccountOf(guild.teacher).role : null;
 		Packet packet = new Packet();
-		packet.Add(0u);
-		packet.Add(string.Empty);
-		packet.Add(new byte[10], 0, 10);
+		packet.Add(teaching ? guild.teacher : 0u);
+		packet.Add(teaching ? teacher.name : string.Empty);
+		packet.Add((byte)(teaching ? teacher.gender : 0));
+		packet.Add(teaching ? teacher.data.vip : (byte)0);
+		if (teaching)
+			AddTime(packet, guild.teachEnd);
+		else
+			packet.Add(new byte[6], 0, 6);
+		packet.Add((byte)(client.account.role.taughtDay == DateTime.Today ? 1 : 0));
+		packet.Add((byte)(teaching && guild.pupils.Contains(client.account.roleId) ? 1 : 0));
 		client.Send(21, 62, packet);
+	}
+
+	/// <summary>
+	/// The teacher's cycle bought (5-90 BuyMasterTeachMe, once a day): two hours of teaching for the guild and lucky bag
+	/// 639's items; 21-58 1 1, or 1 7 while another teaches. False for another sale.
+	/// </summary>
+	static bool Teach(Client client, EUISell id, Packet packet)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		if (guild == null || id != EUISell.BuyMasterTeachMe)
+			return false;
+		RoleState role = client.account.role;
+		packet.Get<byte>();
+		uint total = packet.Get<uint>();
+		UISellData sell = sellTable[id];
+		byte result = role.taughtDay == DateTime.Today ? (byte)5 : total != sell.price ? (byte)9 : role.data.cash < total ? (byte)2
+			: guild.teachEnd > DateTime.Now ? (byte)7 : (byte)1;
+		Packet sold = ByteReply(result == 7 ? (byte)0 : result);
+		if (result == 1)
+		{
+			Pay(client, true, total);
+			role.taughtDay = DateTime.Today;
+			guild.teacher = client.account.roleId;
+			guild.teachEnd = DateTime.Now.AddHours(2);
+			guild.pupils.Clear();
+			GiveBag(client, 639);
+			sold.Add((ushort)id);
+			sold.Add(total);
+		}
+		client.Send(5, 90, sold);
+		Packet reply = ByteReply(1);
+		reply.Add(result);
+		if (result == 1 || result == 7)
+			client.Send(21, 58, reply);
+		return true;
+	}
+
+	/// <summary> UIGuildActivity.OnClick_MasterTeachMe (21-61): learning from the guild's teacher, once a cycle and not from
+	/// oneself: lucky bag 640's items; 21-58 2 1, or 2 0. </summary>
+	static void Learn(Client client)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		bool learns = guild != null && guild.teachEnd > DateTime.Now && guild.teacher != client.account.roleId && !guild.pupils.Contains(client.account.roleId);
+		if (learns)
+		{
+			guild.pupils.Add(client.account.roleId);
+			GiveBag(client, 640);
+		}
+		Packet reply = ByteReply(2);
+		reply.Add((byte)(learns ? 1 : 0));
+		client.Send(21, 58, reply);
+	}
+
+	static void GiveBag(Client client, ushort bagId)
+	{
+		LuckyBagData bag = Array.Find(Table<LuckyBagData>("LuckyBagData_C", StructReader.ReadLuckyBagDataArray), b => b.Id == bagId);
+		foreach (RewardData reward in bag.rewards ?? new RewardData[0])
+			if (reward.kind == EReward.Item)
+				GiveItem(client, (ushort)reward.parameters[0], (int)reward.parameters[1]);
 	}
 
 	/// <summary>
@@ -487,5 +582,120 @@ public partial class GameServer
 		AddBuilding(reply, new KeyValuePair<byte, uint[]>(kind, guild.buildings[kind]));
 		client.Send(21, 35, reply);
 		return true;
+	}
+
+	/// <summary> When this week's guild challenge begins (Saturday 20:00, an hour long); null for the week's own. </summary>
+	public static DateTime? challengeStart;
+
+	/// <summary>
+	/// GuildChallengeSingleton.ReceiveGuildChallengeData: the stage (0 no guild or below level 2, 1 no other guild to
+	/// meet, 2 preparing, 3 engaged, 4 over), the seconds to the start and to the end, the role's side (1), then both
+	/// guilds: each member as a player (the team's leader, its heroes' fighting as its combat), the first six engaged
+	/// and the rest ready (1-based places); over, the side of more combat wins.
+	/// </summary>
+	static void Challenge(Client client)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		Guild other = guild == null ? null : guilds.Find(g => g != guild);
+		DateTime start = challengeStart ?? DateTime.Today.AddDays(5 - ((int)DateTime.Today.DayOfWeek + 6) % 7).AddHours(20), now = DateTime.Now;
+		byte stage = guild == null || guild.level < 2 ? (byte)0 : other == null ? (byte)1 : now < start ? (byte)2 : now < start.AddHours(1) ? (byte)3 : (byte)4;
+		GuildChallengeTotalData data = new GuildChallengeTotalData();
+		data.Init();
+		Guild[] sides = { guild, other };
+		for (int i = 0; i < 2; i++)
+		{
+			data.TeamArray[i].EngageGroup = new byte[Consts.GuildChallenge_PlayerInBattleMax];
+			data.TeamArray[i].ReadyGroup = new byte[Consts.GuildChallenge_PlayerInGuildMax];
+			data.TeamArray[i].DeadGroup = new byte[Consts.GuildChallenge_PlayerInGuildMax];
+			if (stage < 2)
+				continue;
+			data.TeamArray[i].GuildID = sides[i].id;
+			data.TeamArray[i].GuildName = sides[i].name;
+			data.TeamArray[i].GuildLevel = sides[i].level;
+			for (int j = 0; j < sides[i].members.Count; j++)
+			{
+				RoleState role = AccountOf(sides[i].members[j]).role;
+				uint combat = Combat(role);
+				data.TeamArray[i].PlayerData[j] = new GuildChallengePlayerData { PlayerID = sides[i].members[j], PlayerName = role.name, PlayerVIP = role.data.vip,
+					LeaderID = (ushort)role.deploy.teamInfo[0].HeroIDAy[0], OriginCombat = combat, CurrentCombat = combat, ResurrectionChance = 1 };
+				if (j < Consts.GuildChallenge_PlayerInBattleMax)
+					data.TeamArray[i].EngageGroup[j] = (byte)(j + 1);
+				else
+					data.TeamArray[i].ReadyGroup[j - Consts.GuildChallenge_PlayerInBattleMax] = (byte)(j + 1);
+			}
+		}
+		long difference = stage == 4 ? (long)SideCombat(guild) - SideCombat(other) : 0;
+		data.TeamArray[0].BattleResult = (byte)(stage < 4 ? EGuildChallengeResult.Engage : difference > 0 ? EGuildChallengeResult.Win : difference < 0 ? EGuildChallengeResult.Lose : EGuildChallengeResult.Draw);
+		data.TeamArray[1].BattleResult = (byte)(stage < 4 || difference == 0 ? (EGuildChallengeResult)data.TeamArray[0].BattleResult : difference > 0 ? EGuildChallengeResult.Lose : EGuildChallengeResult.Win);
+		Packet packet = ByteReply(stage);
+		packet.Add((uint)(stage == 2 ? (start - now).TotalSeconds : 0));
+		packet.Add((uint)(stage == 3 ? (start.AddHours(1) - now).TotalSeconds : 0));
+		packet.Add((byte)1);
+		packet.Add(data);
+		client.Send(200, 102, packet);
+	}
+
+	/// <summary> A role's combat: the fighting of its heroes. </summary>
+	static uint Combat(RoleState role)
+	{
+		uint combat = 0;
+		foreach (Hero hero in role.heroes)
+			combat += hero.data.Fighting;
+		return combat;
+	}
+
+	static uint SideCombat(Guild guild)
+	{
+		uint combat = 0;
+		foreach (uint member in guild.members)
+			combat += Combat(AccountOf(member).role);
+		return combat;
+	}
+
+	/// <summary> Protocol_200_107: Success, the other guild's combat left (the boss's HP), the role's place in its guild by
+	/// combat, the other guild's whole combat and the damage done (no battle is fought here, so none). </summary>
+	static void ChallengeRank(Client client)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		Guild other = guild == null ? null : guilds.Find(g => g != guild);
+		uint combat = other == null ? 0 : SideCombat(other);
+		uint mine = Combat(client.account.role);
+		Packet packet = ByteReply((byte)EProtocolCode.Success);
+		packet.Add(combat);
+		packet.Add((uint)(guild == null ? 0 : 1 + guild.members.FindAll(m => Combat(AccountOf(m).role) > mine).Count));
+		packet.Add(combat);
+		packet.Add(0u);
+		client.Send(200, 107, packet);
+	}
+
+	/// <summary> The guilds' board of Society.Send_GuildRank (19-3). </summary>
+	const byte GuildBoard = 6;
+
+	/// <summary> Protocol_019_003 for the guilds' board: the board, the role's guild's old and new place, then each guild
+	/// (kind 2) by level, then reputation: name, level, boss, members, info. </summary>
+	static void GuildRank(Client client)
+	{
+		OtherGuilds();
+		List<Guild> ranked = new List<Guild>(guilds);
+		ranked.Sort((a, b) => a.level != b.level ? b.level.CompareTo(a.level) : b.reputation.CompareTo(a.reputation));
+		RoleState role = client.account.role;
+		ushort old;
+		role.ranks.TryGetValue(GuildBoard, out old);
+		ushort now = (ushort)(ranked.IndexOf(GuildOf(client.account.roleId)) + 1);
+		role.ranks[GuildBoard] = now;
+		Packet packet = ByteReply(GuildBoard);
+		packet.Add(old);
+		packet.Add(now);
+		packet.Add((byte)ranked.Count);
+		foreach (Guild guild in ranked)
+		{
+			packet.Add((byte)2);
+			packet.Add(guild.name);
+			packet.Add(guild.level);
+			packet.Add(AccountOf(guild.members[0]).role.name);
+			packet.Add((ushort)guild.members.Count);
+			packet.Add(guild.info);
+		}
+		client.Send(19, 3, packet);
 	}
 }

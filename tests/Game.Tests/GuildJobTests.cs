@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -59,6 +61,15 @@ public class GuildJobTests
 		Assert.Equal(100u, Singleton<Role>.Inst.roleData.cash);
 		Assert.Equal(EGuildCareer.Boss, Singleton<Society>.Inst.GetGuildCareer(account.roleId));
 
+		// With the next level's development its boss upgrades it, the development spent.
+		GameServer.Guild guild = GameServer.GuildOf(account.roleId);
+		guild.reputation = 1200;
+		Singleton<Society>.Inst.m_PlayerGuildData.GuildReputation = 1200;
+		Singleton<Data>.Inst.organizeData = System.Linq.Enumerable.ToDictionary(StructReader.ReadOrganizeDataArray(Resources.Load<TextAsset>("Data/OrganizeData_C").bytes), o => (ushort)o.GuildLv);
+		Singleton<Society>.Inst.SendUpgradeGuild();
+		LoginTests.RunUntil(() => Singleton<Society>.Inst.m_PlayerGuildData.GuildLv == 2);
+		Assert.Equal(200u, guild.reputation);
+
 		// With a guild, a second one is refused by the server too.
 		list.m_InputName.value = "白鷺堂";
 		list.OnClick_OK();
@@ -67,7 +78,7 @@ public class GuildJobTests
 	}
 
 	[Fact]
-	public void PostsAreReadBackNewestFirstAndLeavingEndsTheMembership()
+	public void PostsAreReadBackNewestFirstTheGuildsAreRankedAndLeavingEndsTheMembership()
 	{
 		GameServer.Account account = NewRole("Plover");
 		Society society = Singleton<Society>.Inst;
@@ -85,6 +96,12 @@ public class GuildJobTests
 		LoginTests.RunUntil(() => society.m_MessageList.Count >= 2 && society.m_MessageList[0].content == "second");
 		Assert.Equal("first", society.m_MessageList[1].content);
 
+		// The guilds' board ranks the role's level-2 guild above the full level-1 one.
+		society.Send_GuildRank();
+		LoginTests.RunUntil(() => society.m_GuildRankList.Count == GameServer.guilds.Count);
+		List<string> names = society.m_GuildRankList.ConvertAll(g => g.GuildName);
+		Assert.True(names.IndexOf("青龍幫") < names.IndexOf("白鶴門"));
+
 		society.SendLeaveGuild();
 		LoginTests.RunUntil(() => !society.m_IsHaveGuild);
 		Assert.Null(GameServer.GuildOf(account.roleId));
@@ -95,7 +112,7 @@ public class GuildJobTests
 	[Fact]
 	public void DonationsRaiseTheReputationThatTheSalaryWantsAndBuildsRaiseAHallWithinTheirDailyCaps()
 	{
-		GameServer.Account account = NewRole("Egret");
+		GameServer.Account account = NewRole("Bittern");
 		Data data = Singleton<Data>.Inst;
 		data.guildActivityRewardData = StructReader.ReadGuildActivityRewardDataArray(Resources.Load<TextAsset>("Data/GuildActivityRewardData_C").bytes);
 		data.organizeData = System.Linq.Enumerable.ToDictionary(StructReader.ReadOrganizeDataArray(Resources.Load<TextAsset>("Data/OrganizeData_C").bytes), o => (ushort)o.GuildLv);
@@ -149,6 +166,103 @@ public class GuildJobTests
 		LoginTests.RunUntil(() => society.GetBuildLv((byte)EBuildKind.Power_Atk) == 2);
 		Assert.Equal(5u, Function.GetFlag(Singleton<Role>.Inst.m_DicActionFlag, (ushort)10457));
 		Assert.Equal(new uint[] { 2, 0 }, GameServer.GuildOf(account.roleId).buildings[(byte)EBuildKind.Power_Atk]);
+
+		// The gathering: a claim with too few of the guild's signers for a lucky bag is refused whatever the day; the
+		// signers (none) follow it.
+		society.m_GatherGroundOfPeople.Init(9);
+		foreach (byte kind in new byte[] { 2, 3 })
+		{
+			Packet gathering = new Packet();
+			gathering.Add(kind);
+			ClientSocket.Send(21, 52, gathering);
+		}
+		LoginTests.RunUntil(() => society.m_GatherGroundOfPeople.m_SingMenCount == 0);
+		Assert.False(account.role.flags.m_FlagsByteArray.GetFlag(2802));
 		GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
+	}
+	// The guild challenge (main 200 as GuildChallengeSingleton asks it): none without a guild; the role's guild meets the
+	// other, engaged within its hour with every member a player, shown on the challenge's screen; over, the side of
+	// less combat has lost.
+	[Fact]
+	public void TheChallengeMeetsTheOtherGuildAndIsLostToMoreCombat()
+	{
+		GameServer.Account account = NewRole("Crake");
+		GuildChallengeSingleton challenge = GuildChallengeSingleton.Inst;
+		challenge.m_AskDataState = EGuildChallengeAskDataState.MainUI;
+		challenge.m_IsNoData = false;
+		challenge.SendGuildChallengeDataRequest();
+		LoginTests.RunUntil(() => challenge.m_IsNoData);
+
+		Society society = Singleton<Society>.Inst;
+		ushort room = IndexOf("青龍幫");
+		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
+		LoginTests.RunUntil(() => society.m_IsHaveGuild);
+		var servers = Singleton<Data>.Inst.serverData;
+		try
+		{
+			GameServer.challengeStart = System.DateTime.Now.AddMinutes(-10);
+			challenge.SendGuildChallengeDataRequest();
+			LoginTests.RunUntil(() => challenge.m_IsEngage);
+			Assert.Equal(new object[] { "青龍幫", "白鶴門", 20 }, new object[] { challenge.m_MyGuildData.GuildName, challenge.m_CurrentTotalData.TeamArray[1].GuildName, challenge.m_RemainPlayerAmount[1] });
+			Assert.Contains(challenge.m_MyGuildData.PlayerData, p => p.PlayerID == account.roleId && p.CurrentCombat > 0);
+			Singleton<Data>.Inst.serverData = new System.Collections.Generic.Dictionary<int, ServerData>();
+			GameObject screen = Object.Instantiate((GameObject)Resources.Load("UI/UI_GuildChallengeMain"));
+			screen.SetActive(true);
+			screen.GetComponent<UIGuildChallengeMain>().UpdateInfomation();
+			Assert.Equal(new[] { "青龍幫", "白鶴門", ": 20" }, new[] { "Left/Label_GuildName", "Right/Label_GuildName", "Right/Label_GuildSurvivor" }.Select(l => screen.transform.Find(l).GetComponent<UILabel>().text));
+
+			GameServer.challengeStart = System.DateTime.Now.AddHours(-2);
+			challenge.SendGuildChallengeDataRequest();
+			challenge.SendGuildChallengeRankDataRequest();
+			LoginTests.RunUntil(() => challenge.m_IsGameOver && challenge.m_BossCurrentHP > 0);
+			Assert.Equal((byte)EGuildChallengeResult.Lose, challenge.m_MyGuildData.BattleResult);
+		}
+		finally
+		{
+			Singleton<Data>.Inst.serverData = servers;
+			GameServer.challengeStart = null;
+			GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
+		}
+	}
+	// The teacher (UIGuildActivity's fourth panel): while Azure teaches, buying a cycle is refused and the role learns once;
+	// once it ends the role buys its own for cash.
+	[Fact]
+	public void ARoleLearnsOnceFromTheTeacherAndTeachesWhenNoneDoes()
+	{
+		GameServer.Account account = NewRole("Ibis");
+		Data data = Singleton<Data>.Inst;
+		data.guildActivityRewardData = StructReader.ReadGuildActivityRewardDataArray(Resources.Load<TextAsset>("Data/GuildActivityRewardData_C").bytes);
+		data.uiSellData = System.Linq.Enumerable.ToDictionary(StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes), u => (EUISell)u.Id);
+		Singleton<Mall>.Inst.Send_UISellInfoQuery();
+		Society society = Singleton<Society>.Inst;
+		ushort room = IndexOf("青龍幫");
+		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
+		LoginTests.RunUntil(() => society.m_IsHaveGuild);
+		GameServer.Guild guild = GameServer.GuildOf(account.roleId);
+		guild.teacher = GameServer.AzureId;
+		guild.teachEnd = System.DateTime.Now.AddHours(1);
+		account.role.data.DepositCash = Singleton<Role>.Inst.roleData.DepositCash = 200;
+		try
+		{
+			ClientSocket.Send(21, 62);
+			LoginTests.RunUntil(() => society.m_MasterTeachMe.m_ZedeanName == "蒼雲" && society.m_MasterTeachMe.m_PageKind == 2);
+			Singleton<Mall>.Inst.Send_UIConsume(EUISell.BuyMasterTeachMe);
+			LoginTests.RunUntil(() => !UIs.Visible<UIWaiting>());
+			ClientSocket.Send(21, 61, false);
+			ClientSocket.Send(21, 61, false);
+			LoginTests.RunUntil(() => society.m_MasterTeachMe.m_Baijin == 1);
+			ClientSocket.Send(21, 62);
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.DepositCash == 200 && !UIs.Visible<UIWaiting>());
+			Assert.Equal(new uint[] { account.roleId }, guild.pupils);
+
+			guild.teachEnd = System.DateTime.Now.AddSeconds(-1);
+			Singleton<Mall>.Inst.Send_UIConsume(EUISell.BuyMasterTeachMe);
+			LoginTests.RunUntil(() => society.m_MasterTeachMe.m_Zendean == 1 && Singleton<Role>.Inst.roleData.DepositCash == 100);
+			Assert.Equal(account.roleId, guild.teacher);
+		}
+		finally
+		{
+			guild.members.Remove(account.roleId);
+		}
 	}
 }

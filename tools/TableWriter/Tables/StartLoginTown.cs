@@ -23,11 +23,39 @@ public static partial class Tables
 437 ""目前分流：""
 438 ""分流 ""
 537 ""資源下載""
+543 ""部分資源尚未下載，要現在下載嗎？""
 539 ""Facebook""
 540 ""推播通知""
 2072 ""資源已全部下載""
 2073 ""等級 {0} 才能開啟""
 5166 ""世界地圖尚未開放""
+10002 ""城市""
+");
+        // The city (Consts.CITY_PUZZLE_ID, entered from level 14), its six NPCs (Consts.CITY_UINPC_MAX), one screen each.
+        Rows("StageData_C", @"
+2 10002 2 1 m_StageLevel=1 m_LevelOfEnter=14 m_LoadingTip=10201
+");
+        Rows("StageLogicData_C", @"
+2 1 2 1
+");
+        Plant(2, @"
+StartPoint 1 0 """" 0 0 0 0
+Npc 1 2001 """" -1000 0 1000 180
+Npc 1 2002 """" -600 0 1000 180
+Npc 1 2003 """" -200 0 1000 180
+Npc 1 2006 """" 200 0 1000 180
+Npc 1 2010 """" 600 0 1000 180
+Npc 1 2013 """" 0 0 -500 0
+");
+        // its gate's guard, who takes the role back to the town (EInterFaceKind.Town)
+        Rows("NpcStageData_C", @"
+2013 115 12204 0 Exchange mode=NoAttack faction=1 hpBarCount=1
+");
+        Rows("NpcData_C", @"
+115 12204 true M_NPC_115 T_NPC_115 Man None icon=115 scale=100 radius=50 height=180 AIID=13 grow=103
+");
+        Rows("UINpcData_C", @"
+13 2 200 200 200 0 100 0 100 Method=Town
 ");
     }
 }
