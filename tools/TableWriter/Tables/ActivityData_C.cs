@@ -22,10 +22,11 @@ public static partial class Tables
 9 0 0 Guild 0 0
 10 0 0 Guild 0 0
 11 0 0 Normal 0 0
-# the mini-games: steel (twenty), click-add-one and the eyesight game, every day (weekFlag; the activity screen lists a row by it and by its end year, which it compares as 2000 + endYear), three times, their rewards by the score bar's bands
+# the mini-games: steel (twenty) on the activity screen's first tab, click-add-one on its interface tab, the eyesight game on its
+# competition tab; every day (weekFlag; the activity screen lists a row by it and by its end year, which it compares as 2000 + endYear), three times, their rewards by the score bar's bands
 12 1 15012 Normal 5 3 weekFlag.flag=127 endYear=99 endHour=0 descriptionText=15112 rewards.0.kind=Money rewards.0.parameters.1=500 rewards.1.kind=Item rewards.1.parameters.0=42101 rewards.1.parameters.1=1 rewards.2.kind=Money rewards.2.parameters.1=2000 rewards.3.kind=Item rewards.3.parameters.0=42101 rewards.3.parameters.1=2
-13 1 15013 Normal 5 3 weekFlag.flag=127 endYear=99 endHour=0 descriptionText=15113 rewards.0.kind=Money rewards.0.parameters.1=500 rewards.1.kind=Item rewards.1.parameters.0=42101 rewards.1.parameters.1=1 rewards.2.kind=Money rewards.2.parameters.1=2000 rewards.3.kind=Item rewards.3.parameters.0=42101 rewards.3.parameters.1=2
-14 1 15014 Normal 5 3 weekFlag.flag=127 endYear=99 endHour=0 descriptionText=15114 rewards.0.kind=Money rewards.0.parameters.1=500 rewards.1.kind=Item rewards.1.parameters.0=42101 rewards.1.parameters.1=1 rewards.2.kind=Money rewards.2.parameters.1=2000 rewards.3.kind=Item rewards.3.parameters.0=42101 rewards.3.parameters.1=2
+13 1 15013 Interface 5 3 weekFlag.flag=127 endYear=99 endHour=0 descriptionText=15113 rewards.0.kind=Money rewards.0.parameters.1=500 rewards.1.kind=Item rewards.1.parameters.0=42101 rewards.1.parameters.1=1 rewards.2.kind=Money rewards.2.parameters.1=2000 rewards.3.kind=Item rewards.3.parameters.0=42101 rewards.3.parameters.1=2
+14 1 15014 PVP 5 3 weekFlag.flag=127 endYear=99 endHour=0 descriptionText=15114 rewards.0.kind=Money rewards.0.parameters.1=500 rewards.1.kind=Item rewards.1.parameters.0=42101 rewards.1.parameters.1=1 rewards.2.kind=Money rewards.2.parameters.1=2000 rewards.3.kind=Item rewards.3.parameters.0=42101 rewards.3.parameters.1=2
 # the arenas (EActivityType.Arena3/6/9) open all day, no challenge cooldown
 15 1 15015 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15115
 16 1 15016 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15116
