@@ -1,6 +1,6 @@
 // Stand-in for the game server (not the real one): the mini-games that the activity screen starts (main 20
-// and 22, only their own subs): click-add-one (22-41..45), the eyesight game (20-71, 20-72) and steel (twenty, 22-31). Entering
-// costs the five energy that MActivityGUI checks, counts as the activity's times (20-59) up to the
+// and 22, only their own subs): click-add-one (22-41..45), the eyesight game (20-71, 20-72) and steel
+// (twenty, 22-31). Entering costs the five energy that MActivityGUI checks, counts as the activity's times (20-59) up to the
 // ActivityData row's timesLimit, and needs its requireLv; a game's result is kept on the role until it
 // is claimed, and paid from the row's rewards by the score bands that the client's score bar shows.
 using System;

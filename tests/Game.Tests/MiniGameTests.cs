@@ -224,14 +224,16 @@ public class MiniGameTests
 			Twenty twenty = Singleton<Twenty>.Inst;
 
 			// As MActivityGUI starts it: its firsts from the role's flags (the dialogue, flag 1209, seen before:
-			// UIDialog fits itself to a camera that a test lacks), then the entry's cost; below level 5 refused.
+			// UIDialog fits itself to a camera that a test lacks), then the entry's cost; refused with 3 energy on the server.
 			Function.SetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 1209, true);
 			twenty.m_IsLifeFirstOpen = !Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 1209);
 			twenty.m_IsTodayFirstOpen = !Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2401);
+			account.role.data.level = 5;
+			account.role.data.energy = 3;
 			twenty.SendSteelDeduct();
 			Frames(50);
 			Assert.False(UIs.Visible<UISteel>());
-			account.role.data.level = 5;
+			account.role.data.energy = 100;
 			twenty.SendSteelDeduct();
 			LoginTests.RunUntil(() => UIs.Visible<UISteel>() && role.energy == 95);
 			UISteel steel = UIs.GetUI<UISteel>();
