@@ -1,3 +1,4 @@
+using System.Linq;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -9,6 +10,7 @@ public class GuildJobTests
 	static GameServer.Account NewRole(string name)
 	{
 		GameServer.Account account = LoginTests.NewRole(name);
+		Singleton<Data>.Inst.m_BuildData = System.Linq.Enumerable.ToDictionary(DataReader.ReadBuildDataArray(Resources.Load<TextAsset>("Data/Organizebuilding_C").bytes), b => b.Id);
 		Singleton<Society>.Inst.m_PlayerGuildData = new PlayerGuildInfo();
 		Singleton<Society>.Inst.SendGetServerGuildList();
 		LoginTests.RunUntil(() => Singleton<Society>.Inst.m_ServerGuilds.Count >= 2);
@@ -87,5 +89,123 @@ public class GuildJobTests
 		society.SendLeaveGuild();
 		LoginTests.RunUntil(() => !society.m_IsHaveGuild);
 		Assert.Null(GameServer.GuildOf(account.roleId));
+	}
+	// The activities (UIGuildActivity's requests and the build page): donations to the round's heroes raise the role's
+	// reputation until the salary of its level is paid, once a day; the guild level allows two donations a day, the
+	// build page five builds.
+	[Fact]
+	public void DonationsRaiseTheReputationThatTheSalaryWantsAndBuildsRaiseAHallWithinTheirDailyCaps()
+	{
+		GameServer.Account account = NewRole("Egret");
+		Data data = Singleton<Data>.Inst;
+		data.guildActivityRewardData = StructReader.ReadGuildActivityRewardDataArray(Resources.Load<TextAsset>("Data/GuildActivityRewardData_C").bytes);
+		data.organizeData = System.Linq.Enumerable.ToDictionary(StructReader.ReadOrganizeDataArray(Resources.Load<TextAsset>("Data/OrganizeData_C").bytes), o => (ushort)o.GuildLv);
+		data.uiSellData = System.Linq.Enumerable.ToDictionary(StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes), u => (EUISell)u.Id);
+		Singleton<Mall>.Inst.Send_UISellInfoQuery();
+		Society society = Singleton<Society>.Inst;
+		society.m_GiveOtherMoney = new GiveOtherMoneyData();
+		ushort room = IndexOf("青龍幫");
+		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
+		LoginTests.RunUntil(() => society.m_IsHaveGuild);
+		account.role.data.level = 12;
+
+		// Under 200 reputation no salary; the round's five heroes.
+		uint money = account.role.data.money;
+		ClientSocket.Send(21, 63);
+		Packet round = new Packet();
+		round.Add((byte)1);
+		ClientSocket.Send(21, 57, round);
+		GiveOtherMoneyData donations = society.m_GiveOtherMoney;
+		LoginTests.RunUntil(() => donations.m_MenData != null && donations.m_MenData.Length == 5);
+		Assert.Equal(money, account.role.data.money);
+
+		// Three donations as the confirm box sends them: two are had, the third is past the day's two.
+		uint price = 0;
+		for (int i = 0; i < 3; i++)
+		{
+			byte hero = donations.m_MenData[i].m_ID;
+			EUISell sale = (EUISell)data.guildActivityRewardData[hero - 1].condition[0];
+			price += i < 2 ? (uint)data.uiSellData[sale].price : 0;
+			Singleton<Mall>.Inst.Send_UIConsume(sale, 1, 0, new UIConsumerParams[] { new UIConsumerParams(hero, 0) });
+			LoginTests.RunUntil(() => !UIs.Visible<UIWaiting>());
+		}
+		LoginTests.RunUntil(() => donations.m_DoanteCount == 2 && Singleton<Role>.Inst.roleData.m_GuildReputation == 200);
+		Assert.Equal(money - price, account.role.data.money);
+
+		// With 200 the salary of levels 10-19 is paid, and once a day.
+		ClientSocket.Send(21, 63);
+		ClientSocket.Send(21, 63);
+		LoginTests.RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2403));
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == account.role.data.money);
+		Assert.InRange(account.role.data.money - (money - price), 1000u, 1999u);
+
+		// The attack hall built with money as MGuildBuildUI sends it: five builds of 20 reach level 2; a sixth is
+		// past the day's five.
+		society.RecordUpgradTypeId = 40;
+		for (int i = 0; i < 6; i++)
+		{
+			Singleton<Mall>.Inst.Send_UIConsume(EUISell.BuildByMoney, 1, 0, new UIConsumerParams[] { new UIConsumerParams((uint)EBuildKind.Power_Atk, 0) });
+			LoginTests.RunUntil(() => !UIs.Visible<UIWaiting>());
+		}
+		LoginTests.RunUntil(() => society.GetBuildLv((byte)EBuildKind.Power_Atk) == 2);
+		Assert.Equal(5u, Function.GetFlag(Singleton<Role>.Inst.m_DicActionFlag, (ushort)10457));
+		Assert.Equal(new uint[] { 2, 0 }, GameServer.GuildOf(account.roleId).buildings[(byte)EBuildKind.Power_Atk]);
+
+		// The gathering: a claim with too few of the guild's signers for a lucky bag is refused whatever the day; the
+		// signers (none) follow it.
+		society.m_GatherGroundOfPeople.Init(9);
+		foreach (byte kind in new byte[] { 2, 3 })
+		{
+			Packet gathering = new Packet();
+			gathering.Add(kind);
+			ClientSocket.Send(21, 52, gathering);
+		}
+		LoginTests.RunUntil(() => society.m_GatherGroundOfPeople.m_SingMenCount == 0);
+		Assert.False(account.role.flags.m_FlagsByteArray.GetFlag(2802));
+		GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
+	}
+	// The guild challenge (main 200 as GuildChallengeSingleton asks it): none without a guild; the role's guild meets the
+	// other, engaged within its hour with every member a player, shown on the challenge's screen; over, the side of
+	// less combat has lost.
+	[Fact]
+	public void TheChallengeMeetsTheOtherGuildAndIsLostToMoreCombat()
+	{
+		GameServer.Account account = NewRole("Crake");
+		GuildChallengeSingleton challenge = GuildChallengeSingleton.Inst;
+		challenge.m_AskDataState = EGuildChallengeAskDataState.MainUI;
+		challenge.m_IsNoData = false;
+		challenge.SendGuildChallengeDataRequest();
+		LoginTests.RunUntil(() => challenge.m_IsNoData);
+
+		Society society = Singleton<Society>.Inst;
+		ushort room = IndexOf("青龍幫");
+		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
+		LoginTests.RunUntil(() => society.m_IsHaveGuild);
+		var servers = Singleton<Data>.Inst.serverData;
+		try
+		{
+			GameServer.challengeStart = System.DateTime.Now.AddMinutes(-10);
+			challenge.SendGuildChallengeDataRequest();
+			LoginTests.RunUntil(() => challenge.m_IsEngage);
+			Assert.Equal(new object[] { "青龍幫", "白鶴門", 20 }, new object[] { challenge.m_MyGuildData.GuildName, challenge.m_CurrentTotalData.TeamArray[1].GuildName, challenge.m_RemainPlayerAmount[1] });
+			Assert.Contains(challenge.m_MyGuildData.PlayerData, p => p.PlayerID == account.roleId && p.CurrentCombat > 0);
+			Singleton<Data>.Inst.serverData = new System.Collections.Generic.Dictionary<int, ServerData>();
+			GameObject screen = Object.Instantiate((GameObject)Resources.Load("UI/UI_GuildChallengeMain"));
+			screen.SetActive(true);
+			screen.GetComponent<UIGuildChallengeMain>().UpdateInfomation();
+			Assert.Equal(new[] { "青龍幫", "白鶴門", ": 20" }, new[] { "Left/Label_GuildName", "Right/Label_GuildName", "Right/Label_GuildSurvivor" }.Select(l => screen.transform.Find(l).GetComponent<UILabel>().text));
+
+			GameServer.challengeStart = System.DateTime.Now.AddHours(-2);
+			challenge.SendGuildChallengeDataRequest();
+			challenge.SendGuildChallengeRankDataRequest();
+			LoginTests.RunUntil(() => challenge.m_IsGameOver && challenge.m_BossCurrentHP > 0);
+			Assert.Equal((byte)EGuildChallengeResult.Lose, challenge.m_MyGuildData.BattleResult);
+		}
+		finally
+		{
+			Singleton<Data>.Inst.serverData = servers;
+			GameServer.challengeStart = null;
+			GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
+		}
 	}
 }

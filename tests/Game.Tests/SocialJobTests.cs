@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Threading;
@@ -134,5 +135,55 @@ public class SocialJobTests : IDisposable
 		LoginTests.RunUntil(() => Singleton<TVoiceRecordingData>.Inst.GetVoiceData(whispers[0].RoleChatId) != null);
 		Assert.Equal(150, Singleton<TVoiceRecordingData>.Inst.GetVoiceData(whispers[0].RoleChatId).Count);
 		Assert.Equal(whispers[0].RoleChatId, MVoiceRecordingMgr.Self.m_OldRecordID);
+	}
+	// The Tensha pills (UITenshaDan's requests): a role's pills beat the drum for the others; the others' pills within
+	// their hour are listed and collected once, a drum bag each, up to the day's 100.
+	[Fact]
+	public void PillsBeatTheDrumAndOthersPillsAreCollectedOnceUpToTheDaysCap()
+	{
+		GameServer.Account account = LoginTests.NewRole("Sandpiper");
+		lock (GameServer.pillUses)
+		{
+			GameServer.pillUses.Clear();
+			for (int i = 0; i < 2; i++)
+				GameServer.pillUses.Add(new GameServer.PillUse { roleId = GameServer.AzureId, until = DateTime.Now.AddMinutes(30) });
+		}
+		MTenshaDanData pills = Singleton<MTenshaDanData>.Inst;
+		Singleton<Data>.Inst.m_RookieGuideData = new Dictionary<ushort, RookieGuideDataType>();
+		ClientSocket.Send(22, 24, true, true);
+		LoginTests.RunUntil(() => pills.m_ListReciveDanData.Count == 1 && pills.m_CanUseCount == 20);
+		Assert.Equal(new object[] { "蒼雲", (byte)2 }, new object[] { pills.m_ListReciveDanData[0].m_Name, pills.m_ListReciveDanData[0].m_ItemCount });
+		Singleton<Data>.Inst.m_HeadIconData = DataReader.ReadHeadIconDataTypeArray(Resources.Load<TextAsset>("Data/HeadData_C").bytes).ToDictionary(h => h.ID);
+		UITenshaDan screen = UnityEngine.Object.Instantiate((GameObject)Resources.Load("UI/UI_TenshaDan")).GetComponent<UITenshaDan>();
+		screen.CompleteLoad(false);
+		screen.gameObject.SetActive(true);
+		screen.GetPageDetail(UITenshaDan.DanPage.HelpPower);
+		screen.m_Scroview.RsInit(pills.m_ListReciveDanData.Count);
+		Assert.Equal(new[] { "蒼雲", "X2" }, new[] { "Lab_Name", "Lab_ItemCount" }.Select(l => screen.m_Scroview.transform.GetChild(0).Find(l).GetComponent<UILabel>().text));
+
+		// Four pills when three are held are refused; three beat the drum.
+		account.role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 150, item = new ItemSaveData(MTenshaDanData.m_ItmeId, 3) });
+		foreach (byte count in new byte[] { 4, 3 })
+		{
+			Packet use = new Packet();
+			use.Add(count);
+			ClientSocket.Send(22, 23, use, true, true);
+		}
+		LoginTests.RunUntil(() => pills.m_CanUseCount == 17);
+		Assert.DoesNotContain(account.role.bag, b => b.item.itemId == MTenshaDanData.m_ItmeId);
+		Assert.Equal(3, GameServer.pillUses.FindAll(u => u.roleId == account.roleId).Count);
+
+		// One short of the day's cap: one bag of Azure's two; what is left can't be had today.
+		account.role.bagsCollected = 99;
+		for (int i = 0; i < 2; i++)
+		{
+			Packet thanks = new Packet();
+			thanks.Add("多謝");
+			ClientSocket.Send(22, 25, thanks, true, true);
+			LoginTests.RunUntil(() => pills.m_HaveReceivedDanCount == 100);
+		}
+		ClientSocket.Send(22, 24, true, true);
+		LoginTests.RunUntil(() => pills.m_ListReciveDanData.Count == 1 && pills.m_ListReciveDanData[0].m_ItemCount == 1);
+		Assert.Equal(1, account.role.bag.Find(b => b.item.itemId == GameServer.DrumBag).item.stackCount);
 	}
 }

@@ -12,7 +12,7 @@ public class StartJobTests
 {
 	static readonly string Repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
 
-	static void RunUntil(Func<bool> done)
+	internal static void RunUntil(Func<bool> done)
 	{
 		for (DateTime end = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < end; )
 		{
@@ -22,11 +22,19 @@ public class StartJobTests
 		Assert.True(done());
 	}
 
-	static void Click(string path)
+	internal static void Click(string path)
 	{
 		GameObject go = GameObject.Find(path);
 		Assert.NotNull(go);
 		FrameLoop.SendTo(go, "OnClick", null);
+	}
+
+	// A tap on the screen at PATH whose ray into the scene lands on the object under the finger (a role).
+	static void Tap(string path, GameObject under)
+	{
+		FrameLoop.Pointed = under;
+		Click(path);
+		FrameLoop.Pointed = null;
 	}
 
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
@@ -39,7 +47,7 @@ public class StartJobTests
 	static GameObject[] s_Scene;
 
 	// A first start of the player (no saved settings or account) with the patch and game server stand-ins.
-	static void Start(bool contractAccepted)
+	internal static void Start(bool contractAccepted)
 	{
 		s_Assets = Resources.AssetRoot;
 		s_Data = Application.DataRoot;
@@ -87,7 +95,7 @@ public class StartJobTests
 		s_Scene = new[] { main, combine, camera, controller.m_WanPathPos, uiRoot };
 	}
 
-	static void Stop()
+	internal static void Stop()
 	{
 		CoroutineMgr.StopAllCustomCoroutineEx(null);
 		MonoSingleton<ClientSocket>.Inst.Reset();
@@ -101,7 +109,7 @@ public class StartJobTests
 	}
 
 	// From the login screen of a first start: a quick login on the second server, then create role.
-	static void QuickLoginAndCreateRole()
+	internal static void QuickLoginAndCreateRole()
 	{
 		RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
 		Click("UIRoot/UILogin/ServerList/Btn_QuickLogin");
@@ -179,6 +187,75 @@ public class StartJobTests
 			Assert.Equal("button_4or5_D", GameObject.Find("UIRoot/UIMission/Btn_Receive").GetComponent<UISprite>().spriteName);
 			UIs.CloseUI<UIMission>();
 
+			// Achievements, from AchievementData: the stand-in marks the one-hero title done, so its tab's red dot is lit
+			// and the screen jumps to it; claimed (300), the dot is out; a level-10 one (not done) and the same one again
+			// are refused; the title is then worn (17-3).
+			Click("UIRoot/UIMain/UI/Btn_Achievement");
+			RunUntil(() => UIs.Visible<UIFeats>() && Text("UIRoot/UIFeats/List/Grid/Row_0/Label_Name") == global::Text.Get(550414));
+			Assert.True(GameObject.Find("UIRoot/UIFeats/Tabs/Tab_1/Red").activeInHierarchy);
+			Click("UIRoot/UIFeats/List/Grid/Row_0/Btn");
+			RunUntil(() => Singleton<Role>.Inst.roleData.money == 12345 + 1950 && !GameObject.Find("UIRoot/UIFeats/Tabs/Tab_1").transform.Find("Red").gameObject.activeSelf);
+			foreach (ushort id in new ushort[] { 1, 4 })
+			{
+				Packet claim = new Packet();
+				claim.Add(id);
+				ClientSocket.Send(17, 2, claim);
+			}
+			Click("UIRoot/UIFeats/List/Grid/Row_0/Btn");
+			RunUntil(() => Text("UIRoot/UIFeats/List/Grid/Row_0/Btn/Label").Contains(global::Text.Get(550063)));
+			Assert.Equal(12345u + 1950, account.role.data.money);
+			Click("UIRoot/UIFeats/Btn_Back");
+
+			// The leaderboard: each board (19-3) ranks the stand-in's roles by its value, highest first, ties by id; the
+			// role's own rank is shown, and on the next look the rank it had.
+			Click("UIRoot/UIMain/UI/Btn_Leaderboard");
+			Func<uint, bool> shown = info => GameObject.Find("UIRoot/UILeaderboard/Contents/Scroll/0") != null
+				&& Text("UIRoot/UILeaderboard/Contents/Scroll/0/Animation/Label_Info") == global::Text.Get(info);
+			RunUntil(() => shown(500201));
+			Click("UIRoot/UILeaderboard/MainPage/Btn_2");
+			RunUntil(() => shown(500203));
+			var ranked = new System.Collections.Generic.List<GameServer.Account>(GameServer.accounts.Values).FindAll(a => a.role != null);
+			ranked.Sort((a, b) => a.role.data.money != b.role.data.money ? b.role.data.money.CompareTo(a.role.data.money) : a.roleId.CompareTo(b.roleId));
+			Assert.Equal(new[] { ranked[0].role.name, ranked[1].role.data.money.ToString() },
+				new[] { Text("UIRoot/UILeaderboard/Contents/Scroll/0/Animation/Label_Name"), Text("UIRoot/UILeaderboard/Contents/Scroll/1/Animation/Label_Value") });
+			string rank = (ranked.IndexOf(account) + 1).ToString();
+			Assert.Equal(rank, Text("UIRoot/UILeaderboard/Contents/Label_Rank"));
+			Click("UIRoot/UILeaderboard/MainPage/Btn_1");
+			RunUntil(() => shown(500201));
+			Click("UIRoot/UILeaderboard/MainPage/Btn_2");
+			RunUntil(() => shown(500203));
+			Assert.Equal("0", Text("UIRoot/UILeaderboard/Contents/Label_Grade"));
+			Assert.Equal(rank, Text("UIRoot/UILeaderboard/Contents/Label_Rank"));
+			UIs.CloseUI<UILeaderboard>();
+
+			// VIP shown: the stand-in's VIP level follows the role's deposits (150 meets VipData's need for VIP 1); the
+			// top-up screen's bar shows the total against the next level's need.
+			account.role.data.totalDepositCash = 150;
+			Click("UIRoot/UIMain/UI/BtnDeposit");
+			RunUntil(() => GameObject.Find("UIRoot/UIDeposit/Bar/Exp") != null && Text("UIRoot/UIDeposit/Bar/Exp") == "150 / 400");
+			Assert.Equal(new[] { "1", "2" }, new[] { Text("UIRoot/UIDeposit/Bar/NowVIP"), Text("UIRoot/UIDeposit/Bar/NextVIP") });
+			UIs.CloseUI<UIDeposit>();
+
+			// Activities, from ActivityData: below level 22 the events tab is refused with the game's message; at 26 it lists
+			// its kind's open rows (the drinking contest, then the siege) with their red dots lit while tries are left; the
+			// server's count of today's contests (20-59) clears the contest's dot.
+			Click("UIRoot/UIMain/UI/Btn_NormalActivity");
+			RunUntil(() => Shown(string.Format(global::Text.Get(2073), 22)));
+			ushort level = Singleton<Role>.Inst.roleData.level;
+			Singleton<Role>.Inst.roleData.level = 26;
+			Click("UIRoot/UIMain/UI/Btn_NormalActivity");
+			RunUntil(() => GameObject.Find("UIRoot/UIActivity/Contents/Slide/Grid/Card(Clone)") != null);
+			MActivityGUI[] cards = GameObject.Find("UIRoot/UIActivity/Contents/Slide/Grid").GetComponentsInChildren<MActivityGUI>();
+			Assert.Equal(new[] { global::Text.Get(15003), global::Text.Get(15001) }, Array.ConvertAll(cards, c => c.m_ActivityName.text));
+			Assert.True(cards[0].m_RedDot.gameObject.activeSelf);
+			Packet contests = new Packet();
+			contests.Add(new byte[] { (byte)EActivityType.PinJiu, 3 }, 0, 2);
+			new ProtocolController().Protocol_020_059(contests);
+			RunUntil(() => !cards[0].m_RedDot.gameObject.activeSelf);
+			Assert.True(cards[1].m_RedDot.gameObject.activeSelf);
+			UIs.CloseUI<UIActivity>();
+			Singleton<Role>.Inst.roleData.level = level;
+
 			RunUntil(() => GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4") != null);
 			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");
 			RunUntil(() => UIs.Visible("UIBag"));
@@ -186,6 +263,8 @@ public class StartJobTests
 
 			// The connection: the server drops it; the next message sent reconnects, logs in again as a reconnect and
 			// is sent again, as the world channel's refusal (no horn in the bag) shows.
+			UIs.OpenUI<UIChat>();
+			RunUntil(() => UIs.Visible<UIChat>());
 			var clients = (System.Collections.Generic.List<GameServer.Client>)typeof(GameServer)
 				.GetField("clients", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
 			lock (clients)
@@ -195,6 +274,8 @@ public class StartJobTests
 			Click("UIRoot/UIChat/Btn_Send");
 			RunUntil(() => Shown("靡音水不足~33001++噢"));
 			Assert.Equal(ELogin.Reconnect, Singleton<Role>.Inst.loginKind);
+			UIs.CloseUI<UIChat>();
+			RunUntil(() => UIs.Visible<UIMain>());
 
 			// Settings: the role's frame opens the system screen, whose music switch is saved and read back.
 			Click("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)");
@@ -219,6 +300,48 @@ public class StartJobTests
 				RunUntil(() => UIs.Visible(ui.Name));
 				UIs.CloseUI(ui);
 			}
+			UIs.OpenUI<UIPuzzle>(true);
+			RunUntil(() => UIs.Visible<UIPuzzle>());
+			UIs.GetUI<UIPuzzle>().OnClick_Close();
+			RunUntil(() => UIs.Visible<UIJoystick>());
+
+			// The city, at level 14: its gate NPC tapped (the joystick's pad takes the tap, its ray lands on the NPC) enters
+			// it (4-1); its scene loaded (4-11), the role stands there with the stand-in's two roles (4-0). A drag on the
+			// pad moves the role, and the server learns where it went (4-2); the bag's NPC, tapped, is walked to, and
+			// tapped again opens the bag.
+			Singleton<Role>.Inst.roleData.level = account.role.data.level = 14;
+			Tap("UIRoot/UIJoystick/Joystick", UIMain.m_SecneNpcList[EInterFaceKind.City].m_ModelController.gameObject);
+			Stage stage = Singleton<Stage>.Inst;
+			RunUntil(() => Main.state == EScene.Multiplayer && stage.stageId == Consts.CITY_PUZZLE_ID && stage.player != null
+				&& stage.roles.ContainsKey(GameServer.AzureId) && stage.roles.ContainsKey(GameServer.CraneId));
+			FrameLoop.Pointed = GameObject.Find("UIRoot/UIJoystick/Joystick");
+			FrameLoop.Touches = new[] { new Touch { position = new Vector2(640, 360), phase = TouchPhase.Began } };
+			for (int i = 0; i < 30; i++)
+			{
+				FrameLoop.RunFrame(0.05f);
+				FrameLoop.Touches[0].position += new Vector2(0, 10);
+				FrameLoop.Touches[0].phase = i < 29 ? TouchPhase.Moved : TouchPhase.Ended;
+			}
+			FrameLoop.RunFrame(0.05f);
+			FrameLoop.Touches = new Touch[0];
+			FrameLoop.Pointed = null;
+			RunUntil(() => account.role.position.z > 100 && Math.Abs(account.role.position.z - stage.player.position.z * 100) < 50);
+			RoleController bagNpc = UIMain.m_SecneNpcList[EInterFaceKind.UIBag].m_ModelController.m_RoleController;
+			Tap("UIRoot/UIJoystick/Joystick", bagNpc.gameObject);
+			RunUntil(() => (bagNpc.position - stage.player.position).magnitude < 1);
+			Tap("UIRoot/UIJoystick/Joystick", bagNpc.gameObject);
+			RunUntil(() => UIs.Visible("UIBag"));
+			UIs.CloseUI<UIBag>();
+
+			// Logout from the system screen, confirmed in its check box: the server ends the session (1-12, then 1-10
+			// cause 13), and the game goes back to its login screen; the role has left the city.
+			Click("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)");
+			RunUntil(() => UIs.Visible<UISystem>());
+			Click("UIRoot/UISystem/Buttons/Btn_5");
+			RunUntil(() => UIs.Visible<UICheckBox>());
+			Click("UIRoot/UICheckBox/Button_1");
+			RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>() && MonoSingleton<ClientSocket>.Inst.status == ENetStatus.Disconnected);
+			Assert.Equal(0, account.role.cityLine);
 		}
 		finally
 		{
