@@ -1,6 +1,6 @@
 public enum EWorldMapObjType : ushort
 {
-	Stage,
+	Stage = 1,
 	RandomEvent,
 	WorldBoss,
 	Default,

@@ -122,6 +122,7 @@ public partial class GameServer
 
 		SendMallRecords(client);
 		SendTransports(client);
+		SendRandomEvents(client);
 		client.Send(2, 3, RoleData(0));
 	}
 
