@@ -103,9 +103,10 @@ public partial class GameServer
 				if (reward.kind != EReward.None)
 					GiveReward(client, reward);
 		}
+		// The runs first, so the finished list that the reply redraws shows the reward taken.
+		SendTransports(client);
 		Packet reply = new Packet();
 		reply.Add((byte)(paid ? 1 : 2));
 		client.Send(18, 2, reply);
-		SendTransports(client);
 	}
 }
