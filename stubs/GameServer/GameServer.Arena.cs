@@ -208,7 +208,7 @@ public partial class GameServer
 
 	/// <summary>
 	/// BattleManager_ClientVerify.SendLeaveStage: arena, 1 won or 0 lost. A win over a better-ranked
-	/// opponent takes its rank; a win is paid from PVPRewardData's row for the arena's mode and new rank:
+	/// opponent takes its rank; a win is paid from PVPRewardData's row for the arena (its ArenaMode, 1 to 3) and new rank:
 	/// its silver, cash and arena coins as the items that show them (RewardData.itemId), one for each of
 	/// UIArena_Award's three boxes, the silver added to the role. Answered with the arena, the rank, the
 	/// rewards (none for a loss) and the opponent.
@@ -231,7 +231,7 @@ public partial class GameServer
 		ushort rank = (ushort)(ladder.IndexOf(roleId) + 1);
 		List<RewardData> rewards = new List<RewardData>();
 		foreach (ArenaRewardData row in Table<ArenaRewardData>("PVPRewardData_C", StructReader.ReadArenaRewardDataArray))
-			if (won && row.ArenaMode == arena * 3 && rank >= row.RankOn && rank <= row.RankDown)
+			if (won && row.ArenaMode == arena && rank >= row.RankOn && rank <= row.RankDown)
 			{
 				rewards.Add(new RewardData { kind = EReward.Money, parameters = new uint[] { 0, row.SilverCount } });
 				rewards.Add(new RewardData { kind = EReward.Cash, parameters = new uint[] { 0, row.CashCount } });

@@ -29,16 +29,16 @@ StartPoint 1 0 """" 0 0 0 0
 EnemyPoint 1 0 """" 0 0 800 180
 ");
         Rows("PVPRewardData_C", @"
-# ID ArenaMode RankOn RankDown SilverCount CashCount ArenaCoinCount (each a box of UIArena_Award)
-1 3 1 1 250 50 100
-2 3 2 3 200 20 60
-3 3 4 10000 150 5 20
-4 6 1 1 250 60 120
-5 6 2 3 220 30 80
-6 6 4 10000 180 5 30
-7 9 1 1 250 80 150
-8 9 2 3 240 40 100
-9 9 4 10000 200 5 40
+# ID ArenaMode RankOn RankDown SilverCount CashCount ArenaCoinCount (1 to 3: the three-, six- and nine-hero arenas, as UIArena_Reward reads them; each pay a box of UIArena_Award)
+1 1 1 1 250 50 100
+2 1 2 3 200 20 60
+3 1 4 10000 150 5 20
+4 2 1 1 250 60 120
+5 2 2 3 220 30 80
+6 2 4 10000 180 5 30
+7 3 1 1 250 80 150
+8 3 2 3 240 40 100
+9 3 4 10000 200 5 40
 ");
         // The cash and the arena coins as the award's boxes show them (RewardData.itemId).
         Rows("ItemData_C", @"
