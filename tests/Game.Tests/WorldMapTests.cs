@@ -21,8 +21,8 @@ public class WorldMapTests : IDisposable
 	{
 		WorldMap map = Singleton<WorldMap>.Inst;
 		map.DailyLimitedEventData = null;
-		SocialJobTests.NewRole("Ibis");
-		SocialJobTests.RunUntil(() => map.DailyLimitedEventData != null);
+		LoginTests.NewRole("Curlew");
+		LoginTests.RunUntil(() => map.DailyLimitedEventData != null);
 		Singleton<Role>.Inst.serverDateTime = DateTime.Now;
 
 		WorldRandomEventData open;
