@@ -83,13 +83,27 @@ static class Player
 		return dir ?? Directory.GetCurrentDirectory();
 	}
 
+	// The active object at PATH; PATH#N, the Nth active one of the children of that name (the clones of one template,
+	// such as a list's rows, share a name), counted from 1.
+	static GameObject Find(string path)
+	{
+		int hash = path.LastIndexOf('#');
+		int slash = hash < 0 ? -1 : path.LastIndexOf('/', hash);
+		GameObject parent = slash < 0 ? null : GameObject.Find(path.Substring(0, slash));
+		if (parent == null) return hash < 0 ? GameObject.Find(path) : null;
+		int n = int.Parse(path.Substring(hash + 1));
+		foreach (Transform child in parent.transform)
+			if (child.name == path.Substring(slash + 1, hash - slash - 1) && child.gameObject.activeSelf && --n == 0) return child.gameObject;
+		return null;
+	}
+
 	// Runs one input line; gives the frames to run before the next.
 	static int Command(string line)
 	{
 		if (line.Length == 0 || line[0] == '#') return 0;
 		Console.WriteLine("> " + line);
 		string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-		GameObject go = w.Length > 1 ? GameObject.Find(w[1]) : null;
+		GameObject go = w.Length > 1 ? Find(w[1]) : null;
 		if (w[0] == "frames") return int.Parse(w[1]);
 		if (w[0] == "screen") { Screen(); return 0; }
 		if (w[0] == "quit") { Application.Quit(); return 0; }
