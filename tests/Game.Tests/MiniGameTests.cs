@@ -6,8 +6,34 @@ using Xunit;
 
 // The mini-games as the activity screen starts them (MActivityGUI.StartActivity's request) and the game
 // server stand-in answers: entering, playing as each game's code scores it, the result and its claim.
-public class MiniGameTests
+public class MiniGameTests : System.IDisposable
 {
+	readonly System.Net.IWebProxy proxy = HttpClient.DefaultProxy;
+	readonly GameServer.Account account;
+	readonly GameObject uiRoot = new GameObject("UI Root");
+
+	// A new role, the screens' root, the resource list and the tables the score screens read, the titles' best
+	// indexes as the role's data after login sets them, and the frame screen they clone from.
+	public MiniGameTests()
+	{
+		account = LoginTests.NewRole("Mini" + GameServer.accounts.Count);
+		uiRoot.AddComponent<UIRoot>();
+		RecordTests.LoadResourceList();
+		Singleton<Data>.Inst.achievementData2 = StructReader.ReadAchievementDataArray2(Resources.Load<TextAsset>("Data/AchievementData_C").bytes).ToDictionary(a => a.Id);
+		UIStar_Activities.InitTitle();
+		UIs.OpenUI<UIFrame>();
+		LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
+	}
+
+	public void Dispose()
+	{
+		foreach (System.Type screen in new[] { typeof(UIScores_Activities), typeof(UIClickAddOne), typeof(UIEyeSight), typeof(UISteel),
+			typeof(UIStar_Activities), typeof(UIFrame), typeof(UIMain_interface), typeof(UIChat) })
+			UIs.FreeUI(screen);
+		Object.DestroyImmediate(uiRoot);
+		MonoSingleton<ClientSocket>.Inst.Reset();
+		HttpClient.DefaultProxy = proxy;
+	}
 	static void SetBoard(GameObject[,] board, System.Func<int, int, int> number)
 	{
 		for (int c = 0; c < 5; c++)
@@ -27,98 +53,73 @@ public class MiniGameTests
 	[Fact]
 	public void ClickAddOneIsScoredEndedAndClaimedOnce()
 	{
-		System.Net.IWebProxy proxy = HttpClient.DefaultProxy;
-		GameServer.RoleState state = LoginTests.NewRole("Mini" + GameServer.accounts.Count).role;
-		GameObject uiRoot = new GameObject("UI Root");
-		uiRoot.AddComponent<UIRoot>();
-		try
+		GameServer.RoleState state = account.role;
+		RoleData role = Singleton<Role>.Inst.roleData;
+
+		// Below the row's level 5 the server refuses; nothing opens and no energy is taken.
+		ClientSocket.Send((byte)22, (byte)43, true, true);
+		Frames(50);
+		Assert.False(UIs.Visible<UIClickAddOne>());
+		Assert.Equal(100, role.energy);
+
+		// Level 5; the opening dialogue seen before (flag 1210; UIDialog fits itself to a camera that a test lacks).
+		state.data.level = 5;
+		state.flags.m_FlagsByteArray.SetFlag(1210, true);
+		Function.SetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 1210, true);
+		ClientSocket.Send((byte)22, (byte)43, true, true);
+		LoginTests.RunUntil(() => UIs.Visible<UIClickAddOne>());
+		LoginTests.RunUntil(() => role.energy == 95 && Singleton<Role>.Inst.activityTimes[(byte)EActivityType.ClickAddOne - 1] == 1);
+		UIClickAddOne game = UIs.GetUI<UIClickAddOne>();
+
+		// The titles are shown once (flag 2411 on the server's word), then the tip.
+		LoginTests.RunUntil(() => game.m_GameTipObj.activeSelf);
+		LoginTests.RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2411));
+		game.m_ShowTipBGObj.SendMessage("OnClick");
+		GameObject[,] board = (GameObject[,])typeof(UIClickAddOne).GetField("m_ChessBoardData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+		FieldInfo stateField = typeof(UIClickAddOne).GetField("m_NowGameState", BindingFlags.NonPublic | BindingFlags.Instance);
+		LoginTests.RunUntil(() => stateField.GetValue(game).ToString() == "WaitForClick");
+		Assert.Equal(5, game.m_LifeNum);
+
+		// 3s and 4s in a checkerboard: a 4 raised to 5 joins nothing and costs a life.
+		SetBoard(board, (c, r) => (c + r) % 2 == 0 ? 3 : 4);
+		board[1, 0].SendMessage("OnClick");
+		Assert.Equal(4, game.m_LifeNum);
+		Assert.Equal(5, board[1, 0].GetComponent<UIUnit>().m_Number);
+		Assert.Equal(0u, game.m_Score);
+
+		// A corner 3 raised to 4 joins its two 4s: three tiles of 4, 120 points, and the corner grows to 5.
+		SetBoard(board, (c, r) => (c + r) % 2 == 0 ? 3 : 4);
+		board[0, 0].SendMessage("OnClick");
+		LoginTests.RunUntil(() => stateField.GetValue(game).ToString() == "WaitForClick");
+		// (The tiles that fall in may join on their own: a cascade scores too.)
+		uint merged = game.m_Score;
+		Assert.True(merged >= 120);
+		Assert.True(game.m_ComboNum >= 1);
+
+		// Wrong moves until no life is left end the game; what stands on the board is added, number by number.
+		while (game.m_LifeNum > 0)
 		{
-			RecordTests.LoadResourceList();
-			Singleton<Data>.Inst.achievementData2 = StructReader.ReadAchievementDataArray2(Resources.Load<TextAsset>("Data/AchievementData_C").bytes).ToDictionary(a => a.Id);
-			Singleton<Data>.Inst.m_DactivityData = StructReader.ReadActivityDataArray(Resources.Load<TextAsset>("Data/ActivityData_C").bytes).ToDictionary(a => a.Id);
-			// The titles' best indexes, as the role's data after login sets them.
-			UIStar_Activities.InitTitle();
-			UIs.OpenUI<UIFrame>();
-			LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
-			RoleData role = Singleton<Role>.Inst.roleData;
-
-			// Below the row's level 5 the server refuses; nothing opens and no energy is taken.
-			ClientSocket.Send((byte)22, (byte)43, true, true);
-			Frames(50);
-			Assert.False(UIs.Visible<UIClickAddOne>());
-			Assert.Equal(100, role.energy);
-
-			// Level 5; the opening dialogue seen before (flag 1210; UIDialog fits itself to a camera that a test lacks).
-			state.data.level = 5;
-			state.flags.m_FlagsByteArray.SetFlag(1210, true);
-			Function.SetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 1210, true);
-			ClientSocket.Send((byte)22, (byte)43, true, true);
-			LoginTests.RunUntil(() => UIs.Visible<UIClickAddOne>());
-			LoginTests.RunUntil(() => role.energy == 95 && Singleton<Role>.Inst.activityTimes[(byte)EActivityType.ClickAddOne - 1] == 1);
-			UIClickAddOne game = UIs.GetUI<UIClickAddOne>();
-
-			// The titles are shown once (flag 2411 on the server's word), then the tip.
-			LoginTests.RunUntil(() => game.m_GameTipObj.activeSelf);
-			LoginTests.RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2411));
-			game.m_ShowTipBGObj.SendMessage("OnClick");
-			GameObject[,] board = (GameObject[,])typeof(UIClickAddOne).GetField("m_ChessBoardData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
-			FieldInfo stateField = typeof(UIClickAddOne).GetField("m_NowGameState", BindingFlags.NonPublic | BindingFlags.Instance);
 			LoginTests.RunUntil(() => stateField.GetValue(game).ToString() == "WaitForClick");
-			Assert.Equal(5, game.m_LifeNum);
-
-			// 3s and 4s in a checkerboard: a 4 raised to 5 joins nothing and costs a life.
 			SetBoard(board, (c, r) => (c + r) % 2 == 0 ? 3 : 4);
 			board[1, 0].SendMessage("OnClick");
-			Assert.Equal(4, game.m_LifeNum);
-			Assert.Equal(5, board[1, 0].GetComponent<UIUnit>().m_Number);
-			Assert.Equal(0u, game.m_Score);
-
-			// A corner 3 raised to 4 joins its two 4s: three tiles of 4, 120 points, and the corner grows to 5.
-			SetBoard(board, (c, r) => (c + r) % 2 == 0 ? 3 : 4);
-			board[0, 0].SendMessage("OnClick");
-			LoginTests.RunUntil(() => stateField.GetValue(game).ToString() == "WaitForClick");
-			// (The tiles that fall in may join on their own: a cascade scores too.)
-			uint merged = game.m_Score;
-			Assert.True(merged >= 120);
-			Assert.True(game.m_ComboNum >= 1);
-
-			// Wrong moves until no life is left end the game; what stands on the board is added, number by number.
-			while (game.m_LifeNum > 0)
-			{
-				LoginTests.RunUntil(() => stateField.GetValue(game).ToString() == "WaitForClick");
-				SetBoard(board, (c, r) => (c + r) % 2 == 0 ? 3 : 4);
-				board[1, 0].SendMessage("OnClick");
-			}
-			uint expected = merged + 13 * 30 + 11 * 40 + 50;
-			LoginTests.RunUntil(() => UIs.Visible<UIScores_Activities>());
-			UIScores_Activities scores = UIs.GetUI<UIScores_Activities>();
-			Assert.Equal(expected.ToString(), scores.m_LabelHighScore[0].text);
-
-			// The claim pays the row's first reward (the score is under the bar's first band) once.
-			uint money = role.money;
-			scores.OnClick_GetReward();
-			LoginTests.RunUntil(() => scores.m_RewardPage.activeSelf);
-			LoginTests.RunUntil(() => role.money == money + 500);
-			scores.OnClick_GetReward();
-			Frames(50);
-			Assert.Equal(money + 500, role.money);
-
-			scores.OnClick_RewardOK();
-			Assert.False(UIs.Visible<UIClickAddOne>());
-			LoginTests.RunUntil(() => UIs.Visible<UIMain_interface>() && UIs.Visible<UIChat>());
 		}
-		finally
-		{
-			UIs.FreeUI<UIScores_Activities>();
-			UIs.FreeUI<UIClickAddOne>();
-			UIs.FreeUI<UIStar_Activities>();
-			UIs.FreeUI<UIFrame>();
-			UIs.FreeUI<UIMain_interface>();
-			UIs.FreeUI<UIChat>();
-			Object.DestroyImmediate(uiRoot);
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
-		}
+		uint expected = merged + 13 * 30 + 11 * 40 + 50;
+		LoginTests.RunUntil(() => UIs.Visible<UIScores_Activities>());
+		UIScores_Activities scores = UIs.GetUI<UIScores_Activities>();
+		Assert.Equal(expected.ToString(), scores.m_LabelHighScore[0].text);
+
+		// The claim pays the row's first reward (the score is under the bar's first band) once.
+		uint money = role.money;
+		scores.OnClick_GetReward();
+		LoginTests.RunUntil(() => scores.m_RewardPage.activeSelf);
+		LoginTests.RunUntil(() => role.money == money + 500);
+		scores.OnClick_GetReward();
+		Frames(50);
+		Assert.Equal(money + 500, role.money);
+
+		scores.OnClick_RewardOK();
+		Assert.False(UIs.Visible<UIClickAddOne>());
+		LoginTests.RunUntil(() => UIs.Visible<UIMain_interface>() && UIs.Visible<UIChat>());
 	}
 
 	static object Field(object owner, string name)
@@ -129,139 +130,90 @@ public class MiniGameTests
 	[Fact]
 	public void EyeSightMatchesAPairMissesOneAndEndsWithItsRewards()
 	{
-		System.Net.IWebProxy proxy = HttpClient.DefaultProxy;
-		GameServer.RoleState state = LoginTests.NewRole("Mini" + GameServer.accounts.Count).role;
-		GameObject uiRoot = new GameObject("UI Root");
-		uiRoot.AddComponent<UIRoot>();
-		try
-		{
-			RecordTests.LoadResourceList();
-			Singleton<Data>.Inst.achievementData2 = StructReader.ReadAchievementDataArray2(Resources.Load<TextAsset>("Data/AchievementData_C").bytes).ToDictionary(a => a.Id);
-			Singleton<Data>.Inst.m_DactivityData = StructReader.ReadActivityDataArray(Resources.Load<TextAsset>("Data/ActivityData_C").bytes).ToDictionary(a => a.Id);
-			UIStar_Activities.InitTitle();
-			UIs.OpenUI<UIFrame>();
-			LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
-			RoleData role = Singleton<Role>.Inst.roleData;
-			// Level 5; the game's dialogue seen before (UIDialog fits itself to a camera that a test lacks).
-			state.data.level = 5;
-			Function.SetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, (int)ERoleDailyBehaviorFlag.TIPS_HERO_EYE_SIGHT, true);
-			ClientSocket.Send((byte)20, (byte)71, new Packet(), true, true);
-			LoginTests.RunUntil(() => UIs.Visible<UIEyeSight>());
-			UIEyeSight ui = UIs.GetUI<UIEyeSight>();
-			UIMatching game = (UIMatching)Field(ui, "m_GameScript");
-			// The titles close by themselves (3 s), then the tip; its tap starts stage 1 after the countdown.
-			LoginTests.RunUntil(() => ((GameObject)Field(ui, "m_GameTipObj")).activeSelf);
-			((GameObject)Field(ui, "m_ShowTipBGObj")).SendMessage("OnClick");
-			LoginTests.RunUntil(() => Field(game, "m_Gamephase_HIDE").ToString() == "Play");
+		GameServer.RoleState state = account.role;
+		RoleData role = Singleton<Role>.Inst.roleData;
+		// Level 5; the game's dialogue seen before (UIDialog fits itself to a camera that a test lacks).
+		state.data.level = 5;
+		Function.SetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, (int)ERoleDailyBehaviorFlag.TIPS_HERO_EYE_SIGHT, true);
+		ClientSocket.Send((byte)20, (byte)71, new Packet(), true, true);
+		LoginTests.RunUntil(() => UIs.Visible<UIEyeSight>());
+		UIEyeSight ui = UIs.GetUI<UIEyeSight>();
+		UIMatching game = (UIMatching)Field(ui, "m_GameScript");
+		// The titles close by themselves (3 s), then the tip; its tap starts stage 1 after the countdown.
+		LoginTests.RunUntil(() => ((GameObject)Field(ui, "m_GameTipObj")).activeSelf);
+		((GameObject)Field(ui, "m_ShowTipBGObj")).SendMessage("OnClick");
+		LoginTests.RunUntil(() => Field(game, "m_Gamephase_HIDE").ToString() == "Play");
 
-			// The game's own hint finds a pair; both tapped, they go, 15 points each at stage 1.
-			game.BTN_Click_Tip();
-			object finder = Field(game, "m_EAS");
-			object tip = Field(finder, "TipData");
-			GameObject[][] board = (GameObject[][])Field(Field(game, "m_Checkerboard_GameObj"), "m_DataT");
-			GameObject first = board[(byte)Field(tip, "_X")][(byte)Field(tip, "_Y")];
-			GameObject second = board[(byte)Field(tip, "_X_Target")][(byte)Field(tip, "_Y_Target")];
-			string kind = first.GetComponent<Eye_Cube>().m_IconSprite.spriteName;
-			Assert.Equal(kind, second.GetComponent<Eye_Cube>().m_IconSprite.spriteName);
-			first.SendMessage("OnClick");
-			Frames(2);
-			second.SendMessage("OnClick");
-			LoginTests.RunUntil(() => ui.m_Score == 30);
-			Assert.False(first.GetComponent<Eye_Cube>().Show);
+		// The game's own hint finds a pair; both tapped, they go, 15 points each at stage 1.
+		game.BTN_Click_Tip();
+		object finder = Field(game, "m_EAS");
+		object tip = Field(finder, "TipData");
+		GameObject[][] board = (GameObject[][])Field(Field(game, "m_Checkerboard_GameObj"), "m_DataT");
+		GameObject first = board[(byte)Field(tip, "_X")][(byte)Field(tip, "_Y")];
+		GameObject second = board[(byte)Field(tip, "_X_Target")][(byte)Field(tip, "_Y_Target")];
+		string kind = first.GetComponent<Eye_Cube>().m_IconSprite.spriteName;
+		Assert.Equal(kind, second.GetComponent<Eye_Cube>().m_IconSprite.spriteName);
+		first.SendMessage("OnClick");
+		Frames(2);
+		second.SendMessage("OnClick");
+		LoginTests.RunUntil(() => ui.m_Score == 30);
+		Assert.False(first.GetComponent<Eye_Cube>().Show);
 
-			// A tile tapped with one of another kind: nothing goes, nothing scores.
-			GameObject[] shown = board.SelectMany(column => column).Where(o => o != null && o.GetComponent<Eye_Cube>().Show).ToArray();
-			GameObject a = shown[0], b = shown.First(o => o.GetComponent<Eye_Cube>().m_IconSprite.spriteName != a.GetComponent<Eye_Cube>().m_IconSprite.spriteName);
-			a.SendMessage("OnClick");
-			Frames(2);
-			b.SendMessage("OnClick");
-			Frames(20);
-			Assert.True(a.GetComponent<Eye_Cube>().Show && b.GetComponent<Eye_Cube>().Show);
-			Assert.Equal(30u, ui.m_Score);
+		// A tile tapped with one of another kind: nothing goes, nothing scores.
+		GameObject[] shown = board.SelectMany(column => column).Where(o => o != null && o.GetComponent<Eye_Cube>().Show).ToArray();
+		GameObject a = shown[0], b = shown.First(o => o.GetComponent<Eye_Cube>().m_IconSprite.spriteName != a.GetComponent<Eye_Cube>().m_IconSprite.spriteName);
+		a.SendMessage("OnClick");
+		Frames(2);
+		b.SendMessage("OnClick");
+		Frames(20);
+		Assert.True(a.GetComponent<Eye_Cube>().Show && b.GetComponent<Eye_Cube>().Show);
+		Assert.Equal(30u, ui.m_Score);
 
-			// Stage 1's 21 seconds run out: the score is sent (20-72) and the row's first reward paid at once.
-			uint money = role.money;
-			Frames(250, 0.1f);
-			LoginTests.RunUntil(() => UIs.Visible<UIScores_Activities>() && role.money == money + 500);
-			UIScores_Activities scores = UIs.GetUI<UIScores_Activities>();
-			Assert.Equal("30", scores.m_LabelHighScore[0].text);
-			scores.OnClick_GetReward();
-			Assert.True(scores.m_RewardPage.activeSelf);
-		}
-		finally
-		{
-			UIs.FreeUI<UIScores_Activities>();
-			UIs.FreeUI<UIEyeSight>();
-			UIs.FreeUI<UIStar_Activities>();
-			UIs.FreeUI<UIFrame>();
-			UIs.FreeUI<UIMain_interface>();
-			UIs.FreeUI<UIChat>();
-			Object.DestroyImmediate(uiRoot);
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
-		}
+		// Stage 1's 21 seconds run out: the score is sent (20-72) and the row's first reward paid at once.
+		uint money = role.money;
+		Frames(250, 0.1f);
+		LoginTests.RunUntil(() => UIs.Visible<UIScores_Activities>() && role.money == money + 500);
+		UIScores_Activities scores = UIs.GetUI<UIScores_Activities>();
+		Assert.Equal("30", scores.m_LabelHighScore[0].text);
+		scores.OnClick_GetReward();
+		Assert.True(scores.m_RewardPage.activeSelf);
 	}
 
 	[Fact]
 	public void SteelIsEnteredPlayedToItsEndAndPaid()
 	{
-		System.Net.IWebProxy proxy = HttpClient.DefaultProxy;
-		GameServer.Account account = LoginTests.NewRole("Mini" + GameServer.accounts.Count);
-		GameObject uiRoot = new GameObject("UI Root");
-		uiRoot.AddComponent<UIRoot>();
 		// The board measures itself against the screen's camera (UISteel.Init).
 		GameObject camera = new GameObject("UICamera");
 		camera.AddComponent<Camera>();
-		try
-		{
-			RecordTests.LoadResourceList();
-			Singleton<Data>.Inst.achievementData2 = StructReader.ReadAchievementDataArray2(Resources.Load<TextAsset>("Data/AchievementData_C").bytes).ToDictionary(a => a.Id);
-			Singleton<Data>.Inst.m_DactivityData = StructReader.ReadActivityDataArray(Resources.Load<TextAsset>("Data/ActivityData_C").bytes).ToDictionary(a => a.Id);
-			UIStar_Activities.InitTitle();
-			UIs.OpenUI<UIFrame>();
-			LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
-			RoleData role = Singleton<Role>.Inst.roleData;
-			Twenty twenty = Singleton<Twenty>.Inst;
+		RoleData role = Singleton<Role>.Inst.roleData;
+		Twenty twenty = Singleton<Twenty>.Inst;
 
-			// As MActivityGUI starts it: its firsts from the role's flags (the dialogue, flag 1209, seen before:
-			// UIDialog fits itself to a camera that a test lacks), then the entry's cost; refused with 3 energy on the server.
-			Function.SetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 1209, true);
-			twenty.m_IsLifeFirstOpen = !Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 1209);
-			twenty.m_IsTodayFirstOpen = !Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2401);
-			account.role.data.level = 5;
-			account.role.data.energy = 3;
-			twenty.SendSteelDeduct();
-			Frames(50);
-			Assert.False(UIs.Visible<UISteel>());
-			account.role.data.energy = 100;
-			twenty.SendSteelDeduct();
-			LoginTests.RunUntil(() => UIs.Visible<UISteel>() && role.energy == 95);
-			UISteel steel = UIs.GetUI<UISteel>();
-			// The titles once (their flags set on the server's word), then the rules; a tap on them starts the board.
-			LoginTests.RunUntil(() => steel.m_InfoPanel.activeSelf);
-			Assert.True(Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2401));
-			steel.m_InfoBkObj.SendMessage("OnClick");
-			LoginTests.RunUntil(() => steel.m_eGameProcess == EGameProcess.InGame);
+		// As MActivityGUI starts it: its firsts from the role's flags (the dialogue, flag 1209, seen before:
+		// UIDialog fits itself to a camera that a test lacks), then the entry's cost; refused with 3 energy on the server.
+		Function.SetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 1209, true);
+		twenty.m_IsLifeFirstOpen = !Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 1209);
+		twenty.m_IsTodayFirstOpen = !Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2401);
+		account.role.data.level = 5;
+		account.role.data.energy = 3;
+		twenty.SendSteelDeduct();
+		Frames(50);
+		Assert.False(UIs.Visible<UISteel>());
+		account.role.data.energy = 100;
+		twenty.SendSteelDeduct();
+		LoginTests.RunUntil(() => UIs.Visible<UISteel>() && role.energy == 95);
+		UISteel steel = UIs.GetUI<UISteel>();
+		// The titles once (their flags set on the server's word), then the rules; a tap on them starts the board.
+		LoginTests.RunUntil(() => steel.m_InfoPanel.activeSelf);
+		Assert.True(Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2401));
+		steel.m_InfoBkObj.SendMessage("OnClick");
+		LoginTests.RunUntil(() => steel.m_eGameProcess == EGameProcess.InGame);
 
-			// Untouched, the rows rise until one crosses the border or the time runs out: the score is sent,
-			// the row's first reward paid, and the score screen opens on the server's ranking reply.
-			uint money = role.money;
-			Frames(700, 0.5f);
-			LoginTests.RunUntil(() => UIs.Visible<UIScores_Activities>() && role.money == money + 500);
-			Assert.Equal(twenty.m_RecordGameScore.ToString(), UIs.GetUI<UIScores_Activities>().m_LabelHighScore[0].text);
-		}
-		finally
-		{
-			UIs.FreeUI<UIScores_Activities>();
-			UIs.FreeUI<UISteel>();
-			UIs.FreeUI<UIStar_Activities>();
-			UIs.FreeUI<UIFrame>();
-			UIs.FreeUI<UIMain_interface>();
-			UIs.FreeUI<UIChat>();
-			Object.DestroyImmediate(uiRoot);
-			Object.DestroyImmediate(camera);
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
-		}
+		// Untouched, the rows rise until one crosses the border or the time runs out: the score is sent,
+		// the row's first reward paid, and the score screen opens on the server's ranking reply.
+		uint money = role.money;
+		Frames(700, 0.5f);
+		LoginTests.RunUntil(() => UIs.Visible<UIScores_Activities>() && role.money == money + 500);
+		Assert.Equal(twenty.m_RecordGameScore.ToString(), UIs.GetUI<UIScores_Activities>().m_LabelHighScore[0].text);
+		Object.DestroyImmediate(camera);
 	}
 }
