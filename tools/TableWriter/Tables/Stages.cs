@@ -33,6 +33,11 @@ public static partial class Tables
 11 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
 12 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
 ");
+        // Chapter 2 (no stages yet, 30 stars to open): UIPuzzle's chapter title on a first opening plays only while the
+        // current chapter is not the last (InvokeKeyIn_Title), and only its end shows the stages.
+        Rows("WorldData_C", @"
+2 10304 1 0 0 0 0 0 M_WORLD_001 T_STAGEBG_001 10 0 30 0 0 10303
+");
         Rows("DialogData_C", @"
 # m_ID m_Caller(EPortrait) m_NpcDataID m_Name m_Color m_Content m_NextDialog
 1 Designation 0 12002 0 10401 2
@@ -57,6 +62,8 @@ public static partial class Tables
 5033 12007 true M_NPC_5033 T_NPC_5033 Woman None icon=5033 scale=100 radius=45 height=165 grow=103
 ");
         Rows("TextData_C", @"
+10303 ""第二章""
+10304 ""山道""
 10501 ""山賊來了！點一下畫面，開始戰鬥。""
 10502 ""別怕，我教你出招。""
 10503 ""點一下，出一招攻擊。""
