@@ -37,7 +37,8 @@ public partial class GameServer
 	static GashaponItemDataType[] gashaponTable;
 
 	/// <summary> The stand-in's grown shopper, the account "shopper" (password 123456): level 26 (its limited sale
-	/// on offer), past the first stage, 2000 silver, 300 gifted cash and three permanent pills (UIPermanentRed) and five experience pills (UITeamHero); made once, before the first login. </summary>
+	/// on offer), past the first stage, 2000 silver, 300 gifted cash and three permanent pills (UIPermanentRed), five experience pills (UITeamHero), two blue swords (enchanting's
+	/// material) and two green gems; made once, before the first login. </summary>
 	static void Shopper()
 	{
 		StageData first;
@@ -49,6 +50,8 @@ public partial class GameServer
 		role.data.HandselCash = 300;
 		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(Consts.Item_RedID[0], 3) });
 		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(Consts.Permanent_ExpPill_Item_Array[0], 5) });
+		foreach (ushort id in new ushort[] { 41007, 41007, 41101, 41101 })
+			role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(id, 1) });
 		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
 		accounts["shopper"] = new Account { name = "shopper", password = "123456", roleId = 9201, role = role };
 	}

@@ -9,6 +9,8 @@ public static partial class Tables
             equipUpgradeItem:u16 equipNextLevelItem:u16 equipMergeID:u16 limitFlag:u8 shine:bool description:u32
             tip:10*u16", @"
 # Id name available kind icon ... (kind by name: Sword, Clothes, Tonic, WarriorTonic, LuckyBag, Gem, ComposeMaterial)
+# the empty slot's row: a hero's empty piece (Warrior.GetWarriorBag gives Id 0) is looked up and its color read (UIEquipGem)
+0 0 false 0 0
 1001 14001 true Sword icon=1001 stackLimit=1 price=100 color=1 effects.0.kind=1 effects.0.value=20 description=14101
 1002 14002 true Clothes icon=1002 stackLimit=1 price=80 color=1 effects.0.kind=2 effects.0.value=10 description=14102
 1101 14003 true Tonic icon=1101 stackLimit=99 price=20 color=1 effects.0.kind=1 effects.0.value=200 description=14103
