@@ -13,7 +13,8 @@ public static partial class Tables
 # Id (EActivityType: 1 siege, 2 martial contest, 3 drinking contest, 19 daily challenge; the start-game reply reads 1, 2, 3 and 19, each level-up 1 and 3) available name activityKind requireLv timesLimit ...
 1 1 15001 Normal 10 1 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15101
 2 1 15002 War 15 1 descriptionText=15102
-3 1 15003 Normal 5 3 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15103
+# the drinking contest (3) pays its rewards by quarters of its score bar
+3 1 15003 Normal 5 3 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15103 rewards.0.kind=Money rewards.0.parameters.1=500 rewards.1.kind=Item rewards.1.parameters.0=42101 rewards.1.parameters.1=1 rewards.2.kind=Money rewards.2.parameters.1=2000 rewards.3.kind=Item rewards.3.parameters.0=42101 rewards.3.parameters.1=2
 # the town (ActivityRedDot.UpActivityRedDot) reads keys 1 to the row count, into 18 red-dot slots: the rest of 4-18 (not open
 # here) close the gaps, and 19 is a guild activity, whose slot the loop skips
 4 1 15004 PVP 30 2 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15104
