@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -9,8 +10,16 @@ using Xunit;
 // starts with arrives and fills its tabs; using, opening, selling and merging change the bag, the
 // money and the role as the server computes them from the tables; what the state doesn't allow is
 // refused and changes nothing.
-public class BagTests
+public class BagTests : IDisposable
 {
+	readonly IWebProxy proxy = HttpClient.DefaultProxy;
+
+	public void Dispose()
+	{
+		MonoSingleton<ClientSocket>.Inst.Reset();
+		HttpClient.DefaultProxy = proxy;
+	}
+
 
 	internal static GameServer.RoleState NewRole()
 	{
@@ -27,53 +36,44 @@ public class BagTests
 	[Fact]
 	public void TheBagIsUsedSoldAndMergedAsTheServerComputesIt()
 	{
-		IWebProxy proxy = HttpClient.DefaultProxy;
 		GameServer.RoleState state = NewRole();
 		Bag bag = Singleton<Bag>.Inst;
 		RoleData role = Singleton<Role>.Inst.roleData;
-		try
-		{
-			// The bag: every item the server holds; the equipment tab only the scraps, the other tab the rest.
-			Assert.Equal(state.bag.Sum(i => i.item.stackCount), bag.bags.Sum(i => i.item.stackCount));
-			Assert.Equal(new ushort[] { 41006 }, bag.GetBagTabItem(EBagTab.Equip).Select(i => i.item.itemId));
-			Assert.Equal(6, bag.GetBagTabItem(EBagTab.LuckyBag).Count);
+		// The bag: every item the server holds; the equipment tab only the scraps, the other tab the rest.
+		Assert.Equal(state.bag.Sum(i => i.item.stackCount), bag.bags.Sum(i => i.item.stackCount));
+		Assert.Equal(new ushort[] { 41006 }, bag.GetBagTabItem(EBagTab.Equip).Select(i => i.item.itemId));
+		Assert.Equal(6, bag.GetBagTabItem(EBagTab.LuckyBag).Count);
 
-			// Use: two tonics add twice their stamina; a lucky bag gives its scraps and money.
-			int tonics = Count(41001), physical = role.physical;
-			bag.SendUseBagItem(41001, 2, 0);
-			LoginTests.RunUntil(() => Count(41001) == tonics - 2);
-			LoginTests.RunUntil(() => role.physical == physical + 40);
-			uint money = role.money;
-			int scraps = Count(41006);
-			bag.SendUseBagItem(41002, 1, 0);
-			LoginTests.RunUntil(() => Count(41006) == scraps + 3);
-			LoginTests.RunUntil(() => role.money == money + 300);
+		// Use: two tonics add twice their stamina; a lucky bag gives its scraps and money.
+		int tonics = Count(41001), physical = role.physical;
+		bag.SendUseBagItem(41001, 2, 0);
+		LoginTests.RunUntil(() => Count(41001) == tonics - 2);
+		LoginTests.RunUntil(() => role.physical == physical + 40);
+		uint money = role.money;
+		int scraps = Count(41006);
+		bag.SendUseBagItem(41002, 1, 0);
+		LoginTests.RunUntil(() => Count(41006) == scraps + 3);
+		LoginTests.RunUntil(() => role.money == money + 300);
 
-			// Merge: 5 scraps and 200 silver make the sword; with too few scraps nothing changes.
-			money = role.money;
-			bag.SendMergeScrap(41007, 2);
-			bag.SendMergeScrap(41007, 1);
-			LoginTests.RunUntil(() => Count(41007) == 1);
-			Assert.Equal(scraps + 3 - 5, Count(41006));
-			Assert.Equal(money - 200, role.money);
+		// Merge: 5 scraps and 200 silver make the sword; with too few scraps nothing changes.
+		money = role.money;
+		bag.SendMergeScrap(41007, 2);
+		bag.SendMergeScrap(41007, 1);
+		LoginTests.RunUntil(() => Count(41007) == 1);
+		Assert.Equal(scraps + 3 - 5, Count(41006));
+		Assert.Equal(money - 200, role.money);
 
-			// Sell: the item's price back; the sword sold out leaves the bag, junk sells all at once.
-			money = role.money;
-			bag.SendSellBagItem(41007, 1);
-			LoginTests.RunUntil(() => role.money == money + 500);
-			Assert.Equal(0, Count(41007));
-			money = role.money;
-			int junk = Count(41005);
-			bag.SendSellJunk();
-			LoginTests.RunUntil(() => Count(41005) == 0);
-			LoginTests.RunUntil(() => role.money == money + 40u * (uint)junk);
-			Assert.Equal(role.money, state.data.money);
-		}
-		finally
-		{
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
-		}
+		// Sell: the item's price back; the sword sold out leaves the bag, junk sells all at once.
+		money = role.money;
+		bag.SendSellBagItem(41007, 1);
+		LoginTests.RunUntil(() => role.money == money + 500);
+		Assert.Equal(0, Count(41007));
+		money = role.money;
+		int junk = Count(41005);
+		bag.SendSellJunk();
+		LoginTests.RunUntil(() => Count(41005) == 0);
+		LoginTests.RunUntil(() => role.money == money + 40u * (uint)junk);
+		Assert.Equal(role.money, state.data.money);
 	}
 
 	[Fact]
@@ -109,140 +109,113 @@ public class BagTests
 	[Fact]
 	public void StrengtheningAndForgingTakeMoneyAndMaterials()
 	{
-		IWebProxy proxy = HttpClient.DefaultProxy;
 		GameServer.RoleState state = NewRole();
-		try
-		{
-			// The new role's hero, at level 2 with the Fine Sword on, as the next login tells the client.
-			GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
-			hero.data.level = 2;
-			hero.bag.WarriorBagData[0].Id = 41007;
-			LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
-			Warrior warrior = Singleton<Warrior>.Inst;
-			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41007);
-			LoginTests.RunUntil(() => Singleton<Bag>.Inst.bags.Count > 0);
+		// The new role's hero, at level 2 with the Fine Sword on, as the next login tells the client.
+		GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
+		hero.data.level = 2;
+		hero.bag.WarriorBagData[0].Id = 41007;
+		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
+		Warrior warrior = Singleton<Warrior>.Inst;
+		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41007);
+		LoginTests.RunUntil(() => Singleton<Bag>.Inst.bags.Count > 0);
 
-			// As far as it can go: to the hero's level 2, for 200 + 300 silver and a stone a level.
-			MEquipment equipment = new GameObject("Equipment").AddComponent<MEquipment>();
-			equipment.m_Equipment = new Transform[6];
-			uint money = Singleton<Role>.Inst.roleData.money;
-			equipment.SendStrengthen(1, 2, 1, false);
-			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).IntensifyVal1 == 2);
-			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 500);
-			Assert.Equal(3, Count(33016));
+		// As far as it can go: to the hero's level 2, for 200 + 300 silver and a stone a level.
+		MEquipment equipment = new GameObject("Equipment").AddComponent<MEquipment>();
+		equipment.m_Equipment = new Transform[6];
+		uint money = Singleton<Role>.Inst.roleData.money;
+		equipment.SendStrengthen(1, 2, 1, false);
+		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).IntensifyVal1 == 2);
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 500);
+		Assert.Equal(3, Count(33016));
 
-			// At the hero's level the client refuses; a level higher, with too little money, the server does.
-			equipment.SendStrengthen(1, 1, 1, false);
-			hero.data.level = 3;
-			state.data.money = 100;
-			Packet send = new Packet();
-			send.Add((byte)1);
-			send.Add((byte)1);
-			send.Add((byte)1);
-			ClientSocket.Send(6, 62, send);
-			Singleton<Bag>.Inst.SendSellBagItem(41004, 1);
-			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 100 + 150);
-			Assert.Equal(2, hero.bag.WarriorBagData[0].IntensifyVal1);
-			Assert.Equal(3, Count(33016));
+		// At the hero's level the client refuses; a level higher, with too little money, the server does.
+		equipment.SendStrengthen(1, 1, 1, false);
+		hero.data.level = 3;
+		state.data.money = 100;
+		Packet send = new Packet();
+		send.Add((byte)1);
+		send.Add((byte)1);
+		send.Add((byte)1);
+		ClientSocket.Send(6, 62, send);
+		Singleton<Bag>.Inst.SendSellBagItem(41004, 1);
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 100 + 150);
+		Assert.Equal(2, hero.bag.WarriorBagData[0].IntensifyVal1);
+		Assert.Equal(3, Count(33016));
 
-			// Forging (6-64) the purple sword in the second slot into its next level takes its three shards and
-			// 300 silver: with 250 nothing is forged; 150 more, and it is.
-			hero.bag.WarriorBagData[1].Id = 41201;
-			Packet forge = new Packet();
-			forge.Add((byte)1);
-			ClientSocket.Send(6, 64, forge);
-			Singleton<Bag>.Inst.SendSellBagItem(41004, 1);
-			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 400);
-			Assert.Equal(41201, hero.bag.WarriorBagData[1].Id);
-			forge = new Packet();
-			forge.Add((byte)1);
-			ClientSocket.Send(6, 64, forge);
-			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 1).Id == 41207);
-			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 100);
-			Assert.Equal(0, Count(41006));
-		}
-		finally
-		{
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
-		}
+		// Forging (6-64) the purple sword in the second slot into its next level takes its three shards and
+		// 300 silver: with 250 nothing is forged; 150 more, and it is.
+		hero.bag.WarriorBagData[1].Id = 41201;
+		Packet forge = new Packet();
+		forge.Add((byte)1);
+		ClientSocket.Send(6, 64, forge);
+		Singleton<Bag>.Inst.SendSellBagItem(41004, 1);
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 400);
+		Assert.Equal(41201, hero.bag.WarriorBagData[1].Id);
+		forge = new Packet();
+		forge.Add((byte)1);
+		ClientSocket.Send(6, 64, forge);
+		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 1).Id == 41207);
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 100);
+		Assert.Equal(0, Count(41006));
 	}
 
 	[Fact]
 	public void EnchantingTurnsMaterialsIntoLevelsOfItsTable()
 	{
-		IWebProxy proxy = HttpClient.DefaultProxy;
 		GameServer.RoleState state = NewRole();
-		try
-		{
-			// The Fine Sword's enchanting levels (its enchantValueID 1) as its table ships them: 100, 200, 300 experience.
-			Singleton<Data>.Inst.m_EnchantingData = DataReader.ReadEnchantingDataArray(Resources.Load<TextAsset>("Data/EnchantingData_C").bytes).ToDictionary(d => (int)d.Id);
-			GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
-			hero.bag.WarriorBagData[0].Id = 41007;
-			LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
-			Warrior warrior = Singleton<Warrior>.Inst;
-			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41007);
-			LoginTests.RunUntil(() => Singleton<Bag>.Inst.bags.Count > 0);
+		// The Fine Sword's enchanting levels (its enchantValueID 1) as its table ships them: 100, 200, 300 experience.
+		Singleton<Data>.Inst.m_EnchantingData = DataReader.ReadEnchantingDataArray(Resources.Load<TextAsset>("Data/EnchantingData_C").bytes).ToDictionary(d => (int)d.Id);
+		GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
+		hero.bag.WarriorBagData[0].Id = 41007;
+		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
+		Warrior warrior = Singleton<Warrior>.Inst;
+		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41007);
+		LoginTests.RunUntil(() => Singleton<Bag>.Inst.bags.Count > 0);
 
-			// A blue sword in the bag as the material: two asked of one held is refused, nothing taken;
-			// then the one, 140 experience as blue, for 140 silver (formula 298): level 1 and 40 over.
-			UIEnchanting screen = new GameObject("Enchanting").AddComponent<UIEnchanting>();
-			uint money = Singleton<Role>.Inst.roleData.money;
-			state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(41007, 1) });
-			screen.SendProtocol_6_70(1, 1, 1, new System.Collections.Generic.List<c_EnchantingData> { new c_EnchantingData { m_ItemID = 41007, m_Number = 2 } });
-			screen.SendProtocol_6_70(1, 1, 1, new System.Collections.Generic.List<c_EnchantingData> { new c_EnchantingData { m_ItemID = 41007, m_Number = 1 } });
-			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EnchantLv == 1);
-			Assert.Equal(40, warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EnchantExp);
-			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 140);
-			Assert.DoesNotContain(state.bag, i => i.item.itemId == 41007);
-		}
-		finally
-		{
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
-		}
+		// A blue sword in the bag as the material: two asked of one held is refused, nothing taken;
+		// then the one, 140 experience as blue, for 140 silver (formula 298): level 1 and 40 over.
+		UIEnchanting screen = new GameObject("Enchanting").AddComponent<UIEnchanting>();
+		uint money = Singleton<Role>.Inst.roleData.money;
+		state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(41007, 1) });
+		screen.SendProtocol_6_70(1, 1, 1, new System.Collections.Generic.List<c_EnchantingData> { new c_EnchantingData { m_ItemID = 41007, m_Number = 2 } });
+		screen.SendProtocol_6_70(1, 1, 1, new System.Collections.Generic.List<c_EnchantingData> { new c_EnchantingData { m_ItemID = 41007, m_Number = 1 } });
+		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EnchantLv == 1);
+		Assert.Equal(40, warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EnchantExp);
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 140);
+		Assert.DoesNotContain(state.bag, i => i.item.itemId == 41007);
 	}
 
 	[Fact]
 	public void AGemGoesFromTheBagIntoAGemSlotOfTheEquipment()
 	{
-		IWebProxy proxy = HttpClient.DefaultProxy;
 		GameServer.RoleState state = NewRole();
-		try
-		{
-			// The hero wears a purple sword (one gem slot); two first-tier gems in the bag.
-			GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
-			hero.bag.WarriorBagData[0].Id = 41008;
-			state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(41101, 2) });
-			LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
-			Warrior warrior = Singleton<Warrior>.Inst;
-			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41008);
-			LoginTests.RunUntil(() => Count(41101) == 2);
+		// The hero wears a purple sword (one gem slot); two first-tier gems in the bag.
+		GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
+		hero.bag.WarriorBagData[0].Id = 41008;
+		state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(41101, 2) });
+		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
+		Warrior warrior = Singleton<Warrior>.Inst;
+		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41008);
+		LoginTests.RunUntil(() => Count(41101) == 2);
 
-			// Its second gem slot is refused (purple has one); the first takes the gem out of the bag.
-			EquipGem gems = Singleton<EquipGem>.Inst;
-			gems.m_CurRoleId = 1;
-			gems.m_CurEquipIndex = 0;
-			gems.m_eCurClickSlotState = ESlotState.Empty;
-			gems.m_CurClickSlotIndex = 1;
-			gems.InserEven(41101);
-			gems.m_CurClickSlotIndex = 0;
-			gems.InserEven(41101);
-			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 41101);
-			LoginTests.RunUntil(() => Count(41101) == 1);
-			Assert.Equal(new ushort[] { 41101, 0, 0 }, hero.bag.WarriorBagData[0].GemID);
+		// Its second gem slot is refused (purple has one); the first takes the gem out of the bag.
+		EquipGem gems = Singleton<EquipGem>.Inst;
+		gems.m_CurRoleId = 1;
+		gems.m_CurEquipIndex = 0;
+		gems.m_eCurClickSlotState = ESlotState.Empty;
+		gems.m_CurClickSlotIndex = 1;
+		gems.InserEven(41101);
+		gems.m_CurClickSlotIndex = 0;
+		gems.InserEven(41101);
+		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 41101);
+		LoginTests.RunUntil(() => Count(41101) == 1);
+		Assert.Equal(new ushort[] { 41101, 0, 0 }, hero.bag.WarriorBagData[0].GemID);
 
-			// Upgraded in its slot with the other one and 100 silver (the second tier's recipe).
-			uint money = Singleton<Role>.Inst.roleData.money;
-			new GameObject("Gems").AddComponent<UIEquipGem>().Send_006_023();
-			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 41102);
-			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 100);
-			Assert.False(Singleton<Bag>.Inst.IsBagHasItem(41101));
-		}
-		finally
-		{
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
-		}
+		// Upgraded in its slot with the other one and 100 silver (the second tier's recipe).
+		uint money = Singleton<Role>.Inst.roleData.money;
+		new GameObject("Gems").AddComponent<UIEquipGem>().Send_006_023();
+		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 41102);
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 100);
+		Assert.False(Singleton<Bag>.Inst.IsBagHasItem(41101));
 	}
 }

@@ -10,8 +10,16 @@ using Xunit;
 // The shop's jobs through the client's own requests and the game server stand-in, with the committed
 // tables: what is bought and drawn goes into the bag and is paid for; what the state doesn't allow
 // (over the limit, too little money, bought already) is refused and changes nothing.
-public class ShopTests
+public class ShopTests : IDisposable
 {
+	readonly IWebProxy proxy = HttpClient.DefaultProxy;
+
+	public void Dispose()
+	{
+		MonoSingleton<ClientSocket>.Inst.Reset();
+		HttpClient.DefaultProxy = proxy;
+	}
+
 
 	// A new role on the stand-ins, the interface sales answered.
 	static GameServer.RoleState NewRole()
@@ -42,138 +50,101 @@ public class ShopTests
 	[Fact]
 	public void MallGoodsAreBoughtUpToTheirLimitWithTheMoneyThereIs()
 	{
-		IWebProxy proxy = HttpClient.DefaultProxy;
 		GameServer.RoleState state = NewRole();
 		Mall mall = Singleton<Mall>.Inst;
 		RoleData role = Singleton<Role>.Inst.roleData;
-		try
-		{
-			// Goods 3: a tonic for 300 silver, twice a day. Two purchases: the money goes down, the tonics stack.
-			uint money = role.money;
-			int tonics = Count(1101);
-			mall.Send_BuyItem(3, 1, EMallCostType.SILVER, 300);
-			mall.Send_BuyItem(3, 1, EMallCostType.SILVER, 300);
-			LoginTests.RunUntil(() => Count(1101) == tonics + 2 && role.money == money - 600);
-			LoginTests.RunUntil(() => Singleton<Data>.Inst.mallData[3].IsGoodsSoldOut());
+		// Goods 3: a tonic for 300 silver, twice a day. Two purchases: the money goes down, the tonics stack.
+		uint money = role.money;
+		int tonics = Count(1101);
+		mall.Send_BuyItem(3, 1, EMallCostType.SILVER, 300);
+		mall.Send_BuyItem(3, 1, EMallCostType.SILVER, 300);
+		LoginTests.RunUntil(() => Count(1101) == tonics + 2 && role.money == money - 600);
+		LoginTests.RunUntil(() => Singleton<Data>.Inst.mallData[3].IsGoodsSoldOut());
 
-			// A third is over the day's limit, goods 5 (5000 silver) cost more than is left: both refused.
-			// The coupon bought after them is paid from the money still there.
-			mall.Send_BuyItem(3, 1, EMallCostType.SILVER, 300);
-			mall.Send_BuyItem(5, 1, EMallCostType.SILVER, 5000);
-			mall.Send_BuyItem(4, 1, EMallCostType.SILVER, 100);
-			LoginTests.RunUntil(() => Count(33037) == 1);
-			Assert.Equal(new object[] { tonics + 2, money - 700, money - 700 }, new object[] { Count(1101), role.money, state.data.money });
-		}
-		finally
-		{
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
-		}
+		// A third is over the day's limit, goods 5 (5000 silver) cost more than is left: both refused.
+		// The coupon bought after them is paid from the money still there.
+		mall.Send_BuyItem(3, 1, EMallCostType.SILVER, 300);
+		mall.Send_BuyItem(5, 1, EMallCostType.SILVER, 5000);
+		mall.Send_BuyItem(4, 1, EMallCostType.SILVER, 100);
+		LoginTests.RunUntil(() => Count(33037) == 1);
+		Assert.Equal(new object[] { tonics + 2, money - 700, money - 700 }, new object[] { Count(1101), role.money, state.data.money });
 	}
 
 	[Fact]
 	public void TheLimitedSaleOfTheRolesLevelIsBoughtOnce()
 	{
-		IWebProxy proxy = HttpClient.DefaultProxy;
 		GameServer.RoleState state = NewRole();
 		SaleManager sale = Singleton<SaleManager>.Inst;
-		try
-		{
-			Assert.False(sale.IsAllowEnter());
+		Assert.False(sale.IsAllowEnter());
 
-			// At level 26 the next login offers the first sale; bought, its eight coupons are in the bag.
-			state.data.level = 26;
-			LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
-			LoggedIn(() => sale.IsAllowEnter());
-			RoleData role = Singleton<Role>.Inst.roleData;
-			uint money = role.money;
-			Singleton<Mall>.Inst.Send_UIConsume((EUISell)sale.m_SellID, 1, 0);
-			LoginTests.RunUntil(() => Count(33037) == 8 && !sale.IsAllowEnter());
+		// At level 26 the next login offers the first sale; bought, its eight coupons are in the bag.
+		state.data.level = 26;
+		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
+		LoggedIn(() => sale.IsAllowEnter());
+		RoleData role = Singleton<Role>.Inst.roleData;
+		uint money = role.money;
+		Singleton<Mall>.Inst.Send_UIConsume((EUISell)sale.m_SellID, 1, 0);
+		LoginTests.RunUntil(() => Count(33037) == 8 && !sale.IsAllowEnter());
 
-			// Bought once: a second purchase is refused.
-			Singleton<Mall>.Inst.Send_UIConsume((EUISell)sale.m_SellID, 1, 0);
-			Singleton<Mall>.Inst.Send_BuyItem(4, 1, EMallCostType.SILVER, 100);
-			LoginTests.RunUntil(() => Count(33037) == 9);
-			Assert.Equal(new object[] { money - 700, money - 700 }, new object[] { role.money, state.data.money });
-		}
-		finally
-		{
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
-		}
+		// Bought once: a second purchase is refused.
+		Singleton<Mall>.Inst.Send_UIConsume((EUISell)sale.m_SellID, 1, 0);
+		Singleton<Mall>.Inst.Send_BuyItem(4, 1, EMallCostType.SILVER, 100);
+		LoginTests.RunUntil(() => Count(33037) == 9);
+		Assert.Equal(new object[] { money - 700, money - 700 }, new object[] { role.money, state.data.money });
 	}
 
 	[Fact]
 	public void StaminaAndEnergyAreSoldForDepositedCashOnceADay()
 	{
-		IWebProxy proxy = HttpClient.DefaultProxy;
 		GameServer.RoleState state = NewRole();
-		try
-		{
-			// 60 stamina or 30 energy for 50 cash (the buy screen's UISellData 1 and 3), which an interface sale takes from
-			// deposited cash only, once a day at VIP 0.
-			state.data.DepositCash = 100;
-			state.data.physical = 20;
-			state.data.energy = 10;
-			LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
-			LoggedIn(() => Singleton<Role>.Inst.roleData.DepositCash == 100);
-			RoleData role = Singleton<Role>.Inst.roleData;
-			Mall mall = Singleton<Mall>.Inst;
-			// The buy screen on stamina, as UIMain_interface opens it: its icon is the kind's (m_IconName by the kind's number).
-			GameObject view = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/UI_Buy_interface"));
-			UIBuy_interface buy = view.GetComponent<UIBuy_interface>();
-			buy.CompleteLoad(false);
-			buy.SetVisible(true, false, EUISell.BuyPhysical);
-			Assert.Equal("ICON_033", buy.m_Icon[0].spriteName);
-			UnityEngine.Object.DestroyImmediate(view);
-			mall.Send_UIConsume(EUISell.BuyPhysical, 1, 0);
-			LoginTests.RunUntil(() => role.physical == 80 && role.DepositCash == 50);
+		// 60 stamina or 30 energy for 50 cash (the buy screen's UISellData 1 and 3), which an interface sale takes from
+		// deposited cash only, once a day at VIP 0.
+		state.data.DepositCash = 100;
+		state.data.physical = 20;
+		state.data.energy = 10;
+		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
+		LoggedIn(() => Singleton<Role>.Inst.roleData.DepositCash == 100);
+		RoleData role = Singleton<Role>.Inst.roleData;
+		Mall mall = Singleton<Mall>.Inst;
+		// The buy screen on stamina, as UIMain_interface opens it: its icon is the kind's (m_IconName by the kind's number).
+		GameObject view = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/UI_Buy_interface"));
+		UIBuy_interface buy = view.GetComponent<UIBuy_interface>();
+		buy.CompleteLoad(false);
+		buy.SetVisible(true, false, EUISell.BuyPhysical);
+		Assert.Equal("ICON_033", buy.m_Icon[0].spriteName);
+		UnityEngine.Object.DestroyImmediate(view);
+		mall.Send_UIConsume(EUISell.BuyPhysical, 1, 0);
+		LoginTests.RunUntil(() => role.physical == 80 && role.DepositCash == 50);
 
-			// A second stamina today is refused; the energy bought after it is paid from what is left.
-			mall.Send_UIConsume(EUISell.BuyPhysical, 1, 0);
-			mall.Send_UIConsume(EUISell.BuyEnergy, 1, 0);
-			LoginTests.RunUntil(() => role.energy == 40);
-			Assert.Equal(new object[] { 80, 0u }, new object[] { (int)state.data.physical, state.data.DepositCash });
-		}
-		finally
-		{
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
-		}
+		// A second stamina today is refused; the energy bought after it is paid from what is left.
+		mall.Send_UIConsume(EUISell.BuyPhysical, 1, 0);
+		mall.Send_UIConsume(EUISell.BuyEnergy, 1, 0);
+		LoginTests.RunUntil(() => role.energy == 40);
+		Assert.Equal(new object[] { 80, 0u }, new object[] { (int)state.data.physical, state.data.DepositCash });
 	}
 
 	[Fact]
 	public void AVipLevelsGiftsAreTakenOnceEachAndOnlyAtThatLevel()
 	{
-		IWebProxy proxy = HttpClient.DefaultProxy;
 		GameServer.RoleState state = NewRole();
-		try
-		{
-			// VIP 2 (VipData: its free gift a tonic 1101, a gift of 1301 for 100 cash), the deposit screen's two buttons.
-			state.data.vip = 2;
-			state.data.DepositCash = 100;
-			LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
-			LoggedIn(() => Singleton<Role>.Inst.roleData.DepositCash == 100);
-			Item item = Singleton<Item>.Inst;
-			int tonics = Count(1101);
-			item.Send_GetVipAward(2, 2, 0);
-			item.Send_GetVipAward(2, 2, 0);
-			item.Send_GetVipAward(3, 2, 0);
-			item.Send_GetVipAward(2, 1, 100);
-			LoginTests.RunUntil(() => Count(1301) == 1 && item.vipfreeFlag.GetFlag(3) && item.vippointFlag.GetFlag(3));
-			Assert.Equal(new object[] { tonics + 1, 0u }, new object[] { Count(1101), Singleton<Role>.Inst.roleData.DepositCash });
-		}
-		finally
-		{
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
-		}
+		// VIP 2 (VipData: its free gift a tonic 1101, a gift of 1301 for 100 cash), the deposit screen's two buttons.
+		state.data.vip = 2;
+		state.data.DepositCash = 100;
+		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
+		LoggedIn(() => Singleton<Role>.Inst.roleData.DepositCash == 100);
+		Item item = Singleton<Item>.Inst;
+		int tonics = Count(1101);
+		item.Send_GetVipAward(2, 2, 0);
+		item.Send_GetVipAward(2, 2, 0);
+		item.Send_GetVipAward(3, 2, 0);
+		item.Send_GetVipAward(2, 1, 100);
+		LoginTests.RunUntil(() => Count(1301) == 1 && item.vipfreeFlag.GetFlag(3) && item.vippointFlag.GetFlag(3));
+		Assert.Equal(new object[] { tonics + 1, 0u }, new object[] { Count(1101), Singleton<Role>.Inst.roleData.DepositCash });
 	}
 
 	[Fact]
 	public void GashaponDrawsAmongItsKindsItemsFreePaidOrWithACoupon()
 	{
-		IWebProxy proxy = HttpClient.DefaultProxy;
 		GameServer.RoleState state = NewRole();
 		Mall mall = Singleton<Mall>.Inst;
 		Role role = Singleton<Role>.Inst;
@@ -183,35 +154,27 @@ public class ShopTests
 		Func<int> drawn = () => Singleton<Bag>.Inst.bags.Where(i => prizes.Contains(i.item.itemId) || prizes.Contains((ushort)(i.item.itemId + 1000)))
 			.Sum(i => i.item.stackCount) + Singleton<Warrior>.Inst.warriors.Count;
 		int had = drawn();
-		try
-		{
-			// The day's free draw, as UIGashapon sends it: nothing paid.
-			Assert.True(role.m_RDBFlagS.m_FlagsByteArray.GetFlag(Consts.FREEBOX_FLAGS[1]));
-			uint money = role.roleData.money;
-			Packet free = new Packet();
-			free.Add((byte)EUISell.GashaponHero);
-			free.Add((byte)ECurrency.Money);
-			free.Add(0u);
-			free.Add(1);
-			ClientSocket.Send(5, 90, free);
-			LoginTests.RunUntil(() => drawn() == had + 1 && !role.m_RDBFlagS.m_FlagsByteArray.GetFlag(Consts.FREEBOX_FLAGS[1]));
+		// The day's free draw, as UIGashapon sends it: nothing paid.
+		Assert.True(role.m_RDBFlagS.m_FlagsByteArray.GetFlag(Consts.FREEBOX_FLAGS[1]));
+		uint money = role.roleData.money;
+		Packet free = new Packet();
+		free.Add((byte)EUISell.GashaponHero);
+		free.Add((byte)ECurrency.Money);
+		free.Add(0u);
+		free.Add(1);
+		ClientSocket.Send(5, 90, free);
+		LoginTests.RunUntil(() => drawn() == had + 1 && !role.m_RDBFlagS.m_FlagsByteArray.GetFlag(Consts.FREEBOX_FLAGS[1]));
 
-			// A paid draw takes its price; ten draws cost more than the money left: refused.
-			mall.Send_UIConsume(EUISell.GashaponHero, 1, 0);
-			mall.Send_UIConsume(EUISell.GashaponHero10, 1, 0);
-			LoginTests.RunUntil(() => drawn() == had + 2 && role.roleData.money == money - 200);
+		// A paid draw takes its price; ten draws cost more than the money left: refused.
+		mall.Send_UIConsume(EUISell.GashaponHero, 1, 0);
+		mall.Send_UIConsume(EUISell.GashaponHero10, 1, 0);
+		LoginTests.RunUntil(() => drawn() == had + 2 && role.roleData.money == money - 200);
 
-			// A hero box coupon bought in the mall is used up for a draw.
-			mall.Send_BuyItem(4, 1, EMallCostType.SILVER, 100);
-			LoginTests.RunUntil(() => Count(33037) == 1);
-			Singleton<Bag>.Inst.SendUseBagItem(33037, 1, 0);
-			LoginTests.RunUntil(() => drawn() == had + 3 && Count(33037) == 0);
-			Assert.Equal(new object[] { money - 300, money - 300 }, new object[] { role.roleData.money, state.data.money });
-		}
-		finally
-		{
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
-		}
+		// A hero box coupon bought in the mall is used up for a draw.
+		mall.Send_BuyItem(4, 1, EMallCostType.SILVER, 100);
+		LoginTests.RunUntil(() => Count(33037) == 1);
+		Singleton<Bag>.Inst.SendUseBagItem(33037, 1, 0);
+		LoginTests.RunUntil(() => drawn() == had + 3 && Count(33037) == 0);
+		Assert.Equal(new object[] { money - 300, money - 300 }, new object[] { role.roleData.money, state.data.money });
 	}
 }
