@@ -60,6 +60,8 @@ public class UIArena_Pool : UIController {
     protected override void OnLoadComplete() {
         base.OnLoadComplete();
         CatchRewardData();
+        m_SaveRewardObj = new S_ShowReward[m_ShowRewardCount];
+        RewardObjIns(m_RewardData, m_ShowRewardCount);
         m_SaveModelSize = new float[m_ModeCount];
         SaveModelSize();
     }
@@ -225,6 +227,7 @@ public class UIArena_Pool : UIController {
                 D.Log(m_ModeCount * (Loop+1));
                 iObj.GetComponent<UIButton>().normalSprite	= "button_001_D";
                 SendProtocol_31_006((byte)(Loop+1));
+                ShowReward(Loop+1);
             }
             else
                     m_BtnList[Loop].GetComponent<UIButton>().normalSprite = "button_001_N"; 

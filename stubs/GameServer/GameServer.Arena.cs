@@ -1,4 +1,4 @@
-// Game server stand-in, main kind 31 (arena): a role's rank and team in each arena (31-6), its opponents
+// Game server stand-in, main kind 31 (arena): a role's rank and team in each arena (31-6; kind 1, its first three), its opponents
 // (31-4), the PVP shop (31-5), a challenge (31-1) and its result (31-2). Each arena (1 to 3: 3, 6 and 9
 // heroes a side) is a ladder of roles: the stand-in's own roles Azure and Crane first, then each role in
 // the order it first asks; a won challenge of a better-ranked role swaps the two. A challenge takes one of
@@ -73,18 +73,23 @@ public partial class GameServer
 	/// <summary>
 	/// CArenaData.SendProtocol_31_006: arena, kind. The client sends one packet that grows by a pair for
 	/// each arena, so the last pair is the one asked. Answered as board PvpTeam: the arena, its
-	/// SArenaRankData (rank, last challenge, last reset, the team's hero ids).
+	/// SArenaRankData (rank, last challenge, last reset, the team's hero ids); kind 1 (UIArena_Pool) as ArenaPool.
 	/// </summary>
 	static void ArenaRank(Client client, Packet packet)
 	{
-		byte arena = 0;
+		byte arena = 0, kind = 0;
 		while (packet.Length >= 2)
 		{
 			arena = packet.Get<byte>();
-			packet.Get<byte>();
+			kind = packet.Get<byte>();
 		}
 		if (arena < 1 || arena > 3)
 			return;
+		if (kind == 1)
+		{
+			ArenaPool(client, arena);
+			return;
+		}
 		uint roleId = client.account.roleId;
 		ushort rank = (ushort)(Ladder(arena, roleId).IndexOf(roleId) + 1);
 		Packet reply = new Packet();
@@ -99,6 +104,29 @@ public partial class GameServer
 		List<Hero> team = ArenaTeam(client.account.role, arena);
 		for (int i = 0; i < 9; i++)
 			reply.Add((ushort)(i < team.Count ? team[i].data.npcId : 0));
+		client.Send(31, 6, reply);
+	}
+
+	/// <summary> UIArena_Pool.ProtocolBack_31_006, board MainTeam: the arena's first three roles, each a role (1) with its
+	/// team's leading hero (id, star), its name and level. </summary>
+	static void ArenaPool(Client client, byte arena)
+	{
+		List<uint> ladder = Ladder(arena, client.account.roleId);
+		List<uint> first = ladder.GetRange(0, Math.Min(3, ladder.Count));
+		Packet reply = new Packet();
+		reply.Add(arena);
+		reply.Add((byte)EArenaTeamIndex.MainTeam);
+		reply.Add((byte)first.Count);
+		foreach (uint id in first)
+		{
+			RoleState role = RoleOf(id);
+			List<Hero> team = ArenaTeam(role, arena);
+			reply.Add((byte)1);
+			reply.Add((ushort)(team.Count > 0 ? team[0].data.npcId : 0));
+			reply.Add((byte)(team.Count > 0 ? team[0].data.star : 0));
+			reply.Add(role.name);
+			reply.Add(role.data.level);
+		}
 		client.Send(31, 6, reply);
 	}
 

@@ -134,7 +134,7 @@ namespace UnityEngine
 				foreach (DictionaryEntry e in dict) dst[e.Key] = Copy(e.Value, map, depth + 1);
 				return dst;
 			}
-			if (t.IsValueType || !t.IsDefined(typeof(SerializableAttribute), false) || t.IsAbstract || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+			if (!t.IsDefined(typeof(SerializableAttribute), false) || t.IsAbstract || (!t.IsValueType && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null))
 				return value;
 			object copy = Activator.CreateInstance(t, true);
 			for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)

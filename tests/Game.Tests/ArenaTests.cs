@@ -56,4 +56,38 @@ public class ArenaTests : IDisposable
 		LoginTests.RunUntil(() => arena.m_EnemyData[0].m_EnemyInfo[1].m_Rank == 3);
 		Assert.Equal(2, Singleton<Role>.Inst.activityTimes[(int)EActivityType.Arena3 - 1]);
 	}
+	[Fact]
+	public void ThePrizePoolShowsTheArenasFirstThreeAndTheRewardsOfTheirPlaces()
+	{
+		LoginTests.NewRole("Egret");
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		new GameObject("UILight").AddComponent<UILightController>().transform.parent = uiRoot.transform;
+		UIs current = UIs.current;
+		uiRoot.AddComponent<UIs>();
+		try
+		{
+			RecordTests.LoadResourceList();
+			Singleton<Data>.Inst.m_DPVPReward = StructReader.ReadArenaRewardDataArray(Resources.Load<TextAsset>("Data/PVPRewardData_C").bytes).ToDictionary(r => r.ID);
+			UIs.OpenUI<UIMain_interface>();
+			UIs.OpenUI<UIArena_Pool>();
+			LoginTests.RunUntil(() => UIs.GetUI<UIArena_Pool>() != null && UIs.GetUI<UIArena_Pool>().m_PlayerName[1].text != "");
+			UIArena_Pool pool = UIs.GetUI<UIArena_Pool>();
+
+			// The nine-hero arena (31-6 kind 1): the stand-in's two roles lead its ladder; ranks 1 to 3 pay their rows' silver.
+			pool.m_PlayerName[0].text = "";
+			pool.Click_KindBtn(pool.m_BtnList[2]);
+			LoginTests.RunUntil(() => pool.m_PlayerName[0].text != "");
+			Assert.Equal(new[] { "蒼雲", "白鶴" }, pool.m_PlayerName.Take(2).Select(l => l.text));
+			Assert.Equal("LV.12", pool.m_PlayerLv[0].text);
+			Assert.Equal(new[] { "250", "240", "220" }, pool.GetComponentsInChildren<UILabel>().Where(l => l.transform.parent.name == "ICON1").Select(l => l.text));
+		}
+		finally
+		{
+			UIs.FreeUI<UIArena_Pool>();
+			UIs.FreeUI<UIMain_interface>();
+			UIs.current = current;
+			UnityEngine.Object.DestroyImmediate(uiRoot);
+		}
+	}
 }

@@ -29,16 +29,20 @@ StartPoint 1 0 """" 0 0 0 0
 EnemyPoint 1 0 """" 0 0 800 180
 ");
         Rows("PVPRewardData_C", @"
-# ID ArenaMode RankOn RankDown SilverCount CashCount ArenaCoinCount (1 to 3: the three-, six- and nine-hero arenas, as UIArena_Reward reads them; each pay a box of UIArena_Award)
+# ID ArenaMode RankOn RankDown SilverCount CashCount ArenaCoinCount (1 to 3: the three-, six- and nine-hero arenas, as UIArena_Reward reads them; each pay a box of UIArena_Award;
+# ranks 1, 2 and 3 a row each, UIArena_Pool's three places)
 1 1 1 1 250 50 100
-2 1 2 3 200 20 60
-3 1 4 10000 150 5 20
-4 2 1 1 250 60 120
-5 2 2 3 220 30 80
-6 2 4 10000 180 5 30
-7 3 1 1 250 80 150
-8 3 2 3 240 40 100
-9 3 4 10000 200 5 40
+2 1 2 2 200 20 60
+3 1 3 3 180 10 40
+4 1 4 10000 150 5 20
+5 2 1 1 250 60 120
+6 2 2 2 220 30 80
+7 2 3 3 200 20 50
+8 2 4 10000 180 5 30
+9 3 1 1 250 80 150
+10 3 2 2 240 40 100
+11 3 3 3 220 30 70
+12 3 4 10000 200 5 40
 ");
         // The cash and the arena coins as the award's boxes show them (RewardData.itemId).
         Rows("ItemData_C", @"
@@ -53,6 +57,8 @@ EnemyPoint 1 0 """" 0 0 800 180
 80029 ""剩餘次數""
 80039 ""未上榜""
 80040 ""競技場""
+80044 ""冠軍獎勵""
+80045 ""名次獎勵""
 80048 ""{0}級開啟""
 80052 ""英雄不足""
 80053 ""尚未開放""
