@@ -276,7 +276,7 @@ public class UISophisticated : UIController
 		        }
 				
 				UILabel ITname5 = m_CurrentlyBase[i].GetComponent<UILabel>("Label1");
-				// The text color follows the number of lit stars; four or more lit stars leave the
+				// The text color follows the number of lit stars; four or more lit stars start the
 				// text empty before the name is added.
 				switch (iLevelCount)
 				{
@@ -288,6 +288,8 @@ public class UISophisticated : UIController
 					ITname5.text = "[00fffd]";break;
 				case 3:
 					ITname5.text = "[a864ff]";break;
+				default:
+					ITname5.text = string.Empty;break;
 				}
 				
 				// Rate attributes are stored in hundredths and shown as percent; for example, 250
@@ -654,9 +656,12 @@ public class UISophisticated : UIController
 		
 		D.Log("-------送介面消費裝備洗練--------");
 		
-		UIConsumerParams[] _params = {
-			new UIConsumerParams((byte)m_RoleID, (byte)m_ItemData.kind)
-		};
+		// Send_UIConsume writes one entry a time.
+		UIConsumerParams[] _params = new UIConsumerParams[m_SophisticatedNumber];
+		for (int i = 0; i < _params.Length; ++i)
+		{
+			_params[i] = new UIConsumerParams((byte)m_RoleID, (byte)m_ItemData.kind);
+		}
 		// The same cost expression as in the price check must be sent so that the checked price
 		// and the charged price match.
 		Singleton<Mall>.Inst.Send_UIConsume(m_Consume == 1 ? EUISell.SOPHISTICATED_FREE : EUISell.SOPHISTICATED, m_SophisticatedNumber, (uint)(Function.GetFormulaResult((ushort)(m_Consume == 1 ? 270 : 281), new int[] { (byte)m_ItemData.color }) * (m_Consume == 2 ? 1 : m_SophisticatedNumber == 1?1:10)), _params);

@@ -1,12 +1,24 @@
 // Game server stand-in, main kind 6 (equipment and its growth): merging scraps (6-61), strengthening a
-// hero's equipment (6-62), forging it a level up (6-64), enchanting it (6-70), setting a gem in it (6-22) and upgrading that gem (6-23). The bag and the money change as in GameServer.Item.cs, before the reply.
+// hero's equipment (6-62), forging it a level up (6-64), enchanting it (6-70), setting a gem in it (6-22) and upgrading that gem (6-23),
+// washing it (bought as the interface sales of 5-90, answered by 6-63) and taking the last wash back (6-65). The bag and the money change as in GameServer.Item.cs, before the reply.
 using System;
 using System.Collections.Generic;
 
 public partial class GameServer
 {
 	static readonly bool equipKinds = On(6, 61, MergeScrap) && On(6, 62, Strengthen) && On(6, 64, Forge) && On(6, 70, Enchant)
-		&& On(6, 22, InsertGem) && On(6, 23, UpgradeGem);
+		&& On(6, 22, InsertGem) && On(6, 23, UpgradeGem) && On(6, 65, Unwash);
+
+	/// <summary> The wash stone that a wash in silver takes (formula 271 of the piece's colour, UISophisticated.UpdateSpend). </summary>
+	const ushort WashStone = 33015;
+
+	/// <summary> The last wash: its number, the hero, the slot and the piece's values before it, until it is taken back. </summary>
+	public partial class RoleState
+	{
+		public ushort washNo;
+		public byte washHero, washSlot;
+		public ushort[] washBefore;
+	}
 
 	/// <summary> The strengthening stone that each level takes (MEquipment.SendStrengthen). </summary>
 	const ushort StrengthenStone = 33016;
@@ -337,5 +349,94 @@ public partial class GameServer
 			reply.Add(next.Id);
 		}
 		client.Send(6, 23, reply);
+	}
+
+	/// <summary>
+	/// UISophisticated.EquipmentSophisticated through Mall.Send_UIConsume (5-90): EUISell.SOPHISTICATED_FREE in silver,
+	/// formula 270 of the piece's colour a wash and formula 271's wash stones, or SOPHISTICATED in gold, formula 281 for
+	/// the one or ten; currency, total, times, then each time the hero and the piece's item kind. Each wash draws, for each
+	/// of the piece's effects with a purify row, an index into that row's weighted pool (Data.m_PurifyValue); the last is
+	/// kept. 5-90 as SellConsume answers (4: a wash refused, or too few wash stones), then for a wash 6-63: 1, the hero,
+	/// the slot, the wash's number (6-65 takes it back), the count and each wash's record; 2 a count other than 1 or 10,
+	/// 3 no such piece, 4 no such hero, 5 nothing on it to wash.
+	/// </summary>
+	static bool Wash(Client client, EUISell id, Packet packet)
+	{
+		if (id != EUISell.SOPHISTICATED_FREE && id != EUISell.SOPHISTICATED)
+			return false;
+		packet.Get<byte>();
+		uint total = packet.Get<uint>();
+		byte times = packet.Get<byte>(), heroId = 0, kind = 0;
+		for (int i = 0; i < times; i++)
+		{
+			heroId = (byte)packet.Get<uint>();
+			kind = (byte)packet.Get<uint>();
+		}
+		RoleState role = client.account.role;
+		Hero hero = FindHero(role, heroId);
+		int slot = hero == null ? -1 : Array.FindIndex(hero.bag.WarriorBagData, e => ItemOf((ushort)e.Id) is ItemData d && (byte)d.kind == kind);
+		ItemData data = slot < 0 ? null : ItemOf((ushort)hero.bag.WarriorBagData[slot].Id);
+		bool silver = id == EUISell.SOPHISTICATED_FREE;
+		byte washed = times != 1 && times != 10 ? (byte)2 : hero == null ? (byte)4 : data == null ? (byte)3
+			: !Array.Exists(data.effects, e => Singleton<Data>.Inst.m_PurifyValue.ContainsKey(e.refinedID)) ? (byte)5 : (byte)1;
+		int stones = washed == 1 && silver ? Function.GetFormulaResult(271, (byte)data.color) * times : 0;
+		byte result = washed != 1 || CountOf(role, WashStone) < stones ? (byte)4
+			: total != (silver ? Function.GetFormulaResult(270, (byte)data.color) * times : Function.GetFormulaResult(281, (byte)data.color)) ? (byte)9
+			: !silver && role.data.cash < total ? (byte)2 : silver && role.data.money < total ? (byte)3 : (byte)1;
+		Packet sold = ByteReply(result);
+		if (result == 1)
+		{
+			TakeItem(client, WashStone, stones);
+			Pay(client, !silver, total);
+			sold.Add((ushort)id);
+			sold.Add(total);
+		}
+		client.Send(5, 90, sold);
+		if (washed != 1)
+			client.Send(6, 63, ByteReply(washed));
+		if (result != 1)
+			return true;
+		WarriorBagData equip = hero.bag.WarriorBagData[slot];
+		role.washNo++;
+		role.washHero = heroId;
+		role.washSlot = (byte)(slot + 1);
+		role.washBefore = (ushort[])equip.EffectIdx.Clone();
+		Packet reply = ByteReply(1);
+		reply.Add(heroId);
+		reply.Add(role.washSlot);
+		reply.Add(role.washNo);
+		reply.Add(times);
+		for (int i = 0; i < times; i++)
+		{
+			equip.EffectIdx = (ushort[])equip.EffectIdx.Clone();
+			for (int e = 0; e < data.effects.Length; e++)
+				if (Singleton<Data>.Inst.m_PurifyValue.TryGetValue(data.effects[e].refinedID, out PurifyValue purify))
+					equip.EffectIdx[e] = (ushort)random.Next(purify.Value.Length);
+			reply.Add(equip);
+		}
+		hero.bag.WarriorBagData[slot] = equip;
+		client.Send(6, 63, reply);
+		return true;
+	}
+
+	/// <summary>
+	/// UISophisticated.OnClickCancel: hero, the piece's item kind, the wash's number. The last wash, when it is that one
+	/// and of that piece, is taken back (what it cost is not). 1: the hero, the slot, the piece's record; 0 otherwise.
+	/// </summary>
+	static void Unwash(Client client, Packet packet)
+	{
+		byte heroId = packet.Get<byte>(), kind = packet.Get<byte>();
+		ushort no = packet.Get<ushort>();
+		RoleState role = client.account.role;
+		Hero hero = FindHero(role, heroId);
+		if (hero == null || role.washBefore == null || no != role.washNo || heroId != role.washHero
+			|| !(ItemOf((ushort)hero.bag.WarriorBagData[role.washSlot - 1].Id) is ItemData data) || (byte)data.kind != kind)
+		{
+			client.Send(6, 65, ByteReply(0));
+			return;
+		}
+		hero.bag.WarriorBagData[role.washSlot - 1].EffectIdx = role.washBefore;
+		role.washBefore = null;
+		SendEquipment(client, 65, 1, heroId, role.washSlot, hero.bag.WarriorBagData[role.washSlot - 1]);
 	}
 }

@@ -38,7 +38,7 @@ public partial class GameServer
 
 	/// <summary> The stand-in's grown shopper, the account "shopper" (password 123456): level 26 (its limited sale
 	/// on offer), past the first stage, 2000 silver, 300 gifted cash and three permanent pills (UIPermanentRed), five experience pills (UITeamHero), two blue swords (enchanting's
-	/// material) and two green gems; made once, before the first login. </summary>
+	/// material), two green gems and twenty wash stones; made once, before the first login. </summary>
 	static void Shopper()
 	{
 		StageData first;
@@ -52,6 +52,7 @@ public partial class GameServer
 		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(Consts.Permanent_ExpPill_Item_Array[0], 5) });
 		foreach (ushort id in new ushort[] { 41007, 41007, 41101, 41101 })
 			role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(id, 1) });
+		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(WashStone, 20) });
 		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
 		accounts["shopper"] = new Account { name = "shopper", password = "123456", roleId = 9201, role = role };
 	}
@@ -324,7 +325,7 @@ public partial class GameServer
 	{
 		LoadShopTables();
 		EUISell id = (EUISell)packet.Get<byte>();
-		if (Donation(client, id, packet) || Build(client, id, packet) || Teach(client, id, packet))
+		if (Donation(client, id, packet) || Build(client, id, packet) || Teach(client, id, packet) || Wash(client, id, packet))
 			return;
 		packet.Get<byte>();
 		uint total = packet.Get<uint>();

@@ -218,4 +218,59 @@ public class BagTests : IDisposable
 		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 100);
 		Assert.False(Singleton<Bag>.Inst.IsBagHasItem(41101));
 	}
+
+	[Fact]
+	public void AWashDrawsFromThePurifyRowAndTheLastIsTakenBack()
+	{
+		// The hero's purple sword (its attack's purify row 1), 5000 silver and three wash stones; the purify rows as the game builds them.
+		GameServer.RoleState state = NewRole();
+		Data data = Singleton<Data>.Inst;
+		typeof(Data).GetMethod("EndLoadPurifyData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.Invoke(data, new object[] { DataReader.ReadPurifyDataArray(Resources.Load<TextAsset>("Data/purify_C").bytes) });
+		data.uiSellData = StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes).ToDictionary(u => (EUISell)u.Id);
+		state.data.money = 5000;
+		state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(33015, 3) });
+		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
+		LoginTests.RunUntil(() => Count(33015) == 3);
+		Warrior warrior = Singleton<Warrior>.Inst;
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		try
+		{
+			RecordTests.LoadResourceList();
+			UIs.OpenUI<UIFrame>();
+			LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
+			UIs.OpenUI<UISophisticated>((ushort)1);
+			LoginTests.RunUntil(() => UIs.Visible<UISophisticated>());
+			UISophisticated screen = UIs.GetUI<UISophisticated>();
+
+			// One wash in silver: 120 (formula 270 of purple) and a stone; the attack's new index is one of row 1's pool,
+			// the same on both sides, and the screen shows what it adds.
+			screen.SwitchingBtn(screen.m_BtnSophisticated[0].FindChild("Btn_YES1"));
+			LoginTests.RunUntil(() => !screen.m_IsFirstOpening && Count(33015) == 2);
+			Assert.Equal(4880u, Singleton<Role>.Inst.roleData.money);
+			ushort[] washed = warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EffectIdx;
+			Assert.Equal(washed, state.heroes.Find(h => h.data.npcId == 1).bag.WarriorBagData[0].EffectIdx);
+			PurifyValue purify = data.m_PurifyValue[1];
+			Assert.InRange(washed[0], 0, purify.Value.Length - 1);
+			Assert.EndsWith(purify.Value[washed[0]] + ")", screen.m_DetailedBase[0].GetComponent<UILabel>("Label2").text);
+
+			// Ten more want ten stones: refused, nothing paid or drawn. A second wash, then taken back (6-65): the
+			// sword as the first left it.
+			screen.SophisticatedBtn(screen.m_BtnSophisticated[2].FindChild("Btn_YES10"));
+			screen.SophisticatedBtn(screen.m_BtnSophisticated[2].FindChild("Btn_YES1"));
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money != 4880);
+			Assert.Equal(4760u, Singleton<Role>.Inst.roleData.money);
+			Assert.Equal(1, Count(33015));
+			screen.OnClickCancel();
+			LoginTests.RunUntil(() => screen.m_IsFirstOpening);
+			Assert.Equal(washed, warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EffectIdx);
+		}
+		finally
+		{
+			UIs.FreeUI<UISophisticated>();
+			UIs.FreeUI<UIFrame>();
+			UnityEngine.Object.DestroyImmediate(uiRoot);
+		}
+	}
 }

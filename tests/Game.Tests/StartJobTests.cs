@@ -347,7 +347,7 @@ public class StartJobTests
 			UIMain.m_SecneNpcList[EInterFaceKind.City].m_ModelController.m_RoleController.OnClickOpenUI();
 			RunUntil(() => Shown(string.Format(global::Text.Get(2073), 14)));
 			foreach (var (kind, ui) in new[] { (EInterFaceKind.UIMall, typeof(UIMall)), (EInterFaceKind.UIGashapon, typeof(UIGashapon)),
-				(EInterFaceKind.UIMyRoles_Gem, typeof(UIMyRoles)), (EInterFaceKind.UIDeposit, typeof(UIDeposit)), (EInterFaceKind.UIMission, typeof(UIMission)), (EInterFaceKind.UIPuzzle, typeof(UIPuzzle)) })
+				(EInterFaceKind.UIMyRoles_Gem, typeof(UIMyRoles)), (EInterFaceKind.UIMyRoles_Wash, typeof(UIMyRoles)), (EInterFaceKind.UIMission, typeof(UIMission)), (EInterFaceKind.UIPuzzle, typeof(UIPuzzle)) })
 			{
 				UIMain.m_SecneNpcList[kind].m_ModelController.m_RoleController.OnClickOpenUI();
 				RunUntil(() => UIs.Visible(ui.Name));

@@ -9,8 +9,8 @@ public static partial class Tables
     {
         Rows("ItemData_C", @"
             # Id name available kind icon ...: weapon, clothes, boots (kind 21), necklace, ring, accessory
-            41201 941201 true Sword 41201 stackLimit=1 outValueStrengthenID=1 inValueStrengthenID=2 price=300 color=Purple effects.0.kind=1 effects.0.value=30 enchantValueID=1 equipNextLevelItem=41207 description=941211
-            41202 941202 true Clothes 41202 stackLimit=1 outValueStrengthenID=2 inValueStrengthenID=2 price=200 color=Blue effects.0.kind=2 effects.0.value=60 enchantValueID=1 description=941212
+            41201 941201 true Sword 41201 stackLimit=1 outValueStrengthenID=1 inValueStrengthenID=2 price=300 color=Purple effects.0.kind=1 effects.0.value=30 effects.0.refinedID=1 enchantValueID=1 equipNextLevelItem=41207 description=941211
+            41202 941202 true Clothes 41202 stackLimit=1 outValueStrengthenID=2 inValueStrengthenID=2 price=200 color=Blue effects.0.kind=2 effects.0.value=60 effects.0.refinedID=2 enchantValueID=1 description=941212
             41203 941203 true 21 41203 stackLimit=1 outValueStrengthenID=2 inValueStrengthenID=2 price=100 color=Green effects.0.kind=2 effects.0.value=30 description=941212
             41204 941204 true Necklace 41204 stackLimit=1 outValueStrengthenID=1 inValueStrengthenID=2 price=100 color=Green effects.0.kind=1 effects.0.value=10 description=941211
             41205 941205 true Ring 41205 stackLimit=1 outValueStrengthenID=1 inValueStrengthenID=2 price=100 color=White effects.0.kind=1 effects.0.value=10 description=941211

@@ -113,7 +113,7 @@ public static partial class Tables
 12206 ""幫會使者""
 12207 ""寶石匠""
 12208 ""附魔師""
-12209 ""錢莊掌櫃""
+12209 ""洗練鐵匠""
 # skills: names, descriptions
 13001 ""斬擊""
 13002 ""迴旋斬""

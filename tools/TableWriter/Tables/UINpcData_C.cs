@@ -17,7 +17,7 @@ public static partial class Tables
 9 2 200 200 200 0 100 0 100 Method=UISociety
 10 2 200 200 200 0 100 0 100 Method=UIMyRoles_Gem
 11 2 200 200 200 0 100 0 100 Method=UIEnchanting
-12 2 200 200 200 0 100 0 100 Method=UIDeposit
+12 2 200 200 200 0 100 0 100 Method=UIMyRoles_Wash
 ");
     }
 }
