@@ -26,7 +26,7 @@ public partial class GameServer
 			return;
 		RoleState role = new RoleState { name = "鐵拳", gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
 		role.data.level = 32;
-		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
+		Grown(role);
 		foreach (HeroData hero in Table<HeroData>("HeroData_C", DataReader.ReadHeroDataArray))
 			if (role.heroes.Count < 3 && !role.heroes.Exists(h => h.data.npcId == hero.ID))
 				role.heroes.Add(NewHero(hero));

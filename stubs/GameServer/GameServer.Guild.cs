@@ -6,7 +6,7 @@
 // 200: 200-102, 200-107). Two guilds
 // of its own roles: Azure's (蒼雲) Blue Dragon with room, and Crane's (白鶴) White Crane, full with its
 // disciples. A grown role of its own, the account "wanderer" (password 123456, level 20, past the
-// tutorial, 600 cash, no guild), is there for a run from the start to log in with.
+// tutorial and the town's lessons, 600 cash, twenty Tensha pills, no guild), is there for a run from the start to log in with.
 using System;
 using System.Collections.Generic;
 
@@ -121,7 +121,8 @@ public partial class GameServer
 		RoleState wanderer = new RoleState { name = "浪人", gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
 		wanderer.data.level = 20;
 		wanderer.data.HandselCash = 600;
-		wanderer.flags.m_FlagsByteArray.SetFlag(Array.Find(Table<StageData>("StageData_C", StructReader.ReadStageDataArray), s => s.m_ID == 102).m_StageSign, true);
+		Grown(wanderer);
+		wanderer.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)wanderer.bag.Count, item = new ItemSaveData((ushort)MTenshaDanData.m_ItmeId, 20) });
 		accounts["wanderer"] = new Account { name = "wanderer", password = "123456", roleId = WanderingId, role = wanderer };
 		lastGuildId += 2;
 		guilds.Add(dragon);

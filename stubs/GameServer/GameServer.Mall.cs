@@ -52,7 +52,7 @@ public partial class GameServer
 		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(Consts.Permanent_ExpPill_Item_Array[0], 5) });
 		foreach (ushort id in new ushort[] { 41007, 41007, 41101, 41101 })
 			role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(id, 1) });
-		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
+		Grown(role);
 		accounts["shopper"] = new Account { name = "shopper", password = "123456", roleId = 9201, role = role };
 	}
 

@@ -135,6 +135,7 @@ public partial class GameServer
 		SendTransports(client);
 		SendWelfareOpen(client);
 		SendRandomEvents(client);
+		SendPillCounts(client);
 		client.Send(2, 3, RoleData(0));
 	}
 

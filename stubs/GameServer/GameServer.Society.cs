@@ -40,13 +40,17 @@ public partial class GameServer
 		}
 	}
 
-	/// <summary> The role's counts (3-0 types 71 and 73), then Protocol_022_024: each pill's role id, name, minutes
-	/// left, level and head. </summary>
+	/// <summary> The role's day's counts with its data after login (3-0 types 71 and 73: each also turns an open
+	/// UITenshaDan to its page, so they come again only when they change). </summary>
+	static void SendPillCounts(Client client)
+	{
+		SendRoleValue(client, 71, (byte)(PillsADay - client.account.role.pillsUsed));
+		SendRoleValue(client, 73, client.account.role.bagsCollected);
+	}
+
+	/// <summary> Protocol_022_024: each pill's role id, name, minutes left, level and head. </summary>
 	static void PillList(Client client)
 	{
-		RoleState role = client.account.role;
-		SendRoleValue(client, 71, (byte)(PillsADay - role.pillsUsed));
-		SendRoleValue(client, 73, role.bagsCollected);
 		List<PillUse> uses = Collectable(client.account.roleId);
 		Packet packet = new Packet();
 		packet.Add((ushort)uses.Count);

@@ -20,6 +20,18 @@ public partial class GameServer
 		return stageTable.TryGetValue(id, out stage);
 	}
 
+	/// <summary> A grown role of the stand-in's own: past the first stage (102) and the town's lessons up to the
+	/// arena's (RookieGuideMgr's lesson 103, whose flag the Tensha drum's town button waits for). </summary>
+	static void Grown(RoleState role)
+	{
+		StageData first;
+		StageOf(102, out first);
+		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
+		foreach (RookieGuideDataType lesson in Table<RookieGuideDataType>("RookieGuideData_C", DataReader.ReadRookieGuideDataTypeArray))
+			if (lesson.LessonID == (ushort)RookieGuideMgr.ESpecailLessonID.IntoDaDou_01_FindDoor)
+				role.flags.m_FlagsByteArray.SetFlag(lesson.LessonFlagID, true);
+	}
+
 	/// <summary>
 	/// Main.CreateRoleToGame: stage id, 0, 0; 1 lets a role in, 0 refuses a connection without one. A role
 	/// that hasn't cleared the first stage (102) is then granted its challenge (10-51), which the client

@@ -186,4 +186,19 @@ public class SocialJobTests : IDisposable
 		LoginTests.RunUntil(() => pills.m_ListReciveDanData.Count == 1 && pills.m_ListReciveDanData[0].m_ItemCount == 1);
 		Assert.Equal(1, account.role.bag.Find(b => b.item.itemId == GameServer.DrumBag).item.stackCount);
 	}
+
+	// The town's drum button (MTenshaDanData.CheckPlayerlevel) waits for lesson 103, the arena's, the town's first from
+	// level 14: a new role lacks it; once the lesson's flag is sent (RookieGuideMgr.SendLessonFlagToServer, 2-3) and
+	// echoed, the button may show.
+	[Fact]
+	public void TheDrumButtonWaitsForTheArenaLesson()
+	{
+		LoginTests.NewRole("Kingfisher");
+		Singleton<Data>.Inst.m_RookieGuideData = DataReader.ReadRookieGuideDataTypeArray(Resources.Load<TextAsset>("Data/RookieGuideData_C").bytes).ToDictionary(l => l.LessonID);
+		Assert.False(Singleton<MTenshaDanData>.Inst.CheckPlayerlevel());
+		Packet flag = new Packet();
+		flag.Add(Singleton<Data>.Inst.m_RookieGuideData[(ushort)RookieGuideMgr.ESpecailLessonID.IntoDaDou_01_FindDoor].LessonFlagID);
+		ClientSocket.Send((byte)ProtocolKind.Flag, (byte)ProtocolIndex.FlagChange, flag);
+		LoginTests.RunUntil(() => Singleton<MTenshaDanData>.Inst.CheckPlayerlevel());
+	}
 }

@@ -31,7 +31,8 @@ public static partial class Tables
 5166 ""世界地圖尚未開放""
 10002 ""城市""
 ");
-        // The city (Consts.CITY_PUZZLE_ID, entered from level 14), its six NPCs (Consts.CITY_UINPC_MAX), one screen each.
+        // The city (Consts.CITY_PUZZLE_ID, entered from level 14), its six NPCs (Consts.CITY_UINPC_MAX), one screen each (the drum and its seller:
+        // Tables.Society).
         Rows("StageData_C", @"
 2 10002 2 1 m_StageLevel=1 m_LevelOfEnter=14 m_LoadingTip=10201
 ");
@@ -40,8 +41,8 @@ public static partial class Tables
 ");
         Plant(2, @"
 StartPoint 1 0 """" 0 0 0 0
-Npc 1 2001 """" -1000 0 1000 180
-Npc 1 2002 """" -600 0 1000 180
+Npc 1 2014 """" -1000 0 1000 180
+Npc 1 2015 """" -1000 0 1100 180
 Npc 1 2003 """" -200 0 1000 180
 Npc 1 2006 """" 200 0 1000 180
 Npc 1 2010 """" 600 0 1000 180
