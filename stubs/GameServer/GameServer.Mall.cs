@@ -53,7 +53,7 @@ public partial class GameServer
 		foreach (ushort id in new ushort[] { 41007, 41007, 41101, 41101 })
 			role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(id, 1) });
 		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(WashStone, 20) });
-		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
+		Grown(role);
 		accounts["shopper"] = new Account { name = "shopper", password = "123456", roleId = 9201, role = role };
 	}
 
