@@ -92,7 +92,7 @@ public partial class GameServer
 		reply.Add(account.name);
 		reply.Add(account.password);
 		reply.Add(new byte[4], 0, 4);
-		reply.Add(DateTime.Now.ToOADate());
+		reply.Add(Now.ToOADate());
 		reply.Add(startTime.ToOADate());
 		client.Send(1, 1, reply);
 

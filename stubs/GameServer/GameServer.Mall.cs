@@ -176,10 +176,16 @@ public partial class GameServer
 		uint fromDeposit = Math.Min(total, data.DepositCash);
 		data.DepositCash -= fromDeposit;
 		data.HandselCash -= total - fromDeposit;
+		SendCash(client);
+	}
+
+	/// <summary> The role's cash, deposited and gifted (3-0 type 7). </summary>
+	static void SendCash(Client client)
+	{
 		Packet packet = new Packet();
 		packet.Add((ushort)7);
-		packet.Add(data.DepositCash);
-		packet.Add(data.HandselCash);
+		packet.Add(client.account.role.data.DepositCash);
+		packet.Add(client.account.role.data.HandselCash);
 		client.Send(3, 0, packet);
 	}
 

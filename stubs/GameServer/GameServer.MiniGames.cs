@@ -1,6 +1,6 @@
 // Stand-in for the game server (not the real one): the mini-games that the activity screen starts (main 20
 // and 22, only their own subs): click-add-one (22-41..45), the eyesight game (20-71, 20-72) and steel
-// (twenty, 22-31). Entering costs the five energy that MActivityGUI checks, counts as the activity's times (20-59) up to the
+// (twenty, 22-31), and the day's record that steel and eyesight ask for (20-60). Entering costs the five energy that MActivityGUI checks, counts as the activity's times (20-59) up to the
 // ActivityData row's timesLimit, and needs its requireLv; a game's result is kept on the role until it
 // is claimed, and paid from the row's rewards by the score bands that the client's score bar shows.
 using System;
@@ -13,7 +13,37 @@ public static partial class GameServer
 		&& On((byte)msg_define.MsgMain.MINIGAME_MSG, (byte)msg_define.MsgSub.MINIGAME_ACTIVEINST_PARTINSTR_QUERY, ClickAddOneHint)
 		&& On((byte)msg_define.MsgMain.MINIGAME_MSG, (byte)msg_define.MsgSub.MINIGAME_ACTIVEINST_OVER, ClickAddOneOver)
 		&& On((byte)msg_define.MsgMain.MINIGAME_MSG, (byte)msg_define.MsgSub.MINIGAME_ACTIVEINST_TAKE, ClickAddOneTake)
-		&& On(20, 71, EnterEyeSight) && On(20, 72, EyeSightOver) && On((byte)ECommand.Steel, (byte)Steel.Switch, SteelSwitch);
+		&& On(20, 71, EnterEyeSight) && On(20, 72, EyeSightOver) && On((byte)ECommand.Steel, (byte)Steel.Switch, SteelSwitch)
+		&& On((byte)ECommand.Activity, (byte)Activity.Sc_ChestComplete, GameRecord);
+
+	/// <summary> The two games whose screens ask for the day's record (20-60) under another type than Protocol_020_060
+	/// reads it under: steel's (Twenty.SendSteelTodayScore, type Back) and eyesight's (UIMatching.SendTodayScore, 17). </summary>
+	static readonly Dictionary<byte, EActivityType> recordAsked = new Dictionary<byte, EActivityType>
+		{ { (byte)EActivityType.Back, EActivityType.Steel }, { 17, EActivityType.HeroEatHamburger } };
+
+	/// <summary> 20-60: the game's record as Protocol_020_060 reads it: 1, the game, then for steel the times played,
+	/// the best score and the resets (0), for eyesight the times left, the best score and the time left (0); 0 for
+	/// another type. </summary>
+	static void GameRecord(Client client, Packet packet)
+	{
+		EActivityType game;
+		Packet reply = new Packet();
+		if (!recordAsked.TryGetValue(packet.Get<byte>(), out game) || ActivityRow(game) == null)
+		{
+			reply.Add((byte)0);
+			client.Send((byte)ECommand.Activity, (byte)Activity.Sc_ChestComplete, reply);
+			return;
+		}
+		byte times = ArenaTimes(client.account.roleId)[(byte)game - 1];
+		uint best;
+		MiniGamesOf(client.account.roleId).best.TryGetValue(game, out best);
+		reply.Add((byte)1);
+		reply.Add((byte)game);
+		reply.Add(game == EActivityType.Steel ? times : (byte)Math.Max(0, ActivityRow(game).Value.timesLimit - times));
+		reply.Add(best);
+		reply.Add((byte)0);
+		client.Send((byte)ECommand.Activity, (byte)Activity.Sc_ChestComplete, reply);
+	}
 
 	/// <summary> A role's games: the best score and combo of each, the result not yet claimed, the game entered. </summary>
 	class MiniGameRecord

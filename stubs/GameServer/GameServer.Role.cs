@@ -134,6 +134,7 @@ public partial class GameServer
 		SendScroll(client);
 		SendTransports(client);
 		SendWelfareOpen(client);
+		SendSurprise(client);
 		SendRandomEvents(client);
 		client.Send(2, 3, RoleData(0));
 	}

@@ -28,11 +28,12 @@ public class MiniGameTests : System.IDisposable
 	public void Dispose()
 	{
 		foreach (System.Type screen in new[] { typeof(UIScores_Activities), typeof(UIClickAddOne), typeof(UIEyeSight), typeof(UISteel),
-			typeof(UIStar_Activities), typeof(UIFrame), typeof(UIMain_interface), typeof(UIChat) })
+			typeof(UIStar_Activities), typeof(UIFrame), typeof(UIMain_interface), typeof(UIChat), typeof(UIWelfare_Surprise) })
 			UIs.FreeUI(screen);
 		Object.DestroyImmediate(uiRoot);
 		MonoSingleton<ClientSocket>.Inst.Reset();
 		HttpClient.DefaultProxy = proxy;
+		GameServer.clockShift = System.TimeSpan.Zero;
 	}
 	static void SetBoard(GameObject[,] board, System.Func<int, int, int> number)
 	{
@@ -177,6 +178,11 @@ public class MiniGameTests : System.IDisposable
 		Assert.Equal("30", scores.m_LabelHighScore[0].text);
 		scores.OnClick_GetReward();
 		Assert.True(scores.m_RewardPage.activeSelf);
+
+		// The day's record, as the screen asks for it on opening (20-60): the best kept, 30.
+		ui.m_HistoryScore = 0;
+		game.SendTodayScore();
+		LoginTests.RunUntil(() => ui.m_HistoryScore == 30);
 	}
 
 	[Fact]
@@ -215,5 +221,80 @@ public class MiniGameTests : System.IDisposable
 		LoginTests.RunUntil(() => UIs.Visible<UIScores_Activities>() && role.money == money + 500);
 		Assert.Equal(twenty.m_RecordGameScore.ToString(), UIs.GetUI<UIScores_Activities>().m_LabelHighScore[0].text);
 		Object.DestroyImmediate(camera);
+	}
+
+	// The surprise page as the town's button opens it (its tables read, its lists and the meals' hours made as UIMain makes them).
+	static UIWelfare_Surprise OpenSurprise()
+	{
+		Singleton<Data>.Inst.malleventData = StructReader.ReadMallEventDataArray(Resources.Load<TextAsset>("Data/MallEventData_C").bytes).ToDictionary(m => m.Id);
+		Singleton<Data>.Inst.moneyRollData = StructReader.ReadMoneyRollDataArray(Resources.Load<TextAsset>("Data/MoneyRollData_C").bytes);
+		Singleton<Welfare_Surprise>.Inst.Reset();
+		Singleton<Welfare_Surprise>.Inst.MallEventData();
+		Singleton<Welfare_Surprise>.Inst.GetTime_Physical();
+		UIs.OpenUI<UIWelfare_Surprise>();
+		LoginTests.RunUntil(() => UIs.Visible<UIWelfare_Surprise>());
+		return UIs.GetUI<UIWelfare_Surprise>();
+	}
+
+	[Fact]
+	public void AMealsStaminaIsClaimedOnceInItsHours()
+	{
+		// At 18:00 on the stand-in's clock and the client's (the login's time difference): the evening meal.
+		GameServer.clockShift = System.DateTime.Today.AddHours(18) - System.DateTime.Now;
+		Singleton<Role>.Inst.serverTimeSpan = GameServer.clockShift;
+		Frames(2);
+		UIWelfare_Surprise page = OpenSurprise();
+		RoleData role = Singleton<Role>.Inst.roleData;
+		page.MainPage_OnClick(page.m_Btn_MainPhysical.gameObject);
+		Assert.True(page.m_Btn_GetPhysical.gameObject.activeSelf);
+
+		// The noon meal asked for at 18:00 is refused by the server; the evening's is given once.
+		Packet noon = new Packet();
+		noon.Add((byte)1);
+		ClientSocket.Send((byte)DaldetroProtocol.Surprise, (byte)Client.Surprise.GettingPhysical, noon);
+		Frames(30);
+		Assert.Equal(100, role.physical);
+		page.BtnGetErengy_OnClick();
+		LoginTests.RunUntil(() => role.physical == 170 && !page.m_Btn_GetPhysical.gameObject.activeSelf);
+		Assert.True(Singleton<Welfare_Surprise>.Inst.physicalFlag_Night());
+		page.BtnGetErengy_OnClick();
+		Frames(30);
+		Assert.Equal(170, role.physical);
+	}
+
+	[Fact]
+	public void TheMoneyTreeIsShakenByStageFromTheDaysDeposit()
+	{
+		RoleData role = Singleton<Role>.Inst.roleData;
+		GameServer.RoleState state = account.role;
+		MMoneyTree tree = OpenSurprise().m_MoneyTreeObj.GetComponent<MMoneyTree>();
+		UIs.GetUI<UIWelfare_Surprise>().MainPage_OnClick(UIs.GetUI<UIWelfare_Surprise>().m_MainDragUI.FindChild("Btn_6").gameObject);
+
+		// Nothing deposited today: refused before it's shaken.
+		tree.ReadyShake();
+		Assert.False(tree.m_IsReady);
+
+		// The day's deposit of 100 (as the billing's payment would set it: the test's own call) and 500 gifted cash.
+		state.flags.m_FlagRDBFlagTmpTypeArray[0] = new RDBFlagTmpType { m_EventID = 10455, m_EventStatus = 100 };
+		Function.SetFlag(Singleton<Role>.Inst.m_DicActionFlag, 10455, 100);
+		state.data.HandselCash = role.HandselCash = 500;
+		tree.ReadyShake();
+		Assert.True(tree.m_IsReady);
+		// The count-down, the shake's five seconds, the first stage's cost paid and between 110 and 200 given back.
+		Frames(120, 0.1f);
+		LoginTests.RunUntil(() => tree.m_MoneyStage == 1);
+		Assert.InRange(tree.m_GetMoney, 110u, 200u);
+		Assert.Equal(tree.m_GetMoney, tree.m_TotalMoney);
+		LoginTests.RunUntil(() => role.cash == 400 + tree.m_GetMoney);
+
+		// The second stage costs 300: a deposit of 100 is refused; a stage asked for again the server answers with its own.
+		Frames(60, 0.1f);
+		tree.ReadyShake();
+		Assert.False(tree.m_IsReady);
+		tree.m_MoneyStage = 0;
+		tree.EndShake();
+		LoginTests.RunUntil(() => tree.m_MoneyStage == 1);
+		Assert.Equal(1, state.data.m_MoneyTreeStage);
+		Assert.Equal(400 + tree.m_GetMoney, role.cash);
 	}
 }
