@@ -37,6 +37,22 @@ public class StartJobTests
 		FrameLoop.Pointed = null;
 	}
 
+	// A finger on the joystick's pad dragged up over 30 frames.
+	static void DragJoystick()
+	{
+		FrameLoop.Pointed = GameObject.Find("UIRoot/UIJoystick/Joystick");
+		FrameLoop.Touches = new[] { new Touch { position = new Vector2(640, 360), phase = TouchPhase.Began } };
+		for (int i = 0; i < 30; i++)
+		{
+			FrameLoop.RunFrame(0.05f);
+			FrameLoop.Touches[0].position += new Vector2(0, 10);
+			FrameLoop.Touches[0].phase = i < 29 ? TouchPhase.Moved : TouchPhase.Ended;
+		}
+		FrameLoop.RunFrame(0.05f);
+		FrameLoop.Touches = new Touch[0];
+		FrameLoop.Pointed = null;
+	}
+
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
 	// A message in any of UIMessage's center slots (they are used in turn) or its other labels.
@@ -154,24 +170,32 @@ public class StartJobTests
 
 			// Login and create role; the new role's first stage (102): the first lesson's tap starts the battle, the
 			// guide's lessons (a tap each) have the hero attack and use his skills, auto battle (attacks and skills)
-			// fights on until the bandits fall to the client's own battle code; its result (10/59) sets the stage's flag
-			// and the town is entered. Then the role loses its connection, whose dialog's confirm goes back to login,
-			// and its saved account logs in again into the town.
+			// fights on until the bandits fall to the client's own battle code; the second phase, in another scene, opens
+			// the last lesson, which a drag on the stick ends; the result (10/59) sets the stage's flag, the lessons' flag
+			// goes with it, and the town is entered. Then the role loses its connection, whose dialog's confirm goes back
+			// to login, and its saved account logs in again into the town.
 			QuickLoginAndCreateRole();
+			Func<uint, bool> lessonShown = lesson => UIs.Visible<UIRookieGuide>() && !UIs.GetUI<UIRookieGuide>().IsDisablePressAnyKey
+				&& Array.Exists(UIs.GetUI<UIRookieGuide>().GetComponentsInChildren<UILabel>(), l => l.text == global::Text.Get(lesson));
 			for (uint lesson = 10501; lesson <= 10506; lesson++)
 			{
-				RunUntil(() => UIs.Visible<UIRookieGuide>() && !UIs.GetUI<UIRookieGuide>().IsDisablePressAnyKey
-					&& Array.Exists(UIs.GetUI<UIRookieGuide>().GetComponentsInChildren<UILabel>(), l => l.text == global::Text.Get(lesson)));
+				RunUntil(() => lessonShown(lesson));
 				Click("UIRoot/UIRookieGuide/Mask");
 			}
 			RunUntil(() => !UIs.Visible<UIRookieGuide>());
 			Click("UIRoot/UIBattle/Btn_Auto");
 			Click("UIRoot/UIBattle/Btn_Auto");
 			Assert.Equal(EBattle_Auto.AtkAndSkill, Singleton<Stage>.Inst.player.AI.AutoBattle);
+			RunUntil(() => lessonShown(10507));
+			ushort lessons = Singleton<Data>.Inst.m_RookieGuideData[8].LessonFlagID;
+			Assert.False(Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, lessons));
+			DragJoystick();
 			ushort sign = Singleton<Data>.Inst.stageData[102].m_StageSign;
 			RunUntil(() => Main.state == EScene.ToLobby && Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, sign));
 			GameServer.Account account = GameServer.accounts[Singleton<Role>.Inst.loginAccount];
 			Assert.True(Function.GetFlag(account.role.flags.m_FlagsByteArray, sign));
+			Assert.True(Function.GetFlag(account.role.flags.m_FlagsByteArray, lessons));
+			Assert.True(Singleton<RookieGuideMgr>.Inst.IsCompleteLesson(8));
 			uint money = Singleton<Role>.Inst.roleData.money;
 
 			// The login award opens while today's gift is unclaimed and takes it (day 1: 100) and the streak's (50) by
@@ -367,17 +391,7 @@ public class StartJobTests
 			Stage stage = Singleton<Stage>.Inst;
 			RunUntil(() => Main.state == EScene.Multiplayer && stage.stageId == Consts.CITY_PUZZLE_ID && stage.player != null
 				&& stage.roles.ContainsKey(GameServer.AzureId) && stage.roles.ContainsKey(GameServer.CraneId));
-			FrameLoop.Pointed = GameObject.Find("UIRoot/UIJoystick/Joystick");
-			FrameLoop.Touches = new[] { new Touch { position = new Vector2(640, 360), phase = TouchPhase.Began } };
-			for (int i = 0; i < 30; i++)
-			{
-				FrameLoop.RunFrame(0.05f);
-				FrameLoop.Touches[0].position += new Vector2(0, 10);
-				FrameLoop.Touches[0].phase = i < 29 ? TouchPhase.Moved : TouchPhase.Ended;
-			}
-			FrameLoop.RunFrame(0.05f);
-			FrameLoop.Touches = new Touch[0];
-			FrameLoop.Pointed = null;
+			DragJoystick();
 			RunUntil(() => account.role.position.z > 100 && Math.Abs(account.role.position.z - stage.player.position.z * 100) < 50);
 			RoleController bagNpc = UIMain.m_SecneNpcList[EInterFaceKind.UIBag].m_ModelController.m_RoleController;
 			Tap("UIRoot/UIJoystick/Joystick", bagNpc.gameObject);

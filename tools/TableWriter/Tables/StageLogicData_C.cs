@@ -11,7 +11,7 @@ public static partial class Tables
             AcomplishSign:u16", @"
 # Id sceneId plantId phase ... MessageOfStart ... SuccessBranch FailBranch (0: the last phase)
 1 0 1 1
-102 102 102 1 MessageOfStart=10202 SucceussRequirement=1 ContinueRequirement=1
+102 102 102 1 MessageOfStart=10202 ContinueRequirement=1 SuccessBranch=103
 1011 1011 1011 1 MessageOfStart=10202 ContinueRequirement=1 SuccessBranch=1012
 ");
     }

@@ -45,8 +45,12 @@ public static partial class Tables
 ");
         // The first battle's lessons (RookieGuideMgr's FristBattle_01 to _07, one flag): a tap starts the battle
         // (2); once it starts the fighters stop while the guide girl (3) has the hero attack (4), use his two
-        // skills (5, 6) and attack again (7), which lets them fight on; dragging the stick (8) ends the lessons.
-        // The guide girls are NPCs 5032 and 5033 (MRookieGuideDialog).
+        // skills (5, 6) and attack again (7), which lets them fight on; the next phase, in another scene, starts
+        // (Stage.WaitStart after its curtain) with dragging the stick (8), which ends the lessons, their flag sent
+        // with the stage's result. The guide girls are NPCs 5032 and 5033 (MRookieGuideDialog).
+        Rows("StageLogicData_C", @"
+103 103 102 2 SucceussRequirement=1 ContinueRequirement=1
+");
         Rows("RookieGuideData_C", @"
 # LessonID LessonFlagID ... GuideKind MotionID MaskAlpha DialogIfo.0.Context.ContextID NextLessonID
 2 102 GuideKind=MGirlDialog MaskAlpha=128 DialogIfo.0.Context.ContextID=10501 NextLessonID=3
