@@ -107,11 +107,12 @@ public partial class GameServer
 		client.Send(31, 6, reply);
 	}
 
-	/// <summary> UIArena_Pool.ProtocolBack_31_006, board MainTeam: the arena's first three roles, each a role (1) with its
+	/// <summary> UIArena_Pool.ProtocolBack_31_006, board MainTeam: the arena's first three roles (the asking role isn't put on it), each a role (1) with its
 	/// team's leading hero (id, star), its name and level. </summary>
 	static void ArenaPool(Client client, byte arena)
 	{
-		List<uint> ladder = Ladder(arena, client.account.roleId);
+		OtherRoles();
+		List<uint> ladder = ladders[arena] ?? new List<uint> { AzureId, CraneId };
 		List<uint> first = ladder.GetRange(0, Math.Min(3, ladder.Count));
 		Packet reply = new Packet();
 		reply.Add(arena);

@@ -105,17 +105,9 @@ public partial class GameServer
 			return;
 		}
 		role.stage = 0;
-		List<RewardData> rewards = new List<RewardData>();
+		List<RewardData> rewards = won ? PayStage(client, stage) : new List<RewardData>();
 		if (won)
 		{
-			foreach (RewardData bonus in stage.m_BonusRewardData)
-				if (bonus.kind != EReward.None)
-					rewards.Add(bonus);
-			foreach (StageTresure treasure in stage.m_ArrayTresureInfo)
-				if (treasure.m_ID != 0)
-					rewards.Add(new RewardData(EReward.Item, treasure.m_ID, treasure.m_Count));
-			foreach (RewardData reward in rewards)
-				GiveReward(client, reward);
 			Function.SetFlag(role.flags.m_FlagsByteArray, stage.m_StageSign, true);
 			Packet flag = RoleData(51);
 			flag.Add(stage.m_StageSign);
@@ -138,5 +130,20 @@ public partial class GameServer
 				reply.Add((byte)0);
 		}
 		client.Send(10, 59, reply);
+	}
+
+	/// <summary> A won stage's bonus rewards and treasures, given to the role (money and experience as 3-0, items into the bag). </summary>
+	static List<RewardData> PayStage(Client client, StageData stage)
+	{
+		List<RewardData> rewards = new List<RewardData>();
+		foreach (RewardData bonus in stage.m_BonusRewardData)
+			if (bonus.kind != EReward.None)
+				rewards.Add(bonus);
+		foreach (StageTresure treasure in stage.m_ArrayTresureInfo)
+			if (treasure.m_ID != 0)
+				rewards.Add(new RewardData(EReward.Item, treasure.m_ID, treasure.m_Count));
+		foreach (RewardData reward in rewards)
+			GiveReward(client, reward);
+		return rewards;
 	}
 }
