@@ -222,13 +222,14 @@ public class BagTests : IDisposable
 	[Fact]
 	public void AWashDrawsFromThePurifyRowAndTheLastIsTakenBack()
 	{
-		// The hero's purple sword (its attack's purify row 1), 5000 silver and three wash stones; the purify rows as the game builds them.
+		// The hero's purple sword (its attack's purify row 1), 5000 silver, 100 gold and three wash stones; the purify rows as the game builds them.
 		GameServer.RoleState state = NewRole();
 		Data data = Singleton<Data>.Inst;
 		typeof(Data).GetMethod("EndLoadPurifyData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
 			.Invoke(data, new object[] { DataReader.ReadPurifyDataArray(Resources.Load<TextAsset>("Data/purify_C").bytes) });
 		data.uiSellData = StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes).ToDictionary(u => (EUISell)u.Id);
 		state.data.money = 5000;
+		state.data.DepositCash = 100;
 		state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(33015, 3) });
 		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
 		LoginTests.RunUntil(() => Count(33015) == 3);
@@ -250,18 +251,25 @@ public class BagTests : IDisposable
 			LoginTests.RunUntil(() => !screen.m_IsFirstOpening && Count(33015) == 2);
 			Assert.Equal(4880u, Singleton<Role>.Inst.roleData.money);
 			ushort[] washed = warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EffectIdx;
-			Assert.Equal(washed, state.heroes.Find(h => h.data.npcId == 1).bag.WarriorBagData[0].EffectIdx);
+			WarriorBagData[] sword = state.heroes.Find(h => h.data.npcId == 1).bag.WarriorBagData;
+			Assert.Equal(washed, sword[0].EffectIdx);
 			PurifyValue purify = data.m_PurifyValue[1];
 			Assert.InRange(washed[0], 0, purify.Value.Length - 1);
-			Assert.EndsWith(purify.Value[washed[0]] + ")", screen.m_DetailedBase[0].GetComponent<UILabel>("Label2").text);
+			Assert.EndsWith("(+" + purify.Value[washed[0]] + ")", screen.m_DetailedBase[0].GetComponent<UILabel>("Label2").text);
 
-			// Ten more want ten stones: refused, nothing paid or drawn. A second wash, then taken back (6-65): the
-			// sword as the first left it.
+			// Ten more in silver want ten stones: refused, nothing paid or drawn. In gold (of it 100 deposited) a wash costs
+			// formula 281 (40), and ten cost it once: ten records, their list shown, the last kept; taken back (6-65), the
+			// sword is as the wash before them left it.
 			screen.SophisticatedBtn(screen.m_BtnSophisticated[2].FindChild("Btn_YES10"));
-			screen.SophisticatedBtn(screen.m_BtnSophisticated[2].FindChild("Btn_YES1"));
-			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money != 4880);
-			Assert.Equal(4760u, Singleton<Role>.Inst.roleData.money);
-			Assert.Equal(1, Count(33015));
+			screen.SwitchingBtn(screen.m_BtnSophisticated[0].FindChild("Btn_YES2"));
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.DepositCash != 100);
+			Assert.Equal(60u, Singleton<Role>.Inst.roleData.DepositCash);
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EffectIdx.SequenceEqual(sword[0].EffectIdx));
+			washed = sword[0].EffectIdx;
+			screen.SophisticatedBtn(screen.m_BtnSophisticated[2].FindChild("Btn_YES10"));
+			LoginTests.RunUntil(() => screen.m_SophisticatedInfo[1].gameObject.activeSelf);
+			Assert.Equal(20u, Singleton<Role>.Inst.roleData.DepositCash);
+			Assert.Equal(new[] { 4880u, 2u }, new[] { Singleton<Role>.Inst.roleData.money, (uint)Count(33015) });
 			screen.OnClickCancel();
 			LoginTests.RunUntil(() => screen.m_IsFirstOpening);
 			Assert.Equal(washed, warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EffectIdx);
