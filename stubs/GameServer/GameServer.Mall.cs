@@ -53,7 +53,7 @@ public partial class GameServer
 		foreach (ushort id in new ushort[] { 41007, 41007, 41101, 41101 })
 			role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(id, 1) });
 		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(WashStone, 20) });
-		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
+		Grown(role);
 		accounts["shopper"] = new Account { name = "shopper", password = "123456", roleId = 9201, role = role };
 	}
 
@@ -177,10 +177,16 @@ public partial class GameServer
 		uint fromDeposit = Math.Min(total, data.DepositCash);
 		data.DepositCash -= fromDeposit;
 		data.HandselCash -= total - fromDeposit;
+		SendCash(client);
+	}
+
+	/// <summary> The role's cash, deposited and gifted (3-0 type 7). </summary>
+	static void SendCash(Client client)
+	{
 		Packet packet = new Packet();
 		packet.Add((ushort)7);
-		packet.Add(data.DepositCash);
-		packet.Add(data.HandselCash);
+		packet.Add(client.account.role.data.DepositCash);
+		packet.Add(client.account.role.data.HandselCash);
 		client.Send(3, 0, packet);
 	}
 
