@@ -105,6 +105,11 @@ public static partial class Tables
 20059 ""Defender""
 20060 ""Attacker""
 20061 ""Supporter""
+246 ""Connections""
+20049 ""Sword Gate""
+20454 ""Active""
+20455 ""Inactive""
+449 ""Training""
 ");
         // The skill book (UIMysteryScroll): six series of four tiers, each tier after the one before (PreSkillID), the last
         // tiers Consts.MysteryScroll_Series_Final (364 ... 384); tier t learned from level 5, 10, 20, 30 (learnLv).
