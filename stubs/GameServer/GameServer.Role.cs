@@ -134,7 +134,9 @@ public partial class GameServer
 		SendScroll(client);
 		SendTransports(client);
 		SendWelfareOpen(client);
+		SendSurprise(client);
 		SendRandomEvents(client);
+		SendPillCounts(client);
 		client.Send(2, 3, RoleData(0));
 	}
 
