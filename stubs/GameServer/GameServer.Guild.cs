@@ -452,16 +452,15 @@ public partial class GameServer
 		client.Send(21, 52, reply);
 	}
 
-	/// <summary> The donation's heroes (rows 2-11 by place), five a round of an hour; a new round when the last has ended. </summary>
+	/// <summary> The donation's heroes (rows 2-11 by place), five a round of an hour, the two halves in turn; a new round
+	/// when the last has ended. </summary>
 	static void DonationRound(Client client)
 	{
 		RoleState role = client.account.role;
 		if (role.roundEnd <= DateTime.Now)
 		{
-			List<byte> heroes = new List<byte>();
-			for (byte id = 2; id <= 11; id++)
-				heroes.Insert(random.Next(heroes.Count + 1), id);
-			role.donationRound = heroes.GetRange(0, 5).ToArray();
+			byte first = role.donationRound.Length > 0 && role.donationRound[0] == 2 ? (byte)7 : (byte)2;
+			role.donationRound = new byte[] { first, (byte)(first + 1), (byte)(first + 2), (byte)(first + 3), (byte)(first + 4) };
 			role.donatedTo.Clear();
 			role.roundEnd = DateTime.Now.AddHours(1);
 		}

@@ -19,11 +19,13 @@ public static partial class Tables
 # here) close the gaps, and 19 is a guild activity, whose slot the loop skips
 4 1 15004 PVP 30 2 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15104
 5 0 0 PVP 0 0
-6 0 0 Guild 0 0
-7 0 0 Guild 0 0
-8 0 0 Guild 0 0
-9 0 0 Guild 0 0
-10 0 0 Guild 0 0
+# the guild's activities (UISociety's party tab: the salary, the donations, the teacher, the gathering; they open
+# UIGuildActivity) and its challenge (the war tab: UIGuildChallengeMain), every day
+6 1 15006 Guild 10 1 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15106
+7 1 15007 Guild 10 1 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15107
+8 1 15008 Guild 10 1 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15108
+9 1 15009 Guild 10 1 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15109
+10 1 15010 War 10 1 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15110
 11 0 0 Normal 0 0
 # the mini-games, in the game tab (UIMain.OnClickOpenUI: UIActivity_Game opens EActivityTag.Interface): steel (twenty), click-add-one and the eyesight game, every day (weekFlag; the activity screen lists a row by it and by its end year, which it compares as 2000 + endYear), three times, their rewards by the score bar's bands
 12 1 15012 Interface 5 3 weekFlag.flag=127 endYear=99 endHour=0 descriptionText=15112 rewards.0.kind=Money rewards.0.parameters.1=500 rewards.1.kind=Item rewards.1.parameters.0=42101 rewards.1.parameters.1=1 rewards.2.kind=Money rewards.2.parameters.1=2000 rewards.3.kind=Item rewards.3.parameters.0=42101 rewards.3.parameters.1=2
