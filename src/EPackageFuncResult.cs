@@ -1,4 +1,4 @@
 public enum EPackageFuncResult : byte
 {
-	SUCCEED
+	SUCCEED = 1
 }

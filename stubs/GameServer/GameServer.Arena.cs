@@ -18,7 +18,8 @@ public partial class GameServer
 	static readonly Dictionary<uint, uint> fighting = new Dictionary<uint, uint>();
 
 	/// <summary> The stand-in's grown fighter, the account "fighter" (password 123456): level 32, past the first stage,
-	/// the first three heroes (the three-hero arena and the transport open); made once, before the first login. </summary>
+	/// the first three heroes (the three-hero arena and the transport open), one treasure map's three shards and one of
+	/// another's two (UIIndiana); made once, before the first login. </summary>
 	static void Fighter()
 	{
 		StageData first;
@@ -30,6 +31,8 @@ public partial class GameServer
 		foreach (HeroData hero in Table<HeroData>("HeroData_C", DataReader.ReadHeroDataArray))
 			if (role.heroes.Count < 3 && !role.heroes.Exists(h => h.data.npcId == hero.ID))
 				role.heroes.Add(NewHero(hero));
+		foreach (ushort shard in new ushort[] { 46001, 46002, 46003, 46011 })
+			role.shards[shard] = 1;
 		accounts["fighter"] = new Account { name = "fighter", password = "123456", roleId = 9202, role = role };
 	}
 

@@ -121,9 +121,9 @@ public partial class GameServer
 		packet.Add(role.deploy);
 		client.Send(2, 3, packet);
 
-		// The illustrations' shards (Bag.IndianaShardBag, which counting an item not in the bag reads): none.
+		// The treasure maps' shards (Bag.IndianaShardBag, which counting an item not in the bag reads).
 		packet = RoleData(38);
-		packet.Add((byte)0);
+		AddShards(packet, role);
 		client.Send(2, 3, packet);
 
 		packet = RoleData(50);

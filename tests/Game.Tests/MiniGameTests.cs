@@ -28,7 +28,7 @@ public class MiniGameTests : System.IDisposable
 	public void Dispose()
 	{
 		foreach (System.Type screen in new[] { typeof(UIScores_Activities), typeof(UIClickAddOne), typeof(UIEyeSight), typeof(UISteel),
-			typeof(UIStar_Activities), typeof(UIFrame), typeof(UIMain_interface), typeof(UIChat), typeof(UIWelfare_Surprise) })
+			typeof(UIStar_Activities), typeof(UIFrame), typeof(UIMain_interface), typeof(UIChat), typeof(UIWelfare_Surprise), typeof(UIIndiana) })
 			UIs.FreeUI(screen);
 		Object.DestroyImmediate(uiRoot);
 		MonoSingleton<ClientSocket>.Inst.Reset();
@@ -296,5 +296,38 @@ public class MiniGameTests : System.IDisposable
 		LoginTests.RunUntil(() => tree.m_MoneyStage == 1);
 		Assert.Equal(1, state.data.m_MoneyTreeStage);
 		Assert.Equal(400 + tree.m_GetMoney, role.cash);
+	}
+
+	[Fact]
+	public void ATreasureMapIsMergedFromAllItsShardsOnly()
+	{
+		Data data = Singleton<Data>.Inst;
+		data.indianaPageData = StructReader.ReadIndianaPageDataArray(Resources.Load<TextAsset>("Data/IndianaPageData_C").bytes);
+		data.indianaMergeData = StructReader.ReadIndianaMergeDataArray(Resources.Load<TextAsset>("Data/IndianaMergeData_C").bytes);
+		// The skill book's three pages and one of the gem map's two, on the server and as the login gave them.
+		foreach (ushort shard in new ushort[] { 46001, 46002, 46003, 46011 })
+			account.role.shards[shard] = 1;
+		Singleton<Bag>.Inst.IndianaShardBag = new System.Collections.Generic.Dictionary<ushort, byte>(account.role.shards);
+		UIs.OpenUI<UIIndiana>();
+		LoginTests.RunUntil(() => UIs.Visible<UIIndiana>() && UIs.GetUI<UIIndiana>().m_LabelCombineLeftTimes.text.EndsWith("10"));
+		UIIndiana page = UIs.GetUI<UIIndiana>();
+
+		// The book's map, shown first, merged: its pages taken, the book in the bag, nine merges left.
+		page.OnClick_Combine();
+		LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetItemCount(46101) == 1 && page.m_LabelCombineLeftTimes.text.EndsWith("9"));
+		Assert.Equal(0, Singleton<Bag>.Inst.GetIndianaShardCount(46001));
+		Assert.False(account.role.shards.ContainsKey(46003));
+
+		// The gem map lacks a piece: refused by the page, and by the server when asked all the same (252).
+		Frames(150);
+		page.OnClick_ItemObj(page.m_ItemScrollView.transform.Find("1").gameObject);
+		page.OnClick_Combine();
+		Packet merge = new Packet();
+		merge.Add((ushort)2);
+		merge.Add((byte)1);
+		ClientSocket.Send((byte)EPacketFuncType.UI, (byte)EMFUI_INDIANA.UI_INDIANA_MERGE_ITEM, merge);
+		Frames(30);
+		Assert.Equal(1, account.role.shards[46011]);
+		Assert.Equal(1, account.role.merges);
 	}
 }

@@ -1,0 +1,51 @@
+public static partial class Tables
+{
+    // Issue 27's treasure maps (UIIndiana): its three pages (all, skill books, gems) and two maps, each merged from
+    // its shards (CaptureScrap items, held apart from the bag: Bag.IndianaShardBag), always shown (SubKind 1).
+    static void IndianaRows()
+    {
+        Rows("IndianaPageData_C", @"
+# ID Open MainKind SubKind TextIndex
+1 1 0 0 286
+2 1 1 0 287
+3 1 2 0 288
+");
+        Rows("IndianaMergeData_C", @"
+# ID MainKind SubKind ItemID materialData ItemDescribe
+1 1 1 46101 materialData.0.materialID=46001 materialData.0.num=1 materialData.1.materialID=46002 materialData.1.num=1 materialData.2.materialID=46003 materialData.2.num=1 ItemDescribe=946111
+2 2 1 41101 materialData.0.materialID=46011 materialData.0.num=2 materialData.1.materialID=46012 materialData.1.num=1 ItemDescribe=946112
+");
+        Rows("ItemData_C", @"
+46001 946001 true CaptureScrap 46001 stackLimit=99 description=946009
+46002 946002 true CaptureScrap 46002 stackLimit=99 description=946009
+46003 946003 true CaptureScrap 46003 stackLimit=99 description=946009
+46011 946011 true CaptureScrap 46011 stackLimit=99 description=946009
+46012 946012 true CaptureScrap 46012 stackLimit=99 description=946009
+46101 946101 true Normal 46101 stackLimit=99 price=100 color=Blue description=946111
+");
+        Rows("TextData_C", @"
+116 ""關閉""
+285 ""寶圖合成""
+286 ""全部""
+287 ""秘笈""
+288 ""寶石""
+290 ""行動紀錄""
+291 ""我要合成""
+292 ""保護""
+293 ""保護中""
+316 ""剩餘合成次數：""
+322 ""碎片不足""
+517 ""{0}藏寶圖""
+2416 ""合成了 {0} x{1}""
+946001 ""秘笈殘頁（上）""
+946009 ""藏寶圖碎片""
+946002 ""秘笈殘頁（中）""
+946003 ""秘笈殘頁（下）""
+946011 ""寶石圖（左）""
+946012 ""寶石圖（右）""
+946101 ""拳經秘笈""
+946111 ""集齊三張殘頁，合成拳經秘笈""
+946112 ""集齊寶石圖，合成一階攻擊寶石""
+");
+    }
+}
