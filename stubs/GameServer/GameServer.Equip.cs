@@ -253,7 +253,8 @@ public partial class GameServer
 
 	/// <summary>
 	/// EquipGem.Send_006_022_EquipGem: hero, equipment slot (1-6), gem, gem slot (1-based). Purple gear
-	/// has one gem slot, gold two (as MEquipGem shows them); a gem already there goes back to the bag.
+	/// has one gem slot, gold two (as MEquipGem shows them); a gem already there is covered, gone (the client's
+	/// box asks before it: 裝備後於裝備上的寶石將被覆蓋).
 	/// 1: hero, slot, the equipment's new record; 2 no such hero, 4 no such slot, 5 no such item, 6 not
 	/// a gem, 7 nothing on the slot, 8 no such gem slot, 10 the gem not in the bag.
 	/// </summary>
@@ -285,8 +286,6 @@ public partial class GameServer
 		if (result == 1)
 		{
 			TakeItem(client, gem, 1);
-			if (equip.GemID[gemSlot - 1] != 0)
-				GiveItem(client, equip.GemID[gemSlot - 1], 1);
 			equip.GemID[gemSlot - 1] = gem;
 		}
 		SendEquipment(client, 22, result, heroId, slot, equip);

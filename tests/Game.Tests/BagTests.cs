@@ -217,6 +217,12 @@ public class BagTests : IDisposable
 		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 41102);
 		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 100);
 		Assert.False(Singleton<Bag>.Inst.IsBagHasItem(41101));
+
+		// A gem set over it covers it: the slot holds the new one, the covered one is gone, not back in the bag.
+		state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 201, item = new ItemSaveData(41101, 1) });
+		gems.InserEven(41101);
+		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 41101);
+		Assert.DoesNotContain(state.bag, i => i.item.stackCount > 0 && (i.item.itemId == 41101 || i.item.itemId == 41102));
 	}
 
 	[Fact]
