@@ -127,6 +127,7 @@ public partial class GameServer
 			foreach (int flag in Consts.FREEBOX_FLAGS)
 				SetRoleFlag(client, flag, true);
 		MallRecords records = Records(client.account.role);
+		SendBoxTimes(client);
 		SendSale(client);
 		Packet packet = RoleData(29);
 		packet.Add(records.black);
@@ -134,6 +135,14 @@ public partial class GameServer
 		packet.Add((ushort)0);
 		packet.Add(new VipBuyRecords { items = records.vip });
 		client.Send(2, 3, packet);
+	}
+
+	/// <summary> When each box's next free draw comes (3-0 types 76-78, Role.BoxTime, which UIGashapon counts down to
+	/// while the day's free draw is taken): the next day's start. </summary>
+	static void SendBoxTimes(Client client)
+	{
+		for (int kind = 0; kind < Consts.FREEBOX_FLAGS.Length; kind++)
+			SendRoleValue(client, (ushort)(76 + kind), Now.Date.AddDays(1).ToOADate());
 	}
 
 	/// <summary> A flag of the role (RDBFlagS) set or cleared, and the client told (2-3 type 51). </summary>
