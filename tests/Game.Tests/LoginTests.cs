@@ -119,6 +119,8 @@ public class LoginTests
 		warrior.m_WarriorsBag.Clear();
 		warrior.warriorsIndex.Clear();
 		UsePatchServer();
+		if (Camera.main == null)
+			StartJobTests.MainCamera();
 		port = GameServer.Start(0);
 		Main.state = EScene.Login;
 		Login(port, ELogin.Rigister, EAccount.Quick);

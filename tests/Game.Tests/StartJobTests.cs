@@ -97,15 +97,8 @@ public class StartJobTests
 		main.AddComponent<Main>();
 		GameObject combine = new GameObject("CombineManager");
 		combine.AddComponent<CombineManager>();
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
-		CameraController controller = camera.AddComponent<CameraController>();
-		controller.m_FishEye = camera.AddComponent<Fisheye>();
-		controller.m_WanPathPos = new GameObject("WanPathPos");
-		controller.m_WanPathPos.SetActive(false);
-		controller.m_WanPathPos.AddComponent<TweenPosition>().enabled = false;
-		controller.m_WanPathPos.AddComponent<TweenScale>().enabled = false;
+		CameraController controller = MainCamera();
+		GameObject camera = controller.gameObject;
 		GameObject uiRoot = new GameObject("UIRoot");
 		uiRoot.AddComponent<UIRoot>();
 		GameObject uiCamera = new GameObject("UICamera");
@@ -116,6 +109,21 @@ public class StartJobTests
 		mask.transform.parent = uiRoot.transform;
 		new GameObject("Collider").transform.parent = mask.transform;
 		s_Scene = new[] { main, combine, camera, controller.m_WanPathPos, uiRoot };
+	}
+
+	// The main camera with its controller, its fisheye and its camera path object, as the player makes them.
+	internal static CameraController MainCamera()
+	{
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		CameraController controller = camera.AddComponent<CameraController>();
+		controller.m_FishEye = camera.AddComponent<Fisheye>();
+		controller.m_WanPathPos = new GameObject("WanPathPos");
+		controller.m_WanPathPos.SetActive(false);
+		controller.m_WanPathPos.AddComponent<TweenPosition>().enabled = false;
+		controller.m_WanPathPos.AddComponent<TweenScale>().enabled = false;
+		return controller;
 	}
 
 	static void Stop()
