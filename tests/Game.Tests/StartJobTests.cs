@@ -364,6 +364,18 @@ public class StartJobTests
 			Click("UIRoot/UISystem/Buttons/Btn_3");
 			RunUntil(() => Shown(global::Text.Get(2072)));
 
+			// The system screen's question mark opens the help on its topic (54, TutorialData's fifth, on the first page
+			// of five); the next page holds the rest; closed, it gives back the top bar that it hid.
+			Click("UIRoot/UISystem/QuestionBtn");
+			RunUntil(() => UIs.Visible<UITutorial>() && !UIs.Visible<UIMain_interface>());
+			Assert.Equal(string.Format(global::Text.Get(6009), "\n" + global::Text.Get(Singleton<Data>.Inst.tutorialData[54].Content)), Text("UIRoot/UITutorial/Scroll/Label_Info"));
+			Assert.Equal(global::Text.Get(Singleton<Data>.Inst.tutorialData[54].Name), Text("UIRoot/UITutorial/Tops/Top_4/Label"));
+			Click("UIRoot/UITutorial/Btn_Next");
+			Assert.Equal(global::Text.Get(Singleton<Data>.Inst.tutorialData[55].Name), Text("UIRoot/UITutorial/Tops/Top_0/Label"));
+			Assert.Null(GameObject.Find("UIRoot/UITutorial/Btn_Next"));
+			Click("UIRoot/UITutorial/Btn_Close");
+			RunUntil(() => !UIs.Visible<UITutorial>() && UIs.Visible<UIMain_interface>());
+
 			// The lobby's twelve NPCs each open their screen, as the joystick's tap opens it when its raycast hits the
 			// role (one that the engine stand-in never hits); the city's gate wants level 14.
 			UIs.CloseUI<UISystem>();
