@@ -18,7 +18,8 @@ public partial class GameServer
 	static readonly Dictionary<uint, uint> fighting = new Dictionary<uint, uint>();
 
 	/// <summary> The stand-in's grown fighter, the account "fighter" (password 123456): level 32, past the first stage,
-	/// the first three heroes (the three-hero arena and the transport open); made once, before the first login. </summary>
+	/// the first three heroes (the three-hero arena and the transport open), its stamina spent to 4 (under a stage's 6);
+	/// made once, before the first login. </summary>
 	static void Fighter()
 	{
 		StageData first;
@@ -26,6 +27,7 @@ public partial class GameServer
 			return;
 		RoleState role = new RoleState { name = "鐵拳", gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
 		role.data.level = 32;
+		role.data.physical = 4;
 		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
 		foreach (HeroData hero in Table<HeroData>("HeroData_C", DataReader.ReadHeroDataArray))
 			if (role.heroes.Count < 3 && !role.heroes.Exists(h => h.data.npcId == hero.ID))

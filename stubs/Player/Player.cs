@@ -48,6 +48,7 @@ static class Player
 		FrameLoop.LoadFirstLevel(Path.GetFileNameWithoutExtension(RMSGlobal.PROJECT_MAIN_SCENE));
 
 		Stopwatch clock = Stopwatch.StartNew();
+		double due = 0;
 		int wait = 0;
 		string next;
 		for (int n = 0; n != frames && !stop && !FrameLoop.QuitRequested; n++)
@@ -68,11 +69,12 @@ static class Player
 			if (FrameLoop.Touches.Length > 0 && FrameLoop.Touches[0].phase == TouchPhase.Ended) { FrameLoop.Touches = new Touch[0]; FrameLoop.Pointed = null; }
 			else if (FrameLoop.Touches.Length > 0) { FrameLoop.Touches[0].position += s_DragStep; FrameLoop.Touches[0].phase = s_DragFrames > 0 ? TouchPhase.Moved : TouchPhase.Ended; }
 			if (wait > 0) wait--;
+			// The next frame is due a frame's time after this one, at the rate the game sets now (30 in a battle, 20 in
+			// the town); a frame that ran late delays the next rather than bringing on frames of no time.
 			if (Application.targetFrameRate > 0)
 			{
-				int sleep = (int)((n + 1) * 1000L / Application.targetFrameRate - clock.ElapsedMilliseconds);
-				if (sleep > 0)
-					Thread.Sleep(sleep);
+				due = Math.Max(due + 1000.0 / Application.targetFrameRate, clock.ElapsedMilliseconds);
+				Thread.Sleep((int)(due - clock.ElapsedMilliseconds));
 			}
 		}
 		FrameLoop.Quit();

@@ -389,9 +389,30 @@ public class StartJobTests
 				RunUntil(() => UIs.Visible(ui.Name));
 				UIs.CloseUI(ui);
 			}
+
+			// A stage from the chapter, 竹林小徑 1011: with too little stamina its challenge is the game's own refusal
+			// (UIStageInfo.CheckPhysical), nothing sent and the stamina offered on the buy screen; with enough, the second
+			// battle of this start (the tutorial's the first) loads and is won on auto, and its award closes to the town.
 			UIs.OpenUI<UIPuzzle>(true);
-			RunUntil(() => UIs.Visible<UIPuzzle>());
-			UIs.GetUI<UIPuzzle>().OnClick_Close();
+			RunUntil(() => GameObject.Find("UIRoot/UIPuzzle/Contents/Scroll/Anchor/1") != null);
+			Click("UIRoot/UIPuzzle/Contents/Scroll/Anchor/1");
+			RunUntil(() => UIs.Visible<UIStageInfo>());
+			Singleton<Role>.Inst.roleData.physical = (ushort)(Singleton<Data>.Inst.stageData[1011].m_Energy - 1);
+			Click("UIRoot/UIStageInfo/Normal/Btn_Challenge");
+			RunUntil(() => UIs.Visible<UIBuy_interface>());
+			Assert.Equal(global::Text.Get(640024), Text("UIRoot/UIBuy_interface/BuyDataFighting_light1/Label0"));
+			Assert.Equal(0, account.role.stage);
+			Click("UIRoot/UIBuy_interface/BuyDataFighting_light1/Btn_No");
+			Singleton<Role>.Inst.roleData.physical = account.role.data.physical;
+			Click("UIRoot/UIStageInfo/Normal/Btn_Challenge");
+			RunUntil(() => account.role.stage == 1011 && Main.state == EScene.Game);
+			for (DateTime end = DateTime.Now.AddSeconds(60); !UIs.Visible<UIStageAward>() && DateTime.Now < end; ) FrameLoop.RunFrame(0.05f);
+			RunUntil(() => GameObject.Find("UIRoot/UIStageAward/Success/Btn_Yes") != null && account.role.stage == 0);
+			Assert.True(Function.GetFlag(account.role.flags.m_FlagsByteArray, Singleton<Data>.Inst.stageData[1011].m_StageSign));
+			Click("UIRoot/UIStageAward/Success/Btn_Yes");
+			RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIStageInfo>());
+			Click("UIRoot/UIStageInfo/Btn_Close");
+			Click("UIRoot/UIPuzzle/Contents/TOP/Btn_Close");
 			RunUntil(() => UIs.Visible<UIJoystick>());
 
 			// The city, at level 14: its gate NPC tapped (the joystick's pad takes the tap, its ray lands on the NPC) enters
