@@ -33,10 +33,10 @@ public static partial class Tables
 11 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
 12 13001 Active Normal attackKind=Normal TargetKind=Role MaxDistanceFormula=3 HitRate=1000 description=13101 SkillMultiple=100 ActionDataID=1001
 ");
-        // Chapter 2 (no stages yet, 30 stars to open): UIPuzzle's chapter title on a first opening plays only while the
+        // Chapter 2 (no stages yet, 30 stars to open; its own model on the world map, M_WORLD_002): UIPuzzle's chapter title on a first opening plays only while the
         // current chapter is not the last (InvokeKeyIn_Title), and only its end shows the stages.
         Rows("WorldData_C", @"
-2 10304 1 0 0 0 0 0 M_WORLD_001 T_STAGEBG_001 10 0 30 0 0 10303
+2 10304 1 0 1000 0 500 0 M_WORLD_002 T_STAGEBG_001 10 0 30 0 0 10303
 ");
         Rows("DialogData_C", @"
 # m_ID m_Caller(EPortrait) m_NpcDataID m_Name m_Color m_Content m_NextDialog
