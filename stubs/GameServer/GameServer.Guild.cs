@@ -6,7 +6,7 @@
 // 200: 200-102, 200-107). Two guilds
 // of its own roles: Azure's (蒼雲) Blue Dragon with room, and Crane's (白鶴) White Crane, full with its
 // disciples. A grown role of its own, the account "wanderer" (password 123456, level 20, past the
-// tutorial, 600 cash, no guild), is there for a run from the start to log in with.
+// tutorial and the town's lessons, 600 cash, twenty Tensha pills, no guild), is there for a run from the start to log in with.
 using System;
 using System.Collections.Generic;
 
@@ -121,7 +121,8 @@ public partial class GameServer
 		RoleState wanderer = new RoleState { name = "浪人", gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
 		wanderer.data.level = 20;
 		wanderer.data.HandselCash = 600;
-		wanderer.flags.m_FlagsByteArray.SetFlag(Array.Find(Table<StageData>("StageData_C", StructReader.ReadStageDataArray), s => s.m_ID == 102).m_StageSign, true);
+		Grown(wanderer);
+		wanderer.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)wanderer.bag.Count, item = new ItemSaveData((ushort)MTenshaDanData.m_ItmeId, 20) });
 		accounts["wanderer"] = new Account { name = "wanderer", password = "123456", roleId = WanderingId, role = wanderer };
 		lastGuildId += 2;
 		guilds.Add(dragon);
@@ -451,16 +452,15 @@ public partial class GameServer
 		client.Send(21, 52, reply);
 	}
 
-	/// <summary> The donation's heroes (rows 2-11 by place), five a round of an hour; a new round when the last has ended. </summary>
+	/// <summary> The donation's heroes (rows 2-11 by place), five a round of an hour, the two halves in turn; a new round
+	/// when the last has ended. </summary>
 	static void DonationRound(Client client)
 	{
 		RoleState role = client.account.role;
 		if (role.roundEnd <= DateTime.Now)
 		{
-			List<byte> heroes = new List<byte>();
-			for (byte id = 2; id <= 11; id++)
-				heroes.Insert(random.Next(heroes.Count + 1), id);
-			role.donationRound = heroes.GetRange(0, 5).ToArray();
+			byte first = role.donationRound.Length > 0 && role.donationRound[0] == 2 ? (byte)7 : (byte)2;
+			role.donationRound = new byte[] { first, (byte)(first + 1), (byte)(first + 2), (byte)(first + 3), (byte)(first + 4) };
 			role.donatedTo.Clear();
 			role.roundEnd = DateTime.Now.AddHours(1);
 		}

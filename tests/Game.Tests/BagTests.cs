@@ -217,5 +217,74 @@ public class BagTests : IDisposable
 		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 41102);
 		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 100);
 		Assert.False(Singleton<Bag>.Inst.IsBagHasItem(41101));
+
+		// A gem set over it covers it: the slot holds the new one, the covered one is gone, not back in the bag.
+		state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 201, item = new ItemSaveData(41101, 1) });
+		gems.InserEven(41101);
+		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 41101);
+		Assert.DoesNotContain(state.bag, i => i.item.stackCount > 0 && (i.item.itemId == 41101 || i.item.itemId == 41102));
+	}
+
+	[Fact]
+	public void AWashDrawsFromThePurifyRowAndTheLastIsTakenBack()
+	{
+		// The hero's purple sword (its attack's purify row 1), 5000 silver, 100 gold and three wash stones; the purify rows as the game builds them.
+		GameServer.RoleState state = NewRole();
+		Data data = Singleton<Data>.Inst;
+		typeof(Data).GetMethod("EndLoadPurifyData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.Invoke(data, new object[] { DataReader.ReadPurifyDataArray(Resources.Load<TextAsset>("Data/purify_C").bytes) });
+		data.uiSellData = StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes).ToDictionary(u => (EUISell)u.Id);
+		state.data.money = 5000;
+		state.data.DepositCash = 100;
+		state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(33015, 3) });
+		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
+		LoginTests.RunUntil(() => Count(33015) == 3);
+		Warrior warrior = Singleton<Warrior>.Inst;
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		try
+		{
+			RecordTests.LoadResourceList();
+			UIs.OpenUI<UIFrame>();
+			LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
+			UIs.OpenUI<UISophisticated>((ushort)1);
+			LoginTests.RunUntil(() => UIs.Visible<UISophisticated>());
+			UISophisticated screen = UIs.GetUI<UISophisticated>();
+
+			// One wash in silver: 120 (formula 270 of purple) and a stone; the attack's new index is one of row 1's pool,
+			// the same on both sides, and the screen shows what it adds.
+			screen.SwitchingBtn(screen.m_BtnSophisticated[0].FindChild("Btn_YES1"));
+			LoginTests.RunUntil(() => !screen.m_IsFirstOpening && Count(33015) == 2);
+			Assert.Equal(4880u, Singleton<Role>.Inst.roleData.money);
+			ushort[] washed = warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EffectIdx;
+			WarriorBagData[] sword = state.heroes.Find(h => h.data.npcId == 1).bag.WarriorBagData;
+			Assert.Equal(washed, sword[0].EffectIdx);
+			PurifyValue purify = data.m_PurifyValue[1];
+			Assert.InRange(washed[0], 0, purify.Value.Length - 1);
+			Assert.EndsWith("(+" + purify.Value[washed[0]] + ")", screen.m_DetailedBase[0].GetComponent<UILabel>("Label2").text);
+
+			// Ten more in silver want ten stones: refused, nothing paid or drawn. In gold (of it 100 deposited) a wash costs
+			// formula 281 (40), and ten cost it once: ten records, their list shown, the last kept; taken back (6-65), the
+			// sword is as the wash before them left it.
+			screen.SophisticatedBtn(screen.m_BtnSophisticated[2].FindChild("Btn_YES10"));
+			screen.SwitchingBtn(screen.m_BtnSophisticated[0].FindChild("Btn_YES2"));
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.DepositCash != 100);
+			Assert.Equal(60u, Singleton<Role>.Inst.roleData.DepositCash);
+			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EffectIdx.SequenceEqual(sword[0].EffectIdx));
+			washed = sword[0].EffectIdx;
+			screen.SophisticatedBtn(screen.m_BtnSophisticated[2].FindChild("Btn_YES10"));
+			LoginTests.RunUntil(() => screen.m_SophisticatedInfo[1].gameObject.activeSelf);
+			Assert.Equal(20u, Singleton<Role>.Inst.roleData.DepositCash);
+			Assert.Equal(new[] { 4880u, 2u }, new[] { Singleton<Role>.Inst.roleData.money, (uint)Count(33015) });
+			screen.OnClickCancel();
+			LoginTests.RunUntil(() => screen.m_IsFirstOpening);
+			Assert.Equal(washed, warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EffectIdx);
+		}
+		finally
+		{
+			UIs.FreeUI<UISophisticated>();
+			UIs.FreeUI<UIFrame>();
+			UnityEngine.Object.DestroyImmediate(uiRoot);
+		}
 	}
 }
