@@ -7,7 +7,8 @@ using Xunit;
 // The heroes' jobs through the client's own requests and the game server stand-in, priced by the tables
 // (tools/TableWriter/Tables/Heroes.cs): recruiting the monk takes his tokens and silver (too few tokens
 // refused), ranking up raises his rank and attributes, pills raise his level, a skill's level rises as
-// far as his, the team takes him as its leader, and a permanent pill counts on him up to its limit.
+// far as his, the team takes him as its leader, and a permanent pill counts on him up to its limit; the heroes' screen offers
+// recruiting where the tokens suffice and shows a bond active only with all its heroes.
 public class HeroJobTests
 {
 	const ushort Monk = 4, Tokens = 42004, Pill = 42101;
@@ -82,6 +83,99 @@ public class HeroJobTests
 		finally
 		{
 			Console.SetOut(console);
+			Done();
+		}
+	}
+
+	// The heroes' screen (its view and the frame screen it clones from) under a screens' root, run by the test; freed after.
+	static readonly Type[] screens = { typeof(UIRoleMoreInfo), typeof(UICheckBox), typeof(UIFrame), typeof(UIChat), typeof(UIMessage) };
+
+	static void OnScreen(Action<UIRoleMoreInfo> test, params object[] opening)
+	{
+		// (a screen another test left loaded, or loading, under its own root is loaded again here)
+		var loading = (System.Collections.Generic.List<string>)typeof(UIs).GetField("onLoadingUIList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		foreach (Type screen in screens)
+		{
+			UIs.FreeUI(screen);
+			loading.Remove(screen.ToString());
+		}
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		new GameObject("UILight").AddComponent<UILightController>().transform.parent = uiRoot.transform;
+		UIs current = UIs.current;
+		// The check box raises the screens' camera while it is open.
+		uiRoot.AddComponent<UIs>().m_Camera = uiRoot.AddComponent<Camera>();
+		try
+		{
+			RecordTests.LoadResourceList();
+			UIs.OpenUI<UIFrame>();
+			LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
+			if (opening.Length == 0)
+				Singleton<UILink>.Inst.OpenUI((byte)EUILink.UIRoleMoreInfo_recruit);
+			else
+				UIs.OpenUI<UIRoleMoreInfo>(opening);
+			LoginTests.RunUntil(() => UIs.Visible<UIRoleMoreInfo>());
+			test(UIs.GetUI<UIRoleMoreInfo>());
+		}
+		finally
+		{
+			foreach (Type screen in screens)
+				UIs.FreeUI(screen);
+			UIs.current = current;
+			UnityEngine.Object.DestroyImmediate(uiRoot);
+		}
+	}
+
+	static GameObject Child(Component root, string name)
+	{
+		return Array.Find(root.GetComponentsInChildren<Transform>(), t => t.name == name).gameObject;
+	}
+
+	[Fact]
+	public void TheOverviewOffersToRecruitOnlyAHeroWhoseTokensReachHisRank()
+	{
+		// The achievements' link to recruiting (EUILink 11) opens the overview of all heroes; each frame is named
+		// hero_sect_place and shows the tokens held of those the hero's rank asks.
+		NewRole(12);
+		try
+		{
+			OnScreen(info =>
+			{
+				Assert.Equal(new[] { "12/10", "0/10" }, new[] { "4_0_0", "2_3_0" }.Select(f => Child(info, f).transform.parent.GetComponent<UILabel>("Label").text));
+				// The spearman, none of his tokens: no sticker, his tap shows him and asks nothing.
+				FrameLoop.SendTo(Child(info, "2_3_0"), "OnClick", null);
+				Assert.Equal(2, info.m_RoleID);
+				Assert.True(UIs.GetUI<UICheckBox>() == null || !UIs.Visible<UICheckBox>());
+				// The monk's sticker: his tap asks, the box's yes recruits him (8-23); the overview then shows his next rank's tokens.
+				Assert.True(Child(info, "4_0_0").GetComponent<UIHeroFrame>().m_SprStickers.gameObject.activeSelf);
+				FrameLoop.SendTo(Child(info, "4_0_0"), "OnClick", null);
+				LoginTests.RunUntil(() => UIs.Visible<UICheckBox>());
+				FrameLoop.SendTo(UIs.GetUI<UICheckBox>().m_Button_1.gameObject, "OnClick", null);
+				LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarriorIndex(Monk) != 0 && Child(info, "4_0_0").transform.parent.GetComponent<UILabel>("Label").text == "2/30");
+			});
+		}
+		finally
+		{
+			Done();
+		}
+	}
+
+	[Fact]
+	public void AHerosBondIsActiveOnlyWhenEachOfItsHeroesIsHad()
+	{
+		// The swordsman's connections page, as the stage's award opens it: his bond with the spearman, whom a new role lacks.
+		GameServer.RoleState state = NewRole(0);
+		Func<UIRoleMoreInfo, string> bond = info => Child(info.m_UIConnectionInfo, "HeroRelation_0").GetComponent<MHeroRelationFrame>().m_LabelRelationActive.text;
+		try
+		{
+			OnScreen(info => Assert.Equal(global::Text.Get(20455), bond(info)), false, UIRoleMoreInfo.ERoleMoreInfo.UIConnectionInfo, 1, 0);
+			SetTokens(state, 30, 42002);
+			Singleton<Warrior>.Inst.InviteWarriorCheckCallback(UICheckBox.ECheckResult.True, (ushort)2, false);
+			LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarriorIndex(2) != 0);
+			OnScreen(info => Assert.Equal(global::Text.Get(20454), bond(info)), false, UIRoleMoreInfo.ERoleMoreInfo.UIConnectionInfo, 1, 0);
+		}
+		finally
+		{
 			Done();
 		}
 	}
