@@ -88,9 +88,22 @@ public class HeroJobTests
 	}
 
 	// The heroes' screen (its view and the frame screen it clones from) under a screens' root, run by the test; freed after.
-	static readonly Type[] screens = { typeof(UIRoleMoreInfo), typeof(UICheckBox), typeof(UIFrame), typeof(UIChat), typeof(UIMessage) };
+	static readonly Type[] screens = { typeof(UIRoleMoreInfo), typeof(UICheckBox), typeof(UIGetHero), typeof(UIFrame), typeof(UIChat), typeof(UIMessage) };
 
 	static void OnScreen(Action<UIRoleMoreInfo> test, params object[] opening)
+	{
+		OnScreens(() =>
+		{
+			if (opening.Length == 0)
+				Singleton<UILink>.Inst.OpenUI((byte)EUILink.UIRoleMoreInfo_recruit);
+			else
+				UIs.OpenUI<UIRoleMoreInfo>(opening);
+			LoginTests.RunUntil(() => UIs.Visible<UIRoleMoreInfo>());
+			test(UIs.GetUI<UIRoleMoreInfo>());
+		});
+	}
+
+	static void OnScreens(Action test)
 	{
 		// (a screen another test left loaded, or loading, under its own root is loaded again here)
 		var loading = (System.Collections.Generic.List<string>)typeof(UIs).GetField("onLoadingUIList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
@@ -110,12 +123,7 @@ public class HeroJobTests
 			RecordTests.LoadResourceList();
 			UIs.OpenUI<UIFrame>();
 			LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
-			if (opening.Length == 0)
-				Singleton<UILink>.Inst.OpenUI((byte)EUILink.UIRoleMoreInfo_recruit);
-			else
-				UIs.OpenUI<UIRoleMoreInfo>(opening);
-			LoginTests.RunUntil(() => UIs.Visible<UIRoleMoreInfo>());
-			test(UIs.GetUI<UIRoleMoreInfo>());
+			test();
 		}
 		finally
 		{
@@ -173,6 +181,35 @@ public class HeroJobTests
 			Singleton<Warrior>.Inst.InviteWarriorCheckCallback(UICheckBox.ECheckResult.True, (ushort)2, false);
 			LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarriorIndex(2) != 0);
 			OnScreen(info => Assert.Equal(global::Text.Get(20454), bond(info)), false, UIRoleMoreInfo.ERoleMoreInfo.UIConnectionInfo, 1, 0);
+		}
+		finally
+		{
+			Done();
+		}
+	}
+
+	[Fact]
+	public void AHeroCardShowsOnUIGetHeroWholeThenAsTheTokensItBecomes()
+	{
+		// A card got and the card drawn (5-107, as a gashapon draw tells them): the spearman whole, then his tokens.
+		NewRole(0);
+		try
+		{
+			OnScreens(() =>
+			{
+				Packet packet = new Packet();
+				foreach (ushort value in new ushort[] { 43002, 1, 43002, 1 })
+					packet.Add(value);
+				new ProtocolController().Protocol_005_107(packet);
+				LoginTests.RunUntil(() => UIs.Visible<UIGetHero>());
+				UIGetHero screen = UIs.GetUI<UIGetHero>();
+				Func<string, bool> shown = path => screen.transform.Find(path).gameObject.activeSelf;
+				Assert.Equal(new object[] { (byte)2, (ushort)43002, true, false }, new object[] { screen.m_Hero.HeroID, screen.m_Hero.ObjID, shown("IntactPanel"), shown("ScrapPanel") });
+				FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
+				Assert.Equal(new object[] { (ushort)42002, false, true, "X1" }, new object[] { screen.m_Hero.ObjID, shown("IntactPanel"), shown("ScrapPanel"), screen.transform.Find("ScrapPanel/Reward/Text").GetComponent<UILabel>().text });
+				FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
+				Assert.False(UIs.Visible<UIGetHero>());
+			});
 		}
 		finally
 		{

@@ -110,6 +110,10 @@ public static partial class Tables
 20454 ""Active""
 20455 ""Inactive""
 449 ""Training""
+21051 ""New Hero""
+21052 ""Hero Tokens""
+620035 ""{0} joins you!""
+620033 ""{0} is with you already: his card becomes his tokens""
 ");
         // The skill book (UIMysteryScroll): six series of four tiers, each tier after the one before (PreSkillID), the last
         // tiers Consts.MysteryScroll_Series_Final (364 ... 384); tier t learned from level 5, 10, 20, 30 (learnLv).
