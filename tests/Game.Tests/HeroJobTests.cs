@@ -56,7 +56,7 @@ public class HeroJobTests
 	}
 
 	[Fact]
-	public void RecruitTakesTokensAndSilverAndTooFewTokensAreRefused()
+	public void RecruitTakesTokensAndSilverAndTooFewOfEitherAreRefused()
 	{
 		TextWriter console = Console.Out;
 		try
@@ -72,6 +72,17 @@ public class HeroJobTests
 			Console.SetOut(console);
 			Assert.Equal(0, Singleton<Warrior>.Inst.GetWarriorIndex(Monk));
 			Assert.Equal(9, Singleton<Bag>.Inst.GetItemCount(Tokens));
+
+			// Twelve tokens but 499 silver of the 500 (formula EHeroUpgradeType.Invite): refused (8-23 state 4), nothing taken.
+			state.data.money = 499;
+			SetTokens(state, 12);
+			log = new StringWriter();
+			Console.SetOut(log);
+			Singleton<Warrior>.Inst.InviteWarriorCheckCallback(UICheckBox.ECheckResult.True, Monk, false);
+			LoginTests.RunUntil(() => log.ToString().Contains("Protocol[8][23]"));
+			Console.SetOut(console);
+			Assert.Equal(new object[] { (ushort)0, 12, 499u }, new object[] { Singleton<Warrior>.Inst.GetWarriorIndex(Monk), Singleton<Bag>.Inst.GetItemCount(Tokens), state.data.money });
+			state.data.money = money;
 
 			// With twelve he joins at his lowest rank, fighting 10 + 8 + 6 + 5 + 4; ten tokens and 500 silver are taken.
 			SetTokens(state, 12);
