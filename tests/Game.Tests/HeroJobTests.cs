@@ -200,16 +200,17 @@ public class HeroJobTests
 	}
 
 	[Fact]
-	public void AHeroCardShowsOnUIGetHeroWholeThenAsTheTokensItBecomes()
+	public void AHeroCardShowsOnUIGetHeroWholeAndAnOriginalCardAsItsTokens()
 	{
-		// A card got and the card drawn (5-107, as a gashapon draw tells them): the spearman whole, then his tokens.
+		// 5-107: its new item a hero card, shown whole (the spearman), then its original item, a card shown as the tokens it
+		// becomes (the swordsman's).
 		NewRole(0);
 		try
 		{
 			OnScreens(() =>
 			{
 				Packet packet = new Packet();
-				foreach (ushort value in new ushort[] { 43002, 1, 43002, 1 })
+				foreach (ushort value in new ushort[] { 43002, 1, 43001, 1 })
 					packet.Add(value);
 				new ProtocolController().Protocol_005_107(packet);
 				LoginTests.RunUntil(() => UIs.Visible<UIGetHero>());
@@ -217,7 +218,7 @@ public class HeroJobTests
 				Func<string, bool> shown = path => screen.transform.Find(path).gameObject.activeSelf;
 				Assert.Equal(new object[] { (byte)2, (ushort)43002, true, false }, new object[] { screen.m_Hero.HeroID, screen.m_Hero.ObjID, shown("IntactPanel"), shown("ScrapPanel") });
 				FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
-				Assert.Equal(new object[] { (ushort)42002, false, true, "X1" }, new object[] { screen.m_Hero.ObjID, shown("IntactPanel"), shown("ScrapPanel"), screen.transform.Find("ScrapPanel/Reward/Text").GetComponent<UILabel>().text });
+				Assert.Equal(new object[] { (ushort)42001, false, true, "X1" }, new object[] { screen.m_Hero.ObjID, shown("IntactPanel"), shown("ScrapPanel"), screen.transform.Find("ScrapPanel/Reward/Text").GetComponent<UILabel>().text });
 				FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
 				Assert.False(UIs.Visible<UIGetHero>());
 			});
