@@ -109,8 +109,13 @@ public class GuildChallengeSingleton : Singleton<GuildChallengeSingleton>
 				UIs.GetUI<UIGuildChallengeMain>().UpdateInfomation();
 			break;
 		case EGuildChallengeAskDataState.EnterScene:
+			// The battle's list opens and asks again, to be filled as the battle's.
 			if (m_IsEngage)
-				UIs.OpenUI<UIGuildChallengePlayerList>();
+			{
+				UIs.OpenUI<UIGuildChallengePlayerList>(true);
+				m_AskDataState = EGuildChallengeAskDataState.BattleScene;
+				SendGuildChallengeDataRequest();
+			}
 			break;
 		case EGuildChallengeAskDataState.PlayerListUI:
 		case EGuildChallengeAskDataState.BattleScene:

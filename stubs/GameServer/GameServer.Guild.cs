@@ -3,7 +3,7 @@
 // post 21-33), leaving (21-9), upgrading (21-13), the salary info (21-60, which the client only waits for), the teacher (21-62, learning 21-61, bought through 5-90) and the guild's activities:
 // the salary (21-63), the gathering (21-52) and the donations' round (21-57), a donation sold through 5-90; the
 // buildings (with 21-0, built through 5-90, 21-35), the guilds' board (19-3's board 6); the guild challenge (main
-// 200: 200-102, 200-107). Two guilds
+// 200: 200-102, 200-107, its attack buff 5-90 and 200-104). Two guilds
 // of its own roles: Azure's (蒼雲) Blue Dragon with room, and Crane's (白鶴) White Crane, full with its
 // disciples. A grown role of its own, the account "wanderer" (password 123456, level 20, past the
 // tutorial and the town's lessons, 600 cash, twenty Tensha pills, no guild), is there for a run from the start to log in with.
@@ -37,6 +37,8 @@ public partial class GameServer
 		public uint teacher;
 		public DateTime teachEnd;
 		public List<uint> pupils = new List<uint>();
+		/// <summary> The attack buffs bought for each member in this week's challenge. </summary>
+		public Dictionary<uint, byte> buffs = new Dictionary<uint, byte>();
 		/// <summary> Each building kind of Organizebuilding with its level and experience. </summary>
 		public SortedDictionary<byte, uint[]> buildings = Buildings();
 	}
@@ -584,8 +586,10 @@ public partial class GameServer
 		return true;
 	}
 
-	/// <summary> When this week's guild challenge begins (Saturday 20:00, an hour long); null for the week's own. </summary>
+	/// <summary> When this week's guild challenge begins (an hour long); null for the stand-in's own: its first begins as
+	/// it starts, then one a week. </summary>
 	public static DateTime? challengeStart;
+	static readonly DateTime started = DateTime.Now;
 
 	/// <summary>
 	/// GuildChallengeSingleton.ReceiveGuildChallengeData: the stage (0 no guild or below level 2, 1 no other guild to
@@ -597,7 +601,7 @@ public partial class GameServer
 	{
 		Guild guild = GuildOf(client.account.roleId);
 		Guild other = guild == null ? null : guilds.Find(g => g != guild);
-		DateTime start = challengeStart ?? DateTime.Today.AddDays(5 - ((int)DateTime.Today.DayOfWeek + 6) % 7).AddHours(20), now = DateTime.Now;
+		DateTime now = DateTime.Now, start = challengeStart ?? started.AddDays((now - started).Days / 7 * 7);
 		byte stage = guild == null || guild.level < 2 ? (byte)0 : other == null ? (byte)1 : now < start ? (byte)2 : now < start.AddHours(1) ? (byte)3 : (byte)4;
 		GuildChallengeTotalData data = new GuildChallengeTotalData();
 		data.Init();
@@ -617,7 +621,8 @@ public partial class GameServer
 				RoleState role = AccountOf(sides[i].members[j]).role;
 				uint combat = Combat(role);
 				data.TeamArray[i].PlayerData[j] = new GuildChallengePlayerData { PlayerID = sides[i].members[j], PlayerName = role.name, PlayerVIP = role.data.vip,
-					LeaderID = (ushort)role.deploy.teamInfo[0].HeroIDAy[0], OriginCombat = combat, CurrentCombat = combat, ResurrectionChance = 1 };
+					LeaderID = (ushort)role.deploy.teamInfo[0].HeroIDAy[0], OriginCombat = combat, CurrentCombat = combat, ResurrectionChance = 1,
+					AttackBuff = sides[i].buffs.TryGetValue(sides[i].members[j], out byte buffs) ? buffs : (byte)0 };
 				if (j < Consts.GuildChallenge_PlayerInBattleMax)
 					data.TeamArray[i].EngageGroup[j] = (byte)(j + 1);
 				else
@@ -633,6 +638,44 @@ public partial class GameServer
 		packet.Add((byte)1);
 		packet.Add(data);
 		client.Send(200, 102, packet);
+	}
+
+	/// <summary>
+	/// UIGuildChallengePlayerList's attack buff for a member of the role's guild (5-90 GuildChallengeAttackBuff with the
+	/// member's place), bought in cash while the challenge is engaged, up to ten a member: 200-104 Success, the kind, the
+	/// buyer's place and the member's. False for another sale.
+	/// </summary>
+	static bool ChallengeBuff(Client client, EUISell id, Packet packet)
+	{
+		Guild guild = GuildOf(client.account.roleId);
+		if (guild == null || id != EUISell.GuildChallengeAttackBuff)
+			return false;
+		packet.Get<byte>();
+		uint total = packet.Get<uint>();
+		packet.Get<byte>();
+		int to = (int)packet.Get<uint>() - 1;
+		DateTime now = DateTime.Now, start = challengeStart ?? started.AddDays((now - started).Days / 7 * 7);
+		uint member = to >= 0 && to < guild.members.Count ? guild.members[to] : 0;
+		guild.buffs.TryGetValue(member, out byte buffs);
+		byte result = member == 0 || now < start || now >= start.AddHours(1) || buffs >= 10 ? (byte)0 : total != sellTable[id].price ? (byte)9
+			: client.account.role.data.cash < total ? (byte)2 : (byte)1;
+		Packet sold = ByteReply(result);
+		if (result == 1)
+		{
+			Pay(client, true, total);
+			guild.buffs[member] = (byte)(buffs + 1);
+			sold.Add((ushort)id);
+			sold.Add(total);
+		}
+		client.Send(5, 90, sold);
+		if (result != 1)
+			return true;
+		Packet bought = ByteReply((byte)EProtocolCode.Success);
+		bought.Add((byte)EGuildChallengePurchaseKind.AttackBuff);
+		bought.Add((byte)(guild.members.IndexOf(client.account.roleId) + 1));
+		bought.Add((byte)(to + 1));
+		client.Send(200, 104, bought);
+		return true;
 	}
 
 	/// <summary> A role's combat: the fighting of its heroes. </summary>

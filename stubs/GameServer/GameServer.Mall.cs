@@ -324,7 +324,7 @@ public partial class GameServer
 	{
 		LoadShopTables();
 		EUISell id = (EUISell)packet.Get<byte>();
-		if (Donation(client, id, packet) || Build(client, id, packet) || Teach(client, id, packet))
+		if (Donation(client, id, packet) || Build(client, id, packet) || Teach(client, id, packet) || ChallengeBuff(client, id, packet))
 			return;
 		packet.Get<byte>();
 		uint total = packet.Get<uint>();
