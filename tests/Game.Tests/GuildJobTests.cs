@@ -224,6 +224,67 @@ public class GuildJobTests
 			GameServer.GuildOf(account.roleId).members.Remove(account.roleId);
 		}
 	}
+	// The challenge's player list (UIGuildChallengePlayerList, from UIGuildChallengeMain) shows the guild's members
+	// engaged; the battle entered opens the battle's list, where an attack buff (5-90, for cash) is bought for the role
+	// within the challenge's hour (200-104, shown) and kept; after the hour it is refused.
+	[Fact]
+	public void TheChallengesListShowsTheMembersAndABuffIsBoughtOnlyWhileEngaged()
+	{
+		GameServer.Account account = NewRole("Moorhen");
+		Society society = Singleton<Society>.Inst;
+		ushort room = IndexOf("青龍幫");
+		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
+		LoginTests.RunUntil(() => society.m_IsHaveGuild);
+		Singleton<Data>.Inst.uiSellData = StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes).ToDictionary(u => (EUISell)u.Id);
+		Singleton<Data>.Inst.m_HeroData = DataReader.ReadHeroDataArray(Resources.Load<TextAsset>("Data/HeroData_C").bytes).ToDictionary(h => h.ID);
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		RecordTests.LoadResourceList();
+		GameServer.Guild guild = GameServer.GuildOf(account.roleId);
+		var servers = Singleton<Data>.Inst.serverData;
+		try
+		{
+			Singleton<Data>.Inst.serverData = new Dictionary<int, ServerData>();
+			GameServer.challengeStart = System.DateTime.Now.AddMinutes(-10);
+			UIs.OpenUI<UIFrame>();
+			UIs.OpenUI<UIGuildChallengeMain>();
+			LoginTests.RunUntil(() => GuildChallengeSingleton.Inst.m_IsEngage && UIs.Visible<UIGuildChallengeMain>());
+			UIs.GetUI<UIGuildChallengeMain>().OnClick_OpenPlayerList();
+			Transform list = null;
+			LoginTests.RunUntil(() => (list = UIs.GetUI<UIGuildChallengePlayerList>()?.transform.Find("MainList/Panel")) != null
+				&& list.GetComponentsInChildren<MGuildChallengePlayerFrame>().Length == guild.members.Count);
+			Assert.Equal(new[] { "蒼雲", "Moorhen" }, list.GetComponentsInChildren<MGuildChallengePlayerFrame>().Select(f => f.m_Label_PlayerName.text));
+
+			UIs.GetUI<UIGuildChallengePlayerList>().OnClick_PreviousButton_MainUI();
+			UIs.GetUI<UIGuildChallengeMain>().OnClick_EnterBattleGround();
+			LoginTests.RunUntil(() => UIs.Visible<UIGuildChallengePlayerList>() && GuildChallengeSingleton.Inst.m_AskDataState == EGuildChallengeAskDataState.BattleScene
+				&& UIs.GetUI<UIGuildChallengePlayerList>().m_Label_BattleEndCounting.text != "");
+			account.role.data.DepositCash = Singleton<Role>.Inst.roleData.DepositCash = 30;
+			UIGuildChallengePlayerList battle = UIs.GetUI<UIGuildChallengePlayerList>();
+			for (int minutes = 10; minutes <= 120; minutes += 110)
+			{
+				GameServer.challengeStart = System.DateTime.Now.AddMinutes(-minutes);
+				// As the list's check box confirms it (UIGuildChallengePlayerList.Confirm_AttackBuff): the role's place.
+				Singleton<Mall>.Inst.Send_UIConsume(EUISell.GuildChallengeAttackBuff, 1, 10, new[] { new UIConsumerParams((uint)guild.members.IndexOf(account.roleId) + 1, 0) });
+				LoginTests.RunUntil(() => account.role.data.DepositCash == 20 && battle.m_Label_AttackBuff.text == string.Format(global::Text.Get(518052), 3));
+			}
+			GuildChallengeSingleton.Inst.SendGuildChallengeDataRequest();
+			LoginTests.RunUntil(() => GuildChallengeSingleton.Inst.m_IsGameOver);
+			Assert.Equal(new object[] { 20u, (byte)1 }, new object[] { account.role.data.DepositCash,
+				GuildChallengeSingleton.Inst.m_MyGuildData.PlayerData.First(p => p.PlayerID == account.roleId).AttackBuff });
+		}
+		finally
+		{
+			foreach (System.Type screen in new[] { typeof(UIGuildChallengePlayerList), typeof(UIGuildChallengeMain), typeof(UIFrame) })
+				UIs.FreeUI(screen);
+			UIs.FreeUI("UIWaiting");
+			Object.DestroyImmediate(uiRoot);
+			Singleton<Data>.Inst.serverData = servers;
+			GameServer.challengeStart = null;
+			guild.members.Remove(account.roleId);
+			guild.buffs.Clear();
+		}
+	}
 	// The teacher (UIGuildActivity's fourth panel): while Azure teaches, buying a cycle is refused and the role learns once;
 	// once it ends the role buys its own for cash.
 	[Fact]
