@@ -38,7 +38,7 @@ public partial class GameServer
 
 	/// <summary> The stand-in's grown shopper, the account "shopper" (password 123456): level 26 (its limited sale
 	/// on offer), past the first stage, 2000 silver, 300 gifted cash and three permanent pills (UIPermanentRed), five experience pills (UITeamHero), two blue swords (enchanting's
-	/// material) and two green gems; made once, before the first login. </summary>
+	/// material), two green gems and twenty wash stones; made once, before the first login. </summary>
 	static void Shopper()
 	{
 		StageData first;
@@ -52,6 +52,7 @@ public partial class GameServer
 		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(Consts.Permanent_ExpPill_Item_Array[0], 5) });
 		foreach (ushort id in new ushort[] { 41007, 41007, 41101, 41101 })
 			role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(id, 1) });
+		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(WashStone, 20) });
 		Grown(role);
 		accounts["shopper"] = new Account { name = "shopper", password = "123456", roleId = 9201, role = role };
 	}
@@ -176,10 +177,16 @@ public partial class GameServer
 		uint fromDeposit = Math.Min(total, data.DepositCash);
 		data.DepositCash -= fromDeposit;
 		data.HandselCash -= total - fromDeposit;
+		SendCash(client);
+	}
+
+	/// <summary> The role's cash, deposited and gifted (3-0 type 7). </summary>
+	static void SendCash(Client client)
+	{
 		Packet packet = new Packet();
 		packet.Add((ushort)7);
-		packet.Add(data.DepositCash);
-		packet.Add(data.HandselCash);
+		packet.Add(client.account.role.data.DepositCash);
+		packet.Add(client.account.role.data.HandselCash);
 		client.Send(3, 0, packet);
 	}
 
@@ -324,7 +331,7 @@ public partial class GameServer
 	{
 		LoadShopTables();
 		EUISell id = (EUISell)packet.Get<byte>();
-		if (Donation(client, id, packet) || Build(client, id, packet) || Teach(client, id, packet) || ChallengeBuff(client, id, packet))
+		if (Donation(client, id, packet) || Build(client, id, packet) || Teach(client, id, packet) || Wash(client, id, packet) || ChallengeBuff(client, id, packet))
 			return;
 		packet.Get<byte>();
 		uint total = packet.Get<uint>();
