@@ -591,6 +591,11 @@ public partial class GameServer
 	public static DateTime? challengeStart;
 	static readonly DateTime started = DateTime.Now;
 
+	static DateTime ChallengeStart(DateTime now)
+	{
+		return challengeStart ?? started.AddDays((now - started).Days / 7 * 7);
+	}
+
 	/// <summary>
 	/// GuildChallengeSingleton.ReceiveGuildChallengeData: the stage (0 no guild or below level 2, 1 no other guild to
 	/// meet, 2 preparing, 3 engaged, 4 over), the seconds to the start and to the end, the role's side (1), then both
@@ -601,7 +606,7 @@ public partial class GameServer
 	{
 		Guild guild = GuildOf(client.account.roleId);
 		Guild other = guild == null ? null : guilds.Find(g => g != guild);
-		DateTime now = DateTime.Now, start = challengeStart ?? started.AddDays((now - started).Days / 7 * 7);
+		DateTime now = DateTime.Now, start = ChallengeStart(now);
 		byte stage = guild == null || guild.level < 2 ? (byte)0 : other == null ? (byte)1 : now < start ? (byte)2 : now < start.AddHours(1) ? (byte)3 : (byte)4;
 		GuildChallengeTotalData data = new GuildChallengeTotalData();
 		data.Init();
@@ -654,7 +659,7 @@ public partial class GameServer
 		uint total = packet.Get<uint>();
 		packet.Get<byte>();
 		int to = (int)packet.Get<uint>() - 1;
-		DateTime now = DateTime.Now, start = challengeStart ?? started.AddDays((now - started).Days / 7 * 7);
+		DateTime now = DateTime.Now, start = ChallengeStart(now);
 		uint member = to >= 0 && to < guild.members.Count ? guild.members[to] : 0;
 		guild.buffs.TryGetValue(member, out byte buffs);
 		byte result = member == 0 || now < start || now >= start.AddHours(1) || buffs >= 10 ? (byte)0 : total != sellTable[id].price ? (byte)9

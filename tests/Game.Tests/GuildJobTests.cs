@@ -77,14 +77,21 @@ public class GuildJobTests
 		Assert.Null(GameServer.guilds.Find(g => g.name == "白鷺堂"));
 	}
 
+	// Joining the Blue Dragon, which has room, as MGuildListUI's apply button sends it.
+	static void JoinBlueDragon()
+	{
+		Society society = Singleton<Society>.Inst;
+		ushort room = IndexOf("青龍幫");
+		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
+		LoginTests.RunUntil(() => society.m_IsHaveGuild);
+	}
+
 	[Fact]
 	public void PostsAreReadBackNewestFirstTheGuildsAreRankedAndLeavingEndsTheMembership()
 	{
 		GameServer.Account account = NewRole("Plover");
 		Society society = Singleton<Society>.Inst;
-		ushort room = IndexOf("青龍幫");
-		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
-		LoginTests.RunUntil(() => society.m_IsHaveGuild);
+		JoinBlueDragon();
 
 		MGuildInfoUI info = new GameObject("GuildInfo").AddComponent<MGuildInfoUI>();
 		info.m_InputContent = new GameObject("Content").AddComponent<UIInput>();
@@ -120,9 +127,7 @@ public class GuildJobTests
 		Singleton<Mall>.Inst.Send_UISellInfoQuery();
 		Society society = Singleton<Society>.Inst;
 		society.m_GiveOtherMoney = new GiveOtherMoneyData();
-		ushort room = IndexOf("青龍幫");
-		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
-		LoginTests.RunUntil(() => society.m_IsHaveGuild);
+		JoinBlueDragon();
 		account.role.data.level = 12;
 
 		// Under 200 reputation no salary; the round's five heroes.
@@ -193,10 +198,7 @@ public class GuildJobTests
 		challenge.SendGuildChallengeDataRequest();
 		LoginTests.RunUntil(() => challenge.m_IsNoData);
 
-		Society society = Singleton<Society>.Inst;
-		ushort room = IndexOf("青龍幫");
-		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
-		LoginTests.RunUntil(() => society.m_IsHaveGuild);
+		JoinBlueDragon();
 		var servers = Singleton<Data>.Inst.serverData;
 		try
 		{
@@ -231,10 +233,7 @@ public class GuildJobTests
 	public void TheChallengesListShowsTheMembersAndABuffIsBoughtOnlyWhileEngaged()
 	{
 		GameServer.Account account = NewRole("Moorhen");
-		Society society = Singleton<Society>.Inst;
-		ushort room = IndexOf("青龍幫");
-		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
-		LoginTests.RunUntil(() => society.m_IsHaveGuild);
+		JoinBlueDragon();
 		Singleton<Data>.Inst.uiSellData = StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes).ToDictionary(u => (EUISell)u.Id);
 		Singleton<Data>.Inst.m_HeroData = DataReader.ReadHeroDataArray(Resources.Load<TextAsset>("Data/HeroData_C").bytes).ToDictionary(h => h.ID);
 		GameObject uiRoot = new GameObject("UI Root");
@@ -296,9 +295,7 @@ public class GuildJobTests
 		data.uiSellData = System.Linq.Enumerable.ToDictionary(StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes), u => (EUISell)u.Id);
 		Singleton<Mall>.Inst.Send_UISellInfoQuery();
 		Society society = Singleton<Society>.Inst;
-		ushort room = IndexOf("青龍幫");
-		society.SendApplyGuild(room, society.m_ServerGuilds[room].GuildID);
-		LoginTests.RunUntil(() => society.m_IsHaveGuild);
+		JoinBlueDragon();
 		GameServer.Guild guild = GameServer.GuildOf(account.roleId);
 		guild.teacher = GameServer.AzureId;
 		guild.teachEnd = System.DateTime.Now.AddHours(1);
