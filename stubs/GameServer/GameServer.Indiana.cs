@@ -7,7 +7,8 @@ using System.Collections.Generic;
 public static partial class GameServer
 {
 	static readonly bool indianaKinds = On((byte)EPacketFuncType.UI, (byte)EMFUI_INDIANA.UI_INDIANA_SHOW_INDIANA, IndianaPage)
-		&& On((byte)EPacketFuncType.UI, (byte)EMFUI_INDIANA.UI_INDIANA_MERGE_ITEM, MergeMap);
+		&& On((byte)EPacketFuncType.UI, (byte)EMFUI_INDIANA.UI_INDIANA_MERGE_ITEM, MergeMap)
+		&& On(6, 56, TreasureHelpers) && On((byte)EProtocol.Plunder, (byte)EPlx.Execute, FindTreasure);
 
 	const byte DailyMerges = 10;
 
@@ -17,6 +18,9 @@ public static partial class GameServer
 		public Dictionary<ushort, byte> shards = new Dictionary<ushort, byte>();
 		public byte merges;
 		public DateTime mergeDay;
+		/// <summary> The shard hunted and the helpers offered for it (6-56). </summary>
+		public ushort huntShard;
+		public List<uint> helpers = new List<uint>();
 	}
 
 	/// <summary> Bag.Modify_IndianaShardData: a map's id, its shards' kinds, then the count held of each of its six. </summary>
@@ -103,5 +107,102 @@ public static partial class GameServer
 			reply.Add(count);
 		}
 		client.Send((byte)EPacketFuncType.UI, (byte)EMFUI_INDIANA.UI_INDIANA_MERGE_ITEM, reply);
+	}
+
+	/// <summary> MSelectFriendOrFoe.Request_ShowFriend (6-56): the shard sought. 245 when held already, 254 no map has it;
+	/// 1 and up to ten of the other roles as helpers: real player, id, name, power (0), gender, three heroes and levels. </summary>
+	static void TreasureHelpers(Client client, Packet packet)
+	{
+		ushort shard = packet.Get<ushort>();
+		RoleState role = client.account.role;
+		Packet reply = new Packet();
+		if (role.shards.ContainsKey(shard))
+			reply.Add((byte)245);
+		else if (!Array.Exists(Table<IndianaMergeData>("IndianaMergeData_C", StructReader.ReadIndianaMergeDataArray), m => Array.Exists(m.materialData, s => s.materialID == shard)))
+			reply.Add((byte)254);
+		else
+		{
+			OtherRoles();
+			role.huntShard = shard;
+			role.helpers = new List<Account>(accounts.Values).FindAll(a => a.role != null && a.roleId != client.account.roleId).ConvertAll(a => a.roleId);
+			role.helpers = role.helpers.GetRange(0, Math.Min(10, role.helpers.Count));
+			reply.Add((byte)1);
+			reply.Add((byte)role.helpers.Count);
+			foreach (uint id in role.helpers)
+			{
+				RoleState helper = RoleOf(id);
+				reply.Add((byte)EFriendOrFoePlayerType.RealPlayer);
+				reply.Add(id);
+				reply.Add(helper.name);
+				reply.Add(0u);
+				reply.Add((byte)helper.gender);
+				for (int i = 0; i < 3; i++)
+				{
+					reply.Add(i < helper.heroes.Count ? helper.heroes[i].data.npcId : (ushort)0);
+					reply.Add(i < helper.heroes.Count ? helper.heroes[i].data.level : (ushort)0);
+				}
+			}
+		}
+		client.Send(6, 56, reply);
+	}
+
+	/// <summary> MIndianaFindTreasure.SendProtocol_FindTreasure (6-57): the helper's place (from 1) and id, once (1). 237 not
+	/// once, 249 not a helper offered, 239 too little energy (activity 4's cost); 1, 1, a spare byte, the shard found or
+	/// not (one in two), a spare byte, then the role's rewards (the shard when found, 200 silver) and the helper's (100
+	/// silver), both given to the role (UIIndianaSingleRunReward adds them up as the role's). </summary>
+	static void FindTreasure(Client client, Packet packet)
+	{
+		byte place = packet.Get<byte>();
+		uint helper = packet.Get<uint>();
+		byte kind = packet.Get<byte>();
+		RoleState role = client.account.role;
+		ActivityData? row = ActivityRow(EActivityType.Indiana);
+		uint cost = row == null ? 0 : row.Value.ActivityNeed.parameters[1];
+		Packet reply = new Packet();
+		if (kind != 1)
+			reply.Add((byte)237);
+		else if (place == 0 || place > role.helpers.Count || role.helpers[place - 1] != helper)
+			reply.Add((byte)249);
+		else if (role.data.energy < cost)
+			reply.Add((byte)239);
+		else
+		{
+			SendRoleValue(client, 60, role.data.energy -= (ushort)cost);
+			bool found = random.Next(2) == 0;
+			List<RewardData> rewards = new List<RewardData> { new RewardData(EReward.Money, 0, 200) };
+			if (found)
+				rewards.Insert(0, new RewardData(EReward.Item, role.huntShard, 1));
+			RewardData helperReward = new RewardData(EReward.Money, 0, 100);
+			rewards.ForEach(r => GiveShardOrReward(client, r));
+			GiveReward(client, helperReward);
+			reply.Add((byte)1);
+			reply.Add((byte)1);
+			reply.Add((byte)0);
+			reply.Add((byte)(found ? 1 : 0));
+			reply.Add((byte)0);
+			reply.Add((byte)rewards.Count);
+			rewards.ForEach(r => reply.Add(r));
+			reply.Add((byte)1);
+			reply.Add(helperReward);
+		}
+		client.Send((byte)EProtocol.Plunder, (byte)EPlx.Execute, reply);
+	}
+
+	/// <summary> A reward given: a shard to the role's shards (5-72), anything else as GiveReward gives it. </summary>
+	static void GiveShardOrReward(Client client, RewardData reward)
+	{
+		ushort id = (ushort)reward.parameters[0];
+		IndianaMergeData map = Array.Find(Table<IndianaMergeData>("IndianaMergeData_C", StructReader.ReadIndianaMergeDataArray), m => Array.Exists(m.materialData, s => s.materialID == id));
+		if (reward.kind != EReward.Item || map.ID == 0)
+		{
+			GiveReward(client, reward);
+			return;
+		}
+		byte held;
+		client.account.role.shards.TryGetValue(id, out held);
+		client.account.role.shards[id] = (byte)(held + reward.parameters[1]);
+		Packet shards = new Packet();
+		AddShards(shards, client.account.role, map);
+		client.Send(5, 72, shards);
 	}
 }

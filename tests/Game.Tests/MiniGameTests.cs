@@ -299,7 +299,7 @@ public class MiniGameTests : System.IDisposable
 	}
 
 	[Fact]
-	public void ATreasureMapIsMergedFromAllItsShardsOnly()
+	public void ATreasureMapIsMergedFromItsShardsAndAMissingOneSought()
 	{
 		Data data = Singleton<Data>.Inst;
 		data.indianaPageData = StructReader.ReadIndianaPageDataArray(Resources.Load<TextAsset>("Data/IndianaPageData_C").bytes);
@@ -329,5 +329,27 @@ public class MiniGameTests : System.IDisposable
 		Frames(30);
 		Assert.Equal(1, account.role.shards[46011]);
 		Assert.Equal(1, account.role.merges);
+
+		// The missing half sought (6-56): the other roles offered as helpers; with 1 energy a seek (6-57, 2) is
+		// refused; with 100 it takes 2 and pays 200 and the helper's 100, the half found or not.
+		page.m_SelectFriendOrFoeUI.Request_ShowFriend(46012);
+		LoginTests.RunUntil(() => page.m_SelectFriendOrFoeUI.gameObject.activeSelf && account.role.helpers.Count > 0);
+		System.Action seek = () =>
+		{
+			Packet find = new Packet();
+			find.Add((byte)1);
+			find.Add(account.role.helpers[0]);
+			find.Add((byte)1);
+			ClientSocket.Send((byte)EProtocol.Plunder, (byte)EPlx.Execute, find);
+		};
+		uint money = account.role.data.money;
+		account.role.data.energy = 1;
+		seek();
+		Frames(30);
+		Assert.Equal(money, account.role.data.money);
+		account.role.data.energy = 100;
+		seek();
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 98 && Singleton<Role>.Inst.roleData.money == money + 300);
+		LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetIndianaShardCount(46012) == (account.role.shards.ContainsKey(46012) ? 1 : 0));
 	}
 }

@@ -17,7 +17,7 @@ public static partial class Tables
 3 1 15003 Normal 5 3 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15103 rewards.0.kind=Money rewards.0.parameters.1=500 rewards.1.kind=Item rewards.1.parameters.0=42101 rewards.1.parameters.1=1 rewards.2.kind=Money rewards.2.parameters.1=2000 rewards.3.kind=Item rewards.3.parameters.0=42101 rewards.3.parameters.1=2
 # the town (ActivityRedDot.UpActivityRedDot) reads keys 1 to the row count, into 18 red-dot slots: the rest of 4-18 (not open
 # here) close the gaps, and 19 is a guild activity, whose slot the loop skips
-4 1 15004 PVP 30 2 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15104
+4 1 15004 PVP 30 2 ActivityNeed.parameters.1=2 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15104
 5 0 0 PVP 0 0
 6 0 0 Guild 0 0
 7 0 0 Guild 0 0
