@@ -1,6 +1,7 @@
-// Stand-in for the game server (not the real one): the treasure maps' page (UIIndiana, main 6, its subs 52 and 55 and
-// the shards' 5-72): each role's shards (Bag.IndianaShardBag) sent at login and after a merge, and merging a map from
-// its shards (IndianaMergeData), up to ten merges a day; no protection bought, no records.
+// Stand-in for the game server (not the real one): the treasure maps' page (UIIndiana, main 6, its subs 49-57 that the
+// page and its seeking send, and the shards' 5-72): each role's shards (Bag.IndianaShardBag) sent at login and after a
+// change, merging a map from its shards (IndianaMergeData), up to ten merges a day, and seeking a missing shard with
+// another role's help, kept as the role's records (the hidden treasure's 6-50); no protection bought, no plunder.
 using System;
 using System.Collections.Generic;
 
@@ -8,7 +9,8 @@ public static partial class GameServer
 {
 	static readonly bool indianaKinds = On((byte)EPacketFuncType.UI, (byte)EMFUI_INDIANA.UI_INDIANA_SHOW_INDIANA, IndianaPage)
 		&& On((byte)EPacketFuncType.UI, (byte)EMFUI_INDIANA.UI_INDIANA_MERGE_ITEM, MergeMap)
-		&& On(6, 56, TreasureHelpers) && On((byte)EProtocol.Plunder, (byte)EPlx.Execute, FindTreasure);
+		&& On(6, 56, TreasureHelpers) && On((byte)EProtocol.Plunder, (byte)EPlx.Execute, FindTreasure)
+		&& On(Message.MsgType.HiddenTreasure, (byte)EProtocol_ShardSub.HiddenTreasureAllRecord, TreasureRecords);
 
 	const byte DailyMerges = 10;
 
@@ -21,6 +23,17 @@ public static partial class GameServer
 		/// <summary> The shard hunted and the helpers offered for it (6-56). </summary>
 		public ushort huntShard;
 		public List<uint> helpers = new List<uint>();
+		/// <summary> The role's seeks, the latest first (at most 20, as MIndianaHistory shows), and whether unread. </summary>
+		public List<TreasureRecord> treasureRecords = new List<TreasureRecord>();
+		public bool recordsUnread;
+	}
+
+	public class TreasureRecord
+	{
+		public ushort shard;
+		public bool found;
+		public string helper;
+		public DateTime time;
 	}
 
 	/// <summary> Bag.Modify_IndianaShardData: a map's id, its shards' kinds, then the count held of each of its six. </summary>
@@ -57,15 +70,16 @@ public static partial class GameServer
 		return (byte)(DailyMerges - role.merges);
 	}
 
-	/// <summary> UIIndiana's opening (6-52): 1, the protection's seconds left (0), the merges left today, no records. </summary>
+	/// <summary> UIIndiana's opening (6-52): 1, the protection's seconds left (0), the merges left today, whether the role
+	/// has records and unread ones. </summary>
 	static void IndianaPage(Client client, Packet packet)
 	{
 		Packet reply = new Packet();
 		reply.Add((byte)1);
 		reply.Add(0u);
 		reply.Add(MergesLeft(client.account.role));
-		reply.Add((byte)0);
-		reply.Add((byte)0);
+		reply.Add((byte)(client.account.role.treasureRecords.Count > 0 ? 1 : 0));
+		reply.Add((byte)(client.account.role.recordsUnread ? 1 : 0));
 		client.Send((byte)EPacketFuncType.UI, (byte)EMFUI_INDIANA.UI_INDIANA_SHOW_INDIANA, reply);
 	}
 
@@ -173,6 +187,9 @@ public static partial class GameServer
 			if (found)
 				rewards.Insert(0, new RewardData(EReward.Item, role.huntShard, 1));
 			RewardData helperReward = new RewardData(EReward.Money, 0, 100);
+			role.treasureRecords.Insert(0, new TreasureRecord { shard = role.huntShard, found = found, helper = RoleOf(helper).name, time = Now });
+			role.treasureRecords = role.treasureRecords.GetRange(0, Math.Min(20, role.treasureRecords.Count));
+			role.recordsUnread = true;
 			rewards.ForEach(r => GiveShardOrReward(client, r));
 			GiveReward(client, helperReward);
 			reply.Add((byte)1);
@@ -204,5 +221,30 @@ public static partial class GameServer
 		Packet shards = new Packet();
 		AddShards(shards, client.account.role, map);
 		client.Send(5, 72, shards);
+	}
+
+	/// <summary> MIndianaHistory.SendProtocol_GetHistory (6-50): the role's seeks as ReceiveProtocol_HistoryPack reads them
+	/// (a seek, done, the shard, its time, the helper, no boss shard, found or not, the role's own, the date), read. </summary>
+	static void TreasureRecords(Client client, Packet packet)
+	{
+		RoleState role = client.account.role;
+		Packet reply = new Packet();
+		reply.Add((byte)role.treasureRecords.Count);
+		foreach (TreasureRecord record in role.treasureRecords)
+		{
+			reply.Add((byte)EIndianaType.Find);
+			reply.Add((byte)1);
+			reply.Add(record.shard);
+			reply.Add((uint)(record.time - startTime).TotalSeconds);
+			reply.Add(record.helper);
+			reply.Add((ushort)0);
+			reply.Add(0u);
+			reply.Add((byte)(record.found ? 1 : 0));
+			reply.Add((byte)1);
+			foreach (int part in new[] { record.time.Year - 2000, record.time.Month, record.time.Day, record.time.Hour, record.time.Minute, record.time.Second })
+				reply.Add((byte)part);
+		}
+		role.recordsUnread = false;
+		client.Send(Message.MsgType.HiddenTreasure, (byte)EProtocol_ShardSub.HiddenTreasureAllRecord, reply);
 	}
 }

@@ -351,5 +351,10 @@ public class MiniGameTests : System.IDisposable
 		seek();
 		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 98 && Singleton<Role>.Inst.roleData.money == money + 300);
 		LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetIndianaShardCount(46012) == (account.role.shards.ContainsKey(46012) ? 1 : 0));
+
+		// The seek in the records (6-50), dated.
+		page.OnClick_History();
+		UILabel record = page.m_IndianaHistoryUI.m_RecordBarScrollView.transform.Find("Record_0/Time").GetComponent<UILabel>();
+		LoginTests.RunUntil(() => record.text.StartsWith(System.DateTime.Now.Year.ToString()));
 	}
 }
