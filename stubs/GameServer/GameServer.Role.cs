@@ -136,6 +136,7 @@ public partial class GameServer
 		SendWelfareOpen(client);
 		SendSurprise(client);
 		SendRandomEvents(client);
+		SendPillCounts(client);
 		client.Send(2, 3, RoleData(0));
 	}
 

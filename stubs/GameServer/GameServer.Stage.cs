@@ -20,6 +20,18 @@ public partial class GameServer
 		return stageTable.TryGetValue(id, out stage);
 	}
 
+	/// <summary> A grown role of the stand-in's own: past the first stage (102) and the town's lessons up to the
+	/// arena's (RookieGuideMgr's lesson 103, whose flag the Tensha drum's town button waits for). </summary>
+	static void Grown(RoleState role)
+	{
+		StageData first;
+		StageOf(102, out first);
+		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
+		foreach (RookieGuideDataType lesson in Table<RookieGuideDataType>("RookieGuideData_C", DataReader.ReadRookieGuideDataTypeArray))
+			if (lesson.LessonID == (ushort)RookieGuideMgr.ESpecailLessonID.IntoDaDou_01_FindDoor)
+				role.flags.m_FlagsByteArray.SetFlag(lesson.LessonFlagID, true);
+	}
+
 	/// <summary>
 	/// Main.CreateRoleToGame: stage id, 0, 0; 1 lets a role in, 0 refuses a connection without one. A role
 	/// that hasn't cleared the first stage (102) is then granted its challenge (10-51), which the client
@@ -105,17 +117,9 @@ public partial class GameServer
 			return;
 		}
 		role.stage = 0;
-		List<RewardData> rewards = new List<RewardData>();
+		List<RewardData> rewards = won ? PayStage(client, stage) : new List<RewardData>();
 		if (won)
 		{
-			foreach (RewardData bonus in stage.m_BonusRewardData)
-				if (bonus.kind != EReward.None)
-					rewards.Add(bonus);
-			foreach (StageTresure treasure in stage.m_ArrayTresureInfo)
-				if (treasure.m_ID != 0)
-					rewards.Add(new RewardData(EReward.Item, treasure.m_ID, treasure.m_Count));
-			foreach (RewardData reward in rewards)
-				GiveReward(client, reward);
 			Function.SetFlag(role.flags.m_FlagsByteArray, stage.m_StageSign, true);
 			Packet flag = RoleData(51);
 			flag.Add(stage.m_StageSign);
@@ -138,5 +142,20 @@ public partial class GameServer
 				reply.Add((byte)0);
 		}
 		client.Send(10, 59, reply);
+	}
+
+	/// <summary> A won stage's bonus rewards and treasures, given to the role (money and experience as 3-0, items into the bag). </summary>
+	static List<RewardData> PayStage(Client client, StageData stage)
+	{
+		List<RewardData> rewards = new List<RewardData>();
+		foreach (RewardData bonus in stage.m_BonusRewardData)
+			if (bonus.kind != EReward.None)
+				rewards.Add(bonus);
+		foreach (StageTresure treasure in stage.m_ArrayTresureInfo)
+			if (treasure.m_ID != 0)
+				rewards.Add(new RewardData(EReward.Item, treasure.m_ID, treasure.m_Count));
+		foreach (RewardData reward in rewards)
+			GiveReward(client, reward);
+		return rewards;
 	}
 }
