@@ -91,6 +91,7 @@ public static partial class Tables
 11002 ""槍客""
 11003 ""女劍客""
 11101 ""初出茅廬的年輕劍客""
+11201 ""劍槍結義""
 11102 ""沉穩的持槍武者""
 11103 ""身手輕快的女劍客""
 # NPCs: names, titles
@@ -113,7 +114,7 @@ public static partial class Tables
 12206 ""幫會使者""
 12207 ""寶石匠""
 12208 ""附魔師""
-12209 ""錢莊掌櫃""
+12209 ""洗練鐵匠""
 # skills: names, descriptions
 13001 ""斬擊""
 13002 ""迴旋斬""
