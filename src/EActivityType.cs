@@ -14,10 +14,10 @@ public enum EActivityType : byte
 	Empty_1,
 	Steel,
 	ClickAddOne,
-	HeroEatHamburger,
 	Arena3,
 	Arena6,
 	Arena9,
+	HeroEatHamburger,
 	ComplishDailyMession,
 	Back
 }

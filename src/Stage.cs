@@ -407,7 +407,7 @@ public class Stage : Singleton<Stage>
                     }
 
                     // 如果为名剑大会
-                    if ((byte)showInfo.parameters[0] == (byte)EActivityType.Arena3)
+                    if ((byte)showInfo.parameters[0] == 14)
                     {
                         UIs.ClearUIStack(typeof(UIBattle_PVP).ToString());
                         UIs.AddUIStack(typeof(UIArena_Award));

@@ -16,10 +16,10 @@ public static partial class GameServer
 		&& On(20, 71, EnterEyeSight) && On(20, 72, EyeSightOver) && On((byte)ECommand.Steel, (byte)Steel.Switch, SteelSwitch)
 		&& On((byte)ECommand.Activity, (byte)Activity.Sc_ChestComplete, GameRecord);
 
-	/// <summary> The two games whose screens ask for the day's record (20-60) under another type than Protocol_020_060
-	/// reads it under: steel's (Twenty.SendSteelTodayScore, type Back) and eyesight's (UIMatching.SendTodayScore, 17). </summary>
+	/// <summary> The games whose screens ask for the day's record (20-60): steel's under another type than Protocol_020_060
+	/// reads it under (Twenty.SendSteelTodayScore, type Back), eyesight's under its own (UIMatching.SendTodayScore, 17). </summary>
 	static readonly Dictionary<byte, EActivityType> recordAsked = new Dictionary<byte, EActivityType>
-		{ { (byte)EActivityType.Back, EActivityType.Steel }, { 17, EActivityType.HeroEatHamburger } };
+		{ { (byte)EActivityType.Back, EActivityType.Steel }, { (byte)EActivityType.HeroEatHamburger, EActivityType.HeroEatHamburger } };
 
 	/// <summary> 20-60: the game's record as Protocol_020_060 reads it: 1, the game, then for steel the times played,
 	/// the best score and the resets (0), for eyesight the times left, the best score and the time left (0); 0 for

@@ -133,8 +133,9 @@ public class MiniGameTests : System.IDisposable
 	{
 		GameServer.RoleState state = account.role;
 		RoleData role = Singleton<Role>.Inst.roleData;
-		// Level 5; the game's dialogue seen before (UIDialog fits itself to a camera that a test lacks).
-		state.data.level = 5;
+		// Level 5 on both sides (the record's request waits for the row's level too); the game's dialogue seen before
+		// (UIDialog fits itself to a camera that a test lacks).
+		state.data.level = role.level = 5;
 		Function.SetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, (int)ERoleDailyBehaviorFlag.TIPS_HERO_EYE_SIGHT, true);
 		ClientSocket.Send((byte)20, (byte)71, new Packet(), true, true);
 		LoginTests.RunUntil(() => UIs.Visible<UIEyeSight>());

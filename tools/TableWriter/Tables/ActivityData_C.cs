@@ -9,7 +9,7 @@ public static partial class Tables
             startMinute:u8 endYear:u8 endMonth:u8 endDay:u8 endHour:u8 endMinute:u8 descriptionText:u32
             rewards:4*{kind:u8 parameters:2*u32} PicID:str", @"
 # UIActivity's tabs (issue 26) list the open rows of their kind on the days of weekFlag (all day): 1 and 3 on the
-# first, 4 (from level 30) on the PVP one, the mini-games 12-14 on the game (interface) one.
+# first, 4 (from level 30) on the PVP one, the mini-games 12, 13 and 17 on the game (interface) one.
 # Id (EActivityType: 1 siege, 2 martial contest, 3 drinking contest, 19 daily challenge; the start-game reply reads 1, 2, 3 and 19, each level-up 1 and 3) available name activityKind requireLv timesLimit ...
 1 1 15001 Normal 10 1 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15101
 2 1 15002 War 15 1 descriptionText=15102
@@ -30,11 +30,12 @@ public static partial class Tables
 # the mini-games, in the game tab (UIMain.OnClickOpenUI: UIActivity_Game opens EActivityTag.Interface): steel (twenty), click-add-one and the eyesight game, every day (weekFlag; the activity screen lists a row by it and by its end year, which it compares as 2000 + endYear), three times, their rewards by the score bar's bands
 12 1 15012 Interface 5 3 weekFlag.flag=127 endYear=99 endHour=0 descriptionText=15112 rewards.0.kind=Money rewards.0.parameters.1=500 rewards.1.kind=Item rewards.1.parameters.0=42101 rewards.1.parameters.1=1 rewards.2.kind=Money rewards.2.parameters.1=2000 rewards.3.kind=Item rewards.3.parameters.0=42101 rewards.3.parameters.1=2
 13 1 15013 Interface 5 3 weekFlag.flag=127 endYear=99 endHour=0 descriptionText=15113 rewards.0.kind=Money rewards.0.parameters.1=500 rewards.1.kind=Item rewards.1.parameters.0=42101 rewards.1.parameters.1=1 rewards.2.kind=Money rewards.2.parameters.1=2000 rewards.3.kind=Item rewards.3.parameters.0=42101 rewards.3.parameters.1=2
-14 1 15014 Interface 5 3 weekFlag.flag=127 endYear=99 endHour=0 descriptionText=15114 rewards.0.kind=Money rewards.0.parameters.1=500 rewards.1.kind=Item rewards.1.parameters.0=42101 rewards.1.parameters.1=1 rewards.2.kind=Money rewards.2.parameters.1=2000 rewards.3.kind=Item rewards.3.parameters.0=42101 rewards.3.parameters.1=2
 # the arenas (EActivityType.Arena3/6/9) open all day, no challenge cooldown
-15 1 15015 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15115
-16 1 15016 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15116
-17 1 15017 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15117
+14 1 15015 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15115
+15 1 15016 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15116
+16 1 15017 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15117
+# the eyesight (HeroEatHamburger: 17, as UIMatching.SendTodayScore asks for its record)
+17 1 15014 Interface 5 3 weekFlag.flag=127 endYear=99 endHour=0 descriptionText=15114 rewards.0.kind=Money rewards.0.parameters.1=500 rewards.1.kind=Item rewards.1.parameters.0=42101 rewards.1.parameters.1=1 rewards.2.kind=Money rewards.2.parameters.1=2000 rewards.3.kind=Item rewards.3.parameters.0=42101 rewards.3.parameters.1=2
 18 0 0 Guild 0 0
 19 1 15019 Guild 20 1 descriptionText=15119
 ");
