@@ -6,7 +6,7 @@
 // 200: 200-102, 200-107, its attack buff 5-90 and 200-104). Two guilds
 // of its own roles: Azure's (蒼雲) Blue Dragon with room, and Crane's (白鶴) White Crane, full with its
 // disciples. A grown role of its own, the account "wanderer" (password 123456, level 20, past the
-// tutorial and the town's lessons, 600 cash, twenty Tensha pills, no guild), is there for a run from the start to log in with.
+// tutorial and the town's lessons, 600 cash, twenty Tensha pills, its stamina spent to 4 (under a stage's 6), no guild), is there for a run from the start to log in with.
 using System;
 using System.Collections.Generic;
 
@@ -123,6 +123,7 @@ public partial class GameServer
 		RoleState wanderer = new RoleState { name = "浪人", gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
 		wanderer.data.level = 20;
 		wanderer.data.HandselCash = 600;
+		wanderer.data.physical = 4;
 		Grown(wanderer);
 		wanderer.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)wanderer.bag.Count, item = new ItemSaveData((ushort)MTenshaDanData.m_ItmeId, 20) });
 		accounts["wanderer"] = new Account { name = "wanderer", password = "123456", roleId = WanderingId, role = wanderer };
