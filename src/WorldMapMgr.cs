@@ -58,6 +58,7 @@ public class WorldMapMgr : Singleton<WorldMapMgr>
         this.m_RegisterTypeList.Add(typeof(UIWorldMap));
         this.m_RegisterTypeList.Add(typeof(UIWorldStageHUD));
         this.m_RegisterTypeList.Add(typeof(UIWorldRandomEventHUD));
+        this.m_RegisterTypeList.Add(typeof(UIWorldBossHUD));
     }
 
     /// <summary>

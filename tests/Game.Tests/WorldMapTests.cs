@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -71,5 +72,56 @@ public class WorldMapTests : IDisposable
 		arena.SendProtocol_31_006(2);
 		LoginTests.RunUntil(() => arena.m_RankData != null);
 		Assert.Equal(94, role.physical);
+	}
+
+	// The Bloody Octagon as the world boss's HUD opens it, in the fight's hour (21 on the stand-in's clock and so on the
+	// client's): the day's troops from the boss's stages, a blow of the role's level x 100 (33-1, then 33-4's health and
+	// message), and a second blow while the role regroups refused with the game's 失敗, CD中.
+	[Fact]
+	public void TheWorldBossIsHitOnceAndThenRegroups()
+	{
+		GameServer.clockShift = DateTime.Today.AddHours(21.5) - DateTime.Now;
+		LoginTests.NewRole("Shrike");
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		UIs current = UIs.current;
+		uiRoot.AddComponent<UIs>();
+		try
+		{
+			RecordTests.LoadResourceList();
+			Data data = Singleton<Data>.Inst;
+			data.stageData = StructReader.ReadStageDataArray(Resources.Load<TextAsset>("Data/StageData_C").bytes).ToDictionary(r => r.m_ID);
+			WorldData[] rows = DataReader.ReadWorldDataArray(Resources.Load<TextAsset>("Data/WorldData_C").bytes);
+			Singleton<WorldMap>.Inst.WorldBossWeekdayData = rows.First(w => w.Type == (byte)EWorldMapObjType.WorldBossWeekday);
+			Singleton<WorldMap>.Inst.WorldBossWeekendData = rows.First(w => w.Type == (byte)EWorldMapObjType.WorldBossWeekend);
+			data.textDictionary = new System.Collections.Generic.Dictionary<uint, string> { { 310711, "青龍陣" } };
+			UIs.OpenUI<UIMessage>();
+			UIs.OpenUI<UIBloody_Octagon>();
+			LoginTests.RunUntil(() => UIs.GetUI<UIBloody_Octagon>() != null
+				&& UIs.GetUI<UIBloody_Octagon>().m_EnemyInfoSystem.GetComponentsInChildren<UILabel>().Any(l => l.text == "青龍陣"));
+			MBloody_EnemyInfoSystem enemies = UIs.GetUI<UIBloody_Octagon>().m_EnemyInfoSystem;
+			UISlider health = enemies.GetComponentsInChildren<MBloody_EnemyInfoComponent>()[0].m_EnemyHealthBar;
+			LoginTests.RunUntil(() => health.value > 0);
+			float before = health.value;
+
+			Singleton<Role>.Inst.serverDateTime = DateTime.Now + Singleton<Role>.Inst.serverTimeSpan;
+			GameObject button = enemies.GetComponentsInChildren<MBloody_EnemyInfoComponent>()[0].m_BtnBattle.gameObject;
+			enemies.OnClick_BattleEnemy(button);
+			LoginTests.RunUntil(() => health.value < before && UIs.GetUI<UIBattleMessage>() != null
+				&& UIs.GetUI<UIBattleMessage>().GetComponentsInChildren<UILabel>().Any(l => l.text == "Shrike"));
+			Assert.Equal(before - 100f / 30000, health.value, 4);
+
+			enemies.OnClick_BattleEnemy(button);
+			LoginTests.RunUntil(() => UIs.GetUI<UIMessage>().GetComponentsInChildren<UILabel>().Any(l => l.text == "失敗, CD中"));
+			Assert.Equal(before - 100f / 30000, health.value, 4);
+		}
+		finally
+		{
+			foreach (Type screen in new[] { typeof(UIBattleMessage), typeof(UIBloody_Octagon), typeof(UIMessage) })
+				UIs.FreeUI(screen);
+			UIs.current = current;
+			UnityEngine.Object.DestroyImmediate(uiRoot);
+			GameServer.clockShift = TimeSpan.Zero;
+		}
 	}
 }
