@@ -429,7 +429,7 @@ public class UIs : MonoBehaviourEx
 
 	public static void AddUIStack(Type iType)
 	{
-		prevUIStack.Push(new UIInfo(iType.ToString(), null));
+		prevUIStack.Push(new UIInfo(iType.ToString(), new object[0]));
 	}
 
 	/// <summary>
