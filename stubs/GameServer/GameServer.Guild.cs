@@ -6,8 +6,7 @@
 // 200: 200-102, 200-107, its attack buff 5-90 and 200-104). Two guilds
 // of its own roles: Azure's (蒼雲) Blue Dragon with room, and Crane's (白鶴) White Crane, full with its
 // disciples. A grown role of its own, the account "wanderer" (password 123456, level 20, past the
-// tutorial and the town's lessons, 600 cash, twenty Tensha pills, its stamina spent to 4, no guild), is there for a run from
-// the start to log in with.
+// tutorial and the town's lessons, 600 cash, twenty Tensha pills, its stamina spent to 4 (under a stage's 6), no guild), is there for a run from the start to log in with.
 using System;
 using System.Collections.Generic;
 
