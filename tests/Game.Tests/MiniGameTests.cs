@@ -243,6 +243,8 @@ public class MiniGameTests : System.IDisposable
 		// At 18:00 on the stand-in's clock and the client's (the login's time difference): the evening meal.
 		GameServer.clockShift = System.DateTime.Today.AddHours(18) - System.DateTime.Now;
 		Singleton<Role>.Inst.serverTimeSpan = GameServer.clockShift;
+		// The client's clock as Main.Update keeps it (no Main runs in this test).
+		Singleton<Role>.Inst.serverDateTime = System.DateTime.Now.Add(GameServer.clockShift);
 		Frames(2);
 		UIWelfare_Surprise page = OpenSurprise();
 		RoleData role = Singleton<Role>.Inst.roleData;
