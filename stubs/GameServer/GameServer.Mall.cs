@@ -437,8 +437,9 @@ public partial class GameServer
 	}
 
 	/// <summary> A draw of a gashapon kind, UIGashapon.Rcv_ObtianInfo (5-103): the sale, one or ten picks at random among
-	/// the kind's rows (HeroBoxData), each as got and as drawn: a hero card (43000 + id) the role lacks is the hero (8-1),
-	/// one it has turns into the hero's token (42000 + id); the rest go into the bag. A single draw then offers two more
+	/// the kind's rows (HeroBoxData), each as got and as it was before: a hero card (43000 + id) the role lacks is the hero (8-1)
+	/// (UIGetHero shows it whole), one it has turns into the hero's token (42000 + id), the card its item before (UIGetHero
+	/// shows the card become tokens); the rest go into the bag, with no item before. A single draw then offers two more
 	/// of the kind's items at the add-on's price; the kind ends it. </summary>
 	static void Draw(Client client, EUISell id, EGashaponKind kind)
 	{
@@ -465,8 +466,8 @@ public partial class GameServer
 			}
 			reply.Add(got);
 			reply.Add((ushort)1);
-			reply.Add(drawn);
-			reply.Add((ushort)1);
+			reply.Add(got != drawn ? drawn : (ushort)0);
+			reply.Add((ushort)(got != drawn ? 1 : 0));
 		}
 		if (!tenth)
 		{

@@ -99,7 +99,7 @@ public class HeroJobTests
 	}
 
 	// The heroes' screen (its view and the frame screen it clones from) under a screens' root, run by the test; freed after.
-	static readonly Type[] screens = { typeof(UIRoleMoreInfo), typeof(UICheckBox), typeof(UIGetHero), typeof(UIFrame), typeof(UIChat), typeof(UIMessage) };
+	static readonly Type[] screens = { typeof(UIRoleMoreInfo), typeof(UICheckBox), typeof(UIGetHero), typeof(UIGashapon), typeof(UIFrame), typeof(UIChat), typeof(UIMessage) };
 
 	static void OnScreen(Action<UIRoleMoreInfo> test, params object[] opening)
 	{
@@ -219,6 +219,48 @@ public class HeroJobTests
 				Assert.Equal(new object[] { (byte)2, (ushort)43002, true, false }, new object[] { screen.m_Hero.HeroID, screen.m_Hero.ObjID, shown("IntactPanel"), shown("ScrapPanel") });
 				FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
 				Assert.Equal(new object[] { (ushort)42001, false, true, "X1" }, new object[] { screen.m_Hero.ObjID, shown("IntactPanel"), shown("ScrapPanel"), screen.transform.Find("ScrapPanel/Reward/Text").GetComponent<UILabel>().text });
+				FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
+				Assert.False(UIs.Visible<UIGetHero>());
+			});
+		}
+		finally
+		{
+			Done();
+		}
+	}
+
+	[Fact]
+	public void AGashaponCardOfAHeroTheRoleLacksShowsOnUIGetHeroWholeOnly()
+	{
+		// The legend box (HeroBoxData kind 1: hero cards only), its day's free draw tapped on a role without heroes: the
+		// hero joins and UIGetHero shows him whole; no panel of his card become tokens follows.
+		GameServer.RoleState state = NewRole(0);
+		lock (GameServer.accounts)
+			state.heroes.Clear();
+		Data data = Singleton<Data>.Inst;
+		data.uiSellData = StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes).ToDictionary(i => (EUISell)i.Id);
+		foreach (var (table, load) in new (string, object)[] { ("EndLoadGashaponItemData", DataReader.ReadGashaponItemDataTypeArray(Resources.Load<TextAsset>("Data/HeroBoxData_C").bytes)),
+			("EndLoadGashaponKindData", DataReader.ReadGashaponKindDataTypeArray(Resources.Load<TextAsset>("Data/HeroBox2Data_C").bytes)) })
+			typeof(Data).GetMethod(table, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(data, new[] { load });
+		try
+		{
+			OnScreens(() =>
+			{
+				UIs.OpenUI<UIGashapon>();
+				LoginTests.RunUntil(() => UIs.Visible<UIGashapon>());
+				Transform gashapon = UIs.GetUI<UIGashapon>().transform;
+				FrameLoop.SendTo(gashapon.Find("Mall/Page1/G01/Animation/Object_0/button/Once").gameObject, "OnClick", null);
+				// The board turns, stops, and a tap on it shows the card drawn, then UIGetHero.
+				GameObject board = gashapon.Find("Mall/Page3").gameObject;
+				LoginTests.RunUntil(() =>
+				{
+					if (board.activeSelf)
+						FrameLoop.SendTo(board.transform.Find("G01/Animation/CloseInfo/Sprite_BG").gameObject, "OnClick", null);
+					return UIs.Visible<UIGetHero>();
+				});
+				UIGetHero screen = UIs.GetUI<UIGetHero>();
+				Assert.Equal(new object[] { screen.m_Hero.HeroID, true, false }, new object[] { (byte)state.heroes.Single().data.npcId,
+					screen.transform.Find("IntactPanel").gameObject.activeSelf, screen.transform.Find("ScrapPanel").gameObject.activeSelf });
 				FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
 				Assert.False(UIs.Visible<UIGetHero>());
 			});

@@ -43,10 +43,10 @@ public static partial class Tables
 VipBox 620016 0 ""BOX_01""
 HeroBox 620017 0 ""BOX_02""
 ");
-        // 36 items a kind, as the draw's board holds.
+        // 36 items a kind, as the draw's board holds: the legend box (kind 1) the two heroes' cards only, the hero box goods and the cards.
         ushort[] prizes = { 1101, 1102, 1201, 1301, 1401, 43001, 1101, 1102, 1201, 43002, 1301, 1401 };
         Rows("HeroBoxData_C", string.Join("\n", Enumerable.Range(0, 72).Select(i =>
-            (i + 1) + " " + (i / 36 + 1) + " " + prizes[i % 12] + " 1 0 " + (i % 36 < 5 ? 1 : 0))));
+            (i + 1) + " " + (i / 36 + 1) + " " + (i < 36 ? 43001 + i % 2 : prizes[i % 12]) + " 1 0 " + (i % 36 < 5 ? 1 : 0))));
         Rows("IAGold_C", @"
 # Id buyFlag prePaidKind currency price immediatelyCash icon titleID beforeBuyContentID afterBuyContentID feedbackPic ... sortOrder
 1 0 0 2 3 60 1 640110 640111 640112 1 sortOrder=1
