@@ -7,7 +7,8 @@ using Xunit;
 // The heroes' jobs through the client's own requests and the game server stand-in, priced by the tables
 // (tools/TableWriter/Tables/Heroes.cs): recruiting the monk takes his tokens and silver (too few tokens
 // refused), ranking up raises his rank and attributes, pills raise his level, a skill's level rises as
-// far as his, the team takes him as its leader, and a permanent pill counts on him up to its limit.
+// far as his, the team takes him as its leader, and a permanent pill counts on him up to its limit; the heroes' screen offers
+// recruiting where the tokens suffice and shows a bond active only with all its heroes.
 public class HeroJobTests
 {
 	const ushort Monk = 4, Tokens = 42004, Pill = 42101;
@@ -55,7 +56,7 @@ public class HeroJobTests
 	}
 
 	[Fact]
-	public void RecruitTakesTokensAndSilverAndTooFewTokensAreRefused()
+	public void RecruitTakesTokensAndSilverAndTooFewOfEitherAreRefused()
 	{
 		TextWriter console = Console.Out;
 		try
@@ -72,6 +73,17 @@ public class HeroJobTests
 			Assert.Equal(0, Singleton<Warrior>.Inst.GetWarriorIndex(Monk));
 			Assert.Equal(9, Singleton<Bag>.Inst.GetItemCount(Tokens));
 
+			// Twelve tokens but 499 silver of the 500 (formula EHeroUpgradeType.Invite): refused (8-23 state 4), nothing taken.
+			state.data.money = 499;
+			SetTokens(state, 12);
+			log = new StringWriter();
+			Console.SetOut(log);
+			Singleton<Warrior>.Inst.InviteWarriorCheckCallback(UICheckBox.ECheckResult.True, Monk, false);
+			LoginTests.RunUntil(() => log.ToString().Contains("Protocol[8][23]"));
+			Console.SetOut(console);
+			Assert.Equal(new object[] { (ushort)0, 12, 499u }, new object[] { Singleton<Warrior>.Inst.GetWarriorIndex(Monk), Singleton<Bag>.Inst.GetItemCount(Tokens), state.data.money });
+			state.data.money = money;
+
 			// With twelve he joins at his lowest rank, fighting 10 + 8 + 6 + 5 + 4; ten tokens and 500 silver are taken.
 			SetTokens(state, 12);
 			WarriorSaveData hero = Recruit();
@@ -82,6 +94,179 @@ public class HeroJobTests
 		finally
 		{
 			Console.SetOut(console);
+			Done();
+		}
+	}
+
+	// The heroes' screen (its view and the frame screen it clones from) under a screens' root, run by the test; freed after.
+	static readonly Type[] screens = { typeof(UIRoleMoreInfo), typeof(UICheckBox), typeof(UIGetHero), typeof(UIGashapon), typeof(UIFrame), typeof(UIChat), typeof(UIMessage) };
+
+	static void OnScreen(Action<UIRoleMoreInfo> test, params object[] opening)
+	{
+		OnScreens(() =>
+		{
+			if (opening.Length == 0)
+				Singleton<UILink>.Inst.OpenUI((byte)EUILink.UIRoleMoreInfo_recruit);
+			else
+				UIs.OpenUI<UIRoleMoreInfo>(opening);
+			LoginTests.RunUntil(() => UIs.Visible<UIRoleMoreInfo>());
+			test(UIs.GetUI<UIRoleMoreInfo>());
+		});
+	}
+
+	static void OnScreens(Action test)
+	{
+		// (a screen another test left loaded, or loading, under its own root is loaded again here)
+		var loading = (System.Collections.Generic.List<string>)typeof(UIs).GetField("onLoadingUIList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		foreach (Type screen in screens)
+		{
+			UIs.FreeUI(screen);
+			loading.Remove(screen.ToString());
+		}
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		new GameObject("UILight").AddComponent<UILightController>().transform.parent = uiRoot.transform;
+		UIs current = UIs.current;
+		// The check box raises the screens' camera while it is open.
+		uiRoot.AddComponent<UIs>().m_Camera = uiRoot.AddComponent<Camera>();
+		try
+		{
+			RecordTests.LoadResourceList();
+			UIs.OpenUI<UIFrame>();
+			LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
+			test();
+		}
+		finally
+		{
+			foreach (Type screen in screens)
+				UIs.FreeUI(screen);
+			UIs.current = current;
+			UnityEngine.Object.DestroyImmediate(uiRoot);
+		}
+	}
+
+	static GameObject Child(Component root, string name)
+	{
+		return Array.Find(root.GetComponentsInChildren<Transform>(), t => t.name == name).gameObject;
+	}
+
+	[Fact]
+	public void TheOverviewOffersToRecruitOnlyAHeroWhoseTokensReachHisRank()
+	{
+		// The achievements' link to recruiting (EUILink 11) opens the overview of all heroes; each frame is named
+		// hero_sect_place and shows the tokens held of those the hero's rank asks.
+		NewRole(12);
+		try
+		{
+			OnScreen(info =>
+			{
+				Assert.Equal(new[] { "12/10", "0/10" }, new[] { "4_0_0", "2_3_0" }.Select(f => Child(info, f).transform.parent.GetComponent<UILabel>("Label").text));
+				// The spearman, none of his tokens: no sticker, his tap shows him and asks nothing.
+				FrameLoop.SendTo(Child(info, "2_3_0"), "OnClick", null);
+				Assert.Equal(2, info.m_RoleID);
+				Assert.True(UIs.GetUI<UICheckBox>() == null || !UIs.Visible<UICheckBox>());
+				// The monk's sticker: his tap asks, the box's yes recruits him (8-23); the overview then shows his next rank's tokens.
+				Assert.True(Child(info, "4_0_0").GetComponent<UIHeroFrame>().m_SprStickers.gameObject.activeSelf);
+				FrameLoop.SendTo(Child(info, "4_0_0"), "OnClick", null);
+				LoginTests.RunUntil(() => UIs.Visible<UICheckBox>());
+				FrameLoop.SendTo(UIs.GetUI<UICheckBox>().m_Button_1.gameObject, "OnClick", null);
+				LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarriorIndex(Monk) != 0 && Child(info, "4_0_0").transform.parent.GetComponent<UILabel>("Label").text == "2/30");
+			});
+		}
+		finally
+		{
+			Done();
+		}
+	}
+
+	[Fact]
+	public void AHerosBondIsActiveOnlyWhenEachOfItsHeroesIsHad()
+	{
+		// The swordsman's connections page, as the stage's award opens it: his bond with the spearman, whom a new role lacks.
+		GameServer.RoleState state = NewRole(0);
+		Func<UIRoleMoreInfo, string> bond = info => Child(info.m_UIConnectionInfo, "HeroRelation_0").GetComponent<MHeroRelationFrame>().m_LabelRelationActive.text;
+		try
+		{
+			OnScreen(info => Assert.Equal(global::Text.Get(20455), bond(info)), false, UIRoleMoreInfo.ERoleMoreInfo.UIConnectionInfo, 1, 0);
+			SetTokens(state, 30, 42002);
+			Singleton<Warrior>.Inst.InviteWarriorCheckCallback(UICheckBox.ECheckResult.True, (ushort)2, false);
+			LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarriorIndex(2) != 0);
+			OnScreen(info => Assert.Equal(global::Text.Get(20454), bond(info)), false, UIRoleMoreInfo.ERoleMoreInfo.UIConnectionInfo, 1, 0);
+		}
+		finally
+		{
+			Done();
+		}
+	}
+
+	[Fact]
+	public void AHeroCardShowsOnUIGetHeroWholeAndAnOriginalCardAsItsTokens()
+	{
+		// 5-107: its new item a hero card, shown whole (the spearman), then its original item, a card shown as the tokens it
+		// becomes (the swordsman's).
+		NewRole(0);
+		try
+		{
+			OnScreens(() =>
+			{
+				Packet packet = new Packet();
+				foreach (ushort value in new ushort[] { 43002, 1, 43001, 1 })
+					packet.Add(value);
+				new ProtocolController().Protocol_005_107(packet);
+				LoginTests.RunUntil(() => UIs.Visible<UIGetHero>());
+				UIGetHero screen = UIs.GetUI<UIGetHero>();
+				Func<string, bool> shown = path => screen.transform.Find(path).gameObject.activeSelf;
+				Assert.Equal(new object[] { (byte)2, (ushort)43002, true, false }, new object[] { screen.m_Hero.HeroID, screen.m_Hero.ObjID, shown("IntactPanel"), shown("ScrapPanel") });
+				FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
+				Assert.Equal(new object[] { (ushort)42001, false, true, "X1" }, new object[] { screen.m_Hero.ObjID, shown("IntactPanel"), shown("ScrapPanel"), screen.transform.Find("ScrapPanel/Reward/Text").GetComponent<UILabel>().text });
+				FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
+				Assert.False(UIs.Visible<UIGetHero>());
+			});
+		}
+		finally
+		{
+			Done();
+		}
+	}
+
+	[Fact]
+	public void AGashaponCardOfAHeroTheRoleLacksShowsOnUIGetHeroWholeOnly()
+	{
+		// The legend box (HeroBoxData kind 1: hero cards only), its day's free draw tapped on a role without heroes: the
+		// hero joins and UIGetHero shows him whole; no panel of his card become tokens follows.
+		GameServer.RoleState state = NewRole(0);
+		lock (GameServer.accounts)
+			state.heroes.Clear();
+		Data data = Singleton<Data>.Inst;
+		data.uiSellData = StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes).ToDictionary(i => (EUISell)i.Id);
+		foreach (var (table, load) in new (string, object)[] { ("EndLoadGashaponItemData", DataReader.ReadGashaponItemDataTypeArray(Resources.Load<TextAsset>("Data/HeroBoxData_C").bytes)),
+			("EndLoadGashaponKindData", DataReader.ReadGashaponKindDataTypeArray(Resources.Load<TextAsset>("Data/HeroBox2Data_C").bytes)) })
+			typeof(Data).GetMethod(table, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(data, new[] { load });
+		try
+		{
+			OnScreens(() =>
+			{
+				UIs.OpenUI<UIGashapon>();
+				LoginTests.RunUntil(() => UIs.Visible<UIGashapon>());
+				Transform gashapon = UIs.GetUI<UIGashapon>().transform;
+				FrameLoop.SendTo(gashapon.Find("Mall/Page1/G01/Animation/Object_0/button/Once").gameObject, "OnClick", null);
+				// The board turns, stops, and a tap on it shows the card drawn, then UIGetHero.
+				GameObject board = gashapon.Find("Mall/Page3").gameObject;
+				LoginTests.RunUntil(() =>
+				{
+					if (board.activeSelf)
+						FrameLoop.SendTo(board.transform.Find("G01/Animation/CloseInfo/Sprite_BG").gameObject, "OnClick", null);
+					return UIs.Visible<UIGetHero>();
+				});
+				UIGetHero screen = UIs.GetUI<UIGetHero>();
+				Assert.Equal(new object[] { screen.m_Hero.HeroID, true, false }, new object[] { (byte)state.heroes.Single().data.npcId,
+					screen.transform.Find("IntactPanel").gameObject.activeSelf, screen.transform.Find("ScrapPanel").gameObject.activeSelf });
+				FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
+				Assert.False(UIs.Visible<UIGetHero>());
+			});
+		}
+		finally
+		{
 			Done();
 		}
 	}

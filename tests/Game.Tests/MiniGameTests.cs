@@ -133,8 +133,9 @@ public class MiniGameTests : System.IDisposable
 	{
 		GameServer.RoleState state = account.role;
 		RoleData role = Singleton<Role>.Inst.roleData;
-		// Level 5; the game's dialogue seen before (UIDialog fits itself to a camera that a test lacks).
-		state.data.level = 5;
+		// Level 5 on both sides (the record's request waits for the row's level too); the game's dialogue seen before
+		// (UIDialog fits itself to a camera that a test lacks).
+		state.data.level = role.level = 5;
 		Function.SetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, (int)ERoleDailyBehaviorFlag.TIPS_HERO_EYE_SIGHT, true);
 		ClientSocket.Send((byte)20, (byte)71, new Packet(), true, true);
 		LoginTests.RunUntil(() => UIs.Visible<UIEyeSight>());
@@ -242,6 +243,8 @@ public class MiniGameTests : System.IDisposable
 		// At 18:00 on the stand-in's clock and the client's (the login's time difference): the evening meal.
 		GameServer.clockShift = System.DateTime.Today.AddHours(18) - System.DateTime.Now;
 		Singleton<Role>.Inst.serverTimeSpan = GameServer.clockShift;
+		// The client's clock as Main.Update keeps it (no Main runs in this test).
+		Singleton<Role>.Inst.serverDateTime = System.DateTime.Now.Add(GameServer.clockShift);
 		Frames(2);
 		UIWelfare_Surprise page = OpenSurprise();
 		RoleData role = Singleton<Role>.Inst.roleData;
@@ -299,7 +302,7 @@ public class MiniGameTests : System.IDisposable
 	}
 
 	[Fact]
-	public void ATreasureMapIsMergedFromAllItsShardsOnly()
+	public void ATreasureMapIsMergedFromItsShardsAndAMissingOneSought()
 	{
 		Data data = Singleton<Data>.Inst;
 		data.indianaPageData = StructReader.ReadIndianaPageDataArray(Resources.Load<TextAsset>("Data/IndianaPageData_C").bytes);
@@ -329,5 +332,32 @@ public class MiniGameTests : System.IDisposable
 		Frames(30);
 		Assert.Equal(1, account.role.shards[46011]);
 		Assert.Equal(1, account.role.merges);
+
+		// The missing half sought (6-56): the other roles offered as helpers; with 1 energy a seek (6-57, 2) is
+		// refused; with 100 it takes 2 and pays 200 and the helper's 100, the half found or not.
+		page.m_SelectFriendOrFoeUI.Request_ShowFriend(46012);
+		LoginTests.RunUntil(() => page.m_SelectFriendOrFoeUI.gameObject.activeSelf && account.role.helpers.Count > 0);
+		System.Action seek = () =>
+		{
+			Packet find = new Packet();
+			find.Add((byte)1);
+			find.Add(account.role.helpers[0]);
+			find.Add((byte)1);
+			ClientSocket.Send((byte)EProtocol.Plunder, (byte)EPlx.Execute, find);
+		};
+		uint money = account.role.data.money;
+		account.role.data.energy = 1;
+		seek();
+		Frames(30);
+		Assert.Equal(money, account.role.data.money);
+		account.role.data.energy = 100;
+		seek();
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 98 && Singleton<Role>.Inst.roleData.money == money + 300);
+		LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetIndianaShardCount(46012) == (account.role.shards.ContainsKey(46012) ? 1 : 0));
+
+		// The seek in the records (6-50), dated.
+		page.OnClick_History();
+		UILabel record = page.m_IndianaHistoryUI.m_RecordBarScrollView.transform.Find("Record_0/Time").GetComponent<UILabel>();
+		LoginTests.RunUntil(() => record.text.StartsWith(System.DateTime.Now.Year.ToString()));
 	}
 }
