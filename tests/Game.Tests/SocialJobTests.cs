@@ -97,14 +97,12 @@ public class SocialJobTests : IDisposable
 		LoginTests.RunUntil(() => letter.m_Mails.Count == 2);
 		MailData reward = new List<MailData>(letter.m_Mails.Values).Find(m => m.IsHaveAttach);
 
-		Packet claim = new Packet();
-		claim.Add((ushort)1);
-		claim.Add((byte)EMailState.ReadGain);
-		claim.Add(reward.Id);
-		ClientSocket.Send(30, 2, claim, false);
+		// A packet is emptied by its send: each claim builds its own.
+		Func<Packet> claim = () => { Packet p = new Packet(); p.Add((ushort)1); p.Add((byte)EMailState.ReadGain); p.Add(reward.Id); return p; };
+		ClientSocket.Send(30, 2, claim(), false);
 		List<MyBagItem> bag = Singleton<Bag>.Inst.bags;
 		LoginTests.RunUntil(() => bag.Exists(b => b.item.itemId == GameServer.WorldHorn && b.item.stackCount == 5) && bag.Exists(b => b.item.itemId == 1101 && b.item.stackCount == 2));
-		ClientSocket.Send(30, 2, claim, false);
+		ClientSocket.Send(30, 2, claim(), false);
 		letter.SendGetMail(false);
 		LoginTests.RunUntil(() => letter.m_Mails.Count == 1);
 		Assert.Equal(5, account.role.bag.Find(b => b.item.itemId == GameServer.WorldHorn).item.stackCount);
