@@ -1,7 +1,8 @@
 // Stand-in for the game server (not the real one): the treasure maps' page (UIIndiana, main 6, its subs 49-57 that the
 // page and its seeking send, and the shards' 5-72): each role's shards (Bag.IndianaShardBag) sent at login and after a
 // change, merging a map from its shards (IndianaMergeData), up to ten merges a day, and seeking a missing shard with
-// another role's help, kept as the role's records (the hidden treasure's 6-50); no protection bought, no plunder.
+// another role's help, kept as the role's records (the hidden treasure's 6-50), and plundering it from another role that
+// holds it (6-53 the holders, 6-51 one fought: the stage 6-58, its end 6-59 taking the shard on a win); no protection bought.
 using System;
 using System.Collections.Generic;
 
@@ -10,6 +11,7 @@ public static partial class GameServer
 	static readonly bool indianaKinds = On((byte)EPacketFuncType.UI, (byte)EMFUI_INDIANA.UI_INDIANA_SHOW_INDIANA, IndianaPage)
 		&& On((byte)EPacketFuncType.UI, (byte)EMFUI_INDIANA.UI_INDIANA_MERGE_ITEM, MergeMap)
 		&& On(6, 56, TreasureHelpers) && On((byte)EProtocol.Plunder, (byte)EPlx.Execute, FindTreasure)
+		&& On(6, 53, ShardHolders) && On(6, 51, HuntTarget) && On(6, 59, HuntResult)
 		&& On(Message.MsgType.HiddenTreasure, (byte)EProtocol_ShardSub.HiddenTreasureAllRecord, TreasureRecords);
 
 	const byte DailyMerges = 10;
@@ -23,6 +25,8 @@ public static partial class GameServer
 		/// <summary> The shard hunted and the helpers offered for it (6-56). </summary>
 		public ushort huntShard;
 		public List<uint> helpers = new List<uint>();
+		/// <summary> The role fought for the hunted shard (6-51), until the stage's end (6-59). </summary>
+		public uint huntTarget;
 		/// <summary> The role's seeks, the latest first (at most 20, as MIndianaHistory shows), and whether unread. </summary>
 		public List<TreasureRecord> treasureRecords = new List<TreasureRecord>();
 		public bool recordsUnread;
@@ -123,11 +127,24 @@ public static partial class GameServer
 		client.Send((byte)EPacketFuncType.UI, (byte)EMFUI_INDIANA.UI_INDIANA_MERGE_ITEM, reply);
 	}
 
-	/// <summary> MSelectFriendOrFoe.Request_ShowFriend (6-56): the shard sought. 245 when held already, 254 no map has it;
-	/// 1 and up to ten of the other roles as helpers: real player, id, name, power (0), gender, three heroes and levels. </summary>
+	/// <summary> MSelectFriendOrFoe.Request_ShowFriend (6-56): the shard sought; the other roles as helpers. </summary>
 	static void TreasureHelpers(Client client, Packet packet)
 	{
+		SendPlayers(client, 56, packet.Get<ushort>(), a => true);
+	}
+
+	/// <summary> MSelectFriendOrFoe.Request_ShowFoe (6-53): the shard hunted; the other roles that hold it. </summary>
+	static void ShardHolders(Client client, Packet packet)
+	{
 		ushort shard = packet.Get<ushort>();
+		SendPlayers(client, 53, shard, a => a.role.shards.ContainsKey(shard));
+	}
+
+	/// <summary> MSelectFriendOrFoe.ReceiveProtocol_PlayerDataPacket (6-56, 6-53): 245 when the shard is held already,
+	/// 254 no map has it; 1 and up to ten of the other roles offered: real player, id, name, power (0), gender, three
+	/// heroes and levels. </summary>
+	static void SendPlayers(Client client, byte sub, ushort shard, Predicate<Account> offered)
+	{
 		RoleState role = client.account.role;
 		Packet reply = new Packet();
 		if (role.shards.ContainsKey(shard))
@@ -138,7 +155,7 @@ public static partial class GameServer
 		{
 			OtherRoles();
 			role.huntShard = shard;
-			role.helpers = new List<Account>(accounts.Values).FindAll(a => a.role != null && a.roleId != client.account.roleId).ConvertAll(a => a.roleId);
+			role.helpers = new List<Account>(accounts.Values).FindAll(a => a.role != null && a.roleId != client.account.roleId && offered(a)).ConvertAll(a => a.roleId);
 			role.helpers = role.helpers.GetRange(0, Math.Min(10, role.helpers.Count));
 			reply.Add((byte)1);
 			reply.Add((byte)role.helpers.Count);
@@ -157,7 +174,98 @@ public static partial class GameServer
 				}
 			}
 		}
-		client.Send(6, 56, reply);
+		client.Send(6, sub, reply);
+	}
+
+	/// <summary> The stage of a plunder (EStage.ChipPlunder): the first row of that type. </summary>
+	static StageData PlunderStage()
+	{
+		return Array.Find(Table<StageData>("StageData_C", StructReader.ReadStageDataArray), s => s.m_StageType == (byte)EStage.ChipPlunder);
+	}
+
+	/// <summary> MSelectFriendOrFoe.SendProtocol_HuntTarget (6-51): the holder's place (from 1) and id, once (1), the
+	/// team. 237 not once (ten plunders are for NPC holders, which the stand-in has none of), 249 not a holder offered
+	/// or no longer holding the shard, 239 too little energy (activity 4's cost); 1, 1, then the stage (6-58): its id,
+	/// the damage seeds, the holder's first three heroes (another player's, as WarriorSaveData and its bag, none where
+	/// it has fewer), no relations or guild buildings. </summary>
+	static void HuntTarget(Client client, Packet packet)
+	{
+		byte place = packet.Get<byte>();
+		uint target = packet.Get<uint>();
+		byte kind = packet.Get<byte>();
+		RoleState role = client.account.role;
+		ActivityData? row = ActivityRow(EActivityType.Indiana);
+		uint cost = row == null ? 0 : row.Value.ActivityNeed.parameters[1];
+		StageData stage = PlunderStage();
+		Packet reply = new Packet();
+		if (kind != 1)
+			reply.Add((byte)237);
+		else if (place == 0 || place > role.helpers.Count || role.helpers[place - 1] != target || !RoleOf(target).shards.ContainsKey(role.huntShard) || stage.m_ID == 0)
+			reply.Add((byte)249);
+		else if (role.data.energy < cost)
+			reply.Add((byte)239);
+		if (reply.Length > 0)
+		{
+			client.Send(6, 51, reply);
+			return;
+		}
+		SendRoleValue(client, 60, role.data.energy -= (ushort)cost);
+		role.huntTarget = target;
+		role.stage = stage.m_ID;
+		reply.Add((byte)1);
+		reply.Add((byte)1);
+		client.Send(6, 51, reply);
+		List<Hero> heroes = RoleOf(target).heroes;
+		Packet start = new Packet();
+		start.Add(stage.m_ID);
+		start.Add((ushort)random.Next(100));
+		start.Add((ushort)random.Next(100));
+		start.Add((byte)1);
+		for (int i = 0; i < 3; i++)
+		{
+			start.Add(i < heroes.Count ? heroes[i].data : new WarriorSaveData { trainningValue = new uint[8], skillLv = new ushort[7], PillsUsed = new byte[15] });
+			start.Add(i < heroes.Count ? heroes[i].bag : new WarriorSaveBagData { WarriorBagData = new WarriorBagData[6] });
+		}
+		for (int i = 0; i < 4; i++)
+			start.Add((byte)0);
+		client.Send(6, 58, start);
+	}
+
+	/// <summary> BattleManager_ClientVerify.SendLeaveStage for the plunder's stage: the stage, 1 won or 2 lost. Another
+	/// stage 254; else 1, won, the shard taken from the holder on a win (5-72), the shard, the role's rewards (the shard
+	/// when taken, 100 silver), no notice. </summary>
+	static void HuntResult(Client client, Packet packet)
+	{
+		ushort stage = packet.Get<ushort>();
+		bool won = packet.Get<byte>() == 1;
+		RoleState role = client.account.role;
+		Packet reply = new Packet();
+		if (stage == 0 || stage != role.stage || role.huntTarget == 0)
+		{
+			reply.Add((byte)254);
+			client.Send(6, 59, reply);
+			return;
+		}
+		RoleState holder = RoleOf(role.huntTarget);
+		role.stage = 0;
+		role.huntTarget = 0;
+		byte held = 0;
+		bool taken = won && holder.shards.TryGetValue(role.huntShard, out held);
+		if (taken && (holder.shards[role.huntShard] = (byte)(held - 1)) == 0)
+			holder.shards.Remove(role.huntShard);
+		List<RewardData> rewards = new List<RewardData> { new RewardData(EReward.Money, 0, 100) };
+		if (taken)
+			rewards.Insert(0, new RewardData(EReward.Item, role.huntShard, 1));
+		rewards.ForEach(r => GiveShardOrReward(client, r));
+		reply.Add((byte)1);
+		reply.Add((byte)(won ? 1 : 0));
+		reply.Add((byte)(taken ? 1 : 0));
+		reply.Add(role.huntShard);
+		reply.Add((byte)1);
+		reply.Add((byte)rewards.Count);
+		rewards.ForEach(r => reply.Add(r));
+		reply.Add((byte)0);
+		client.Send(6, 59, reply);
 	}
 
 	/// <summary> MIndianaFindTreasure.SendProtocol_FindTreasure (6-57): the helper's place (from 1) and id, once (1). 237 not

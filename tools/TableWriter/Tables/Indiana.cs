@@ -15,6 +15,11 @@ public static partial class Tables
 1 1 1 46101 materialData.0.materialID=46001 materialData.0.num=1 materialData.1.materialID=46002 materialData.1.num=1 materialData.2.materialID=46003 materialData.2.num=1 ItemDescribe=946111
 2 2 1 41101 materialData.0.materialID=46011 materialData.0.num=2 materialData.1.materialID=46012 materialData.1.num=1 ItemDescribe=946112
 ");
+        // The plunder's stage (EStage.ChipPlunder, MSelectFriendOrFoe's Indiana_Hunt_StageID): the arena's branch, its
+        // scene the bamboo grove's, won when the other side is cleared.
+        Rows("StageData_C", @"
+54001 294 54101 7 m_LimitTime=90 m_MaxDistantOfClose=30 m_LoadingTip=10201
+");
         Rows("ItemData_C", @"
 46001 946001 true CaptureScrap 46001 stackLimit=99 description=946009
 46002 946002 true CaptureScrap 46002 stackLimit=99 description=946009
