@@ -358,4 +358,48 @@ public class MiniGameTests : System.IDisposable
 		UILabel record = page.m_IndianaHistoryUI.m_RecordBarScrollView.transform.Find("Record_0/Time").GetComponent<UILabel>();
 		LoginTests.RunUntil(() => record.text.StartsWith(System.DateTime.Now.Year.ToString()));
 	}
+
+	[Fact]
+	public void AMissingShardIsPlunderedFromItsHolderInABattle()
+	{
+		Singleton<Data>.Inst.indianaPageData = StructReader.ReadIndianaPageDataArray(Resources.Load<TextAsset>("Data/IndianaPageData_C").bytes);
+		Singleton<Data>.Inst.indianaMergeData = StructReader.ReadIndianaMergeDataArray(Resources.Load<TextAsset>("Data/IndianaMergeData_C").bytes);
+		GameServer.RoleState azure = GameServer.accounts["azure"].role;
+		azure.shards[46012] = 1;
+		account.role.data.energy = 100;
+		UIs.OpenUI<UIIndiana>();
+		LoginTests.RunUntil(() => UIs.Visible<UIIndiana>());
+
+		// The gem map's right half hunted (6-53, as MSelectFriendOrFoe.Request_ShowFoe asks): its holders, Azure among them.
+		Packet shard = new Packet();
+		shard.Add((ushort)46012);
+		ClientSocket.Send(6, 53, shard);
+		LoginTests.RunUntil(() => account.role.helpers.Contains(GameServer.AzureId));
+		System.Action<byte, uint> hunt = (place, id) =>
+		{
+			Packet target = new Packet();
+			target.Add(place);
+			target.Add(id);
+			target.Add((byte)1);
+			target.Add((byte)1);
+			ClientSocket.Send(6, 51, target);
+		};
+		// A role not offered is refused (249): no energy taken, no stage.
+		hunt(1, 1);
+		Frames(30);
+		Assert.Equal(100, account.role.data.energy);
+		Assert.Equal(0, account.role.stage);
+
+		// Azure fought (6-51, 2 energy, the stage 6-58), the stage won (6-59): the half taken from Azure, 100 silver.
+		uint money = account.role.data.money;
+		hunt((byte)(account.role.helpers.IndexOf(GameServer.AzureId) + 1), GameServer.AzureId);
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 98);
+		Assert.Equal(54001, account.role.stage);
+		Packet end = new Packet();
+		end.Add((ushort)54001);
+		end.Add((byte)1);
+		ClientSocket.Send(6, 59, end);
+		LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetIndianaShardCount(46012) == 1 && Singleton<Role>.Inst.roleData.money == money + 100);
+		Assert.False(azure.shards.ContainsKey(46012));
+	}
 }
