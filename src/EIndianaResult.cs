@@ -1,4 +1,7 @@
+/// <summary>
+/// A treasure hunt's result code (6-54, 6-59): 1 is success, as Protocol_006_054 and _059 read it.
+/// </summary>
 public enum EIndianaResult : byte
 {
-	Success
+	Success = 1
 }
