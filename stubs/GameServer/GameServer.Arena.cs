@@ -31,6 +31,9 @@ public partial class GameServer
 		foreach (HeroData hero in Table<HeroData>("HeroData_C", DataReader.ReadHeroDataArray))
 			if (role.heroes.Count < 3 && !role.heroes.Exists(h => h.data.npcId == hero.ID))
 				role.heroes.Add(NewHero(hero));
+		// Its three heroes its stage team (a plunder's stage fields it, EStage.ChipPlunder).
+		for (int i = 0; i < role.heroes.Count; i++)
+			role.deploy.teamInfo[0].HeroIDAy[i] = role.heroes[i].data.npcId;
 		foreach (ushort shard in new ushort[] { 46001, 46002, 46003, 46011 })
 			role.shards[shard] = 1;
 		accounts["fighter"] = new Account { name = "fighter", password = "123456", roleId = 9202, role = role };
