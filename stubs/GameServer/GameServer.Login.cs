@@ -38,6 +38,7 @@ public partial class GameServer
 	{
 		Shopper();
 		Fighter();
+		Reader();
 		packet.Get<uint>();
 		packet.Get<byte>();
 		packet.Get<uint>();

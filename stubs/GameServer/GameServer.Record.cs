@@ -28,4 +28,19 @@ public static partial class GameServer
 			reply.Add((byte)2);
 		client.Send(32, 2, reply);
 	}
+
+	/// <summary> The stand-in's grown reader, the account "reader" (password 123456): level 7, past the first two stages
+	/// (102, and 1011, whose sign opens the record's first chapter) and not yet shown the record (lesson 64); made once,
+	/// before the first login. </summary>
+	static void Reader()
+	{
+		StageData first, second;
+		if (accounts.ContainsKey("reader") || !StageOf(102, out first) || !StageOf(1011, out second))
+			return;
+		RoleState role = new RoleState { name = "書生", gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
+		role.data.level = 7;
+		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
+		role.flags.m_FlagsByteArray.SetFlag(second.m_StageSign, true);
+		accounts["reader"] = new Account { name = "reader", password = "123456", roleId = 9203, role = role };
+	}
 }

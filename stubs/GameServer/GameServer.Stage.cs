@@ -21,14 +21,15 @@ public partial class GameServer
 	}
 
 	/// <summary> A grown role of the stand-in's own: past the first stage (102) and the town's lessons up to the
-	/// arena's (RookieGuideMgr's lesson 103, whose flag the Tensha drum's town button waits for). </summary>
+	/// arena's (RookieGuideMgr's lesson 103, whose flag the Tensha drum's town button waits for; the record's, 64). </summary>
 	static void Grown(RoleState role)
 	{
 		StageData first;
 		StageOf(102, out first);
 		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
 		foreach (RookieGuideDataType lesson in Table<RookieGuideDataType>("RookieGuideData_C", DataReader.ReadRookieGuideDataTypeArray))
-			if (lesson.LessonID == (ushort)RookieGuideMgr.ESpecailLessonID.IntoDaDou_01_FindDoor)
+			if (lesson.LessonID == (ushort)RookieGuideMgr.ESpecailLessonID.IntoDaDou_01_FindDoor
+				|| lesson.LessonID == (ushort)RookieGuideMgr.ESpecailLessonID.Record_01_FindNpc)
 				role.flags.m_FlagsByteArray.SetFlag(lesson.LessonFlagID, true);
 	}
 

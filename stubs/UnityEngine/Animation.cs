@@ -1,4 +1,4 @@
-// Stand-in for the legacy UnityEngine.Animation, AnimationState, AnimationClip and WrapMode: keeps clips and their settings; nothing moves.
+// Stand-in for the legacy UnityEngine.Animation, AnimationState, AnimationClip and WrapMode: keeps clips and their settings; a playing state's time moves by its speed.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -15,7 +15,8 @@ namespace UnityEngine
 
 	public sealed class AnimationClip : Object
 	{
-		public float length;
+		// Not loaded: an empty clip, a second long.
+		public float length = 1f;
 		public WrapMode wrapMode;
 	}
 
@@ -24,8 +25,14 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public string name;
 		public bool enabled;
-		public float speed = 1f;
-		public float time;
+		float m_Speed = 1f, m_Time, m_At;
+		public float speed { get { return m_Speed; } set { time = time; m_Speed = value; } }
+		// A playing state moves with the game's time.
+		public float time
+		{
+			get { return m_Time + (enabled ? m_Speed * (Time.time - m_At) : 0f); }
+			set { m_Time = value; m_At = Time.time; }
+		}
 		public int layer;
 		public WrapMode wrapMode;
 
@@ -80,6 +87,7 @@ namespace UnityEngine
 		public bool Play(string animation)
 		{
 			AnimationState s = this[animation];
+			s.time = s.time;
 			s.enabled = true;
 			return true;
 		}

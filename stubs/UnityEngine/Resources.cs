@@ -44,6 +44,7 @@ namespace UnityEngine
 				case ".wav": asset = new AudioClip(); break;
 				case ".controller": asset = new RuntimeAnimatorController(); break;
 				case ".ttf": asset = new Font(); break;
+				case ".anim": asset = new AnimationClip(); break;
 				default: return new TextAsset(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
 			}
 			asset.name = Path.GetFileNameWithoutExtension(file);

@@ -105,6 +105,7 @@ public class StartJobTests
 		uiCamera.transform.parent = uiRoot.transform;
 		new GameObject("UILight").AddComponent<UILightController>().transform.parent = uiRoot.transform;
 		uiRoot.AddComponent<UIs>().m_Camera = uiCamera.AddComponent<Camera>();
+		uiCamera.AddComponent<UICamera>();
 		GameObject mask = new GameObject("UI_Mask");
 		mask.transform.parent = uiRoot.transform;
 		new GameObject("Collider").transform.parent = mask.transform;
@@ -448,6 +449,23 @@ public class StartJobTests
 			Tap("UIRoot/UIJoystick/Joystick", guard.gameObject);
 			RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIMain>());
 			Assert.Equal(0, account.role.cityLine);
+
+			// Back in the town at level 14, 1011 cleared (its sign opens the record's first chapter): the record's lesson
+			// (64-69) begins; its taps tour to the old man, open the record, its first chapter (32-2), its record's dialogue,
+			// the page enlarged, share; then the lesson's flag is sent.
+			for (uint lesson = 10509; lesson <= 10514; lesson++)
+			{
+				RunUntil(() => lessonShown(lesson));
+				Click("UIRoot/UIRookieGuide/Mask");
+				if (lesson == 10512)
+				{
+					RunUntil(() => UIs.Visible<UIDialog>());
+					Click("UIRoot/UIDialog/Btn_Skip");
+				}
+			}
+			RunUntil(() => Function.GetFlag(account.role.flags.m_FlagsByteArray, Singleton<Data>.Inst.m_RookieGuideData[64].LessonFlagID));
+			Assert.Equal(UIRecord.RecordState.FullScreen, UIs.GetUI<UIRecord>().m_NowState);
+			UIs.CloseUI<UIRecord>();
 
 			// Logout from the system screen, confirmed in its check box: the server ends the session (1-12, then 1-10
 			// cause 13), and the game goes back to its login screen.
