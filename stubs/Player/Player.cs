@@ -73,8 +73,10 @@ static class Player
 			// the town); a frame that ran late delays the next rather than bringing on frames of no time.
 			if (Application.targetFrameRate > 0)
 			{
-				due = Math.Max(due + 1000.0 / Application.targetFrameRate, clock.ElapsedMilliseconds);
-				Thread.Sleep((int)(due - clock.ElapsedMilliseconds));
+				// The clock read once: read again, it may have passed the due time, and Sleep(-1) never wakes.
+				long now = clock.ElapsedMilliseconds;
+				due = Math.Max(due + 1000.0 / Application.targetFrameRate, now);
+				Thread.Sleep((int)(due - now));
 			}
 		}
 		FrameLoop.Quit();
