@@ -74,7 +74,7 @@ static class Player
 			if (Application.targetFrameRate > 0)
 			{
 				due = Math.Max(due + 1000.0 / Application.targetFrameRate, clock.ElapsedMilliseconds);
-				Thread.Sleep((int)(due - clock.ElapsedMilliseconds));
+				Thread.Sleep(Math.Max(0, (int)(due - clock.ElapsedMilliseconds)));
 			}
 		}
 		FrameLoop.Quit();
