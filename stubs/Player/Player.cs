@@ -73,10 +73,8 @@ static class Player
 			// the town); a frame that ran late delays the next rather than bringing on frames of no time.
 			if (Application.targetFrameRate > 0)
 			{
-				// The clock read once: read again, it may have passed the due time, and Sleep(-1) never wakes.
-				long now = clock.ElapsedMilliseconds;
-				due = Math.Max(due + 1000.0 / Application.targetFrameRate, now);
-				Thread.Sleep((int)(due - now));
+				due = Math.Max(due + 1000.0 / Application.targetFrameRate, clock.ElapsedMilliseconds);
+				Thread.Sleep(Math.Max(0, (int)(due - clock.ElapsedMilliseconds)));
 			}
 		}
 		FrameLoop.Quit();
