@@ -27,13 +27,7 @@ public partial class GameServer
 
 	static bool RecipeOf(ushort id, out MergeData recipe)
 	{
-		if (mergeTable == null)
-		{
-			mergeTable = new Dictionary<ushort, MergeData>();
-			foreach (MergeData merge in Table<MergeData>("MergeData_C", StructReader.ReadMergeDataArray))
-				mergeTable[merge.id] = merge;
-		}
-		return mergeTable.TryGetValue(id, out recipe);
+		return Keyed(ref mergeTable, "MergeData_C", StructReader.ReadMergeDataArray, m => m.id).TryGetValue(id, out recipe);
 	}
 
 	/// <summary>

@@ -31,16 +31,27 @@ public partial class GameServer
 		return asset == null ? new T[0] : read(asset.bytes);
 	}
 
+	/// <summary> A table's rows by their key, read into the cache once. </summary>
+	static Dictionary<K, T> Keyed<K, T>(ref Dictionary<K, T> cache, string name, Func<byte[], T[]> read, Func<T, K> key)
+	{
+		if (cache == null)
+		{
+			cache = new Dictionary<K, T>();
+			foreach (T row in Table(name, read))
+				cache[key(row)] = row;
+		}
+		return cache;
+	}
+
+	static Dictionary<ushort, LuckyBagData> LuckyBags()
+	{
+		return Keyed(ref luckyBagTable, "LuckyBagData_C", StructReader.ReadLuckyBagDataArray, b => b.Id);
+	}
+
 	static ItemData ItemOf(ushort id)
 	{
-		if (itemTable == null)
-		{
-			itemTable = new Dictionary<ushort, ItemData>();
-			foreach (ItemData item in Table<ItemData>("ItemData_C", StructReader.ReadItemDataArray))
-				itemTable[item.Id] = item;
-		}
 		ItemData data;
-		return itemTable.TryGetValue(id, out data) ? data : null;
+		return Keyed(ref itemTable, "ItemData_C", StructReader.ReadItemDataArray, i => i.Id).TryGetValue(id, out data) ? data : null;
 	}
 
 	static int CountOf(RoleState role, ushort id)
@@ -246,15 +257,9 @@ public partial class GameServer
 		RoleState role = client.account.role;
 		ItemData data = ItemOf(id);
 		Packet reply = new Packet();
-		if (luckyBagTable == null)
-		{
-			luckyBagTable = new Dictionary<ushort, LuckyBagData>();
-			foreach (LuckyBagData bag in Table<LuckyBagData>("LuckyBagData_C", StructReader.ReadLuckyBagDataArray))
-				luckyBagTable[bag.Id] = bag;
-		}
 		LuckyBagData lucky = default(LuckyBagData);
 		if (data == null || data.kind != EItem.LuckyBag || num <= 0 || CountOf(role, id) < num
-			|| !luckyBagTable.TryGetValue(data.effects[0].kind, out lucky))
+			|| !LuckyBags().TryGetValue(data.effects[0].kind, out lucky))
 			reply.Add((byte)2);
 		else if (role.data.level < data.effects[1].kind)
 			reply.Add((byte)15);

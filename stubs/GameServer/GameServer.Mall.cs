@@ -107,15 +107,9 @@ public partial class GameServer
 	{
 		if (sellTable != null)
 			return;
-		Dictionary<ushort, MallData> goods = new Dictionary<ushort, MallData>();
-		foreach (MallData row in Table<MallData>("MallData_C", StructReader.ReadMallDataArray))
-			goods[row.id] = row;
-		Dictionary<EUISell, UISellData> sells = new Dictionary<EUISell, UISellData>();
-		foreach (UISellData row in Table<UISellData>("UISellData_C", StructReader.ReadUISellDataArray))
-			sells[(EUISell)row.Id] = row;
+		Keyed(ref mallTable, "MallData_C", StructReader.ReadMallDataArray, r => r.id);
 		gashaponTable = Table<GashaponItemDataType>("HeroBoxData_C", DataReader.ReadGashaponItemDataTypeArray);
-		mallTable = goods;
-		sellTable = sells;
+		Keyed(ref sellTable, "UISellData_C", StructReader.ReadUISellDataArray, r => (EUISell)r.Id);
 	}
 
 	/// <summary> Pushed with the role's data after login (2-3): on the role's first login the day's free gashapon
@@ -391,14 +385,8 @@ public partial class GameServer
 		if (sale >= 0)
 		{
 			SetRoleFlag(client, Consts.Sale_PurchaseFlag[sale], true);
-			if (luckyBagTable == null)
-			{
-				luckyBagTable = new Dictionary<ushort, LuckyBagData>();
-				foreach (LuckyBagData data in Table<LuckyBagData>("LuckyBagData_C", StructReader.ReadLuckyBagDataArray))
-					luckyBagTable[data.Id] = data;
-			}
 			LuckyBagData bag;
-			if (luckyBagTable.TryGetValue(Consts.Sale_LuckyBagID[sale], out bag))
+			if (LuckyBags().TryGetValue(Consts.Sale_LuckyBagID[sale], out bag))
 				foreach (RewardData reward in bag.rewards)
 					if (reward.kind == EReward.Item)
 						GiveItem(client, (ushort)reward.parameters[0], (int)reward.parameters[1]);

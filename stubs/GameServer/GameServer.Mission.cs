@@ -16,13 +16,7 @@ public partial class GameServer
 
 	static Dictionary<ushort, MissionData> Missions()
 	{
-		if (missionTable == null)
-		{
-			missionTable = new Dictionary<ushort, MissionData>();
-			foreach (MissionData row in Table<MissionData>("MissionData_C", StructReader.ReadMissionDataArray))
-				missionTable[row.Id] = row;
-		}
-		return missionTable;
+		return Keyed(ref missionTable, "MissionData_C", StructReader.ReadMissionDataArray, r => r.Id);
 	}
 
 	static uint Progress(RoleState role, MissionData row, uint stored)

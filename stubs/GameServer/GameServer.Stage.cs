@@ -11,13 +11,7 @@ public partial class GameServer
 
 	static bool StageOf(ushort id, out StageData stage)
 	{
-		if (stageTable == null)
-		{
-			stageTable = new Dictionary<ushort, StageData>();
-			foreach (StageData row in Table<StageData>("StageData_C", StructReader.ReadStageDataArray))
-				stageTable[row.m_ID] = row;
-		}
-		return stageTable.TryGetValue(id, out stage);
+		return Keyed(ref stageTable, "StageData_C", StructReader.ReadStageDataArray, s => s.m_ID).TryGetValue(id, out stage);
 	}
 
 	/// <summary> A grown role of the stand-in's own: past the first stage (102) and the town's lessons up to the
