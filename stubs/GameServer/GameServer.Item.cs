@@ -75,12 +75,7 @@ public partial class GameServer
 			item.item.stackCount -= (ushort)taken;
 			if (item.item.stackCount == 0)
 				client.account.role.bag.Remove(item);
-			Packet packet = new Packet();
-			packet.Add((byte)1);
-			packet.Add(item.bagIndex);
-			packet.Add(item.itemIndex);
-			packet.Add(item.item.stackCount);
-			client.Send(5, 51, packet);
+			Send(client, 5, 51, (byte)1, item.bagIndex, item.itemIndex, item.item.stackCount);
 		}
 	}
 
@@ -97,12 +92,7 @@ public partial class GameServer
 				break;
 			num -= added;
 			item.item.stackCount += (ushort)added;
-			Packet packet = new Packet();
-			packet.Add((byte)1);
-			packet.Add(item.bagIndex);
-			packet.Add(item.itemIndex);
-			packet.Add(item.item.stackCount);
-			client.Send(5, 51, packet);
+			Send(client, 5, 51, (byte)1, item.bagIndex, item.itemIndex, item.item.stackCount);
 		}
 		for (byte index = 0; num > 0; index++)
 		{
@@ -111,11 +101,7 @@ public partial class GameServer
 			MyBagItem item = new MyBagItem { bagIndex = 1, itemIndex = index, item = new ItemSaveData(id, (ushort)Math.Min(num, limit)) };
 			num -= item.item.stackCount;
 			role.bag.Add(item);
-			Packet packet = new Packet();
-			packet.Add(item.bagIndex);
-			packet.Add(item.itemIndex);
-			packet.Add(item.item);
-			client.Send(5, 50, packet);
+			Send(client, 5, 50, item.bagIndex, item.itemIndex, item.item);
 		}
 	}
 

@@ -206,6 +206,15 @@ public partial class GameServer
 		}
 	}
 
+	/// <summary> A reply of these values, each as Packet.Add writes it. </summary>
+	static void Send(Client client, byte main, byte sub, params object[] values)
+	{
+		Packet packet = new Packet();
+		foreach (object value in values)
+			packet.Add(value);
+		client.Send(main, sub, packet);
+	}
+
 	static Packet Time()
 	{
 		Packet packet = new Packet();
