@@ -25,9 +25,7 @@ public partial class GameServer
 		StageData first;
 		if (accounts.ContainsKey("fighter") || !StageOf(102, out first))
 			return;
-		RoleState role = new RoleState { name = "鐵拳", gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
-		role.data.level = 32;
-		Grown(role);
+		RoleState role = Grown("fighter", 9202, "鐵拳", 32);
 		foreach (HeroData hero in Table<HeroData>("HeroData_C", DataReader.ReadHeroDataArray))
 			if (role.heroes.Count < 3 && !role.heroes.Exists(h => h.data.npcId == hero.ID))
 				role.heroes.Add(NewHero(hero));
@@ -36,7 +34,6 @@ public partial class GameServer
 			role.deploy.teamInfo[0].HeroIDAy[i] = role.heroes[i].data.npcId;
 		foreach (ushort shard in new ushort[] { 46001, 46002, 46003, 46011 })
 			role.shards[shard] = 1;
-		accounts["fighter"] = new Account { name = "fighter", password = "123456", roleId = 9202, role = role };
 	}
 
 	static List<uint> Ladder(byte arena, uint roleId)

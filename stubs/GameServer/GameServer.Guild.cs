@@ -120,13 +120,10 @@ public partial class GameServer
 			accounts["disciple" + i] = new Account { name = "disciple" + i, password = random.Next(100000, 1000000).ToString(), roleId = 9100 + i, role = disciple };
 			crane.members.Add(9100 + i);
 		}
-		RoleState wanderer = new RoleState { name = "浪人", gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
-		wanderer.data.level = 20;
+		RoleState wanderer = Grown("wanderer", WanderingId, "浪人", 20);
 		wanderer.data.HandselCash = 600;
 		wanderer.data.physical = 4;
-		Grown(wanderer);
 		wanderer.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)wanderer.bag.Count, item = new ItemSaveData((ushort)MTenshaDanData.m_ItmeId, 20) });
-		accounts["wanderer"] = new Account { name = "wanderer", password = "123456", roleId = WanderingId, role = wanderer };
 		lastGuildId += 2;
 		guilds.Add(dragon);
 		guilds.Add(crane);

@@ -44,8 +44,7 @@ public partial class GameServer
 		StageData first;
 		if (accounts.ContainsKey("shopper") || !StageOf(102, out first))
 			return;
-		RoleState role = new RoleState { name = "阿福", gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
-		role.data.level = 26;
+		RoleState role = Grown("shopper", 9201, "阿福", 26);
 		role.data.money = 2000;
 		role.data.HandselCash = 300;
 		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(Consts.Item_RedID[0], 3) });
@@ -53,8 +52,6 @@ public partial class GameServer
 		foreach (ushort id in new ushort[] { 41007, 41007, 41101, 41101 })
 			role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(id, 1) });
 		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(WashStone, 20) });
-		Grown(role);
-		accounts["shopper"] = new Account { name = "shopper", password = "123456", roleId = 9201, role = role };
 	}
 
 	/// <summary> UIDeposit's gift of a VIP level: the level, 2 its free gift or 1 its gift bought, the price. Item.Protocol_RecGetVipAward

@@ -14,16 +14,21 @@ public partial class GameServer
 		return Keyed(ref stageTable, "StageData_C", StructReader.ReadStageDataArray, s => s.m_ID).TryGetValue(id, out stage);
 	}
 
-	/// <summary> A grown role of the stand-in's own: past the first stage (102) and the town's lessons up to the
-	/// arena's (RookieGuideMgr's lesson 103, whose flag the Tensha drum's town button waits for). </summary>
-	static void Grown(RoleState role)
+	/// <summary> A grown role of the stand-in's own, a boy with a sword, under its account (password 123456): past the first
+	/// stage (102) and the town's lessons up to the arena's (RookieGuideMgr's lesson 103, whose flag the Tensha drum's town
+	/// button waits for). </summary>
+	static RoleState Grown(string account, uint roleId, string name, ushort level)
 	{
+		RoleState role = new RoleState { name = name, gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
+		role.data.level = level;
+		accounts[account] = new Account { name = account, password = "123456", roleId = roleId, role = role };
 		StageData first;
 		StageOf(102, out first);
 		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
 		foreach (RookieGuideDataType lesson in Table<RookieGuideDataType>("RookieGuideData_C", DataReader.ReadRookieGuideDataTypeArray))
 			if (lesson.LessonID == (ushort)RookieGuideMgr.ESpecailLessonID.IntoDaDou_01_FindDoor)
 				role.flags.m_FlagsByteArray.SetFlag(lesson.LessonFlagID, true);
+		return role;
 	}
 
 	/// <summary>
