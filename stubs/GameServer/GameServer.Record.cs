@@ -34,13 +34,13 @@ public static partial class GameServer
 	/// before the first login. </summary>
 	static void Reader()
 	{
-		StageData first, second;
-		if (accounts.ContainsKey("reader") || !StageOf(102, out first) || !StageOf(1011, out second))
+		StageData second;
+		if (accounts.ContainsKey("reader") || !StageOf(1011, out second))
 			return;
-		RoleState role = new RoleState { name = "書生", gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
-		role.data.level = 7;
-		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
+		RoleState role = Grown("reader", 9203, "書生", 7);
 		role.flags.m_FlagsByteArray.SetFlag(second.m_StageSign, true);
-		accounts["reader"] = new Account { name = "reader", password = "123456", roleId = 9203, role = role };
+		foreach (RookieGuideDataType lesson in Table<RookieGuideDataType>("RookieGuideData_C", DataReader.ReadRookieGuideDataTypeArray))
+			if (lesson.LessonID == (ushort)RookieGuideMgr.ESpecailLessonID.Record_01_FindNpc)
+				role.flags.m_FlagsByteArray.SetFlag(lesson.LessonFlagID, false);
 	}
 }
