@@ -75,8 +75,7 @@ public partial class GameServer
 			SetRoleFlag(client, row.AwardMark);
 			List<RewardData> rewards = new List<RewardData>(Array.FindAll(row.Reward, r => r.kind != EReward.None));
 			rewards.ForEach(r => GiveReward(client, r));
-			reply.Add((byte)rewards.Count);
-			rewards.ForEach(r => reply.Add(r));
+			AddRewards(reply, rewards);
 		}
 		client.Send(17, 2, reply);
 	}

@@ -226,9 +226,7 @@ public static partial class GameServer
 		reply.Add((byte)(rewards.Count > 0 ? EProtocolCode.Success : EProtocolCode.Error_Activity_RunOutOf));
 		if (rewards.Count > 0)
 		{
-			reply.Add((byte)rewards.Count);
-			foreach (RewardData reward in rewards)
-				reply.Add(reward);
+			AddRewards(reply, rewards);
 		}
 		client.Send(22, 45, reply);
 	}
@@ -257,9 +255,7 @@ public static partial class GameServer
 		}
 		List<RewardData> rewards = ClaimMiniGame(client, EActivityType.HeroEatHamburger, new[] { 10000, 10000, 45000, 85000 });
 		reply.Add((byte)1);
-		reply.Add((byte)rewards.Count);
-		foreach (RewardData reward in rewards)
-			reply.Add(reward);
+		AddRewards(reply, rewards);
 		uint beatenScore;
 		string beaten = Beaten(client, EActivityType.HeroEatHamburger, score, out beatenScore);
 		reply.Add((byte)(beaten.Length > 0 ? 1 : 0));
@@ -313,9 +309,7 @@ public static partial class GameServer
 			{
 				List<RewardData> rewards = ClaimMiniGame(client, EActivityType.Steel, new[] { 500, 500, 2000, 12000 });
 				reply.Add((byte)EMsgKind.SUCCESS);
-				reply.Add((byte)rewards.Count);
-				foreach (RewardData reward in rewards)
-					reply.Add(reward);
+				AddRewards(reply, rewards);
 				client.Send((byte)ECommand.Steel, (byte)Steel.Switch, reply);
 				uint beatenScore;
 				string beaten = Beaten(client, EActivityType.Steel, score, out beatenScore);

@@ -78,17 +78,23 @@ public partial class GameServer
 			GiveItem(client, (ushort)reward.parameters[0], (int)amount);
 	}
 
+	/// <summary> Rewards as RewardData(ref Packet) reads them, after their count. </summary>
+	static void AddRewards(Packet packet, List<RewardData> rewards)
+	{
+		packet.Add((byte)rewards.Count);
+		foreach (RewardData reward in rewards)
+		{
+			packet.Add((byte)reward.kind);
+			packet.Add(reward.parameters[0]);
+			packet.Add(reward.parameters[1]);
+		}
+	}
+
 	static void SendRewards(Client client, byte sub, List<RewardData> rewards)
 	{
 		Packet reply = new Packet();
 		reply.Add((byte)(rewards.Count > 0 ? 1 : 0));
-		reply.Add((byte)rewards.Count);
-		foreach (RewardData reward in rewards)
-		{
-			reply.Add((byte)reward.kind);
-			reply.Add(reward.parameters[0]);
-			reply.Add(reward.parameters[1]);
-		}
+		AddRewards(reply, rewards);
 		client.Send((byte)ECSType.Mission, sub, reply);
 	}
 

@@ -85,9 +85,7 @@ public static partial class GameServer
 		reply.Add((byte)(rewards.Count > 0 ? 1 : 0));
 		if (rewards.Count > 0)
 		{
-			reply.Add((byte)rewards.Count);
-			foreach (RewardData reward in rewards)
-				reply.Add(reward);
+			AddRewards(reply, rewards);
 		}
 		client.Send(22, 19, reply);
 	}

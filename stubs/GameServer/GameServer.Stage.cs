@@ -130,13 +130,7 @@ public partial class GameServer
 		reply.Add((byte)(rewards.Count > 0 ? 1 : 0));
 		if (rewards.Count > 0)
 		{
-			reply.Add((byte)rewards.Count);
-			foreach (RewardData reward in rewards)
-			{
-				reply.Add((byte)reward.kind);
-				reply.Add(reward.parameters[0]);
-				reply.Add(reward.parameters[1]);
-			}
+			AddRewards(reply, rewards);
 			for (int i = 0; i < 4; i++)
 				reply.Add((byte)0);
 		}

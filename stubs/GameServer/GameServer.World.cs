@@ -107,13 +107,7 @@ public partial class GameServer
 			List<RewardData> rewards = PayStage(client, stage);
 			EventsDone(client.account.roleId).Add(id);
 			SendRandomEvents(client);
-			reply.Add((byte)rewards.Count);
-			foreach (RewardData reward in rewards)
-			{
-				reply.Add((byte)reward.kind);
-				reply.Add(reward.parameters[0]);
-				reply.Add(reward.parameters[1]);
-			}
+			AddRewards(reply, rewards);
 			reply.Add((byte)0);
 			reply.Add((byte)0);
 		}
