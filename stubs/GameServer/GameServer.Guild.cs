@@ -377,7 +377,8 @@ public partial class GameServer
 
 	static void GiveBag(Client client, ushort bagId)
 	{
-		LuckyBagData bag = Array.Find(Table<LuckyBagData>("LuckyBagData_C", StructReader.ReadLuckyBagDataArray), b => b.Id == bagId);
+		LuckyBagData bag;
+		LuckyBags().TryGetValue(bagId, out bag);
 		foreach (RewardData reward in bag.rewards ?? new RewardData[0])
 			if (reward.kind == EReward.Item)
 				GiveItem(client, (ushort)reward.parameters[0], (int)reward.parameters[1]);

@@ -382,11 +382,7 @@ public partial class GameServer
 		if (sale >= 0)
 		{
 			SetRoleFlag(client, Consts.Sale_PurchaseFlag[sale], true);
-			LuckyBagData bag;
-			if (LuckyBags().TryGetValue(Consts.Sale_LuckyBagID[sale], out bag))
-				foreach (RewardData reward in bag.rewards)
-					if (reward.kind == EReward.Item)
-						GiveItem(client, (ushort)reward.parameters[0], (int)reward.parameters[1]);
+			GiveBag(client, Consts.Sale_LuckyBagID[sale]);
 		}
 		if (adjunct)
 		{
