@@ -10,17 +10,8 @@ using Xunit;
 // starts with arrives and fills its tabs; using, opening, selling and merging change the bag, the
 // money and the role as the server computes them from the tables; what the state doesn't allow is
 // refused and changes nothing.
-public class BagTests : IDisposable
+public class BagTests : LoggedInTests
 {
-	readonly IWebProxy proxy = HttpClient.DefaultProxy;
-
-	public void Dispose()
-	{
-		MonoSingleton<ClientSocket>.Inst.Reset();
-		HttpClient.DefaultProxy = proxy;
-	}
-
-
 	internal static GameServer.RoleState NewRole()
 	{
 		GameServer.RoleState state = LoginTests.NewRole("Bag" + GameServer.accounts.Count).role;

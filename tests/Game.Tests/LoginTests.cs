@@ -181,3 +181,15 @@ public class LoginTests
 		MonoSingleton<ClientSocket>.Inst.Reset();
 	}
 }
+
+// Tests that log roles in (LoginTests.NewRole): after each, the connection is reset and the proxy that the login set is put back.
+public abstract class LoggedInTests : IDisposable
+{
+	readonly IWebProxy proxy = HttpClient.DefaultProxy;
+
+	public virtual void Dispose()
+	{
+		MonoSingleton<ClientSocket>.Inst.Reset();
+		HttpClient.DefaultProxy = proxy;
+	}
+}

@@ -1,14 +1,12 @@
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // The mini-games as the activity screen starts them (MActivityGUI.StartActivity's request) and the game
 // server stand-in answers: entering, playing as each game's code scores it, the result and its claim.
-public class MiniGameTests : System.IDisposable
+public class MiniGameTests : LoggedInTests
 {
-	readonly System.Net.IWebProxy proxy = HttpClient.DefaultProxy;
 	readonly GameServer.Account account;
 	readonly GameObject uiRoot = new GameObject("UI Root");
 
@@ -25,14 +23,13 @@ public class MiniGameTests : System.IDisposable
 		LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		foreach (System.Type screen in new[] { typeof(UIScores_Activities), typeof(UIClickAddOne), typeof(UIEyeSight), typeof(UISteel),
 			typeof(UIStar_Activities), typeof(UIFrame), typeof(UIMain_interface), typeof(UIChat), typeof(UIWelfare_Surprise), typeof(UIIndiana) })
 			UIs.FreeUI(screen);
 		Object.DestroyImmediate(uiRoot);
-		MonoSingleton<ClientSocket>.Inst.Reset();
-		HttpClient.DefaultProxy = proxy;
+		base.Dispose();
 		GameServer.clockShift = System.TimeSpan.Zero;
 	}
 	static void SetBoard(GameObject[,] board, System.Func<int, int, int> number)

@@ -2,25 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
 // The shop's jobs through the client's own requests and the game server stand-in, with the committed
 // tables: what is bought and drawn goes into the bag and is paid for; what the state doesn't allow
 // (over the limit, too little money, bought already) is refused and changes nothing.
-public class ShopTests : IDisposable
+public class ShopTests : LoggedInTests
 {
-	readonly IWebProxy proxy = HttpClient.DefaultProxy;
-
-	public void Dispose()
-	{
-		MonoSingleton<ClientSocket>.Inst.Reset();
-		HttpClient.DefaultProxy = proxy;
-	}
-
-
 	// A new role on the stand-ins, the interface sales answered.
 	static GameServer.RoleState NewRole()
 	{

@@ -2,23 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Http;
 using System.Threading;
 using UnityEngine;
 using Xunit;
 
 // Friends, chat and mail as the game sends them to the game server stand-in and reads its replies.
-public class SocialJobTests : IDisposable
+public class SocialJobTests : LoggedInTests
 {
-	readonly IWebProxy proxy = HttpClient.DefaultProxy;
 	readonly string assetRoot = Resources.AssetRoot;
 	readonly float fixedDeltaTime = Time.fixedDeltaTime;
 
-	public void Dispose()
+	public override void Dispose()
 	{
-		MonoSingleton<ClientSocket>.Inst.Reset();
-		HttpClient.DefaultProxy = proxy;
+		base.Dispose();
 		Resources.AssetRoot = assetRoot;
 		Time.fixedDeltaTime = fixedDeltaTime;
 	}
