@@ -81,7 +81,7 @@ public class LoginTests
 	internal static int port;
 	static IWebProxy patch;
 
-	static T[] Table<T>(string name, Func<byte[], T[]> read)
+	internal static T[] Table<T>(string name, Func<byte[], T[]> read)
 	{
 		return read(Resources.Load<TextAsset>("Data/" + name).bytes);
 	}

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Http;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -10,18 +9,8 @@ using Xunit;
 // Stages fought against the game server: the tutorial that a new role enters, then a challenge that the
 // stage's rows don't allow is refused, an open one takes its energy; a win gives the role the rewards of
 // the stage's rows and its flag, which opens the next stage; a loss gives nothing.
-public class StageTests
+public class StageTests : LoggedInTests
 {
-	static void RunUntil(Func<bool> done)
-	{
-		for (DateTime end = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < end; )
-		{
-			FrameLoop.RunFrame(0.02f);
-			Thread.Sleep(5);
-		}
-		Assert.True(done());
-	}
-
 	// As UIStageInfo.SendChallenge sends it, with no helper friend.
 	static void Challenge(ushort stage)
 	{
@@ -45,86 +34,52 @@ public class StageTests
 	[Fact]
 	public void AStageIsEnteredWhenItsRowsAllowAndItsWinGivesItsRewards()
 	{
-		string assets = Resources.AssetRoot;
-		Resources.AssetRoot = Path.Combine(AppContext.BaseDirectory, "../../../../../Assets/Resources");
-		Singleton<Data>.Inst.WorldDataDic = new System.Collections.Generic.Dictionary<ushort, WorldData>();
-		Singleton<Setting>.Inst.Load();
 		Role role = Singleton<Role>.Inst;
-		int port = GameServer.Start(0);
-		string patchFolder = Directory.CreateTempSubdirectory().FullName;
-		File.WriteAllText(Path.Combine(patchFolder, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
-		IWebProxy proxy = HttpClient.DefaultProxy;
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(patchFolder));
-		try
-		{
-			Main.state = EScene.Login;
-			LoginTests.Login(port, ELogin.Rigister, EAccount.Quick);
-			RunUntil(() => Main.state == EScene.ToCreateRole);
-			Packet create = new Packet();
-			create.Add((byte)EGender.Boy);
-			create.Add((byte)0);
-			create.Add((byte)EWeapon.Sword);
-			create.Add("Stager");
-			ClientSocket.Send(2, 2, create);
-			RunUntil(() => role.appearanceData.name == "Stager");
-			GameServer.RoleState state = GameServer.accounts[role.loginAccount].role;
-			Func<string, byte[]> table = name => File.ReadAllBytes(Path.Combine(Resources.AssetRoot, "Data", name + ".bytes"));
-			Data data = Singleton<Data>.Inst;
-			data.stageData = new Dictionary<ushort, StageData>();
-			foreach (StageData row in StructReader.ReadStageDataArray(table("StageData_C")))
-				data.stageData[row.m_ID] = row;
-			data.m_HeroData = new Dictionary<byte, HeroData>();
-			foreach (HeroData row in DataReader.ReadHeroDataArray(table("HeroData_C")))
-				data.m_HeroData[row.ID] = row;
-			StageData first = data.stageData[1011];
-			uint money = state.data.money;
-			RunUntil(() => role.roleData.money == money);
+		GameServer.RoleState state = LoginTests.NewRole("Stager").role;
+		Data data = Singleton<Data>.Inst;
+		data.stageData = LoginTests.Table("StageData_C", StructReader.ReadStageDataArray).ToDictionary(s => s.m_ID);
+		StageData first = data.stageData[1011];
+		uint money = state.data.money;
+		LoginTests.RunUntil(() => role.roleData.money == money);
 
-			// Chapter 1's first stage wants the tutorial (102) cleared first. The new role enters the tutorial
-			// with the hero of its weapon leading its team, and the tutorial's win opens the chapter.
-			Challenge(1011);
-			Thread.Sleep(200);
-			Assert.Equal(0, state.stage);
-			CoroutineMgr.StartCoroutineEx(Main.CreateRoleToGame());
-			RunUntil(() => state.stage == 102 && Singleton<Warrior>.Inst.m_DeploySaveData.teamInfo[0].HeroIDAy[0] == 1);
-			Result(102, 1);
-			RunUntil(() => Function.GetFlag(role.m_RDBFlagS.m_FlagsByteArray, first.m_PreposStageSignOne));
+		// Chapter 1's first stage wants the tutorial (102) cleared first. The new role enters the tutorial
+		// with the hero of its weapon leading its team, and the tutorial's win opens the chapter.
+		Challenge(1011);
+		Thread.Sleep(200);
+		Assert.Equal(0, state.stage);
+		CoroutineMgr.StartCoroutineEx(Main.CreateRoleToGame());
+		LoginTests.RunUntil(() => state.stage == 102 && Singleton<Warrior>.Inst.m_DeploySaveData.teamInfo[0].HeroIDAy[0] == 1);
+		Result(102, 1);
+		LoginTests.RunUntil(() => Function.GetFlag(role.m_RDBFlagS.m_FlagsByteArray, first.m_PreposStageSignOne));
 
-			// Too little energy is refused; enough is taken.
-			state.data.physical = (ushort)(first.m_Energy - 1);
-			Challenge(1011);
-			Thread.Sleep(200);
-			Assert.Equal(0, state.stage);
-			state.data.physical = 100;
-			Challenge(1011);
-			RunUntil(() => role.roleData.physical == 100 - first.m_Energy);
+		// Too little energy is refused; enough is taken.
+		state.data.physical = (ushort)(first.m_Energy - 1);
+		Challenge(1011);
+		Thread.Sleep(200);
+		Assert.Equal(0, state.stage);
+		state.data.physical = 100;
+		Challenge(1011);
+		LoginTests.RunUntil(() => role.roleData.physical == 100 - first.m_Energy);
 
-			// A loss gives nothing, and the next stage stays shut.
-			Result(1011, 2);
-			Thread.Sleep(200);
-			Assert.Equal(money, role.roleData.money);
-			Challenge(1021);
-			Thread.Sleep(200);
-			Assert.Equal(0, state.stage);
+		// A loss gives nothing, and the next stage stays shut.
+		Result(1011, 2);
+		Thread.Sleep(200);
+		Assert.Equal(money, role.roleData.money);
+		Challenge(1021);
+		Thread.Sleep(200);
+		Assert.Equal(0, state.stage);
 
-			// A won challenge gives the row's money, experience and treasure, and its flag opens the next stage.
-			uint exp = role.roleData.exp;
-			Challenge(1011);
-			RunUntil(() => role.roleData.physical == 100 - 2 * first.m_Energy);
-			Result(1011, 1);
-			RunUntil(() => Function.GetFlag(role.m_RDBFlagS.m_FlagsByteArray, first.m_StageSign));
-			Assert.Equal(money + first.m_BonusRewardData[0].parameters[1], role.roleData.money);
-			Assert.Equal(exp + first.m_BonusRewardData[1].parameters[1], role.roleData.exp);
-			Assert.Equal((int)first.m_ArrayTresureInfo[0].m_Count, Singleton<Bag>.Inst.GetItemCount((ushort)first.m_ArrayTresureInfo[0].m_ID));
-			Challenge(1021);
-			RunUntil(() => state.stage == 1021);
-		}
-		finally
-		{
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
-			Resources.AssetRoot = assets;
-		}
+		// A won challenge gives the row's money, experience and treasure, and its flag opens the next stage.
+		uint exp = role.roleData.exp;
+		Challenge(1011);
+		LoginTests.RunUntil(() => role.roleData.physical == 100 - 2 * first.m_Energy);
+		Result(1011, 1);
+		LoginTests.RunUntil(() => Function.GetFlag(role.m_RDBFlagS.m_FlagsByteArray, first.m_StageSign));
+		Assert.Equal(money + first.m_BonusRewardData[0].parameters[1], role.roleData.money);
+		Assert.Equal(exp + first.m_BonusRewardData[1].parameters[1], role.roleData.exp);
+		Assert.Equal((int)first.m_ArrayTresureInfo[0].m_Count, Singleton<Bag>.Inst.GetItemCount((ushort)first.m_ArrayTresureInfo[0].m_ID));
+		Challenge(1021);
+		LoginTests.RunUntil(() => state.stage == 1021);
 	}
 
 	// The game server stand-in keeps its accounts in the file that the player names, after each request; the next start
@@ -134,26 +89,14 @@ public class StageTests
 	{
 		Dictionary<string, GameServer.Account> accounts = GameServer.accounts;
 		string file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "GameServer.json");
-		string patchFolder = Directory.CreateTempSubdirectory().FullName;
-		File.WriteAllText(Path.Combine(patchFolder, "VersionData.txt"), "[{\"Platform\":\"Android\",\"Version\":\"1.0.7\"}]");
-		IWebProxy proxy = HttpClient.DefaultProxy;
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + PatchServer.Start(patchFolder));
 		try
 		{
-			Singleton<Data>.Inst.WorldDataDic = new Dictionary<ushort, WorldData>();
-			Singleton<Setting>.Inst.Load();
 			GameServer.Keep(file);
-			int port = GameServer.Start(0);
-			Main.state = EScene.Login;
-			LoginTests.Login(port, ELogin.Rigister, EAccount.Quick);
-			RunUntil(() => Main.state == EScene.ToCreateRole);
-			LoginTests.CreateRole("Keeper");
-			RunUntil(() => Singleton<Role>.Inst.appearanceData.name == "Keeper");
-			GameServer.Account account = GameServer.accounts[Singleton<Role>.Inst.loginAccount];
+			GameServer.Account account = LoginTests.NewRole("Keeper");
 			account.role.flags.m_FlagsByteArray.SetFlag(2, true);
-			LoginTests.Login(port, ELogin.Login, EAccount.Server);
+			LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
 			// The login's answer (the role's flags) is sent before its request is kept.
-			RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2));
+			LoginTests.RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2));
 			Thread.Sleep(200);
 
 			// The stand-in writes the file under its accounts' lock; read it when no write is under way.
@@ -170,8 +113,6 @@ public class StageTests
 		{
 			GameServer.Keep(null);
 			GameServer.accounts = accounts;
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
 		}
 	}
 }
