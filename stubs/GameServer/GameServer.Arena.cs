@@ -136,10 +136,7 @@ public partial class GameServer
 
 	static DateTime[] LastChallenges(uint roleId)
 	{
-		DateTime[] times;
-		if (!lastChallenges.TryGetValue(roleId, out times))
-			lastChallenges[roleId] = times = new DateTime[4];
-		return times;
+		return Entry(lastChallenges, roleId, () => new DateTime[4]);
 	}
 
 	/// <summary> CArenaData.SendProtocol_31_004: arena. Success, the arena, and each opponent: a role (1), its rank, fire, name, head, level. </summary>
@@ -235,10 +232,7 @@ public partial class GameServer
 	/// <summary> The role's times of each activity today, by activity type less one. </summary>
 	static byte[] ArenaTimes(uint roleId)
 	{
-		byte[] times;
-		if (!arenaTimes.TryGetValue(roleId, out times))
-			arenaTimes[roleId] = times = new byte[50];
-		return times;
+		return Entry(arenaTimes, roleId, () => new byte[50]);
 	}
 
 	/// <summary>

@@ -94,10 +94,7 @@ public partial class GameServer
 
 	static MallRecords Records(RoleState role)
 	{
-		MallRecords records;
-		if (!mallRecords.TryGetValue(role, out records))
-			mallRecords[role] = records = new MallRecords();
-		return records;
+		return Entry(mallRecords, role, () => new MallRecords());
 	}
 
 	static void LoadShopTables()

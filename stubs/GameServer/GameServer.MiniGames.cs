@@ -60,10 +60,7 @@ public static partial class GameServer
 
 	static MiniGameRecord MiniGamesOf(uint roleId)
 	{
-		MiniGameRecord record;
-		if (!miniGames.TryGetValue(roleId, out record))
-			miniGames[roleId] = record = new MiniGameRecord();
-		return record;
+		return Entry(miniGames, roleId, () => new MiniGameRecord());
 	}
 
 	static ActivityData? ActivityRow(EActivityType type)

@@ -15,10 +15,7 @@ public partial class GameServer
 
 	static HashSet<ushort> EventsDone(uint roleId)
 	{
-		HashSet<ushort> done;
-		if (!eventsDone.TryGetValue(roleId, out done))
-			eventsDone[roleId] = done = new HashSet<ushort>();
-		return done;
+		return Entry(eventsDone, roleId, () => new HashSet<ushort>());
 	}
 
 	static void SendRandomEvents(Client client)

@@ -206,6 +206,15 @@ public partial class GameServer
 		}
 	}
 
+	/// <summary> The key's entry in a table kept for each role, made when first asked for. </summary>
+	static V Entry<K, V>(Dictionary<K, V> table, K key, Func<V> make)
+	{
+		V value;
+		if (!table.TryGetValue(key, out value))
+			table[key] = value = make();
+		return value;
+	}
+
 	/// <summary> A reply of these values, each as Packet.Add writes it. </summary>
 	static void Send(Client client, byte main, byte sub, params object[] values)
 	{
