@@ -70,18 +70,10 @@ public partial class GameServer
 
 		public void Send(byte main, byte sub, Packet packet = null)
 		{
-			int length = packet == null ? 0 : packet.Length;
-			byte[] frame = new byte[6 + length];
-			frame[0] = 123;
-			frame[1] = 125;
-			frame[2] = (byte)frame.Length;
-			frame[3] = (byte)(frame.Length >> 8);
-			frame[4] = main;
-			frame[5] = sub;
-			if (length > 0)
-				Array.Copy(packet.GetData(), packet.ReadIndex, frame, 6, length);
-			for (int i = 0; i < frame.Length; i++)
-				frame[i] ^= 168;
+			byte[] fields = new byte[packet == null ? 0 : packet.Length];
+			if (fields.Length > 0)
+				Array.Copy(packet.GetData(), packet.ReadIndex, fields, 0, fields.Length);
+			byte[] frame = Frame(main, sub, fields);
 			try
 			{
 				lock (this)
@@ -92,6 +84,22 @@ public partial class GameServer
 				// The client has gone; its reader ends the connection.
 			}
 		}
+	}
+
+	/// <summary> A command as ClientSocket frames it: {123, 125, length, main, sub, fields}, every byte XORed with 168. </summary>
+	public static byte[] Frame(byte main, byte sub, byte[] fields)
+	{
+		byte[] frame = new byte[6 + fields.Length];
+		frame[0] = 123;
+		frame[1] = 125;
+		frame[2] = (byte)frame.Length;
+		frame[3] = (byte)(frame.Length >> 8);
+		frame[4] = main;
+		frame[5] = sub;
+		fields.CopyTo(frame, 6);
+		for (int i = 0; i < frame.Length; i++)
+			frame[i] ^= 168;
+		return frame;
 	}
 
 	static Dictionary<int, Handler> handlers;

@@ -10,21 +10,6 @@ using Xunit;
 // XORed with 168, split or joined by TCP as it likes, each handed to its ProtocolController handler.
 public class NetworkTests
 {
-	static byte[] Frame(byte main, byte sub, byte[] fields)
-	{
-		byte[] frame = new byte[6 + fields.Length];
-		frame[0] = 123;
-		frame[1] = 125;
-		frame[2] = (byte)frame.Length;
-		frame[3] = (byte)(frame.Length >> 8);
-		frame[4] = main;
-		frame[5] = sub;
-		fields.CopyTo(frame, 6);
-		for (int i = 0; i < frame.Length; i++)
-			frame[i] ^= 168;
-		return frame;
-	}
-
 	[Fact]
 	public void ServerCommandsReachTheirHandlersAndRepliesGoBackFramed()
 	{
@@ -38,8 +23,8 @@ public class NetworkTests
 			using (TcpClient client = listener.AcceptTcpClient())
 			{
 				NetworkStream stream = client.GetStream();
-				byte[] time = Frame(1, 2, BitConverter.GetBytes(serverNow.ToOADate()));
-				byte[] ask = Frame(1, 9, echo);
+				byte[] time = GameServer.Frame(1, 2, BitConverter.GetBytes(serverNow.ToOADate()));
+				byte[] ask = GameServer.Frame(1, 9, echo);
 				byte[] both = new byte[time.Length + ask.Length];
 				time.CopyTo(both, 0);
 				ask.CopyTo(both, time.Length);
@@ -84,7 +69,7 @@ public class NetworkTests
 		socket.Reset();
 
 		// The reply to 1-9 is the same command sent back, framed and masked the same way.
-		Assert.Equal(Frame(1, 9, echo), reply);
+		Assert.Equal(GameServer.Frame(1, 9, echo), reply);
 		Assert.InRange((Singleton<Role>.Inst.serverTimeSpan - TimeSpan.FromHours(1)).Duration().TotalSeconds, 0, 5);
 	}
 }
