@@ -9,10 +9,9 @@ using Xunit;
 // refused), ranking up raises his rank and attributes, pills raise his level, a skill's level rises as
 // far as his, the team takes him as its leader, and a permanent pill counts on him up to its limit; the heroes' screen offers
 // recruiting where the tokens suffice and shows a bond active only with all its heroes.
-public class HeroJobTests
+public class HeroJobTests : LoggedInTests
 {
 	const ushort Monk = 4, Tokens = 42004, Pill = 42101;
-	static readonly System.Net.IWebProxy proxy = System.Net.Http.HttpClient.DefaultProxy;
 
 	// A new role on the stand-ins, its stack of the monk's tokens set to the number given before it logs in again.
 	static GameServer.RoleState NewRole(ushort tokens)
@@ -47,12 +46,6 @@ public class HeroJobTests
 	static WarriorSaveData Hero()
 	{
 		return Singleton<Warrior>.Inst.GetWarrior(Singleton<Warrior>.Inst.GetWarriorIndex(Monk));
-	}
-
-	static void Done()
-	{
-		MonoSingleton<ClientSocket>.Inst.Reset();
-		System.Net.Http.HttpClient.DefaultProxy = proxy;
 	}
 
 	[Fact]
@@ -94,7 +87,6 @@ public class HeroJobTests
 		finally
 		{
 			Console.SetOut(console);
-			Done();
 		}
 	}
 
@@ -156,27 +148,20 @@ public class HeroJobTests
 		// The achievements' link to recruiting (EUILink 11) opens the overview of all heroes; each frame is named
 		// hero_sect_place and shows the tokens held of those the hero's rank asks.
 		NewRole(12);
-		try
+		OnScreen(info =>
 		{
-			OnScreen(info =>
-			{
-				Assert.Equal(new[] { "12/10", "0/10" }, new[] { "4_0_0", "2_3_0" }.Select(f => Child(info, f).transform.parent.GetComponent<UILabel>("Label").text));
-				// The spearman, none of his tokens: no sticker, his tap shows him and asks nothing.
-				FrameLoop.SendTo(Child(info, "2_3_0"), "OnClick", null);
-				Assert.Equal(2, info.m_RoleID);
-				Assert.True(UIs.GetUI<UICheckBox>() == null || !UIs.Visible<UICheckBox>());
-				// The monk's sticker: his tap asks, the box's yes recruits him (8-23); the overview then shows his next rank's tokens.
-				Assert.True(Child(info, "4_0_0").GetComponent<UIHeroFrame>().m_SprStickers.gameObject.activeSelf);
-				FrameLoop.SendTo(Child(info, "4_0_0"), "OnClick", null);
-				LoginTests.RunUntil(() => UIs.Visible<UICheckBox>());
-				FrameLoop.SendTo(UIs.GetUI<UICheckBox>().m_Button_1.gameObject, "OnClick", null);
-				LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarriorIndex(Monk) != 0 && Child(info, "4_0_0").transform.parent.GetComponent<UILabel>("Label").text == "2/30");
-			});
-		}
-		finally
-		{
-			Done();
-		}
+			Assert.Equal(new[] { "12/10", "0/10" }, new[] { "4_0_0", "2_3_0" }.Select(f => Child(info, f).transform.parent.GetComponent<UILabel>("Label").text));
+			// The spearman, none of his tokens: no sticker, his tap shows him and asks nothing.
+			FrameLoop.SendTo(Child(info, "2_3_0"), "OnClick", null);
+			Assert.Equal(2, info.m_RoleID);
+			Assert.True(UIs.GetUI<UICheckBox>() == null || !UIs.Visible<UICheckBox>());
+			// The monk's sticker: his tap asks, the box's yes recruits him (8-23); the overview then shows his next rank's tokens.
+			Assert.True(Child(info, "4_0_0").GetComponent<UIHeroFrame>().m_SprStickers.gameObject.activeSelf);
+			FrameLoop.SendTo(Child(info, "4_0_0"), "OnClick", null);
+			LoginTests.RunUntil(() => UIs.Visible<UICheckBox>());
+			FrameLoop.SendTo(UIs.GetUI<UICheckBox>().m_Button_1.gameObject, "OnClick", null);
+			LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarriorIndex(Monk) != 0 && Child(info, "4_0_0").transform.parent.GetComponent<UILabel>("Label").text == "2/30");
+		});
 	}
 
 	[Fact]
@@ -185,18 +170,11 @@ public class HeroJobTests
 		// The swordsman's connections page, as the stage's award opens it: his bond with the spearman, whom a new role lacks.
 		GameServer.RoleState state = NewRole(0);
 		Func<UIRoleMoreInfo, string> bond = info => Child(info.m_UIConnectionInfo, "HeroRelation_0").GetComponent<MHeroRelationFrame>().m_LabelRelationActive.text;
-		try
-		{
-			OnScreen(info => Assert.Equal(global::Text.Get(20455), bond(info)), false, UIRoleMoreInfo.ERoleMoreInfo.UIConnectionInfo, 1, 0);
-			SetTokens(state, 30, 42002);
-			Singleton<Warrior>.Inst.InviteWarriorCheckCallback(UICheckBox.ECheckResult.True, (ushort)2, false);
-			LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarriorIndex(2) != 0);
-			OnScreen(info => Assert.Equal(global::Text.Get(20454), bond(info)), false, UIRoleMoreInfo.ERoleMoreInfo.UIConnectionInfo, 1, 0);
-		}
-		finally
-		{
-			Done();
-		}
+		OnScreen(info => Assert.Equal(global::Text.Get(20455), bond(info)), false, UIRoleMoreInfo.ERoleMoreInfo.UIConnectionInfo, 1, 0);
+		SetTokens(state, 30, 42002);
+		Singleton<Warrior>.Inst.InviteWarriorCheckCallback(UICheckBox.ECheckResult.True, (ushort)2, false);
+		LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarriorIndex(2) != 0);
+		OnScreen(info => Assert.Equal(global::Text.Get(20454), bond(info)), false, UIRoleMoreInfo.ERoleMoreInfo.UIConnectionInfo, 1, 0);
 	}
 
 	[Fact]
@@ -205,28 +183,21 @@ public class HeroJobTests
 		// 5-107: its new item a hero card, shown whole (the spearman), then its original item, a card shown as the tokens it
 		// becomes (the swordsman's).
 		NewRole(0);
-		try
+		OnScreens(() =>
 		{
-			OnScreens(() =>
-			{
-				Packet packet = new Packet();
-				foreach (ushort value in new ushort[] { 43002, 1, 43001, 1 })
-					packet.Add(value);
-				new ProtocolController().Protocol_005_107(packet);
-				LoginTests.RunUntil(() => UIs.Visible<UIGetHero>());
-				UIGetHero screen = UIs.GetUI<UIGetHero>();
-				Func<string, bool> shown = path => screen.transform.Find(path).gameObject.activeSelf;
-				Assert.Equal(new object[] { (byte)2, (ushort)43002, true, false }, new object[] { screen.m_Hero.HeroID, screen.m_Hero.ObjID, shown("IntactPanel"), shown("ScrapPanel") });
-				FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
-				Assert.Equal(new object[] { (ushort)42001, false, true, "X1" }, new object[] { screen.m_Hero.ObjID, shown("IntactPanel"), shown("ScrapPanel"), screen.transform.Find("ScrapPanel/Reward/Text").GetComponent<UILabel>().text });
-				FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
-				Assert.False(UIs.Visible<UIGetHero>());
-			});
-		}
-		finally
-		{
-			Done();
-		}
+			Packet packet = new Packet();
+			foreach (ushort value in new ushort[] { 43002, 1, 43001, 1 })
+				packet.Add(value);
+			new ProtocolController().Protocol_005_107(packet);
+			LoginTests.RunUntil(() => UIs.Visible<UIGetHero>());
+			UIGetHero screen = UIs.GetUI<UIGetHero>();
+			Func<string, bool> shown = path => screen.transform.Find(path).gameObject.activeSelf;
+			Assert.Equal(new object[] { (byte)2, (ushort)43002, true, false }, new object[] { screen.m_Hero.HeroID, screen.m_Hero.ObjID, shown("IntactPanel"), shown("ScrapPanel") });
+			FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
+			Assert.Equal(new object[] { (ushort)42001, false, true, "X1" }, new object[] { screen.m_Hero.ObjID, shown("IntactPanel"), shown("ScrapPanel"), screen.transform.Find("ScrapPanel/Reward/Text").GetComponent<UILabel>().text });
+			FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
+			Assert.False(UIs.Visible<UIGetHero>());
+		});
 	}
 
 	[Fact]
@@ -242,196 +213,147 @@ public class HeroJobTests
 		foreach (var (table, load) in new (string, object)[] { ("EndLoadGashaponItemData", DataReader.ReadGashaponItemDataTypeArray(Resources.Load<TextAsset>("Data/HeroBoxData_C").bytes)),
 			("EndLoadGashaponKindData", DataReader.ReadGashaponKindDataTypeArray(Resources.Load<TextAsset>("Data/HeroBox2Data_C").bytes)) })
 			typeof(Data).GetMethod(table, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(data, new[] { load });
-		try
+		OnScreens(() =>
 		{
-			OnScreens(() =>
+			UIs.OpenUI<UIGashapon>();
+			LoginTests.RunUntil(() => UIs.Visible<UIGashapon>());
+			Transform gashapon = UIs.GetUI<UIGashapon>().transform;
+			FrameLoop.SendTo(gashapon.Find("Mall/Page1/G01/Animation/Object_0/button/Once").gameObject, "OnClick", null);
+			// The board turns, stops, and a tap on it shows the card drawn, then UIGetHero.
+			GameObject board = gashapon.Find("Mall/Page3").gameObject;
+			LoginTests.RunUntil(() =>
 			{
-				UIs.OpenUI<UIGashapon>();
-				LoginTests.RunUntil(() => UIs.Visible<UIGashapon>());
-				Transform gashapon = UIs.GetUI<UIGashapon>().transform;
-				FrameLoop.SendTo(gashapon.Find("Mall/Page1/G01/Animation/Object_0/button/Once").gameObject, "OnClick", null);
-				// The board turns, stops, and a tap on it shows the card drawn, then UIGetHero.
-				GameObject board = gashapon.Find("Mall/Page3").gameObject;
-				LoginTests.RunUntil(() =>
-				{
-					if (board.activeSelf)
-						FrameLoop.SendTo(board.transform.Find("G01/Animation/CloseInfo/Sprite_BG").gameObject, "OnClick", null);
-					return UIs.Visible<UIGetHero>();
-				});
-				UIGetHero screen = UIs.GetUI<UIGetHero>();
-				Assert.Equal(new object[] { screen.m_Hero.HeroID, true, false }, new object[] { (byte)state.heroes.Single().data.npcId,
-					screen.transform.Find("IntactPanel").gameObject.activeSelf, screen.transform.Find("ScrapPanel").gameObject.activeSelf });
-				FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
-				Assert.False(UIs.Visible<UIGetHero>());
+				if (board.activeSelf)
+					FrameLoop.SendTo(board.transform.Find("G01/Animation/CloseInfo/Sprite_BG").gameObject, "OnClick", null);
+				return UIs.Visible<UIGetHero>();
 			});
-		}
-		finally
-		{
-			Done();
-		}
+			UIGetHero screen = UIs.GetUI<UIGetHero>();
+			Assert.Equal(new object[] { screen.m_Hero.HeroID, true, false }, new object[] { (byte)state.heroes.Single().data.npcId,
+				screen.transform.Find("IntactPanel").gameObject.activeSelf, screen.transform.Find("ScrapPanel").gameObject.activeSelf });
+			FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
+			Assert.False(UIs.Visible<UIGetHero>());
+		});
 	}
 
 	[Fact]
 	public void RankUpTakesTokensAndSilverAndRaisesTheAttributes()
 	{
-		try
-		{
-			GameServer.RoleState state = NewRole(100);
-			Recruit();
-			LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetItemCount(Tokens) == 90);
-			uint money = Singleton<Role>.Inst.roleData.money;
+		GameServer.RoleState state = NewRole(100);
+		Recruit();
+		LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetItemCount(Tokens) == 90);
+		uint money = Singleton<Role>.Inst.roleData.money;
 
-			// The upgrade page's button: thirty tokens and 300 silver for the second rank, whose attributes sum to 47.
-			GameObject page = new GameObject("RoleMoreInfo");
-			MUpgradeInfo upgrade = page.AddComponent<MUpgradeInfo>();
-			upgrade.m_UIRoleMoreInfo = page.AddComponent<UIRoleMoreInfo>();
-			upgrade.m_UIRoleMoreInfo.m_RoleID = Monk;
-			upgrade.OnClick_HeroUpgrade();
-			LoginTests.RunUntil(() => Hero().star == 2 && Singleton<Bag>.Inst.GetItemCount(Tokens) == 60 && Singleton<Role>.Inst.roleData.money == money - 300);
-			Assert.Equal(47u, Hero().Fighting);
-			Assert.Equal(new object[] { (byte)2, money - 300 }, new object[] { state.heroes.Find(h => h.data.npcId == Monk).data.star, state.data.money });
-			UnityEngine.Object.DestroyImmediate(page);
-		}
-		finally
-		{
-			Done();
-		}
+		// The upgrade page's button: thirty tokens and 300 silver for the second rank, whose attributes sum to 47.
+		GameObject page = new GameObject("RoleMoreInfo");
+		MUpgradeInfo upgrade = page.AddComponent<MUpgradeInfo>();
+		upgrade.m_UIRoleMoreInfo = page.AddComponent<UIRoleMoreInfo>();
+		upgrade.m_UIRoleMoreInfo.m_RoleID = Monk;
+		upgrade.OnClick_HeroUpgrade();
+		LoginTests.RunUntil(() => Hero().star == 2 && Singleton<Bag>.Inst.GetItemCount(Tokens) == 60 && Singleton<Role>.Inst.roleData.money == money - 300);
+		Assert.Equal(47u, Hero().Fighting);
+		Assert.Equal(new object[] { (byte)2, money - 300 }, new object[] { state.heroes.Find(h => h.data.npcId == Monk).data.star, state.data.money });
+		UnityEngine.Object.DestroyImmediate(page);
 	}
 
 	[Fact]
 	public void PillsRaiseTheLevelAndASkillRisesAsFarAsIt()
 	{
-		try
-		{
-			NewRole(100);
-			Recruit();
-			GameObject page = new GameObject("RoleMoreInfo");
-			MSkillInfo skills = page.AddComponent<MSkillInfo>();
-			skills.m_UIRoleMoreInfo = page.AddComponent<UIRoleMoreInfo>();
-			skills.m_UIRoleMoreInfo.m_RoleID = Monk;
-			skills.m_SkillIndex = 1;
-			skills.m_SkillID = Singleton<Data>.Inst.m_HeroData[(byte)Monk].SkillIDs[0];
+		NewRole(100);
+		Recruit();
+		GameObject page = new GameObject("RoleMoreInfo");
+		MSkillInfo skills = page.AddComponent<MSkillInfo>();
+		skills.m_UIRoleMoreInfo = page.AddComponent<UIRoleMoreInfo>();
+		skills.m_UIRoleMoreInfo.m_RoleID = Monk;
+		skills.m_SkillIndex = 1;
+		skills.m_SkillID = Singleton<Data>.Inst.m_HeroData[(byte)Monk].SkillIDs[0];
 
-			// Two pills of 150: level 2 takes 200 (LVData), 100 is kept.
-			int pills = Singleton<Bag>.Inst.GetItemCount(Pill);
-			Singleton<Bag>.Inst.SendUseBagItem(Pill, 2, Monk);
-			LoginTests.RunUntil(() => Hero().level == 2 && Singleton<Bag>.Inst.GetItemCount(Pill) == pills - 2);
-			Assert.Equal(new object[] { 100u, 66u }, new object[] { Hero().exp, Hero().Fighting });
+		// Two pills of 150: level 2 takes 200 (LVData), 100 is kept.
+		int pills = Singleton<Bag>.Inst.GetItemCount(Pill);
+		Singleton<Bag>.Inst.SendUseBagItem(Pill, 2, Monk);
+		LoginTests.RunUntil(() => Hero().level == 2 && Singleton<Bag>.Inst.GetItemCount(Pill) == pills - 2);
+		Assert.Equal(new object[] { 100u, 66u }, new object[] { Hero().exp, Hero().Fighting });
 
-			// The first skill goes from 1 to 2, the hero's level.
-			skills.OnClock_SkillLVUP();
-			LoginTests.RunUntil(() => Hero().skillLv[1] == 2);
-			UnityEngine.Object.DestroyImmediate(page);
-		}
-		finally
-		{
-			Done();
-		}
+		// The first skill goes from 1 to 2, the hero's level.
+		skills.OnClock_SkillLVUP();
+		LoginTests.RunUntil(() => Hero().skillLv[1] == 2);
+		UnityEngine.Object.DestroyImmediate(page);
 	}
 
 	[Fact]
 	public void TheTeamTakesTheMonkAsItsLeader()
 	{
-		try
-		{
-			GameServer.RoleState state = NewRole(100);
-			Recruit();
-			GameObject page = new GameObject("RoleMoreInfo");
-			MMoreInfo info = page.AddComponent<MMoreInfo>();
-			info.m_UIRoleMoreInfo = page.AddComponent<UIRoleMoreInfo>();
-			info.m_UIRoleMoreInfo.m_RoleID = Monk;
-			info.SendSetCaptain();
-			LoginTests.RunUntil(() => Singleton<Warrior>.Inst.m_DeploySaveData.teamInfo[0].HeroIDAy[0] == Monk);
-			Assert.Equal((uint)Monk, state.deploy.teamInfo[0].HeroIDAy[0]);
-			UnityEngine.Object.DestroyImmediate(page);
-		}
-		finally
-		{
-			Done();
-		}
+		GameServer.RoleState state = NewRole(100);
+		Recruit();
+		GameObject page = new GameObject("RoleMoreInfo");
+		MMoreInfo info = page.AddComponent<MMoreInfo>();
+		info.m_UIRoleMoreInfo = page.AddComponent<UIRoleMoreInfo>();
+		info.m_UIRoleMoreInfo.m_RoleID = Monk;
+		info.SendSetCaptain();
+		LoginTests.RunUntil(() => Singleton<Warrior>.Inst.m_DeploySaveData.teamInfo[0].HeroIDAy[0] == Monk);
+		Assert.Equal((uint)Monk, state.deploy.teamInfo[0].HeroIDAy[0]);
+		UnityEngine.Object.DestroyImmediate(page);
 	}
 
 	[Fact]
 	public void APermanentPillCountsOnTheHeroUpToItsLimit()
 	{
-		try
-		{
-			GameServer.RoleState state = NewRole(100);
-			ushort pill = Consts.Item_RedID[0];
-			SetTokens(state, 11, pill);
-			// The bag's permanent pills, which UIPermanentRed lists and the bag opens it for (effects[1] EAddWarriorExpItem.Permanent).
-			Assert.Equal(new[] { pill }, Singleton<Bag>.Inst.GetPermanent().Select(i => i.item.itemId));
-			GameObject screen = new GameObject("PermanentRed");
-			UIPermanentRed red = screen.AddComponent<UIPermanentRed>();
-			red.m_RoleID = 1;
-			// Ten of the first pill may go on a hero (its effects[3]): ten taken, the eleventh refused.
-			red.SendProtocol_5_102(pill, 10);
-			LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarrior(Singleton<Warrior>.Inst.GetWarriorIndex(1)).PillsUsed[0] == 10);
-			red.SendProtocol_5_102(pill, 1);
-			red.SendProtocol_5_102(Pill, 1);
-			LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetItemCount(Pill) == 4);
-			Assert.Equal(1, Singleton<Bag>.Inst.GetItemCount(pill));
-			UnityEngine.Object.DestroyImmediate(screen);
-		}
-		finally
-		{
-			Done();
-		}
+		GameServer.RoleState state = NewRole(100);
+		ushort pill = Consts.Item_RedID[0];
+		SetTokens(state, 11, pill);
+		// The bag's permanent pills, which UIPermanentRed lists and the bag opens it for (effects[1] EAddWarriorExpItem.Permanent).
+		Assert.Equal(new[] { pill }, Singleton<Bag>.Inst.GetPermanent().Select(i => i.item.itemId));
+		GameObject screen = new GameObject("PermanentRed");
+		UIPermanentRed red = screen.AddComponent<UIPermanentRed>();
+		red.m_RoleID = 1;
+		// Ten of the first pill may go on a hero (its effects[3]): ten taken, the eleventh refused.
+		red.SendProtocol_5_102(pill, 10);
+		LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarrior(Singleton<Warrior>.Inst.GetWarriorIndex(1)).PillsUsed[0] == 10);
+		red.SendProtocol_5_102(pill, 1);
+		red.SendProtocol_5_102(Pill, 1);
+		LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetItemCount(Pill) == 4);
+		Assert.Equal(1, Singleton<Bag>.Inst.GetItemCount(pill));
+		UnityEngine.Object.DestroyImmediate(screen);
 	}
 
 	[Fact]
 	public void TheSkillBookLearnsTiersWithPointsAsFarAsTheRolesLevel()
 	{
-		try
-		{
-			// Level 12: eleven points; the first series' tiers open at levels 5, 10, 20 and 30.
-			GameServer.RoleState state = NewRole(0);
-			state.data.level = 12;
-			SetTokens(state, 0);
-			Role role = Singleton<Role>.Inst;
-			LoginTests.RunUntil(() => role.m_MysteryScrollPoint[1] == 11);
-			Action<byte, byte[]> send = (sub, values) => { Packet packet = new Packet(); foreach (byte value in values) packet.Add(value); ClientSocket.Send(8, sub, packet); };
-			send(7, new byte[] { 1 });
-			send(7, new byte[] { 1 });
-			send(7, new byte[] { 1 });
-			// In use: the second series isn't learned, refused; the first is taken.
-			send(8, new byte[] { 2, 0, 0 });
-			send(8, new byte[] { 1, 0, 0 });
-			LoginTests.RunUntil(() => role.m_MysteryScrollActive[0] == 1);
-			Assert.Equal(new byte[] { 2, 0, 0, 0, 0, 0, 2, 9 }, role.m_MysteryScrollLevel.Concat(role.m_MysteryScrollPoint));
+		// Level 12: eleven points; the first series' tiers open at levels 5, 10, 20 and 30.
+		GameServer.RoleState state = NewRole(0);
+		state.data.level = 12;
+		SetTokens(state, 0);
+		Role role = Singleton<Role>.Inst;
+		LoginTests.RunUntil(() => role.m_MysteryScrollPoint[1] == 11);
+		Action<byte, byte[]> send = (sub, values) => { Packet packet = new Packet(); foreach (byte value in values) packet.Add(value); ClientSocket.Send(8, sub, packet); };
+		send(7, new byte[] { 1 });
+		send(7, new byte[] { 1 });
+		send(7, new byte[] { 1 });
+		// In use: the second series isn't learned, refused; the first is taken.
+		send(8, new byte[] { 2, 0, 0 });
+		send(8, new byte[] { 1, 0, 0 });
+		LoginTests.RunUntil(() => role.m_MysteryScrollActive[0] == 1);
+		Assert.Equal(new byte[] { 2, 0, 0, 0, 0, 0, 2, 9 }, role.m_MysteryScrollLevel.Concat(role.m_MysteryScrollPoint));
 
-			// Up to level 20 the book is reset for free, its points back.
-			ClientSocket.Send(8, 6, new Packet());
-			LoginTests.RunUntil(() => role.m_MysteryScrollPoint[1] == 11 && role.m_MysteryScrollActive[0] == 0);
-			Assert.Equal(new byte[6], state.scrollLevel);
-		}
-		finally
-		{
-			Done();
-		}
+		// Up to level 20 the book is reset for free, its points back.
+		ClientSocket.Send(8, 6, new Packet());
+		LoginTests.RunUntil(() => role.m_MysteryScrollPoint[1] == 11 && role.m_MysteryScrollActive[0] == 0);
+		Assert.Equal(new byte[6], state.scrollLevel);
 	}
 
 	[Fact]
 	public void AnArenasTeamIsKeptWhenEachHeroIsTheRolesOnce()
 	{
-		try
-		{
-			NewRole(100);
-			Recruit();
-			// As UITeam sends it (8-31): the arena (the nine-hero one, whose ladder no other test joins), the count, the ids; the monk leads. Then a hero twice, or one not had: refused.
-			Action<ushort[]> send = ids => { Packet packet = new Packet(); packet.Add((byte)EArenaTeamIndex.Arena9); packet.Add((byte)ids.Length); foreach (ushort id in ids) packet.Add(id); ClientSocket.Send(8, 31, packet); };
-			send(new ushort[] { Monk, 1, 0 });
-			send(new ushort[] { 1, 1, 0 });
-			send(new ushort[] { 9, 1, 0 });
-			Singleton<Data>.Inst.m_DactivityData = StructReader.ReadActivityDataArray(Resources.Load<TextAsset>("Data/ActivityData_C").bytes).ToDictionary(a => a.Id);
-			CArenaData arena = Singleton<CArenaData>.Inst;
-			arena.SendProtocol_31_006(3);
-			LoginTests.RunUntil(() => arena.m_RankData != null && arena.m_RankData[2].m_ArenaTeam != null && arena.m_RankData[2].m_ArenaTeam[0] == Monk);
-			Assert.Equal(new ushort[] { Monk, 1, 0 }, arena.m_RankData[2].m_ArenaTeam.Take(3));
-		}
-		finally
-		{
-			Done();
-		}
+		NewRole(100);
+		Recruit();
+		// As UITeam sends it (8-31): the arena (the nine-hero one, whose ladder no other test joins), the count, the ids; the monk leads. Then a hero twice, or one not had: refused.
+		Action<ushort[]> send = ids => { Packet packet = new Packet(); packet.Add((byte)EArenaTeamIndex.Arena9); packet.Add((byte)ids.Length); foreach (ushort id in ids) packet.Add(id); ClientSocket.Send(8, 31, packet); };
+		send(new ushort[] { Monk, 1, 0 });
+		send(new ushort[] { 1, 1, 0 });
+		send(new ushort[] { 9, 1, 0 });
+		Singleton<Data>.Inst.m_DactivityData = StructReader.ReadActivityDataArray(Resources.Load<TextAsset>("Data/ActivityData_C").bytes).ToDictionary(a => a.Id);
+		CArenaData arena = Singleton<CArenaData>.Inst;
+		arena.SendProtocol_31_006(3);
+		LoginTests.RunUntil(() => arena.m_RankData != null && arena.m_RankData[2].m_ArenaTeam != null && arena.m_RankData[2].m_ArenaTeam[0] == Monk);
+		Assert.Equal(new ushort[] { Monk, 1, 0 }, arena.m_RankData[2].m_ArenaTeam.Take(3));
 	}
 }
