@@ -55,12 +55,13 @@ public class LoginTests
 		Assert.Equal((ushort)7, Singleton<Setting>.Inst.accounts[Singleton<Setting>.Inst.accounts.Count - 1].serverList[0]);
 	}
 
-	internal static void RunUntil(Func<bool> done)
+	// Frames of the given length, a pause after each, until done or the seconds pass.
+	internal static void RunUntil(Func<bool> done, int seconds = 10, float frame = 0.02f, int pause = 5)
 	{
-		for (DateTime end = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < end; )
+		for (DateTime end = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < end; )
 		{
-			FrameLoop.RunFrame(0.02f);
-			Thread.Sleep(5);
+			FrameLoop.RunFrame(frame);
+			Thread.Sleep(pause);
 		}
 		Assert.True(done());
 	}

@@ -59,11 +59,7 @@ public class NetworkTests
 		socket.Reset();
 		socket.serverList.Add(new ServerData { address = "localhost", port = ((IPEndPoint)listener.LocalEndpoint).Port });
 		socket.Connect();
-		for (DateTime end = DateTime.Now.AddSeconds(10); server.IsAlive && DateTime.Now < end; )
-		{
-			FrameLoop.RunFrame(0.02f);
-			Thread.Sleep(5);
-		}
+		LoginTests.RunUntil(() => !server.IsAlive);
 		server.Join();
 		listener.Stop();
 		socket.Reset();

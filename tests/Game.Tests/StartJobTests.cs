@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -14,12 +13,7 @@ public class StartJobTests
 
 	static void RunUntil(Func<bool> done)
 	{
-		for (DateTime end = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < end; )
-		{
-			FrameLoop.RunFrame(0.05f);
-			Thread.Sleep(2);
-		}
-		Assert.True(done());
+		LoginTests.RunUntil(done, 20, 0.05f, 2);
 	}
 
 	static void Click(string path)
