@@ -55,12 +55,13 @@ public class LoginTests
 		Assert.Equal((ushort)7, Singleton<Setting>.Inst.accounts[Singleton<Setting>.Inst.accounts.Count - 1].serverList[0]);
 	}
 
-	internal static void RunUntil(Func<bool> done)
+	// Frames of the given length, a pause after each, until done or the seconds pass.
+	internal static void RunUntil(Func<bool> done, int seconds = 10, float frame = 0.02f, int pause = 5)
 	{
-		for (DateTime end = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < end; )
+		for (DateTime end = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < end; )
 		{
-			FrameLoop.RunFrame(0.02f);
-			Thread.Sleep(5);
+			FrameLoop.RunFrame(frame);
+			Thread.Sleep(pause);
 		}
 		Assert.True(done());
 	}
@@ -81,7 +82,7 @@ public class LoginTests
 	internal static int port;
 	static IWebProxy patch;
 
-	static T[] Table<T>(string name, Func<byte[], T[]> read)
+	internal static T[] Table<T>(string name, Func<byte[], T[]> read)
 	{
 		return read(Resources.Load<TextAsset>("Data/" + name).bytes);
 	}
@@ -179,5 +180,17 @@ public class LoginTests
 		Assert.Equal(new object[] { "Moon", GameServer.accounts[account].role.data.money, GameServer.accounts[account].roleId },
 			new object[] { role.appearanceData.name, role.roleData.money, role.roleId });
 		MonoSingleton<ClientSocket>.Inst.Reset();
+	}
+}
+
+// Tests that log roles in (LoginTests.NewRole): after each, the connection is reset and the proxy that the login set is put back.
+public abstract class LoggedInTests : IDisposable
+{
+	readonly IWebProxy proxy = HttpClient.DefaultProxy;
+
+	public virtual void Dispose()
+	{
+		MonoSingleton<ClientSocket>.Inst.Reset();
+		HttpClient.DefaultProxy = proxy;
 	}
 }
