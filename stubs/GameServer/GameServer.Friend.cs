@@ -41,9 +41,9 @@ public partial class GameServer
 		{
 			RoleState role = new RoleState { name = (string)other[2], gender = (EGender)other[4] };
 			role.data.level = (ushort)other[3];
-			// Azure holds the gem map's right half (UIIndiana's plunder, 6-53).
+			// Azure holds two of the gem map's right half (UIIndiana's plunder, 6-53; a role's last is never taken).
 			if ((uint)other[1] == AzureId)
-				role.shards[46012] = 1;
+				role.shards[46012] = 2;
 			accounts[(string)other[0]] = new Account { name = (string)other[0], password = random.Next(100000, 1000000).ToString(), roleId = (uint)other[1], role = role };
 		}
 	}

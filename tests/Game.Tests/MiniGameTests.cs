@@ -28,7 +28,8 @@ public class MiniGameTests : System.IDisposable
 	public void Dispose()
 	{
 		foreach (System.Type screen in new[] { typeof(UIScores_Activities), typeof(UIClickAddOne), typeof(UIEyeSight), typeof(UISteel),
-			typeof(UIStar_Activities), typeof(UIFrame), typeof(UIMain_interface), typeof(UIChat), typeof(UIWelfare_Surprise), typeof(UIIndiana) })
+			typeof(UIStar_Activities), typeof(UIFrame), typeof(UIMain_interface), typeof(UIChat), typeof(UIWelfare_Surprise), typeof(UIIndiana),
+			typeof(UIIndianaSingleRunReward), typeof(UIObtain) })
 			UIs.FreeUI(screen);
 		Object.DestroyImmediate(uiRoot);
 		MonoSingleton<ClientSocket>.Inst.Reset();
@@ -362,7 +363,7 @@ public class MiniGameTests : System.IDisposable
 	}
 
 	[Fact]
-	public void AMissingShardIsPlunderedFromItsHolderInABattle()
+	public void AMissingShardIsPlunderedFromItsHolderInABattleAndFoughtAgain()
 	{
 		Singleton<Data>.Inst.indianaPageData = StructReader.ReadIndianaPageDataArray(Resources.Load<TextAsset>("Data/IndianaPageData_C").bytes);
 		Singleton<Data>.Inst.indianaMergeData = StructReader.ReadIndianaMergeDataArray(Resources.Load<TextAsset>("Data/IndianaMergeData_C").bytes);
@@ -377,31 +378,91 @@ public class MiniGameTests : System.IDisposable
 		shard.Add((ushort)46012);
 		ClientSocket.Send(6, 53, shard);
 		LoginTests.RunUntil(() => account.role.helpers.Contains(GameServer.AzureId));
-		System.Action<byte, uint> hunt = (place, id) =>
+		byte place = (byte)(account.role.helpers.IndexOf(GameServer.AzureId) + 1);
+		System.Action hunt = () =>
 		{
 			Packet target = new Packet();
 			target.Add(place);
-			target.Add(id);
+			target.Add(GameServer.AzureId);
 			target.Add((byte)1);
 			target.Add((byte)1);
 			ClientSocket.Send(6, 51, target);
 		};
-		// A role not offered is refused (249): no energy taken, no stage.
-		hunt(1, 1);
+		// Azure's last half is never plundered (237): no energy taken, no stage.
+		hunt();
 		Frames(30);
 		Assert.Equal(100, account.role.data.energy);
 		Assert.Equal(0, account.role.stage);
 
-		// Azure fought (6-51, 2 energy, the stage 6-58), the stage won (6-59): the half taken from Azure, 100 silver.
+		// With two, Azure fought (6-51, 2 energy, the stage 6-58), the stage won (6-59): 100 silver, the half taken by its
+		// chance (10%) or not; fought until not taken, when the result screen's 再來一次 fights Azure again (6-54, 2
+		// energy, 6-59 without a stage).
 		uint money = account.role.data.money;
-		hunt((byte)(account.role.helpers.IndexOf(GameServer.AzureId) + 1), GameServer.AzureId);
-		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 98);
-		Assert.Equal(54001, account.role.stage);
-		Packet end = new Packet();
-		end.Add((ushort)54001);
-		end.Add((byte)1);
-		ClientSocket.Send(6, 59, end);
-		LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetIndianaShardCount(46012) == 1 && Singleton<Role>.Inst.roleData.money == money + 100);
-		Assert.False(azure.shards.ContainsKey(46012));
+		int fights = 0;
+		// The stage's end show (its sequencer, which the stage runs each frame of a battle) opens the result screen.
+		MethodInfo show = typeof(Stage).GetMethod("RunSequeencer", BindingFlags.NonPublic | BindingFlags.Instance);
+		do
+		{
+			azure.shards[46012] = 2;
+			account.role.shards.Remove(46012);
+			hunt();
+			fights++;
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 100 - 2 * fights);
+			Assert.Equal(54001, account.role.stage);
+			Packet end = new Packet();
+			end.Add((ushort)54001);
+			end.Add((byte)1);
+			ClientSocket.Send(6, 59, end);
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money + 100 * fights);
+			Assert.Equal(azure.shards[46012] == 2, account.role.refight);
+			LoginTests.RunUntil(() => show.Invoke(Singleton<Stage>.Inst, null) == null && UIs.Visible<UIIndianaSingleRunReward>());
+			if (!account.role.refight)
+				UIs.CloseUI<UIIndianaSingleRunReward>();
+		} while (!account.role.refight && fights < 5);
+		UIs.GetUI<UIIndianaSingleRunReward>().OnClick_Redo();
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 98 - 2 * fights && Singleton<Role>.Inst.roleData.money == money + 100 * (fights + 1));
+		Assert.Equal(2 - azure.shards[46012], account.role.shards.ContainsKey(46012) ? account.role.shards[46012] : 0);
+	}
+
+	[Fact]
+	public void TenPlundersOfAComputerHolderAskTenTimesTheEnergyAndStopAtTheShard()
+	{
+		Singleton<Data>.Inst.indianaPageData = StructReader.ReadIndianaPageDataArray(Resources.Load<TextAsset>("Data/IndianaPageData_C").bytes);
+		Singleton<Data>.Inst.indianaMergeData = StructReader.ReadIndianaMergeDataArray(Resources.Load<TextAsset>("Data/IndianaMergeData_C").bytes);
+		// The computer holders' names (Function.GetRandomName), as Data's start loads them.
+		typeof(Data).GetMethod("EndLoadRandomName", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Singleton<Data>.Inst,
+			new object[] { StructReader.ReadRandomNameDataArray(Resources.Load<TextAsset>("Data/RandomNameData_C").bytes) });
+		// VIP 2, as the role's deposits would give it (the test's own call: billing is unpaid in runs), and 19 energy.
+		account.role.data.vip = Singleton<Role>.Inst.roleData.vip = 2;
+		account.role.data.energy = Singleton<Role>.Inst.roleData.energy = 19;
+		UIs.OpenUI<UIMain_interface>();
+		UIs.OpenUI<UIIndiana>();
+		LoginTests.RunUntil(() => UIs.Visible<UIIndiana>() && UIs.GetUI<UIMain_interface>() != null);
+		MSelectFriendOrFoe select = UIs.GetUI<UIIndiana>().m_SelectFriendOrFoeUI;
+
+		// The gem map's right half hunted (6-53; past the list's three seconds): the holders, computer ones filling four.
+		Frames(160);
+		select.Request_ShowFoe(46012);
+		LoginTests.RunUntil(() => select.gameObject.activeSelf && account.role.helpers.Count == 4);
+		GameObject ten = select.m_PlayerBarScrollView.transform.Find("Player_" + account.role.helpers.IndexOf(0) + "/Play/PlayTenTimes").gameObject;
+		Assert.True(ten.activeSelf);
+
+		// Ten want ten plunders' energy (20): with 19 the game offers energy and sends nothing.
+		select.OnClick_PlayTenTimes(ten);
+		Frames(30);
+		Assert.Equal(19, account.role.data.energy);
+
+		// With 20: up to ten rounds of 2 energy and 100 silver each, until the half is got (20% a round), shown round by round.
+		uint money = account.role.data.money;
+		account.role.data.energy = Singleton<Role>.Inst.roleData.energy = 20;
+		select.OnClick_PlayTenTimes(ten);
+		MIndianaReward reward = UIs.GetUI<UIIndiana>().m_IndianaRewardUI;
+		LoginTests.RunUntil(() => reward.gameObject.activeSelf && Singleton<Role>.Inst.roleData.energy < 20);
+		int rounds = (20 - account.role.data.energy) / 2;
+		Assert.True(rounds == 10 || account.role.shards.ContainsKey(46012));
+		Assert.Equal(money + 100 * (uint)rounds, account.role.data.money);
+		Assert.EndsWith(string.Format("[FF5555]{0:00}[-]", rounds), reward.m_LabelFindTimes.text);
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == account.role.data.money);
+		Assert.Equal(account.role.shards.ContainsKey(46012) ? 1 : 0, Singleton<Bag>.Inst.GetIndianaShardCount(46012));
 	}
 }

@@ -1,7 +1,9 @@
 public static partial class Tables
 {
     // Issue 27's treasure maps (UIIndiana): its three pages (all, skill books, gems) and two maps, each merged from
-    // its shards (CaptureScrap items, held apart from the bag: Bag.IndianaShardBag), always shown (SubKind 1).
+    // its shards (CaptureScrap items, held apart from the bag: Bag.IndianaShardBag), always shown (SubKind 1). A shard's
+    // chances in percent (MSelectFriendOrFoe.Query_ChanceValue): effects 2 a plunder's, 3 a seek's, kind against a
+    // computer holder, value against a role.
     static void IndianaRows()
     {
         Rows("IndianaPageData_C", @"
@@ -21,11 +23,11 @@ public static partial class Tables
 54001 294 54101 7 m_LimitTime=90 m_MaxDistantOfClose=30 m_LoadingTip=10201
 ");
         Rows("ItemData_C", @"
-46001 946001 true CaptureScrap 46001 stackLimit=99 description=946009
-46002 946002 true CaptureScrap 46002 stackLimit=99 description=946009
-46003 946003 true CaptureScrap 46003 stackLimit=99 description=946009
-46011 946011 true CaptureScrap 46011 stackLimit=99 description=946009
-46012 946012 true CaptureScrap 46012 stackLimit=99 description=946009
+46001 946001 true CaptureScrap 46001 stackLimit=99 effects.2.kind=20 effects.2.value=10 effects.3.kind=15 effects.3.value=50 description=946009
+46002 946002 true CaptureScrap 46002 stackLimit=99 effects.2.kind=20 effects.2.value=10 effects.3.kind=15 effects.3.value=50 description=946009
+46003 946003 true CaptureScrap 46003 stackLimit=99 effects.2.kind=20 effects.2.value=10 effects.3.kind=15 effects.3.value=50 description=946009
+46011 946011 true CaptureScrap 46011 stackLimit=99 effects.2.kind=20 effects.2.value=10 effects.3.kind=15 effects.3.value=50 description=946009
+46012 946012 true CaptureScrap 46012 stackLimit=99 effects.2.kind=20 effects.2.value=10 effects.3.kind=15 effects.3.value=50 description=946009
 46101 946101 true Normal 46101 stackLimit=99 price=100 color=Blue description=946111
 ");
         Rows("TextData_C", @"
@@ -57,6 +59,24 @@ public static partial class Tables
 2297 ""同伴已挑了這塊""
 2298 ""已經挑過了""
 2398 ""VIP 2 才能尋寶十次""
+296 ""奪寶十次""
+317 ""十次尋寶""
+318 ""十次奪寶""
+319 ""對方在保護中""
+324 ""尋寶次數：""
+355 ""選擇奪寶的對手""
+430 ""再奪十次""
+431 ""再尋十次""
+549 ""奪寶次數：""
+2134 ""對方已沒有多餘的碎片""
+2136 ""搶奪了{0}身上的{1}""
+2137 ""挑戰{0}失敗""
+2139 ""挑戰了{0}，但是什麼也沒有搶到""
+2290 ""沒有得到{0}""
+2291 ""得到了{0}""
+2320 ""我方戰力：""
+2324 ""對方戰力：""
+700088 ""第{0}次""
 946001 ""秘笈殘頁（上）""
 946009 ""藏寶圖碎片""
 946002 ""秘笈殘頁（中）""
