@@ -39,7 +39,7 @@ public class MiniGameTests : LoggedInTests
 				board[c, r].GetComponent<UIUnit>().m_Number = number(c, r);
 	}
 
-	static void Frames(int count, float step = 0.02f)
+	internal static void Frames(int count, float step = 0.02f)
 	{
 		for (int i = 0; i < count; i++)
 		{

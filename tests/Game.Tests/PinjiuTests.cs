@@ -7,15 +7,6 @@ using Xunit;
 // stand-in answers: drinks given right and wrong as its code scores them, the result (22-18) and its claim (22-19).
 public class PinjiuTests
 {
-	static void Frames(int count, float step)
-	{
-		for (int i = 0; i < count; i++)
-		{
-			FrameLoop.RunFrame(step);
-			System.Threading.Thread.Sleep(5);
-		}
-	}
-
 	[Fact]
 	public void PinjiuScoresRightAndWrongDrinksAndPaysOnce()
 	{
@@ -44,7 +35,7 @@ public class PinjiuTests
 			// Below the row's level 5 nothing opens; at 5, with its dialogue and titles seen before (flags 1208 and
 			// PinJiuMessage: UIDialog fits itself to a camera that a test lacks), the contest opens for 5 energy.
 			ClientSocket.Send((byte)22, (byte)17, true, true);
-			Frames(50, 0.02f);
+			MiniGameTests.Frames(50, 0.02f);
 			Assert.False(UIs.Visible<UIActivity_Pinjiu>());
 			state.data.level = 5;
 			Function.SetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 1208, true);
@@ -54,7 +45,7 @@ public class PinjiuTests
 			UIActivity_Pinjiu.PinjiuGame game = UIs.GetUI<UIActivity_Pinjiu>().m_ClassPinjiuGame;
 
 			// The ready time and the menu: then each team's first seat wants one of the two drinks.
-			Frames(50, 0.1f);
+			MiniGameTests.Frames(50, 0.1f);
 			LoginTests.RunUntil(() => !game.m_GbjTimeInfo.activeSelf);
 			System.Func<int> rightTeam = () => game.m_DrinkTeam[0].m_Men[0].m_WineKind == game.m_AutoGiveWine.m_QueueWineInfo.Peek().m_WineKind ? 1 : 2;
 			game.GiveWine(rightTeam());
@@ -63,7 +54,7 @@ public class PinjiuTests
 
 			// The round runs out: two right (200 each), one wrong (-250), the combo of two (50 + 53); sent and shown.
 			uint money = role.money;
-			Frames(500, 0.1f);
+			MiniGameTests.Frames(500, 0.1f);
 			LoginTests.RunUntil(() => UIs.Visible<UIScores_Activities>());
 			UIScores_Activities scores = UIs.GetUI<UIScores_Activities>();
 			Assert.Equal("253", scores.m_LabelHighScore[0].text);
@@ -76,7 +67,7 @@ public class PinjiuTests
 			Packet again = new Packet();
 			again.Add((ushort)3);
 			ClientSocket.Send((byte)22, (byte)19, again, true, true);
-			Frames(50, 0.02f);
+			MiniGameTests.Frames(50, 0.02f);
 			Assert.Equal(money + 500, role.money);
 		}
 		finally
