@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -71,7 +69,6 @@ public class BagTests : LoggedInTests
 	public void ExpandingTheBagAsksInTheConfirmBoxWhoseAnswerReachesTheBag()
 	{
 		// The bag at 72 of 144 places: its expansion's box opens, and its No reaches the bag's callback, which closes it.
-		IWebProxy proxy = HttpClient.DefaultProxy;
 		NewRole();
 		GameObject uiRoot = new GameObject("UI Root");
 		uiRoot.AddComponent<UIRoot>();
@@ -92,8 +89,6 @@ public class BagTests : LoggedInTests
 		{
 			foreach (string local in new[] { "UIWaiting", "UICheckBox", "UILogin", "UIDLAssetsBundle", "UIDLBox" }) UIs.FreeUI(local);
 			UnityEngine.Object.DestroyImmediate(uiRoot);
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
 		}
 	}
 

@@ -1,16 +1,14 @@
 using System.Linq;
-using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
 // The drinking contest as the events tab starts it (MActivityGUI.StartActivity's 22-17) and the game server
 // stand-in answers: drinks given right and wrong as its code scores them, the result (22-18) and its claim (22-19).
-public class PinjiuTests
+public class PinjiuTests : LoggedInTests
 {
 	[Fact]
 	public void PinjiuScoresRightAndWrongDrinksAndPaysOnce()
 	{
-		System.Net.IWebProxy proxy = HttpClient.DefaultProxy;
 		GameServer.RoleState state = LoginTests.NewRole("Wine" + GameServer.accounts.Count).role;
 		GameObject uiRoot = new GameObject("UI Root");
 		uiRoot.AddComponent<UIRoot>();
@@ -80,8 +78,6 @@ public class PinjiuTests
 			UIs.current = current;
 			Object.DestroyImmediate(uiRoot);
 			Object.DestroyImmediate(combine);
-			MonoSingleton<ClientSocket>.Inst.Reset();
-			HttpClient.DefaultProxy = proxy;
 		}
 	}
 }
