@@ -353,13 +353,11 @@ public partial class GameServer
 	/// the slot, the wash's number (6-65 takes it back), the count and each wash's record; 2 a count other than 1 or 10,
 	/// 3 no such piece, 4 no such hero, 5 nothing on it to wash.
 	/// </summary>
-	static bool Wash(Client client, EUISell id, Packet packet)
+	static bool Wash(Client client, EUISell id, uint total, byte times, Packet packet)
 	{
 		if (id != EUISell.SOPHISTICATED_FREE && id != EUISell.SOPHISTICATED)
 			return false;
-		packet.Get<byte>();
-		uint total = packet.Get<uint>();
-		byte times = packet.Get<byte>(), heroId = 0, kind = 0;
+		byte heroId = 0, kind = 0;
 		for (int i = 0; i < times; i++)
 		{
 			heroId = (byte)packet.Get<uint>();

@@ -328,14 +328,12 @@ public partial class GameServer
 	/// The teacher's cycle bought (5-90 BuyMasterTeachMe, once a day): two hours of teaching for the guild and lucky bag
 	/// 639's items; 21-58 1 1, or 1 7 while another teaches. False for another sale.
 	/// </summary>
-	static bool Teach(Client client, EUISell id, Packet packet)
+	static bool Teach(Client client, EUISell id, uint total)
 	{
 		Guild guild = GuildOf(client.account.roleId);
 		if (guild == null || id != EUISell.BuyMasterTeachMe)
 			return false;
 		RoleState role = client.account.role;
-		packet.Get<byte>();
-		uint total = packet.Get<uint>();
 		UISellData sell = sellTable[id];
 		byte result = role.taughtDay == DateTime.Today ? (byte)5 : total != sell.price ? (byte)9 : role.data.cash < total ? (byte)2
 			: guild.teachEnd > DateTime.Now ? (byte)7 : (byte)1;
@@ -480,16 +478,13 @@ public partial class GameServer
 	/// 21-57 1 1 with the hero and the day's count, 1 4 past the guild level's donations a day (OrganizeData buschMaxNum).
 	/// False for a sale that is no donation.
 	/// </summary>
-	static bool Donation(Client client, EUISell id, Packet packet)
+	static bool Donation(Client client, EUISell id, uint total, Packet packet)
 	{
 		RoleState role = client.account.role;
 		Guild guild = GuildOf(client.account.roleId);
 		int index = Array.FindIndex(role.donationRound, h => (EUISell)ActivityRow(h - 1).condition[0] == id);
 		if (guild == null || index < 0)
 			return false;
-		packet.Get<byte>();
-		uint total = packet.Get<uint>();
-		packet.Get<byte>();
 		byte hero = (byte)packet.Get<uint>();
 		if (role.donationDay != DateTime.Today)
 		{
@@ -536,15 +531,12 @@ public partial class GameServer
 	/// level allows it, the role's guild money (rewardData[0], 3-0 type 65); 21-35 1 and the building. False for
 	/// another sale.
 	/// </summary>
-	static bool Build(Client client, EUISell id, Packet packet)
+	static bool Build(Client client, EUISell id, uint total, Packet packet)
 	{
 		RoleState role = client.account.role;
 		Guild guild = GuildOf(client.account.roleId);
 		if (guild == null || id != EUISell.BuildByMoney && id != EUISell.BuildByCash)
 			return false;
-		packet.Get<byte>();
-		uint total = packet.Get<uint>();
-		packet.Get<byte>();
 		byte kind = (byte)packet.Get<uint>();
 		if (role.buildDay != DateTime.Today)
 		{
@@ -649,14 +641,11 @@ public partial class GameServer
 	/// member's place), bought in cash while the challenge is engaged, up to ten a member: 200-104 Success, the kind, the
 	/// buyer's place and the member's. False for another sale.
 	/// </summary>
-	static bool ChallengeBuff(Client client, EUISell id, Packet packet)
+	static bool ChallengeBuff(Client client, EUISell id, uint total, Packet packet)
 	{
 		Guild guild = GuildOf(client.account.roleId);
 		if (guild == null || id != EUISell.GuildChallengeAttackBuff)
 			return false;
-		packet.Get<byte>();
-		uint total = packet.Get<uint>();
-		packet.Get<byte>();
 		int to = (int)packet.Get<uint>() - 1;
 		DateTime now = DateTime.Now, start = ChallengeStart(now);
 		uint member = to >= 0 && to < guild.members.Count ? guild.members[to] : 0;

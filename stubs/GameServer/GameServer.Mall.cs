@@ -328,11 +328,12 @@ public partial class GameServer
 	{
 		LoadShopTables();
 		EUISell id = (EUISell)packet.Get<byte>();
-		if (Donation(client, id, packet) || Build(client, id, packet) || Teach(client, id, packet) || Wash(client, id, packet) || ChallengeBuff(client, id, packet))
-			return;
 		packet.Get<byte>();
 		uint total = packet.Get<uint>();
 		byte times = packet.Get<byte>();
+		if (Donation(client, id, total, packet) || Build(client, id, total, packet) || Teach(client, id, total)
+			|| Wash(client, id, total, times, packet) || ChallengeBuff(client, id, total, packet))
+			return;
 		RoleState role = client.account.role;
 		MallRecords records = Records(role);
 		EGashaponKind kind = Singleton<Mall>.Inst.GetGashaponKindByConsumerID(id);
