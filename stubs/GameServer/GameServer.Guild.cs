@@ -101,6 +101,14 @@ public partial class GameServer
 		return packet;
 	}
 
+	/// <summary> Sends a reply that begins with its result at once when the result refuses (anything but 1). </summary>
+	static bool Refuse(Client client, byte main, byte sub, Packet reply, byte result)
+	{
+		if (result != 1)
+			client.Send(main, sub, reply);
+		return result != 1;
+	}
+
 	/// <summary> The stand-in's guilds and its grown role, made once when a request first needs them. </summary>
 	static void OtherGuilds()
 	{

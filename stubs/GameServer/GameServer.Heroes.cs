@@ -244,13 +244,9 @@ public partial class GameServer
 			else if (role.data.money < money)
 				result = 4;
 		}
-		Packet reply = new Packet();
-		reply.Add(result);
-		if (result != 1)
-		{
-			client.Send(8, 23, reply);
+		Packet reply = ByteReply(result);
+		if (Refuse(client, 8, 23, reply, result))
 			return;
-		}
 		TakeItem(client, (ushort)(42000 + npcId), shards);
 		AddMoney(client, -money);
 		JoinHero(client, heroData);
@@ -281,13 +277,9 @@ public partial class GameServer
 			else if (role.data.money < money)
 				result = 5;
 		}
-		Packet reply = new Packet();
-		reply.Add(result);
-		if (result != 1)
-		{
-			client.Send(8, 22, reply);
+		Packet reply = ByteReply(result);
+		if (Refuse(client, 8, 22, reply, result))
 			return;
-		}
 		TakeItem(client, (ushort)(42000 + npcId), shards);
 		AddMoney(client, -money);
 		hero.data.star++;

@@ -106,13 +106,9 @@ public partial class GameServer
 		bool claim = attached && state == EMailState.ReadGain;
 		byte result = asked.Count != count ? (byte)2
 			: asked.Exists(m => m == null || (m.attachKind != EAttachKind.Non) != attached) ? (byte)3 : (byte)1;
-		Packet reply = new Packet();
-		reply.Add(result);
-		if (result != 1)
-		{
-			client.Send(30, sub, reply);
+		Packet reply = ByteReply(result);
+		if (Refuse(client, 30, sub, reply, result))
 			return;
-		}
 
 		List<Mail> done = new List<Mail>(), kept = new List<Mail>();
 		foreach (Mail mail in asked)

@@ -216,13 +216,9 @@ public partial class GameServer
 			result = 3;
 		else if ((cash ? role.data.cash : role.data.money) < total)
 			result = 0;
-		Packet reply = new Packet();
-		reply.Add(result);
-		if (result != 1)
-		{
-			client.Send(5, 80, reply);
+		Packet reply = ByteReply(result);
+		if (Refuse(client, 5, 80, reply, result))
 			return;
-		}
 
 		Packet record = new Packet();
 		switch (goods.limitedType)
@@ -354,13 +350,9 @@ public partial class GameServer
 			result = 2;
 		else if (!free && sell.currency == ECurrency.Money && role.data.money < total)
 			result = 3;
-		Packet reply = new Packet();
-		reply.Add(result);
-		if (result != 1)
-		{
-			client.Send(5, 90, reply);
+		Packet reply = ByteReply(result);
+		if (Refuse(client, 5, 90, reply, result))
 			return;
-		}
 		if (free)
 			SetRoleFlag(client, Consts.FREEBOX_FLAGS[(byte)kind - 1], false);
 		else
