@@ -58,19 +58,19 @@ public partial class GameServer
 					team.Add(id);
 				client.Send(8, 11, team);
 			}
-		Enter(client, stage);
+		client.Send(10, 51, Enter(state, stage));
 	}
 
-	/// <summary> 10-51's grant: the stage is being fought; 1, the treasure count, the two damage variances. </summary>
-	static void Enter(Client client, StageData stage)
+	/// <summary> 10-51's grant, and a world event's (10-61) before its helper: the stage is being fought; 1, the treasure count, the two damage variances. </summary>
+	static Packet Enter(RoleState role, StageData stage)
 	{
-		client.account.role.stage = stage.m_ID;
+		role.stage = stage.m_ID;
 		Packet reply = new Packet();
 		reply.Add((byte)1);
 		reply.Add((byte)0);
 		reply.Add((ushort)random.Next(100));
 		reply.Add((ushort)random.Next(100));
-		client.Send(10, 51, reply);
+		return reply;
 	}
 
 	/// <summary>
@@ -93,7 +93,7 @@ public partial class GameServer
 		}
 		role.data.physical -= stage.m_Energy;
 		SendRoleValue(client, 12, role.data.physical);
-		Enter(client, stage);
+		client.Send(10, 51, Enter(role, stage));
 	}
 
 	/// <summary>

@@ -63,12 +63,8 @@ public partial class GameServer
 		}
 		role.data.physical -= stage.m_Energy;
 		SendRoleValue(client, 12, role.data.physical);
-		role.stage = stage.m_ID;
 		Hero friend = helper == null ? null : helper.heroes.Find(h => h.data.npcId == helperHero);
-		reply.Add((byte)1);
-		reply.Add((byte)0);
-		reply.Add((ushort)random.Next(100));
-		reply.Add((ushort)random.Next(100));
+		reply = Enter(role, stage);
 		if (friend != null)
 		{
 			reply.Add(friend.data);
