@@ -209,62 +209,46 @@ public class AsyncClientSocket
 		}
 	}
 
-	private void ConnectCallback(IAsyncResult ar)
-	{
-		int id = (int)ar.AsyncState;
-		Socket s = Current(id);
-		if (s == null)
-			return;
-		try
-		{
-			s.EndConnect(ar);
-		}
-		catch (SocketException e)
-		{
-			Post(id, EEvent.Error, null, e.SocketErrorCode);
-			return;
-		}
-		catch (Exception)
-		{
-			return;
-		}
-		Post(id, EEvent.Connected, null, SocketError.Success);
-		Receive(id, s);
-	}
-
-	private void Receive(int id, Socket s)
+	/// <summary>
+	/// A call on the session's socket: false when it threw, a socket error posted as the session's error event.
+	/// </summary>
+	private bool Try(int id, Action call)
 	{
 		try
 		{
-			s.BeginReceive(receiveBuffer, 0, receiveBuffer.Length, SocketFlags.None, ReceiveCallback, id);
+			call();
+			return true;
 		}
 		catch (SocketException e)
 		{
 			Post(id, EEvent.Error, null, e.SocketErrorCode);
 		}
 		catch (Exception) { }
+		return false;
+	}
+
+	private void ConnectCallback(IAsyncResult ar)
+	{
+		int id = (int)ar.AsyncState;
+		Socket s = Current(id);
+		if (s == null || !Try(id, () => s.EndConnect(ar)))
+			return;
+		Post(id, EEvent.Connected, null, SocketError.Success);
+		Receive(id, s);
+	}
+
+	private void Receive(int id, Socket s)
+	{
+		Try(id, () => s.BeginReceive(receiveBuffer, 0, receiveBuffer.Length, SocketFlags.None, ReceiveCallback, id));
 	}
 
 	private void ReceiveCallback(IAsyncResult ar)
 	{
 		int id = (int)ar.AsyncState;
 		Socket s = Current(id);
-		if (s == null)
+		int size = 0;
+		if (s == null || !Try(id, () => size = s.EndReceive(ar)))
 			return;
-		int size;
-		try
-		{
-			size = s.EndReceive(ar);
-		}
-		catch (SocketException e)
-		{
-			Post(id, EEvent.Error, null, e.SocketErrorCode);
-			return;
-		}
-		catch (Exception)
-		{
-			return;
-		}
 
 		if (size <= 0)
 		{
@@ -300,15 +284,7 @@ public class AsyncClientSocket
 
 	private void BeginSend(int id, Socket s, byte[] data, int offset)
 	{
-		try
-		{
-			s.BeginSend(data, offset, data.Length - offset, SocketFlags.None, SendCallback, new object[] { id, data, offset });
-		}
-		catch (SocketException e)
-		{
-			Post(id, EEvent.Error, null, e.SocketErrorCode);
-		}
-		catch (Exception) { }
+		Try(id, () => s.BeginSend(data, offset, data.Length - offset, SocketFlags.None, SendCallback, new object[] { id, data, offset }));
 	}
 
 	private void SendCallback(IAsyncResult ar)
@@ -318,22 +294,9 @@ public class AsyncClientSocket
 		byte[] data = (byte[])state[1];
 		int offset = (int)state[2];
 		Socket s = Current(id);
-		if (s == null)
+		int sent = 0;
+		if (s == null || !Try(id, () => sent = s.EndSend(ar)))
 			return;
-		int sent;
-		try
-		{
-			sent = s.EndSend(ar);
-		}
-		catch (SocketException e)
-		{
-			Post(id, EEvent.Error, null, e.SocketErrorCode);
-			return;
-		}
-		catch (Exception)
-		{
-			return;
-		}
 
 		offset += sent;
 		if (offset < data.Length)
