@@ -81,16 +81,7 @@ public class AsyncClientSocket
 
 	public void Disconnect()
 	{
-		Socket s;
-		lock (locker)
-		{
-			s = socket;
-			socket = null;
-			++session;
-			events.Clear();
-			sendQueue.Clear();
-			sending = false;
-		}
+		Socket s = Detach();
 		if (s != null)
 		{
 			status = ENetStatus.Disconnecting;
@@ -172,19 +163,27 @@ public class AsyncClientSocket
 
 	private void Close()
 	{
-		Socket s;
+		Socket s = Detach();
+		if (s != null)
+			s.Close();
+		status = ENetStatus.Disconnected;
+	}
+
+	/// <summary>
+	/// Ends the session: the socket taken off (returned), its events and queued sends dropped.
+	/// </summary>
+	private Socket Detach()
+	{
 		lock (locker)
 		{
-			s = socket;
+			Socket s = socket;
 			socket = null;
 			++session;
 			events.Clear();
 			sendQueue.Clear();
 			sending = false;
+			return s;
 		}
-		if (s != null)
-			s.Close();
-		status = ENetStatus.Disconnected;
 	}
 
 	private void Post(int id, EEvent kind, byte[] data, SocketError error)
