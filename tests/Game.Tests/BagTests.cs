@@ -17,7 +17,7 @@ public class BagTests : LoggedInTests
 		return state;
 	}
 
-	static int Count(ushort id)
+	internal static int Count(ushort id)
 	{
 		return Singleton<Bag>.Inst.GetItemCount(id);
 	}

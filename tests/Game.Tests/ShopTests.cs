@@ -18,8 +18,7 @@ public class ShopTests : LoggedInTests
 		data.uiSellData = StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes).ToDictionary(i => (EUISell)i.Id);
 		data.vipData = StructReader.ReadVipDataArray(Resources.Load<TextAsset>("Data/VipData_C").bytes).ToDictionary(v => (ushort)v.Id);
 		GameServer.RoleState state = LoginTests.NewRole("Shop" + GameServer.accounts.Count).role;
-		Singleton<Mall>.Inst.uiConsumer.Clear();
-		LoginTests.RunUntil(() => Singleton<Mall>.Inst.uiConsumer.ContainsKey((EUISell)63));
+		LoggedIn(() => true);
 		return state;
 	}
 
@@ -31,11 +30,6 @@ public class ShopTests : LoggedInTests
 		LoginTests.RunUntil(() => Singleton<Mall>.Inst.uiConsumer.ContainsKey((EUISell)63));
 	}
 
-	static int Count(ushort id)
-	{
-		return Singleton<Bag>.Inst.GetItemCount(id);
-	}
-
 	[Fact]
 	public void MallGoodsAreBoughtUpToTheirLimitWithTheMoneyThereIs()
 	{
@@ -44,10 +38,10 @@ public class ShopTests : LoggedInTests
 		RoleData role = Singleton<Role>.Inst.roleData;
 		// Goods 3: a tonic for 300 silver, twice a day. Two purchases: the money goes down, the tonics stack.
 		uint money = role.money;
-		int tonics = Count(1101);
+		int tonics = BagTests.Count(1101);
 		mall.Send_BuyItem(3, 1, EMallCostType.SILVER, 300);
 		mall.Send_BuyItem(3, 1, EMallCostType.SILVER, 300);
-		LoginTests.RunUntil(() => Count(1101) == tonics + 2 && role.money == money - 600);
+		LoginTests.RunUntil(() => BagTests.Count(1101) == tonics + 2 && role.money == money - 600);
 		LoginTests.RunUntil(() => Singleton<Data>.Inst.mallData[3].IsGoodsSoldOut());
 
 		// A third is over the day's limit, goods 5 (5000 silver) cost more than is left: both refused.
@@ -55,8 +49,8 @@ public class ShopTests : LoggedInTests
 		mall.Send_BuyItem(3, 1, EMallCostType.SILVER, 300);
 		mall.Send_BuyItem(5, 1, EMallCostType.SILVER, 5000);
 		mall.Send_BuyItem(4, 1, EMallCostType.SILVER, 100);
-		LoginTests.RunUntil(() => Count(33037) == 1);
-		Assert.Equal(new object[] { tonics + 2, money - 700, money - 700 }, new object[] { Count(1101), role.money, state.data.money });
+		LoginTests.RunUntil(() => BagTests.Count(33037) == 1);
+		Assert.Equal(new object[] { tonics + 2, money - 700, money - 700 }, new object[] { BagTests.Count(1101), role.money, state.data.money });
 	}
 
 	[Fact]
@@ -73,12 +67,12 @@ public class ShopTests : LoggedInTests
 		RoleData role = Singleton<Role>.Inst.roleData;
 		uint money = role.money;
 		Singleton<Mall>.Inst.Send_UIConsume((EUISell)sale.m_SellID, 1, 0);
-		LoginTests.RunUntil(() => Count(33037) == 8 && !sale.IsAllowEnter());
+		LoginTests.RunUntil(() => BagTests.Count(33037) == 8 && !sale.IsAllowEnter());
 
 		// Bought once: a second purchase is refused.
 		Singleton<Mall>.Inst.Send_UIConsume((EUISell)sale.m_SellID, 1, 0);
 		Singleton<Mall>.Inst.Send_BuyItem(4, 1, EMallCostType.SILVER, 100);
-		LoginTests.RunUntil(() => Count(33037) == 9);
+		LoginTests.RunUntil(() => BagTests.Count(33037) == 9);
 		Assert.Equal(new object[] { money - 700, money - 700 }, new object[] { role.money, state.data.money });
 	}
 
@@ -122,13 +116,13 @@ public class ShopTests : LoggedInTests
 		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
 		LoggedIn(() => Singleton<Role>.Inst.roleData.DepositCash == 100);
 		Item item = Singleton<Item>.Inst;
-		int tonics = Count(1101);
+		int tonics = BagTests.Count(1101);
 		item.Send_GetVipAward(2, 2, 0);
 		item.Send_GetVipAward(2, 2, 0);
 		item.Send_GetVipAward(3, 2, 0);
 		item.Send_GetVipAward(2, 1, 100);
-		LoginTests.RunUntil(() => Count(1301) == 1 && item.vipfreeFlag.GetFlag(3) && item.vippointFlag.GetFlag(3));
-		Assert.Equal(new object[] { tonics + 1, 0u }, new object[] { Count(1101), Singleton<Role>.Inst.roleData.DepositCash });
+		LoginTests.RunUntil(() => BagTests.Count(1301) == 1 && item.vipfreeFlag.GetFlag(3) && item.vippointFlag.GetFlag(3));
+		Assert.Equal(new object[] { tonics + 1, 0u }, new object[] { BagTests.Count(1101), Singleton<Role>.Inst.roleData.DepositCash });
 	}
 
 	[Fact]
@@ -161,9 +155,9 @@ public class ShopTests : LoggedInTests
 
 		// A hero box coupon bought in the mall is used up for a draw.
 		mall.Send_BuyItem(4, 1, EMallCostType.SILVER, 100);
-		LoginTests.RunUntil(() => Count(33037) == 1);
+		LoginTests.RunUntil(() => BagTests.Count(33037) == 1);
 		Singleton<Bag>.Inst.SendUseBagItem(33037, 1, 0);
-		LoginTests.RunUntil(() => drawn() == had + 3 && Count(33037) == 0);
+		LoginTests.RunUntil(() => drawn() == had + 3 && BagTests.Count(33037) == 0);
 		Assert.Equal(new object[] { money - 300, money - 300 }, new object[] { role.roleData.money, state.data.money });
 	}
 }
