@@ -216,13 +216,9 @@ public partial class GameServer
 			result = 3;
 		else if ((cash ? role.data.cash : role.data.money) < total)
 			result = 0;
-		Packet reply = new Packet();
-		reply.Add(result);
-		if (result != 1)
-		{
-			client.Send(5, 80, reply);
+		Packet reply = ByteReply(result);
+		if (Refuse(client, 5, 80, reply, result))
 			return;
-		}
 
 		Packet record = new Packet();
 		switch (goods.limitedType)
@@ -328,11 +324,12 @@ public partial class GameServer
 	{
 		LoadShopTables();
 		EUISell id = (EUISell)packet.Get<byte>();
-		if (Donation(client, id, packet) || Build(client, id, packet) || Teach(client, id, packet) || Wash(client, id, packet) || ChallengeBuff(client, id, packet))
-			return;
 		packet.Get<byte>();
 		uint total = packet.Get<uint>();
 		byte times = packet.Get<byte>();
+		if (Donation(client, id, total, packet) || Build(client, id, total, packet) || Teach(client, id, total)
+			|| Wash(client, id, total, times, packet) || ChallengeBuff(client, id, total, packet))
+			return;
 		RoleState role = client.account.role;
 		MallRecords records = Records(role);
 		EGashaponKind kind = Singleton<Mall>.Inst.GetGashaponKindByConsumerID(id);
@@ -353,13 +350,9 @@ public partial class GameServer
 			result = 2;
 		else if (!free && sell.currency == ECurrency.Money && role.data.money < total)
 			result = 3;
-		Packet reply = new Packet();
-		reply.Add(result);
-		if (result != 1)
-		{
-			client.Send(5, 90, reply);
+		Packet reply = ByteReply(result);
+		if (Refuse(client, 5, 90, reply, result))
 			return;
-		}
 		if (free)
 			SetRoleFlag(client, Consts.FREEBOX_FLAGS[(byte)kind - 1], false);
 		else
