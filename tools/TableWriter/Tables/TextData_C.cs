@@ -59,6 +59,8 @@ public static partial class Tables
 440032 ""暈眩的敵人無法行動""
 440033 ""頭目的生命比較多""
 440034 ""多加練習就能成為高手""
+# the steel game's clock (UISteel.TimeCount: minutes, seconds, each two digits)
+383 ""{0}:{1}""
 # local notifications (Notifications.cs)
 374 ""江湖""
 611111 ""午時已到，快來領取體力！""
