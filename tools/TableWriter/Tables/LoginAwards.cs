@@ -55,6 +55,8 @@ public static partial class Tables
 550036 ""No gift today""
 550037 ""Become a VIP first""
 550038 ""The gift could not be claimed""
+# the VIP mark on an award day's frame (UIItemFrame.SetVIP: the day's VIP level, which takes its gift again)
+146 ""VIP{0}雙倍""
 148 ""Next gift in {0:00}:{1:00}:{2:00}""
 153 ""Today: {0} x{1}""
 ");
