@@ -99,12 +99,10 @@ public class StageTests : LoggedInTests
 			LoginTests.RunUntil(() => Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2));
 			Thread.Sleep(200);
 
-			// The stand-in writes the file under its accounts' lock; read it when no write is under way.
+			// The stand-in writes the file under its accounts' lock; read it when no write is under way (Keep puts the
+			// accounts read in place of these, which stay locked while it reads).
 			lock (accounts)
-			{
-				GameServer.accounts = new Dictionary<string, GameServer.Account>();
 				GameServer.Keep(file);
-			}
 			GameServer.Account kept = GameServer.accounts[account.name];
 			Assert.Equal(new object[] { account.password, account.roleId, "Keeper", true },
 				new object[] { kept.password, kept.roleId, kept.role.name, Function.GetFlag(kept.role.flags.m_FlagsByteArray, 2) });
