@@ -399,33 +399,50 @@ public class MiniGameTests : System.IDisposable
 		// energy, 6-59 without a stage).
 		uint money = account.role.data.money;
 		int fights = 0;
-		// The stage's end show (its sequencer, which the stage runs each frame of a battle) opens the result screen.
-		MethodInfo show = typeof(Stage).GetMethod("RunSequeencer", BindingFlags.NonPublic | BindingFlags.Instance);
-		do
+		// The result screen lights its models with the UI root's light (UIs.Awake finds it under UILight).
+		new GameObject("UILight").AddComponent<UILightController>().transform.parent = uiRoot.transform;
+		UIs current = UIs.current;
+		uiRoot.AddComponent<UIs>();
+		// The stage's end show (its sequencer, which the stage runs each frame of a battle) opens the result screen; a start
+		// show that the stage's load may have queued wants the battle screen, not opened here, and is passed.
+		MethodInfo sequencer = typeof(Stage).GetMethod("RunSequeencer", BindingFlags.NonPublic | BindingFlags.Instance);
+		System.Func<bool> shown = () =>
 		{
-			azure.shards[46012] = 2;
-			account.role.shards.Remove(46012);
-			hunt();
-			fights++;
-			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 100 - 2 * fights);
-			Assert.Equal(54001, account.role.stage);
-			Packet end = new Packet();
-			end.Add((ushort)54001);
-			end.Add((byte)1);
-			ClientSocket.Send(6, 59, end);
-			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money + 100 * fights);
-			Assert.Equal(azure.shards[46012] == 2, account.role.refight);
-			LoginTests.RunUntil(() => show.Invoke(Singleton<Stage>.Inst, null) == null && UIs.Visible<UIIndianaSingleRunReward>());
-			if (!account.role.refight)
-				UIs.CloseUI<UIIndianaSingleRunReward>();
-		} while (!account.role.refight && fights < 5);
-		UIs.GetUI<UIIndianaSingleRunReward>().OnClick_Redo();
-		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 98 - 2 * fights && Singleton<Role>.Inst.roleData.money == money + 100 * (fights + 1));
-		Assert.Equal(2 - azure.shards[46012], account.role.shards.ContainsKey(46012) ? account.role.shards[46012] : 0);
+			try { sequencer.Invoke(Singleton<Stage>.Inst, null); } catch (TargetInvocationException) { }
+			return UIs.Visible<UIIndianaSingleRunReward>();
+		};
+		try
+		{
+			do
+			{
+				azure.shards[46012] = 2;
+				account.role.shards.Remove(46012);
+				hunt();
+				fights++;
+				LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 100 - 2 * fights);
+				Assert.Equal(54001, account.role.stage);
+				Packet end = new Packet();
+				end.Add((ushort)54001);
+				end.Add((byte)1);
+				ClientSocket.Send(6, 59, end);
+				LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money + 100 * fights);
+				Assert.Equal(azure.shards[46012] == 2, account.role.refight);
+				LoginTests.RunUntil(shown);
+				if (!account.role.refight)
+					UIs.CloseUI<UIIndianaSingleRunReward>();
+			} while (!account.role.refight && fights < 5);
+			UIs.GetUI<UIIndianaSingleRunReward>().OnClick_Redo();
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 98 - 2 * fights && Singleton<Role>.Inst.roleData.money == money + 100 * (fights + 1));
+			Assert.Equal(2 - azure.shards[46012], account.role.shards.ContainsKey(46012) ? account.role.shards[46012] : 0);
+		}
+		finally
+		{
+			UIs.current = current;
+		}
 	}
 
 	[Fact]
-	public void TenPlundersOfAComputerHolderAskTenTimesTheEnergyAndStopAtTheShard()
+	public void TenPlundersOfAComputerHolderOrSeeksWithAHelperAskTenTimesTheEnergyAndStopAtTheShard()
 	{
 		Singleton<Data>.Inst.indianaPageData = StructReader.ReadIndianaPageDataArray(Resources.Load<TextAsset>("Data/IndianaPageData_C").bytes);
 		Singleton<Data>.Inst.indianaMergeData = StructReader.ReadIndianaMergeDataArray(Resources.Load<TextAsset>("Data/IndianaMergeData_C").bytes);
@@ -464,5 +481,22 @@ public class MiniGameTests : System.IDisposable
 		Assert.EndsWith(string.Format("[FF5555]{0:00}[-]", rounds), reward.m_LabelFindTimes.text);
 		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == account.role.data.money);
 		Assert.Equal(account.role.shards.ContainsKey(46012) ? 1 : 0, Singleton<Bag>.Inst.GetIndianaShardCount(46012));
+
+		// Without the half again, ten seeks with the first helper (6-56, 6-57 kind 2): the rounds for 200 silver each (50%
+		// a round with a role), each kept in the records.
+		account.role.shards.Remove(46012);
+		Singleton<Bag>.Inst.IndianaShardBag.Remove(46012);
+		account.role.data.energy = Singleton<Role>.Inst.roleData.energy = 20;
+		money = account.role.data.money;
+		Frames(160);
+		select.Request_ShowFriend(46012);
+		LoginTests.RunUntil(() => select.gameObject.activeSelf && !account.role.helpers.Contains(0));
+		select.OnClick_PlayTenTimes(select.m_PlayerBarScrollView.transform.Find("Player_0/Play/PlayTenTimes").gameObject);
+		LoginTests.RunUntil(() => reward.gameObject.activeSelf && Singleton<Role>.Inst.roleData.energy < 20);
+		rounds = (20 - account.role.data.energy) / 2;
+		Assert.True(rounds == 10 || account.role.shards.ContainsKey(46012));
+		Assert.Equal(money + 200 * (uint)rounds, account.role.data.money);
+		Assert.Equal(global::Text.Get(317), reward.m_LabelUIType.text);
+		Assert.Equal(rounds, account.role.treasureRecords.Count);
 	}
 }
