@@ -44,8 +44,7 @@ public partial class GameServer
 		StageData first;
 		if (accounts.ContainsKey("shopper") || !StageOf(102, out first))
 			return;
-		RoleState role = new RoleState { name = "阿福", gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
-		role.data.level = 26;
+		RoleState role = Grown("shopper", 9201, "阿福", 26);
 		role.data.money = 2000;
 		role.data.HandselCash = 300;
 		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(Consts.Item_RedID[0], 3) });
@@ -53,8 +52,6 @@ public partial class GameServer
 		foreach (ushort id in new ushort[] { 41007, 41007, 41101, 41101 })
 			role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(id, 1) });
 		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(WashStone, 20) });
-		Grown(role);
-		accounts["shopper"] = new Account { name = "shopper", password = "123456", roleId = 9201, role = role };
 	}
 
 	/// <summary> UIDeposit's gift of a VIP level: the level, 2 its free gift or 1 its gift bought, the price. Item.Protocol_RecGetVipAward
@@ -97,25 +94,16 @@ public partial class GameServer
 
 	static MallRecords Records(RoleState role)
 	{
-		MallRecords records;
-		if (!mallRecords.TryGetValue(role, out records))
-			mallRecords[role] = records = new MallRecords();
-		return records;
+		return Entry(mallRecords, role, () => new MallRecords());
 	}
 
 	static void LoadShopTables()
 	{
 		if (sellTable != null)
 			return;
-		Dictionary<ushort, MallData> goods = new Dictionary<ushort, MallData>();
-		foreach (MallData row in Table<MallData>("MallData_C", StructReader.ReadMallDataArray))
-			goods[row.id] = row;
-		Dictionary<EUISell, UISellData> sells = new Dictionary<EUISell, UISellData>();
-		foreach (UISellData row in Table<UISellData>("UISellData_C", StructReader.ReadUISellDataArray))
-			sells[(EUISell)row.Id] = row;
+		Keyed(ref mallTable, "MallData_C", StructReader.ReadMallDataArray, r => r.id);
 		gashaponTable = Table<GashaponItemDataType>("HeroBoxData_C", DataReader.ReadGashaponItemDataTypeArray);
-		mallTable = goods;
-		sellTable = sells;
+		Keyed(ref sellTable, "UISellData_C", StructReader.ReadUISellDataArray, r => (EUISell)r.Id);
 	}
 
 	/// <summary> Pushed with the role's data after login (2-3): on the role's first login the day's free gashapon
@@ -391,17 +379,7 @@ public partial class GameServer
 		if (sale >= 0)
 		{
 			SetRoleFlag(client, Consts.Sale_PurchaseFlag[sale], true);
-			if (luckyBagTable == null)
-			{
-				luckyBagTable = new Dictionary<ushort, LuckyBagData>();
-				foreach (LuckyBagData data in Table<LuckyBagData>("LuckyBagData_C", StructReader.ReadLuckyBagDataArray))
-					luckyBagTable[data.Id] = data;
-			}
-			LuckyBagData bag;
-			if (luckyBagTable.TryGetValue(Consts.Sale_LuckyBagID[sale], out bag))
-				foreach (RewardData reward in bag.rewards)
-					if (reward.kind == EReward.Item)
-						GiveItem(client, (ushort)reward.parameters[0], (int)reward.parameters[1]);
+			GiveBag(client, Consts.Sale_LuckyBagID[sale]);
 		}
 		if (adjunct)
 		{

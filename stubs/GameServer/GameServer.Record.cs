@@ -28,4 +28,19 @@ public static partial class GameServer
 			reply.Add((byte)2);
 		client.Send(32, 2, reply);
 	}
+
+	/// <summary> The stand-in's grown reader, the account "reader" (password 123456): level 7, past the first two stages
+	/// (102, and 1011, whose sign opens the record's first chapter) and not yet shown the record (lesson 64); made once,
+	/// before the first login. </summary>
+	static void Reader()
+	{
+		StageData second;
+		if (accounts.ContainsKey("reader") || !StageOf(1011, out second))
+			return;
+		RoleState role = Grown("reader", 9203, "書生", 7);
+		role.flags.m_FlagsByteArray.SetFlag(second.m_StageSign, true);
+		foreach (RookieGuideDataType lesson in Table<RookieGuideDataType>("RookieGuideData_C", DataReader.ReadRookieGuideDataTypeArray))
+			if (lesson.LessonID == (ushort)RookieGuideMgr.ESpecailLessonID.Record_01_FindNpc)
+				role.flags.m_FlagsByteArray.SetFlag(lesson.LessonFlagID, false);
+	}
 }

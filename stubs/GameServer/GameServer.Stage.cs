@@ -11,25 +11,25 @@ public partial class GameServer
 
 	static bool StageOf(ushort id, out StageData stage)
 	{
-		if (stageTable == null)
-		{
-			stageTable = new Dictionary<ushort, StageData>();
-			foreach (StageData row in Table<StageData>("StageData_C", StructReader.ReadStageDataArray))
-				stageTable[row.m_ID] = row;
-		}
-		return stageTable.TryGetValue(id, out stage);
+		return Keyed(ref stageTable, "StageData_C", StructReader.ReadStageDataArray, s => s.m_ID).TryGetValue(id, out stage);
 	}
 
-	/// <summary> A grown role of the stand-in's own: past the first stage (102) and the town's lessons up to the
-	/// arena's (RookieGuideMgr's lesson 103, whose flag the Tensha drum's town button waits for). </summary>
-	static void Grown(RoleState role)
+	/// <summary> A grown role of the stand-in's own, a boy with a sword, under its account (password 123456): past the first
+	/// stage (102) and the town's lessons up to the arena's (RookieGuideMgr's lesson 103, whose flag the Tensha drum's town
+	/// button waits for; the record's, 64). </summary>
+	static RoleState Grown(string account, uint roleId, string name, ushort level)
 	{
+		RoleState role = new RoleState { name = name, gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
+		role.data.level = level;
+		accounts[account] = new Account { name = account, password = "123456", roleId = roleId, role = role };
 		StageData first;
 		StageOf(102, out first);
 		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
 		foreach (RookieGuideDataType lesson in Table<RookieGuideDataType>("RookieGuideData_C", DataReader.ReadRookieGuideDataTypeArray))
-			if (lesson.LessonID == (ushort)RookieGuideMgr.ESpecailLessonID.IntoDaDou_01_FindDoor)
+			if (lesson.LessonID == (ushort)RookieGuideMgr.ESpecailLessonID.IntoDaDou_01_FindDoor
+				|| lesson.LessonID == (ushort)RookieGuideMgr.ESpecailLessonID.Record_01_FindNpc)
 				role.flags.m_FlagsByteArray.SetFlag(lesson.LessonFlagID, true);
+		return role;
 	}
 
 	/// <summary>
@@ -131,13 +131,7 @@ public partial class GameServer
 		reply.Add((byte)(rewards.Count > 0 ? 1 : 0));
 		if (rewards.Count > 0)
 		{
-			reply.Add((byte)rewards.Count);
-			foreach (RewardData reward in rewards)
-			{
-				reply.Add((byte)reward.kind);
-				reply.Add(reward.parameters[0]);
-				reply.Add(reward.parameters[1]);
-			}
+			AddRewards(reply, rewards);
 			for (int i = 0; i < 4; i++)
 				reply.Add((byte)0);
 		}

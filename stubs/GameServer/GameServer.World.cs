@@ -15,10 +15,7 @@ public partial class GameServer
 
 	static HashSet<ushort> EventsDone(uint roleId)
 	{
-		HashSet<ushort> done;
-		if (!eventsDone.TryGetValue(roleId, out done))
-			eventsDone[roleId] = done = new HashSet<ushort>();
-		return done;
+		return Entry(eventsDone, roleId, () => new HashSet<ushort>());
 	}
 
 	static void SendRandomEvents(Client client)
@@ -107,13 +104,7 @@ public partial class GameServer
 			List<RewardData> rewards = PayStage(client, stage);
 			EventsDone(client.account.roleId).Add(id);
 			SendRandomEvents(client);
-			reply.Add((byte)rewards.Count);
-			foreach (RewardData reward in rewards)
-			{
-				reply.Add((byte)reward.kind);
-				reply.Add(reward.parameters[0]);
-				reply.Add(reward.parameters[1]);
-			}
+			AddRewards(reply, rewards);
 			reply.Add((byte)0);
 			reply.Add((byte)0);
 		}
