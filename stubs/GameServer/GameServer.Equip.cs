@@ -374,15 +374,12 @@ public partial class GameServer
 		byte result = washed != 1 || CountOf(role, WashStone) < stones ? (byte)4
 			: total != (silver ? Function.GetFormulaResult(270, (byte)data.color) * times : Function.GetFormulaResult(281, (byte)data.color)) ? (byte)9
 			: !silver && role.data.cash < total ? (byte)2 : silver && role.data.money < total ? (byte)3 : (byte)1;
-		Packet sold = ByteReply(result);
 		if (result == 1)
 		{
 			TakeItem(client, WashStone, stones);
 			Pay(client, !silver, total);
-			sold.Add((ushort)id);
-			sold.Add(total);
 		}
-		client.Send(5, 90, sold);
+		SendSold(client, result, id, total);
 		if (washed != 1)
 			client.Send(6, 63, ByteReply(washed));
 		if (result != 1)

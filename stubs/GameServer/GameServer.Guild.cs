@@ -345,7 +345,6 @@ public partial class GameServer
 		UISellData sell = sellTable[id];
 		byte result = role.taughtDay == DateTime.Today ? (byte)5 : total != sell.price ? (byte)9 : role.data.cash < total ? (byte)2
 			: guild.teachEnd > DateTime.Now ? (byte)7 : (byte)1;
-		Packet sold = ByteReply(result == 7 ? (byte)0 : result);
 		if (result == 1)
 		{
 			Pay(client, true, total);
@@ -354,10 +353,8 @@ public partial class GameServer
 			guild.teachEnd = DateTime.Now.AddHours(2);
 			guild.pupils.Clear();
 			GiveBag(client, 639);
-			sold.Add((ushort)id);
-			sold.Add(total);
 		}
-		client.Send(5, 90, sold);
+		SendSold(client, result == 7 ? (byte)0 : result, id, total);
 		Packet reply = ByteReply(1);
 		reply.Add(result);
 		if (result == 1 || result == 7)
@@ -503,7 +500,6 @@ public partial class GameServer
 		GuildActivityRewardData row = ActivityRow(hero - 1);
 		byte result = role.donations >= level.buschMaxNum ? (byte)4 : Array.IndexOf(role.donationRound, hero) < 0 || role.donatedTo.Contains(hero) ? (byte)0
 			: total != sellTable[id].price ? (byte)9 : role.data.money < total ? (byte)3 : (byte)1;
-		Packet sold = ByteReply(result == 4 ? (byte)5 : result);
 		if (result == 1)
 		{
 			Pay(client, false, total);
@@ -512,10 +508,8 @@ public partial class GameServer
 			guild.reputation += row.rewardData[0].parameters[1];
 			SendRoleValue(client, 66, role.data.m_GuildReputation += row.rewardData[0].parameters[1]);
 			SendRoleValue(client, 65, role.data.m_GuildMoney += row.rewardData[1].parameters[1]);
-			sold.Add((ushort)id);
-			sold.Add(total);
 		}
-		client.Send(5, 90, sold);
+		SendSold(client, result == 4 ? (byte)5 : result, id, total);
 		Packet reply = ByteReply(1);
 		reply.Add(result);
 		reply.Add(hero);
@@ -555,7 +549,6 @@ public partial class GameServer
 		bool cash = sell.currency == ECurrency.Cash;
 		byte result = !guild.buildings.ContainsKey(kind) ? (byte)0 : role.builds >= sell.buyLimit ? (byte)5 : total != sell.price ? (byte)9
 			: cash && role.data.cash < total ? (byte)2 : !cash && role.data.money < total ? (byte)3 : (byte)1;
-		Packet sold = ByteReply(result);
 		if (result == 1)
 		{
 			Pay(client, cash, total);
@@ -573,10 +566,8 @@ public partial class GameServer
 				building[1] -= next.NeedExp;
 				building[0]++;
 			}
-			sold.Add((ushort)id);
-			sold.Add(total);
 		}
-		client.Send(5, 90, sold);
+		SendSold(client, result, id, total);
 		if (result != 1)
 			return true;
 		Packet reply = ByteReply(1);
@@ -660,15 +651,12 @@ public partial class GameServer
 		guild.buffs.TryGetValue(member, out byte buffs);
 		byte result = member == 0 || now < start || now >= start.AddHours(1) || buffs >= 10 ? (byte)0 : total != sellTable[id].price ? (byte)9
 			: client.account.role.data.cash < total ? (byte)2 : (byte)1;
-		Packet sold = ByteReply(result);
 		if (result == 1)
 		{
 			Pay(client, true, total);
 			guild.buffs[member] = (byte)(buffs + 1);
-			sold.Add((ushort)id);
-			sold.Add(total);
 		}
-		client.Send(5, 90, sold);
+		SendSold(client, result, id, total);
 		if (result != 1)
 			return true;
 		Packet bought = ByteReply((byte)EProtocolCode.Success);

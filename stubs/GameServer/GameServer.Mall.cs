@@ -320,6 +320,18 @@ public partial class GameServer
 	/// reads 1 spent (the id, the total), 2 too little cash, 3 too little money, 5 the day's limit reached or the sale
 	/// bought already, 9 the price isn't the server's, 0 unknown. Stamina and energy are added (3-0), a gashapon sale draws (5-103), its add-on gives
 	/// the offered items, a limited sale (Consts.Sale_PurchaseID) gives its lucky bag's items. </summary>
+	/// <summary> SellConsume's answer (5-90): the result, and for 1 the sale and the total paid. </summary>
+	static void SendSold(Client client, byte result, EUISell id, uint total)
+	{
+		Packet sold = ByteReply(result);
+		if (result == 1)
+		{
+			sold.Add((ushort)id);
+			sold.Add(total);
+		}
+		client.Send(5, 90, sold);
+	}
+
 	static void SellConsume(Client client, Packet packet)
 	{
 		LoadShopTables();
@@ -380,9 +392,7 @@ public partial class GameServer
 				GiveItem(client, item, 1);
 			records.offers.Remove(kind);
 		}
-		reply.Add((ushort)id);
-		reply.Add(total);
-		client.Send(5, 90, reply);
+		SendSold(client, result, id, total);
 		if (kind != EGashaponKind.None && !adjunct)
 			Draw(client, id, kind);
 	}
