@@ -16,7 +16,7 @@ public partial class GameServer
 
 	/// <summary> A grown role of the stand-in's own, a boy with a sword, under its account (password 123456): past the first
 	/// stage (102) and the town's lessons up to the arena's (RookieGuideMgr's lesson 103, whose flag the Tensha drum's town
-	/// button waits for). </summary>
+	/// button waits for; the record's, 64). </summary>
 	static RoleState Grown(string account, uint roleId, string name, ushort level)
 	{
 		RoleState role = new RoleState { name = name, gender = EGender.Boy, weapon = (byte)EWeapon.Sword };
@@ -26,7 +26,8 @@ public partial class GameServer
 		StageOf(102, out first);
 		role.flags.m_FlagsByteArray.SetFlag(first.m_StageSign, true);
 		foreach (RookieGuideDataType lesson in Table<RookieGuideDataType>("RookieGuideData_C", DataReader.ReadRookieGuideDataTypeArray))
-			if (lesson.LessonID == (ushort)RookieGuideMgr.ESpecailLessonID.IntoDaDou_01_FindDoor)
+			if (lesson.LessonID == (ushort)RookieGuideMgr.ESpecailLessonID.IntoDaDou_01_FindDoor
+				|| lesson.LessonID == (ushort)RookieGuideMgr.ESpecailLessonID.Record_01_FindNpc)
 				role.flags.m_FlagsByteArray.SetFlag(lesson.LessonFlagID, true);
 		return role;
 	}
