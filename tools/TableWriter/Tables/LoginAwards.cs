@@ -45,20 +45,20 @@ public static partial class Tables
 107 ContinueLogin 0 550303 550304 0 2958465 7 rewardData.kind=Money rewardData.parameters.0=0 rewardData.parameters.1=350 vipLevel=0
 ");
         Rows("TextData_C", @"
-550301 ""Daily Login""
-550302 ""A gift for each day you log in""
-550303 ""Login Streak""
-550304 ""A gift for each day in a row""
-550024 ""Your bag is full: the gift went to your mail""
-550026 ""VIP bonus: {0} x{1}""
-550035 ""Today's gift is already claimed""
-550036 ""No gift today""
-550037 ""Become a VIP first""
-550038 ""The gift could not be claimed""
+550301 ""每日登入""
+550302 ""每天登入都可以領取一份禮物""
+550303 ""連續登入""
+550304 ""連續登入的每一天都可以領取禮物""
+550024 ""背包已滿，禮物已寄到信箱""
+550026 ""VIP加贈：{0} x{1}""
+550035 ""今天的禮物已經領取過了""
+550036 ""今天沒有禮物""
+550037 ""請先成為VIP""
+550038 ""領取失敗""
 # the VIP mark on an award day's frame (UIItemFrame.SetVIP: the day's VIP level, which takes its gift again)
 146 ""VIP{0}雙倍""
-148 ""Next gift in {0:00}:{1:00}:{2:00}""
-153 ""Today: {0} x{1}""
+148 ""下次領取 {0:00}:{1:00}:{2:00}""
+153 ""今日獎勵：{0} x{1}""
 ");
     }
 }

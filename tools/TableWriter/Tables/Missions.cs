@@ -36,7 +36,7 @@ public static partial class Tables
 550048 ""Free refreshes: {0}""
 550023 ""Finish missions for points and rewards""
 550057 ""All missions done today""
-550025 ""Received {0} x{1}""
+550025 ""獲得 {0} x{1}""
 550059 ""Mission done: finish the others for an extra reward.""
 610008 ""Refresh""
 346 ""Go""
