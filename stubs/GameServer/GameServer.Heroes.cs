@@ -301,7 +301,8 @@ public partial class GameServer
 	}
 
 	/// <summary> MMoreInfo.SendSetCaptain, UITeam: the team's index and its three heroes (0 an empty place), the first
-	/// its leader; kept when each is a hero of the role, and told back as 8-11 (index, the three), which ResetTeam reads. </summary>
+	/// its leader; kept when each is a hero of the role, and told back as 8-11 (index, the three), which ResetTeam reads,
+	/// then 8-10's state 1, the request's own answer that closes its waiting screen (2 refused). </summary>
 	static void SetTeam(Client client, Packet packet)
 	{
 		RoleState role = client.account.role;
@@ -322,6 +323,7 @@ public partial class GameServer
 		foreach (uint id in ids)
 			reply.Add(id);
 		client.Send(8, 11, reply);
+		Send(client, 8, 10, (byte)1);
 	}
 
 	/// <summary> MSkillInfo.SendSkillLVUP: the hero's id and the skill's place 1-7 (1 its special skill, then its

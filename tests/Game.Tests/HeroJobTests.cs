@@ -99,7 +99,7 @@ public class HeroJobTests
 	}
 
 	// The heroes' screen (its view and the frame screen it clones from) under a screens' root, run by the test; freed after.
-	static readonly Type[] screens = { typeof(UIRoleMoreInfo), typeof(UICheckBox), typeof(UIGetHero), typeof(UIGashapon), typeof(UIFrame), typeof(UIChat), typeof(UIMessage) };
+	static readonly Type[] screens = { typeof(UIRoleMoreInfo), typeof(UICheckBox), typeof(UIGetHero), typeof(UIGashapon), typeof(UIFrame), typeof(UIChat), typeof(UIMessage), typeof(UIWaiting) };
 
 	static void OnScreen(Action<UIRoleMoreInfo> test, params object[] opening)
 	{
@@ -340,8 +340,19 @@ public class HeroJobTests
 			MMoreInfo info = page.AddComponent<MMoreInfo>();
 			info.m_UIRoleMoreInfo = page.AddComponent<UIRoleMoreInfo>();
 			info.m_UIRoleMoreInfo.m_RoleID = Monk;
-			info.SendSetCaptain();
-			LoginTests.RunUntil(() => Singleton<Warrior>.Inst.m_DeploySaveData.teamInfo[0].HeroIDAy[0] == Monk);
+			// The request's own answer (8-10) closes its waiting screen before its 15 seconds end in the disconnect box.
+			OnScreens(() =>
+			{
+				// (loaded first, as the player holds it from its start, so the answers don't come before it)
+				UIs.OpenUI<UIWaiting>(UIWaiting.EWaiting.None);
+				LoginTests.RunUntil(() => UIs.Visible<UIWaiting>());
+				UIs.CloseUI<UIWaiting>(UIWaiting.EWaiting.None);
+				info.SendSetCaptain();
+				Assert.True(UIs.Visible<UIWaiting>());
+				float sent = Time.time;
+				LoginTests.RunUntil(() => Singleton<Warrior>.Inst.m_DeploySaveData.teamInfo[0].HeroIDAy[0] == Monk && !UIs.Visible<UIWaiting>());
+				Assert.True(Time.time - sent < 15);
+			});
 			Assert.Equal((uint)Monk, state.deploy.teamInfo[0].HeroIDAy[0]);
 			UnityEngine.Object.DestroyImmediate(page);
 		}
