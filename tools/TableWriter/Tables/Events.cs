@@ -79,6 +79,14 @@ public static partial class Tables
 15014 ""英雄吃漢堡""
 15104 ""搶奪寶物碎片，合成稀世珍寶""
 15114 ""眼明手快，吃得越多分數越高""
+15012 ""百煉成鋼""
+15013 ""點點加一""
+15112 ""合併相同的方塊，合出越大的數字分數越高""
+15113 ""點擊數字加一，三個相同的數字相連即可合併""
+# the mini-games' pause box (UISteel, UIClickAddOne, UIMatching, UIActivity_Pinjiu): title, text, the leave button (the other is 112)
+370 ""暫停""
+368 ""遊戲暫停中，確定要離開嗎？""
+369 ""離開""
 ");
     }
 }

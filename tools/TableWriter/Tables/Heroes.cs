@@ -84,6 +84,7 @@ public static partial class Tables
 2233 ""The leader is set.""
 380 ""Leader""
 381 ""Make Leader""
+80036 ""已加入""
 500039 ""Level""
 20505 ""Fighting""
 1002 ""Strength""
