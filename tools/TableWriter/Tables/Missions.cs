@@ -27,20 +27,20 @@ public static partial class Tables
 48 true Cash 5
 ");
         Rows("TextData_C", @"
-550101 ""Clear stages""
-550102 ""Gain experience""
-550201 ""Clear {0} stages""
-550202 ""Gain {0} experience""
-550044 ""Refresh: {0} gold""
-550045 ""Missions left: {0}""
-550048 ""Free refreshes: {0}""
-550023 ""Finish missions for points and rewards""
-550057 ""All missions done today""
+550101 ""通關關卡""
+550102 ""獲得經驗""
+550201 ""通關{0}個關卡""
+550202 ""獲得{0}經驗""
+550044 ""刷新：{0}元寶""
+550045 ""剩餘任務：{0}""
+550048 ""免費刷新：{0}次""
+550023 ""完成任務可得積分與獎勵""
+550057 ""今日任務已全部完成""
 550025 ""獲得 {0} x{1}""
-550059 ""Mission done: finish the others for an extra reward.""
-610008 ""Refresh""
-346 ""Go""
-349 ""Claim""
+550059 ""任務完成：完成其他任務可得額外獎勵。""
+610008 ""刷新""
+346 ""前往""
+349 ""領取""
 ");
     }
 }
