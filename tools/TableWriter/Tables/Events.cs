@@ -83,6 +83,16 @@ public static partial class Tables
 15013 ""點點加一""
 15112 ""合併相同的方塊，合出越大的數字分數越高""
 15113 ""點擊數字加一，三個相同的數字相連即可合併""
+# the mini-games' names and their titles' conditions on the score and title screens (UIScores_Activities, UIStar_Activities:
+# pinjiu, steel, click-add-one, eyesight; the titles are achievements of the game's score or combination)
+305 ""鬥酒""
+239 ""鬥酒分數達標即可獲得稱號""
+352 ""百煉成鋼""
+560002 ""合成指定的方塊即可獲得稱號""
+435 ""點點加一""
+384 ""點點加一分數達標即可獲得稱號""
+523 ""英雄吃漢堡""
+230 ""眼力分數達標即可獲得稱號""
 # the mini-games' pause box (UISteel, UIClickAddOne, UIMatching, UIActivity_Pinjiu): title, text, the leave button (the other is 112)
 370 ""暫停""
 368 ""遊戲暫停中，確定要離開嗎？""
