@@ -219,7 +219,7 @@ public class StartJobTests
 			// Town: the top bar and the role's frame show its state as the server holds it; a function column
 			// (the bag) opens its screen.
 			Assert.Equal(Function.NumKComma(12345), Text("UIRoot/UIMain_interface/Top/ObjSilver/Label_MeLing"));
-			Assert.Equal("1", Text("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)/LVLabel"));
+			Assert.Equal("1", Text("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)/LVObj/LVLabel"));
 
 			// Daily missions, dealt from MissionData: the stage mission (one stage cleared) is finished and sorted
 			// first, and pays 500 and 20 points; an unfinished one is refused; the 20 points' milestone pays 1000 once.
