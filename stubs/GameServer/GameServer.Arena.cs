@@ -1,5 +1,5 @@
 // Game server stand-in, main kind 31 (arena): a role's rank and team in each arena (31-6; kind 1, its first three), its opponents
-// (31-4), the PVP shop (31-5), a challenge (31-1) and its result (31-2). Each arena (1 to 3: 3, 6 and 9
+// (31-4), the PVP shop (31-5), a challenge (31-1) and its result (31-2), and UIArena's purchases (5-90, answered on 31-3). Each arena (1 to 3: 3, 6 and 9
 // heroes a side) is a ladder of roles: the stand-in's own roles Azure and Crane first, then each role in
 // the order it first asks; a won challenge of a better-ranked role swaps the two. A challenge takes one of
 // the day's tries (VipData.PVPExtraCount for the role's VIP level, counted as the activity's times, 20-59).
@@ -16,6 +16,9 @@ public partial class GameServer
 	/// <summary> A role's last challenge in each arena, and the opponent being fought. </summary>
 	static readonly Dictionary<uint, DateTime[]> lastChallenges = new Dictionary<uint, DateTime[]>();
 	static readonly Dictionary<uint, uint> fighting = new Dictionary<uint, uint>();
+	/// <summary> A role's last change of opponents in each arena, and the opponents it was given. </summary>
+	static readonly Dictionary<uint, DateTime[]> lastResets = new Dictionary<uint, DateTime[]>();
+	static readonly Dictionary<uint, List<uint>[]> picked = new Dictionary<uint, List<uint>[]>();
 
 	/// <summary> The stand-in's grown fighter, the account "fighter" (password 123456): level 32, past the first stage,
 	/// the first three heroes (the three-hero arena and the transport open), one treasure map's three shards and one of
@@ -53,10 +56,13 @@ public partial class GameServer
 		return null;
 	}
 
-	/// <summary> The three roles ranked just above the role, or just below it at the top. </summary>
+	/// <summary> The opponents the role was last given, else the three roles ranked just above it, or just below it at the top. </summary>
 	static List<uint> Opponents(byte arena, uint roleId)
 	{
 		List<uint> ladder = Ladder(arena, roleId);
+		List<uint>[] given;
+		if (picked.TryGetValue(roleId, out given) && given[arena] != null)
+			return given[arena];
 		int rank = ladder.IndexOf(roleId);
 		List<uint> opponents = ladder.GetRange(Math.Max(0, rank - 3), Math.Min(3, rank));
 		for (int i = rank + 1; opponents.Count < 3 && i < ladder.Count; i++)
@@ -101,7 +107,7 @@ public partial class GameServer
 		reply.Add(rank);
 		reply.Add(rank);
 		DateTime last = LastChallenges(roleId)[arena];
-		foreach (DateTime time in new[] { last, DateTime.MinValue })
+		foreach (DateTime time in new[] { last, Entry(lastResets, roleId, () => new DateTime[4])[arena] })
 			foreach (int part in new[] { time.Year - 2000, time.Month, time.Day, time.Hour, time.Minute, time.Second })
 				reply.Add((byte)Math.Max(0, part));
 		List<Hero> team = ArenaTeam(client.account.role, arena);
@@ -169,6 +175,66 @@ public partial class GameServer
 			reply.Add(role.data.level);
 		}
 		client.Send(31, 4, reply);
+	}
+
+	/// <summary>
+	/// UIArena's purchases (5-90, false for another sale): an arena's tries refilled (ArenaKind3/6/9ResetTimes, up to the
+	/// sale's buyLimit a day), its challenge cooldown cleared (ArenaResetCDTime) or its opponents changed (ArenaSilverReset:
+	/// up to three other roles of its ladder at random), the last two with the arena. Answered on 5-90, then 31-3 as
+	/// ProtocolController.Protocol_031_003 reads it: the kind (Success with a byte before the result, Arena_Reset_CD,
+	/// Arena_Exchange_Enemy) and SUCCESS.
+	/// </summary>
+	static bool ArenaSale(Client client, EUISell id, uint total, Packet packet)
+	{
+		int refill = Array.IndexOf(new[] { EUISell.ArenaKind3ResetTimes, EUISell.ArenaKind6ResetTimes, EUISell.ArenaKind9ResetTimes }, id);
+		if (refill < 0 && id != EUISell.ArenaResetCDTime && id != EUISell.ArenaSilverReset)
+			return false;
+		byte arena = refill >= 0 ? (byte)(refill + 1) : (byte)packet.Get<uint>();
+		RoleState role = client.account.role;
+		uint roleId = client.account.roleId;
+		MallRecords records = Records(role);
+		UISellData sell = sellTable[id];
+		bool cash = sell.currency == ECurrency.Cash;
+		byte result = arena < 1 || arena > 3 ? (byte)0 : total != SellPrice(sell, records.Bought(id), 1) ? (byte)9
+			: sell.buyLimit != 0 && records.Bought(id) >= sell.buyLimit ? (byte)5
+			: cash && role.data.cash < total ? (byte)2 : !cash && role.data.money < total ? (byte)3 : (byte)1;
+		if (result == 1)
+		{
+			records.sold[id] = (byte)(records.Bought(id) + 1);
+			Pay(client, cash, total);
+		}
+		SendSold(client, result, id, total);
+		if (result != 1)
+			return true;
+		Packet reply = new Packet();
+		if (refill >= 0)
+		{
+			ArenaTimes(roleId)[(int)EActivityType.Arena3 + refill - 1] = 0;
+			reply.Add((byte)EProtocolCode.Success);
+			reply.Add(arena);
+		}
+		else if (id == EUISell.ArenaResetCDTime)
+		{
+			LastChallenges(roleId)[arena] = DateTime.MinValue;
+			reply.Add((byte)EProtocolCode.Arena_Reset_CD);
+		}
+		else
+		{
+			List<uint> others = Ladder(arena, roleId).FindAll(other => other != roleId);
+			List<uint> given = new List<uint>();
+			while (given.Count < 3 && others.Count > 0)
+			{
+				int pick = random.Next(others.Count);
+				given.Add(others[pick]);
+				others.RemoveAt(pick);
+			}
+			Entry(picked, roleId, () => new List<uint>[4])[arena] = given;
+			Entry(lastResets, roleId, () => new DateTime[4])[arena] = DateTime.Now;
+			reply.Add((byte)EProtocolCode.Arena_Exchange_Enemy);
+		}
+		reply.Add((byte)EMsgKind.SUCCESS);
+		client.Send(31, 3, reply);
+		return true;
 	}
 
 	/// <summary> Mall's PVP shop: the mall's arena-coin goods (none here) and the seconds to the next refresh. </summary>

@@ -340,7 +340,8 @@ public partial class GameServer
 		uint total = packet.Get<uint>();
 		byte times = packet.Get<byte>();
 		if (Donation(client, id, total, packet) || Build(client, id, total, packet) || Teach(client, id, total)
-			|| Wash(client, id, total, times, packet) || ChallengeBuff(client, id, total, packet))
+			|| Wash(client, id, total, times, packet) || ChallengeBuff(client, id, total, packet)
+			|| ArenaSale(client, id, total, packet))
 			return;
 		RoleState role = client.account.role;
 		MallRecords records = Records(role);

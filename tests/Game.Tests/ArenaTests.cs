@@ -90,4 +90,43 @@ public class ArenaTests : IDisposable
 			UnityEngine.Object.DestroyImmediate(uiRoot);
 		}
 	}
+
+	[Fact]
+	public void ChangingOpponentsPaysTheSilverAndAsksTheNewOpponents()
+	{
+		LoginTests.NewRole("Pelican");
+		Singleton<Data>.Inst.m_DactivityData = StructReader.ReadActivityDataArray(Resources.Load<TextAsset>("Data/ActivityData_C").bytes).ToDictionary(a => a.Id);
+		Singleton<Data>.Inst.uiSellData = StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes).ToDictionary(u => (EUISell)u.Id);
+		Singleton<Mall>.Inst.Send_UISellInfoQuery();
+		LoginTests.RunUntil(() => Singleton<Mall>.Inst.uiConsumer.ContainsKey(EUISell.ArenaSilverReset));
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		new GameObject("UILight").AddComponent<UILightController>().transform.parent = uiRoot.transform;
+		UIs current = UIs.current;
+		uiRoot.AddComponent<UIs>();
+		try
+		{
+			RecordTests.LoadResourceList();
+			UIs.OpenUI<UIMain_interface>();
+			CArenaData arena = Singleton<CArenaData>.Inst;
+			arena.m_EnemyData = null;
+			UIs.OpenUI<UIArena>(3, EActivityType.Arena3);
+			LoginTests.RunUntil(() => UIs.GetUI<UIArena>() != null && arena.m_EnemyData != null && arena.m_EnemyData[0].m_EnemyCount > 0);
+			uint money = Singleton<Role>.Inst.roleData.money;
+			arena.m_EnemyData[0].m_EnemyCount = 0;
+
+			// 5-90 pays the button's 100 silver; 31-3 has the screen ask its opponents (31-4) and its rank (31-6) again,
+			// which now carries the change's time (the button's cooldown).
+			UIs.GetUI<UIArena>().Click_ChangeEnemy();
+			LoginTests.RunUntil(() => arena.m_EnemyData[0].m_EnemyCount > 0 && arena.m_RankData[0].m_LastResetEnemyTime.Date == DateTime.Today);
+			Assert.Equal(money - 100, Singleton<Role>.Inst.roleData.money);
+		}
+		finally
+		{
+			UIs.FreeUI<UIArena>();
+			UIs.FreeUI<UIMain_interface>();
+			UIs.current = current;
+			UnityEngine.Object.DestroyImmediate(uiRoot);
+		}
+	}
 }

@@ -30,10 +30,10 @@ public static partial class Tables
 # the mini-games, in the game tab (UIMain.OnClickOpenUI: UIActivity_Game opens EActivityTag.Interface): steel (twenty), click-add-one and the eyesight game, every day (weekFlag; the activity screen lists a row by it and by its end year, which it compares as 2000 + endYear), three times, their rewards by the score bar's bands
 12 1 15012 Interface 5 3 weekFlag.flag=127 endYear=99 endHour=0 descriptionText=15112 rewards.0.kind=Money rewards.0.parameters.1=500 rewards.1.kind=Item rewards.1.parameters.0=42101 rewards.1.parameters.1=1 rewards.2.kind=Money rewards.2.parameters.1=2000 rewards.3.kind=Item rewards.3.parameters.0=42101 rewards.3.parameters.1=2 PicID=""ACTIVITY_PIC_12""
 13 1 15013 Interface 5 3 weekFlag.flag=127 endYear=99 endHour=0 descriptionText=15113 rewards.0.kind=Money rewards.0.parameters.1=500 rewards.1.kind=Item rewards.1.parameters.0=42101 rewards.1.parameters.1=1 rewards.2.kind=Money rewards.2.parameters.1=2000 rewards.3.kind=Item rewards.3.parameters.0=42101 rewards.3.parameters.1=2 PicID=""ACTIVITY_PIC_13""
-# the arenas (EActivityType.Arena3/6/9) open all day, no challenge cooldown
-14 1 15015 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15115 PicID=""ACTIVITY_PIC_14""
-15 1 15016 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15116 PicID=""ACTIVITY_PIC_15""
-16 1 15017 Arena 1 2 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15117 PicID=""ACTIVITY_PIC_16""
+# the arenas (EActivityType.Arena3/6/9) open all day, no challenge cooldown, their tries refilled by UISellData 28, 30 and 31
+14 1 15015 Arena 1 2 UiSellId=28 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15115 PicID=""ACTIVITY_PIC_14""
+15 1 15016 Arena 1 2 UiSellId=30 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15116 PicID=""ACTIVITY_PIC_15""
+16 1 15017 Arena 1 2 UiSellId=31 parameter.0=0 parameter.1=60 endHour=0 descriptionText=15117 PicID=""ACTIVITY_PIC_16""
 # the eyesight (HeroEatHamburger: 17, as UIMatching.SendTodayScore asks for its record)
 17 1 15014 Interface 5 3 weekFlag.flag=127 endYear=99 endHour=0 descriptionText=15114 rewards.0.kind=Money rewards.0.parameters.1=500 rewards.1.kind=Item rewards.1.parameters.0=42101 rewards.1.parameters.1=1 rewards.2.kind=Money rewards.2.parameters.1=2000 rewards.3.kind=Item rewards.3.parameters.0=42101 rewards.3.parameters.1=2 PicID=""ACTIVITY_PIC_17""
 18 0 0 Guild 0 0

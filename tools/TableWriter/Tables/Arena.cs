@@ -44,6 +44,16 @@ EnemyPoint 1 0 """" 0 0 800 180
 11 3 3 3 220 30 70
 12 3 4 10000 200 5 40
 ");
+        // UIArena's purchases (5-90): a tries refill of each arena (ActivityData's UiSellId, in cash, five a day: the
+        // dialog counts them against buyLimit), the challenge cooldown cleared (cash) and the opponents changed (silver,
+        // the button's label).
+        Rows("UISellData_C", @"
+28 true Cash 50 0 5
+29 true Cash 20
+30 true Cash 50 0 5
+31 true Cash 50 0 5
+39 true Money 100
+");
         // The cash and the arena coins as the award's boxes show them (RewardData.itemId).
         Rows("ItemData_C", @"
 65402 80076 true ForValueUse 65402 stackLimit=9999 color=3 description=80076
