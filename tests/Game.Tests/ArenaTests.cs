@@ -60,14 +60,8 @@ public class ArenaTests : IDisposable
 	public void ThePrizePoolShowsTheArenasFirstThreeAndTheRewardsOfTheirPlaces()
 	{
 		LoginTests.NewRole("Egret");
-		GameObject uiRoot = new GameObject("UI Root");
-		uiRoot.AddComponent<UIRoot>();
-		new GameObject("UILight").AddComponent<UILightController>().transform.parent = uiRoot.transform;
-		UIs current = UIs.current;
-		uiRoot.AddComponent<UIs>();
-		try
+		OnScreens(typeof(UIArena_Pool), () =>
 		{
-			RecordTests.LoadResourceList();
 			Singleton<Data>.Inst.m_DPVPReward = StructReader.ReadArenaRewardDataArray(Resources.Load<TextAsset>("Data/PVPRewardData_C").bytes).ToDictionary(r => r.ID);
 			UIs.OpenUI<UIMain_interface>();
 			UIs.OpenUI<UIArena_Pool>();
@@ -81,14 +75,7 @@ public class ArenaTests : IDisposable
 			Assert.Equal(new[] { "蒼雲", "白鶴" }, pool.m_PlayerName.Take(2).Select(l => l.text));
 			Assert.Equal("LV.12", pool.m_PlayerLv[0].text);
 			Assert.Equal(new[] { "250", "240", "220" }, pool.GetComponentsInChildren<UILabel>().Where(l => l.transform.parent.name == "ICON1").Select(l => l.text));
-		}
-		finally
-		{
-			UIs.FreeUI<UIArena_Pool>();
-			UIs.FreeUI<UIMain_interface>();
-			UIs.current = current;
-			UnityEngine.Object.DestroyImmediate(uiRoot);
-		}
+		});
 	}
 
 	[Fact]
@@ -99,14 +86,8 @@ public class ArenaTests : IDisposable
 		Singleton<Data>.Inst.uiSellData = StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes).ToDictionary(u => (EUISell)u.Id);
 		Singleton<Mall>.Inst.Send_UISellInfoQuery();
 		LoginTests.RunUntil(() => Singleton<Mall>.Inst.uiConsumer.ContainsKey(EUISell.ArenaSilverReset));
-		GameObject uiRoot = new GameObject("UI Root");
-		uiRoot.AddComponent<UIRoot>();
-		new GameObject("UILight").AddComponent<UILightController>().transform.parent = uiRoot.transform;
-		UIs current = UIs.current;
-		uiRoot.AddComponent<UIs>();
-		try
+		OnScreens(typeof(UIArena), () =>
 		{
-			RecordTests.LoadResourceList();
 			UIs.OpenUI<UIMain_interface>();
 			CArenaData arena = Singleton<CArenaData>.Inst;
 			arena.m_EnemyData = null;
@@ -120,10 +101,26 @@ public class ArenaTests : IDisposable
 			UIs.GetUI<UIArena>().Click_ChangeEnemy();
 			LoginTests.RunUntil(() => arena.m_EnemyData[0].m_EnemyCount > 0 && arena.m_RankData[0].m_LastResetEnemyTime.Date == DateTime.Today);
 			Assert.Equal(money - 100, Singleton<Role>.Inst.roleData.money);
+		});
+	}
+
+	/// <summary> Runs a test on a screens root of its own (with the light the screens' models want), then frees the screen
+	/// and the top bar it opened and puts the game's root back. </summary>
+	static void OnScreens(Type screen, Action test)
+	{
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		new GameObject("UILight").AddComponent<UILightController>().transform.parent = uiRoot.transform;
+		UIs current = UIs.current;
+		uiRoot.AddComponent<UIs>();
+		try
+		{
+			RecordTests.LoadResourceList();
+			test();
 		}
 		finally
 		{
-			UIs.FreeUI<UIArena>();
+			UIs.FreeUI(screen);
 			UIs.FreeUI<UIMain_interface>();
 			UIs.current = current;
 			UnityEngine.Object.DestroyImmediate(uiRoot);
