@@ -5,7 +5,8 @@ public partial class GameServer
 {
 	/// <summary> This server's id in the reply to a login (the Id that ServerList.txt gives it). </summary>
 	public const ushort ServerId = 1;
-	static readonly DateTime startTime = DateTime.Now;
+	/// <summary> The server opened at the start of its game day (the daily refresh hour), so the first day's gifts are due. </summary>
+	static readonly DateTime startTime = DateTime.Now.AddHours(-Consts.DAILY_REFRESH_HOUR).Date.AddHours(Consts.DAILY_REFRESH_HOUR);
 	static readonly Random random = new Random();
 	static uint lastRoleId = 10000;
 
