@@ -1,6 +1,7 @@
 // Game server stand-in, main kind 4 (zones), the city's part: entering the city (4-1), its scene loaded (4-11),
 // with the roles there shown (4-0 type 2, 4-3 to those already in), a role's moves (4-2) passed to the others, and
-// leaving it (10-14, ProtocolIndex.LeaveTown: back to the town through 4-1's zone 0, 4-4 to the others).
+// leaving it (10-14, ProtocolIndex.LeaveTown: back to the town through 4-1's zone 0, 4-4 to the others), and its
+// lines listed (4-9).
 // The city is the stage Consts.CITY_PUZZLE_ID, in lines (分流) of its own; the stand-in's two roles stand in it.
 using System.Collections.Generic;
 
@@ -18,7 +19,10 @@ public partial class GameServer
 
 	static readonly bool cityKinds = On((byte)EPacketReceiver.StageBasic, (byte)EStageBasic.EnterNewStage, EnterCity)
 		&& On(4, 11, CityLoaded) && On((byte)ProtocolIndex.PlayerMove.Main, ProtocolIndex.PlayerMove.Sub, CityMove)
-		&& On(ProtocolIndex.LeaveTown.Main, ProtocolIndex.LeaveTown.Sub, LeaveCity);
+		&& On(ProtocolIndex.LeaveTown.Main, ProtocolIndex.LeaveTown.Sub, LeaveCity) && On(4, 9, CityLines);
+
+	/// <summary> The city's lines, as many as the client's line list (MBypass) counts. </summary>
+	const ushort CityLineCount = 20;
 
 	/// <summary>
 	/// Role.SendToEnterCity: 2, the line asked for (0: any). 1, the city's stage, the line, no teleport; 3 for a
@@ -114,6 +118,29 @@ public partial class GameServer
 		town.Add((ushort)0);
 		town.Add((ushort)0);
 		client.Send((byte)EPacketReceiver.StageBasic, (byte)EStageBasic.EnterNewStage, town);
+	}
+
+	/// <summary>
+	/// MBypass.SendGetBypass (4-9): the stage asked, the city's lines, and each line's light: 1 where roles stand (the
+	/// stand-in's two in the first, the roles online in theirs), 0 where none does.
+	/// </summary>
+	static void CityLines(Client client, Packet packet)
+	{
+		ushort stage = packet.Get<ushort>();
+		OtherRoles();
+		byte[] lights = new byte[CityLineCount];
+		foreach (Account account in accounts.Values)
+		{
+			ushort line = account.roleId == AzureId || account.roleId == CraneId ? (ushort)1 : Online(account.roleId) != null ? account.role.cityLine : (ushort)0;
+			if (line >= 1 && line <= CityLineCount)
+				lights[line - 1] = 1;
+		}
+		Packet reply = new Packet();
+		reply.Add(stage);
+		reply.Add(CityLineCount);
+		foreach (byte light in lights)
+			reply.Add(light);
+		client.Send(4, 9, reply);
 	}
 
 	/// <summary> Sends to every other role online in the account's line of the city. </summary>

@@ -12,7 +12,9 @@ public class UIEventTrigger : MonoBehaviour
 	public List<EventDelegate> onPress = new List<EventDelegate>();
 	public List<EventDelegate> onRelease = new List<EventDelegate>();
 	public List<EventDelegate> onClick = new List<EventDelegate>();
+	public List<EventDelegate> onDragStart = new List<EventDelegate>();
 	public List<EventDelegate> onDrag = new List<EventDelegate>();
+	public List<EventDelegate> onDragEnd = new List<EventDelegate>();
 
 	void Fire(List<EventDelegate> list)
 	{
@@ -26,5 +28,9 @@ public class UIEventTrigger : MonoBehaviour
 
 	public void OnClick() { Fire(onClick); }
 
+	public void OnDragStart() { Fire(onDragStart); }
+
 	public void OnDrag(Vector2 delta) { Fire(onDrag); }
+
+	public void OnDragEnd() { Fire(onDragEnd); }
 }

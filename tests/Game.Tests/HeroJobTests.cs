@@ -91,7 +91,7 @@ public class HeroJobTests : LoggedInTests
 	}
 
 	// The heroes' screen (its view and the frame screen it clones from) under a screens' root, run by the test; freed after.
-	static readonly Type[] screens = { typeof(UIRoleMoreInfo), typeof(UICheckBox), typeof(UIGetHero), typeof(UIGashapon), typeof(UIFrame), typeof(UIChat), typeof(UIMessage), typeof(UIWaiting) };
+	static readonly Type[] screens = { typeof(UIRoleMoreInfo), typeof(UICheckBox), typeof(UIGetHero), typeof(UIGashapon), typeof(UIFrame), typeof(UIChat), typeof(UIMessage), typeof(UIWaiting), typeof(UIItemDetail) };
 
 	static void OnScreen(Action<UIRoleMoreInfo> test, params object[] opening)
 	{
@@ -155,6 +155,10 @@ public class HeroJobTests : LoggedInTests
 			FrameLoop.SendTo(Child(info, "2_3_0"), "OnClick", null);
 			Assert.Equal(2, info.m_RoleID);
 			Assert.True(UIs.GetUI<UICheckBox>() == null || !UIs.Visible<UICheckBox>());
+			// The overview's item button shows his token (門派物品).
+			FrameLoop.SendTo(Child(info, "Btn_ItemDetail"), "OnClick", null);
+			LoginTests.RunUntil(() => UIs.Visible<UIItemDetail>());
+			UIs.CloseUI<UIItemDetail>();
 			// The monk's sticker: his tap asks, the box's yes recruits him (8-23); the overview then shows his next rank's tokens.
 			Assert.True(Child(info, "4_0_0").GetComponent<UIHeroFrame>().m_SprStickers.gameObject.activeSelf);
 			FrameLoop.SendTo(Child(info, "4_0_0"), "OnClick", null);
@@ -232,6 +236,14 @@ public class HeroJobTests : LoggedInTests
 				screen.transform.Find("IntactPanel").gameObject.activeSelf, screen.transform.Find("ScrapPanel").gameObject.activeSelf });
 			FrameLoop.SendTo(screen.transform.Find("CloseUI").gameObject, "OnClick", null);
 			Assert.False(UIs.Visible<UIGetHero>());
+			// Back from the items drawn to the boxes, whose back button closes the gashapon.
+			LoginTests.RunUntil(() =>
+			{
+				FrameLoop.SendTo(gashapon.Find("Mall/Page4/G02/Animation/Sprite_2").gameObject, "OnClick", null);
+				return gashapon.Find("Mall/Page1").gameObject.activeSelf;
+			});
+			FrameLoop.SendTo(gashapon.Find("Mall/button/Animation/Btn_Previous").gameObject, "OnClick", null);
+			Assert.False(UIs.Visible<UIGashapon>());
 		});
 	}
 

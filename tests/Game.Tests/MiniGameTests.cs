@@ -27,7 +27,7 @@ public class MiniGameTests : LoggedInTests
 	{
 		foreach (System.Type screen in new[] { typeof(UIScores_Activities), typeof(UIClickAddOne), typeof(UIEyeSight), typeof(UISteel),
 			typeof(UIStar_Activities), typeof(UIFrame), typeof(UIMain_interface), typeof(UIChat), typeof(UIWelfare_Surprise), typeof(UIIndiana),
-			typeof(UIIndianaSingleRunReward), typeof(UIObtain) })
+			typeof(UIIndianaSingleRunReward), typeof(UIObtain), typeof(UIDeposit) })
 			UIs.FreeUI(screen);
 		Object.DestroyImmediate(uiRoot);
 		base.Dispose();
@@ -104,6 +104,8 @@ public class MiniGameTests : LoggedInTests
 		}
 		uint expected = merged + 13 * 30 + 11 * 40 + 50;
 		LoginTests.RunUntil(() => UIs.Visible<UIScores_Activities>());
+		// Each number's points rose over its tiles and went when their move ended.
+		Assert.DoesNotContain((System.Collections.Generic.List<GameObject>)Field(game, "m_ScoreAniObjList"), score => score.activeSelf);
 		UIScores_Activities scores = UIs.GetUI<UIScores_Activities>();
 		Assert.Equal(expected.ToString(), scores.m_LabelHighScore[0].text);
 
@@ -271,9 +273,14 @@ public class MiniGameTests : LoggedInTests
 		MMoneyTree tree = OpenSurprise().m_MoneyTreeObj.GetComponent<MMoneyTree>();
 		UIs.GetUI<UIWelfare_Surprise>().MainPage_OnClick(UIs.GetUI<UIWelfare_Surprise>().m_MainDragUI.FindChild("Btn_6").gameObject);
 
-		// Nothing deposited today: refused before it's shaken.
+		// Nothing deposited today: refused before it's shaken; its deposit button opens the top-up screen.
 		tree.ReadyShake();
 		Assert.False(tree.m_IsReady);
+		Singleton<Data>.Inst.iaGoldData = StructReader.ReadIAGoldDataArray(Resources.Load<TextAsset>("Data/IAGold_C").bytes).ToDictionary(g => g.Id);
+		Singleton<Data>.Inst.vipData = StructReader.ReadVipDataArray(Resources.Load<TextAsset>("Data/VipData_C").bytes).ToDictionary(v => (ushort)v.Id);
+		FrameLoop.SendTo(tree.transform.Find("Btn_Deposit").gameObject, "OnClick", null);
+		LoginTests.RunUntil(() => UIs.Visible<UIDeposit>());
+		UIs.CloseUI<UIDeposit>();
 
 		// The day's deposit of 100 (as the billing's payment would set it: the test's own call) and 500 gifted cash.
 		state.flags.m_FlagRDBFlagTmpTypeArray[0] = new RDBFlagTmpType { m_EventID = 10455, m_EventStatus = 100 };

@@ -80,6 +80,26 @@ public class StageTests : LoggedInTests
 		Assert.Equal((int)first.m_ArrayTresureInfo[0].m_Count, Singleton<Bag>.Inst.GetItemCount((ushort)first.m_ArrayTresureInfo[0].m_ID));
 		Challenge(1021);
 		LoginTests.RunUntil(() => state.stage == 1021);
+
+		// The treasure in the obtained-items box, as the award opens it: its confirm button closes the box.
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		try
+		{
+			RecordTests.LoadResourceList();
+			UIs.OpenUI<UIFrame>();
+			LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
+			UIs.OpenUI<UIObtain>(new ushort[] { (ushort)first.m_ArrayTresureInfo[0].m_ID }, UIObtain.EIntent.GetReward);
+			LoginTests.RunUntil(() => UIs.Visible<UIObtain>() && UIs.GetUI<UIObtain>().m_Button_Confirm.gameObject.activeSelf);
+			FrameLoop.SendTo(UIs.GetUI<UIObtain>().m_Button_Confirm.gameObject, "OnClick", null);
+			Assert.False(UIs.Visible<UIObtain>());
+		}
+		finally
+		{
+			UIs.FreeUI(typeof(UIObtain));
+			UIs.FreeUI(typeof(UIFrame));
+			UnityEngine.Object.DestroyImmediate(uiRoot);
+		}
 	}
 
 	// The game server stand-in keeps its accounts in the file that the player names, after each request; the next start

@@ -144,8 +144,13 @@ public class StartJobTests
 		Assert.Equal((ushort)2, MonoSingleton<ClientSocket>.Inst.serverList[0].Id);
 		RunUntil(() => Main.state == EScene.CreateRole && UIs.Visible<UICreateRole>());
 
-		// Create role: an empty name is the client's own refusal; a random name from RandomNameData is taken.
-		RunUntil(() => UIs.GetUI<UICreateRole>().m_GenderStatus != EGender.Max);
+		// Create role: the start-up's choice (the man) ends, so the woman's button turns it; an empty name is the client's
+		// own refusal; a random name from RandomNameData is taken, and the role is made a woman.
+		RunUntil(() =>
+		{
+			Click("UIRoot/UICreateRole/BottomIitf/Collider/Women");
+			return UIs.GetUI<UICreateRole>().m_GenderStatus == EGender.Girl;
+		});
 		Click("UIRoot/UICreateRole/Bottom/Btn_Create");
 		RunUntil(() => GameObject.Find("UIRoot/UIMessage") != null && Shown(global::Text.Get(2022)));
 		Click("UIRoot/UICreateRole/Bottom/Btn_RandomName");
@@ -153,6 +158,7 @@ public class StartJobTests
 		Assert.NotEqual("", name);
 		Click("UIRoot/UICreateRole/Bottom/Btn_Create");
 		RunUntil(() => Singleton<Role>.Inst.appearanceData.name == name);
+		Assert.Equal(EGender.Girl, GameServer.accounts[Singleton<Role>.Inst.loginAccount].role.gender);
 	}
 
 	// One start (the game keeps its state in statics, so the player starts once a process), its jobs in turn.
@@ -220,6 +226,16 @@ public class StartJobTests
 			// (the bag) opens its screen.
 			Assert.Equal(Function.NumKComma(12345), Text("UIRoot/UIMain_interface/Top/ObjSilver/Label_MeLing"));
 			Assert.Equal("1", Text("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)/LVObj/LVLabel"));
+			// The login award's and the deposit's town buttons open their screens; the lines' list closes by its back button.
+			Click("UIRoot/UIMain/UI/BtnDailyLoginAward");
+			RunUntil(() => UIs.Visible("UILoginAward"));
+			Click("UIRoot/UILoginAward/Btn_Back");
+			Click("UIRoot/UIMain/UI/BtnDeposit");
+			RunUntil(() => UIs.Visible<UIDeposit>());
+			UIs.CloseUI<UIDeposit>();
+			UIs.GetUI<UIMain>().m_MBypass.ShowBypass(2, 20, new byte[20]);
+			Click("UIRoot/UIMain/Bypass/Btn_Return");
+			Assert.False(UIs.GetUI<UIMain>().m_MBypass.gameObject.activeSelf);
 
 			// Daily missions, dealt from MissionData: the stage mission (one stage cleared) is finished and sorted
 			// first, and pays 500 and 20 points; an unfinished one is refused; the 20 points' milestone pays 1000 once.

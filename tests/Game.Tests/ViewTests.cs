@@ -38,4 +38,18 @@ public class ViewTests
 			Resources.AssetRoot = root;
 		}
 	}
+
+	[Fact]
+	public void TheSiegesModelHoldsItsTurnWhileAFingerDragsIt()
+	{
+		// UI_StageInfo's 3D part (the siege's and the martial contest's model): its trigger's drag start and end.
+		GameObject screen = (GameObject)Resources.Load("UI/UI_StageInfo");
+		UIStageInfo info = screen.GetComponent<UIStageInfo>();
+		System.Reflection.FieldInfo dragged = typeof(UIStageInfo).GetField("m_IsDrag3DObj", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		GameObject model = screen.transform.Find("AS/3D/Obj").gameObject;
+		FrameLoop.SendTo(model, "OnDragStart", null);
+		Assert.True((bool)dragged.GetValue(info));
+		FrameLoop.SendTo(model, "OnDragEnd", null);
+		Assert.False((bool)dragged.GetValue(info));
+	}
 }
