@@ -239,9 +239,12 @@ public class HeroJobTests : LoggedInTests
 			// Back from the items drawn to the boxes, whose back button closes the gashapon.
 			LoginTests.RunUntil(() =>
 			{
+				if (gashapon.Find("Mall/Page1").gameObject.activeSelf)
+					return true;
 				FrameLoop.SendTo(gashapon.Find("Mall/Page4/G02/Animation/Sprite_2").gameObject, "OnClick", null);
-				return gashapon.Find("Mall/Page1").gameObject.activeSelf;
+				return false;
 			});
+			Assert.True(UIs.Visible<UIGashapon>());
 			FrameLoop.SendTo(gashapon.Find("Mall/button/Animation/Btn_Previous").gameObject, "OnClick", null);
 			Assert.False(UIs.Visible<UIGashapon>());
 		});
