@@ -1,6 +1,6 @@
 public enum ESlotState : byte
 {
+	Empty,
 	ImIn,
-	Lock,
-	Empty
+	Lock
 }
