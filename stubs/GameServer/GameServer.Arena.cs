@@ -22,7 +22,8 @@ public partial class GameServer
 
 	/// <summary> The stand-in's grown fighter, the account "fighter" (password 123456): level 32, past the first stage,
 	/// the first three heroes (the three-hero arena and the transport open), one treasure map's three shards and one of
-	/// another's two (UIIndiana); made once, before the first login. </summary>
+	/// another's two (UIIndiana), three first-tier gems in one stack (UIEquipGem: one set, two to upgrade it); made
+	/// once, before the first login. </summary>
 	static void Fighter()
 	{
 		StageData first;
@@ -37,6 +38,7 @@ public partial class GameServer
 			role.deploy.teamInfo[0].HeroIDAy[i] = role.heroes[i].data.npcId;
 		foreach (ushort shard in new ushort[] { 46001, 46002, 46003, 46011 })
 			role.shards[shard] = 1;
+		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(41101, 3) });
 	}
 
 	static List<uint> Ladder(byte arena, uint roleId)

@@ -301,10 +301,11 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// UIEquipGem.Send_006_023: hero, equipment slot, gem slot (1-based). The gem there and one more of
-	/// it from the bag make its equipNextLevelItem, for the compositeMoney of that item's MergeData
-	/// (as UIEquipGem prices it). 1: hero, slot, gem slot, the new gem; 2 no such slot (or hero), 3 no
-	/// such gem slot, 5 no gem there, 7 at the top, 8 too little money, 9 no second gem in the bag.
+	/// UIEquipGem.Send_006_023: hero, equipment slot, gem slot (1-based). The gem there and the materials
+	/// of its equipNextLevelItem's MergeData from the bag (two more of it, as EquipGem.UpgradEven counts
+	/// them: 3/3) make that item, for the recipe's compositeMoney (as UIEquipGem prices it). 1: hero, slot,
+	/// gem slot, the new gem; 2 no such slot (or hero), 3 no such gem slot, 5 no gem there, 7 at the top,
+	/// 8 too little money, 9 too few materials in the bag.
 	/// </summary>
 	static void UpgradeGem(Client client, Packet packet)
 	{
@@ -314,7 +315,7 @@ public partial class GameServer
 		RoleState role = client.account.role;
 		Hero hero = FindHero(role, heroId);
 		ItemData gem = null, next = null;
-		MergeData recipe;
+		MergeData recipe = default(MergeData);
 		uint money = 0;
 		byte result = 1;
 		if (hero == null || slot < 1 || slot > 6)
@@ -327,13 +328,15 @@ public partial class GameServer
 			result = 7;
 		else if (role.data.money < (money = RecipeOf(next.equipMergeID, out recipe) ? recipe.compositeMoney : 1))
 			result = 8;
-		else if (CountOf(role, gem.Id) < 1)
+		else if (System.Array.Exists(recipe.materialData ?? new MaterialData[0], m => m.materialID != 0 && CountOf(role, m.materialID) < m.num))
 			result = 9;
 		Packet reply = new Packet();
 		reply.Add(result);
 		if (result == 1)
 		{
-			TakeItem(client, gem.Id, 1);
+			foreach (MaterialData material in recipe.materialData ?? new MaterialData[0])
+				if (material.materialID != 0)
+					TakeItem(client, material.materialID, material.num);
 			AddMoney(client, -(long)money);
 			hero.bag.WarriorBagData[slot - 1].GemID[gemSlot - 1] = next.Id;
 			reply.Add(heroId);

@@ -174,35 +174,39 @@ public class BagTests : LoggedInTests
 	[Fact]
 	public void AGemGoesFromTheBagIntoAGemSlotOfTheEquipment()
 	{
+		// The hero wears a gold sword (two gem slots); three first-tier gems in the bag.
 		GameServer.RoleState state = NewRole();
-		// The hero wears a purple sword (one gem slot); two first-tier gems in the bag.
 		GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
-		hero.bag.WarriorBagData[0].Id = 41008;
-		state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(41101, 2) });
+		hero.bag.WarriorBagData[0].Id = 41207;
+		state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 200, item = new ItemSaveData(41101, 3) });
 		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
 		Warrior warrior = Singleton<Warrior>.Inst;
-		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41008);
-		LoginTests.RunUntil(() => Count(41101) == 2);
+		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41207);
+		LoginTests.RunUntil(() => Count(41101) == 3);
 
-		// Its second gem slot is refused (purple has one); the first takes the gem out of the bag.
+		// Its third gem slot is refused (gold has two); the first takes the gem out of the bag; the second, empty,
+		// refuses a gem of the same kind (EquipGem's check of the empty slot), so nothing is sent for it.
 		EquipGem gems = Singleton<EquipGem>.Inst;
 		gems.m_CurRoleId = 1;
 		gems.m_CurEquipIndex = 0;
 		gems.m_eCurClickSlotState = ESlotState.Empty;
-		gems.m_CurClickSlotIndex = 1;
+		gems.m_CurClickSlotIndex = 2;
 		gems.InserEven(41101);
 		gems.m_CurClickSlotIndex = 0;
 		gems.InserEven(41101);
 		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 41101);
-		LoginTests.RunUntil(() => Count(41101) == 1);
-		Assert.Equal(new ushort[] { 41101, 0, 0 }, hero.bag.WarriorBagData[0].GemID);
+		LoginTests.RunUntil(() => Count(41101) == 2);
+		gems.m_CurClickSlotIndex = 1;
+		gems.InserEven(41101);
 
-		// Upgraded in its slot with the other one and 100 silver (the second tier's recipe).
+		// Upgraded in its slot with the other two (the second tier's recipe) and 100 silver.
 		uint money = Singleton<Role>.Inst.roleData.money;
+		gems.m_CurClickSlotIndex = 0;
 		new GameObject("Gems").AddComponent<UIEquipGem>().Send_006_023();
 		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).GemID[0] == 41102);
 		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 100);
 		Assert.False(Singleton<Bag>.Inst.IsBagHasItem(41101));
+		Assert.Equal(new ushort[] { 41102, 0, 0 }, hero.bag.WarriorBagData[0].GemID);
 
 		// A gem set over it covers it: the slot holds the new one, the covered one is gone, not back in the bag.
 		state.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = 201, item = new ItemSaveData(41101, 1) });
