@@ -1,6 +1,7 @@
 // Game server stand-in, main kind 2 (role): the name check (2-4), creating the role (2-2), the role's
 // data pushed after login (2-3), the start-up queries of the role (deposit 2-45, VIP,
-// platform) and its file hash, and the login award's daily gift (2-31) and streak gift (2-32).
+// platform) and its file hash, the login award's daily gift (2-31) and streak gift (2-32), and the
+// account's password changed (2-11).
 using System;
 
 public partial class GameServer
@@ -8,7 +9,7 @@ public partial class GameServer
 	static readonly bool roleKinds = On(2, 4, CheckName) && On(2, 2, CreateRole)
 		&& On(2, 45, Deposit) && On((byte)ProtoIndexes.S_QUERY_VIP_INFO, (byte)ProtoIndexes.I_QUERY_VIP_INFO, Vip)
 		&& On((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform, Platform)
-		&& On(2, 31, DailyAward) && On(2, 32, StreakAward)
+		&& On(2, 31, DailyAward) && On(2, 32, StreakAward) && On(2, 11, ChangePassword)
 		&& On((byte)ProtocolKind.Flag, ProtocolIndex.FlagChange, FlagChange)
 		// FileVerify's hash of the client's scripts, sent after login without waiting: kept with the account (and
 		// logged); nothing answers it.
@@ -29,6 +30,26 @@ public partial class GameServer
 			if (account.role != null && account.role.name == name)
 				return true;
 		return false;
+	}
+
+	/// <summary> UISystem.OnClick_EditPassword: 2 (a change), the old password, the new one, both in lower case (the client
+	/// compares them ignoring case). 1: the account's name and its new password (Protocol_002_011 keeps them for the next
+	/// login); 0 the old one is not the account's; 3 the new one is empty. </summary>
+	static void ChangePassword(Client client, Packet packet)
+	{
+		packet.Get<byte>();
+		string old = packet.Get<string>(), password = packet.Get<string>();
+		Account account = client.account;
+		byte result = account == null || string.Compare(old, account.password, true) != 0 ? (byte)0 : string.IsNullOrEmpty(password) ? (byte)3 : (byte)1;
+		Packet reply = new Packet();
+		reply.Add(result);
+		if (result == 1)
+		{
+			account.password = password;
+			reply.Add(account.name);
+			reply.Add(password);
+		}
+		client.Send(2, 11, reply);
 	}
 
 	/// <summary> UICreateRole.Create_OnClick: 1 the name is free, 2 it is taken. </summary>

@@ -355,6 +355,14 @@ public class StartJobTests
 			Assert.Equal(!music, Singleton<Setting>.Inst.musicEnable);
 			Assert.Equal(music, GameObject.Find("UIRoot/UISystem/MusicMuteBtn").GetComponent<UIToggle>().value);
 
+			// The password box (UISystem.OnClick_Password): the old one filled in, the new one typed twice and sent (2-11);
+			// the account and the client keep it, and the box closes.
+			Click("UIRoot/UISystem/PasswordBtn");
+			foreach (string input in new[] { "NewPWInput", "CheckNewPWInput" })
+				GameObject.Find("UIRoot/UISystem/PasswordObj/G01/Animation/" + input).GetComponent<UIInput>().value = "abc123";
+			Click("UIRoot/UISystem/PasswordObj/G01/Animation/Btn_Yes");
+			RunUntil(() => account.password == "abc123" && Singleton<Role>.Inst.loginPassword == "abc123" && GameObject.Find("UIRoot/UISystem/PasswordObj") == null);
+
 			// Resources: the login sent the hash of the app's scripts (FileVerify). The patch server lists a package (the
 			// Taiwanese voices) that the normal download left out: the system screen's resource button offers it, the
 			// download screen saves it with the saved list, and then all is downloaded.
