@@ -1,5 +1,5 @@
 // Game server stand-in, main kind 8 (heroes): recruiting a hero (8-23), ranking one up (8-22), a skill's
-// level (8-5), the team (8-10) and the role's skill book (8-6, 8-7, 8-8), each checked against the role's heroes, bag and money as the tables price them;
+// level (8-5), the team (8-10), the role's skill book (8-6, 8-7, 8-8) and a hero's training (8-21), each checked against the role's heroes, bag and money as the tables price them;
 // and a hero's experience from a pill (5-102, GameServer.Item.cs).
 using System;
 using System.Collections.Generic;
@@ -8,7 +8,74 @@ public partial class GameServer
 {
 	static readonly bool heroKinds = On((byte)NetType.Send_And_Receive_Client2Game, (byte)Protocol_Game.Hero_Invite_Begin, Recruit)
 		&& On(8, 22, RankUp) && On(8, 5, SkillUp) && On((byte)NetworkCommand.HeroSetTeam, (byte)HeroTeamCommand.DepolySaveTeam, SetTeam)
-		&& On(8, 6, ResetScroll) && On(8, 7, LearnScroll) && On(8, 8, SetScrollSkills) && On(8, 31, SetArenaTeam);
+		&& On(8, 6, ResetScroll) && On(8, 7, LearnScroll) && On(8, 8, SetScrollSkills) && On(8, 31, SetArenaTeam)
+		&& On(8, 21, Train);
+
+	/// <summary> A training's most that one try adds to each of the eight trainningValue (health, the four rates in tenths
+	/// of a percent, the attacks and the last), and each one's top: fifty tries' worth, the most a hero gets. </summary>
+	static readonly uint[] trainStep = { 10, 1, 1, 1, 1, 3, 3, 3 };
+	/// <summary> The hero in training and what its last tries added, until kept or dropped. </summary>
+	static readonly Dictionary<RoleState, KeyValuePair<Hero, uint[]>> training = new Dictionary<RoleState, KeyValuePair<Hero, uint[]>>();
+
+	/// <summary>
+	/// MAlchemyInfo.SendAlchemy. 1 (start), 1 silver or 2 gold, the hero, the tries (1 or 10): the tries are the hero's
+	/// 50 less 10 a star below five, less those used; each costs formula 237 (silver) or 238 (gold) of its number, and adds
+	/// 0 to its step to each value, within its top. Protocol_008_021 reads 1, then 1: the eight values added, 8 and each
+	/// one's state (0 nothing, 1 raised, 2 at its top); 2 too little silver, 3 too little gold, 4 too few tries, 5 no such
+	/// hero; a new start drops what the last one added. 2 (end), 1 keep or 2 drop: 2, 1, the hero and its record (the
+	/// kept values added), 2 none in training.
+	/// </summary>
+	static void Train(Client client, Packet packet)
+	{
+		RoleState role = client.account.role;
+		byte step = packet.Get<byte>(), kind = packet.Get<byte>();
+		KeyValuePair<Hero, uint[]> pending;
+		Packet reply = ByteReply(step);
+		if (step == 2)
+		{
+			bool found = training.TryGetValue(role, out pending);
+			training.Remove(role);
+			reply.Add((byte)(found ? 1 : 2));
+			if (found)
+			{
+				for (int i = 0; i < 8 && kind == 1; i++)
+					pending.Key.data.trainningValue[i] += pending.Value[i];
+				pending.Key.data.Fighting = Fighting(pending.Key.data);
+				reply.Add(pending.Key.data.npcId);
+				reply.Add(pending.Key.data);
+			}
+			client.Send(8, 21, reply);
+			return;
+		}
+		Hero hero = FindHero(role, packet.Get<ushort>());
+		byte tries = packet.Get<byte>();
+		int price = 0;
+		for (int i = 1; hero != null && i <= tries; i++)
+			price += Function.GetFormulaResult((ushort)(kind == 1 ? 237 : 238), hero.data.trainningTimes + i);
+		byte result = hero == null ? (byte)5 : hero.data.trainningTimes + tries > 50 - 10 * (5 - Math.Min(hero.data.star, (byte)5)) ? (byte)4
+			: kind == 1 ? (role.data.money < price ? (byte)2 : (byte)1) : role.data.cash < price ? (byte)3 : (byte)1;
+		reply.Add(result);
+		if (result == 1)
+		{
+			Pay(client, kind != 1, (uint)price);
+			hero.data.trainningTimes += tries;
+			uint[] added = new uint[8];
+			byte[] states = new byte[8];
+			for (int i = 0; i < 8; i++)
+			{
+				for (int t = 0; t < tries; t++)
+					added[i] += (uint)random.Next((int)trainStep[i] + 1);
+				added[i] = Math.Min(added[i], trainStep[i] * 50 - hero.data.trainningValue[i]);
+				states[i] = hero.data.trainningValue[i] + added[i] >= trainStep[i] * 50 ? (byte)2 : added[i] > 0 ? (byte)1 : (byte)0;
+				reply.Add(added[i]);
+			}
+			reply.Add((byte)8);
+			foreach (byte state in states)
+				reply.Add(state);
+			training[role] = new KeyValuePair<Hero, uint[]>(hero, added);
+		}
+		client.Send(8, 21, reply);
+	}
 
 	public partial class RoleState
 	{

@@ -8,7 +8,7 @@ using Xunit;
 // (tools/TableWriter/Tables/Heroes.cs): recruiting the monk takes his tokens and silver (too few tokens
 // refused), ranking up raises his rank and attributes, pills raise his level, a skill's level rises as
 // far as his, the team takes him as its leader, and a permanent pill counts on him up to its limit; the heroes' screen offers
-// recruiting where the tokens suffice and shows a bond active only with all its heroes.
+// recruiting where the tokens suffice and shows a bond active only with all its heroes; a hero's training keeps its last roll.
 public class HeroJobTests : LoggedInTests
 {
 	const ushort Monk = 4, Tokens = 42004, Pill = 42101;
@@ -253,6 +253,34 @@ public class HeroJobTests : LoggedInTests
 		Assert.Equal(47u, Hero().Fighting);
 		Assert.Equal(new object[] { (byte)2, money - 300 }, new object[] { state.heroes.Find(h => h.data.npcId == Monk).data.star, state.data.money });
 		UnityEngine.Object.DestroyImmediate(page);
+	}
+
+	[Fact]
+	public void TrainingRollsAgainOnceMoreAndTheKeptRollRaisesTheHero()
+	{
+		// The swordsman's training page (8-21), its silver try (120, formula 237) and the result buttons: ten more are
+		// refused (his rank's ten tries less the one, or the silver), nothing paid; once more (140) rolls anew; kept, his
+		// values are the server's, two tries used.
+		GameServer.RoleState state = NewRole(0);
+		GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
+		Singleton<Data>.Inst.m_IntensifyData = DataReader.ReadIntensifyDataArray(Resources.Load<TextAsset>("Data/intensify_C").bytes).ToDictionary(d => d.id);
+		typeof(Data).GetMethod("EndLoadPurifyData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.Invoke(Singleton<Data>.Inst, new object[] { DataReader.ReadPurifyDataArray(Resources.Load<TextAsset>("Data/purify_C").bytes) });
+		uint money = state.data.money;
+		OnScreen(info =>
+		{
+			MAlchemyInfo training = info.m_UIAlchemyInfo;
+			training.OnUIAlchemyInfo();
+			training.OnSilver();
+			LoginTests.RunUntil(() => training.m_Button2.gameObject.activeSelf && Singleton<Role>.Inst.roleData.money == money - 120);
+			training.OnTen();
+			training.OnOne();
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 260);
+			training.OnDetermine();
+			LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarrior(Singleton<Warrior>.Inst.GetWarriorIndex(1)).trainningTimes == 2);
+			Assert.Equal(hero.data.trainningValue, Singleton<Warrior>.Inst.GetWarrior(Singleton<Warrior>.Inst.GetWarriorIndex(1)).trainningValue);
+			Assert.Contains(hero.data.trainningValue, v => v > 0);
+		}, false, UIRoleMoreInfo.ERoleMoreInfo.UIMoreInfo, 1, 0);
 	}
 
 	[Fact]

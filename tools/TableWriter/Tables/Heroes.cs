@@ -40,8 +40,22 @@ public static partial class Tables
 # rank up (EHeroUpgradeType.Upgrade): 300 x star; recruit (Invite): 500 x lowest rank
 279 2 0 300
 280 2 0 500
+# a hero's training (MAlchemyInfo): a try's silver and gold, of its number
+237 2 100 20
+238 1 5
 ");
         Rows("TextData_C", @"
+# a hero's training (MAlchemyInfo, 8-21)
+451 ""已達上限""
+452 ""提升""
+453 ""重置修練""
+224 ""要花費100元寶重置修練次數嗎？""
+456 ""修練次數已用完""
+20442 ""剩餘修練次數：""
+2417 ""各項修練皆已達上限""
+2328 ""元寶不足""
+2329 ""剩餘修練次數不足""
+2196 ""俠客資料錯誤""
 11004 ""遊方僧""
 11104 ""無門無派的僧人，拳腳功夫了得。""
 14201 ""劍客信物""
