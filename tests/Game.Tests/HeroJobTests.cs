@@ -8,7 +8,8 @@ using Xunit;
 // (tools/TableWriter/Tables/Heroes.cs): recruiting the monk takes his tokens and silver (too few tokens
 // refused), ranking up raises his rank and attributes, pills raise his level, a skill's level rises as
 // far as his, the team takes him as its leader, and a permanent pill counts on him up to its limit; the heroes' screen offers
-// recruiting where the tokens suffice and shows a bond active only with all its heroes; a hero's training keeps its last roll.
+// recruiting where the tokens suffice and shows a bond active only with all its heroes; a hero's training keeps its last roll,
+// and his equipment page strengthens a piece in one tap.
 public class HeroJobTests : LoggedInTests
 {
 	const ushort Monk = 4, Tokens = 42004, Pill = 42101;
@@ -255,6 +256,33 @@ public class HeroJobTests : LoggedInTests
 		UnityEngine.Object.DestroyImmediate(page);
 	}
 
+	// The tables that a hero's attributes count his equipment by (strengthening, washing, enchanting).
+	static void EquipmentTables()
+	{
+		Data data = Singleton<Data>.Inst;
+		data.m_IntensifyData = DataReader.ReadIntensifyDataArray(Resources.Load<TextAsset>("Data/intensify_C").bytes).ToDictionary(d => d.id);
+		data.m_EnchantingData = DataReader.ReadEnchantingDataArray(Resources.Load<TextAsset>("Data/EnchantingData_C").bytes).ToDictionary(d => (int)d.Id);
+		typeof(Data).GetMethod("EndLoadPurifyData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.Invoke(data, new object[] { DataReader.ReadPurifyDataArray(Resources.Load<TextAsset>("Data/purify_C").bytes) });
+	}
+
+	[Fact]
+	public void OneKeyStrengtheningFromAPiecesDetailsRaisesItToTheHerosLevel()
+	{
+		// The swordsman's equipment page: his sword tapped opens its details, their strengthen button the panel, whose
+		// one-key button (MStrengthen.OnClick_OneKeyStrengthen, 6-62 type 2) takes it to his level 1: 200 silver, a stone.
+		GameServer.RoleState state = NewRole(0);
+		EquipmentTables();
+		uint money = state.data.money;
+		OnScreen(info =>
+		{
+			foreach (string button in new[] { "EquipmentInfo/Equipment0/ItemFrameObj", "EquipmentInfo/WarriorHint/Hint/StrengthenBtn", "EquipmentInfo/Strengthen/Btn_OneKey" })
+				FrameLoop.SendTo(info.transform.Find(button).gameObject, "OnClick", null);
+			LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarriorBag(Singleton<Warrior>.Inst.GetWarriorIndex(1), 0).IntensifyVal1 == 1);
+			Assert.Equal(new object[] { money - 200, 4 }, new object[] { state.data.money, Singleton<Bag>.Inst.GetItemCount(33016) });
+		}, false, UIRoleMoreInfo.ERoleMoreInfo.UIEquipmentInfo, 1, 0);
+	}
+
 	[Fact]
 	public void TrainingRollsAgainOnceMoreAndTheKeptRollRaisesTheHero()
 	{
@@ -263,9 +291,7 @@ public class HeroJobTests : LoggedInTests
 		// values are the server's, two tries used.
 		GameServer.RoleState state = NewRole(0);
 		GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
-		Singleton<Data>.Inst.m_IntensifyData = DataReader.ReadIntensifyDataArray(Resources.Load<TextAsset>("Data/intensify_C").bytes).ToDictionary(d => d.id);
-		typeof(Data).GetMethod("EndLoadPurifyData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-			.Invoke(Singleton<Data>.Inst, new object[] { DataReader.ReadPurifyDataArray(Resources.Load<TextAsset>("Data/purify_C").bytes) });
+		EquipmentTables();
 		uint money = state.data.money;
 		OnScreen(info =>
 		{
