@@ -8,7 +8,8 @@ using Xunit;
 // (tools/TableWriter/Tables/Heroes.cs): recruiting the monk takes his tokens and silver (too few tokens
 // refused), ranking up raises his rank and attributes, pills raise his level, a skill's level rises as
 // far as his, the team takes him as its leader, and a permanent pill counts on him up to its limit; the heroes' screen offers
-// recruiting where the tokens suffice and shows a bond active only with all its heroes.
+// recruiting where the tokens suffice and shows a bond active only with all its heroes; a hero's training keeps its last roll,
+// and his equipment page strengthens a piece in one tap.
 public class HeroJobTests : LoggedInTests
 {
 	const ushort Monk = 4, Tokens = 42004, Pill = 42101;
@@ -268,6 +269,59 @@ public class HeroJobTests : LoggedInTests
 		Assert.Equal(47u, Hero().Fighting);
 		Assert.Equal(new object[] { (byte)2, money - 300 }, new object[] { state.heroes.Find(h => h.data.npcId == Monk).data.star, state.data.money });
 		UnityEngine.Object.DestroyImmediate(page);
+	}
+
+	// The tables that a hero's attributes count his equipment by (strengthening, washing, enchanting).
+	static void EquipmentTables()
+	{
+		Data data = Singleton<Data>.Inst;
+		data.m_IntensifyData = DataReader.ReadIntensifyDataArray(Resources.Load<TextAsset>("Data/intensify_C").bytes).ToDictionary(d => d.id);
+		data.m_EnchantingData = DataReader.ReadEnchantingDataArray(Resources.Load<TextAsset>("Data/EnchantingData_C").bytes).ToDictionary(d => (int)d.Id);
+		typeof(Data).GetMethod("EndLoadPurifyData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.Invoke(data, new object[] { DataReader.ReadPurifyDataArray(Resources.Load<TextAsset>("Data/purify_C").bytes) });
+	}
+
+	[Fact]
+	public void OneKeyStrengtheningFromAPiecesDetailsRaisesItToTheHerosLevel()
+	{
+		// The swordsman's equipment page: his sword tapped opens its details, their strengthen button the panel, whose
+		// one-key button (MStrengthen.OnClick_OneKeyStrengthen, 6-62 type 2) takes it to his level 1: 200 silver, a stone.
+		GameServer.RoleState state = NewRole(0);
+		EquipmentTables();
+		uint money = state.data.money;
+		OnScreen(info =>
+		{
+			foreach (string button in new[] { "EquipmentInfo/Equipment0/ItemFrameObj", "EquipmentInfo/WarriorHint/Hint/StrengthenBtn", "EquipmentInfo/Strengthen/Btn_OneKey" })
+				FrameLoop.SendTo(info.transform.Find(button).gameObject, "OnClick", null);
+			LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarriorBag(Singleton<Warrior>.Inst.GetWarriorIndex(1), 0).IntensifyVal1 == 1);
+			Assert.Equal(new object[] { money - 200, 4 }, new object[] { state.data.money, Singleton<Bag>.Inst.GetItemCount(33016) });
+		}, false, UIRoleMoreInfo.ERoleMoreInfo.UIEquipmentInfo, 1, 0);
+	}
+
+	[Fact]
+	public void TrainingRollsAgainOnceMoreAndTheKeptRollRaisesTheHero()
+	{
+		// The swordsman's training page (8-21), its silver try (120, formula 237) and the result buttons: ten more are
+		// refused (his rank's ten tries less the one, or the silver), nothing paid; once more (140) rolls anew; kept, his
+		// values are the server's, two tries used.
+		GameServer.RoleState state = NewRole(0);
+		GameServer.Hero hero = state.heroes.Find(h => h.data.npcId == 1);
+		EquipmentTables();
+		uint money = state.data.money;
+		OnScreen(info =>
+		{
+			MAlchemyInfo training = info.m_UIAlchemyInfo;
+			training.OnUIAlchemyInfo();
+			training.OnSilver();
+			LoginTests.RunUntil(() => training.m_Button2.gameObject.activeSelf && Singleton<Role>.Inst.roleData.money == money - 120);
+			training.OnTen();
+			training.OnOne();
+			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money - 260);
+			training.OnDetermine();
+			LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarrior(Singleton<Warrior>.Inst.GetWarriorIndex(1)).trainningTimes == 2);
+			Assert.Equal(hero.data.trainningValue, Singleton<Warrior>.Inst.GetWarrior(Singleton<Warrior>.Inst.GetWarriorIndex(1)).trainningValue);
+			Assert.Contains(hero.data.trainningValue, v => v > 0);
+		}, false, UIRoleMoreInfo.ERoleMoreInfo.UIMoreInfo, 1, 0);
 	}
 
 	[Fact]
