@@ -50,16 +50,16 @@ public static partial class Tables
         // experience (condition[1]) and guild money for money and for cash.
         Rows("GuildActivityRewardData_C", @"
 1 0 0 0 0 0 rewardData.0.kind=Money rewardData.0.parameters.1=500 rewardData.1.kind=Money rewardData.1.parameters.1=300 rewardData.2.kind=Money rewardData.2.parameters.1=200
-2 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=1 rewardString=512060
-3 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=2 rewardString=512060
-4 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=3 rewardString=512060
-5 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=1 rewardString=512060
-6 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=2 rewardString=512060
-7 0 0 0 57 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=20 icon=3 rewardString=512060
-8 0 0 0 57 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=20 icon=1 rewardString=512060
-9 0 0 0 57 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=20 icon=2 rewardString=512060
-10 0 0 0 57 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=20 icon=3 rewardString=512060
-11 0 0 0 57 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=20 icon=1 rewardString=512060
+2 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=1 rewardString=512066
+3 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=2 rewardString=512066
+4 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=3 rewardString=512066
+5 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=1 rewardString=512066
+6 0 0 0 56 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=30 icon=2 rewardString=512066
+7 0 0 0 57 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=20 icon=3 rewardString=512066
+8 0 0 0 57 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=20 icon=1 rewardString=512066
+9 0 0 0 57 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=20 icon=2 rewardString=512066
+10 0 0 0 57 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=20 icon=3 rewardString=512066
+11 0 0 0 57 0 rewardData.0.kind=GuildDevelop rewardData.0.parameters.1=100 rewardData.1.kind=GuildMoney rewardData.1.parameters.1=20 icon=1 rewardString=512066
 12 0 0 0 0 0
 13 0 0 0 0 0
 14 0 0 0 0 0
@@ -207,12 +207,24 @@ public static partial class Tables
 512028 ""今日捐贈次數已滿""
 512055 ""捐贈成功""
 512056 ""捐贈俠客""
-512060 ""花費{0}銀兩，獲得幫貢{1}、幫會發展{2}""
+512057 ""捐贈俠客""
+512058 ""捐贈俠客""
+512059 ""捐贈俠客""
+512060 ""捐贈俠客""
+512061 ""捐贈俠客""
+512062 ""捐贈俠客""
+512063 ""捐贈俠客""
+512064 ""捐贈俠客""
+512065 ""捐贈俠客""
+512066 ""花費{0}銀兩，獲得幫貢{1}、幫會發展{2}""
 513030 ""師徒禮包""
 513031 ""拜師禮包""
 513032 ""幫會發展""
 513033 ""幫貢""
 513001 ""師徒傳功""
+513008 ""師徒禮包""
+513009 ""加入幫會""
+513010 ""師父開課傳功，徒弟拜師學藝""
 513004 ""師父：{0}""
 513011 ""{0}:{1:00}:{2:00} 後結束""
 513012 ""拜師 {0}/{1}""
@@ -241,6 +253,62 @@ public static partial class Tables
 514033 ""已領取""
 514036 ""簽到人數不足，沒有福袋可領""
 514037 ""{0}已在聚眾喊話簽到""
+511016 ""40-49級""
+511017 ""50-59級""
+511018 ""60-69級""
+511019 ""70-79級""
+511020 ""80-89級""
+511021 ""90-99級""
+511026 ""4000銀兩""
+511027 ""5000銀兩""
+511028 ""6000銀兩""
+511029 ""7000銀兩""
+511030 ""8000銀兩""
+511031 ""9000銀兩""
+512016 ""可捐1名俠客""
+512017 ""可捐1名俠客""
+512018 ""可捐2名俠客""
+512019 ""每日捐贈1次""
+512020 ""每日捐贈2次""
+512021 ""每日捐贈2次""
+514010 ""簽到5人""
+514011 ""簽到10人""
+514012 ""簽到20人""
+514013 ""簽到30人""
+514015 ""福袋x1""
+514016 ""福袋x2""
+514017 ""福袋x3""
+514018 ""福袋x4""
+514019 ""簽到3人""
+514020 ""簽到8人""
+514022 ""經驗、銀兩+5%""
+514023 ""經驗、銀兩+10%""
+514024 ""經驗、銀兩+15%""
+514025 ""經驗、銀兩+20%""
+513021 ""拜師成功！師徒禮包已送到背包""
+510003 ""已向多個幫會送出入會申請""
+510004 ""已同意對方加入幫會""
+510005 ""對方已加入其他幫會""
+510009 ""幫會數量已達上限，無法創建""
+510024 ""一小時內無法再送出邀請""
+510031 ""任命成功""
+510032 ""讓位成功""
+510033 ""已將成員逐出幫會""
+510034 ""降階成功""
+510040 ""退出幫會後一小時內無法創建幫會""
+510045 ""幫會人數已滿，無法再收人""
+510115 ""幫會公告不可超過40個字""
+510177 ""{0}為幫會請來了猛虎小金人！""
+510182 ""沒有可以申請的幫會""
+510185 ""你已經加入幫會了""
+52202 ""對方已不在申請名單中""
+52555 ""設定成功""
+50128 ""此名稱已有人使用""
+50970 ""名稱含有不當字詞""
+516014 ""幫貢不足""
+516018 ""幫會{0}級可購買""
+517037 ""提升全體幫眾的經驗加成""
+517038 ""提升全體幫眾的銀兩加成""
 ");
         Rows("LVData_C", @"
 11 102400 102400 80 80 30 0
