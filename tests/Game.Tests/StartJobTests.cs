@@ -213,6 +213,14 @@ public class StartJobTests
 			Main.DisconnectCheckCallback(UICheckBox.ECheckResult.True, null, false);
 			RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>());
 			Click("UIRoot/UILogin/UILogin/UILoginAlpha/ServerList_Group/Btn_ChangeAccount");
+			// A wrong password: the server's refusal (1-1, error 3) shows 2009, whose words tell of the password.
+			UIInput password = GameObject.Find("UIRoot/UILogin/UILogin/UILoginAlpha/Login2/Inp_Password").GetComponent<UIInput>();
+			string right = password.value;
+			password.value = right + "9";
+			Click("UIRoot/UILogin/UILogin/UILoginAlpha/Login2/Btn_Login");
+			RunUntil(() => Shown(global::Text.Get(2009)));
+			Assert.Contains("密碼", global::Text.Get(2009));
+			password.value = right;
 			Click("UIRoot/UILogin/UILogin/UILoginAlpha/Login2/Btn_Login");
 			RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIMain>() && UIs.Visible<UIMain_interface>());
 

@@ -6,7 +6,7 @@ public static partial class Tables
     {
         Rows("ItemData_C", @"
 33057 2365 true Normal icon=33057 stackLimit=999 price=0 color=Purple description=2366
-40163 2367 true LuckyBag icon=40163 stackLimit=999 color=Blue effects.0.kind=40163 effects.1.kind=1 description=2368
+40163 2367 true LuckyBag icon=40163 stackLimit=999 color=Blue effects.0.kind=40163 effects.1.kind=1 description=2376
 ");
         Rows("LuckyBagData_C", @"
 40163 2367 true GetAll 0 rewards.0.kind=Money rewards.0.parameters.1=200
@@ -27,7 +27,7 @@ public static partial class Tables
 2365 ""天下丹""
 2366 ""擂響天下鼓，城中俠客皆可領取擂鼓寶袋。""
 2367 ""擂鼓寶袋""
-2368 ""打開可得200銀兩。""
+2376 ""打開可得200銀兩。""
 2349 ""前往鎮江城的天下鼓，使用天下丹擂鼓嗎？""
 2350 ""走到天下鼓旁，使用天下丹擂鼓嗎？""
 2351 ""前往""
