@@ -753,8 +753,8 @@ public class UIWelfare_Surprise : UIController
                 else
                 {
                     tLabel = tObj.FindChild("Animation/Label").GetComponent<UILabel>();
-                    // Tab captions are consecutive text ids starting two past the welfare-surprise
-                    // base, so tab index i uses base + 2 + i.
+                    // Tab captions are consecutive ids of the welfare-surprise block (611xxx) from its
+                    // second on: tab index i reads 611002 + i.
                     tLabel.text = Text.Get(Text.Type.UI_WELFARE_SURPRISE, 2 + (uint)i);
 
                     m_MainPageList.Add(tObj);
