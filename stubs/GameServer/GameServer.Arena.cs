@@ -140,6 +140,18 @@ public partial class GameServer
 		client.Send(31, 6, reply);
 	}
 
+	/// <summary> A role's head (HeadData's id, as UIHeroFrame.SetFriendIcon reads it): the one it chose, else its gender's first
+	/// row of type 3 (Option 2 a boy's, 1 a girl's, as UISystem.CreateIconComponent offers them). </summary>
+	static byte Head(RoleState role)
+	{
+		if (role.data.iconID != 0)
+			return role.data.iconID;
+		foreach (HeadIconDataType head in Table<HeadIconDataType>("HeadData_C", DataReader.ReadHeadIconDataTypeArray))
+			if (head.Type == 3 && head.Option == (role.gender == EGender.Boy ? 2 : 1))
+				return head.ID;
+		return 0;
+	}
+
 	static DateTime[] LastChallenges(uint roleId)
 	{
 		return Entry(lastChallenges, roleId, () => new DateTime[4]);
@@ -171,7 +183,7 @@ public partial class GameServer
 			reply.Add((ushort)(ladder.IndexOf(id) + 1));
 			reply.Add(fire);
 			reply.Add(role.name);
-			reply.Add((byte)role.gender);
+			reply.Add(Head(role));
 			reply.Add(role.data.level);
 		}
 		client.Send(31, 4, reply);
@@ -305,7 +317,7 @@ public partial class GameServer
 	/// BattleManager_ClientVerify.SendLeaveStage: arena, 1 won or 0 lost. A win over a better-ranked
 	/// opponent takes its rank; a win is paid from PVPRewardData's row for the arena (its ArenaMode, 1 to 3) and new rank:
 	/// its silver, cash and arena coins as the items that show them (RewardData.itemId), one for each of
-	/// UIArena_Award's three boxes, the silver added to the role. Answered with the arena, the rank, the
+	/// UIArena_Award's three boxes, each credited to the role (3-0: money 5, cash 7, arena coins 69). Answered with the arena, the rank, the
 	/// rewards (none for a loss) and the opponent.
 	/// </summary>
 	static void ArenaResult(Client client, Packet packet)
@@ -332,6 +344,9 @@ public partial class GameServer
 				rewards.Add(new RewardData { kind = EReward.Cash, parameters = new uint[] { 0, row.CashCount } });
 				rewards.Add(new RewardData { kind = EReward.PVPMoney, parameters = new uint[] { 0, row.ArenaCoinCount } });
 				AddMoney(client, row.SilverCount);
+				client.account.role.data.HandselCash += row.CashCount;
+				SendCash(client);
+				SendRoleValue(client, 69, client.account.role.data.m_Arenacoin += row.ArenaCoinCount);
 			}
 		Packet reply = new Packet();
 		reply.Add(arena);

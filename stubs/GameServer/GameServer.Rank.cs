@@ -1,5 +1,6 @@
 // Game server stand-in, main kind 19 (leaderboard): a board of LeaderboardData asked for (19-3) ranks the roles that
-// the stand-in holds by the value that the board names (1 level, 2 heroes, 3 silver), the top 50 with each one's
+// the stand-in holds by the value that the board names (1 level, 2 heroes, 3 silver; 12 to 14 an arena's ladder, its
+// team's power shown), the top 50 with each one's
 // first three heroes, and the asking role's rank now and when it last looked.
 using System;
 using System.Collections.Generic;
@@ -22,6 +23,7 @@ public partial class GameServer
 			case 1: return role.data.level;
 			case 2: return (uint)role.heroes.Count;
 			case 3: return role.data.money;
+			case 12: case 13: case 14: return (uint)ArenaTeam(role, (byte)(board - 11)).Sum(hero => hero.data.Fighting);
 			default: return 0;
 		}
 	}
@@ -38,7 +40,10 @@ public partial class GameServer
 		OtherRoles();
 		List<Account> ranked;
 		lock (accounts)
-			ranked = accounts.Values.Where(a => a.role != null).OrderByDescending(a => RankValue(a.role, board)).ThenBy(a => a.roleId).ToList();
+			if (board >= 12 && board <= 14)
+				ranked = Ladder((byte)(board - 11), client.account.roleId).Select(id => accounts.Values.First(a => a.roleId == id)).ToList();
+			else
+				ranked = accounts.Values.Where(a => a.role != null).OrderByDescending(a => RankValue(a.role, board)).ThenBy(a => a.roleId).ToList();
 		RoleState role = client.account.role;
 		ushort old;
 		role.ranks.TryGetValue(board, out old);
@@ -61,7 +66,7 @@ public partial class GameServer
 			reply.Add(0u);
 			reply.Add(account.role.data.level);
 			reply.Add((byte)account.role.gender);
-			reply.Add((byte)0);
+			reply.Add(Head(account.role));
 			reply.Add((byte)0);
 			Hero[] heroes = account.role.heroes.Take(3).ToArray();
 			reply.Add((byte)heroes.Length);

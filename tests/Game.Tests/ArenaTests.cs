@@ -35,6 +35,8 @@ public class ArenaTests : IDisposable
 		LoginTests.RunUntil(() => arena.m_EnemyData != null && arena.m_EnemyData[0].m_EnemyCount == 2);
 		Assert.Equal(3, arena.m_RankData[0].m_NowRank);
 		Assert.Equal(2, arena.m_EnemyData[0].m_EnemyInfo[1].m_Rank);
+		// Each opponent's head is a row of HeadData (Crane's a girl's), which its card shows with her level.
+		Assert.Contains(DataReader.ReadHeadIconDataTypeArray(Resources.Load<TextAsset>("Data/HeadData_C").bytes), h => h.ID == arena.m_EnemyData[0].m_EnemyInfo[1].m_RoleHeadId && h.Option == 1);
 
 		// Crane, second, is challenged and beaten (the result as the battle sends it): the rank is hers.
 		Challenge(1, 2);
@@ -45,8 +47,10 @@ public class ArenaTests : IDisposable
 		ClientSocket.Send(31, 2, result);
 		arena.SendProtocol_31_006(1);
 		LoginTests.RunUntil(() => arena.m_RankData[0].m_NowRank == 2);
-		// Rank 2's row of PVPRewardData pays its 200 silver to the role, as the client's money shows.
+		// Rank 2's row of PVPRewardData pays its 200 silver, 20 cash and 60 arena coins to the role, as the client counts them.
 		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 1200);
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.m_Arenacoin == 60);
+		Assert.Equal(20u, Singleton<Role>.Inst.roleData.cash);
 
 		// The second try is the last for VIP 0: a third is refused and counts nothing (Crane, beaten, now third).
 		Challenge(1, 1);
