@@ -116,6 +116,7 @@ public partial class Role : Singleton< Role >
         Singleton<Welfare>.Inst.Reset();
 				
 		Singleton<Leaderboard>.Inst.Reset();
+		Singleton<Society>.Inst.m_PlayerGuildData = new PlayerGuildInfo();
 		
 		// Reset StageTimer;
 		StageTimer.Clear();

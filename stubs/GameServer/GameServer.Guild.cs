@@ -1,6 +1,6 @@
 // Game server stand-in, main kind 21 (guild): the server's guild list (21-21), joining (21-2), creating
 // (21-1), the role's guild with its members (21-0), the applicants (21-22), the message board (21-34, a
-// post 21-33), leaving (21-9), upgrading (21-13), the salary info (21-60, which the client only waits for), the teacher (21-62, learning 21-61, bought through 5-90) and the guild's activities:
+// post 21-33), leaving (21-9), a member expelled by the boss (21-8), upgrading (21-13), the salary info (21-60, which the client only waits for), the teacher (21-62, learning 21-61, bought through 5-90) and the guild's activities:
 // the salary (21-63), the gathering (21-52) and the donations' round (21-57), a donation sold through 5-90; the
 // buildings (with 21-0, built through 5-90, 21-35), the guilds' board (19-3's board 6); the guild challenge (main
 // 200: 200-102, 200-107, its attack buff 5-90 and 200-104). Two guilds
@@ -79,6 +79,7 @@ public partial class GameServer
 		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_GET_MESSAGE_BAORD, (c, p) => Board(c))
 		&& On((byte)PACKET_TYPE.GUILD_REQUEST, (byte)PACKET_GUILD_TYPE.GET_GUILD_MESSAGE_BOARD_FAIL, Post)
 		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_LEAVE_GUILD, (c, p) => LeaveGuild(c))
+		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_GET_OUT_GUILD, GetOut)
 		&& On((byte)EMessage.C2G_GUILD, (byte)EGuildManager.C2G_UPGRADE_GUILD, (c, p) => UpgradeGuild(c))
 		&& On((byte)EMessage.C2G_GUILD, (byte)ESalaryManager.C2G_GET_SALARY_INFO, (c, p) => c.Send(21, 60))
 		&& On(21, 62, (c, p) => Teacher(c)) && On(21, 61, (c, p) => Learn(c)) && On(21, 63, (c, p) => Salary(c)) && On(21, 52, Gathering) && On(21, 57, (c, p) => DonationRound(c))
@@ -309,6 +310,25 @@ public partial class GameServer
 		if (guild.members.Count == 0)
 			guilds.Remove(guild);
 		client.account.role.data.m_GuildId = 0;
+	}
+
+	/// <summary> Society.SendGetOutMyGuild (UIPaging's kick-out button): the member's place, its role. 1 expelled by the guild's boss
+	/// (the guild sent again, 21-0; the member told, 21-14, when online); 0 not the boss, or no such member but the boss. </summary>
+	static void GetOut(Client client, Packet packet)
+	{
+		packet.Get<byte>();
+		uint roleId = packet.Get<uint>();
+		Guild guild = GuildOf(client.account.roleId);
+		bool expels = guild != null && guild.members[0] == client.account.roleId && roleId != client.account.roleId && guild.members.Contains(roleId);
+		client.Send(21, 8, ByteReply((byte)(expels ? 1 : 0)));
+		if (!expels)
+			return;
+		guild.members.Remove(roleId);
+		AccountOf(roleId).role.data.m_GuildId = 0;
+		Client member = Online(roleId);
+		if (member != null)
+			member.Send(21, 14);
+		GuildInfo(client);
 	}
 
 	/// <summary> Protocol_021_062, the teacher's state: the guild's teacher (id, name, head, VIP) and the cycle's end (no

@@ -113,6 +113,32 @@ public class GuildJobTests
 		LoginTests.RunUntil(() => !society.m_IsHaveGuild);
 		Assert.Null(GameServer.GuildOf(account.roleId));
 	}
+	// Expelling (UIPaging's kick-out button, 21-8): a member's request is refused; the boss's takes the member out.
+	[Fact]
+	public void OnlyTheBossExpelsAMember()
+	{
+		GameServer.Account account = NewRole("Avocet");
+		Society society = Singleton<Society>.Inst;
+		JoinBlueDragon();
+		GameServer.Guild guild = GameServer.GuildOf(account.roleId);
+		try
+		{
+			society.SendGetOutMyGuild(GameServer.AzureId);
+			LoginTests.RunUntil(() => !UIs.Visible<UIWaiting>());
+			Assert.Contains(GameServer.AzureId, guild.members);
+			// Azure hands the guild over; the new boss expels him and is sent the guild without him.
+			guild.members.Reverse();
+			society.SendGetOutMyGuild(GameServer.AzureId);
+			LoginTests.RunUntil(() => society.m_PlayerGuildData.GuildMemberList.Count == 1);
+			Assert.Null(GameServer.GuildOf(GameServer.AzureId));
+		}
+		finally
+		{
+			guild.members.Clear();
+			guild.members.Add(GameServer.AzureId);
+		}
+	}
+
 	// The activities (UIGuildActivity's requests and the build page): donations to the round's heroes raise the role's
 	// reputation until the salary of its level is paid, once a day; the guild level allows two donations a day, the
 	// build page five builds.
