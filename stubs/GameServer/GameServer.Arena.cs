@@ -1,5 +1,5 @@
 // Game server stand-in, main kind 31 (arena): a role's rank and team in each arena (31-6; kind 1, its first three), its opponents
-// (31-4), the PVP shop (31-5), a challenge (31-1) and its result (31-2), and UIArena's purchases (5-90, answered on 31-3). Each arena (1 to 3: 3, 6 and 9
+// (31-4, three: the computer's ranks past the ladder's roles fill them up), the PVP shop (31-5), a challenge (31-1) and its result (31-2), and UIArena's purchases (5-90, answered on 31-3). Each arena (1 to 3: 3, 6 and 9
 // heroes a side) is a ladder of roles: the stand-in's own roles Azure and Crane first, then each role in
 // the order it first asks; a won challenge of a better-ranked role swaps the two. A challenge takes one of
 // the day's tries (VipData.PVPExtraCount for the role's VIP level, counted as the activity's times, 20-59).
@@ -56,18 +56,42 @@ public partial class GameServer
 		return null;
 	}
 
-	/// <summary> The opponents the role was last given, else the three roles ranked just above it, or just below it at the top. </summary>
+	/// <summary> The opponents the role was last given, else the three roles ranked just above it, or just below it at the top;
+	/// up to three with the computer's ranks past the ladder's roles. </summary>
 	static List<uint> Opponents(byte arena, uint roleId)
 	{
 		List<uint> ladder = Ladder(arena, roleId);
 		List<uint>[] given;
+		List<uint> opponents;
 		if (picked.TryGetValue(roleId, out given) && given[arena] != null)
-			return given[arena];
-		int rank = ladder.IndexOf(roleId);
-		List<uint> opponents = ladder.GetRange(Math.Max(0, rank - 3), Math.Min(3, rank));
-		for (int i = rank + 1; opponents.Count < 3 && i < ladder.Count; i++)
-			opponents.Add(ladder[i]);
+			opponents = new List<uint>(given[arena]);
+		else
+		{
+			int rank = ladder.IndexOf(roleId);
+			opponents = ladder.GetRange(Math.Max(0, rank - 3), Math.Min(3, rank));
+			for (int i = rank + 1; opponents.Count < 3 && i < ladder.Count; i++)
+				opponents.Add(ladder[i]);
+		}
+		for (uint rank = (uint)ladder.Count + 1; opponents.Count < 3; rank++)
+			opponents.Add(ComputerIds + rank);
 		return opponents;
+	}
+
+	/// <summary> The ranks past the ladder's roles are the computer's, each an id of ComputerIds and its rank; CArenaData reads
+	/// them as team kind 0 (an NPC, named by its rank, Function.GetArenaName). </summary>
+	const uint ComputerIds = 0xC0000000;
+
+	/// <summary> The computer's fighter: NpcData's first row that grows, at its NpcGrowData's top level (BattleManager's
+	/// Arena_NPC creates it only at a level that its grow rows hold). </summary>
+	static NpcData ComputerNpc(out byte level)
+	{
+		NpcGrowData[] grows = Table<NpcGrowData>("NpcGrowData_C", DataReader.ReadNpcGrowDataArray);
+		NpcData npc = Array.Find(Table<NpcData>("NpcData_C", DataReader.ReadNpcDataArray), n => n.available && Array.Exists(grows, g => g.ID == n.grow));
+		level = 0;
+		foreach (NpcGrowData grow in grows)
+			if (grow.ID == npc.grow)
+				level = Math.Max(level, grow.Level);
+		return npc;
 	}
 
 	/// <summary> The role's heroes that fight in the arena: the team it set (8-31), else its first 3, 6 or 9. </summary>
@@ -157,7 +181,8 @@ public partial class GameServer
 		return Entry(lastChallenges, roleId, () => new DateTime[4]);
 	}
 
-	/// <summary> CArenaData.SendProtocol_31_004: arena. Success, the arena, and each opponent: a role (1), its rank, fire, name, head, level. </summary>
+	/// <summary> CArenaData.SendProtocol_31_004: arena. Success, the arena, and each opponent: a role (1), its rank, fire, name, head, level;
+	/// or the computer (0), its rank, no fire, the NPC and its head, its level. </summary>
 	static void SendOpponents(Client client, byte arena)
 	{
 		Packet reply = new Packet();
@@ -175,6 +200,18 @@ public partial class GameServer
 		reply.Add((byte)opponents.Count);
 		foreach (uint id in opponents)
 		{
+			if (id > ComputerIds)
+			{
+				byte level;
+				NpcData npc = ComputerNpc(out level);
+				reply.Add((byte)0);
+				reply.Add((ushort)(id - ComputerIds));
+				reply.Add(0u);
+				reply.Add(npc.Id);
+				reply.Add(npc.icon);
+				reply.Add((ushort)level);
+				continue;
+			}
 			RoleState role = RoleOf(id);
 			uint fire = 0;
 			foreach (Hero hero in ArenaTeam(role, arena))
@@ -287,17 +324,33 @@ public partial class GameServer
 		uint opponent = opponents[slot - 1];
 		fighting[client.account.roleId] = opponent;
 		LastChallenges(client.account.roleId)[arena] = DateTime.Now;
-		List<Hero> heroes = ArenaTeam(RoleOf(opponent), arena);
 		reply.Add((byte)EProtocolCode.Success);
 		reply.Add((ushort)random.Next(100));
 		reply.Add((ushort)random.Next(100));
 		reply.Add(arena);
 		reply.Add((byte)1);
-		reply.Add((byte)1);
-		reply.Add((byte)heroes.Count);
-		foreach (Hero hero in heroes)
-			reply.Add(new WarriorAttr { Self = hero.data, Equips = hero.bag });
-		reply.Add((byte)0);
+		if (opponent > ComputerIds)
+		{
+			// The computer's team (BattleManager.SetArenaData's Arena_NPC): one NPC for each hero of the arena.
+			byte level;
+			NpcData npc = ComputerNpc(out level);
+			reply.Add((byte)0);
+			reply.Add((byte)(arena * 3));
+			for (int i = 0; i < arena * 3; i++)
+			{
+				reply.Add(npc.Id);
+				reply.Add((ushort)level);
+			}
+		}
+		else
+		{
+			List<Hero> heroes = ArenaTeam(RoleOf(opponent), arena);
+			reply.Add((byte)1);
+			reply.Add((byte)heroes.Count);
+			foreach (Hero hero in heroes)
+				reply.Add(new WarriorAttr { Self = hero.data, Equips = hero.bag });
+			reply.Add((byte)0);
+		}
 		client.Send(31, 1, reply);
 		Packet times = new Packet();
 		times.Add(type);

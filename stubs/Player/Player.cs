@@ -91,10 +91,16 @@ static class Player
 	}
 
 	// The active object at PATH; PATH#N, the Nth active one of the children of that name (the clones of one template,
-	// such as a list's rows, share a name), counted from 1.
+	// such as a list's rows, share a name), counted from 1; PATH#N/REST, the object at REST under that one.
 	static GameObject Find(string path)
 	{
-		int hash = path.LastIndexOf('#');
+		int hash = path.LastIndexOf('#'), after = hash < 0 ? -1 : path.IndexOf('/', hash);
+		if (after >= 0)
+		{
+			GameObject clone = Find(path.Substring(0, after));
+			Transform under = clone == null ? null : clone.transform.Find(path.Substring(after + 1));
+			return under != null && under.gameObject.activeInHierarchy ? under.gameObject : null;
+		}
 		int slash = hash < 0 ? -1 : path.LastIndexOf('/', hash);
 		GameObject parent = slash < 0 ? null : GameObject.Find(path.Substring(0, slash));
 		if (parent == null) return hash < 0 ? GameObject.Find(path) : null;

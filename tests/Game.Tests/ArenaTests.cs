@@ -32,8 +32,11 @@ public class ArenaTests : IDisposable
 		CArenaData arena = Singleton<CArenaData>.Inst;
 		arena.SendProtocol_31_006(1);
 		arena.SendProtocol_31_004(1);
-		LoginTests.RunUntil(() => arena.m_EnemyData != null && arena.m_EnemyData[0].m_EnemyCount == 2);
+		LoginTests.RunUntil(() => arena.m_EnemyData != null && arena.m_EnemyData[0].m_EnemyCount == 3);
 		Assert.Equal(3, arena.m_RankData[0].m_NowRank);
+		// The screen's three cards: the ladder's two roles, then the computer's rank past them (an NPC, team kind 0).
+		Assert.Equal(0, arena.m_EnemyData[0].m_EnemyInfo[2].m_TeamKind);
+		Assert.Equal(4, arena.m_EnemyData[0].m_EnemyInfo[2].m_Rank);
 		Assert.Equal(2, arena.m_EnemyData[0].m_EnemyInfo[1].m_Rank);
 		// Each opponent's head is a row of HeadData (Crane's a girl's), which its card shows with her level.
 		Assert.Contains(DataReader.ReadHeadIconDataTypeArray(Resources.Load<TextAsset>("Data/HeadData_C").bytes), h => h.ID == arena.m_EnemyData[0].m_EnemyInfo[1].m_RoleHeadId && h.Option == 1);
