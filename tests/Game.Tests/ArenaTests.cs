@@ -40,6 +40,10 @@ public class ArenaTests : IDisposable
 		Assert.Equal(2, arena.m_EnemyData[0].m_EnemyInfo[1].m_Rank);
 		// Each opponent's head is a row of HeadData (Crane's a girl's), which its card shows with her level.
 		Assert.Contains(DataReader.ReadHeadIconDataTypeArray(Resources.Load<TextAsset>("Data/HeadData_C").bytes), h => h.ID == arena.m_EnemyData[0].m_EnemyInfo[1].m_RoleHeadId && h.Option == 1);
+		// UIArena's ranking button (Click_Rank) asks for the ladder's board: its roles in its order, the role third.
+		Singleton<Leaderboard>.Inst.Send_Leaderboard(Leaderboard.RankInfo.Arena3);
+		LoginTests.RunUntil(() => Singleton<Leaderboard>.Inst.RankID == 3);
+		Assert.Equal(new[] { "蒼雲", "白鶴", "Heron" }, Singleton<Leaderboard>.Inst.Top50List.Select(r => r.PlayerName).Take(3));
 
 		// Crane, second, is challenged and beaten (the result as the battle sends it): the rank is hers.
 		Challenge(1, 2);
