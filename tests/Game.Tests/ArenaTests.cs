@@ -32,9 +32,18 @@ public class ArenaTests : IDisposable
 		CArenaData arena = Singleton<CArenaData>.Inst;
 		arena.SendProtocol_31_006(1);
 		arena.SendProtocol_31_004(1);
-		LoginTests.RunUntil(() => arena.m_EnemyData != null && arena.m_EnemyData[0].m_EnemyCount == 2);
+		LoginTests.RunUntil(() => arena.m_EnemyData != null && arena.m_EnemyData[0].m_EnemyCount == 3);
 		Assert.Equal(3, arena.m_RankData[0].m_NowRank);
+		// The screen's three cards: the ladder's two roles, then the computer's rank past them (an NPC, team kind 0).
+		Assert.Equal(0, arena.m_EnemyData[0].m_EnemyInfo[2].m_TeamKind);
+		Assert.Equal(4, arena.m_EnemyData[0].m_EnemyInfo[2].m_Rank);
 		Assert.Equal(2, arena.m_EnemyData[0].m_EnemyInfo[1].m_Rank);
+		// Each opponent's head is a row of HeadData (Crane's a girl's), which its card shows with her level.
+		Assert.Contains(DataReader.ReadHeadIconDataTypeArray(Resources.Load<TextAsset>("Data/HeadData_C").bytes), h => h.ID == arena.m_EnemyData[0].m_EnemyInfo[1].m_RoleHeadId && h.Option == 1);
+		// UIArena's ranking button (Click_Rank) asks for the ladder's board: its roles in its order, the role third.
+		Singleton<Leaderboard>.Inst.Send_Leaderboard(Leaderboard.RankInfo.Arena3);
+		LoginTests.RunUntil(() => Singleton<Leaderboard>.Inst.RankID == 3);
+		Assert.Equal(new[] { "蒼雲", "白鶴", "Heron" }, Singleton<Leaderboard>.Inst.Top50List.Select(r => r.PlayerName).Take(3));
 
 		// Crane, second, is challenged and beaten (the result as the battle sends it): the rank is hers.
 		Challenge(1, 2);
@@ -45,8 +54,10 @@ public class ArenaTests : IDisposable
 		ClientSocket.Send(31, 2, result);
 		arena.SendProtocol_31_006(1);
 		LoginTests.RunUntil(() => arena.m_RankData[0].m_NowRank == 2);
-		// Rank 2's row of PVPRewardData pays its 200 silver to the role, as the client's money shows.
+		// Rank 2's row of PVPRewardData pays its 200 silver, 20 cash and 60 arena coins to the role, as the client counts them.
 		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == 1200);
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.m_Arenacoin == 60);
+		Assert.Equal(20u, Singleton<Role>.Inst.roleData.cash);
 
 		// The second try is the last for VIP 0: a third is refused and counts nothing (Crane, beaten, now third).
 		Challenge(1, 1);
