@@ -1,5 +1,6 @@
 // Game server stand-in, main kind 5 (the shop): buying the mall's goods (5-80) with the purchase records
-// (5-81), the travelling merchant's list (5-82), the interface sales: their query (5-98) and spending (5-90),
+// (5-81), the travelling merchant's list (5-82), the interface sales: their query (5-98) and spending (5-90; silver's
+// purchases listed on 5-92),
 // the gashapon's draws (5-103) and its coupons (5-105), the VIP levels' gifts (2-41); the purchase records, the day's free draws and the
 // limited sale (2-3) pushed after login. Goods, prices and draws come from the tables under
 // Assets/Resources/Data (MallData, UISellData, HeroBoxData, LuckyBagData), read with the game's own readers.
@@ -23,6 +24,8 @@ public partial class GameServer
 		public uint vipFree, vipBought;
 		public Dictionary<EUISell, byte> sold = new Dictionary<EUISell, byte>();
 		public Dictionary<EGashaponKind, ushort[]> offers = new Dictionary<EGashaponKind, ushort[]>();
+		/// <summary> The legend and hero boxes' draws since their last guaranteed item (UIGashapon's ACCUMULATION, 10). </summary>
+		public byte[] drawn = new byte[2];
 
 		public byte Bought(EUISell id)
 		{
@@ -341,7 +344,7 @@ public partial class GameServer
 		byte times = packet.Get<byte>();
 		if (Donation(client, id, total, packet) || Build(client, id, total, packet) || Teach(client, id, total)
 			|| Wash(client, id, total, times, packet) || ChallengeBuff(client, id, total, packet)
-			|| ArenaSale(client, id, total, packet))
+			|| ArenaSale(client, id, total, packet) || SilverSale(client, id, total, times))
 			return;
 		RoleState role = client.account.role;
 		MallRecords records = Records(role);
@@ -398,6 +401,42 @@ public partial class GameServer
 			Draw(client, id, kind);
 	}
 
+	/// <summary> UIBuy_interface's silver (EUISell.BuySilver; false for another sale): times purchases in cash at the sale's
+	/// formula, up to the VIP level's buyCoinCount a day; each gives buyCoinBaseValue silver a cash of its price, at
+	/// buyCoinRate percent buyCoinMaxValue percent more (a crit). 1: each purchase listed first (5-92: its price, crit
+	/// and silver; UIBuy_interface shows them once 5-90's re-query is answered), the silver and cash (3-0); 9 not the
+	/// price, 5 the day's purchases used up, 2 too little cash. </summary>
+	static bool SilverSale(Client client, EUISell id, uint total, byte times)
+	{
+		UISellData sell;
+		if (id != EUISell.BuySilver || !sellTable.TryGetValue(id, out sell))
+			return false;
+		RoleData data = client.account.role.data;
+		MallRecords records = Records(client.account.role);
+		VipData vip = Singleton<Data>.Inst.vipData[data.vip];
+		byte bought = records.Bought(id);
+		byte result = times == 0 || total != SellPrice(sell, bought, times) ? (byte)9
+			: bought + times > vip.buyCoinCount ? (byte)5 : data.cash < total ? (byte)2 : (byte)1;
+		if (Refuse(client, 5, 90, ByteReply(result), result))
+			return true;
+		Packet list = new Packet();
+		for (byte i = 0; i < times; i++)
+		{
+			uint price = SellPrice(sell, (byte)(bought + i), 1);
+			bool crit = random.Next(100) < vip.buyCoinRate;
+			uint silver = price * vip.buyCoinBaseValue * (100u + (crit ? vip.buyCoinMaxValue : 0u)) / 100;
+			list.Add((ushort)price);
+			list.Add((byte)(crit ? 1 : 0));
+			list.Add(silver);
+			AddMoney(client, silver);
+		}
+		records.sold[id] = (byte)(bought + times);
+		Pay(client, true, total);
+		client.Send(5, 92, list);
+		SendSold(client, 1, id, total);
+		return true;
+	}
+
 	/// <summary> Bag.SendUseBagItem of a gashapon coupon (a passive item, UIGashapon.COUPON_ITEM_ID): one coupon used
 	/// for a single draw of its kind. Bag.RecUsePassiveItem reads 1 and the item, or 0 when it isn't a held coupon. </summary>
 	static void UseCoupon(Client client, Packet packet)
@@ -422,21 +461,32 @@ public partial class GameServer
 	/// the kind's rows (HeroBoxData), each as got and as it was before: a hero card (43000 + id) the role lacks is the hero (8-1)
 	/// (UIGetHero shows it whole), one it has turns into the hero's token (42000 + id), the card its item before (UIGetHero
 	/// shows the card become tokens); the rest go into the bag, with no item before. A single draw then offers two more
-	/// of the kind's items at the add-on's price; the kind ends it. </summary>
+	/// of the kind's items at the add-on's price; the kind ends it. The legend and hero boxes' tenth pick since their last
+	/// guarantee is one of their Ensure rows; their count since then is pushed first (3-0 types 67/68). </summary>
 	static void Draw(Client client, EUISell id, EGashaponKind kind)
 	{
 		LoadShopTables();
-		List<ushort> items = new List<ushort>();
+		List<ushort> items = new List<ushort>(), ensured = new List<ushort>();
 		foreach (GashaponItemDataType row in gashaponTable)
 			if (row.Kind == (byte)kind)
+			{
 				items.Add(row.ItemID);
+				if (row.Ensure == 1)
+					ensured.Add(row.ItemID);
+			}
+		byte[] counts = Records(client.account.role).drawn;
 		bool tenth = id == EUISell.GashaponVip10 || id == EUISell.GashaponHero10 || id == EUISell.GashaponTael10;
 		Packet reply = new Packet();
 		reply.Add((byte)id);
 		reply.Add((byte)(tenth ? 10 : 1));
 		for (int i = 0; i < (tenth ? 10 : 1); i++)
 		{
-			ushort drawn = items[random.Next(items.Count)], got = drawn;
+			// the legend and hero boxes' tenth draw since the last gives one of their Ensure items
+			bool sure = kind != EGashaponKind.TaelBox && ensured.Count > 0 && ++counts[(byte)kind - 1] >= 10;
+			if (sure)
+				counts[(byte)kind - 1] = 0;
+			List<ushort> from = sure ? ensured : items;
+			ushort drawn = from[random.Next(from.Count)], got = drawn;
 			HeroData hero;
 			if (drawn > 43000 && Singleton<Data>.Inst.m_HeroData.TryGetValue((byte)(drawn - 43000), out hero) && FindHero(client.account.role, hero.ID) == null)
 				JoinHero(client, hero);
@@ -467,6 +517,8 @@ public partial class GameServer
 			reply.Add((byte)EGashaponAdjunctDiscount.None);
 		}
 		reply.Add((byte)kind);
+		if (kind != EGashaponKind.TaelBox)
+			SendRoleValue(client, (ushort)(66 + (byte)kind), counts[(byte)kind - 1]);
 		client.Send(5, 103, reply);
 	}
 }

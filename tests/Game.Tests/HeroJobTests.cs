@@ -11,7 +11,7 @@ using Xunit;
 // recruiting where the tokens suffice and shows a bond active only with all its heroes.
 public class HeroJobTests : LoggedInTests
 {
-	const ushort Monk = 4, Tokens = 42004, Pill = 42101;
+	const ushort Monk = 4, Tokens = 42004, Pack = 42101, Pill = 33003;
 
 	// A new role on the stand-ins, its stack of the monk's tokens set to the number given before it logs in again.
 	static GameServer.RoleState NewRole(ushort tokens)
@@ -267,10 +267,14 @@ public class HeroJobTests : LoggedInTests
 		skills.m_SkillIndex = 1;
 		skills.m_SkillID = Singleton<Data>.Inst.m_HeroData[(byte)Monk].SkillIDs[0];
 
-		// Two pills of 150: level 2 takes 200 (LVData), 100 is kept.
-		int pills = Singleton<Bag>.Inst.GetItemCount(Pill);
+		// Two of the new role's pill packs opened into two pills, which UITeamHero lists; the two of 150: level 2 takes
+		// 200 (LVData), 100 is kept.
+		int packs = Singleton<Bag>.Inst.GetItemCount(Pack);
+		Singleton<Bag>.Inst.SendUseBagItem(Pack, 2);
+		LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetItemCount(Pill) == 2 && Singleton<Bag>.Inst.GetItemCount(Pack) == packs - 2);
+		Assert.Contains(Pill, Consts.Permanent_ExpPill_Item_Array);
 		Singleton<Bag>.Inst.SendUseBagItem(Pill, 2, Monk);
-		LoginTests.RunUntil(() => Hero().level == 2 && Singleton<Bag>.Inst.GetItemCount(Pill) == pills - 2);
+		LoginTests.RunUntil(() => Hero().level == 2 && Singleton<Bag>.Inst.GetItemCount(Pill) == 0);
 		Assert.Equal(new object[] { 100u, 66u }, new object[] { Hero().exp, Hero().Fighting });
 
 		// The first skill goes from 1 to 2, the hero's level.
@@ -311,6 +315,8 @@ public class HeroJobTests : LoggedInTests
 		GameServer.RoleState state = NewRole(100);
 		ushort pill = Consts.Item_RedID[0];
 		SetTokens(state, 11, pill);
+		Singleton<Bag>.Inst.SendUseBagItem(Pack, 1);
+		LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetItemCount(Pill) == 1);
 		// The bag's permanent pills, which UIPermanentRed lists and the bag opens it for (effects[1] EAddWarriorExpItem.Permanent).
 		Assert.Equal(new[] { pill }, Singleton<Bag>.Inst.GetPermanent().Select(i => i.item.itemId));
 		GameObject screen = new GameObject("PermanentRed");
@@ -321,7 +327,7 @@ public class HeroJobTests : LoggedInTests
 		LoginTests.RunUntil(() => Singleton<Warrior>.Inst.GetWarrior(Singleton<Warrior>.Inst.GetWarriorIndex(1)).PillsUsed[0] == 10);
 		red.SendProtocol_5_102(pill, 1);
 		red.SendProtocol_5_102(Pill, 1);
-		LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetItemCount(Pill) == 4);
+		LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetItemCount(Pill) == 0);
 		Assert.Equal(1, Singleton<Bag>.Inst.GetItemCount(pill));
 		UnityEngine.Object.DestroyImmediate(screen);
 	}

@@ -28,13 +28,17 @@ public static partial class Tables
 33054 14312 true WarriorTonic icon=33054 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=4 effects.2.value=5 effects.3.kind=10 effects.3.value=13 description=14299
 33055 14313 true WarriorTonic icon=33055 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=5 effects.2.value=5 effects.3.kind=10 effects.3.value=14 description=14299
 33056 14314 true WarriorTonic icon=33056 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=6 effects.2.value=5 effects.3.kind=10 effects.3.value=15 description=14299
-# a hero's experience pill (effects[1]: AddExp, the experience)
-42101 14206 true WarriorTonic icon=42101 stackLimit=99 price=0 color=1 effects.1.kind=9 effects.1.value=150 description=14207
+# a pack of a hero's experience pill (a lucky bag, effects[0] its LuckyBagData, [1] the level it opens at): the bag opens it
+# (5-101) into the pill 33003, which UITeamHero lists (Consts.Permanent_ExpPill_Item_Array) and gives a hero
+42101 942101 true LuckyBag icon=42101 stackLimit=99 price=0 color=1 effects.0.kind=42101 effects.1.kind=1 description=942102
 # the experience pills that UITeamHero offers (Consts.Permanent_ExpPill_Item_Array)
 33003 14206 true WarriorTonic icon=33003 stackLimit=99 price=0 color=1 effects.1.kind=9 effects.1.value=150 description=14207
 33004 14216 true WarriorTonic icon=33004 stackLimit=99 price=0 color=2 effects.1.kind=9 effects.1.value=500 description=14219
 33005 14217 true WarriorTonic icon=33005 stackLimit=99 price=0 color=3 effects.1.kind=9 effects.1.value=1500 description=14219
 33006 14218 true WarriorTonic icon=33006 stackLimit=99 price=0 color=4 effects.1.kind=9 effects.1.value=5000 description=14219
+");
+        Rows("LuckyBagData_C", @"
+42101 942101 true GetAll 0 rewards.0.kind=Item rewards.0.parameters.0=33003 rewards.0.parameters.1=1
 ");
         Rows("FormulaData_C", @"
 # rank up (EHeroUpgradeType.Upgrade): 300 x star; recruit (Invite): 500 x lowest rank
@@ -49,6 +53,8 @@ public static partial class Tables
 14204 ""遊方僧信物""
 14205 ""遊方僧的信物：集滿即可招募他或為他升階。""
 14206 ""俠客經驗丹""
+942101 ""俠客經驗丹包""
+942102 ""打開可得俠客經驗丹一顆。""
 14216 ""良品經驗丹""
 14217 ""上品經驗丹""
 14218 ""宗師經驗丹""

@@ -1,3 +1,5 @@
+using System.Linq;
+
 public static partial class Tables
 {
     static void LVData_C()
@@ -17,5 +19,11 @@ public static partial class Tables
 9 25600 25600 76 76 28 0
 10 51200 51200 78 78 30 0
 ");
+        // Levels 21-100, as 11-20 (Guild.cs) go on: 20,000 experience more a level, stamina and energy 2 and friends 1 more
+        // every second level. 100 is as far as a role goes: a hero's level is held under its role's (MTeamHero), a piece's
+        // strengthening under its hero's (MEquipment.SendStrengthen) and at 100 (MStrengthen, intensify's 101 values); the
+        // growth fund pays up to level 95 (Welfare_Surprise.m_LevelLimit).
+        Rows("LVData_C", string.Join("\n", Enumerable.Range(21, 80).Select(l => l + " " + (120000 + (l - 12) * 20000) + " "
+            + (120000 + (l - 12) * 20000) + " " + (80 + (l - 11) / 2 * 2) + " " + (80 + (l - 11) / 2 * 2) + " " + (30 + (l - 11) / 2) + " 0")));
     }
 }

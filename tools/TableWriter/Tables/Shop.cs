@@ -21,6 +21,8 @@ public static partial class Tables
         Rows("UISellData_C", @"
 # Id available currency price formulaId buyLimit
 1 true Cash 50 0 1
+# silver for cash (UIBuy_interface): the nth of the day at formula 291's price, as many a day as the VIP level's buyCoinCount
+2 true Cash 0 291 0
 3 true Cash 50 0 1
 4 true Cash 280
 5 true Cash 2500
@@ -39,22 +41,34 @@ public static partial class Tables
 681 922681 true GetAll 0 rewards.0.kind=Item rewards.0.parameters.0=33037 rewards.0.parameters.1=8 rewards.1.kind=Item rewards.1.parameters.0=1101 rewards.1.parameters.1=5 rewards.2.kind=Item rewards.2.parameters.0=1102 rewards.2.parameters.1=3 rewards.3.kind=Item rewards.3.parameters.0=1201 rewards.3.parameters.1=1 rewards.4.kind=Item rewards.4.parameters.0=1301 rewards.4.parameters.1=1 rewards.5.kind=Item rewards.5.parameters.0=1401 rewards.5.parameters.1=10 rewards.6.kind=Item rewards.6.parameters.0=33036 rewards.6.parameters.1=1 rewards.7.kind=Item rewards.7.parameters.0=1103 rewards.7.parameters.1=2
 ");
         Rows("HeroBox2Data_C", @"
-# Kind Illustrate Ensure Material
-VipBox 620016 0 ""BOX_01""
-HeroBox 620017 0 ""BOX_02""
+# Kind Illustrate Ensure (the box page's draws left to the guarantee) Material
+VipBox 620016 620060 ""BOX_01""
+HeroBox 620017 620061 ""BOX_02""
+TaelBox 620018 0 ""BOX_03""
 ");
-        // 36 items a kind, as the draw's board holds: the legend box (kind 1) the two heroes' cards only, the hero box goods and the cards.
+        // 36 items a kind, as the draw's board holds: the legend box (kind 1) the two heroes' cards only, the hero box goods and the
+        // cards, the tael box (3) goods and experience pills. Ensure: the items that a box's tenth paid draw guarantees (the first of
+        // each card in the legend and hero boxes; UIGashapon's hint names them).
         ushort[] prizes = { 1101, 1102, 1201, 1301, 1401, 43001, 1101, 1102, 1201, 43002, 1301, 1401 };
-        Rows("HeroBoxData_C", string.Join("\n", Enumerable.Range(0, 72).Select(i =>
-            (i + 1) + " " + (i / 36 + 1) + " " + (i < 36 ? 43001 + i % 2 : prizes[i % 12]) + " 1 0 " + (i % 36 < 5 ? 1 : 0))));
+        ushort[] taels = { 1101, 1102, 1201, 1301, 1401, 33003 };
+        Rows("HeroBoxData_C", string.Join("\n", Enumerable.Range(0, 108).Select(i =>
+            (i + 1) + " " + (i / 36 + 1) + " " + (i < 36 ? 43001 + i % 2 : i < 72 ? prizes[i % 12] : taels[i % 6]) + " 1 "
+            + (i == 0 || i == 1 || i == 41 || i == 45 ? 1 : 0) + " " + (i % 36 < 5 ? 1 : 0))));
         Rows("IAGold_C", @"
 # Id buyFlag prePaidKind currency price immediatelyCash icon titleID beforeBuyContentID afterBuyContentID feedbackPic ... sortOrder
 1 0 0 2 3 60 1 640110 640111 640112 1 sortOrder=1
 2 1 0 2 15 330 2 640113 640114 640115 3 sortOrder=2
 ");
-        // VIP levels 2-15 (0 and 1 are the start's rows): what they ask, their gifts, the merchant's extra goods.
+        // VIP levels 2-15 (0 and 1 are the start's rows): what they ask, their gifts, the merchant's extra goods, silver's
+        // purchases a day (buyCoinCount) with their silver per cash (buyCoinBaseValue) and a crit's chance in percent
+        // (buyCoinRate) and extra percent (buyCoinMaxValue).
         Rows("VipData_C", string.Join("\n", Enumerable.Range(2, 14).Select(i =>
-            i + " " + (i * i * 100) + " 1101 1301 " + (i * 50) + " secretShopExtraItem=" + (i < 3 ? 0 : 2) + " description=" + (640200 + i))));
+            i + " " + (i * i * 100) + " 1101 1301 " + (i * 50) + " buyCoinCount=" + (3 + 2 * i) + " buyCoinBaseValue=100 buyCoinMaxValue=100 buyCoinRate=20"
+            + " secretShopExtraItem=" + (i < 3 ? 0 : 2) + " description=" + (640200 + i))));
+        // silver's price (EUISell.BuySilver): 20 cash more for each purchase of the day (20, 40, 60, ...)
+        Rows("FormulaData_C", @"
+291 2 0 20
+");
         Rows("ItemData_C", @"
 # Id name available kind icon ...: the gashapon's coupons, the first two heroes' tokens (42000 + id) and cards
 33036 923036 true Passive icon=33036 stackLimit=99 color=3
@@ -76,6 +90,8 @@ HeroBox 620017 0 ""BOX_02""
 620017 ""俠客寶箱""
 620018 ""交流寶箱""
 620050 ""今日抽取次數已達上限""
+620060 ""再抽{0}次，必得保底俠客""
+620061 ""再抽{0}次，必得保底物品""
 621078 ""道具已送到你的背包""
 621080 ""VIP等級不足""
 621129 ""金葉不足""

@@ -9,8 +9,8 @@ public static partial class Tables
             buyCoinMaxValue:u16 buyCoinRate:u8 missionRefreshCount:u8 secretShopExtraItem:u8
             GuildActivitySalaryAddtion:u8 flag:2*u8 description:u32", @"
 # Id require freeGiftID buyGiftID buyGiftPrice buyWLFlagCount buyEnergyCount buyCoinCount ...
-0 0 0 0 0 1 1 1 PVPExtraCount=2
-1 100 0 0 0 2 2 2 PVPExtraCount=3 description=640201
+0 0 0 0 0 1 1 3 PVPExtraCount=2 buyCoinBaseValue=100 buyCoinMaxValue=100
+1 100 0 0 0 2 2 5 PVPExtraCount=3 buyCoinBaseValue=100 buyCoinMaxValue=100 buyCoinRate=20 description=640201
 ");
     }
 }
