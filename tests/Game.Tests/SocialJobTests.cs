@@ -51,6 +51,19 @@ public class SocialJobTests : LoggedInTests
 		Assert.True(friends.IsFriend(GameServer.AzureId));
 	}
 
+	// Past level 20 (the grown roles are 26 and 32) the accept reads the level's LVData row for the list's limit.
+	[Fact]
+	public void ARoleOfLevelThirtyTwoAcceptsAFriend()
+	{
+		LoginTests.NewRole("Heron").role.data.level = Singleton<Role>.Inst.roleData.level = 32;
+		Friends friends = Singleton<Friends>.Inst;
+		ClientSocket.Send(15, 8, false);
+		LoginTests.RunUntil(() => friends.m_ApplyList.Count == 1);
+		friends.SendAccept(0, GameServer.CraneId);
+		LoginTests.RunUntil(() => friends.m_FriendList.Count == 1);
+		Assert.Equal(40, friends.GetMaxFriendCount());
+	}
+
 	[Fact]
 	public void AWorldMessageUsesAHornAndAWhisperReachesItsTwoRoles()
 	{
