@@ -126,6 +126,31 @@ public class ShopTests : LoggedInTests
 	}
 
 	[Fact]
+	public void SilverIsBoughtForDepositedCashAtItsRisingPrice()
+	{
+		GameServer.RoleState state = NewRole();
+		// Silver (UISellData 2, asked of the server with the other sales): 20 cash, then 40 (formula 291), 100 silver a
+		// cash at VIP 0; each purchase listed (5-92) as UIBuy_interface shows it.
+		state.data.DepositCash = 70;
+		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
+		LoggedIn(() => Singleton<Role>.Inst.roleData.DepositCash == 70);
+		RoleData role = Singleton<Role>.Inst.roleData;
+		Mall mall = Singleton<Mall>.Inst;
+		uint money = role.money;
+		Assert.Equal(20, mall.uiConsumer[EUISell.BuySilver].nextPrice);
+		mall.Send_UIConsume(EUISell.BuySilver, 1, 0);
+		LoginTests.RunUntil(() => role.money == money + 2000 && mall.uiConsumer[EUISell.BuySilver].nextPrice == 40);
+		mall.Send_UIConsume(EUISell.BuySilver, 1, 0);
+		LoginTests.RunUntil(() => role.money == money + 6000 && role.DepositCash == 10 && mall.uiConsumer[EUISell.BuySilver].count == 2);
+		Buy_interface_Panel bought = Singleton<Buy_interface>.Inst.m_GetDataList.Single();
+		Assert.Equal(new object[] { 40, 4000u }, new object[] { bought.m_SpentAurea, bought.m_GetAmount });
+
+		// The third (60) is more than the deposited cash left: refused before it is sent, nothing paid.
+		mall.Send_UIConsume(EUISell.BuySilver, 1, 0);
+		Assert.Equal(new object[] { money + 6000, 10u }, new object[] { state.data.money, state.data.DepositCash });
+	}
+
+	[Fact]
 	public void GashaponDrawsAmongItsKindsItemsFreePaidOrWithACoupon()
 	{
 		GameServer.RoleState state = NewRole();
