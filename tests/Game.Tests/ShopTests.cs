@@ -173,10 +173,11 @@ public class ShopTests : LoggedInTests
 		ClientSocket.Send(5, 90, free);
 		LoginTests.RunUntil(() => drawn() == had + 1 && !role.m_RDBFlagS.m_FlagsByteArray.GetFlag(Consts.FREEBOX_FLAGS[1]));
 
-		// A paid draw takes its price; ten draws cost more than the money left: refused.
+		// A paid draw takes its price; ten draws cost more than the money left: refused. Two draws of the ten to the box's
+		// guarantee (its Ensure rows) are counted (3-0 type 68), as its page shows them.
 		mall.Send_UIConsume(EUISell.GashaponHero, 1, 0);
 		mall.Send_UIConsume(EUISell.GashaponHero10, 1, 0);
-		LoginTests.RunUntil(() => drawn() == had + 2 && role.roleData.money == money - 200);
+		LoginTests.RunUntil(() => drawn() == had + 2 && role.roleData.money == money - 200 && mall.m_GashaponAccumulation[1] == 2);
 
 		// A hero box coupon bought in the mall is used up for a draw.
 		mall.Send_BuyItem(4, 1, EMallCostType.SILVER, 100);
