@@ -475,4 +475,23 @@ public class StartJobTests
 			Stop();
 		}
 	}
+
+	// The full package's voices (Minnan, UIDLBox): the create-role screen's talk (8052, 8054) and the plunder's duel (30032,
+	// UIIndianaSingleRunReward) are listed under the names the game loads them by.
+	[Fact]
+	public void TheMinnanVoicesAndTheDuelsSoundAreListed()
+	{
+		ELanguage language = Setting.Inst.SoundLanguage;
+		Setting.Inst.SoundLanguage = ELanguage.Minnan;
+		try
+		{
+			AssetInfoList list = Newtonsoft.Json.JsonConvert.DeserializeObject<AssetInfoList>(File.ReadAllText(
+				Path.Combine(Resources.AssetRoot, "../../stubs/PatchServer/WL/Android/ResourceList.txt")));
+			Assert.All(new ushort[] { 8052, 8054, 30032 }, id => Assert.Contains(Function.GetAudioAssetName(id), list.Infos.Keys));
+		}
+		finally
+		{
+			Setting.Inst.SoundLanguage = language;
+		}
+	}
 }
