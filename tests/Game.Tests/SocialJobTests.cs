@@ -55,7 +55,7 @@ public class SocialJobTests : LoggedInTests
 	[Fact]
 	public void ARoleOfLevelThirtyTwoAcceptsAFriend()
 	{
-		LoginTests.NewRole("Heron").role.data.level = Singleton<Role>.Inst.roleData.level = 32;
+		LoginTests.NewRole("Thrush").role.data.level = Singleton<Role>.Inst.roleData.level = 32;
 		Friends friends = Singleton<Friends>.Inst;
 		ClientSocket.Send(15, 8, false);
 		LoginTests.RunUntil(() => friends.m_ApplyList.Count == 1);
