@@ -47,8 +47,8 @@ HeroBox 620017 620061 ""BOX_02""
 TaelBox 620018 0 ""BOX_03""
 ");
         // 36 items a kind, as the draw's board holds: the legend box (kind 1) the two heroes' cards only, the hero box goods and the
-        // cards, the tael box (3) goods and experience pills. Ensure: the items that a box's tenth draw since its last guarantee gives (the first of
-        // each card in the legend and hero boxes; UIGashapon's hint names them).
+        // cards, the tael box (3) goods and experience pills. Ensure: the items that a box's tenth draw since its last guarantee
+        // gives (the first of each card in the legend and hero boxes; UIGashapon's hint names them).
         ushort[] prizes = { 1101, 1102, 1201, 1301, 1401, 43001, 1101, 1102, 1201, 43002, 1301, 1401 };
         ushort[] taels = { 1101, 1102, 1201, 1301, 1401, 33003 };
         Rows("HeroBoxData_C", string.Join("\n", Enumerable.Range(0, 108).Select(i =>
