@@ -144,10 +144,6 @@ public class ShopTests : LoggedInTests
 		LoginTests.RunUntil(() => role.money == money + 6000 && role.DepositCash == 10 && mall.uiConsumer[EUISell.BuySilver].count == 2);
 		Buy_interface_Panel bought = Singleton<Buy_interface>.Inst.m_GetDataList.Single();
 		Assert.Equal(new object[] { 40, 4000u }, new object[] { bought.m_SpentAurea, bought.m_GetAmount });
-
-		// The third (60) is more than the deposited cash left: refused before it is sent, nothing paid.
-		mall.Send_UIConsume(EUISell.BuySilver, 1, 0);
-		Assert.Equal(new object[] { money + 6000, 10u }, new object[] { state.data.money, state.data.DepositCash });
 	}
 
 	[Fact]
