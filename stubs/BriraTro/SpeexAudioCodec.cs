@@ -41,7 +41,7 @@ namespace BriraTro.VoIP
 
 		public BigArray<float> DecodeFrame(VoicePacketWrapper data)
 		{
-			short[] samples = new short[data.RawData.Length];
+			short[] samples = new short[new SpeexEncoder(Mode(data.Frequency)).FrameSize];
 			int n = new SpeexDecoder(Mode(data.Frequency)).Decode(data.RawData, 0, data.RawData.Length, samples, 0, false);
 			return ToFloats(samples, n);
 		}

@@ -105,7 +105,7 @@ public class SocialJobTests : LoggedInTests
 	}
 
 	[Fact]
-	public void AVoiceMessageOfSilenceIsWhisperedAndPlaysWhenAsked()
+	public void ATenSecondVoiceMessageIsWhisperedAndPlaysWhenAsked()
 	{
 		LoginTests.NewRole("Tern");
 		Resources.AssetRoot = Path.Combine(AppContext.BaseDirectory, "../../../../../Assets/Resources");
@@ -116,18 +116,21 @@ public class SocialJobTests : LoggedInTests
 		List<ChatData> whispers = Singleton<Chat>.Inst.GetMessages(EChannel.Whisper);
 		whispers.Clear();
 
-		// Three seconds held: the silent microphone's frames go out as a voice message.
+		// Ten seconds held (9.9 s: at 10 the recorder stops by itself), the longest the client allows: the silent microphone's frames go out as a voice message
+		// within one frame of the socket (a coded frame of samples a byte a sample passed its UInt16 length).
 		chat.StartChat(new PlayerDetailInfo { RoleId = GameServer.AzureId, Name = "Azure" });
 		chat.Voice_OnPress(null, true);
-		for (int i = 0; i < 150; i++)
+		for (int i = 0; i < 495; i++)
 			FrameLoop.RunFrame(0.02f);
 		chat.Voice_OnPress(null, false);
 		LoginTests.RunUntil(() => whispers.Count == 1);
-		Assert.Equal(new object[] { (byte)2, "3" }, new object[] { whispers[0].RoleMessageType, whispers[0].VoiceSec });
+		Assert.Equal(new object[] { (byte)2, "10" }, new object[] { whispers[0].RoleMessageType, whispers[0].VoiceSec });
 
 		chat.PlayVoice_OnClick();
 		LoginTests.RunUntil(() => Singleton<TVoiceRecordingData>.Inst.GetVoiceData(whispers[0].RoleChatId) != null);
-		Assert.Equal(150, Singleton<TVoiceRecordingData>.Inst.GetVoiceData(whispers[0].RoleChatId).Count);
+		// The clip played back is the server's whole copy: its last frame keeps its header (a cut clip reads as empty).
+		List<BriraTro.VoIP.VoicePacketWrapper> voice = Singleton<TVoiceRecordingData>.Inst.GetVoiceData(whispers[0].RoleChatId);
+		Assert.Equal(new[] { 495, 16000 }, new[] { voice.Count, (int)voice[voice.Count - 1].Frequency });
 		Assert.Equal(whispers[0].RoleChatId, MVoiceRecordingMgr.Self.m_OldRecordID);
 	}
 	// The Tensha pills (UITenshaDan's requests): a role's pills beat the drum for the others; the others' pills within
