@@ -90,18 +90,25 @@ static class Player
 		return dir ?? Directory.GetCurrentDirectory();
 	}
 
-	// The active object at PATH; PATH#N, the Nth active one of the children of that name (the clones of one template,
-	// such as a list's rows, share a name), counted from 1.
+	// The active object at PATH; a part NAME#N of it, the Nth active one of the children of that name (the clones of one
+	// template, such as a list's rows, share a name), counted from 1.
 	static GameObject Find(string path)
 	{
-		int hash = path.LastIndexOf('#');
-		int slash = hash < 0 ? -1 : path.LastIndexOf('/', hash);
-		GameObject parent = slash < 0 ? null : GameObject.Find(path.Substring(0, slash));
-		if (parent == null) return hash < 0 ? GameObject.Find(path) : null;
-		int n = int.Parse(path.Substring(hash + 1));
-		foreach (Transform child in parent.transform)
-			if (child.name == path.Substring(slash + 1, hash - slash - 1) && child.gameObject.activeSelf && --n == 0) return child.gameObject;
-		return null;
+		string[] parts = path.Split('/');
+		int first = Array.FindIndex(parts, p => p.Contains('#'));
+		if (first < 0) return GameObject.Find(path);
+		GameObject go = first == 0 ? null : GameObject.Find(string.Join("/", parts, 0, first));
+		for (int i = first; i < parts.Length && go != null; i++)
+		{
+			int hash = parts[i].LastIndexOf('#');
+			string name = hash < 0 ? parts[i] : parts[i].Substring(0, hash);
+			int n = hash < 0 ? 1 : int.Parse(parts[i].Substring(hash + 1));
+			GameObject next = null;
+			foreach (Transform child in go.transform)
+				if (child.name == name && child.gameObject.activeSelf && --n == 0) { next = child.gameObject; break; }
+			go = next;
+		}
+		return go;
 	}
 
 	// Runs one input line; gives the frames to run before the next.
