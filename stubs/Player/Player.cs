@@ -146,7 +146,9 @@ static class Player
 				s_DragStep = new Vector2(float.Parse(w[2], CultureInfo.InvariantCulture) / n, float.Parse(w[3], CultureInfo.InvariantCulture) / n);
 				s_DragFrames = n;
 				FrameLoop.Pointed = go;
-				FrameLoop.Touches = new[] { new Touch { position = new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2), phase = TouchPhase.Began } };
+				Camera eye = UICamera.mainCamera;
+				Vector2 start = eye != null ? (Vector2)eye.WorldToScreenPoint(go.transform.position) : new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2);
+				FrameLoop.Touches = new[] { new Touch { position = start, phase = TouchPhase.Began } };
 				FrameLoop.SendTo(go, "OnPress", true);
 				FrameLoop.SendTo(go, "OnDragStart", null);
 				return n;
@@ -211,6 +213,9 @@ static class Player
 		GameObject uiCamera = new GameObject("UICamera");
 		uiCamera.transform.parent = uiRoot.transform;
 		Camera camera = uiCamera.AddComponent<Camera>();
+		// NGUI's camera: orthographic, a unit a pixel of the screen (the root is not scaled here).
+		camera.orthographic = true;
+		camera.orthographicSize = UnityEngine.Screen.height / 2f;
 		uiCamera.AddComponent<UICamera>();
 		GameObject uiLight = new GameObject("UILight");
 		uiLight.transform.parent = uiRoot.transform;

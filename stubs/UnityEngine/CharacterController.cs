@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.CharacterController: moves its object as told; there is no ground or wall to meet.
+// Stand-in for UnityEngine.CharacterController: moves its object as told; there is no ground or wall to meet (a capsule for
+// the trigger messages, as a body of its own).
 namespace UnityEngine
 {
 	public class CharacterController : Collider
@@ -8,6 +9,8 @@ namespace UnityEngine
 		public Vector3 center;
 
 		public bool isGrounded { get { return false; } }
+
+		internal override void WorldBox(out Vector3 min, out Vector3 max) { WorldBox(center, new Vector3(radius, Mathf.Max(radius, height * 0.5f), radius), out min, out max); }
 
 		public CollisionFlags Move(Vector3 motion)
 		{

@@ -54,6 +54,7 @@ namespace UnityEngine
 			if (b != null) b.OnDestroying(wasActive);
 			m_Destroyed = true;
 			if (m_GameObject != null) m_GameObject.m_Components.Remove(this);
+			if (this is Collider) Collider.s_All.Remove((Collider)this);
 		}
 	}
 }

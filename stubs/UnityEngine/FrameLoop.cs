@@ -20,6 +20,7 @@ namespace UnityEngine
 		static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
 		static bool s_EndOfFramePhase;
+		static HashSet<KeyValuePair<Collider, Collider>> s_Touching = new HashSet<KeyValuePair<Collider, Collider>>();
 		static float s_FixedAccumulator;
 		static string s_LevelToLoad;
 		static AsyncOperation s_LevelOperation;
@@ -47,15 +48,20 @@ namespace UnityEngine
 
 			s_FixedAccumulator += Time.deltaTime;
 			int steps = 0;
+			// Within the fixed steps deltaTime is the fixed step's time, as the engine gives it there.
+			float frameDelta = Time.deltaTime;
 			while (s_FixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f && steps < 5)
 			{
+				Time.deltaTime = Time.fixedDeltaTime;
 				s_FixedAccumulator -= Time.fixedDeltaTime;
 				steps++;
 				Time.fixedTime += Time.fixedDeltaTime;
 				ForLive("FixedUpdate", true);
+				RunTriggers();
 				ResumeCoroutines(typeof(WaitForFixedUpdate));
 			}
 			if (steps == 5) s_FixedAccumulator = 0f;
+			Time.deltaTime = frameDelta;
 
 			RunStarts();
 			ForLive("Update", true);
@@ -68,6 +74,44 @@ namespace UnityEngine
 			s_EndOfFramePhase = true;
 			ResumeCoroutines(typeof(WaitForEndOfFrame));
 			s_EndOfFramePhase = false;
+		}
+
+		// The physics step's trigger messages, and no more physics: each pair of enabled colliders on active objects whose
+		// world boxes overlap, one of them a trigger and one with a body (a Rigidbody on it or above it, or a character
+		// controller), gets OnTriggerEnter the first step, OnTriggerStay while it lasts, OnTriggerExit when it ends.
+		static void RunTriggers()
+		{
+			List<Collider> all = LiveColliders();
+			Vector3[] min = new Vector3[all.Count], max = new Vector3[all.Count];
+			Component[] body = new Component[all.Count];
+			for (int i = 0; i < all.Count; i++)
+			{
+				all[i].WorldBox(out min[i], out max[i]);
+				body[i] = all[i] is CharacterController ? all[i] : (Component)all[i].GetComponentInParent<Rigidbody>();
+			}
+			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
+			for (int i = 0; i < all.Count; i++)
+				for (int j = i + 1; j < all.Count; j++)
+					if ((body[i] != null || body[j] != null) && body[i] != body[j] && (all[i].isTrigger || all[j].isTrigger)
+						&& min[i].x <= max[j].x && min[j].x <= max[i].x && min[i].y <= max[j].y && min[j].y <= max[i].y && min[i].z <= max[j].z && min[j].z <= max[i].z)
+						now.Add(new KeyValuePair<Collider, Collider>(all[i], all[j]));
+			foreach (KeyValuePair<Collider, Collider> p in now)
+				Trigger(p, s_Touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
+			foreach (KeyValuePair<Collider, Collider> p in s_Touching)
+				if (!now.Contains(p)) Trigger(p, "OnTriggerExit");
+			s_Touching = now;
+		}
+
+		// The enabled colliders of the active objects.
+		internal static List<Collider> LiveColliders()
+		{
+			return Collider.s_All.FindAll(c => c.enabled && !c.m_Destroyed && c.gameObject.activeInHierarchy);
+		}
+
+		static void Trigger(KeyValuePair<Collider, Collider> pair, string message)
+		{
+			if (!pair.Key.m_Destroyed && !pair.Value.m_Destroyed) Messages.SendTo(pair.Key.gameObject, message, pair.Value);
+			if (!pair.Key.m_Destroyed && !pair.Value.m_Destroyed) Messages.SendTo(pair.Value.gameObject, message, pair.Key);
 		}
 
 		static void RunStarts()

@@ -68,6 +68,7 @@ namespace UnityEngine
 		{
 			c.m_GameObject = this;
 			m_Components.Add(c);
+			if (c is Collider) Collider.s_All.Add((Collider)c);
 		}
 
 		public static GameObject Find(string name)

@@ -12,7 +12,7 @@ namespace UnityEngine
 		static float s_TimeScale = 1f;
 
 		public static float time { get; private set; }
-		public static float deltaTime { get; private set; }
+		public static float deltaTime { get; internal set; }
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float fixedTime { get; internal set; }

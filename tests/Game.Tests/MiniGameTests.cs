@@ -189,7 +189,9 @@ public class MiniGameTests : LoggedInTests
 	{
 		// The board measures itself against the screen's camera (UISteel.Init).
 		GameObject camera = new GameObject("UICamera");
-		camera.AddComponent<Camera>();
+		Camera eye = camera.AddComponent<Camera>();
+		eye.orthographic = true;
+		eye.orthographicSize = Screen.height / 2f;
 		RoleData role = Singleton<Role>.Inst.roleData;
 		Twenty twenty = Singleton<Twenty>.Inst;
 
@@ -212,6 +214,24 @@ public class MiniGameTests : LoggedInTests
 		Assert.True(Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, 2401));
 		steel.m_InfoBkObj.SendMessage("OnClick");
 		LoginTests.RunUntil(() => steel.m_eGameProcess == EGameProcess.InGame);
+
+		// A finger drags the lowest row's first cube one place right, onto its neighbour made equal to it: the
+		// press reaches OnPress_Cube through the cube's trigger, the finger is mouse button 0, and the overlap
+		// sends OnTriggerStay, which merges them: the neighbour goes up one and the score grows.
+		LoginTests.RunUntil(() => twenty.m_UpCubeList.Count == 0 && twenty.m_CubeGround[1, 0] != null && twenty.m_CubeGround[1, 1] != null);
+		MSteel dragged = twenty.m_CubeGround[1, 0], other = twenty.m_CubeGround[1, 1];
+		dragged.m_Num = other.m_Num;
+		byte num = other.m_Num;
+		FrameLoop.Touches = new[] { new Touch { position = eye.WorldToScreenPoint(dragged.transform.position), phase = TouchPhase.Began } };
+		FrameLoop.SendTo(dragged.gameObject, "OnPress", true);
+		for (int i = 0; i < 10 && dragged != null; i++)
+		{
+			FrameLoop.RunFrame(0.02f);
+			FrameLoop.Touches[0].position += new Vector2(8, 0);
+			FrameLoop.Touches[0].phase = TouchPhase.Moved;
+		}
+		FrameLoop.Touches = new Touch[0];
+		Assert.True(dragged == null && other.m_Num == num + 1 && twenty.m_RecordGameScore > 0);
 
 		// Untouched, the rows rise until one crosses the border or the time runs out: the score is sent,
 		// the row's first reward paid, and the score screen opens on the server's ranking reply.

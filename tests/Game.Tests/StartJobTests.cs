@@ -421,7 +421,7 @@ public class StartJobTests
 			// The city, at level 14: its gate NPC tapped (the joystick's pad takes the tap, its ray lands on the NPC) enters
 			// it (4-1); its scene loaded (4-11), the role stands there with the stand-in's two roles (4-0). A drag on the
 			// pad moves the role, and the server learns where it went (4-2); the bag's NPC, tapped, is walked to, and
-			// tapped again opens the bag.
+			// the role's trigger meeting it opens the bag (RoleController.OnRoleEnterTrigger).
 			Singleton<Role>.Inst.roleData.level = account.role.data.level = 14;
 			Tap("UIRoot/UIJoystick/Joystick", UIMain.m_SecneNpcList[EInterFaceKind.City].m_ModelController.gameObject);
 			Stage stage = Singleton<Stage>.Inst;
@@ -431,15 +431,11 @@ public class StartJobTests
 			RunUntil(() => account.role.position.z > 100 && Math.Abs(account.role.position.z - stage.player.position.z * 100) < 50);
 			RoleController bagNpc = UIMain.m_SecneNpcList[EInterFaceKind.UIBag].m_ModelController.m_RoleController;
 			Tap("UIRoot/UIJoystick/Joystick", bagNpc.gameObject);
-			RunUntil(() => (bagNpc.position - stage.player.position).magnitude < 1);
-			Tap("UIRoot/UIJoystick/Joystick", bagNpc.gameObject);
 			RunUntil(() => UIs.Visible("UIBag"));
 			UIs.CloseUI<UIBag>();
 
 			// The gate's guard takes the role back to the town: leaving (10-14) is answered with zone 0 (4-1).
 			RoleController guard = UIMain.m_SecneNpcList[EInterFaceKind.Town].m_ModelController.m_RoleController;
-			Tap("UIRoot/UIJoystick/Joystick", guard.gameObject);
-			RunUntil(() => (guard.position - stage.player.position).magnitude < 1);
 			Tap("UIRoot/UIJoystick/Joystick", guard.gameObject);
 			RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIMain>());
 			Assert.Equal(0, account.role.cityLine);
