@@ -412,10 +412,14 @@ public class StartJobTests
 			for (DateTime end = DateTime.Now.AddSeconds(60); !UIs.Visible<UIStageAward>() && DateTime.Now < end; ) FrameLoop.RunFrame(0.05f);
 			RunUntil(() => GameObject.Find("UIRoot/UIStageAward/Success/Btn_Yes") != null && account.role.stage == 0);
 			Assert.True(Function.GetFlag(account.role.flags.m_FlagsByteArray, Singleton<Data>.Inst.stageData[1011].m_StageSign));
+			// Back in the town the screens' stack (havePrevious) is unwound to the map: the stage's screens are closed.
 			Click("UIRoot/UIStageAward/Success/Btn_Yes");
-			RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIStageInfo>());
-			Click("UIRoot/UIStageInfo/Btn_Close");
-			Click("UIRoot/UIPuzzle/Contents/TOP/Btn_Close");
+			RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIPuzzle>() && !UIs.Visible<UIStageAward>());
+			Assert.False(UIs.Visible<UIStageInfo>() || UIs.Visible<UIBattle>());
+			// The map, shown again, tells the chapter's next lines (UIDialog): skipped.
+			RunUntil(() => UIs.Visible<UIDialog>());
+			Click("UIRoot/UIDialog/Btn_Skip");
+			UIs.GetUI<UIPuzzle>().OnClick_Close();
 			RunUntil(() => UIs.Visible<UIJoystick>());
 
 			// The city, at level 14: its gate NPC tapped (the joystick's pad takes the tap, its ray lands on the NPC) enters
