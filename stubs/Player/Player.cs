@@ -90,24 +90,25 @@ static class Player
 		return dir ?? Directory.GetCurrentDirectory();
 	}
 
-	// The active object at PATH; PATH#N, the Nth active one of the children of that name (the clones of one template,
-	// such as a list's rows, share a name), counted from 1; PATH#N/REST, the object at REST under that one.
+	// The active object at PATH; a part NAME#N of it, the Nth active one of the children of that name (the clones of one
+	// template, such as a list's rows, share a name), counted from 1.
 	static GameObject Find(string path)
 	{
-		int hash = path.LastIndexOf('#'), after = hash < 0 ? -1 : path.IndexOf('/', hash);
-		if (after >= 0)
+		string[] parts = path.Split('/');
+		int first = Array.FindIndex(parts, p => p.Contains('#'));
+		if (first < 0) return GameObject.Find(path);
+		GameObject go = first == 0 ? null : GameObject.Find(string.Join("/", parts, 0, first));
+		for (int i = first; i < parts.Length && go != null; i++)
 		{
-			GameObject clone = Find(path.Substring(0, after));
-			Transform under = clone == null ? null : clone.transform.Find(path.Substring(after + 1));
-			return under != null && under.gameObject.activeInHierarchy ? under.gameObject : null;
+			int hash = parts[i].LastIndexOf('#');
+			string name = hash < 0 ? parts[i] : parts[i].Substring(0, hash);
+			int n = hash < 0 ? 1 : int.Parse(parts[i].Substring(hash + 1));
+			GameObject next = null;
+			foreach (Transform child in go.transform)
+				if (child.name == name && child.gameObject.activeSelf && --n == 0) { next = child.gameObject; break; }
+			go = next;
 		}
-		int slash = hash < 0 ? -1 : path.LastIndexOf('/', hash);
-		GameObject parent = slash < 0 ? null : GameObject.Find(path.Substring(0, slash));
-		if (parent == null) return hash < 0 ? GameObject.Find(path) : null;
-		int n = int.Parse(path.Substring(hash + 1));
-		foreach (Transform child in parent.transform)
-			if (child.name == path.Substring(slash + 1, hash - slash - 1) && child.gameObject.activeSelf && --n == 0) return child.gameObject;
-		return null;
+		return go;
 	}
 
 	// Runs one input line; gives the frames to run before the next.
@@ -145,7 +146,9 @@ static class Player
 				s_DragStep = new Vector2(float.Parse(w[2], CultureInfo.InvariantCulture) / n, float.Parse(w[3], CultureInfo.InvariantCulture) / n);
 				s_DragFrames = n;
 				FrameLoop.Pointed = go;
-				FrameLoop.Touches = new[] { new Touch { position = new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2), phase = TouchPhase.Began } };
+				Camera eye = UICamera.mainCamera;
+				Vector2 start = eye != null ? (Vector2)eye.WorldToScreenPoint(go.transform.position) : new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2);
+				FrameLoop.Touches = new[] { new Touch { position = start, phase = TouchPhase.Began } };
 				FrameLoop.SendTo(go, "OnPress", true);
 				FrameLoop.SendTo(go, "OnDragStart", null);
 				return n;
@@ -210,6 +213,9 @@ static class Player
 		GameObject uiCamera = new GameObject("UICamera");
 		uiCamera.transform.parent = uiRoot.transform;
 		Camera camera = uiCamera.AddComponent<Camera>();
+		// NGUI's camera: orthographic, a unit a pixel of the screen (the root is not scaled here).
+		camera.orthographic = true;
+		camera.orthographicSize = UnityEngine.Screen.height / 2f;
 		uiCamera.AddComponent<UICamera>();
 		GameObject uiLight = new GameObject("UILight");
 		uiLight.transform.parent = uiRoot.transform;
