@@ -349,9 +349,9 @@ public partial class GameServer
 	/// formula 270 of the piece's colour a wash and formula 271's wash stones, or SOPHISTICATED in gold, formula 281 for
 	/// the one or ten; currency, total, times, then each time the hero and the piece's item kind. Each wash draws, for each
 	/// of the piece's effects with a purify row, an index into that row's weighted pool (Data.m_PurifyValue); the last is
-	/// kept. 5-90 as SellConsume answers (4: a wash refused, or too few wash stones), then for a wash 6-63: 1, the hero,
+	/// kept. 5-90 as SellConsume answers (4: a wash refused), then for a wash 6-63: 1, the hero,
 	/// the slot, the wash's number (6-65 takes it back), the count and each wash's record; 2 a count other than 1 or 10,
-	/// 3 no such piece, 4 no such hero, 5 nothing on it to wash.
+	/// 3 no such piece, 4 no such hero, 5 nothing on it to wash, 8 too few wash stones.
 	/// </summary>
 	static bool Wash(Client client, EUISell id, uint total, byte times, Packet packet)
 	{
@@ -371,7 +371,10 @@ public partial class GameServer
 		byte washed = times != 1 && times != 10 ? (byte)2 : hero == null ? (byte)4 : data == null ? (byte)3
 			: !Array.Exists(data.effects, e => Singleton<Data>.Inst.m_PurifyValue.ContainsKey(e.refinedID)) ? (byte)5 : (byte)1;
 		int stones = washed == 1 && silver ? Function.GetFormulaResult(271, (byte)data.color) * times : 0;
-		byte result = washed != 1 || CountOf(role, WashStone) < stones ? (byte)4
+		// Too few wash stones: 6-63 code 8, the client's box that points to the mall.
+		if (washed == 1 && CountOf(role, WashStone) < stones)
+			washed = 8;
+		byte result = washed != 1 ? (byte)4
 			: total != (silver ? Function.GetFormulaResult(270, (byte)data.color) * times : Function.GetFormulaResult(281, (byte)data.color)) ? (byte)9
 			: !silver && role.data.cash < total ? (byte)2 : silver && role.data.money < total ? (byte)3 : (byte)1;
 		if (result == 1)

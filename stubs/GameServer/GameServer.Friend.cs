@@ -310,7 +310,11 @@ public partial class GameServer
 			SendFriendList(client);
 	}
 
-	/// <summary> UIFriends.OnClick_GetPower (a friend): 0 and the friend; 1 not a friend; 2 nothing sent; 3 collected already; 5 on the black list. </summary>
+	/// <summary> The energy that one friend's gift gives when it is collected (up to Consts.PHYSICAL_ENERGY_MAX_NUM). </summary>
+	const int FriendEnergy = 2;
+
+	/// <summary> UIFriends.OnClick_GetPower (a friend): 0 and the friend, its gift's energy added (3-0 type 60); 1 not a friend; 2 nothing sent;
+	/// 3 collected already; 5 on the black list. </summary>
 	static void CollectEnergy(Client client, Packet packet)
 	{
 		uint id = packet.Get<uint>();
@@ -323,6 +327,8 @@ public partial class GameServer
 		{
 			reply.Add(id);
 			state.collected.Add(id);
+			RoleData data = client.account.role.data;
+			SendRoleValue(client, 60, data.energy = (ushort)Math.Min(Consts.PHYSICAL_ENERGY_MAX_NUM, data.energy + FriendEnergy));
 		}
 		client.Send(15, 32, reply);
 		if (result == 0)

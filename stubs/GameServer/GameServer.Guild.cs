@@ -131,7 +131,7 @@ public partial class GameServer
 		RoleState wanderer = Grown("wanderer", WanderingId, "浪人", 20);
 		wanderer.data.HandselCash = 600;
 		wanderer.data.physical = 4;
-		wanderer.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)wanderer.bag.Count, item = new ItemSaveData((ushort)MTenshaDanData.m_ItmeId, 20) });
+		Stack(wanderer, (ushort)MTenshaDanData.m_ItmeId, 20);
 		lastGuildId += 2;
 		guilds.Add(dragon);
 		guilds.Add(crane);

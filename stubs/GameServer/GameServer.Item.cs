@@ -82,7 +82,12 @@ public partial class GameServer
 	/// <summary> Puts num of the item into the bag: onto its stacks up to the stack limit (5-51), then into free places (5-50). </summary>
 	static void GiveItem(Client client, ushort id, int num)
 	{
-		RoleState role = client.account.role;
+		Stack(client.account.role, id, num, client);
+	}
+
+	/// <summary> GiveItem's stacking, as the client's bag stacks (the row's stackLimit); a role not logged in is told nothing. </summary>
+	static void Stack(RoleState role, ushort id, int num, Client client = null)
+	{
 		ItemData data = ItemOf(id);
 		int limit = data == null || data.stackLimit == 0 ? 1 : data.stackLimit;
 		foreach (MyBagItem item in role.bag.FindAll(i => i.item.itemId == id && i.item.stackCount < limit))
@@ -92,7 +97,8 @@ public partial class GameServer
 				break;
 			num -= added;
 			item.item.stackCount += (ushort)added;
-			Send(client, 5, 51, (byte)1, item.bagIndex, item.itemIndex, item.item.stackCount);
+			if (client != null)
+				Send(client, 5, 51, (byte)1, item.bagIndex, item.itemIndex, item.item.stackCount);
 		}
 		for (byte index = 0; num > 0; index++)
 		{
@@ -101,7 +107,8 @@ public partial class GameServer
 			MyBagItem item = new MyBagItem { bagIndex = 1, itemIndex = index, item = new ItemSaveData(id, (ushort)Math.Min(num, limit)) };
 			num -= item.item.stackCount;
 			role.bag.Add(item);
-			Send(client, 5, 50, item.bagIndex, item.itemIndex, item.item);
+			if (client != null)
+				Send(client, 5, 50, item.bagIndex, item.itemIndex, item.item);
 		}
 	}
 
@@ -121,7 +128,7 @@ public partial class GameServer
 		SendRoleValue(client, 5, data.money);
 	}
 
-	/// <summary> Bag.SendSellBagItem: item, number. 1 sold for the item's price (the bag first, then the money); 2 it can't be sold. </summary>
+	/// <summary> Bag.SendSellBagItem: item, number. 1 sold for the item's price (the bag first, then the money, a piece's wash stones); 2 it can't be sold. </summary>
 	static void SellItem(Client client, Packet packet)
 	{
 		ushort id = packet.Get<ushort>();
@@ -135,13 +142,17 @@ public partial class GameServer
 			return;
 		}
 		MyBagItem first = client.account.role.bag.Find(i => i.item.itemId == id);
+		// A piece decomposed (UIBagDecomposeInfo) gives, as its panel counts, its colour's wash stones besides the silver.
+		uint stones = ItemUtil.IsEquip(data.kind) ? (uint)(data.color.GetDecomposeStoneNum() * num) : 0;
 		TakeItem(client, id, num);
 		AddMoney(client, (long)data.price * num);
+		if (stones > 0)
+			GiveItem(client, WashStone, (int)stones);
 		reply.Add((byte)1);
 		reply.Add((uint)first.bagIndex);
 		reply.Add((uint)first.itemIndex);
 		reply.Add(data.price * (uint)num);
-		reply.Add(0u);
+		reply.Add(stones);
 		reply.Add(0u);
 		client.Send(5, 60, reply);
 	}

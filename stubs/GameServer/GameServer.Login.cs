@@ -8,6 +8,9 @@ public partial class GameServer
 	/// <summary> The server opened at the start of its game day (the daily refresh hour), so the first day's gifts are due. </summary>
 	static readonly DateTime startTime = DateTime.Now.AddHours(-Consts.DAILY_REFRESH_HOUR).Date.AddHours(Consts.DAILY_REFRESH_HOUR);
 	static readonly Random random = new Random();
+	/// <summary> The app's switches sent with each login (Role.appAuthenticateSwitch, read by Function.GetFlag from 1):
+	/// bit 3 on, the deposit offered where the role's cash is short (Role.CheckPrice). </summary>
+	public static readonly byte[] appAuthenticateSwitch = { 4, 0, 0, 0 };
 	static uint lastRoleId = 10000;
 
 	static readonly bool systemKinds = On((byte)EPacketReceiver.AppAuth, (byte)EAppAuth.Login, Login)
@@ -93,7 +96,7 @@ public partial class GameServer
 		reply.Add((uint)random.Next());
 		reply.Add(account.name);
 		reply.Add(account.password);
-		reply.Add(new byte[4], 0, 4);
+		reply.Add(appAuthenticateSwitch, 0, 4);
 		reply.Add(Now.ToOADate());
 		reply.Add(startTime.ToOADate());
 		client.Send(1, 1, reply);

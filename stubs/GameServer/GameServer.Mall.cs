@@ -47,11 +47,11 @@ public partial class GameServer
 		RoleState role = Grown("shopper", 9201, "阿福", 26);
 		role.data.money = 2000;
 		role.data.HandselCash = 300;
-		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(Consts.Item_RedID[0], 3) });
-		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(Consts.Permanent_ExpPill_Item_Array[0], 5) });
-		foreach (ushort id in new ushort[] { 41007, 41007, 41101, 41101 })
-			role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(id, 1) });
-		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(WashStone, 20) });
+		Stack(role, Consts.Item_RedID[0], 3);
+		Stack(role, Consts.Permanent_ExpPill_Item_Array[0], 5);
+		Stack(role, 41007, 2);
+		Stack(role, 41101, 2);
+		Stack(role, WashStone, 20);
 	}
 
 	/// <summary> UIDeposit's gift of a VIP level: the level, 2 its free gift or 1 its gift bought, the price. Item.Protocol_RecGetVipAward
@@ -332,6 +332,9 @@ public partial class GameServer
 		client.Send(5, 90, sold);
 	}
 
+	/// <summary> The places that one bag expansion (EUISell.BuyBagSpace) adds, up to the role's bagLimitMax. </summary>
+	const int BagSpaceStep = 8;
+
 	static void SellConsume(Client client, Packet packet)
 	{
 		LoadShopTables();
@@ -357,7 +360,8 @@ public partial class GameServer
 		else if (free ? total != 0 : total != SellPrice(sell, records.Bought(id), times))
 			result = 9;
 		else if (sell.buyLimit != 0 && records.Bought(id) + times > sell.buyLimit
-			|| sale >= 0 && role.flags.m_FlagsByteArray.GetFlag(Consts.Sale_PurchaseFlag[sale]))
+			|| sale >= 0 && role.flags.m_FlagsByteArray.GetFlag(Consts.Sale_PurchaseFlag[sale])
+			|| id == EUISell.BuyBagSpace && role.bagLimit >= role.bagLimitMax)
 			result = 5;
 		else if (!free && sell.currency == ECurrency.Cash && role.data.cash < total)
 			result = 2;
@@ -382,6 +386,8 @@ public partial class GameServer
 			else
 				SendRoleValue(client, 60, data.energy = (ushort)Math.Min(Consts.PHYSICAL_ENERGY_MAX_NUM, data.energy + 30 * times));
 		}
+		if (id == EUISell.BuyBagSpace)
+			SendRoleValue(client, 20, role.bagLimit = (ushort)Math.Min(role.bagLimitMax, role.bagLimit + BagSpaceStep * times));
 		if (sale >= 0)
 		{
 			SetRoleFlag(client, Consts.Sale_PurchaseFlag[sale], true);

@@ -8,6 +8,7 @@ public partial class GameServer
 	static readonly bool roleKinds = On(2, 4, CheckName) && On(2, 2, CreateRole)
 		&& On(2, 45, Deposit) && On((byte)ProtoIndexes.S_QUERY_VIP_INFO, (byte)ProtoIndexes.I_QUERY_VIP_INFO, Vip)
 		&& On((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform, Platform)
+		&& On((byte)EProtocol.Delegate, 99, NotificationSettings)
 		&& On(2, 31, DailyAward) && On(2, 32, StreakAward)
 		&& On((byte)ProtocolKind.Flag, ProtocolIndex.FlagChange, FlagChange)
 		// FileVerify's hash of the client's scripts, sent after login without waiting: kept with the account (and
@@ -201,8 +202,26 @@ public partial class GameServer
 		client.Send((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform, reply);
 	}
 
+	/// <summary> UISystem.OnClick_ConfirmNotifications: the shake and the battle-rank notices (0 on, 1 off), kept with
+	/// the role; Protocol_002_099 reads 1 (kept, the screen takes them) or 0 (a value that is neither). </summary>
+	static void NotificationSettings(Client client, Packet packet)
+	{
+		byte shake = packet.Get<byte>(), battleRank = packet.Get<byte>();
+		bool kept = shake <= 1 && battleRank <= 1;
+		if (kept)
+		{
+			client.account.role.shakeOff = shake;
+			client.account.role.battleRankOff = battleRank;
+		}
+		Packet reply = new Packet();
+		reply.Add((byte)(kept ? 1 : 0));
+		client.Send((byte)EProtocol.Delegate, 99, reply);
+	}
+
 	public partial class RoleState
 	{
+		/// <summary> The notification settings of 2-99: 1 where the shake or the battle-rank notice is off. </summary>
+		public byte shakeOff, battleRankOff;
 		/// <summary> The day (from the daily refresh hour) that the award flags belong to. </summary>
 		public DateTime awardDay;
 	}
