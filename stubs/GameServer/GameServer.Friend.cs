@@ -1,7 +1,8 @@
 // Game server stand-in, main kind 15 (friends): the friend, request and black lists (15-5, 15-8, 15-6),
 // a request (15-2), accepting (15-3), refusing (15-11), removing (15-4), the black list (15-16, 15-17),
 // a search by name (15-7), recommendations (15-9), a role's details (15-33), and energy sent and
-// collected (15-31, 15-32). Two roles of its own stand in for other players: Azure (蒼雲) takes
+// collected (15-31, 15-32), and the helpers offered for a stage (15-50, pushed after login and after each stage;
+// the helper chosen fights beside the role, GameServer.Stage.cs). Two roles of its own stand in for other players: Azure (蒼雲) takes
 // every request at once and sends energy back to whoever sends it some; Crane (白鶴) asks every role once.
 using System;
 using System.Collections.Generic;
@@ -17,7 +18,17 @@ public partial class GameServer
 		public HashSet<uint> sentTo = new HashSet<uint>();
 		public HashSet<uint> received = new HashSet<uint>();
 		public HashSet<uint> collected = new HashSet<uint>();
+		/// <summary> The helpers last offered (15-50), friends first, as F_TEAMData.m_PlayerData holds them; each friend's helps
+		/// given on helpDay. </summary>
+		public List<uint> helpers = new List<uint>();
+		public Dictionary<uint, byte> helped = new Dictionary<uint, byte>();
+		public DateTime helpDay;
 	}
+
+	/// <summary> The helps a friend gives a day (F_TEAMData.FilterData offers no friend with none left). </summary>
+	const byte FriendHelps = 3;
+	/// <summary> The most helpers of each kind offered: UIF_TEAM lists 15 (F_TEAMData.m_MostHelpMan). </summary>
+	const int HelpersMax = 15;
 
 	/// <summary> The most friends a role has (Friends.GetMaxFriendCount above the level cap). </summary>
 	const int FriendsMax = 40;
@@ -77,8 +88,9 @@ public partial class GameServer
 			return clients.Find(c => c.account != null && c.account.roleId == roleId);
 	}
 
-	/// <summary> FriendSaveData as AnalysePacket reads it: online roles show month 0; the stand-in's own roles are online. </summary>
-	static void AddFriendData(Packet packet, Account account)
+	/// <summary> FriendSaveData as AnalysePacket reads it: online roles show month 0; the stand-in's own roles are online; the
+	/// leading hero (level, id, rank) for a helper. </summary>
+	static void AddFriendData(Packet packet, Account account, bool leaderHero = false)
 	{
 		bool online = account.roleId == AzureId || account.roleId == CraneId || Online(account.roleId) != null;
 		packet.Add(account.roleId);
@@ -88,7 +100,84 @@ public partial class GameServer
 		packet.Add(account.role.data.level);
 		packet.Add((byte)account.role.gender);
 		packet.Add(account.role.data.vip);
-		packet.Add((byte)0);
+		Hero leader = leaderHero ? Leader(account.role) : null;
+		packet.Add((byte)(leader == null ? 0 : 1));
+		if (leader != null)
+		{
+			packet.Add(leader.data.level);
+			packet.Add((byte)leader.data.npcId);
+			packet.Add(leader.data.star);
+		}
+	}
+
+	/// <summary> The hero that leads a role's first team (the helper that it lends), else its first hero. </summary>
+	static Hero Leader(RoleState role)
+	{
+		return role.heroes.Find(h => h.data.npcId == role.deploy.teamInfo[0].HeroIDAy[0]) ?? (role.heroes.Count > 0 ? role.heroes[0] : null);
+	}
+
+	/// <summary> The role's friend state with its helps counted from today (the daily refresh hour). </summary>
+	static FriendState HelpDay(uint roleId)
+	{
+		FriendState state = FriendsOf(roleId);
+		DateTime today = DateTime.Now.AddHours(-Consts.DAILY_REFRESH_HOUR).Date;
+		if (state.helpDay != today)
+		{
+			state.helped.Clear();
+			state.helpDay = today;
+		}
+		return state;
+	}
+
+	static byte HelpsLeft(FriendState state, uint friend)
+	{
+		byte helped;
+		return (byte)(FriendHelps - (state.helped.TryGetValue(friend, out helped) ? helped : 0));
+	}
+
+	/// <summary> Protocol_015_050: the friends that have a hero to lend, each with its helps left today, then the other roles
+	/// (not on the black list), each FriendSaveData with its leading hero. </summary>
+	static void SendHelpers(Client client)
+	{
+		uint me = client.account.roleId;
+		FriendState state = HelpDay(me);
+		Predicate<Account> lends = a => a != null && a.role != null && a.roleId != me && Leader(a.role) != null;
+		List<uint> friends = state.friends.FindAll(id => lends(AccountOf(id)));
+		List<uint> others = new List<Account>(accounts.Values).FindAll(a => lends(a) && !state.friends.Contains(a.roleId) && !state.black.Contains(a.roleId))
+			.ConvertAll(a => a.roleId);
+		friends = friends.GetRange(0, Math.Min(HelpersMax, friends.Count));
+		others = others.GetRange(0, Math.Min(HelpersMax, others.Count));
+		state.helpers = new List<uint>(friends);
+		state.helpers.AddRange(others);
+		Packet packet = new Packet();
+		packet.Add((byte)friends.Count);
+		foreach (uint id in friends)
+		{
+			AddFriendData(packet, AccountOf(id), true);
+			packet.Add(HelpsLeft(state, id));
+		}
+		packet.Add((byte)others.Count);
+		foreach (uint id in others)
+			AddFriendData(packet, AccountOf(id), true);
+		client.Send(15, 50, packet);
+	}
+
+	/// <summary> UIStageInfo.SendChallenge's helper: its place in the last 15-50 (from 1), its role and hero. The hero that it
+	/// lends, a friend's help counted; null when none was chosen, and when the helper isn't the one offered there, is
+	/// a friend with no help left, or doesn't lend that hero. </summary>
+	static Hero ChosenHelper(Client client, byte place, uint roleId, byte heroId, out bool refused)
+	{
+		FriendState state = HelpDay(client.account.roleId);
+		Account account = AccountOf(roleId);
+		Hero hero = account == null ? null : Leader(account.role);
+		bool friend = state.friends.Contains(roleId);
+		refused = roleId != 0 && (place == 0 || place > state.helpers.Count || state.helpers[place - 1] != roleId
+			|| friend && HelpsLeft(state, roleId) == 0 || hero == null || (byte)hero.data.npcId != heroId);
+		if (roleId == 0 || refused)
+			return null;
+		if (friend)
+			state.helped[roleId] = (byte)(FriendHelps - HelpsLeft(state, roleId) + 1);
+		return hero;
 	}
 
 	static void SendFriendList(Client client)

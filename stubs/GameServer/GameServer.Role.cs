@@ -138,6 +138,7 @@ public partial class GameServer
 		SendSurprise(client);
 		SendRandomEvents(client);
 		SendPillCounts(client);
+		SendHelpers(client);
 		client.Send(2, 3, RoleData(0));
 	}
 

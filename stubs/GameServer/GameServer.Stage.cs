@@ -76,13 +76,16 @@ public partial class GameServer
 
 	/// <summary>
 	/// UIStageInfo.SendChallenge: stage, helper index, helper role, helper hero. A known stage whose level,
-	/// earlier stages and energy the role meets is entered, its energy taken (3-0 type 12); otherwise 0.
+	/// earlier stages and energy the role meets, with no helper or the one offered (ChosenHelper), is entered, its energy
+	/// taken (3-0 type 12), the helper's hero sent after the grant; otherwise 0.
 	/// </summary>
 	static void Challenge(Client client, Packet packet)
 	{
 		RoleState role = client.account.role;
 		StageData stage;
-		bool open = StageOf(packet.Get<ushort>(), out stage) && role.data.level >= stage.m_LevelOfEnter && role.data.physical >= stage.m_Energy
+		bool known = StageOf(packet.Get<ushort>(), out stage), refused;
+		Hero helper = ChosenHelper(client, packet.Get<byte>(), packet.Get<uint>(), packet.Get<byte>(), out refused);
+		bool open = known && !refused && role.data.level >= stage.m_LevelOfEnter && role.data.physical >= stage.m_Energy
 			&& (stage.m_PreposStageSignOne == 0 || Function.GetFlag(role.flags.m_FlagsByteArray, stage.m_PreposStageSignOne))
 			&& (stage.m_PreposStageSignTwo == 0 || Function.GetFlag(role.flags.m_FlagsByteArray, stage.m_PreposStageSignTwo));
 		if (!open)
@@ -94,7 +97,15 @@ public partial class GameServer
 		}
 		role.data.physical -= stage.m_Energy;
 		SendRoleValue(client, 12, role.data.physical);
-		client.Send(10, 51, Enter(role, stage));
+		Packet granted = Enter(role, stage);
+		if (helper != null)
+		{
+			// BattleManager.SetFriendData: the helper's hero, its equipment, its guild's buildings (none).
+			granted.Add(helper.data);
+			granted.Add(helper.bag);
+			granted.Add((byte)0);
+		}
+		client.Send(10, 51, granted);
 	}
 
 	/// <summary>
@@ -136,6 +147,7 @@ public partial class GameServer
 				reply.Add((byte)0);
 		}
 		client.Send(10, 59, reply);
+		SendHelpers(client);
 	}
 
 	/// <summary> A won stage's bonus rewards and treasures, given to the role (money and experience as 3-0, items into the bag). </summary>
