@@ -117,6 +117,8 @@ public partial class GameServer
 			}
 		}
 		client.Send(6, 62, reply);
+		if (done)
+			Refight(client, hero);
 	}
 
 	/// <summary>
@@ -157,6 +159,8 @@ public partial class GameServer
 			reply.Add(forged, forged.Length);
 		}
 		client.Send(6, 64, reply);
+		if (count > 0)
+			Refight(client, hero);
 	}
 
 	/// <summary>
@@ -243,6 +247,8 @@ public partial class GameServer
 			hero.bag.WarriorBagData[slot - 1] = equip;
 		}
 		SendEquipment(client, 70, result, heroId, slot, equip);
+		if (result == 1)
+			Refight(client, hero);
 	}
 
 	/// <summary>
@@ -283,6 +289,8 @@ public partial class GameServer
 			equip.GemID[gemSlot - 1] = gem;
 		}
 		SendEquipment(client, 22, result, heroId, slot, equip);
+		if (result == 1)
+			Refight(client, hero);
 	}
 
 	/// <summary> The reply of 6-70 and 6-22: the result, and when it is 1 the hero (as the request sent it), the slot
@@ -342,6 +350,8 @@ public partial class GameServer
 			reply.Add(next.Id);
 		}
 		client.Send(6, 23, reply);
+		if (result == 1)
+			Refight(client, hero);
 	}
 
 	/// <summary>
@@ -407,6 +417,7 @@ public partial class GameServer
 		}
 		hero.bag.WarriorBagData[slot] = equip;
 		client.Send(6, 63, reply);
+		Refight(client, hero);
 		return true;
 	}
 
@@ -429,5 +440,6 @@ public partial class GameServer
 		hero.bag.WarriorBagData[role.washSlot - 1].EffectIdx = role.washBefore;
 		role.washBefore = null;
 		SendEquipment(client, 65, 1, heroId, role.washSlot, hero.bag.WarriorBagData[role.washSlot - 1]);
+		Refight(client, hero);
 	}
 }

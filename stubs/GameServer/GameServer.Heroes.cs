@@ -152,8 +152,7 @@ public partial class GameServer
 			hero.data.exp -= next.m_KnightExp;
 			hero.data.level++;
 		}
-		hero.data.Fighting = Fighting(hero.data);
-		SendRoleValue(client, 64, hero.data);
+		Refight(client, hero);
 	}
 
 	/// <summary> A hero as it joins: level 1 at its lowest rank, its skills as Protocol_008_001 opens them, six empty
@@ -166,7 +165,7 @@ public partial class GameServer
 		hero.bag.WarriorBagData = new WarriorBagData[6];
 		for (int i = 0; i < 6; i++)
 			hero.bag.WarriorBagData[i] = new WarriorBagData { Id = gear.useItemID == null ? 0 : gear.useItemID[i], EffectIdx = new ushort[5], GemID = new ushort[3], Yubi = new byte[14] };
-		hero.data.Fighting = Fighting(hero.data);
+		hero.data.Fighting = Fighting(hero);
 		return hero;
 	}
 
@@ -194,18 +193,28 @@ public partial class GameServer
 	static void TakePermanentPill(Client client, Hero hero, int place, int num)
 	{
 		hero.data.PillsUsed[place] += (byte)num;
-		SendRoleValue(client, 64, hero.data);
+		Refight(client, hero);
 	}
 
-	/// <summary> A hero's fighting power: its five base attributes at its rank, times its level. </summary>
-	static uint Fighting(WarriorSaveData hero)
+	/// <summary> A hero's fighting power: its five base attributes as the client counts them (FightFormula.GetBaseAttribute:
+	/// the rank's, plus the effects of its equipment, gems, enchanting, washes, pills, training and skills), times its level. </summary>
+	static uint Fighting(Hero hero)
 	{
 		int[] attributes = null;
-		FightFormula.GetOriBaseAttribute((byte)hero.npcId, (EHeroRank)hero.star, ref attributes);
+		uint[] effects = null;
+		FightFormula.GetOriBaseAttribute((byte)hero.data.npcId, (EHeroRank)hero.data.star, ref attributes);
+		FightFormula.CalcAttributeEffects(ref hero.data, ref hero.bag, 0, ref effects, new List<ServerBuildData>());
 		int sum = 0;
-		foreach (int attribute in attributes)
-			sum += attribute;
-		return (uint)(sum * hero.level);
+		for (int i = 0; i < attributes.Length; i++)
+			sum += Math.Max(0, attributes[i] + (int)effects[1] + (int)effects[2 + i]);
+		return (uint)(sum * hero.data.level);
+	}
+
+	/// <summary> The hero's power counted again after a change of its equipment or growth, its record told (3-0 type 64). </summary>
+	static void Refight(Client client, Hero hero)
+	{
+		hero.data.Fighting = Fighting(hero);
+		SendRoleValue(client, 64, hero.data);
 	}
 
 	/// <summary> The hero at level 1 and its lowest rank, with an empty equipment bag, joined to the role (8-1). </summary>
@@ -285,8 +294,7 @@ public partial class GameServer
 		hero.data.star++;
 		if (hero.data.star >= (byte)EHeroRank.Nonpareil)
 			hero.data.skillLv[3] = Math.Max(hero.data.skillLv[3], (ushort)1);
-		hero.data.Fighting = Fighting(hero.data);
-		SendRoleValue(client, 64, hero.data);
+		Refight(client, hero);
 		reply.Add(npcId);
 		reply.Add(hero.data.star);
 		client.Send(8, 22, reply);
@@ -359,7 +367,7 @@ public partial class GameServer
 			if (money > 0)
 				AddMoney(client, -money);
 			hero.data.skillLv[slot]++;
-			SendRoleValue(client, 64, hero.data);
+			Refight(client, hero);
 		}
 		client.Send(8, 5, reply);
 	}
