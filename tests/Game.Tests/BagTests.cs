@@ -68,8 +68,11 @@ public class BagTests : LoggedInTests
 	[Fact]
 	public void ExpandingTheBagAsksInTheConfirmBoxWhoseAnswerReachesTheBag()
 	{
-		// The bag at 72 of 144 places: its expansion's box opens, and its No reaches the bag's callback, which closes it.
-		NewRole();
+		// The bag at 72 of 144 places: its expansion's box opens, and its No reaches the bag's callback, which closes it;
+		// its Yes, with 50 deposited cash, pays and the bag grows (3-0 type 20). With no cash, the deposit is offered.
+		GameServer.RoleState state = NewRole();
+		state.data.DepositCash = 50;
+		Singleton<Role>.Inst.roleData.DepositCash = 50;
 		GameObject uiRoot = new GameObject("UI Root");
 		uiRoot.AddComponent<UIRoot>();
 		GameObject uiCamera = new GameObject("UICamera");
@@ -84,6 +87,15 @@ public class BagTests : LoggedInTests
 			LoginTests.RunUntil(() => UIs.Visible<UICheckBox>());
 			UIs.GetUI<UICheckBox>().Button_2_OnClick();
 			Assert.False(UIs.Visible<UICheckBox>());
+			bag.ExpandBag();
+			LoginTests.RunUntil(() => UIs.Visible<UICheckBox>());
+			UIs.GetUI<UICheckBox>().Button_1_OnClick();
+			LoginTests.RunUntil(() => bag.bagLimit == 80 && Singleton<Role>.Inst.roleData.cash == 0);
+			Assert.Equal(80, state.bagLimit);
+			bag.ExpandBag();
+			LoginTests.RunUntil(() => UIs.Visible<UICheckBox>());
+			Assert.Equal(global::Text.Get(640077), UIs.GetUI<UICheckBox>().m_Label_Content.text);
+			UIs.GetUI<UICheckBox>().Button_2_OnClick();
 		}
 		finally
 		{
@@ -228,9 +240,11 @@ public class BagTests : LoggedInTests
 		Warrior warrior = Singleton<Warrior>.Inst;
 		GameObject uiRoot = new GameObject("UI Root");
 		uiRoot.AddComponent<UIRoot>();
+		uiRoot.AddComponent<UIs>().m_Camera = uiRoot.AddComponent<Camera>();
 		try
 		{
 			RecordTests.LoadResourceList();
+			UIs.LoadLocalUI();
 			UIs.OpenUI<UIFrame>();
 			LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
 			UIs.OpenUI<UISophisticated>((ushort)1);
@@ -249,10 +263,13 @@ public class BagTests : LoggedInTests
 			Assert.InRange(washed[0], 0, purify.Value.Length - 1);
 			Assert.EndsWith("(+" + purify.Value[washed[0]] + ")", screen.m_DetailedBase[0].GetComponent<UILabel>("Label2").text);
 
-			// Ten more in silver want ten stones: refused, nothing paid or drawn. In gold (of it 100 deposited) a wash costs
+			// Ten more in silver want ten stones: refused (6-63 code 8), the box that points to the mall, nothing paid or drawn. In gold (of it 100 deposited) a wash costs
 			// formula 281 (40), and ten cost it once: ten records, their list shown, the last kept; taken back (6-65), the
 			// sword is as the wash before them left it.
 			screen.SophisticatedBtn(screen.m_BtnSophisticated[2].FindChild("Btn_YES10"));
+			LoginTests.RunUntil(() => UIs.Visible<UICheckBox>());
+			Assert.Equal(global::Text.Get(700183), UIs.GetUI<UICheckBox>().m_Label_Content.text);
+			UIs.GetUI<UICheckBox>().Button_2_OnClick();
 			screen.SwitchingBtn(screen.m_BtnSophisticated[0].FindChild("Btn_YES2"));
 			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.DepositCash != 100);
 			Assert.Equal(60u, Singleton<Role>.Inst.roleData.DepositCash);
@@ -268,6 +285,7 @@ public class BagTests : LoggedInTests
 		}
 		finally
 		{
+			foreach (string local in new[] { "UIWaiting", "UICheckBox", "UILogin", "UIDLAssetsBundle", "UIDLBox" }) UIs.FreeUI(local);
 			UIs.FreeUI<UISophisticated>();
 			UIs.FreeUI<UIFrame>();
 			UnityEngine.Object.DestroyImmediate(uiRoot);

@@ -69,8 +69,11 @@ public class LoginTests
 	// Connects to the game server stand-in; once it allows a login, Role.SendLogin sends it.
 	internal static void Login(int port, ELogin kind, EAccount accountKind)
 	{
-		// The stand-in reads the heroes' table through the game's Data, as the client has it after its load.
+		// The stand-in reads the heroes', strengthening and purify tables (a hero's power) through the game's Data, as the client has it after its load.
 		Singleton<Data>.Inst.m_HeroData = System.Linq.Enumerable.ToDictionary(DataReader.ReadHeroDataArray(Resources.Load<TextAsset>("Data/HeroData_C").bytes), h => h.ID);
+		Singleton<Data>.Inst.m_IntensifyData = System.Linq.Enumerable.ToDictionary(DataReader.ReadIntensifyDataArray(Resources.Load<TextAsset>("Data/intensify_C").bytes), i => i.id);
+		typeof(Data).GetMethod("EndLoadPurifyData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.Invoke(Singleton<Data>.Inst, new object[] { DataReader.ReadPurifyDataArray(Resources.Load<TextAsset>("Data/purify_C").bytes) });
 		Singleton<Role>.Inst.loginKind = kind;
 		Singleton<Role>.Inst.accountKind = accountKind;
 		ClientSocket socket = MonoSingleton<ClientSocket>.Inst;

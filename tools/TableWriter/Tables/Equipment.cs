@@ -29,7 +29,9 @@ public static partial class Tables
             3 3 1 " + gear + @"
         ");
         Rows("intensify_C", @"
-            # id valueType eachLvValue (levels 0-100)
+            # id valueType eachLvValue (levels 0-100); 0 for the pieces that nothing strengthens and the empty slot's row 0
+            # (FightFormula adds both of a piece's rows to its attributes)
+            0 0 " + string.Join(" ", Enumerable.Repeat(0, 101)) + @"
             1 1 " + string.Join(" ", Enumerable.Range(0, 101).Select(l => l * 10)) + @"
             2 2 " + string.Join(" ", Enumerable.Range(0, 101).Select(l => l * 25)) + @"
         ");

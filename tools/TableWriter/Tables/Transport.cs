@@ -6,7 +6,7 @@ public static partial class Tables
     {
         Rows("TansportData_C", @"
 # Id available MissionSrtId OpenLevel NpcIconAry(4) NpcTotalFP PointHeroId PointSuggestFP PointMaxFP TansportHour TansportMin RewardDataAry(5)
-1 true 550141 30 NpcIconAry.0=1001 NpcIconAry.1=1001 NpcIconAry.2=1002 NpcTotalFP=200 PointHeroId=1 PointSuggestFP=40 PointMaxFP=80 TansportMin=1 RewardDataAry.0.kind=Money RewardDataAry.0.parameters.1=300 RewardDataAry.1.kind=Exp RewardDataAry.1.parameters.1=100
+1 true 550141 30 NpcIconAry.0=1001 NpcIconAry.1=1001 NpcIconAry.2=1002 NpcTotalFP=1000 PointHeroId=1 PointSuggestFP=40 PointMaxFP=80 TansportMin=1 RewardDataAry.0.kind=Money RewardDataAry.0.parameters.1=300 RewardDataAry.1.kind=Exp RewardDataAry.1.parameters.1=100
 2 true 550142 30 NpcIconAry.0=1002 NpcIconAry.1=1002 NpcTotalFP=500 PointHeroId=2 PointSuggestFP=200 PointMaxFP=400 TansportMin=2 RewardDataAry.0.kind=Money RewardDataAry.0.parameters.1=800
 3 true 550143 40 NpcIconAry.0=1002 NpcTotalFP=900 PointHeroId=3 TansportHour=1 RewardDataAry.0.kind=Money RewardDataAry.0.parameters.1=1500
 ");
