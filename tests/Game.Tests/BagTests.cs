@@ -52,10 +52,12 @@ public class BagTests : LoggedInTests
 		Assert.Equal(scraps + 3 - 5, Count(41006));
 		Assert.Equal(money - 200, role.money);
 
-		// Sell: the item's price back; the sword sold out leaves the bag, junk sells all at once.
+		// Sell: the item's price back; the sword (blue) decomposed also gives its 10 wash stones, as its panel counts; it
+		// leaves the bag, junk sells all at once.
 		money = role.money;
 		bag.SendSellBagItem(41007, 1);
 		LoginTests.RunUntil(() => role.money == money + 500);
+		LoginTests.RunUntil(() => Count(33015) == ItemUtil.GetDecomposeStoneNum(EItemColor.Blue));
 		Assert.Equal(0, Count(41007));
 		money = role.money;
 		int junk = Count(41005);
@@ -102,6 +104,22 @@ public class BagTests : LoggedInTests
 			foreach (string local in new[] { "UIWaiting", "UICheckBox", "UILogin", "UIDLAssetsBundle", "UIDLBox" }) UIs.FreeUI(local);
 			UnityEngine.Object.DestroyImmediate(uiRoot);
 		}
+	}
+
+	[Fact]
+	public void AHerosPowerCountsItsStrengthenedPieces()
+	{
+		// The new role's hero in its six pieces: its sword a level up adds 10 to each base attribute and 25 to the first
+		// (intensify rows 1 and 2), so at level 1 its power rises by 75, as the server counts it and tells the client.
+		NewRole();
+		Warrior warrior = Singleton<Warrior>.Inst;
+		uint before = warrior.GetWarrior(warrior.GetWarriorIndex(1)).Fighting;
+		MEquipment equipment = new GameObject("Equipment").AddComponent<MEquipment>();
+		equipment.m_Equipment = new Transform[6];
+		equipment.SendStrengthen(1, 2, 1, false);
+		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).IntensifyVal1 == 1);
+		LoginTests.RunUntil(() => warrior.GetWarrior(warrior.GetWarriorIndex(1)).Fighting == before + 75);
+		UnityEngine.Object.DestroyImmediate(equipment.gameObject);
 	}
 
 	[Fact]

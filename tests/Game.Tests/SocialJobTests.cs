@@ -42,9 +42,20 @@ public class SocialJobTests : LoggedInTests
 		LoginTests.RunUntil(() => friends.GetNotGetRoleID().Contains(GameServer.AzureId));
 		energy = new Packet();
 		energy.Add(GameServer.AzureId);
+		ushort before = Singleton<Role>.Inst.roleData.energy;
 		ClientSocket.Send(15, 32, energy);
 		LoginTests.RunUntil(() => friends.GetFriendData(friends.GetFriendIndex(GameServer.AzureId)).GetPowerState == 2);
 		Assert.False(friends.IsHaveCanGet());
+		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == before + 2);
+
+		// The next login offers the helpers (15-50): the friends with their helps left today first, then the other roles, each with
+		// its leading hero; the stage's first helper is a friend.
+		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
+		F_TEAMData team = Singleton<F_TEAMData>.Inst;
+		LoginTests.RunUntil(() => team.m_Friend == 2 && team.m_NotFriend > 0);
+		Assert.Equal(new byte[] { 3, 3 }, team.m_FriendHelpTimes.ToArray());
+		Assert.All(team.m_PlayerData, p => Assert.Single(p.LeaderHero));
+		Assert.True(friends.IsFriend(team.m_GetPlayerDataV2().roleId));
 
 		friends.SendRemoveFriend(friends.GetFriendIndex(GameServer.CraneId), GameServer.CraneId);
 		LoginTests.RunUntil(() => friends.m_FriendList.Count == 1);

@@ -354,6 +354,13 @@ public class StartJobTests
 			Singleton<Setting>.Inst.Load();
 			Assert.Equal(!music, Singleton<Setting>.Inst.musicEnable);
 			Assert.Equal(music, GameObject.Find("UIRoot/UISystem/MusicMuteBtn").GetComponent<UIToggle>().value);
+			// Its notification settings: the battle-rank notice switched, sent (2-99), kept by the server and taken on its reply.
+			bool rankNotice = Singleton<Setting>.Inst.GetNotification(ENotifications.BattleRank);
+			Click("UIRoot/UISystem/Buttons/Btn_4");
+			Click("UIRoot/UISystem/NotificationsObj/Toggle3");
+			Click("UIRoot/UISystem/NotificationsObj/G01/Animation/Btn_Yes");
+			RunUntil(() => Singleton<Setting>.Inst.GetNotification(ENotifications.BattleRank) != rankNotice);
+			Assert.Equal(rankNotice ? 1 : 0, account.role.battleRankOff);
 
 			// Resources: the login sent the hash of the app's scripts (FileVerify). The patch server lists a package (the
 			// Taiwanese voices) that the normal download left out: the system screen's resource button offers it, the
