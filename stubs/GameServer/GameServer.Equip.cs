@@ -118,7 +118,7 @@ public partial class GameServer
 		}
 		client.Send(6, 62, reply);
 		if (done)
-			Refight(client, hero);
+			RecountPower(client, hero);
 	}
 
 	/// <summary>
@@ -160,7 +160,7 @@ public partial class GameServer
 		}
 		client.Send(6, 64, reply);
 		if (count > 0)
-			Refight(client, hero);
+			RecountPower(client, hero);
 	}
 
 	/// <summary>
@@ -248,7 +248,7 @@ public partial class GameServer
 		}
 		SendEquipment(client, 70, result, heroId, slot, equip);
 		if (result == 1)
-			Refight(client, hero);
+			RecountPower(client, hero);
 	}
 
 	/// <summary>
@@ -290,7 +290,7 @@ public partial class GameServer
 		}
 		SendEquipment(client, 22, result, heroId, slot, equip);
 		if (result == 1)
-			Refight(client, hero);
+			RecountPower(client, hero);
 	}
 
 	/// <summary> The reply of 6-70 and 6-22: the result, and when it is 1 the hero (as the request sent it), the slot
@@ -351,7 +351,7 @@ public partial class GameServer
 		}
 		client.Send(6, 23, reply);
 		if (result == 1)
-			Refight(client, hero);
+			RecountPower(client, hero);
 	}
 
 	/// <summary>
@@ -417,7 +417,7 @@ public partial class GameServer
 		}
 		hero.bag.WarriorBagData[slot] = equip;
 		client.Send(6, 63, reply);
-		Refight(client, hero);
+		RecountPower(client, hero);
 		return true;
 	}
 
@@ -440,6 +440,6 @@ public partial class GameServer
 		hero.bag.WarriorBagData[role.washSlot - 1].EffectIdx = role.washBefore;
 		role.washBefore = null;
 		SendEquipment(client, 65, 1, heroId, role.washSlot, hero.bag.WarriorBagData[role.washSlot - 1]);
-		Refight(client, hero);
+		RecountPower(client, hero);
 	}
 }

@@ -152,7 +152,7 @@ public partial class GameServer
 			hero.data.exp -= next.m_KnightExp;
 			hero.data.level++;
 		}
-		Refight(client, hero);
+		RecountPower(client, hero);
 	}
 
 	/// <summary> A hero as it joins: level 1 at its lowest rank, its skills as Protocol_008_001 opens them, six empty
@@ -193,7 +193,7 @@ public partial class GameServer
 	static void TakePermanentPill(Client client, Hero hero, int place, int num)
 	{
 		hero.data.PillsUsed[place] += (byte)num;
-		Refight(client, hero);
+		RecountPower(client, hero);
 	}
 
 	/// <summary> A hero's fighting power: its five base attributes as the client counts them (FightFormula.GetBaseAttribute:
@@ -211,7 +211,7 @@ public partial class GameServer
 	}
 
 	/// <summary> The hero's power counted again after a change of its equipment or growth, its record told (3-0 type 64). </summary>
-	static void Refight(Client client, Hero hero)
+	static void RecountPower(Client client, Hero hero)
 	{
 		hero.data.Fighting = Fighting(hero);
 		SendRoleValue(client, 64, hero.data);
@@ -294,7 +294,7 @@ public partial class GameServer
 		hero.data.star++;
 		if (hero.data.star >= (byte)EHeroRank.Nonpareil)
 			hero.data.skillLv[3] = Math.Max(hero.data.skillLv[3], (ushort)1);
-		Refight(client, hero);
+		RecountPower(client, hero);
 		reply.Add(npcId);
 		reply.Add(hero.data.star);
 		client.Send(8, 22, reply);
@@ -367,7 +367,7 @@ public partial class GameServer
 			if (money > 0)
 				AddMoney(client, -money);
 			hero.data.skillLv[slot]++;
-			Refight(client, hero);
+			RecountPower(client, hero);
 		}
 		client.Send(8, 5, reply);
 	}

@@ -1,4 +1,4 @@
-// Game server stand-in, main kind 5 (items): selling (5-60), selling the junk (5-59), using an item
+// Game server stand-in, main kind 5 (items): selling or decomposing (5-60: a piece also gives its colour's wash stones), selling the junk (5-59), using an item
 // (5-102) or a lucky bag (5-101). The bag's changes go first, as 5-50 (a new stack) and 5-51 (a stack's
 // new count, 0 = gone), then the role's values as 3-0, then the reply. Items' rules come from the tables
 // under Assets/Resources/Data, read with the game's own readers.

@@ -1,5 +1,6 @@
 // Game server stand-in, main kind 5 (the shop): buying the mall's goods (5-80) with the purchase records
-// (5-81), the travelling merchant's list (5-82), the interface sales: their query (5-98) and spending (5-90),
+// (5-81), the travelling merchant's list (5-82), the interface sales: their query (5-98) and spending (5-90; the bag's
+// expansion grows its limit, 3-0 type 20),
 // the gashapon's draws (5-103) and its coupons (5-105), the VIP levels' gifts (2-41); the purchase records, the day's free draws and the
 // limited sale (2-3) pushed after login. Goods, prices and draws come from the tables under
 // Assets/Resources/Data (MallData, UISellData, HeroBoxData, LuckyBagData), read with the game's own readers.

@@ -1,6 +1,7 @@
 // Game server stand-in, main kind 2 (role): the name check (2-4), creating the role (2-2), the role's
 // data pushed after login (2-3), the start-up queries of the role (deposit 2-45, VIP,
-// platform) and its file hash, and the login award's daily gift (2-31) and streak gift (2-32).
+// platform) and its file hash, the system screen's notification settings (2-99), and the login award's daily gift
+// (2-31) and streak gift (2-32).
 using System;
 
 public partial class GameServer

@@ -1,5 +1,6 @@
-// Game server stand-in, main kind 10 (stage): entering a stage (10-1), challenging one (10-51) and its
-// result (10-59), checked against the stage's rows and answered with their rewards.
+// Game server stand-in, main kind 10 (stage): entering a stage (10-1), challenging one (10-51, with the helper chosen
+// of those that 15-50 offered, its hero sent to fight beside the team) and its result (10-59), checked against the
+// stage's rows and answered with their rewards.
 using System.Collections.Generic;
 
 public partial class GameServer
