@@ -1,6 +1,6 @@
 // Game server stand-in, main kind 5 (the shop): buying the mall's goods (5-80) with the purchase records
 // (5-81), the travelling merchant's list (5-82), the interface sales: their query (5-98) and spending (5-90; silver's
-// purchases listed on 5-92),
+// purchases listed on 5-92; the bag's expansion grows its limit, 3-0 type 20),
 // the gashapon's draws (5-103) and its coupons (5-105), the VIP levels' gifts (2-41); the purchase records, the day's free draws and the
 // limited sale (2-3) pushed after login. Goods, prices and draws come from the tables under
 // Assets/Resources/Data (MallData, UISellData, HeroBoxData, LuckyBagData), read with the game's own readers.
@@ -50,11 +50,11 @@ public partial class GameServer
 		RoleState role = Grown("shopper", 9201, "阿福", 26);
 		role.data.money = 2000;
 		role.data.HandselCash = 300;
-		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(Consts.Item_RedID[0], 3) });
-		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(Consts.Permanent_ExpPill_Item_Array[0], 5) });
-		foreach (ushort id in new ushort[] { 41007, 41007, 41101, 41101 })
-			role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(id, 1) });
-		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(WashStone, 20) });
+		Stack(role, Consts.Item_RedID[0], 3);
+		Stack(role, Consts.Permanent_ExpPill_Item_Array[0], 5);
+		Stack(role, 41007, 2);
+		Stack(role, 41101, 2);
+		Stack(role, WashStone, 20);
 	}
 
 	/// <summary> UIDeposit's gift of a VIP level: the level, 2 its free gift or 1 its gift bought, the price. Item.Protocol_RecGetVipAward
@@ -335,6 +335,9 @@ public partial class GameServer
 		client.Send(5, 90, sold);
 	}
 
+	/// <summary> The places that one bag expansion (EUISell.BuyBagSpace) adds, up to the role's bagLimitMax. </summary>
+	const int BagSpaceStep = 8;
+
 	static void SellConsume(Client client, Packet packet)
 	{
 		LoadShopTables();
@@ -360,7 +363,8 @@ public partial class GameServer
 		else if (free ? total != 0 : total != SellPrice(sell, records.Bought(id), times))
 			result = 9;
 		else if (sell.buyLimit != 0 && records.Bought(id) + times > sell.buyLimit
-			|| sale >= 0 && role.flags.m_FlagsByteArray.GetFlag(Consts.Sale_PurchaseFlag[sale]))
+			|| sale >= 0 && role.flags.m_FlagsByteArray.GetFlag(Consts.Sale_PurchaseFlag[sale])
+			|| id == EUISell.BuyBagSpace && role.bagLimit >= role.bagLimitMax)
 			result = 5;
 		else if (!free && sell.currency == ECurrency.Cash && role.data.cash < total)
 			result = 2;
@@ -385,6 +389,8 @@ public partial class GameServer
 			else
 				SendRoleValue(client, 60, data.energy = (ushort)Math.Min(Consts.PHYSICAL_ENERGY_MAX_NUM, data.energy + 30 * times));
 		}
+		if (id == EUISell.BuyBagSpace)
+			SendRoleValue(client, 20, role.bagLimit = (ushort)Math.Min(role.bagLimitMax, role.bagLimit + BagSpaceStep * times));
 		if (sale >= 0)
 		{
 			SetRoleFlag(client, Consts.Sale_PurchaseFlag[sale], true);

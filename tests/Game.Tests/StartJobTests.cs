@@ -378,6 +378,13 @@ public class StartJobTests
 			Singleton<Setting>.Inst.Load();
 			Assert.Equal(!music, Singleton<Setting>.Inst.musicEnable);
 			Assert.Equal(music, GameObject.Find("UIRoot/UISystem/MusicMuteBtn").GetComponent<UIToggle>().value);
+			// Its notification settings: the battle-rank notice switched, sent (2-99), kept by the server and taken on its reply.
+			bool rankNotice = Singleton<Setting>.Inst.GetNotification(ENotifications.BattleRank);
+			Click("UIRoot/UISystem/Buttons/Btn_4");
+			Click("UIRoot/UISystem/NotificationsObj/Toggle3");
+			Click("UIRoot/UISystem/NotificationsObj/G01/Animation/Btn_Yes");
+			RunUntil(() => Singleton<Setting>.Inst.GetNotification(ENotifications.BattleRank) != rankNotice);
+			Assert.Equal(rankNotice ? 1 : 0, account.role.battleRankOff);
 
 			// The password box (UISystem.OnClick_Password): the old one filled in, the new one typed twice and sent (2-11);
 			// the account and the client keep it, and the box closes.
