@@ -40,7 +40,7 @@ public partial class GameServer
 			{
 				for (int i = 0; i < 8 && kind == 1; i++)
 					pending.Key.data.trainningValue[i] += pending.Value[i];
-				pending.Key.data.Fighting = Fighting(pending.Key.data);
+				pending.Key.data.Fighting = Fighting(pending.Key);
 				reply.Add(pending.Key.data.npcId);
 				reply.Add(pending.Key.data);
 			}
