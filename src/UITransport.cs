@@ -256,6 +256,7 @@ public class UITransport : UIController
         InitLoop();
         CreatInfoHead();
         OpenNew();
+        SetTopTabText(m_TransportTopTitle);
         Singleton<Transport>.Inst.InitRandomWordData();
         // Every left menu button except the first (transport) is hidden.
         for (int i = 0; i < m_BtnLeftMenu.Length; i++){
