@@ -219,11 +219,14 @@ public class MiniGameTests : LoggedInTests
 
 		// A finger drags the lowest row's first cube one place right, onto its neighbour made equal to it: the
 		// press reaches OnPress_Cube through the cube's trigger, the finger is mouse button 0, and the overlap
-		// sends OnTriggerStay, which merges them: the neighbour goes up one and the score grows.
+		// sends OnTriggerStay, which merges them: the neighbour goes up one and the score grows. Their number is
+		// one no other cube of the two columns holds (the opening row's rise leaves cubes stacked in one place
+		// there, and one above may fall), so the drag can merge with the neighbour only.
 		LoginTests.RunUntil(() => twenty.m_UpCubeList.Count == 0 && twenty.m_CubeGround[1, 0] != null && twenty.m_CubeGround[1, 1] != null);
 		MSteel dragged = twenty.m_CubeGround[1, 0], other = twenty.m_CubeGround[1, 1];
-		dragged.m_Num = other.m_Num;
-		byte num = other.m_Num;
+		byte num = (byte)Enumerable.Range(1, 9).First(n => !twenty.m_CurCubeList.Any(q => q != dragged && q != other
+			&& q.transform.localPosition.x < other.transform.localPosition.x + 40 && q.m_Num == n));
+		dragged.m_Num = other.m_Num = num;
 		FrameLoop.Touches = new[] { new Touch { position = eye.WorldToScreenPoint(dragged.transform.position), phase = TouchPhase.Began } };
 		FrameLoop.SendTo(dragged.gameObject, "OnPress", true);
 		for (int i = 0; i < 10 && dragged != null; i++)
