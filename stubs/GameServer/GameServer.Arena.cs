@@ -38,7 +38,7 @@ public partial class GameServer
 			role.deploy.teamInfo[0].HeroIDAy[i] = role.heroes[i].data.npcId;
 		foreach (ushort shard in new ushort[] { 46001, 46002, 46003, 46011 })
 			role.shards[shard] = 1;
-		role.bag.Add(new MyBagItem { bagIndex = 1, itemIndex = (byte)role.bag.Count, item = new ItemSaveData(41101, 3) });
+		Stack(role, 41101, 3);
 	}
 
 	static List<uint> Ladder(byte arena, uint roleId)

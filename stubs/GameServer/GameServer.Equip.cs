@@ -336,7 +336,7 @@ public partial class GameServer
 			result = 7;
 		else if (role.data.money < (money = RecipeOf(next.equipMergeID, out recipe) ? recipe.compositeMoney : 1))
 			result = 8;
-		else if (System.Array.Exists(recipe.materialData ?? new MaterialData[0], m => m.materialID != 0 && CountOf(role, m.materialID) < m.num))
+		else if (Array.Exists(recipe.materialData ?? new MaterialData[0], m => m.materialID != 0 && CountOf(role, m.materialID) < m.num))
 			result = 9;
 		Packet reply = new Packet();
 		reply.Add(result);

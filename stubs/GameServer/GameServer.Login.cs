@@ -10,7 +10,7 @@ public partial class GameServer
 	static readonly Random random = new Random();
 	/// <summary> The app's switches sent with each login (Role.appAuthenticateSwitch, read by Function.GetFlag from 1):
 	/// bit 3 on, the deposit offered where the role's cash is short (Role.CheckPrice). </summary>
-	public static readonly byte[] appAuthenticateSwitch = { 4, 0, 0, 0 };
+	static readonly byte[] appAuthenticateSwitch = { 4, 0, 0, 0 };
 	static uint lastRoleId = 10000;
 
 	static readonly bool systemKinds = On((byte)EPacketReceiver.AppAuth, (byte)EAppAuth.Login, Login)

@@ -41,7 +41,7 @@ public partial class GameServer
 		List<Account> ranked;
 		lock (accounts)
 			if (board >= 12 && board <= 14)
-				ranked = Ladder((byte)(board - 11), client.account.roleId).Select(id => accounts.Values.First(a => a.roleId == id)).ToList();
+				ranked = Ladder((byte)(board - 11), client.account.roleId).Select(AccountOf).ToList();
 			else
 				ranked = accounts.Values.Where(a => a.role != null).OrderByDescending(a => RankValue(a.role, board)).ThenBy(a => a.roleId).ToList();
 		RoleState role = client.account.role;

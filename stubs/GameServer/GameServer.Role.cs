@@ -42,8 +42,7 @@ public partial class GameServer
 		string old = packet.Get<string>(), password = packet.Get<string>();
 		Account account = client.account;
 		byte result = account == null || string.Compare(old, account.password, true) != 0 ? (byte)0 : string.IsNullOrEmpty(password) ? (byte)3 : (byte)1;
-		Packet reply = new Packet();
-		reply.Add(result);
+		Packet reply = ByteReply(result);
 		if (result == 1)
 		{
 			account.password = password;
@@ -235,9 +234,7 @@ public partial class GameServer
 			client.account.role.shakeOff = shake;
 			client.account.role.battleRankOff = battleRank;
 		}
-		Packet reply = new Packet();
-		reply.Add((byte)(kept ? 1 : 0));
-		client.Send((byte)EProtocol.Delegate, 99, reply);
+		client.Send((byte)EProtocol.Delegate, 99, ByteReply((byte)(kept ? 1 : 0)));
 	}
 
 	public partial class RoleState
