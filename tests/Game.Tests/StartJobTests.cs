@@ -373,6 +373,12 @@ public class StartJobTests
 			Click("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)");
 			RunUntil(() => UIs.Visible<UISystem>());
 			Assert.Equal(Singleton<Role>.Inst.appearanceData.name, Text("UIRoot/UISystem/RoleNameLabel"));
+			// Its icon box, notifications and gift card stay closed until their buttons open them; the icon box with its title.
+			Assert.All(new[] { "IconBoxObj", "NotificationsObj", "GiftCardObj" }, box => Assert.Null(GameObject.Find("UIRoot/UISystem/" + box)));
+			Click("UIRoot/UISystem/EditIconBtn");
+			Assert.Equal(global::Text.Get(251), Text("UIRoot/UISystem/IconBoxObj/IconBoxTitleLable"));
+			Click("UIRoot/UISystem/IconBoxObj/G01/Animation/Btn_No");
+			Assert.Null(GameObject.Find("UIRoot/UISystem/IconBoxObj"));
 			bool music = Singleton<Setting>.Inst.musicEnable;
 			Click("UIRoot/UISystem/MusicMuteBtn");
 			Singleton<Setting>.Inst.Load();
@@ -407,13 +413,15 @@ public class StartJobTests
 			RunUntil(() => Shown(global::Text.Get(2072)));
 
 			// The system screen's question mark opens the help on its topic (54, TutorialData's fifth, on the first page
-			// of five); the next page holds the rest; closed, it gives back the top bar that it hid.
+			// of five); the next pages hold the rest; closed, it gives back the top bar that it hid.
 			Click("UIRoot/UISystem/QuestionBtn");
 			RunUntil(() => UIs.Visible<UITutorial>() && !UIs.Visible<UIMain_interface>());
 			Assert.Equal(string.Format(global::Text.Get(6009), "\n" + global::Text.Get(Singleton<Data>.Inst.tutorialData[54].Content)), Text("UIRoot/UITutorial/Scroll/Label_Info"));
 			Assert.Equal(global::Text.Get(Singleton<Data>.Inst.tutorialData[54].Name), Text("UIRoot/UITutorial/Tops/Top_4/Label"));
 			Click("UIRoot/UITutorial/Btn_Next");
 			Assert.Equal(global::Text.Get(Singleton<Data>.Inst.tutorialData[55].Name), Text("UIRoot/UITutorial/Tops/Top_0/Label"));
+			Click("UIRoot/UITutorial/Btn_Next");
+			Assert.Equal(global::Text.Get(Singleton<Data>.Inst.tutorialData[62].Name), Text("UIRoot/UITutorial/Tops/Top_0/Label"));
 			Assert.Null(GameObject.Find("UIRoot/UITutorial/Btn_Next"));
 			Click("UIRoot/UITutorial/Btn_Close");
 			RunUntil(() => !UIs.Visible<UITutorial>() && UIs.Visible<UIMain_interface>());
@@ -429,6 +437,14 @@ public class StartJobTests
 			{
 				UIMain.m_SecneNpcList[kind].m_ModelController.m_RoleController.OnClickOpenUI();
 				RunUntil(() => UIs.Visible(ui.Name));
+				if (ui == typeof(UIGashapon))
+				{
+					// The gashapon's question button opens the help on its topic (60).
+					Click("UIRoot/UIGashapon/Mall/button/Animation/Btn_Question");
+					RunUntil(() => UIs.Visible<UITutorial>());
+					Assert.Equal(string.Format(global::Text.Get(6009), "\n" + global::Text.Get(Singleton<Data>.Inst.tutorialData[60].Content)), Text("UIRoot/UITutorial/Scroll/Label_Info"));
+					Click("UIRoot/UITutorial/Btn_Close");
+				}
 				UIs.CloseUI(ui);
 			}
 
@@ -476,6 +492,14 @@ public class StartJobTests
 			Tap("UIRoot/UIJoystick/Joystick", bagNpc.gameObject);
 			RunUntil(() => UIs.Visible("UIBag"));
 			UIs.CloseUI<UIBag>();
+			// The lines' list (4-9): its current line, tapped, is refused (2070); the third sends 4-1, and the city is loaded
+			// there, which closes the list.
+			Click("UIRoot/UIMain/UI/BtnBypass");
+			RunUntil(() => GameObject.Find("UIRoot/UIMain/Bypass/DragUI/2/Btn") != null);
+			Click("UIRoot/UIMain/Bypass/DragUI/0/Btn");
+			RunUntil(() => Shown(global::Text.Get(2070)));
+			Click("UIRoot/UIMain/Bypass/DragUI/2/Btn");
+			RunUntil(() => stage.zoneId == 3 && account.role.cityLine == 3 && !UIs.GetUI<UIMain>().m_MBypass.gameObject.activeSelf);
 
 			// The gate's guard takes the role back to the town: leaving (10-14) is answered with zone 0 (4-1).
 			RoleController guard = UIMain.m_SecneNpcList[EInterFaceKind.Town].m_ModelController.m_RoleController;

@@ -52,4 +52,18 @@ public class ViewTests
 		FrameLoop.SendTo(model, "OnDragEnd", null);
 		Assert.False((bool)dragged.GetValue(info));
 	}
+
+	[Fact]
+	public void ASkillFramesCopyIsChosenByItsOwnButton()
+	{
+		// UI_Frame's skill frame, copied as MSkillInfo's pages copy it (UIFrame.GetSkillFrameObj): its button (m_Btn) calls
+		// the copy's OnClickFashion, which hands the page its own skill.
+		GameObject template = ((GameObject)Resources.Load("UI/UI_Frame")).transform.Find("SkillFrame").gameObject;
+		UISkillFrame skill = ((GameObject)UnityEngine.Object.Instantiate(template, Vector3.zero, Quaternion.identity)).GetComponent<UISkillFrame>();
+		object[] chosen = null;
+		skill.SetFashion(data => chosen = data, new object[] { skill, 2 });
+		FrameLoop.SendTo(skill.m_Btn.gameObject, "OnClick", null);
+		Assert.Same(skill, chosen[0]);
+		UnityEngine.Object.DestroyImmediate(skill.gameObject);
+	}
 }

@@ -1,8 +1,8 @@
 public static partial class Tables
 {
     // The help topics that the screens' question marks open (UITutorial): the hero's pages (UIRoleMoreInfo 8, 9, 11,
-    // 53, 54, 55; the system page 54), the smiths (UIMyRoles 57, 59), the pills (UIPermanentRed 58), enchanting
-    // (UIEnchanting 62); one tab, two pages of five.
+    // 53, 54, 55; the system page 54), the smiths (UIMyRoles 57, 59), the pills (UIPermanentRed 58), the gashapon's
+    // boxes (UIGashapon's question button, 60), enchanting (UIEnchanting 62); one tab, three pages of five.
     static void TutorialData_C()
     {
         Table("TutorialData_C", StructReader.ReadTutorialDataArray, @"
@@ -17,6 +17,7 @@ public static partial class Tables
 57 Battle 6557 true 0 0 6657
 58 Battle 6558 true 6658 6659 6660
 59 Battle 6559 true 0 0 6661
+60 Battle 6560 true 0 0 6663
 62 Battle 6562 true 0 0 6662
 ");
         Rows("TextData_C", @"
@@ -33,6 +34,7 @@ public static partial class Tables
 6557 ""寶石""
 6558 ""丹藥""
 6559 ""鐵匠""
+6560 ""寶箱""
 6562 ""附魔""
 6608 ""點選俠客，看他的屬性、武學與裝備。""
 6609 ""俠客身上六件裝備，各加一種屬性。""
@@ -47,6 +49,7 @@ public static partial class Tables
 6660 ""每種丹藥可服用的數量有上限，服滿為止。""
 6661 ""鐵匠可強化與鍛造裝備。""
 6662 ""附魔為裝備加上額外的屬性。""
+6663 ""開啟寶箱可得俠客、信物與物品，十連抽另有保底。""
 ");
     }
 }
