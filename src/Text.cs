@@ -67,15 +67,15 @@ public static class Text {
     public static Color darkgold = new Color(175f / 255f, 155f / 255f, 128f / 255f);
     
     /// <summary>
-    /// Text ids come in blocks of a thousand, one block a kind: 550025 is the 25th system hint.
+    /// Text ids come in blocks, one block a kind, each member its block's first id: 550025 is the 25th system hint.
     /// </summary>
     public enum Type : uint {
-        SYSTEM_HINT = 550,
-        UI_WELFARE_SURPRISE = 611,
+        SYSTEM_HINT = 550000,
+        UI_WELFARE_SURPRISE = 611000,
     }
 
     public static string Get(Type type, uint index) {
-        return Get((uint)type * 1000 + index);
+        return Get((uint)type + index);
     }
 
     public static string Get(uint key) {

@@ -753,9 +753,9 @@ public class UIWelfare_Surprise : UIController
                 else
                 {
                     tLabel = tObj.FindChild("Animation/Label").GetComponent<UILabel>();
-                    // Tab captions are consecutive ids of the welfare-surprise block (611xxx) from its
-                    // second on: tab index i reads 611002 + i.
-                    tLabel.text = Text.Get(Text.Type.UI_WELFARE_SURPRISE, 2 + (uint)i);
+                    // Tab captions are consecutive text ids starting two past the welfare-surprise
+                    // base, so tab index i uses base + 2 + i.
+                    tLabel.text = Text.Get((uint)Text.Type.UI_WELFARE_SURPRISE + 2 + (uint)i);
 
                     m_MainPageList.Add(tObj);
                     InitItemFrameObj();
@@ -767,7 +767,7 @@ public class UIWelfare_Surprise : UIController
             {
                 tObj = m_MainDragUI.FindChild("Btn_2").gameObject;
                 tLabel = tObj.FindChild("Animation/Label").GetComponent<UILabel>();
-                tLabel.text = Text.Get(Text.Type.UI_WELFARE_SURPRISE, 2 + (uint)i);
+                tLabel.text = Text.Get((uint)Text.Type.UI_WELFARE_SURPRISE + 2 + (uint)i);
 
                 //累计豪礼页籤长度大于0，表示有累计豪礼活动存在
                 if (Singleton<Welfare_Surprise>.Inst.m_MallTotalPayList.Count > 0)
@@ -810,7 +810,7 @@ public class UIWelfare_Surprise : UIController
             {
                 tObj = m_MainDragUI.FindChild("Btn_3").gameObject;
                 tLabel = tObj.FindChild("Animation/Label").GetComponent<UILabel>();
-                tLabel.text = Text.Get(Text.Type.UI_WELFARE_SURPRISE, 2 + (uint)i);
+                tLabel.text = Text.Get((uint)Text.Type.UI_WELFARE_SURPRISE + 2 + (uint)i);
 
                 //累计消费页籤长度大于0，表示有累计消费活动存在
                 if (Singleton<Welfare_Surprise>.Inst.m_MallTotalSpendList.Count > 0)
@@ -848,7 +848,7 @@ public class UIWelfare_Surprise : UIController
             {
                 tObj = m_MainDragUI.FindChild("Btn_4").gameObject;
                 tLabel = tObj.FindChild("Animation/Label").GetComponent<UILabel>();
-                tLabel.text = Text.Get(Text.Type.UI_WELFARE_SURPRISE, 2 + (uint)i);
+                tLabel.text = Text.Get((uint)Text.Type.UI_WELFARE_SURPRISE + 2 + (uint)i);
 
                 if (Singleton<Welfare_Surprise>.Inst.m_MallDailyPayList.Count > 0)
                 {
@@ -885,7 +885,7 @@ public class UIWelfare_Surprise : UIController
             {
                 tObj = m_MainDragUI.FindChild("Btn_5").gameObject;
                 tLabel = tObj.FindChild("Animation/Label").GetComponent<UILabel>();
-                tLabel.text = Text.Get(Text.Type.UI_WELFARE_SURPRISE, 2 + (uint)i);
+                tLabel.text = Text.Get((uint)Text.Type.UI_WELFARE_SURPRISE + 2 + (uint)i);
 
                 if (Singleton<Welfare_Surprise>.Inst.m_MallDailySpendList.Count > 0)
                 {
@@ -921,7 +921,7 @@ public class UIWelfare_Surprise : UIController
             {
                 tObj = m_MainDragUI.FindChild("Btn_6").gameObject;
                 tLabel = tObj.FindChild("Animation/Label").GetComponent<UILabel>();
-                tLabel.text = Text.Get(Text.Type.UI_WELFARE_SURPRISE, 2 + (uint)i);
+                tLabel.text = Text.Get((uint)Text.Type.UI_WELFARE_SURPRISE + 2 + (uint)i);
 
                 if (Singleton<Welfare_Surprise>.Inst.m_IsMoneyTreeOpen == true)
                 {
@@ -956,7 +956,7 @@ public class UIWelfare_Surprise : UIController
             {
                 tObj = m_MainDragUI.FindChild("Btn_7").gameObject;
                 tLabel = tObj.FindChild("Animation/Label").GetComponent<UILabel>();
-                tLabel.text = Text.Get(Text.Type.UI_WELFARE_SURPRISE, 2 + (uint)i);
+                tLabel.text = Text.Get((uint)Text.Type.UI_WELFARE_SURPRISE + 2 + (uint)i);
                 tObj.SetActive(true);
                 m_MainPageList.Add(tObj);
                 if (m_CurrentType == EMallEventType.Max)

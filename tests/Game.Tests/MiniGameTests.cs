@@ -293,10 +293,11 @@ public class MiniGameTests : LoggedInTests
 	{
 		RoleData role = Singleton<Role>.Inst.roleData;
 		GameServer.RoleState state = account.role;
-		// The texts as Data loads them, so the tabs' captions are read: tab i reads the page's text 2 + i.
+		// The texts as Data loads them, so the tabs' captions are read: tab i reads the page's text 2 + i, the stamina's its 9th.
 		Singleton<Data>.Inst.textDictionary = StructReader.ReadUseTextDataArray(Resources.Load<TextAsset>("Data/TextData_C").bytes).ToDictionary(r => r.idx, r => r.text);
 		MMoneyTree tree = OpenSurprise().m_MoneyTreeObj.GetComponent<MMoneyTree>();
 		Assert.Equal("搖錢樹", UIs.GetUI<UIWelfare_Surprise>().m_MainDragUI.FindChild("Btn_6/Animation/Label").GetComponent<UILabel>().text);
+		Assert.Equal("領取體力", UIs.GetUI<UIWelfare_Surprise>().m_Btn_MainPhysical.FindChild("Animation/Label").GetComponent<UILabel>().text);
 		UIs.GetUI<UIWelfare_Surprise>().MainPage_OnClick(UIs.GetUI<UIWelfare_Surprise>().m_MainDragUI.FindChild("Btn_6").gameObject);
 
 		// Nothing deposited today: refused before it's shaken; its deposit button opens the top-up screen.
