@@ -1,6 +1,7 @@
 // Game server stand-in, the newcomers' welfare of main kind 9 (the chat's main kind; only these pairs here): the
-// service opened at login (9-60, kind 6) and a gift of MallEventData (MainKind 6) claimed once (9-56): the server's
-// day gifts from their day on, the level gifts from their level; its items into the bag and its TagID flag set.
+// service opened at login (9-60, kind 6) and a gift of MallEventData (MainKind 6) claimed once (9-56): each gift from
+// its Days on (as UIWelfare lets it be claimed), a level gift from its level too; its items into the bag and its TagID
+// flag set.
 using System;
 
 public partial class GameServer
@@ -23,7 +24,7 @@ public partial class GameServer
 		RoleState role = client.account.role;
 		MallEventData row = Array.Find(Table<MallEventData>("MallEventData_C", StructReader.ReadMallEventDataArray), r => r.Id == id && r.MainKind == 6 && r.Open);
 		int day = (DateTime.Now - startTime.Date.AddHours(Consts.DAILY_REFRESH_HOUR)).Days + 1;
-		bool met = row.TargetKind == 0 ? day >= row.Days : row.TargetKind == 2 && role.data.level >= row.TargetNum;
+		bool met = day >= row.Days && (row.TargetKind == 0 || row.TargetKind == 2 && role.data.level >= row.TargetNum);
 		byte result = row.Id == 0 || Function.GetFlag(role.flags.m_FlagsByteArray, row.TagID) ? (byte)2 : met ? (byte)1 : (byte)5;
 		if (result == 1)
 		{

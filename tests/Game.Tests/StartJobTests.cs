@@ -346,6 +346,9 @@ public class StartJobTests
 				ClientSocket.Send(9, 56, claim);
 			}
 			RunUntil(() => Shown(global::Text.Get(611058)) && Shown(global::Text.Get(611150)));
+			// The level gifts are titled by their goal (their Days' title), not by a day.
+			Click("UIRoot/UIWelfare/MainPage/Btn_4");
+			RunUntil(() => Text("UIRoot/UIWelfare/Free/Scroll/0/Animation/Label_1") == "20級禮包");
 			UIs.CloseUI<UIWelfare>();
 
 			RunUntil(() => GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4") != null);

@@ -27,6 +27,8 @@ public class TablesTests
 
 		Dictionary<uint, string> text = Rows<UseTextData>(t, "TextData_C").ToDictionary(r => r.idx, r => r.text);
 		Assert.True(text[121].Length >= 2);
+		// The cash has one name, the top bar's 金葉.
+		Assert.DoesNotContain(text.Values, v => v.Contains("元寶"));
 		HashSet<long> items = Ids(t, "ItemData_C", (ItemData r) => r.Id), skills = Ids(t, "SkillData_C", (SkillData r) => r.Id);
 		HashSet<long> ais = Ids(t, "AIData", (AIData r) => r.ID);
 		Action<string, IEnumerable<long>, HashSet<long>> named = (what, ids, set) =>

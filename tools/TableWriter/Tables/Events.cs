@@ -6,13 +6,15 @@ public static partial class Tables
     static void Events()
     {
         // The newcomers' welfare (UIWelfare, MallEventData MainKind 6): the gifts of the server's first and second day
-        // (TargetKind 0) and of levels 20 and 30 (TargetKind 2), each claimed once under its TagID flag (9-56).
+        // (TargetKind 0) and of levels 20 and 30 (TargetKind 2), each claimed once under its TagID flag (9-56). A row's
+        // Days is its first day and its title, 611027 + Days (MWelfare_Data.SetData): the level gifts open on days 3 and
+        // 4 under their goal's titles.
         Rows("MallEventData_C", @"
 # Id Open MainKind Days TargetKind TargetNum welfaredata TagKind TagID
 601 true 6 1 0 0 welfaredata.0.Item_ID=42101 welfaredata.0.Item_Count=1 TagID=2701
 602 true 6 2 0 0 welfaredata.0.Item_ID=42101 welfaredata.0.Item_Count=2 TagID=2702
-611 true 6 1 2 20 welfaredata.0.Item_ID=42101 welfaredata.0.Item_Count=3 TagID=2711
-612 true 6 1 2 30 welfaredata.0.Item_ID=42101 welfaredata.0.Item_Count=5 TagID=2712
+611 true 6 3 2 20 welfaredata.0.Item_ID=42101 welfaredata.0.Item_Count=3 TagID=2711
+612 true 6 4 2 30 welfaredata.0.Item_ID=42101 welfaredata.0.Item_Count=5 TagID=2712
 ");
         Rows("LeaderboardData_C", @"
 # Id group RankKind RankName RankInfo ValueInfo StartTime EndTime
@@ -65,6 +67,8 @@ public static partial class Tables
 611027 ""限時特價""
 611028 ""第一天""
 611029 ""第二天""
+611030 ""20級禮包""
+611031 ""30級禮包""
 611043 ""累計消費{0}金葉""
 611044 ""累計儲值{0}金葉""
 611046 ""戰力達到{0}""
@@ -118,9 +122,9 @@ public static partial class Tables
 550003 ""活動尚未開啟""
 550039 ""{0}級開啟""
 15004 ""奪寶""
-15014 ""英雄吃漢堡""
+15014 ""大俠好眼力""
 15104 ""搶奪寶物碎片，合成稀世珍寶""
-15114 ""眼明手快，吃得越多分數越高""
+15114 ""眼明手快，連起相同的方塊，消得越多分數越高""
 15012 ""百煉成鋼""
 15013 ""點點加一""
 15112 ""合併相同的方塊，合出越大的數字分數越高""
@@ -133,7 +137,7 @@ public static partial class Tables
 560002 ""合成指定的方塊即可獲得稱號""
 435 ""點點加一""
 384 ""點點加一分數達標即可獲得稱號""
-523 ""英雄吃漢堡""
+523 ""大俠好眼力""
 230 ""眼力分數達標即可獲得稱號""
 # the mini-games' pause box (UISteel, UIClickAddOne, UIMatching, UIActivity_Pinjiu): title, text, the leave button (the other is 112)
 370 ""暫停""
