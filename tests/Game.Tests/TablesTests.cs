@@ -41,6 +41,8 @@ public class TablesTests
 		{
 			named("item text", new long[] { r.name, r.description }, texts);
 			if (r.kind == EItem.LuckyBag) named("lucky bag", new long[] { r.effects[0].kind }, Ids(t, "LuckyBagData_C", (LuckyBagData b) => b.Id));
+			// A money item's panels (UIBagItemInfo, UIBagSellInfo) show its silver effect's value; it sells for its price.
+			if (r.kind == EItem.SellMoney && r.effects[0].kind == (ushort)EAttributeEffect.SilverCoin) Assert.True(r.effects[0].value == r.price, "money item " + r.Id);
 		}
 		foreach (LuckyBagData r in Rows<LuckyBagData>(t, "LuckyBagData_C"))
 			named("lucky bag item", r.rewards.Where(w => w.kind == EReward.Item).Select(w => (long)w.parameters[0]), items);
@@ -50,6 +52,14 @@ public class TablesTests
 			named("hero text", new long[] { r.NameStrIndex, r.ExplainStrIndex }, texts);
 			named("hero skill", r.SkillIDs.Select(s => (long)s).Concat(new long[] { r.SpecialSkillID }), skills);
 			named("hero AI", new long[] { r.AIID }, ais);
+			// Its tokens (42000 + id: the rank-up page opens their details) and its two relations (MHeroRelationFrame).
+			named("hero token", new long[] { Consts.Hero_Shard_Base_Index + r.ID }, items);
+			foreach (HeroRelation relation in r.Relations)
+			{
+				Assert.True(relation.DescriptionStrIndex != 0 && relation.HeroIDs.Any(h => h != 0 && h != r.ID), "hero " + r.ID + "'s relation");
+				named("relation text", relation.AttrEffects.Select(e => 5000L + (byte)e.kind).Concat(new long[] { relation.DescriptionStrIndex }), texts);
+				named("relation hero", relation.HeroIDs.Select(h => (long)h), Ids(t, "HeroData_C", (HeroData h) => h.ID));
+			}
 		}
 		foreach (NpcData r in Rows<NpcData>(t, "NpcData_C"))
 		{
@@ -62,6 +72,17 @@ public class TablesTests
 			named("stage NPC", new long[] { r.npcId }, new HashSet<long>(npcs.Keys.Select(k => (long)k)));
 			named("stage NPC text", new long[] { r.name, r.title }, texts);
 		}
+		// The mini-games' opening dialogues as their code opens them (UISteel, UIClickAddOne, UIEyeSight, 22-15 kind 2), row by row
+		// to the end; VIP 1 to 15's gifts on the top-up screen.
+		Dictionary<ushort, DialogData> dialogs = Rows<DialogData>(t, "DialogData_C").ToDictionary(r => r.m_ID);
+		foreach (ushort first in new ushort[] { 30009, 30016, 30024, 30035 })
+			for (ushort id = first; id != 0; id = dialogs[id].m_NextDialog)
+			{
+				Assert.True(dialogs.ContainsKey(id) && dialogs[id].m_Content != 0, "dialogue " + id);
+				named("dialogue text", new long[] { dialogs[id].m_Content, dialogs[id].m_Name }, texts);
+			}
+		foreach (VipData r in Rows<VipData>(t, "VipData_C").Where(v => v.Id > 0))
+			Assert.True(items.Contains(r.freeGiftID) && items.Contains(r.buyGiftID), "VIP " + r.Id + "'s gifts");
 		HashSet<long> formulas = Ids(t, "FormulaData_C", (FormulaData r) => r.Id);
 		foreach (SkillData r in Rows<SkillData>(t, "SkillData_C"))
 		{

@@ -10,7 +10,7 @@ public static partial class Tables
             41002 941002 true LuckyBag 2 stackLimit=99 effects.0.kind=41002 effects.1.kind=1 description=941102
             41003 941003 true LuckyBag 2 stackLimit=99 effects.0.kind=41002 effects.1.kind=30 description=941103
             41004 941004 true Normal 3 stackLimit=99 price=150 description=941104 tip.0=1011
-            41005 941005 true SellMoney 4 stackLimit=99 price=40 effects.0.kind=1 description=941105
+            41005 941005 true SellMoney 4 stackLimit=99 price=40 effects.0.kind=1 effects.0.value=40 description=941105
             41006 941006 true NotCaptureScrap 5 stackLimit=99 price=10 equipNextLevelItem=41007 description=941106
             41007 941007 true Sword 6 stackLimit=1 price=500 color=Blue equipMergeID=41007 enchantValueID=1 description=941107
             41008 941010 true Sword 6 stackLimit=1 price=800 color=Purple description=941110

@@ -7,10 +7,12 @@ public static partial class Tables
     static void Heroes()
     {
         Rows("HeroData_C", @"
-4 11004 true M_HERO_001 T_HERO_001 M_HERO_001 T_HERO_001 AnimatorIndex=Man Weapon=Sword Radius=50 Height=180 Sect=6 Feature=Attack LowestRank=Normal Attributes.0.0=10 Attributes.0.1=8 Attributes.0.2=6 Attributes.0.3=5 Attributes.0.4=4 Attributes.1.0=14 Attributes.1.1=11 Attributes.1.2=9 Attributes.1.3=7 Attributes.1.4=6 Attributes.2.0=19 Attributes.2.1=15 Attributes.2.2=12 Attributes.2.3=10 Attributes.2.4=8 Attributes.3.0=25 Attributes.3.1=20 Attributes.3.2=16 Attributes.3.3=13 Attributes.3.4=11 SpecialSkillID=1003 SkillIDs.0=1001 SkillIDs.1=1002 SkillIDs.2=1004 SkillIDs.3=1001 SkillIDs.4=1002 SkillIDs.5=1004 AIID=1 IconIndex=4 ExplainStrIndex=11104
+4 11004 true M_HERO_001 T_HERO_001 M_HERO_001 T_HERO_001 AnimatorIndex=Man Weapon=Sword Radius=50 Height=180 Sect=6 Feature=Attack LowestRank=Normal Attributes.0.0=10 Attributes.0.1=8 Attributes.0.2=6 Attributes.0.3=5 Attributes.0.4=4 Attributes.1.0=14 Attributes.1.1=11 Attributes.1.2=9 Attributes.1.3=7 Attributes.1.4=6 Attributes.2.0=19 Attributes.2.1=15 Attributes.2.2=12 Attributes.2.3=10 Attributes.2.4=8 Attributes.3.0=25 Attributes.3.1=20 Attributes.3.2=16 Attributes.3.3=13 Attributes.3.4=11 SpecialSkillID=1003 SkillIDs.0=1001 SkillIDs.1=1002 SkillIDs.2=1004 SkillIDs.3=1001 SkillIDs.4=1002 SkillIDs.5=1004 AIID=1 IconIndex=4 ExplainStrIndex=11104 Relations.0.DescriptionStrIndex=11203 Relations.0.HeroIDs.0=4 Relations.0.HeroIDs.1=2 Relations.0.AttrEffects.0.kind=8 Relations.0.AttrEffects.0.value=300 Relations.0.AttrEffects.1.kind=15 Relations.0.AttrEffects.1.value=30 Relations.1.DescriptionStrIndex=11204 Relations.1.HeroIDs.0=4 Relations.1.HeroIDs.1=3 Relations.1.AttrEffects.0.kind=11 Relations.1.AttrEffects.0.value=40 Relations.1.AttrEffects.1.kind=8 Relations.1.AttrEffects.1.value=200
 ");
         Rows("ItemData_C", @"
 42001 14201 true HeroOrder icon=42001 stackLimit=999 color=2 description=14202
+# the swordswoman's token: stage 1021's treasure, named by its tip (UIItemDetail lists where an item is got)
+42003 14203 true HeroOrder icon=42003 stackLimit=999 color=2 description=14208 tip.0=1021
 42004 14204 true HeroOrder icon=42004 stackLimit=999 color=2 description=14205
 # the pills: unsold (price 0), so the bag offers them for use; the permanent pills (Consts.Item_RedID; effects[1] Permanent, [2] the attribute and its gain, [3] how many a hero may take and its place in PillsUsed)
 33042 14300 true WarriorTonic icon=33042 stackLimit=99 price=0 color=3 effects.1.kind=10 effects.2.kind=2 effects.2.value=5 effects.3.kind=10 effects.3.value=1 description=14299
@@ -180,6 +182,20 @@ public static partial class Tables
 20949 ""未達成""
 20950 ""已達成""
 21054 ""收集{0}位俠客，縮短{1}秒""
+");
+        // Issue 42: the swordswoman's token and the spearman's token's description; the heroes' relations (HeroData's
+        // Relations: the pairs 1-2, 1-3, 2-4, 3-4) by name, and the words of their effects (Function.GetAttributeText: 5000 + kind).
+        Rows("TextData_C", @"
+14203 ""女劍客信物""
+14208 ""女劍客的信物：集滿即可為她升階。""
+14209 ""槍客的信物：集滿即可為他升階。""
+11202 ""雙劍合璧""
+11203 ""槍拳同袍""
+11204 ""俠女問禪""
+5008 ""生命""
+5009 ""外功攻擊""
+5011 ""內功攻擊""
+5015 ""防禦""
 ");
 }
 }

@@ -73,7 +73,7 @@ TaelBox 620018 0 ""BOX_03""
 # Id name available kind icon ...: the gashapon's coupons, the first two heroes' tokens (42000 + id) and cards
 33036 923036 true Passive icon=33036 stackLimit=99 color=3
 33037 923037 true Passive icon=33037 stackLimit=99 color=2
-42002 942002 true HeroOrder icon=42002 stackLimit=999 color=2
+42002 942002 true HeroOrder icon=42002 stackLimit=999 color=2 description=14209
 43001 943001 true Hero icon=43001 stackLimit=1 color=3
 43002 943002 true Hero icon=43002 stackLimit=1 color=3
 ");

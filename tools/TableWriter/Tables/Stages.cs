@@ -1,12 +1,12 @@
 public static partial class Tables
 {
-    // The stages' own rows: chapter 1's second stage 1021, opened by clearing 1011 and lost when its
-    // 20 seconds run out; 1011's second phase with its cut-scene SEQ_00001; the dialogue that 1011
-    // opens once cleared (UIPuzzle.CheckDialog).
+    // The stages' own rows: chapter 1's second stage 1021 (its treasure a swordswoman's token), opened by
+    // clearing 1011 and lost when its 20 seconds run out; 1011's second phase with its cut-scene SEQ_00001;
+    // the dialogue that 1011 opens once cleared (UIPuzzle.CheckDialog).
     static void StageRows()
     {
         Rows("StageData_C", @"
-1021 10104 1021 2 m_HardLevel=1 m_PosX=400 m_WhatNumberIsBigStage=2 m_ChallengCount=5 m_StageTypeToBigorSmall=2 m_StageSign=4 m_PreposStageSignOne=3 m_StageLevel=3 m_LevelOfEnter=1 m_Energy=6 m_LimitTime=20 m_MaxDistantOfClose=30 m_BonusRewardData.0.kind=Money m_BonusRewardData.0.parameters.1=150 m_BonusRewardData.1.kind=Exp m_BonusRewardData.1.parameters.1=40 m_LoadingTip=10201 m_AdviceLevel=3
+1021 10104 1021 2 m_HardLevel=1 m_PosX=400 m_WhatNumberIsBigStage=2 m_ChallengCount=5 m_StageTypeToBigorSmall=2 m_StageSign=4 m_PreposStageSignOne=3 m_StageLevel=3 m_LevelOfEnter=1 m_Energy=6 m_LimitTime=20 m_MaxDistantOfClose=30 m_BonusRewardData.0.kind=Money m_BonusRewardData.0.parameters.1=150 m_BonusRewardData.1.kind=Exp m_BonusRewardData.1.parameters.1=40 m_ArrayTresureInfo.0.m_ID=42003 m_ArrayTresureInfo.0.m_Count=1 m_LoadingTip=10201 m_AdviceLevel=3
 ");
         Rows("StageLogicData_C", @"
 # Id sceneId plantId phase ... Animation (SEQ_%05d) ... SucceussRequirement (1: the enemies cleared) ... ContinueRequirement
