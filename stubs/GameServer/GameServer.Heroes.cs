@@ -1,5 +1,5 @@
 // Game server stand-in, main kind 8 (heroes): recruiting a hero (8-23), ranking one up (8-22), a skill's
-// level (8-5), the team (8-10), the role's skill book (8-6, 8-7, 8-8) and a hero's training (8-21), each checked against the role's heroes, bag and money as the tables price them;
+// level (8-5) and all its skills' at once (8-9), the team (8-10), the role's skill book (8-6, 8-7, 8-8) and a hero's training (8-21), each checked against the role's heroes, bag and money as the tables price them;
 // and a hero's experience from a pill (5-102, GameServer.Item.cs).
 using System;
 using System.Collections.Generic;
@@ -7,7 +7,7 @@ using System.Collections.Generic;
 public partial class GameServer
 {
 	static readonly bool heroKinds = On((byte)NetType.Send_And_Receive_Client2Game, (byte)Protocol_Game.Hero_Invite_Begin, Recruit)
-		&& On(8, 22, RankUp) && On(8, 5, SkillUp) && On((byte)NetworkCommand.HeroSetTeam, (byte)HeroTeamCommand.DepolySaveTeam, SetTeam)
+		&& On(8, 22, RankUp) && On(8, 5, SkillUp) && On(8, 9, SkillsUp) && On((byte)NetworkCommand.HeroSetTeam, (byte)HeroTeamCommand.DepolySaveTeam, SetTeam)
 		&& On(8, 6, ResetScroll) && On(8, 7, LearnScroll) && On(8, 8, SetScrollSkills) && On(8, 31, SetArenaTeam)
 		&& On(8, 21, Train);
 
@@ -437,5 +437,52 @@ public partial class GameServer
 			RecountPower(client, hero);
 		}
 		client.Send(8, 5, reply);
+	}
+
+	/// <summary> MSkillInfo.OnClock_OnceUpgrade: the hero's id. Its skills rise as SkillUp raises one, the lowest first, as far
+	/// as the hero's level while the silver and the skill's item last: places 1-6 for Protocol_008_009's first state, the
+	/// seventh (learned from its book) for the second. Each 1 all at the hero's level, 2 some risen before the silver or the
+	/// items ran short, 248 none for too little silver, 249 for too few items, 250 none below the hero's level (or learned),
+	/// 253 no such hero; the hero's new record (3-0 type 64) first. </summary>
+	static void SkillsUp(Client client, Packet packet)
+	{
+		Hero hero = FindHero(client.account.role, packet.Get<ushort>());
+		Packet reply = new Packet();
+		reply.Add(hero == null ? (byte)253 : RaiseSkills(client, hero, 0, 6));
+		reply.Add(hero == null ? (byte)253 : RaiseSkills(client, hero, 6, 7));
+		if (hero != null)
+			RecountPower(client, hero);
+		client.Send(8, 9, reply);
+	}
+
+	/// <summary> The hero's learned skills of places first+1 to end, open at its rank, raised as SkillsUp tells; its state. </summary>
+	static byte RaiseSkills(Client client, Hero hero, int first, int end)
+	{
+		RoleState role = client.account.role;
+		HeroData heroData = Singleton<Data>.Inst.m_HeroData[(byte)hero.data.npcId];
+		bool risen = false;
+		while (true)
+		{
+			int slot = -1;
+			SkillData data = null, open;
+			for (int i = first; i < end; i++)
+				if (hero.data.skillLv[i] > 0 && hero.data.skillLv[i] < hero.data.level && (slot < 0 || hero.data.skillLv[i] < hero.data.skillLv[slot])
+					&& Singleton<Data>.Inst.m_SkillData.TryGetValue(i == 0 ? heroData.SpecialSkillID : heroData.SkillIDs[i - 1], out open) && hero.data.star >= (byte)open.OpenRank)
+				{
+					slot = i;
+					data = open;
+				}
+			if (slot < 0)
+				return risen ? (byte)1 : (byte)250;
+			SkillSaveData skill = new SkillSaveData(data.Id, hero.data.skillLv[slot]);
+			if (role.data.money < skill.UpgradeCostMoney)
+				return risen ? (byte)2 : (byte)248;
+			if (CountOf(role, data.UpgradeCond.CostItemID) < skill.UpgradeCostItemNum)
+				return risen ? (byte)2 : (byte)249;
+			TakeItem(client, data.UpgradeCond.CostItemID, skill.UpgradeCostItemNum);
+			AddMoney(client, -skill.UpgradeCostMoney);
+			hero.data.skillLv[slot]++;
+			risen = true;
+		}
 	}
 }

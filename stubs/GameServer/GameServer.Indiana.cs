@@ -148,14 +148,16 @@ public static partial class GameServer
 		SendPlayers(client, 53, shard, a => a.role.shards.ContainsKey(shard), FoePlaces);
 	}
 
-	/// <summary> MSelectFriendOrFoe.ReceiveProtocol_PlayerDataPacket (6-56, 6-53): 245 when the shard is held already,
-	/// 251 no map has it; 1 and up to that many of the other roles offered, the holders filled up with computer ones:
-	/// real player or NPC, id, name (the client names an NPC), power (0), gender, three heroes and levels. </summary>
+	/// <summary> MSelectFriendOrFoe.ReceiveProtocol_PlayerDataPacket (6-56, 6-53): 245 when as many of the shard are held as
+	/// its map needs (UIIndiana.OnClick_ShardObj offers the seek and the plunder below it), 251 no map has it; 1 and up to
+	/// that many of the other roles offered, the holders filled up with computer ones: real player or NPC, id, name (the
+	/// client names an NPC), power (0), gender, three heroes and levels. </summary>
 	static void SendPlayers(Client client, byte sub, ushort shard, Predicate<Account> offered, int places)
 	{
 		RoleState role = client.account.role;
 		Packet reply = new Packet();
-		if (role.shards.ContainsKey(shard))
+		byte held;
+		if (role.shards.TryGetValue(shard, out held) && held >= ShardNeed(shard))
 			reply.Add((byte)245);
 		else if (!Array.Exists(Table<IndianaMergeData>("IndianaMergeData_C", StructReader.ReadIndianaMergeDataArray), m => Array.Exists(m.materialData, s => s.materialID == shard)))
 			reply.Add((byte)251);
@@ -185,6 +187,16 @@ public static partial class GameServer
 			}
 		}
 		client.Send(6, sub, reply);
+	}
+
+	/// <summary> How many of the shard its map needs (IndianaMergeData's materialData), 0 when no map has it. </summary>
+	static int ShardNeed(ushort shard)
+	{
+		foreach (IndianaMergeData map in Table<IndianaMergeData>("IndianaMergeData_C", StructReader.ReadIndianaMergeDataArray))
+			foreach (MaterialData material in map.materialData)
+				if (material.materialID == shard)
+					return material.num;
+		return 0;
 	}
 
 	/// <summary> A plunder's or seek's energy: activity 4's cost (MSelectFriendOrFoe.Indiana_PlayOnce_EnergyCost). </summary>

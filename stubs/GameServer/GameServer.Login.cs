@@ -33,7 +33,8 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// Role.SendLogin: a quick login makes a new account; any other names its account and password.
+	/// Role.SendLogin: a quick login makes a new account; any other names its account and password (as typed,
+	/// compared ignoring case as 2-11 compares the old one: the password box sends the new one lower-cased).
 	/// ServerList is answered with the account's roles on this server, and the connection closed;
 	/// Login and Register log in and then push the create-role screen (2-1) or the role's data
 	/// (2-3); a reconnect only logs in.
@@ -61,7 +62,7 @@ public partial class GameServer
 			string name = packet.Get<string>();
 			string password = packet.Get<string>();
 			OtherGuilds();
-			byte error = !accounts.TryGetValue(name, out account) ? (byte)1 : account.password != password ? (byte)3 : (byte)0;
+			byte error = !accounts.TryGetValue(name, out account) ? (byte)1 : string.Compare(account.password, password, true) != 0 ? (byte)3 : (byte)0;
 			if (error != 0)
 			{
 				Packet refused = new Packet();

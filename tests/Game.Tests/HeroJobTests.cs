@@ -6,7 +6,7 @@ using Xunit;
 
 // The heroes' jobs through the client's own requests and the game server stand-in, priced by the tables
 // (tools/TableWriter/Tables/Heroes.cs): recruiting the monk takes his tokens and silver (too few tokens
-// refused), ranking up raises his rank and attributes, pills raise his level, a skill's level rises as
+// refused), ranking up raises his rank and attributes, pills raise his level, a skill's level, and all at once, rise as
 // far as his, the team takes him as its leader, and a permanent pill counts on him up to its limit; the heroes' screen offers
 // recruiting where the tokens suffice and shows a bond active only with all its heroes; a hero's training keeps its last roll,
 // and his equipment page strengthens a piece in one tap.
@@ -327,7 +327,7 @@ public class HeroJobTests : LoggedInTests
 	[Fact]
 	public void PillsRaiseTheLevelAndASkillRisesAsFarAsIt()
 	{
-		NewRole(100);
+		GameServer.RoleState state = NewRole(100);
 		Recruit();
 		GameObject page = new GameObject("RoleMoreInfo");
 		MSkillInfo skills = page.AddComponent<MSkillInfo>();
@@ -349,6 +349,21 @@ public class HeroJobTests : LoggedInTests
 		// The first skill goes from 1 to 2, the hero's level.
 		skills.OnClock_SkillLVUP();
 		LoginTests.RunUntil(() => Hero().skillLv[1] == 2);
+
+		// All at once (8-9): with 299 silver, under a level's 300 (formula 286), none rises (248); with 5000 the four
+		// others learned rise to the hero's level and no further, 300 each.
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		state.data.money = 299;
+		Console.SetOut(log);
+		skills.OnClock_OnceUpgrade();
+		LoginTests.RunUntil(() => log.ToString().Contains("Protocol[8][9]"));
+		Console.SetOut(console);
+		Assert.Equal(new object[] { new ushort[] { 1, 2, 1, 0, 1, 1, 0 }, 299u }, new object[] { Hero().skillLv, state.data.money });
+		state.data.money = 5000;
+		skills.OnClock_OnceUpgrade();
+		LoginTests.RunUntil(() => Hero().skillLv[5] == 2);
+		Assert.Equal(new object[] { new ushort[] { 2, 2, 2, 0, 2, 2, 0 }, 3800u }, new object[] { Hero().skillLv, state.data.money });
 		UnityEngine.Object.DestroyImmediate(page);
 	}
 

@@ -364,9 +364,16 @@ public class MiniGameTests : LoggedInTests
 		Assert.Equal(1, account.role.shards[46011]);
 		Assert.Equal(1, account.role.merges);
 
-		// The missing half sought (6-56): the other roles offered as helpers; with 1 energy a seek (6-57, 2) is
-		// refused; with 100 it takes 2 and pays 200 and the helper's 100, the half found or not.
-		page.m_SelectFriendOrFoeUI.Request_ShowFriend(46012);
+		// The left half sought (6-56): with the two that the map needs, refused (245), no helpers offered; held once of the
+		// two, the other roles offered; with 1 energy a seek (6-57, 2) is refused; with 100 it takes 2 and pays 200 and the
+		// helper's 100, the half found (a second held) or not.
+		account.role.shards[46011] = 2;
+		account.role.helpers.Clear();
+		page.m_SelectFriendOrFoeUI.Request_ShowFriend(46011);
+		Frames(30);
+		Assert.Empty(account.role.helpers);
+		account.role.shards[46011] = 1;
+		page.m_SelectFriendOrFoeUI.Request_ShowFriend(46011);
 		LoginTests.RunUntil(() => page.m_SelectFriendOrFoeUI.gameObject.activeSelf && account.role.helpers.Count > 0);
 		System.Action seek = () =>
 		{
@@ -384,7 +391,8 @@ public class MiniGameTests : LoggedInTests
 		account.role.data.energy = 100;
 		seek();
 		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 98 && Singleton<Role>.Inst.roleData.money == money + 300);
-		LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetIndianaShardCount(46012) == (account.role.shards.ContainsKey(46012) ? 1 : 0));
+		LoginTests.RunUntil(() => Singleton<Bag>.Inst.GetIndianaShardCount(46011) == account.role.shards[46011]);
+		Assert.InRange(account.role.shards[46011], 1, 2);
 
 		// The seek in the records (6-50), dated.
 		page.OnClick_History();

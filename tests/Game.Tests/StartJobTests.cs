@@ -386,11 +386,11 @@ public class StartJobTests
 			RunUntil(() => Singleton<Setting>.Inst.GetNotification(ENotifications.BattleRank) != rankNotice);
 			Assert.Equal(rankNotice ? 1 : 0, account.role.battleRankOff);
 
-			// The password box (UISystem.OnClick_Password): the old one filled in, the new one typed twice and sent (2-11);
-			// the account and the client keep it, and the box closes.
+			// The password box (UISystem.OnClick_Password): the old one filled in, the new one typed twice and sent (2-11),
+			// lower-cased; the account and the client keep it, and the box closes.
 			Click("UIRoot/UISystem/PasswordBtn");
 			foreach (string input in new[] { "NewPWInput", "CheckNewPWInput" })
-				GameObject.Find("UIRoot/UISystem/PasswordObj/G01/Animation/" + input).GetComponent<UIInput>().value = "abc123";
+				GameObject.Find("UIRoot/UISystem/PasswordObj/G01/Animation/" + input).GetComponent<UIInput>().value = "Abc123";
 			Click("UIRoot/UISystem/PasswordObj/G01/Animation/Btn_Yes");
 			RunUntil(() => account.password == "abc123" && Singleton<Role>.Inst.loginPassword == "abc123" && GameObject.Find("UIRoot/UISystem/PasswordObj") == null);
 
@@ -508,6 +508,11 @@ public class StartJobTests
 			RunUntil(() => UIs.Visible<UICheckBox>());
 			Click("UIRoot/UICheckBox/Button_1");
 			RunUntil(() => Main.state == EScene.Login && UIs.Visible<UILogin>() && MonoSingleton<ClientSocket>.Inst.status == ENetStatus.Disconnected);
+			// The login screen sends the password as typed: Abc123, as typed in the box, logs in again (1-1) and leaves for the town.
+			Click("UIRoot/UILogin/UILogin/UILoginAlpha/ServerList_Group/Btn_ChangeAccount");
+			GameObject.Find("UIRoot/UILogin/UILogin/UILoginAlpha/Login2/Inp_Password").GetComponent<UIInput>().value = "Abc123";
+			Click("UIRoot/UILogin/UILogin/UILoginAlpha/Login2/Btn_Login");
+			RunUntil(() => Main.state == EScene.ToLobby);
 		}
 		finally
 		{

@@ -47,6 +47,8 @@ public static partial class Tables
 # a hero's training (MAlchemyInfo): a try's silver and gold, of its number
 237 2 100 20
 238 1 5
+# a hero's skill a level up (SkillData's CostMoneyFormula, MSkillInfo): 300 x its level
+286 2 0 300
 ");
         Rows("TextData_C", @"
 # a hero's training (MAlchemyInfo, 8-21)
