@@ -217,6 +217,11 @@ public class WorldMapMgr : Singleton<WorldMapMgr>
     /// </summary>
     private void OpenNextUI(Type iType, object[] iParamList)
     {
+        // Only the UI the sequence waits for moves it on: the map shown again from the stack while the sequence
+        // runs (a stage's award closed over it) reports once more.
+        if (iType != this.m_RegisterTypeList[this.m_Counter])
+            return;
+
         // 全部的 UI 開啟程序做完
         if (this.m_Counter + 1 == this.m_RegisterTypeList.Count)
         {

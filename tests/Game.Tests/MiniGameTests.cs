@@ -26,7 +26,7 @@ public class MiniGameTests : LoggedInTests
 	public override void Dispose()
 	{
 		foreach (System.Type screen in new[] { typeof(UIScores_Activities), typeof(UIClickAddOne), typeof(UIEyeSight), typeof(UISteel),
-			typeof(UIStar_Activities), typeof(UIFrame), typeof(UIMain_interface), typeof(UIChat), typeof(UIWelfare_Surprise), typeof(UIIndiana),
+			typeof(UIStar_Activities), typeof(UIActivity), typeof(UIFrame), typeof(UIMain_interface), typeof(UIChat), typeof(UIWelfare_Surprise), typeof(UIIndiana),
 			typeof(UIIndianaSingleRunReward), typeof(UIObtain), typeof(UIDeposit) })
 			UIs.FreeUI(screen);
 		Object.DestroyImmediate(uiRoot);
@@ -207,9 +207,16 @@ public class MiniGameTests : LoggedInTests
 		twenty.SendSteelDeduct();
 		Frames(50);
 		Assert.False(UIs.Visible<UISteel>());
+		// Entered from the activity screen (its cards' item frames hold colliders), which steel's screen hides as it
+		// opens over it on UIs' stack.
+		Singleton<Data>.Inst.m_DactivityData = StructReader.ReadActivityDataArray(Resources.Load<TextAsset>("Data/ActivityData_C").bytes).ToDictionary(a => a.Id);
+		role.level = 26;
+		UIs.OpenUI<UIActivity>((byte)EActivityTag.Interface);
+		LoginTests.RunUntil(() => UIs.Visible<UIActivity>());
 		account.role.data.energy = 100;
 		twenty.SendSteelDeduct();
 		LoginTests.RunUntil(() => UIs.Visible<UISteel>() && role.energy == 95);
+		Assert.False(UIs.Visible<UIActivity>());
 		UISteel steel = UIs.GetUI<UISteel>();
 		// The titles once (their flags set on the server's word), then the rules; a tap on them starts the board.
 		LoginTests.RunUntil(() => steel.m_InfoPanel.activeSelf);
@@ -244,6 +251,10 @@ public class MiniGameTests : LoggedInTests
 		Frames(700, 0.5f);
 		LoginTests.RunUntil(() => UIs.Visible<UIScores_Activities>() && role.money == money + 500);
 		Assert.Equal(twenty.m_RecordGameScore.ToString(), UIs.GetUI<UIScores_Activities>().m_LabelHighScore[0].text);
+		// The result's OK goes back to the activity screen.
+		UIs.GetUI<UIScores_Activities>().OnClick_RewardOK();
+		LoginTests.RunUntil(() => UIs.Visible<UIActivity>() && UIs.Visible<UIMain_interface>() && UIs.Visible<UIChat>());
+		Assert.False(UIs.Visible<UISteel>());
 		Object.DestroyImmediate(camera);
 	}
 

@@ -458,6 +458,24 @@ public class StartJobTests
 			// The map, shown again, tells the chapter's next lines (UIDialog): skipped.
 			RunUntil(() => UIs.Visible<UIDialog>());
 			Click("UIRoot/UIDialog/Btn_Skip");
+
+			// The world map's random event (its model tapped, 10-61): its stage won, the award closes back onto the map,
+			// the stack unwound to UIWorldMap, with no stage screen open; the map closed, the town has none either (the
+			// chapters' screen shown again tells its lines again: skipped).
+			Click("UIRoot/UIPuzzle/Contents/Btn_WorldMap");
+			RunUntil(() => GameObject.Find("ChangeScene/SCENE_0World/RandomEventContainer_0/M_WORLD_101") != null && UIs.Visible<UIWorldBossHUD>());
+			Tap("UIRoot/UIJoystick/Joystick", GameObject.Find("ChangeScene/SCENE_0World/RandomEventContainer_0/M_WORLD_101"));
+			RunUntil(() => UIs.Visible<UIWorldRandomEventInfo>());
+			Click("UIRoot/UIWorldRandomEventInfo/BtnChallenge");
+			for (DateTime end = DateTime.Now.AddSeconds(60); GameObject.Find("UIRoot/UIStageAward/Success/Btn_Yes") == null && DateTime.Now < end; ) FrameLoop.RunFrame(0.05f);
+			Click("UIRoot/UIStageAward/Success/Btn_Yes");
+			RunUntil(() => UIs.Visible<UIWorldMap>() && UIs.Visible<UIWorldBossHUD>() && !UIs.Visible<UIStageAward>());
+			for (int i = 0; i < 100; i++) FrameLoop.RunFrame(0.05f);
+			Assert.True(UIs.Visible<UIWorldStageHUD>() && !UIs.Visible<UIBattle>());
+			Click("UIRoot/UIWorldMap/Btn_Close");
+			RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIPuzzle>() && !UIs.Visible<UIWorldMap>() && UIs.Visible<UIDialog>());
+			Assert.False(UIs.Visible<UIBattle>());
+			Click("UIRoot/UIDialog/Btn_Skip");
 			UIs.GetUI<UIPuzzle>().OnClick_Close();
 			RunUntil(() => UIs.Visible<UIJoystick>());
 
