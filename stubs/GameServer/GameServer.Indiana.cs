@@ -157,9 +157,10 @@ public static partial class GameServer
 		RoleState role = client.account.role;
 		Packet reply = new Packet();
 		byte held;
-		if (role.shards.TryGetValue(shard, out held) && held >= ShardNeed(shard))
+		int need = ShardNeed(shard);
+		if (role.shards.TryGetValue(shard, out held) && held >= need)
 			reply.Add((byte)245);
-		else if (!Array.Exists(Table<IndianaMergeData>("IndianaMergeData_C", StructReader.ReadIndianaMergeDataArray), m => Array.Exists(m.materialData, s => s.materialID == shard)))
+		else if (need == 0)
 			reply.Add((byte)251);
 		else
 		{
