@@ -1,8 +1,9 @@
 // Game server stand-in, main kind 2 (role): the name check (2-4), creating the role (2-2), the role's
 // data pushed after login (2-3), the start-up queries of the role (deposit 2-45, VIP,
 // platform) and its file hash, the system screen's notification settings (2-99), the login award's daily gift
-// (2-31) and streak gift (2-32), and the account's password changed (2-11).
+// (2-31) and streak gift (2-32), the account's password changed (2-11), and the gift-card box's serials (2-7).
 using System;
+using System.Collections.Generic;
 
 public partial class GameServer
 {
@@ -10,7 +11,7 @@ public partial class GameServer
 		&& On(2, 45, Deposit) && On((byte)ProtoIndexes.S_QUERY_VIP_INFO, (byte)ProtoIndexes.I_QUERY_VIP_INFO, Vip)
 		&& On((byte)EPacketReceiver.RoleBasic, (byte)ERoleBasic.Platform, Platform)
 		&& On((byte)EProtocol.Delegate, 99, NotificationSettings)
-		&& On(2, 31, DailyAward) && On(2, 32, StreakAward) && On(2, 11, ChangePassword)
+		&& On(2, 31, DailyAward) && On(2, 32, StreakAward) && On(2, 11, ChangePassword) && On(2, 7, GiftCard)
 		&& On((byte)ProtocolKind.Flag, ProtocolIndex.FlagChange, FlagChange)
 		// FileVerify's hash of the client's scripts, sent after login without waiting: kept with the account (and
 		// logged); nothing answers it.
@@ -50,6 +51,54 @@ public partial class GameServer
 			reply.Add(password);
 		}
 		client.Send(2, 11, reply);
+	}
+
+	/// <summary> A serial that the stand-in holds: its kind (UISystem's: 0 a 6-character code, 1 a 15-character card) and its reward. </summary>
+	class Serial
+	{
+		public byte kind;
+		public RewardData[] rewards;
+	}
+
+	/// <summary> The gift-card box's serials: two codes paid to the role, a card's items sent to its mailbox. </summary>
+	static readonly Dictionary<string, Serial> serials = new Dictionary<string, Serial>
+	{
+		{ "WL1401", new Serial { kind = 0, rewards = new[] { new RewardData(EReward.Money, 0, 5000), new RewardData(EReward.Item, 1101, 2) } } },
+		{ "WL1402", new Serial { kind = 0, rewards = new[] { new RewardData(EReward.Money, 0, 3000) } } },
+		{ "WLGIFT000000001", new Serial { kind = 1, rewards = new[] { new RewardData(EReward.Item, 1101, 5) } } },
+	};
+
+	public partial class RoleState
+	{
+		/// <summary> The serials the role has redeemed (2-7). </summary>
+		public List<string> redeemed = new List<string>();
+	}
+
+	/// <summary> UISystem.OnClick_GiftCardSend: the kind (its length's), the serial (upper-cased). Protocol_002_007 reads the
+	/// result and where the reward went: 0 no such serial, 2 the role has used it, 4 another of its kind; 1 redeemed once,
+	/// a code's reward paid to the role (0, 2130), a card's sent to its mailbox (1, 2129). </summary>
+	static void GiftCard(Client client, Packet packet)
+	{
+		packet.Get<byte>();
+		string serial = packet.Get<string>();
+		RoleState role = client.account.role;
+		Serial held;
+		byte result = !serials.TryGetValue(serial, out held) ? (byte)0 : role.redeemed.Contains(serial) ? (byte)2
+			: role.redeemed.Exists(s => serials[s].kind == held.kind) ? (byte)4 : (byte)1;
+		if (result == 1)
+		{
+			role.redeemed.Add(serial);
+			if (held.kind == 0)
+				Array.ForEach(held.rewards, r => GiveReward(client, r));
+			else
+			{
+				SendMail(client.account.roleId, "系統", "禮物卡獎勵", "少俠兌換禮物卡的獎勵。", held.rewards);
+				client.Send(30, 4);
+			}
+		}
+		Packet reply = ByteReply(result);
+		reply.Add(result == 1 ? held.kind : (byte)0);
+		client.Send(2, 7, reply);
 	}
 
 	/// <summary> UICreateRole.Create_OnClick: 1 the name is free, 2 it is taken. </summary>

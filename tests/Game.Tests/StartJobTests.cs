@@ -545,10 +545,22 @@ public class StartJobTests
 			Assert.Equal(UIRecord.RecordState.FullScreen, UIs.GetUI<UIRecord>().m_NowState);
 			UIs.CloseUI<UIRecord>();
 
-			// Logout from the system screen, confirmed in its check box: the server ends the session (1-12, then 1-10
-			// cause 13), and the game goes back to its login screen.
+			// The gift-card box at level 14 (2-7): a serial the server doesn't hold is wrong (2177); the code WL1401 pays its
+			// 5000 silver (2130) once; again it is used (2174), and the other code of its kind is refused (2175).
 			Click("UIRoot/UIMain/UI/Left/HeroFrameObj/HeroFrame(Clone)");
 			RunUntil(() => UIs.Visible<UISystem>());
+			uint silver = Singleton<Role>.Inst.roleData.money;
+			foreach (var (serial, message) in new[] { ("WL9999", 2177u), ("WL1401", 2130u), ("WL1401", 2174u), ("WL1402", 2175u) })
+			{
+				Click("UIRoot/UISystem/Buttons/Btn_8");
+				GameObject.Find("UIRoot/UISystem/GiftCardObj/GiftCardInput").GetComponent<UIInput>().value = serial;
+				Click("UIRoot/UISystem/GiftCardObj/G01/Animation/Btn_Yes");
+				RunUntil(() => Shown(global::Text.Get(message)));
+			}
+			Assert.Equal(silver + 5000, Singleton<Role>.Inst.roleData.money);
+
+			// Logout from the system screen, confirmed in its check box: the server ends the session (1-12, then 1-10
+			// cause 13), and the game goes back to its login screen.
 			Click("UIRoot/UISystem/Buttons/Btn_5");
 			RunUntil(() => UIs.Visible<UICheckBox>());
 			Click("UIRoot/UICheckBox/Button_1");
