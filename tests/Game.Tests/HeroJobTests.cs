@@ -7,12 +7,12 @@ using Xunit;
 // The heroes' jobs through the client's own requests and the game server stand-in, priced by the tables
 // (tools/TableWriter/Tables/Heroes.cs): recruiting the monk takes his tokens and silver (too few tokens
 // refused), ranking up raises his rank and attributes, pills raise his level, a skill's level, and all at once, rise as
-// far as his, the team takes him as its leader, and a permanent pill counts on him up to its limit; the heroes' screen offers
-// recruiting where the tokens suffice and shows a bond active only with all its heroes; a hero's training keeps its last roll,
-// and his equipment page strengthens a piece in one tap.
+// far as his, his seventh skill is learned from its book alone, the team takes him as its leader, and a permanent pill
+// counts on him up to its limit; the heroes' screen offers recruiting where the tokens suffice and shows a bond active only
+// with all its heroes; a hero's training keeps its last roll, and his equipment page strengthens a piece in one tap.
 public class HeroJobTests : LoggedInTests
 {
-	const ushort Monk = 4, Tokens = 42004, Pack = 42101, Pill = 33003;
+	const ushort Monk = 4, Tokens = 42004, Pack = 42101, Pill = 33003, Book = 46101;
 
 	// A new role on the stand-ins, its stack of the monk's tokens set to the number given before it logs in again.
 	static GameServer.RoleState NewRole(ushort tokens)
@@ -365,6 +365,29 @@ public class HeroJobTests : LoggedInTests
 		LoginTests.RunUntil(() => Hero().skillLv[5] == 2);
 		Assert.Equal(new object[] { new ushort[] { 2, 2, 2, 0, 2, 2, 0 }, 3800u }, new object[] { Hero().skillLv, state.data.money });
 		UnityEngine.Object.DestroyImmediate(page);
+
+		// The seventh skill, opened on the skill page, is learned from the treasure maps' book (its CostItemID, formula 285's
+		// one): without it 0/1, refused with 秘笈不足 and by the stand-in (8-5 state 246); with it learned, the book taken.
+		OnScreen(info =>
+		{
+			UIs.OpenUI<UIMessage>();
+			LoginTests.RunUntil(() => UIs.GetUI<UIMessage>() != null);
+			Assert.Equal("0/1", info.m_UISkillInfo.m_SkillUpgradeGroup[5].GetComponent<UILabel>().text);
+			info.m_UISkillInfo.OnClock_SkillLVUP();
+			LoginTests.RunUntil(() => UIs.GetUI<UIMessage>().GetComponentsInChildren<UILabel>().Any(l => l.text == global::Text.Get(2396)));
+			StringWriter refused = new StringWriter();
+			Console.SetOut(refused);
+			Packet packet = new Packet();
+			packet.Add(Monk);
+			packet.Add((byte)7);
+			ClientSocket.Send(8, 5, packet);
+			LoginTests.RunUntil(() => refused.ToString().Contains("需求物品數量不夠"));
+			Console.SetOut(console);
+			Assert.Equal(0, Hero().skillLv[6]);
+			SetTokens(state, 1, Book);
+			info.m_UISkillInfo.OnClock_SkillLVUP();
+			LoginTests.RunUntil(() => Hero().skillLv[6] == 1 && Singleton<Bag>.Inst.GetItemCount(Book) == 0);
+		}, false, UIRoleMoreInfo.ERoleMoreInfo.UISkillInfo, (int)Monk, 1, false, 5);
 	}
 
 	[Fact]

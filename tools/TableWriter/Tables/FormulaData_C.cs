@@ -9,6 +9,8 @@ public static partial class Tables
 2 1 10
 3 1 300
 4 1 2000
+# a hero's seventh skill learned (MSkillInfo, SkillData's CostItemID): one book
+285 1 1
 ");
     }
 }

@@ -15,11 +15,12 @@ public static partial class Tables
             CanInterruptSkill:bool roleSoundId:u16 soundDelay:u8 cameraEffect:u8 FlySpeed:u16 flyMode:u8
             flyThrough:bool SkillMultiple:u8 MoveKind:u8 ChargeAttackMode:u8 ChargePosition:u8 NextSkillID:u16
             ActionDataID:u16", @"
-# Id name ActiveType ... (formulas in FormulaData; action in ActionData; statuses in StatusData)
+# Id name ActiveType ... (formulas in FormulaData; action in ActionData; statuses in StatusData); 1004, each hero's seventh
+# skill, learned from the treasure maps' book 46101 (formula 285's count)
 1001 13001 Active External attackKind=Active TargetKind=Role UpgradeCond.CostMoneyFormula=286 MaxDistanceFormula=3 CoolDownFormula=2 DurationFormula=0 HitRate=1000 DamageFormula=1 description=13101 animationAccelerate=1000 SkillMultiple=100 ActionDataID=1001
 1002 13002 Active External attackKind=Active TargetKind=Role UpgradeCond.CostMoneyFormula=286 MaxDistanceFormula=3 CoolDownFormula=2 HitRate=1000 statusAdds.0.targetRoleKind=Enemy statusAdds.0.statusID=1 DamageFormula=1 description=13102 animationAccelerate=1000 SkillMultiple=100 ActionDataID=1002
 1003 13003 Active External attackKind=Active TargetKind=Role UpgradeCond.CostMoneyFormula=286 MaxDistanceFormula=3 CoolDownFormula=2 HitRate=1000 DamageFormula=1 description=13103 animationAccelerate=1000 SkillMultiple=100 ActionDataID=1003
-1004 13004 Active External attackKind=Active TargetKind=Role UpgradeCond.CostMoneyFormula=286 MaxDistanceFormula=3 CoolDownFormula=2 HitRate=1000 DamageFormula=1 description=13104 animationAccelerate=1000 SkillMultiple=100 ActionDataID=1004
+1004 13004 Active External attackKind=Active TargetKind=Role UpgradeCond.CostItemID=46101 UpgradeCond.CostMoneyFormula=286 MaxDistanceFormula=3 CoolDownFormula=2 HitRate=1000 DamageFormula=1 description=13104 animationAccelerate=1000 SkillMultiple=100 ActionDataID=1004
 ");
     }
 }
