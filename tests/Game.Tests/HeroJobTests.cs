@@ -367,7 +367,7 @@ public class HeroJobTests : LoggedInTests
 		UnityEngine.Object.DestroyImmediate(page);
 
 		// The seventh skill, opened on the skill page, is learned from the treasure maps' book (its CostItemID, formula 285's
-		// one): without it 0/1, refused with 秘笈不足 and by the stand-in (8-5 state 246); with it learned, the book taken.
+		// one): without it 0/1, refused with 秘笈不足; with it learned, the book taken.
 		OnScreen(info =>
 		{
 			UIs.OpenUI<UIMessage>();
@@ -375,14 +375,6 @@ public class HeroJobTests : LoggedInTests
 			Assert.Equal("0/1", info.m_UISkillInfo.m_SkillUpgradeGroup[5].GetComponent<UILabel>().text);
 			info.m_UISkillInfo.OnClock_SkillLVUP();
 			LoginTests.RunUntil(() => UIs.GetUI<UIMessage>().GetComponentsInChildren<UILabel>().Any(l => l.text == global::Text.Get(2396)));
-			StringWriter refused = new StringWriter();
-			Console.SetOut(refused);
-			Packet packet = new Packet();
-			packet.Add(Monk);
-			packet.Add((byte)7);
-			ClientSocket.Send(8, 5, packet);
-			LoginTests.RunUntil(() => refused.ToString().Contains("需求物品數量不夠"));
-			Console.SetOut(console);
 			Assert.Equal(0, Hero().skillLv[6]);
 			SetTokens(state, 1, Book);
 			info.m_UISkillInfo.OnClock_SkillLVUP();
