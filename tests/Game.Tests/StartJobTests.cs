@@ -453,8 +453,13 @@ public class StartJobTests
 
 			// A stage from the chapter, 竹林小徑 1011: with too little stamina its challenge is the game's own refusal
 			// (UIStageInfo.CheckPhysical), nothing sent and the stamina offered on the buy screen; with enough, the second
-			// battle of this start (the tutorial's the first) loads and is won on auto, and its award closes to the town.
-			UIs.OpenUI<UIPuzzle>(true);
+			// battle of this start (the tutorial's the first) loads and is won on auto, and its award closes to the town. The
+			// chapter is reached by an unfinished stage mission's 前往 (MissionData's GoUI: the chapters' screen).
+			Click("UIRoot/UIMain/UI/Btn_DailyMission");
+			RunUntil(() => UIs.Visible<UIMission>());
+			int stageMission = Array.FindIndex(Singleton<Mission>.Inst.GetDailyMissionData, m => m.Reward == Mission.EMissionResult.Undone
+				&& Singleton<Data>.Inst.missionData[m.DailyMission.Id].Condition == EMissionType.Stage);
+			Click("UIRoot/UIMission/Panel/Grid/Bin_" + stageMission + "/Btn_LinkOrReward");
 			RunUntil(() => GameObject.Find("UIRoot/UIPuzzle/Contents/Scroll/Anchor/1") != null);
 			Click("UIRoot/UIPuzzle/Contents/Scroll/Anchor/1");
 			RunUntil(() => UIs.Visible<UIStageInfo>());
@@ -497,6 +502,18 @@ public class StartJobTests
 			Click("UIRoot/UIDialog/Btn_Skip");
 			UIs.GetUI<UIPuzzle>().OnClick_Close();
 			RunUntil(() => UIs.Visible<UIJoystick>());
+			// The missions, shown again from the stack, closed; the growth page's level-10 achievement, not met: its 前往
+			// opens the chapters' screen too (AchievementData's UILinkID).
+			UIs.CloseUI<UIMission>();
+			Click("UIRoot/UIMain/UI/Btn_Achievement");
+			RunUntil(() => UIs.Visible<UIFeats>());
+			Click("UIRoot/UIFeats/ChildTabs/Scroll/Bin_0");
+			RunUntil(() => GameObject.Find("UIRoot/UIFeats/List/Grid/Row_0/Btn") != null && Text("UIRoot/UIFeats/List/Grid/Row_0/Label_Name") == global::Text.Get(550411));
+			Click("UIRoot/UIFeats/List/Grid/Row_0/Btn");
+			RunUntil(() => UIs.Visible<UIPuzzle>() && UIs.Visible<UIDialog>());
+			Click("UIRoot/UIDialog/Btn_Skip");
+			UIs.GetUI<UIPuzzle>().OnClick_Close();
+			UIs.CloseUI<UIFeats>();
 
 			// The city, at level 14: its gate NPC tapped (the joystick's pad takes the tap, its ray lands on the NPC) enters
 			// it (4-1); its scene loaded (4-11), the role stands there with the stand-in's two roles (4-0). A drag on the
