@@ -355,6 +355,20 @@ public class StartJobTests
 			Click("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4");
 			RunUntil(() => UIs.Visible("UIBag"));
 			UIs.CloseUI<UIBag>();
+			// The column, closed as the guild's screen closes it, stays loaded while eleven town screens open and close past
+			// UIs' ten: the guild's close (UISociety.OnCloseUI) reads it.
+			UIs.CloseUI<UIFunctionColumns>();
+			foreach (string[] town in new[] { new[] { "Btn_Friends", "UIFriends" }, new[] { "Btn_MyRoles", "UIMyRoles" }, new[] { "Btn_TeamHeroInfo", "UITeam" },
+				new[] { "Btn_WarriorEquipmentInfo", "UIRoleMoreInfo" }, new[] { "Btn_Store", "UIMall" }, new[] { "Left/HeroFrameObj/HeroFrame(Clone)", "UISystem" },
+				new[] { "Btn_DailyMission", "UIMission" }, new[] { "BtnWelfareSurprise", "UIWelfare_Surprise" }, new[] { "Right/Mail", "UILetter" },
+				new[] { "BtnDeposit", "UIDeposit" }, new[] { "Btn_Leaderboard", "UILeaderboard" } })
+			{
+				Click("UIRoot/UIMain/UI/" + town[0]);
+				RunUntil(() => UIs.Visible(town[1]));
+				UIs.CloseUI(typeof(Main).Assembly.GetType(town[1]));
+			}
+			Assert.NotNull(UIs.GetUI<UIFunctionColumns>());
+			UIs.GetUI<UIMain>().UpdataUI();
 
 			// The connection: the server drops it; the next message sent reconnects, logs in again as a reconnect and
 			// is sent again, as the world channel's refusal (no horn in the bag) shows.
