@@ -489,7 +489,6 @@ public class UISociety : UIController
                 //界面状态放于主界面
                 UIMain tmp = UIs.GetUI<UIMain>();
                 UIs.GetUI<UIMain>().UpdataUI();
-                UIs.OpenUI<UIFunctionColumns>();
             }
                 break;
             case EWhereToGuild.Feats:

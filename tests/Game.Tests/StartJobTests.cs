@@ -367,8 +367,12 @@ public class StartJobTests
 				RunUntil(() => UIs.Visible(town[1]));
 				UIs.CloseUI(typeof(Main).Assembly.GetType(town[1]));
 			}
-			Assert.NotNull(UIs.GetUI<UIFunctionColumns>());
-			UIs.GetUI<UIMain>().UpdataUI();
+			// The guild's screen, opened from the town and left by its return, gives the town its column back with its buttons.
+			UIs.GetUI<UIMain>().OnClickSecretSociety();
+			RunUntil(() => UIs.Visible<UISociety>());
+			Click("UIRoot/UISociety/Btn_Return");
+			FrameLoop.RunFrame(0.02f);
+			Assert.NotNull(GameObject.Find("UIRoot/UIFunctionColumns/Horizontal/Btn_2/4"));
 
 			// The connection: the server drops it; the next message sent reconnects, logs in again as a reconnect and
 			// is sent again, as the world channel's refusal (no horn in the bag) shows.
