@@ -29,6 +29,8 @@ public class MiniGameTests : LoggedInTests
 			typeof(UIStar_Activities), typeof(UIActivity), typeof(UIFrame), typeof(UIMain_interface), typeof(UIChat), typeof(UIWelfare_Surprise), typeof(UIIndiana),
 			typeof(UIIndianaSingleRunReward), typeof(UIObtain), typeof(UIDeposit) })
 			UIs.FreeUI(screen);
+		// The freed screens leave UIs' stack too.
+		UIs.ClearUIStack();
 		Object.DestroyImmediate(uiRoot);
 		base.Dispose();
 		GameServer.clockShift = System.TimeSpan.Zero;
@@ -419,9 +421,18 @@ public class MiniGameTests : LoggedInTests
 		Singleton<Data>.Inst.indianaMergeData = StructReader.ReadIndianaMergeDataArray(Resources.Load<TextAsset>("Data/IndianaMergeData_C").bytes);
 		GameServer.RoleState azure = GameServer.accounts["azure"].role;
 		azure.shards[46012] = 1;
-		account.role.data.energy = 100;
+		account.role.data.energy = 250;
+		// The page opened from the PVP activities (from level 16), over them on UIs' stack, the gem map chosen: its right
+		// half not held.
+		Singleton<Role>.Inst.roleData.level = 16;
+		UIs.OpenUI<UIActivity>((byte)EActivityTag.PVP);
+		LoginTests.RunUntil(() => UIs.Visible<UIActivity>());
 		UIs.OpenUI<UIIndiana>();
-		LoginTests.RunUntil(() => UIs.Visible<UIIndiana>());
+		LoginTests.RunUntil(() => UIs.Visible<UIIndiana>() && !UIs.Visible<UIActivity>());
+		UIIndiana page = UIs.GetUI<UIIndiana>();
+		page.OnClick_ItemObj(page.m_ItemScrollView.transform.Find("1").gameObject);
+		UILabel right = page.transform.Find("Main/Shards/Shard_1/ItemNumLabel").GetComponent<UILabel>();
+		Assert.Equal("X0", right.text);
 
 		// The gem map's right half hunted (6-53, as MSelectFriendOrFoe.Request_ShowFoe asks): its holders, Azure among them.
 		Packet shard = new Packet();
@@ -441,12 +452,12 @@ public class MiniGameTests : LoggedInTests
 		// Azure's last half is never plundered (237): no energy taken, no stage.
 		hunt();
 		Frames(30);
-		Assert.Equal(100, account.role.data.energy);
+		Assert.Equal(250, account.role.data.energy);
 		Assert.Equal(0, account.role.stage);
 
 		// With two, Azure fought (6-51, 2 energy, the stage 6-58), the stage won (6-59): 100 silver, the half taken by its
 		// chance (10%) or not; fought until not taken, when the result screen's 再來一次 fights Azure again (6-54, 2
-		// energy, 6-59 without a stage).
+		// energy, 6-59 without a stage) until taken. The result hides the page under it.
 		uint money = account.role.data.money;
 		int fights = 0;
 		// The result screen lights its models with the UI root's light (UIs.Awake finds it under UILight).
@@ -456,20 +467,21 @@ public class MiniGameTests : LoggedInTests
 		// The stage's end show (its sequencer, which the stage runs each frame of a battle) opens the result screen; a start
 		// show that the stage's load may have queued wants the battle screen, not opened here, and is passed.
 		MethodInfo sequencer = typeof(Stage).GetMethod("RunSequeencer", BindingFlags.NonPublic | BindingFlags.Instance);
-		System.Func<bool> shown = () =>
+		System.Func<System.Func<bool>, System.Func<bool>> sequenced = done => () =>
 		{
 			try { sequencer.Invoke(Singleton<Stage>.Inst, null); } catch (TargetInvocationException) { }
-			return UIs.Visible<UIIndianaSingleRunReward>();
+			return done();
 		};
-		try
+		System.Action fight = () =>
 		{
 			do
 			{
 				azure.shards[46012] = 2;
 				account.role.shards.Remove(46012);
+				Singleton<Bag>.Inst.IndianaShardBag.Remove(46012);
 				hunt();
 				fights++;
-				LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 100 - 2 * fights);
+				LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 250 - 2 * fights);
 				Assert.Equal(54001, account.role.stage);
 				Packet end = new Packet();
 				end.Add((ushort)54001);
@@ -477,13 +489,40 @@ public class MiniGameTests : LoggedInTests
 				ClientSocket.Send(6, 59, end);
 				LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.money == money + 100 * fights);
 				Assert.Equal(azure.shards[46012] == 2, account.role.refight);
-				LoginTests.RunUntil(shown);
+				LoginTests.RunUntil(sequenced(UIs.Visible<UIIndianaSingleRunReward>));
+				Assert.False(UIs.Visible<UIIndiana>());
 				if (!account.role.refight)
 					UIs.CloseUI<UIIndianaSingleRunReward>();
 			} while (!account.role.refight && fights < 5);
-			UIs.GetUI<UIIndianaSingleRunReward>().OnClick_Redo();
-			LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 98 - 2 * fights && Singleton<Role>.Inst.roleData.money == money + 100 * (fights + 1));
-			Assert.Equal(2 - azure.shards[46012], account.role.shards.ContainsKey(46012) ? account.role.shards[46012] : 0);
+		};
+		try
+		{
+			// Fighting again refused by the server (250, its energy spent elsewhere): the result goes back to the town and
+			// the activity screen; the page opened from it again.
+			fight();
+			UIIndianaSingleRunReward result = UIs.GetUI<UIIndianaSingleRunReward>();
+			LoginTests.RunUntil(() => result.m_BtnRedo.gameObject.activeInHierarchy);
+			account.role.data.energy = 1;
+			result.OnClick_Redo();
+			LoginTests.RunUntil(() => UIs.Visible<UIActivity>() && !UIs.Visible<UIIndiana>() && !UIs.Visible<UIIndianaSingleRunReward>() && Main.state == EScene.Lobby);
+			account.role.data.energy = Singleton<Role>.Inst.roleData.energy;
+			UIs.OpenUI<UIIndiana>();
+			LoginTests.RunUntil(() => UIs.Visible<UIIndiana>() && !UIs.Visible<UIActivity>());
+
+			fight();
+			result = UIs.GetUI<UIIndianaSingleRunReward>();
+			for (int redos = 1; Singleton<Bag>.Inst.GetIndianaShardCount(46012) == 0 && redos < 100; redos++)
+			{
+				result.OnClick_Redo();
+				LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.energy == 250 - 2 * (fights + redos) && Singleton<Role>.Inst.roleData.money == money + 100 * (fights + redos));
+			}
+			Assert.Equal(1, azure.shards[46012]);
+			Assert.Equal(1, account.role.shards[46012]);
+
+			// Closed (back to the town): the page shown again from the stack with the half (X1), the activity under it.
+			result.OnClick_CloseUI();
+			LoginTests.RunUntil(() => UIs.Visible<UIIndiana>() && !UIs.Visible<UIIndianaSingleRunReward>() && right.text == "X1");
+			Assert.False(UIs.Visible<UIActivity>());
 		}
 		finally
 		{
