@@ -385,14 +385,15 @@ public static class AIManager
                         index = i;
                     }
 
-                    // inRange only tracks the last role examined here, and it feeds the clamping
-                    // and fromAI check below.
+                    // inRange only tracks the last role examined here; it is set from the final
+                    // pick after the loop.
                     inRange = newInRange;
                 }
 
                 if (ids.Count > 0)
                 {
                     iTargetRole = Stage.Inst.roles[ids[UnityEngine.Random.Range(0, ids.Count)]];
+                    inRange = true;
                 }
                 else if (Stage.Inst.roles.ContainsKey(index))
                 {
@@ -406,6 +407,7 @@ public static class AIManager
         if (iTargetRole == null) return EDistanceTip.NoTarget;
 
         iTargetPosition = iTargetRole.position;
+        distance = (iTargetPosition - iAttacker.position).sqrMagnitude;
 
         // An AI caster with no in-range pick keeps the target's true position, so the result
         // reports TooFar or TooClose and it moves.
