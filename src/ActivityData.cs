@@ -159,7 +159,7 @@ public struct ActivityData
 			case 1:
 				if (allDay)
 				{
-					text = string.Format("{0:yyyy/MM/dd} ~ {1:yyyy/MM/dd} ", startDate, endDate) + Text.Get(38684u);
+					text = string.Format("{0:yyyy/MM/dd} ~ {1:yyyy/MM/dd} ", startDate, endDate.AddDays(-1)) + Text.Get(38684u);
 				}
 				else
 				{
