@@ -142,7 +142,7 @@ public class Audio : MonoBehaviourEx
 
 	/// <summary>
 	/// Walks every slot, not just the first m_AudioCount, so an idle player anywhere is destroyed;
-	/// OnDestroy also decrements the count when it finds the player.
+	/// OnDestroy then decrements the count when it finds the player.
 	/// </summary>
 	static public void		DestroySound()
 	{
@@ -151,7 +151,6 @@ public class Audio : MonoBehaviourEx
 			if (playingAudios[i] != null && !playingAudios[i].audioSource.isPlaying)
 			{
 				Destroy(playingAudios[i].gameObject);
-				m_AudioCount--;
 			}
 		}
 	}
@@ -319,6 +318,7 @@ public class Audio : MonoBehaviourEx
 			audioSource.playOnAwake = false;
 			Audio audio = game_obj.AddComponent<Audio>();
 			audio.audioSource = audioSource;
+			audio.isTaken = true;
 			playingAudios[m_AudioCount++] = audio;
 			return audio;
 		}
@@ -376,8 +376,8 @@ public class Audio : MonoBehaviourEx
             yield break;
         }
 
-		// Asking for the track already loaded does nothing, so it is not restarted.
-		if (currentMusic && currentMusic.audioId == iAudio_Id)
+		// Asking for the track already playing does nothing, so it is not restarted.
+		if (currentMusic && currentMusic.audioId == iAudio_Id && currentMusic.audioSource.isPlaying)
 		{
 			yield break;
 		}
