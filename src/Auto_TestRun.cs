@@ -160,9 +160,9 @@ public class Auto_TestRun :Singleton<Auto_TestRun>
         {
             case UIorder.puzzle://需要解鎖puzzle才有效果 
                 {
-                    // m_PuzlleLevel is a 1-based position among active puzzles; once it reaches
-                    // the child count there is nothing more to click on this screen.
-                    if (m_PuzlleLevel >= m_PuzzleTransform.childCount) return; 
+                    // m_PuzlleLevel is a 1-based position among active puzzles; once it goes
+                    // more than one past the child count there is nothing more to handle here.
+                    if (m_PuzlleLevel > m_PuzzleTransform.childCount + 1) return; 
 
                     #region 處理擴充難度時自動做資料編號的index
                     ResetIndex();
@@ -171,7 +171,7 @@ public class Auto_TestRun :Singleton<Auto_TestRun>
                     // When the next position maps past the last child (ResetIndex marks unused
                     // slots 999), every active puzzle at this difficulty is done, so the run moves
                     // on.
-                    if (m_PuzzleTransform.childCount <= m_IndexArray[m_PuzlleLevel-1])
+                    if (m_PuzlleLevel > m_PuzzleTransform.childCount || m_PuzzleTransform.childCount <= m_IndexArray[m_PuzlleLevel-1])
                     {
                         m_PuzlleLevel = 1;
                         // Difficulty values below 2 step up one level and the screen is reopened
