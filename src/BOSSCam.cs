@@ -188,19 +188,21 @@ public class BOSSCam : MonoBehaviourEx
         transform.parent = Singleton<Stage>.Inst.roleRoot.transform;
         UIs.GetUI<UIBattle>().m_Alpha = true;
 
+        HashSet<GameObject> _Restored = new HashSet<GameObject>();
         while (preObjLayerAy.Count > 0)
         {
             KeyValuePair<GameObject, int> _Data = preObjLayerAy.Dequeue();
-            if (_Data.Key != null)
+            if (_Data.Key != null && _Restored.Add(_Data.Key))
             {
                 _Data.Key.layer = _Data.Value;
             }
         }
 
+        HashSet<AttachedEffects> _RestoredAE = new HashSet<AttachedEffects>();
         while (m_AE_Q.Count > 0)
         {
             KeyValuePair<AttachedEffects, int> _Data = m_AE_Q.Dequeue();
-            if (_Data.Key != null)
+            if (_Data.Key != null && _RestoredAE.Add(_Data.Key))
             {
                 _Data.Key.targetLayer = _Data.Value;
             }
