@@ -53,10 +53,14 @@ public struct BattleAttribute
         for (int i = 0; i < 5; i++)
         {
             // Only growth above the original value is stored, in slots 2 to 6. Otherwise the slot
-            // keeps whatever it held before.
+            // is set to 0.
             if (iNpcGrowData.BaseAttributes[i] > iNpcGrowData.OriBaseAttributes[i])
             {
                 FixedAttrEffects[2 + i] = (UInt32)iNpcGrowData.BaseAttributes[i] - (UInt32)iNpcGrowData.OriBaseAttributes[i];
+            }
+            else
+            {
+                FixedAttrEffects[2 + i] = 0;
             }
         }
 
