@@ -162,6 +162,7 @@ public class FightSimulator
 
         ClearFriendData();
 
+        m_PauseTime = 0;
         m_State = EState.Await;
     }
 
@@ -714,7 +715,7 @@ public class FightSimulator
                 return true;
         }
 
-        if (BeAttacker.m_NpcRank != ENpcRank.Soldier)
+        if (BeAttacker == null || BeAttacker.m_NpcRank != ENpcRank.Soldier)
             return false;
         
         if (BeAttacker.IsInRoleStatus)
