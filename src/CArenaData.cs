@@ -155,6 +155,7 @@ public class CArenaData : Singleton<CArenaData>
         {
             for (Byte Loop = 0; Loop < m_DataCount; Loop++)
             {
+                cPacket = new Packet();
                 cPacket.Add((Byte)(Loop + 1));                          // 競技索引是1~4
                 cPacket.Add((Byte)2);                                   // 請求資料類別0:除了恢復時間外,1:只有恢復時間,2:全部
                 ClientSocket.Send(31, 6, cPacket, true, true);
