@@ -623,6 +623,9 @@ public class CameraController : MonoBehaviourEx
 		else if( Main.state != EScene.Lobby )
 		{
 			m_TourUpdate = false;
+			m_IsCameraTour = false;
+			Application.targetFrameRate = 20;
+			m_WanPathAnimation["201_WanPath"].speed = 0;
 		}
 	}
 
@@ -727,7 +730,7 @@ public class CameraController : MonoBehaviourEx
     {
         // The amplitude fades linearly to zero over the duration. For example, with duration 2 at
         // counter 0.5 the scale is 0.75.
-        float durationScale = deltaTime != 0? (duration - deltaTime) / duration : 1;
+        float durationScale = deltaTime != 0 && duration != 0? (duration - deltaTime) / duration : 1;
         // The integer Range gives -100..99, so the factor is -1.0..0.99.
         float randomX = (UnityEngine.Random.Range(-100, 100) / 100.0f) * subpower.x * durationScale;
         float randomY = (UnityEngine.Random.Range(-100, 100) / 100.0f) * subpower.y * durationScale;
@@ -852,7 +855,9 @@ public class CameraController : MonoBehaviourEx
 		//爲了讓隔離效果不被其他物件遮蔽住而進行的鏡頭轉換
 		float endTime = Time.realtimeSinceStartup + time;
 		// The culling mask is saved before the swap so it can be restored after the delay.
-		LayerMask preLayerMask = (LayerMask)camera.cullingMask;
+		if( camera.cullingMask != onlyShowMask )
+			onlySeePreLayerMask = (LayerMask)camera.cullingMask;
+		LayerMask preLayerMask = onlySeePreLayerMask;
 
 		if( _AE != null )
 			_AE.targetLayer = 12;
@@ -893,4 +898,5 @@ public class CameraController : MonoBehaviourEx
 	}
 	
 	private Queue<KeyValuePair<GameObject,int>> preObjLayerAy = new Queue<KeyValuePair<GameObject, int>>();
+	private LayerMask onlySeePreLayerMask;
 }
