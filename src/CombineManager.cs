@@ -197,7 +197,7 @@ public class CombineManager : MonoBehaviourEx
 
         if (Dic_CombinedResources.ContainsKey(iCombinedName))
         {
-            if (iCombineModel != null)
+            if ((iCombineModel != null) && (Dic_CombinedResources[iCombinedName] != null))
             {
                 // 快取模型的動畫控制器不符時重新指定
                 Animator _OriAnimator = Dic_CombinedResources[iCombinedName].GetComponent<Animator>();
