@@ -509,7 +509,7 @@ public static class DamageCalculate
                 break;
         }
 
-        iBeAttackParas.HitValue = HitValueWithResistAndImmune(iStatus.Attacker, iBeAttacker, iBeAttackParas.HitValue, iDamageParas.DamageType);
+        iBeAttackParas.HitValue = HitValueWithResistAndImmune(iStatus.Attacker, iBeAttacker, iBeAttackParas.HitValue, iStatus.statusData.hurtKind);
 
         //最低1傷
         if (iStatus.statusData.hurtKind != EDamageType.Heal && iStatus.statusData.hurtKind != EDamageType.Status)
