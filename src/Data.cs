@@ -281,8 +281,8 @@ public partial class Data : Singleton<Data>
         WWW www = new WWW(_URL);
         yield return www;
         T[] data = null;
-        // On a transport error, data stays null and no callback is made. EndLoadServer's retry is
-        // never reached on that path, so StartLoad keeps waiting.
+        // On a transport error, data stays null and the callback receives null, so EndLoadServer
+        // starts a new download.
         if (string.IsNullOrEmpty(www.error))
         {
             using (MemoryStream ms = new MemoryStream(www.bytes))
@@ -290,7 +290,7 @@ public partial class Data : Singleton<Data>
                 using (StreamReader sr = new StreamReader(ms, System.Text.Encoding.UTF8))
                 {
                     var jsonStr = sr.ReadToEnd();
-                    // A JSON text of "null" deserializes to null, which also skips the callback.
+                    // A JSON text of "null" deserializes to null, which is also passed to the callback.
                     data = JsonConvert.DeserializeObject<T[]>(jsonStr);
                 }
             }
@@ -298,7 +298,7 @@ public partial class Data : Singleton<Data>
         // Disposed on every path, including the error path.
         www.Dispose();
         www = null;
-        if (callback.Length > 0 && data != null)
+        if (callback.Length > 0)
         {
             callback[0](data);
         }
