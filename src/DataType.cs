@@ -639,7 +639,7 @@ public class Letter : Singleton<Letter>
                 _reawards = _mailData.RewardDataAry;
                 break;
         }
-        return GetRewardsItemCount(_reawards);
+        return _reawards == null ? 0 : GetRewardsItemCount(_reawards);
     }
 
     public int GetLuckyBagItemCount(ushort iLuckyBadId)
