@@ -1478,6 +1478,7 @@ public class Effect: MonoBehaviourEx
 			data.owner.Deattach(data);
 		
 		effManager.playingEffects.Remove(data);
+		allEff.RemoveUsed(data);
 		data.Clear();
 		effectPool.Store(data);
 	}
