@@ -64,7 +64,7 @@ public class F_TEAMData : Singleton<F_TEAMData>
         }
         if (m_Index > 0)
         {
-            m_IsSelectPlayerFriedn = m_HelpData[m_Index - 1].m_IsFriend;
+            m_IsSelectPlayerFriedn = m_HelpData[0].m_IsFriend;
         }
         if (Singleton<Role>.Inst.roleData.level < Consts.USE_HELPPLAYER_REQUIRE_LEVEL)
         {
@@ -110,6 +110,7 @@ public class F_TEAMData : Singleton<F_TEAMData>
         // Packs the valid entries to the front, leaving nulls at the end; the length stays the
         // same.
         byte count = 0;
+        m_HelpFriendcount = 0;
         S_HelperClass[] validData = new S_HelperClass[m_HelpData.Length];
         for (byte i = 0; i < m_HelpData.Length; i++)
         {
@@ -118,6 +119,10 @@ public class F_TEAMData : Singleton<F_TEAMData>
                 continue;
             }
             validData[count] = m_HelpData[i];
+            if (m_HelpData[i].m_IsFriend)
+            {
+                m_HelpFriendcount++;
+            }
             count++;
         }
         m_HelpData = validData;
