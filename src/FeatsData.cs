@@ -63,9 +63,9 @@ public class FeatsData : Singleton<FeatsData>
         }
         m_AllData.TryGetValue(iType, out mData);
         uint[] returnInt = new uint[mData.Count];
-        // A copy is returned so callers cannot change the cached list. The byte index limits this
-        // to 255 entries.
-        for (byte i = 0; i < returnInt.Length; ++i)
+        // A copy is returned so callers cannot change the cached list. The int index covers
+        // every entry.
+        for (int i = 0; i < returnInt.Length; ++i)
         {
             returnInt[i] = mData[i];
         }
