@@ -348,6 +348,16 @@ public class FightUnit {
         if (m_GCDTime > 0) {
             m_GCDTime += iDeltaTime;
         }
+        //Loop / Rush
+        if (m_LoopAttackHitTime > 0f) {
+            m_LoopAttackHitTime += iDeltaTime;
+        }
+        if (m_LoopAttackEndTime > 0f) {
+            m_LoopAttackEndTime += iDeltaTime;
+        }
+        if (m_UpdateChargeTargetPosTime > 0f) {
+            m_UpdateChargeTargetPosTime += iDeltaTime;
+        }
         //状态
         foreach (Status iStatus in m_Statuses.Values) {
             iStatus.Delay(iDeltaTime);
@@ -1185,7 +1195,7 @@ public class FightUnit {
         // The flash lands at the sum of both radii from the target, behind it for Back and on this
         // fighter's side otherwise. It is clamped to standable ground.
         Vector3 dirToLock = (m_Lock.m_Pos - m_Pos).normalized * (m_Lock.m_RoleRadius + m_RoleRadius);
-        Vector3 originalTargetPos = m_Lock.m_Pos + (iDir == EChargePosition.Back ? dirToLock * -1f : dirToLock);
+        Vector3 originalTargetPos = m_Lock.m_Pos + (iDir == EChargePosition.Back ? dirToLock : dirToLock * -1f);
         Vector3 pos = Singleton<Stage>.Inst.GetPosOfOnesCanStand(m_Lock.m_Pos, m_RoleRadius, originalTargetPos);
         D.Log("Flash Pos Check From: {0} To: {1} Result: {2}", m_Lock.m_Pos, originalTargetPos, pos);
         Role.TeleportToPosition(pos, EObjectTeleport.Skill);
@@ -1491,8 +1501,8 @@ public class FightUnit {
                 continue;
             }
             // Each hurt kind keeps the highest absorb value among active statuses.
-            if (m_AbsorbRates[(int)i.statusData.hurtKind] < (byte)i.EffectValue) {
-                m_AbsorbRates[(int)i.statusData.hurtKind] = (byte)i.EffectValue;
+            if (m_AbsorbRates[(int)i.statusData.hurtKind] < i.EffectValue) {
+                m_AbsorbRates[(int)i.statusData.hurtKind] = i.EffectValue;
             }
         }
     }
@@ -1504,7 +1514,7 @@ public class FightUnit {
             case EDamageType.Internal:
                 // Slot 0 applies to all damage types and is added on top of the type-specific
                 // slot.
-                return (byte)Math.Min(m_AbsorbRates[(int)iDamageType] + m_AbsorbRates[0], 10000);
+                return Math.Min(m_AbsorbRates[(int)iDamageType] + m_AbsorbRates[0], 10000);
             default:
                 return 0;
         }
