@@ -514,7 +514,7 @@ public static class Function
     }
     public static string GetAttributeText(EAttributeEffect iAttribute, bool iNeedColor = true, params int[] iParamsList)
     {
-        return GetAttributeText(iAttribute, true, "[FCFAD2]", "[CC0000]", "[227700]", iParamsList);
+        return GetAttributeText(iAttribute, iNeedColor, "[FCFAD2]", "[CC0000]", "[227700]", iParamsList);
     }
     public static string GetAttributeText(EAttributeEffect iAttribute, string iTextColor, string iColorAdd, string iColorDec, params int[] iParamsList)
     {
