@@ -87,13 +87,16 @@ public class GiveOtherMoneyData
 				UIGuildActivity.AddSystemChannel(DonatedReward[i]);
 			}
 		}
-		// Effect plays only when the panel is shown, yet UpdateUI below runs regardless and needs
-		// the panel to exist.
+		// Effect plays only when the panel is shown, while UpdateUI below runs whenever the panel
+		// exists.
 		if(UIs.Visible<UIGuildActivity>())
 		{
 			mUGuildActiviity.PlayGiveotherMoneySuccessEffect();
 		}
-		mUGuildActiviity.m_ClassGiveOtherMoney.UpdateUI();
+		if(mUGuildActiviity!=null)
+		{
+			mUGuildActiviity.m_ClassGiveOtherMoney.UpdateUI();
+		}
 	}
 	public int RedPiointTip()
 	{
