@@ -72,6 +72,9 @@ public class HttpDownloader
         {
             error = ex.Message;
             state = HttpDownloadState.Error;
+            WebException wex = ex as WebException;
+            if (wex != null && wex.Response != null)
+                wex.Response.Close();
         }
     }
 
