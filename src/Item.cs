@@ -843,6 +843,7 @@ public class Item : Singleton<Item>
             // 6 count or none do.
             if (Singleton<Role>.Inst.roleData.level > enhance_LimitLv)
             {
+                totalWariorColorLevels += GetWarirorColorLv(0, (byte)i);
                 allWariirorColorLevelNums++;
             }
         }
