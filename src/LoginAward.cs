@@ -47,10 +47,10 @@ public class LoginAward : Singleton<LoginAward> {
             switch (item.Value.kind)
             {
                 case ELoginreward.DailyLogin:  //每日登入
-                    // Window of reward days for the current cycle, (days+1)/31*30 exclusive to +30
-                    // inclusive. For days 0..29 it is 1..30; for days 30..60 it is 31..60. The
+                    // Window of reward days for the current cycle, days/30*30 exclusive to +30
+                    // inclusive. For days 0..29 it is 1..30; for days 30..59 it is 31..60. The
                     // list order follows the table's enumeration order.
-                    int minDate = ((int)(Role.Inst.roleData.dailyLoginDays+1)/MOD_NUM)*RECYCLE_DAYS;
+                    int minDate = ((int)Role.Inst.roleData.dailyLoginDays/RECYCLE_DAYS)*RECYCLE_DAYS;
 					int maxDate = minDate + RECYCLE_DAYS;	//最大的時間
 
 					{
