@@ -304,8 +304,8 @@ public class MAlchemyInfo : MonoBehaviour
     //提煉頻率根據傳來的數值做判斷 : 1 - 一次; 10 -十次
     private void SendAlchemy(byte iResult, byte iType, byte iFrequency)
     {
-        // Requests are refused while the label shows the "none left" text set in UpdateRoleData.
-        if (m_AlchemyName.text == "[ff5555]" + Text.Get(456))
+        // Start requests are refused while the label shows the "none left" text set in UpdateRoleData.
+        if (iResult == 1 && m_AlchemyName.text == "[ff5555]" + Text.Get(456))
         {
             //沒有提煉次數
             return;
