@@ -148,7 +148,7 @@ public class MBloody_EnemyInfoSystem : MonoBehaviour
 	/// </summary>
 	private void UpdateEnemyInfo()
 	{
-        // Stage data is filled once per instance. Later calls stop at this flag.
+        // Stage data is filled once per wave. Later calls stop at this flag.
         if(m_IsEnemyInfoInit)
         {
             D.LogWarning("Has Init.");
@@ -377,7 +377,14 @@ public class MBloody_EnemyInfoSystem : MonoBehaviour
 	public void ReceiveProtocol_BossData(Packet iPacket)
 	{
 		// Packet layout: a wave byte, then one uint of left health per slot, in slot order.
-		m_BossWave = iPacket.Get<byte>();
+		byte _NewWave = iPacket.Get<byte>();
+		bool _IsWaveChanged = _NewWave != m_BossWave;
+		m_BossWave = _NewWave;
+		if (_IsWaveChanged && m_IsEnemyInfoInit)
+		{
+			m_IsEnemyInfoInit = false;
+			UpdateEnemyInfo();
+		}
 		for (int _BossIndex = 0; _BossIndex < m_BossLeftHealth.Length; ++_BossIndex)
 		{
 			m_BossLeftHealth[_BossIndex] = iPacket.Get<uint>();
