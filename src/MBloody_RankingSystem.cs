@@ -112,8 +112,8 @@ public class MBloody_RankingSystem : MonoBehaviour
 		{
 			RankingData _RankingData = m_RankingDataList[iDataIndex];
 
-			// The rank shown is the list index.
-			_RankingComp.m_PlayerRanking.text = string.Format("{0:000}", iDataIndex);
+			// The rank shown is the list index plus one.
+			_RankingComp.m_PlayerRanking.text = string.Format("{0:000}", iDataIndex + 1);
 			_RankingComp.m_PlayerName.text = _RankingData.Name;
 			_RankingComp.m_PlayerBattleScore.text = string.Format("{0:00000000}", _RankingData.BattleScore);
 
