@@ -196,8 +196,8 @@ public class MCompetitor : MonoBehaviour
         int NowTime = Singleton<Role>.Inst.serverDateTime.Hour * 60 + Singleton<Role>.Inst.serverDateTime.Minute;
         
         // The OR accepts a window that wraps past midnight, for example 22:00 to 02:00. For a
-        // window inside a single day it accepts any time at or after the start.
-        if (NowTime >= StartTime || NowTime < StopTime)
+        // window inside a single day the time must be at or after the start and before the stop.
+        if (StartTime < StopTime ? (NowTime >= StartTime && NowTime < StopTime) : (NowTime >= StartTime || NowTime < StopTime))
             return true;
         else
         
