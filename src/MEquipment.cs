@@ -201,9 +201,9 @@ public class MEquipment: MonoBehaviour
             WarriorBagData _WarriorBagData =
                 Singleton<Warrior>.Inst.GetWarriorBag(
                 Singleton<Warrior>.Inst.GetWarriorIndex((ushort)m_UIRoleMoreInfo.m_RoleID), i);
-            // An empty slot returns from the whole method, not just this iteration. Later slots,
-            // the attribute labels and the m_OldContentsTmp snapshot are then left as they were.
-            if (_WarriorBagData.Id == 0) return;
+            // An empty slot skips only this iteration. Later slots, the attribute labels and the
+            // m_OldContentsTmp snapshot are still updated.
+            if (_WarriorBagData.Id == 0) continue;
             ItemData _ItemData = Singleton<Data>.Inst.itemData[(ushort)_WarriorBagData.Id];
             D.Log("-----------裝備" + i + "-----------");
             #region 寶石更新
@@ -326,9 +326,8 @@ public class MEquipment: MonoBehaviour
             WarriorBagData _WarriorBagData =
                 Singleton<Warrior>.Inst.GetWarriorBag(
                 Singleton<Warrior>.Inst.GetWarriorIndex((ushort)m_UIRoleMoreInfo.m_RoleID), i);
-            // As in UpdateShowRoleData, an empty slot stops the scan, so later slots keep whatever
-            // hint they had.
-            if (_WarriorBagData.Id == 0) return;
+            // An empty slot skips only this iteration, so later slots still get their hint.
+            if (_WarriorBagData.Id == 0) continue;
             ItemData _ItemData = Singleton<Data>.Inst.itemData[(ushort)_WarriorBagData.Id];
             // 前置預設
             m_Equipment[i].GetComponent<UILabel>("Label_1").gameObject.SetActive(false);
