@@ -230,9 +230,10 @@ public class MGuildData : MonoBehaviour
 	public void SetHeroFrame( LeaderHeroData[] iHeroData )
 	{
 		// Iterates over the incoming data, so more than three heroes would overrun the frame
-		// array. Slots with hero id 0 are skipped and keep whatever they showed before.
+		// array. Slots with hero id 0 are hidden.
 		for( int i = 0; i < iHeroData.Length; ++i )
 		{
+			m_HeroFrameAry[i].gameObject.SetActive( iHeroData[i].HeroID != 0 );
 			if( iHeroData[i].HeroID != 0 )
 			{
 				m_HeroFrameAry[i].SetHeroIcon( iHeroData[i].HeroLv , iHeroData[i].HeroID );
