@@ -278,7 +278,7 @@ public class MIndianaReward : MonoBehaviour
                 _ZeroChildPos.x, _ZeroChildPos.y + _YAdjust, _ZeroChildPos.z);
         }
 
-        int _RewardCount = m_RewardDataList.Count;
+        int _RewardCount = Mathf.Min(m_RewardDataList.Count, m_ShowRewardBarList.Count);
         for (int i = 0; i < _RewardCount; i++)
         {
             GameObject _RewardBarObj = m_ShowRewardBarList[i].gameObject;
