@@ -124,6 +124,10 @@ public class MNewRoleManager : MonoBehaviour
 			{
 				_IsUpdateLoad3DModel = false;
 				m_Role.gameObject.SetActive(true);
+				if (m_Callback != null)
+				{
+					m_Callback(m_FashionData);
+				}
 			}
 			else
 			{
@@ -347,7 +351,7 @@ public class MNewRoleManager : MonoBehaviour
 			}
 			else
 			{
-				RoleEndCallBack(_ModelController.m_RoleController);
+				RoleEndCallBack(_ModelController != null ? _ModelController.m_RoleController : null);
 			}
 		}
 	}
