@@ -250,7 +250,7 @@ public class MOverviewData : MonoBehaviour {
 		}
 		// A visible sticker means an upgrade or recruit is ready. An owned hero opens upgrade, any
 		// other opens the recruit confirm.
-		if (m_HeroFrame [UIs.GetUI<UIRoleMoreInfo> ().m_RoleDataInx].GetComponent<UIHeroFrame> ().m_SprStickers.gameObject.activeSelf) {
+		if (m_HeroFrame [UIs.GetUI<UIRoleMoreInfo> ().m_RoleDataInx % 8].GetComponent<UIHeroFrame> ().m_SprStickers.gameObject.activeSelf) {
 			if (Singleton<Warrior>.Inst.GetWarriorIndex ((ushort)UIs.GetUI<UIRoleMoreInfo> ().m_RoleID) != 0) {
 				UIs.GetUI<UIRoleMoreInfo> ().m_UIOverviewInfo.m_Btn.SetActive (false);
 				UIs.GetUI<UIRoleMoreInfo> ().m_UIUpgradeInfo.OnUIUpgradeInfo ();
