@@ -139,7 +139,7 @@ public class MPeopleWelfare : MonoBehaviour
 		// ReSetBuyCountPos.
 		if(_Str.Length > m_BuyCountList.Count)
 		{
-			for(int i = 0 ; i < _Str.Length - m_BuyCountList.Count ; i++)
+			for(int i = m_BuyCountList.Count ; i < _Str.Length ; i++)
 			{
 				GameObject Buy_Count = Instantiate(m_BuyCountTmp.gameObject) as GameObject;
 				Buy_Count.transform.parent = m_ShowCountObj.transform;
