@@ -175,6 +175,7 @@ public class MPuzzleData : MonoBehaviour
             SetPuzzleFinish();
 
             m_Type = iData.m_StageTypeToBigorSmall == 1 ? EPuzzleType.Small : EPuzzleType.Big;
+            m_Level = iLevel;
 
             m_ModelID = iData.m_BossTextrue;
             gameObject.SetActive(true);
@@ -216,14 +217,17 @@ public class MPuzzleData : MonoBehaviour
     public void SetPuzzleFinish()
     {
         ushort key = 0;
-        // Levels missing from stageData keep their previous flag, because the array is never
-        // cleared here.
+        // Levels missing from stageData are marked as not finished.
         for (int i = 0; i < MaxStarCount; i++)
         {
             key = (ushort)(m_ID + i);
             if (Singleton<Data>.Inst.stageData.ContainsKey(key))
             {
                 m_IsPuzzleFinishAy[i] = Singleton<Role>.Inst.GetRDBFlag(Singleton<Data>.Inst.stageData[key].m_StageSign);
+            }
+            else
+            {
+                m_IsPuzzleFinishAy[i] = false;
             }
         }
     }
