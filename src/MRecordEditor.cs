@@ -230,6 +230,7 @@ public class MRecordEditor : MonoBehaviour {
 			for(int i = 0;i < m_RecordEditorManager.m_SavePackList.Count; i++)
 			{
 				if(m_RecordEditorManager.m_SavePackList[i].BackgroundTextrueName == m_Texture_Background.mainTexture.name &&
+                   m_RecordEditorManager.m_SavePackList[i].SavePackName.Split('_').Length > 2 &&
                    m_RecordEditorManager.m_SavePackList[i].SavePackName.Split('_')[2].ToInt() == _NewNumber)
 				{
 					_NewNumber = m_RecordEditorManager.m_SavePackList[i].SavePackName.Split('_')[2].ToInt() + 1;
@@ -370,15 +371,14 @@ public class MRecordEditor : MonoBehaviour {
 
         string _Text = Text.Get(_LoadData.TextID);
         char[] _TextChar = _Text.ToCharArray();
-        // A length mismatch is only logged. The loop below still indexes LabelDataList by
-        // character position, so the list must hold at least as many entries as the text has
-        // characters.
+        // A length mismatch is only logged. The loop below indexes LabelDataList by character
+        // position and builds only as many characters as the list holds entries.
         if (_TextChar.Length != _LoadData.LabelDataList.Count)
         {
             D.LogError("字串的長度跟Label的資料數量有落差 字串的長度為:" + _TextChar.Length + " 資料內儲存的Label資訊數量為:" + _LoadData.LabelDataList.Count);
         }
 
-        for (int i = 0; i < _TextChar.Length; i++)
+        for (int i = 0; i < _TextChar.Length && i < _LoadData.LabelDataList.Count; i++)
         {
             GameObject _Obj = Instantiate(m_BuildLabel_Base) as GameObject;
             // Restores the saved "Main_" name, so a later save still recognises these labels as
