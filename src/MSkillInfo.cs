@@ -332,7 +332,7 @@ public class MSkillInfo : MonoBehaviour {
       if (m_SkillID == m_FightingSkillParent[i].GetComponent<UISkillFrame>("Btn_Skill").m_SkillID) {
         m_FightingSkillParent[i].GetComponent<UISkillFrame>("Btn_Skill").SetSkillBtn(m_FightingSkill.m_SkillID, false, false, 2, m_FightingSkill.m_SkillIndex);
         _Param = new object[] { _OldSkillFrame, _OldSkillFrame.m_SkillIndex, m_FightingSkillParent[i].GetComponent<UISkillFrame>("Btn_Skill") };
-        m_FightingSkill.SetFashion(OnClickFightingSkill, _Param);
+        m_FightingSkillParent[i].GetComponent<UISkillFrame>("Btn_Skill").SetFashion(OnClickFightingSkill, _Param);
       }
     }
 
@@ -526,12 +526,12 @@ public class MSkillInfo : MonoBehaviour {
             Singleton<Warrior>.Inst.GetWarriorIndex((ushort)m_UIRoleMoreInfo.m_RoleID)
     );
     for (int i = 0; i < m_RoleData.skillLv.Length; ++i) {
-      SkillSaveData _SkillSaveData = new SkillSaveData(m_SkillID, m_RoleData.skillLv[i]);
+      SkillSaveData _SkillSaveData = new SkillSaveData(i == 0 ? Singleton<Data>.Inst.m_HeroData[(byte)m_UIRoleMoreInfo.m_RoleID].SpecialSkillID : Singleton<Data>.Inst.m_HeroData[(byte)m_UIRoleMoreInfo.m_RoleID].SkillIDs[i - 1], m_RoleData.skillLv[i]);
       Dictionary<ushort, SkillData> m_SkillData = Singleton<Data>.Inst.m_SkillData;
       // Level 0 counts as capped, so unlearned skills never block a bulk upgrade as "lacking".
       if (m_RoleData.skillLv[i] >= m_RoleData.level || m_RoleData.skillLv[i] == 0) {
         // Index 5 is counted as the special skill here, while the skill ID lookup below treats
-        // index 6 as special.
+        // index 0 as special.
         if (i + 1 == 6) {
           _iSpecial_MaxLevelCount++;
         } else {
@@ -546,10 +546,10 @@ public class MSkillInfo : MonoBehaviour {
           _MoneyLack++;
         }
       }
-      if (i == 6) {
+      if (i == 0) {
         _SkillID = Singleton<Data>.Inst.m_HeroData[(byte)m_UIRoleMoreInfo.m_RoleID].SpecialSkillID;
       } else {
-        _SkillID = Singleton<Data>.Inst.m_HeroData[(byte)m_UIRoleMoreInfo.m_RoleID].SkillIDs[i];
+        _SkillID = Singleton<Data>.Inst.m_HeroData[(byte)m_UIRoleMoreInfo.m_RoleID].SkillIDs[i - 1];
       }
       // The condition binds as (i + 1 == 6 && level == 0) ? firstUnlockCheck : normalCheck, so
       // only index 5 at level 0 uses the formula-based item count; every other index compares
