@@ -143,7 +143,7 @@ public class MStageAwardData : MonoBehaviour
             // takes about 1.8 seconds to use it all. For example, 900 gained at 0.02s per frame
             // adds 10 per frame.
             m_TurnPercent = Time.deltaTime / 1.8f;                    //跑一個特定秒數
-            m_AddExp = m_TotleExp * m_TurnPercent;                              //每秒可跑多少
+            m_AddExp = Mathf.Min(m_TotleExp * m_TurnPercent, m_ExtraExp);       //每秒可跑多少
             m_ExtraExp -= m_AddExp;                                             //額外值一直減少
             m_CurExp += m_AddExp;                                               //現在值，跑滿
 
@@ -161,7 +161,7 @@ public class MStageAwardData : MonoBehaviour
             if (m_CurExp >= m_MaxExp)
             {
                 //武將等級不可超過玩家等級
-                if (m_Type == EType.Warrior && m_Lv + 1 > Singleton<Role>.Inst.roleData.level)
+                if ((m_Type == EType.Warrior && m_Lv + 1 > Singleton<Role>.Inst.roleData.level) || m_Lv >= Singleton<Data>.Inst.lvData.Count)
                 {
                     m_CurExp = m_MaxExp;
                 }
@@ -203,8 +203,8 @@ public class MStageAwardData : MonoBehaviour
                 }
             }
 
-            // The last step can overshoot by the amount m_ExtraExp went negative. That amount is
-            // taken back from the bar so the total added matches the gain exactly.
+            // The last step is limited to the remaining gain, so the total added matches the gain
+            // exactly.
             if (m_ExtraExp <= 0)                                                //如果額外經驗即將用盡
             {
                 m_CurExp -= Mathf.Abs(m_ExtraExp);
