@@ -8,6 +8,7 @@ public class MStageInfo3DModle : MonoBehaviour
         NPC,
     }
     EType m_Type;
+    EType m_AppearanceType;
 
     byte m_ParitcleIndex;
 
@@ -40,9 +41,10 @@ public class MStageInfo3DModle : MonoBehaviour
 
             if (ModelID > 0)
             {
-                if (m_Appearance == null)
+                if (m_Appearance == null || m_AppearanceType != m_Type)
                 {
                     m_Appearance = new Appearance(0, m_Type == EType.Player ? EModelKind.Hero : EModelKind.Monster, ModelID);
+                    m_AppearanceType = m_Type;
                 }
 
                 m_Appearance.m_DataIndex = ModelID;
