@@ -98,10 +98,9 @@ public class MSteel : MonoBehaviourEx
 		RaycastHit raycastHit;
 		if (Physics.Raycast(iRayStartObj.transform.position, Vector3.down, out raycastHit))
 		{
-			// A hit without an MSteel makes component null and the next line throws, so anything
-			// with a collider below must be a tile.
+			// A hit without an MSteel makes component null, which counts as no match.
 			MSteel component = raycastHit.transform.GetComponent<MSteel>();
-			if (component.m_IndexH == _NeedIndexH)
+			if (component != null && component.m_IndexH == _NeedIndexH)
 			{
 				if (component.m_Num == this.m_Num)
 				{
