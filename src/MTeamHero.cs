@@ -559,12 +559,12 @@ public class MTeamHero : MonoBehaviour
             if (m_ReExp >= Singleton<Data>.Inst.lvData[(ushort)(m_ReLV + 1)].m_KnightExp) //英雄升級判斷
             {
                 // Level ups roll over repeatedly. Example: needs of 100 then 150 with experience
-                // 260 give 2 levels and 10 left over. The loop stops at Role_LvMax.
+                // 260 give 2 levels and 10 left over. The loop stops at Role_LvMax or the player level.
                 do
                 {
                     m_ReExp -= Singleton<Data>.Inst.lvData[(ushort)(m_ReLV + 1)].m_KnightExp;
                     ++m_ReLV;
-                } while (m_ReLV < (ushort)Consts.Role_LvMax && m_ReExp >= Singleton<Data>.Inst.lvData[(ushort)(m_ReLV + 1)].m_KnightExp);
+                } while (m_ReLV < (ushort)Consts.Role_LvMax && m_ReLV < Singleton<Role>.Inst.roleData.level && m_ReExp >= Singleton<Data>.Inst.lvData[(ushort)(m_ReLV + 1)].m_KnightExp);
 
             }
 
@@ -572,9 +572,10 @@ public class MTeamHero : MonoBehaviour
             {
                 fillValue = 0;
             }
-            else if (m_ReLV > Singleton<Role>.Inst.roleData.level)
+            else if (m_ReLV >= Singleton<Role>.Inst.roleData.level && m_ReExp >= Singleton<Data>.Inst.lvData[(ushort)(m_ReLV + 1)].m_KnightExp)
             {
                 m_ReLV = Singleton<Role>.Inst.roleData.level;
+                m_ReExp = Singleton<Data>.Inst.lvData[(ushort)(m_ReLV + 1)].m_KnightExp;
                 fillValue = 1;
             }
             else
