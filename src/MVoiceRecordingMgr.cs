@@ -61,7 +61,7 @@ public class MVoiceRecordingMgr : MonoBehaviour
 
 			if (m_RemainTime > MAX_RECORDING_TIME)
 			{
-				Audio.SetMusic(Singleton<Setting>.Inst.musicVolume);
+				if (Singleton<Setting>.Inst.musicEnable) Audio.SetMusic(Singleton<Setting>.Inst.musicVolume);
 
                 Time.fixedDeltaTime = 0.033f;
 
@@ -81,7 +81,7 @@ public class MVoiceRecordingMgr : MonoBehaviour
 			// m_PlayIndex is a ushort, so a clip longer than 65535 packets would wrap.
 			if (m_PlayIndex >= m_CurData.Count)
 			{
-				Audio.SetMusic(Singleton<Setting>.Inst.musicVolume);
+				if (Singleton<Setting>.Inst.musicEnable) Audio.SetMusic(Singleton<Setting>.Inst.musicVolume);
 				Singleton<Chat>.Inst.m_IsVoicePlaying = false;
 
 				Time.fixedDeltaTime = 0.033f;
