@@ -156,7 +156,8 @@ public class MWelfare_Data : MonoBehaviour
             string level;
             // TargetNum is narrowed to UInt16 to serve as the stage key; if the stage is not found
             // the title keeps its previous text.
-            if (Singleton<Data>.Inst.stageData.TryGetValue((UInt16)iData.TargetNum, out outData))
+            bool hasStage = Singleton<Data>.Inst.stageData.TryGetValue((UInt16)iData.TargetNum, out outData);
+            if (hasStage)
             {
                 title = Text.Get(outData.m_Name);
                 part = string.Format(Text.Get(611142), outData.m_Area);
@@ -167,7 +168,7 @@ public class MWelfare_Data : MonoBehaviour
             {
                 AchieveTarGet_Over();
             }
-            else if (Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, outData.m_StageSign))//这是那一关
+            else if (hasStage && Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, outData.m_StageSign))//这是那一关
             {
                 AchieveTarGet_Success();
             }
