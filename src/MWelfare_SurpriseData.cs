@@ -56,6 +56,7 @@ public class MWelfare_SurpriseData : MonoBehaviour
 			m_Btn_Receive = this.FindChild("Animation/Btn").GetComponent<UIButton>();
 			m_Box_Recveive = m_Btn_Receive.GetComponent<BoxCollider>();
 			m_Lab_Traget.SetActive(false);
+			m_IsInit = true;
 		}
 	}
 
