@@ -421,7 +421,7 @@ public class MeshParticleRenderer : MonoBehaviourEx
 
             // Just write the same uvs, normals and tangents 
             // over and over again into the vertex vars
-            Array.Copy(meshUVs, 0, newUV, ou, meshUVs.Length);
+            Array.Copy(meshUVs, 0, newUV, u * meshUVs.Length, meshUVs.Length);
             if (hasNormals)
             {
                 Array.Copy(meshNorms, 0, norms, ou, meshNorms.Length);
