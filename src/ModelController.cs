@@ -363,7 +363,12 @@ public class ModelController : MonoBehaviourEx
 				this.CreateShadow((ESkeleton)_ModelParas.m_Skeleton);
 				// The 3D and animation paths read Animator without a null check, so these models
 				// must carry an Animator component.
-				this.Animator.gameObject.AddComponent<MecanimController>().m_ModelController = this;
+				MecanimController _Mecanim = this.Animator.gameObject.GetComponent<MecanimController>();
+				if (_Mecanim == null)
+				{
+					_Mecanim = this.Animator.gameObject.AddComponent<MecanimController>();
+				}
+				_Mecanim.m_ModelController = this;
 			}
 			if (this.renderer)
 			{
@@ -835,7 +840,10 @@ public class ModelController : MonoBehaviourEx
 			else if (this.m_RoleController.m_IsGeneral)
 			{
 				_Back = 6f;
-				this.m_RoleController.FaceTo(iAttacker.transform.localPosition, true);
+				if (iAttacker)
+				{
+					this.m_RoleController.FaceTo(iAttacker.transform.localPosition, true);
+				}
 			}
 			else if (this.m_RoleController.isPlayerControl)
 			{
