@@ -483,7 +483,7 @@ public class Packet
         {
             // Only public instance fields are walked. Array elements are written one after another
             // with no length prefix, so the reader must already know each array length.
-            System.Reflection.FieldInfo[] fields = value.GetType().GetFields();
+            System.Reflection.FieldInfo[] fields = value.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
             for (int i = 0; i < fields.Length; ++i)
             {
                 if (fields[i].FieldType.IsArray)
@@ -497,7 +497,10 @@ public class Packet
                 }
                 else if (fields[i].IsLiteral == false)
                 {
-                    this.Add(fields[i].GetValue(value));
+                    object fieldValue = fields[i].GetValue(value);
+                    if (fieldValue == null && fields[i].FieldType == typeof(string))
+                        fieldValue = string.Empty;
+                    this.Add(fieldValue);
                 }
             }
         }
@@ -560,7 +563,7 @@ public class Packet
         }
         else
         {
-            System.Reflection.FieldInfo[] fields = value.GetType().GetFields();
+            System.Reflection.FieldInfo[] fields = value.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
             for (int i = 0; i < fields.Length; ++i)
             {
                 if (fields[i].FieldType.IsArray)
@@ -590,6 +593,11 @@ public class Packet
                         for (int j = 0; j < array.Length; j++)
                         {
                             object instance = array.GetValue(j);
+                            if (instance == null)
+                            {
+                                Type elementType = fields[i].FieldType.GetElementType();
+                                instance = elementType == typeof(string) ? (object)string.Empty : Activator.CreateInstance(elementType);
+                            }
                             // Elements are read recursively. For value-type elements, the boxed
                             // copy must be written back with SetValue.
                             this.Get(ref instance);
