@@ -82,6 +82,10 @@ public class PlantController : MonoBehaviourEx
         RMSSystemObject tempObject = new RMSSystemObject();
         yield return CoroutineMgr.StartCoroutineEx(Data.Inst.LoadPlantData(plantId, tempObject)).coroutine;
 
+        // A newer load request started while this one waited for its data, so this one is abandoned.
+        if (loadingPlantId != plantId)
+            yield break;
+
         // A level that failed to load becomes an empty level with the requested id, so the
         // initialization below still runs and finishes.
         if (tempObject.data == null)
