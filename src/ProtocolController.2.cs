@@ -262,7 +262,7 @@ public partial class ProtocolController
 				}
 				// The skeleton factor is scaled by the npc's scale, which is stored as a
 				// percentage; the result sets the HUD anchor height above the model.
-				size *= s / 100;
+				size *= s / 100f;
 				mctl.m_RoleController.hudAnchor.transform.localPosition = Vector3.up * (mctl.m_RoleController.appearance.height * size);
 				mctl.m_RoleController.appearance.name = Function.GetHeroName(id);
 			}
