@@ -795,8 +795,8 @@ public partial class ProtocolController
 				brc.ownerId = packet.Get<uint>();
 				break;
 			case 14://死亡(HP = 0)
-				// A death notice restores HP to max and clears all statuses on the controller.
-				brc.CurrentHP = brc.maxHp;
+				// A death notice sets HP to zero and clears all statuses on the controller.
+				brc.CurrentHP = 0;
 				brc.RemoveAllStatus();
 				break;
 			case 15:
