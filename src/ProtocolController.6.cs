@@ -598,6 +598,7 @@ public partial class ProtocolController
         if (IsSucc)
         {
             UIFeats fts = UIs.GetUI<UIFeats>();
+            if (fts == null) return;
             // The condition data is parsed from the rest of the packet before the screen decides
             // between the jump refresh and the normal refresh.
             fts.m_Condition = new AchievementCondition(packet);
