@@ -459,8 +459,11 @@ public partial class ProtocolController
                     }
                 }
 
-                // uiLogin is dereferenced here, before the visibility check on the next line.
-                uiLogin.ReOpenSeverList();
+                // uiLogin is used here only when the login UI exists.
+                if (uiLogin)
+                {
+                    uiLogin.ReOpenSeverList();
+                }
                 // Unity's implicit bool check on uiLogin. If the login UI is not open and visible,
                 // it is opened instead of refreshed.
                 if (uiLogin && uiLogin.isVisible)
