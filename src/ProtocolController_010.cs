@@ -769,6 +769,10 @@ public partial class ProtocolController
                     {
 				        UIs.OpenUI<UIBonusBox>(new object[]{ treasureItems, _CurrTreasureChestCount, new UIBonusBox.EndCallBack(BounsBoxEnd_CallBack)});
                     }
+                    else
+                    {
+                        Singleton<Stage>.Inst.PlayStageShow(EStageShow.CreateRole);
+                    }
                     return;
                 }
 
