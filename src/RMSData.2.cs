@@ -812,8 +812,10 @@ public partial class RMSData
         if (mLockAssetsList.Contains(assetsName))
         {
             mLockAssetsList.Remove(assetsName);
-            // Unlocking unloads immediately, even if loads for this bundle are still waiting.
-            UnloadAssets(assetsName);
+            // Unlocking unloads immediately only if no loads for this bundle are still waiting;
+            // otherwise the last waiting load unloads it.
+            if (!mWaitingAssetsList.ContainsKey(assetsName) || mWaitingAssetsList[assetsName] <= 0)
+                UnloadAssets(assetsName);
         }
     }
 }
