@@ -298,12 +298,12 @@ public partial class RMSGlobal
 		foreach(AssetsInfo tAssetsInfo in m_PAInfoList_FTP.Infos.Values as ICollection<AssetsInfo> )
 		{
 			if (!m_BundlePackageCourse.ContainsKey(tAssetsInfo.Package)) {
-				m_BundlePackageCourse.Add(tAssetsInfo.Package, false);
+				m_BundlePackageCourse.Add(tAssetsInfo.Package, true);
 			}
 		}
         foreach (AssetsInfo tAssetsInfo in m_PAInfoList_FTP.Infos.Values as ICollection<AssetsInfo>)
         {
-			m_BundlePackageCourse[ tAssetsInfo.Package ] = m_PAInfoList_Local.Infos.ContainsKey( tAssetsInfo.Name );
+			m_BundlePackageCourse[ tAssetsInfo.Package ] = m_BundlePackageCourse[ tAssetsInfo.Package ] && m_PAInfoList_Local.Infos.ContainsKey( tAssetsInfo.Name );
         }
         if (!m_IsDownLoadAll)
         {
@@ -454,7 +454,8 @@ public partial class RMSGlobal
 		_WWW.Dispose();
 		_WWW = null;
 		
-		LoadBundlePackageCourse();
+		if(m_PAInfoList_FTP != null)
+			LoadBundlePackageCourse();
 	}
 	
 	public static void DLPackage(UIDLAssetsBundle.Callback iCallBack, EUILink iType, EBundlePackage[] iDLAy)
@@ -818,8 +819,10 @@ public partial class RMSGlobal
 		{
 			MemoryStream ms = new MemoryStream(data);
 			CryptoStream decStream = new CryptoStream(ms, new DESCryptoServiceProvider().CreateDecryptor(ENCRYPT_KEY, ENCRYPT_IV), CryptoStreamMode.Read);
-			byte[] _Bytes = new byte[data.Length];
-			decStream.Read(_Bytes, 0, _Bytes.Length);
+			MemoryStream outMs = new MemoryStream();
+			CopyStream(decStream, outMs);
+			byte[] _Bytes = outMs.ToArray();
+			outMs.Close();
 			decStream.Close();
 			ms.Close();
 			return _Bytes;
