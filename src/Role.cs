@@ -741,6 +741,10 @@ public partial class Role : Singleton< Role >
                         if (!Function.GetFlag(m_RDBFlagS.m_FlagsByteArray, stageData.m_StageSign))
                         {
                             m_HighestStageID[2] --;
+                            if (m_HighestStageID[2] <= 0)
+                            {
+                                m_HighestStageID[2] = 1;
+                            }
                         }
                     }
                 }
