@@ -489,9 +489,9 @@ public class RoleController : BaseRoleController, ICanIndex, ResourceManagement.
                     else
                         pathDist = pathDist + (vectorPath[i] - vectorPath[i - 1]).magnitude;
                 }
-                // needTime is zero when the last point equals the current position, which makes
-                // realMoveSpeed infinite or NaN.
-                realMoveSpeed = pathDist / needTime;
+                // needTime is zero when the last point equals the current position; moveSpeed is
+                // kept then.
+                realMoveSpeed = needTime > 0 ? pathDist / needTime : moveSpeed;
             }
 
             //控制玩家跑过头
@@ -538,7 +538,7 @@ public class RoleController : BaseRoleController, ICanIndex, ResourceManagement.
                     else
                         pathDist = pathDist + (vectorPath[i] - vectorPath[i - 1]).magnitude;
                 }
-                realMoveSpeed = pathDist / needTime;
+                realMoveSpeed = needTime > 0 ? pathDist / needTime : moveSpeed;
             }
 
             //控制玩家跑过头
@@ -1026,8 +1026,8 @@ public class RoleController : BaseRoleController, ICanIndex, ResourceManagement.
         }
 
         float _PlaySpeedFactor = 0f;
-        // iActionTime of 0 gives a factor of Infinity (or NaN if m_TotalTime is also 0), not 0.
-        _PlaySpeedFactor = ((float)_skillActionData.m_TotalTime / (float)iActionTime);
+        // iActionTime of 0 leaves the factor at 0.
+        _PlaySpeedFactor = iActionTime == 0 ? 0f : ((float)_skillActionData.m_TotalTime / (float)iActionTime);
 
         if( Singleton<Stage>.Inst.roles.ContainsKey( iTargetRoleID ) )
 		{
@@ -1254,8 +1254,8 @@ public class RoleController : BaseRoleController, ICanIndex, ResourceManagement.
 			}
         }
 
-        // A status plus a skill can give up to 4, but only 3 value slots exist.
-        for (int i = 0; i < _ShowCount; i++)
+        // A status plus a skill can give up to 4, but only 3 value slots exist, so at most 3 are shown.
+        for (int i = 0; i < _ShowCount && i < _HitValues.Length; i++)
         {
             hudController.ShowStatusInfo(iHitParas.HitFlag, _HitValues[i], iHitParas.GetHUDColor(force == 1), _HitValueDir);
 
