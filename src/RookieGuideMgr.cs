@@ -2192,7 +2192,7 @@ public class RookieGuideMgr : Singleton<RookieGuideMgr>
     /// <param name="iFlagID">Flag ID</param>
     public void RcvFlagChage(ushort iFlagID)
     {
-        if (iFlagID == m_CurrentLessonData.LessonFlagID)
+        if (IsInLesson && iFlagID == m_CurrentLessonData.LessonFlagID)
         {
             RookieGuideDataType _iLessonData = m_CurrentLessonData;
             LessonComplete();
@@ -2210,9 +2210,12 @@ public class RookieGuideMgr : Singleton<RookieGuideMgr>
             }
         }
 
-        // Runs independently of the block above. It compares the flag ID with the stored lesson
-        // ID, so a clear happens only when those numbers are equal.
-        if (iFlagID == m_BattleCompleteLessonID)
+        // Runs independently of the block above. It compares the flag ID with the stored lesson's
+        // flag, so a clear happens only when the server echoes that lesson's flag.
+        RookieGuideDataType _iBattleLessonData;
+        if (m_BattleCompleteLessonID != 0
+            && Singleton<Data>.Inst.m_RookieGuideData.TryGetValue(m_BattleCompleteLessonID, out _iBattleLessonData)
+            && iFlagID == _iBattleLessonData.LessonFlagID)
         {
             m_BattleCompleteLessonID = 0;
         }
