@@ -246,6 +246,7 @@ public class SaveDownloader
 				res._contentLen = htd.contentLength;
 				if (res._contentLen > 0)
 					return true;
+				isfinish = true;
 				break;
 			case HttpDownloadState.Error:
 				isfinish = true;
