@@ -277,11 +277,11 @@ public class SlideGUI
         {
             // The oldest item, (shift - 1) mod count, moves one cell past the end, e.g. with 5
             // items the first shift moves item 0 to cell 5.
-            m_SaveObj[(m_SaveNowNum - 1) % m_InstantiateCount].transform.localPosition = new Vector2(m_SaveObj[m_SaveNowNum % (m_InstantiateCount - 1)].transform.localPosition.x, -m_LayerDistance * ((m_InstantiateCount) + m_SaveNowNum - 1));
+            m_SaveObj[(m_ChangeTimes - 1) % m_InstantiateCount].transform.localPosition = new Vector2(m_SaveObj[(m_ChangeTimes - 1) % m_InstantiateCount].transform.localPosition.x, -m_LayerDistance * ((m_InstantiateCount) + m_ChangeTimes - 1));
         }
         else
         {
-            m_SaveObj[(m_SaveNowNum - 1) % m_InstantiateCount].transform.localPosition = new Vector2(m_LayerDistance * ((m_InstantiateCount) + m_SaveNowNum - 1), m_SaveObj[m_SaveNowNum % (m_InstantiateCount - 1)].transform.localPosition.y);
+            m_SaveObj[(m_ChangeTimes - 1) % m_InstantiateCount].transform.localPosition = new Vector2(m_LayerDistance * ((m_InstantiateCount) + m_ChangeTimes - 1), m_SaveObj[(m_ChangeTimes - 1) % m_InstantiateCount].transform.localPosition.y);
         }
     }
 
@@ -293,11 +293,11 @@ public class SlideGUI
         if (!m_IsXorY)
         {
             // Moving back, the item at shift mod count returns to the cell at the current shift.
-            m_SaveObj[(m_SaveNowNum) % (m_InstantiateCount)].transform.localPosition = new Vector2(m_SaveObj[m_SaveNowNum % (m_InstantiateCount - 1)].transform.localPosition.x, -m_LayerDistance * m_SaveNowNum);
+            m_SaveObj[(m_ChangeTimes) % (m_InstantiateCount)].transform.localPosition = new Vector2(m_SaveObj[(m_ChangeTimes) % (m_InstantiateCount)].transform.localPosition.x, -m_LayerDistance * m_ChangeTimes);
         }
         else
         {
-            m_SaveObj[(m_SaveNowNum) % (m_InstantiateCount)].transform.localPosition = new Vector2(m_LayerDistance * m_SaveNowNum, m_SaveObj[m_SaveNowNum % (m_InstantiateCount - 1)].transform.localPosition.y);
+            m_SaveObj[(m_ChangeTimes) % (m_InstantiateCount)].transform.localPosition = new Vector2(m_LayerDistance * m_ChangeTimes, m_SaveObj[(m_ChangeTimes) % (m_InstantiateCount)].transform.localPosition.y);
         }
     }
 
