@@ -188,6 +188,8 @@ public class Social : Singleton<Social>
         // removing their entries from the in-memory LocalMail list.
         if (mailContent != null)
         {
+            mails.RemoveAll(m => m.mailId == mailSaveData.mailId && m.sendTime == mailSaveData.sendTime);
+
             while (mails.Count >= 50)
             {
                 // The in-memory removal passes null data, which re-enters SaveLocalMail and
