@@ -311,7 +311,7 @@ public class SquencerData : MonoBehaviourEx {
                 case DataType.NPC:
                 case DataType.Actor: // 只有不是用场景Npc的才删除
                     if (!unit.useStageID)deleteTarget.Add(containerDic[unit].AffectedObject.gameObject); break;
-                case DataType.Effect: deleteEffect.Add(containerDic[unit].AffectedObject.gameObject); break;
+                case DataType.Effect: if (containerDic[unit].AffectedObject) deleteEffect.Add(containerDic[unit].AffectedObject.gameObject); break;
             }
         }
 
