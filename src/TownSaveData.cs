@@ -17,9 +17,9 @@ public class TownSaveData
         {
             return 0;
         }
-        // The key is checked with m_StagePreface but read with m_Area. If the two differ and
-        // m_Area is missing, the indexer throws.
-        if (!puzzleAchieves.ContainsKey(stage.m_StagePreface))
+        // The key is checked and read with m_Area, so a missing area returns 0
+        // before the indexer is used.
+        if (!puzzleAchieves.ContainsKey(stage.m_Area))
         {
             return 0;
         }
