@@ -96,7 +96,8 @@ public class UI3DTreasureAct : UIController
         m_IsLoadFinish = true;
         // If the UI was opened before loading finished, the fade-in starts here instead of in
         // OnOpenUI.
-        m_State = EState.FadeIn;
+        if (m_CallBack != null)
+            m_State = EState.FadeIn;
     }
 
     protected override void OnOpenUI(bool iCallByPrevius, object[] iParamList)
@@ -165,9 +166,10 @@ public class UI3DTreasureAct : UIController
         CancelInvoke("OpenEnd");
         m_TreasureEff.SetActive(false);
         m_3DTreasureObj.SetActive(false);
-        // m_CallBack must be set. Opening with no parameters reaches here with no callback
+        // m_CallBack may be unset. Opening with no parameters reaches here with no callback
         // assigned.
-        m_CallBack();
+        if (m_CallBack != null)
+            m_CallBack();
         UIs.CloseUI<UI3DTreasureAct>();
     }
 
