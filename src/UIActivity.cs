@@ -198,17 +198,17 @@ public class UIActivity : UIController
 
 				if (ActivityChart.available == 0)
 					continue;
-				if (ActivityChart.startDays == 0 || (ActivityChart.startDays >= m_ServerStartDay
-                    && ActivityChart.startDays + ActivityChart.durationDays <= m_ServerStartDay)) {
-					if(ActivityChart.weekFlag.flag > 0 ||(ActivityChart.startDays >= m_ServerStartDay 
-						&& ActivityChart.startDays + ActivityChart.durationDays <= m_ServerStartDay))
+				if (ActivityChart.startDays == 0 || (ActivityChart.startDays <= m_ServerStartDay
+                    && ActivityChart.startDays + ActivityChart.durationDays >= m_ServerStartDay)) {
+					if(ActivityChart.weekFlag.flag > 0 ||(ActivityChart.startDays <= m_ServerStartDay 
+						&& ActivityChart.startDays + ActivityChart.durationDays >= m_ServerStartDay))
 					{
 
 						// A zero field in the date window means no bound on that side. Year, month
 						// and day are compared one at a time, not as one date, so a range that
 						// crosses a month or year boundary is not handled as a span.
-						if ((ActivityChart.startYear + m_YearAdd <= m_SystemTime.Year || ActivityChart.startYear + m_YearAdd == 0) &&
-							(ActivityChart.endYear + m_YearAdd >= m_SystemTime.Year || ActivityChart.endYear + m_YearAdd == 0) &&
+						if ((ActivityChart.startYear + m_YearAdd <= m_SystemTime.Year || ActivityChart.startYear == 0) &&
+							(ActivityChart.endYear + m_YearAdd >= m_SystemTime.Year || ActivityChart.endYear == 0) &&
 							(ActivityChart.startMonth <= m_SystemTime.Month || ActivityChart.startMonth == 0) &&
 							(ActivityChart.endMonth >= m_SystemTime.Month || ActivityChart.endMonth == 0) &&
 							(ActivityChart.startDay <= m_SystemTime.Day || ActivityChart.startDay == 0) &&
@@ -584,7 +584,7 @@ public class UIActivity : UIController
 						// time is still before that end, past midnight.
 						DataSaveTime.m_CloseTime = (iEndTime - Role.Inst.serverDateTime.Hour * 60 - Role.Inst.serverDateTime.Minute) * 60 - Role.Inst.serverDateTime.Second;
 					}
-					iEndTime = (m_DayForHour + Loadactivity.endHour) * 60;
+					iEndTime = (m_DayForHour + Loadactivity.endHour) * 60 + Loadactivity.endMinute;
 					DataSaveTime.m_isOverDay = true;
 					
 					DataSaveTime.m_DurationTime = (iEndTime - Role.Inst.serverDateTime.Hour * 60 - Role.Inst.serverDateTime.Minute) * 60 - Role.Inst.serverDateTime.Second;
