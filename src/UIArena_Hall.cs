@@ -177,7 +177,8 @@ public class UIArena_Hall : UIController
     public void ProtocolBack_31_006()
     {
         // 檢查數量判定式開啟
-        m_SaveSendProtocolCount--;
+        if (m_SaveSendProtocolCount > 0)
+            m_SaveSendProtocolCount--;
 
         // 等於所有封包數量
         if (m_SaveSendProtocolCount > 0)
