@@ -164,9 +164,9 @@ public class UIBagMergeInfo : UIController
         int Num = 1;
         if (int.TryParse(MergeNumInput.value, out Num))
         {
-            if (Num > m_MaxMergeNum)
+            if (Num > Mathf.Max(m_MaxMergeNum, 1))
             {
-                Num = m_MaxMergeNum;
+                Num = Mathf.Max(m_MaxMergeNum, 1);
             }
             else if (Num < 1)                 //至少一個
             {
