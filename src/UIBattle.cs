@@ -278,11 +278,11 @@ public class UIBattle : UIController
     {
         set
         {
-            if (value)
+            if (!value)
             {
                 for (int i = 0; i < m_ScrollSkillCD.Length; i++)
                 {
-                    if (m_ScrollSkillCD[i] != null)
+                    if (m_ScrollSkillCD[i] != null && m_scroll_leftTime[i] > 0)
                     {
                         // This adds the remainder saved at lock time to the current time. It then
                         // clears the slot so a second unlock adds nothing.
@@ -1234,7 +1234,7 @@ public class UIBattle : UIController
             {
                 // Hotkey numbers are 1-based. Buttons whose trigger goes past the hero's
                 // configured skills are locked.
-                if (m_BtnSkillAy[i].m_TriggerInfo <= Singleton<Stage>.Inst.player.AI.settingSkills.Length + 1)
+                if (m_BtnSkillAy[i].m_TriggerInfo <= Singleton<Stage>.Inst.player.AI.settingSkills.Length)
                 {
                     // Button 0 is always locked here because it is the basic attack. Its icon and
                     // cooldown are not driven by settingSkills.
