@@ -270,19 +270,25 @@ public class UIBattle_PVP : UIController
 			}
 			if (active)
 			{
-				// Unlike the active loop, there is no null check on heroData2 here, so a missing
-				// hero entry fails at this line.
+				// An empty reserve slot or a missing hero entry hides the frame.
 				WarriorSaveData warriorByID2 = Singleton<Warrior>.Inst.GetWarriorByID(Singleton<CArenaData>.Inst.m_RankData[num].m_ArenaTeam[l + 3]);
 				WarriorIconData warriorIconData2 = new WarriorIconData();
 				HeroData heroData2;
 				Singleton<Data>.Inst.m_HeroData.TryGetValue((byte)warriorByID2.npcId, out heroData2);
-				warriorIconData2.Icon = heroData2.IconIndex;
-				warriorIconData2.Level = warriorByID2.level;
-				warriorIconData2.Rank = warriorByID2.star;
-				warriorIconData2.Death = false;
-				this.m_Team[num2].IconData[l + 3] = warriorIconData2;
-				this.m_Team[num2].INDEX_HERO[l + 3] = (byte)(l + 3);
-				this.m_Team[num2].FormationUnit[l].SetPVPHeadBTN(warriorIconData2);
+				if (heroData2 != null)
+				{
+					warriorIconData2.Icon = heroData2.IconIndex;
+					warriorIconData2.Level = warriorByID2.level;
+					warriorIconData2.Rank = warriorByID2.star;
+					warriorIconData2.Death = false;
+					this.m_Team[num2].IconData[l + 3] = warriorIconData2;
+					this.m_Team[num2].INDEX_HERO[l + 3] = (byte)(l + 3);
+					this.m_Team[num2].FormationUnit[l].SetPVPHeadBTN(warriorIconData2);
+				}
+				else
+				{
+					active = false;
+				}
 			}
 			this.m_Team[num2].FormationUnit[l].SetActive(active);
 		}
