@@ -368,7 +368,7 @@ public class UICreateRole : UIController
         // Waits until three effect objects exist before moving them to another layer.
         while (_ObjAy.Length != 3)
         {
-            _ObjAy = Effect.GetEffectsByOwnerId((uint)m_Women.m_ArrID[1]);
+            _ObjAy = Effect.GetEffectsByOwnerId((uint)_GenderTmp.m_ArrID[1]);
             yield return null;
         }
         // Layer 13 is the one the chosen gender's effects are moved onto; the other gender's go
@@ -381,7 +381,7 @@ public class UICreateRole : UIController
         _ObjAy = Effect.GetEffectsByOwnerId((uint)_GenderTmp2.m_ArrID[1]);
         while (_ObjAy.Length != 3)
         {
-            _ObjAy = Effect.GetEffectsByOwnerId((uint)m_Women.m_ArrID[1]);
+            _ObjAy = Effect.GetEffectsByOwnerId((uint)_GenderTmp2.m_ArrID[1]);
             yield return null;
         }
         for (int i = 0; i < _ObjAy.Length; i++)
