@@ -286,7 +286,7 @@ public class UIDialog : UIController
                 D.LogError("無此[ " + m_DialogID + " ]索引編號，請檢查Dialog串檔表.");
             }
 
-            if (m_DialogID != 0)
+            if (m_DialogID != 0 && Singleton<Data>.Inst.m_DialogData.ContainsKey(m_DialogID))
             {
                 if (Singleton<Data>.Inst.m_DialogData[m_DialogID].m_NpcDataID == 0 &&
                     m_ModelController.m_Model != null)
