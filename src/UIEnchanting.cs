@@ -651,9 +651,8 @@ public class UIEnchanting : UIController
             return;
         }
         ItemData ItemD;
-        // The hero ID is passed directly here, whereas Article converts it through GetWarriorIndex
-        // first.
-        WarriorBagData wData = Warrior.Inst.GetWarriorBag(m_RoleID, m_EquipmentIndex - 1);
+        // The hero ID is converted through GetWarriorIndex first, as in Article.
+        WarriorBagData wData = Warrior.Inst.GetWarriorBag(Warrior.Inst.GetWarriorIndex(m_RoleID), m_EquipmentIndex - 1);
         Singleton<Data>.Inst.itemData.TryGetValue((ushort)wData.Id, out ItemD);
         EnchantingData enchantingD = Singleton<Data>.Inst.m_EnchantingData[(int)ItemD.enchantValueID];
         if (wData.EnchantLv >= ((int)ItemD.color <= (int)EItemColor.Purple ? 3 : enchantingD.Groups.Length))
@@ -692,7 +691,7 @@ public class UIEnchanting : UIController
             return;
 		}
         ItemData ItemD;
-        WarriorBagData wData = Warrior.Inst.GetWarriorBag(m_RoleID, m_EquipmentIndex - 1);
+        WarriorBagData wData = Warrior.Inst.GetWarriorBag(Warrior.Inst.GetWarriorIndex(m_RoleID), m_EquipmentIndex - 1);
         Singleton<Data>.Inst.itemData.TryGetValue((ushort)wData.Id, out ItemD);
         EnchantingData enchantingD = Singleton<Data>.Inst.m_EnchantingData[(int)ItemD.enchantValueID];
         if (wData.EnchantLv >= ((int)ItemD.color <= (int)EItemColor.Purple ? 3 : enchantingD.Groups.Length))
