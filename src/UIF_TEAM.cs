@@ -234,7 +234,14 @@ public class UIF_TEAM : UIController
                 // Index 0 means nothing was chosen, so the friend flag is read only for 1 or more.
                 if (SelectIndex > 0)
                 {
-                    Singleton<F_TEAMData>.Inst.m_IsSelectPlayerFriedn = Singleton<F_TEAMData>.Inst.m_HelpData[SelectIndex-1].m_IsFriend;
+                    for (byte i = 0; i < m_SelectObj.Length; i++)
+                    {
+                        if (Singleton<F_TEAMData>.Inst.m_HelpData[i] != null && Singleton<F_TEAMData>.Inst.m_HelpData[i].m_HelpIndex == SelectIndex - 1)
+                        {
+                            Singleton<F_TEAMData>.Inst.m_IsSelectPlayerFriedn = Singleton<F_TEAMData>.Inst.m_HelpData[i].m_IsFriend;
+                            break;
+                        }
+                    }
                 }
                 CallBack(RetrunMR, SelectIndex,IsJoinFriend);
             }
