@@ -1287,7 +1287,7 @@ public class UIFeats : UIController
         //有自動轉跳的時候
         if (iAutoJump)
         {
-            SetUIListData();
+            ResetView(iAutoJump);
             CoroutineMgr.StartCoroutineEx(AutoJumpScrollView(iIndex));
         }
         else ResetView(iAutoJump);
@@ -1417,10 +1417,11 @@ public class UIFeats : UIController
 
         RewardData[] _RewardAy = m_CurrentData[iDataIndex].Data.Reward;
         // Only the reward slots that have data are switched on.
-        for (byte i = 0; i < _RewardAy.Length; i++)
+        for (byte i = 0; i < m_List_ListAy[iObjIndex].m_Obj_Reward.Length; i++)
         {
-            m_List_ListAy[iObjIndex].m_Obj_Reward[i].SetActive(true);
-            m_List_ListAy[iObjIndex].m_Obj_Reward[i].GetComponent<UIItemFrame>().SetCommonInfoItem(_RewardAy[i].itemId, true, _RewardAy[i].parameters[1]);
+            m_List_ListAy[iObjIndex].m_Obj_Reward[i].SetActive(i < _RewardAy.Length);
+            if (i < _RewardAy.Length)
+                m_List_ListAy[iObjIndex].m_Obj_Reward[i].GetComponent<UIItemFrame>().SetCommonInfoItem(_RewardAy[i].itemId, true, _RewardAy[i].parameters[1]);
         }
 
         uint _Current;
