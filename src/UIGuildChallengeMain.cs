@@ -226,10 +226,10 @@ public class UIGuildChallengeMain : UIController
 			// The shared counter is decremented here, so only one running repeat may tick it. A
 			// second one would make the clock run twice as fast.
 			GuildChallengeSingleton.Inst.m_BattleStartCounting--;
-            // Hours are not reduced modulo 24, so the hour figure includes the whole days. For
-            // example, 90061 seconds gives 1 day, 25 hours, 1 minute and 1 second.
+            // Hours are reduced modulo 24, since the whole days are shown separately. For
+            // example, 90061 seconds gives 1 day, 1 hour, 1 minute and 1 second.
             uint L_Day											=	GuildChallengeSingleton.Inst.m_BattleStartCounting / 60 / 60 / 24;
-            uint L_Hour											=	GuildChallengeSingleton.Inst.m_BattleStartCounting / 60 / 60;
+            uint L_Hour											=	GuildChallengeSingleton.Inst.m_BattleStartCounting / 60 / 60 % 24;
             uint L_Minute										=	GuildChallengeSingleton.Inst.m_BattleStartCounting / 60 % 60;
             uint L_Second										=	GuildChallengeSingleton.Inst.m_BattleStartCounting % 60;
 			m_Label_BattleStart.gameObject.SetActive(true);
