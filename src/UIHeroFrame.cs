@@ -662,7 +662,10 @@ public class UIHeroFrame : MonoBehaviour
 
         SetSelect(true);
         // m_Callback is set only by SetFashion; a click before that call has nothing to invoke.
-        m_Callback(GetComponent<UIHeroFrame>());
+        if( m_Callback != null )
+        {
+            m_Callback(GetComponent<UIHeroFrame>());
+        }
     }
 
     public void SetFashion( CheckCallback iFashion )
