@@ -79,6 +79,8 @@ public class UIJoystick : UIController {
                 case TouchPhase.Ended:
                 case TouchPhase.Canceled:
                     OnDragEnd();
+                    touch2Pressed = false;
+                    scaleMagnitude = 0;
                     break;
             }
 
