@@ -315,6 +315,7 @@ public class UILetter : UIController
                 for (int i = 0; i < iRewards.Length; i++)
                 {
                     iFrame = m_ItemObjList[i].GetComponent<UIItemFrame>();
+                    UIEventListener.Get(iFrame.gameObject).onClick = null;
                     if (iRewards[i].parameters[0] != 0)
                     {
                         m_ItemBkList[i].spriteName = HAVE_ITEM_BK;
