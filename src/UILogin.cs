@@ -576,7 +576,7 @@ public class UILogin : UIController{
             Role.Inst.loginKind = ELogin.Login;
             CoroutineMgr.StartCoroutineEx(ClientSocket.Inst.ConnectAfterSocketReset(true));
         }
-        if (m_CurrentType == ELoginType.First && Role.Inst.accountKind != EAccount.FB && Role.Inst.accountKind != EAccount.TW)
+        else if (m_CurrentType == ELoginType.First && Role.Inst.accountKind != EAccount.FB && Role.Inst.accountKind != EAccount.TW)
         {
             UpdateChoosed();
             Role.Inst.accountKind = EAccount.Quick;
