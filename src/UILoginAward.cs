@@ -548,6 +548,7 @@ class UILoginAward : UIController
         SetCountTime();
         Singleton<LoginAward>.Inst.CollactionAward();
         CheckTabOpen();
+        m_NowAwardState = ELoginreward.None;
         OnTabClick(m_TabObjList[0]);
 
         if (Function.GetFlag(Singleton<Role>.Inst.roleData.dailyAwardFlag, 1) == false)
