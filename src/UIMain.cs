@@ -926,14 +926,16 @@ public class UIMain : UIController
     /// </summary>
     private void GrowingUp()
     {
-        // The fund prompt needs level 24 to be seen first (m_Is24Lv) and then level 25. Nothing
-        // here clears the flag, so the popup can open again on each tick while the level is 25.
+        // The fund prompt needs level 24 to be seen first (m_Is24Lv) and then level 25. The
+        // flag is cleared when the popup opens, so it opens only once per 24->25 step; accepting
+        // sets it again, so the welfare screen opens on the fund page.
         if (Singleton<Role>.Inst.roleData.level == 24)          //23->24
         {
             Singleton<Welfare_Surprise>.Inst.m_Is24Lv = true;
         }
         if (Singleton<Welfare_Surprise>.Inst.m_Is24Lv && Singleton<Role>.Inst.roleData.level == 25)          //24->25
         {
+            Singleton<Welfare_Surprise>.Inst.m_Is24Lv = false;
             UIs.OpenUI<UICheckBox>(Text.Get(611008), string.Format(Text.Get(611219)), Text.Get(111), string.Empty, string.Empty, new UICheckBox.CheckCallback(OpenFund_OnClick), null, null, false);
         }
     }
@@ -942,6 +944,7 @@ public class UIMain : UIController
     {
         UIs.CloseUI<UICheckBox>();
         if (result == UICheckBox.ECheckResult.False) return;
+        Singleton<Welfare_Surprise>.Inst.m_Is24Lv = true;
         UIs.OpenUI<UIWelfare_Surprise>();
     }
     /// <summary>
