@@ -53,9 +53,9 @@ public partial class UIMain_interface : UIController
         m_TopData.m_Silver      = m_ObjSilver.GetComponent<UILabel>("Label_MeLing");
         m_TopData.m_Aurea       = m_ObjAurea.GetComponent<UILabel>("Label_MeLing");
         m_TopData.m_Kosen       = m_ObjKosen.GetComponent<UILabel>("Kosen/Label_MeLing");
-        // The arena coin label is looked up under m_ObjKosen, not m_ObjArenaCoin, so it needs a
-        // "ArenaCoin/Label_MeLing" child under the Kosen object.
-        m_TopData.m_ArenaCoin   = m_ObjKosen.GetComponent<UILabel>("ArenaCoin/Label_MeLing");
+        // The arena coin label is looked up under m_ObjArenaCoin, so it needs a
+        // "ArenaCoin/Label_MeLing" child under the arena coin object.
+        m_TopData.m_ArenaCoin   = m_ObjArenaCoin.GetComponent<UILabel>("ArenaCoin/Label_MeLing");
         UpdateTopFeatures();
     }
 
