@@ -872,8 +872,12 @@ public partial class UIMatching : MonoBehaviour
         }
         else if (m_EAS.m_Shuffle_HIDE)
         {
-            ReSetCheckerboard();
-            m_EAS.m_Shuffle_HIDE = false;
+            do
+            {
+                m_EAS.m_Shuffle_HIDE = false;
+                ReSetCheckerboard();
+                m_EAS.MakeTip();
+            } while (m_EAS.m_Shuffle_HIDE);
         }
     }
     public void ADD_DelayScore()
