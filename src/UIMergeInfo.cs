@@ -378,6 +378,7 @@ public class UIMergeInfo : MonoBehaviour
 				m_NowMaterialData = new MaterialData();
 				m_NowMaterialData.materialID = iItemID;
 				m_NowMaterialData.num = 1;
+				m_ProductNum = 1;
 
 				SetMergeDetail();
 
