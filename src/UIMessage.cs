@@ -551,18 +551,33 @@ public class UIMessage : UIController
 	void TweenCallBack()
 	{
 		// Finished lines go back to the pool until it holds 10; any beyond that are destroyed. The
-		// oldest is dequeued on the assumption that lines finish in start order.
+		// line whose tween just finished is taken out of the queue.
 		if(m_StackDanMukFree.Count<10)
 		{
-			m_StackDanMukFree.Push(m_StackDanMuUse.Dequeue());
+			m_StackDanMukFree.Push(TakeFinishedDanMu());
 			m_StackDanMukFree.Peek().gameObject.SetActive(false);
 		}
 		else
 		{
-			MDanMU aMdanMu=m_StackDanMuUse.Dequeue();
+			MDanMU aMdanMu=TakeFinishedDanMu();
 			GameObject.Destroy(aMdanMu.gameObject);
 		}
 		m_UseSomkeCount--;
+	}
+
+	MDanMU TakeFinishedDanMu()
+	{
+		MDanMU aDone=null;
+		int aCount=m_StackDanMuUse.Count;
+		for(int i=0;i<aCount;i++)
+		{
+			MDanMU aItem=m_StackDanMuUse.Dequeue();
+			if(aDone==null && aItem.m_Tween==UITweener.current)
+				aDone=aItem;
+			else
+				m_StackDanMuUse.Enqueue(aItem);
+		}
+		return aDone!=null?aDone:m_StackDanMuUse.Dequeue();
 	}
 	public void DestroyAllDammu()
 	{
