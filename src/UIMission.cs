@@ -521,10 +521,10 @@ public class UIMission : UIController
 		{
 			//每一格的百分比
 			ushort t_Pound;
-			// The score range of each middle slot is the gap to the next milestone. The first and
-			// last slots use their own milestone value as the range, so slot 0 is measured from a
-			// score of zero.
-			if(i < m_SpecialObj.Length - 1 && i != 0)
+			// The score range of each slot below the last is the gap to the next milestone. The
+			// last slot, and slot 0 while its milestone is unreached, use their own milestone value
+			// as the range, so below it slot 0 is measured from a score of zero.
+			if(i < m_SpecialObj.Length - 1 && (i != 0 || Singleton<Mission>.Inst.GetScore >= (ushort)StringUtil.ToInt(m_SpecialObj[0].Label_Fraction.text)))
 			{
 				t_Pound = (ushort)(StringUtil.ToInt(m_SpecialObj[i+1].Label_Fraction.text) - StringUtil.ToInt(m_SpecialObj[i].Label_Fraction.text));
 			}
