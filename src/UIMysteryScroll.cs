@@ -168,7 +168,7 @@ public class UIMysteryScroll : UIController
     }
     private void SetTabButton(int iSelectTabIndex)
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 4; i++)
         {
             if (i == iSelectTabIndex)
             {
