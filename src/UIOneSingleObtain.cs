@@ -413,10 +413,10 @@ public class UIOneSingleObtain : MonoBehaviour
         // 如果沒有傳 物品框 GameObject則自己準備 ( 單價, 數量都要有遮罩 )
         if (m_GameObject_SlotBase == null)
         {
-            // The base slot is parented under the plate template so that its clones can be made
-            // the same way.
+            // The base slot is parented under this object so that it stays out of the plate
+            // clones.
             m_GameObject_SlotBase = UIs.GetUI<UIFrame>().GetItemFrameObj(true, true, true, false, false, false, false, false);
-            m_GameObject_SlotBase.transform.parent = m_GameObject_PlateBase.transform;
+            m_GameObject_SlotBase.transform.parent = transform;
         }
 
         // 製作頁面
