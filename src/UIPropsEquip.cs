@@ -99,6 +99,9 @@ public class UIPropsEquip : UIController
         if (paramList.Length >= 3) {
             m_IsSetPos = (bool)paramList[2];
             m_ShowPos = new Vector3((int)paramList[3], (int)paramList[4], (int)paramList[5]);
+        } else {
+            m_IsSetPos = false;
+            m_ShowPos = Vector3.zero;
         }
 
         // This runs after SetUpInfo, so the panel is placed with its final, resized layout.
