@@ -314,8 +314,9 @@ public class UIScrollController : MonoBehaviourEx
         {
             for (int itemIndex = Mathf.Max(this.rootItemIndex + numberXOffset + minItemOffset, 0); itemIndex < this.rootItemIndex + numberXOffset + width + minItemOffset; ++itemIndex)
             {
-                // This is a row-major data index, with the pool's column count as the stride.
-                int dataIndex = lineIndex * width + itemIndex;
+                // This is a row-major data index with the pool's column count as the stride, or
+                // column-major with the row count as the stride when scrolling horizontally.
+                int dataIndex = this.scrollView.movement == UIScrollView.Movement.Horizontal ? itemIndex * height + lineIndex : lineIndex * width + itemIndex;
                 // Each position maps to a fixed slot by wrapping. With five rows, line 7 uses slot
                 // row 2.
                 int remapLine = lineIndex % height;
@@ -343,9 +344,9 @@ public class UIScrollController : MonoBehaviourEx
                     // for that index.
                     int preLineIndex = this.scrollView.movement != UIScrollView.Movement.Horizontal ? lineIndex - height : lineIndex;
                     int preItemIndex = this.scrollView.movement != UIScrollView.Movement.Vertical ? itemIndex - width : itemIndex;
-                    int preDataIndex = preLineIndex * width + preItemIndex;
-                    int preRemapLine = preLineIndex % height;
-                    int preRemapItem = preItemIndex % width;
+                    int preDataIndex = this.scrollView.movement == UIScrollView.Movement.Horizontal ? preItemIndex * height + preLineIndex : preLineIndex * width + preItemIndex;
+                    int preRemapLine = ((preLineIndex % height) + height) % height;
+                    int preRemapItem = ((preItemIndex % width) + width) % width;
                     newPosition = this.itemDefaultPosition + new Vector3(this.ItemWidth * preItemIndex, -(this.ItemHeight * preLineIndex), 0);
                     this.items[remapLine, remapItem].SetActive(this.OnItemUpdate != null && this.OnItemUpdate(preDataIndex, preRemapLine, preRemapItem, newPosition));
                 }
