@@ -192,8 +192,7 @@ public class UIScrollViewEx : MonoBehaviour
 					}
 				}
 			}
-		}
-		else if( m_Type == eScrollType.Backward )
+			else if( m_Type == eScrollType.Backward )
 		{
 			if( m_List[m_BottomSenser[0]].transform.position.y < BOTTOM &&
 			   CURINDEX < MAX_DATA_COUNT / MAX_WIDTH - MAX_HEIGH )
@@ -255,6 +254,7 @@ public class UIScrollViewEx : MonoBehaviour
 					OnSetData( CURINDEX * MAX_WIDTH + i, m_BottomObj[i] );
 				}
 			}
+		}
 		}
 		else if( this.ScrollView.movement == UIScrollView.Movement.Horizontal )
 		{
@@ -479,7 +479,6 @@ public class UIScrollViewEx : MonoBehaviour
 		MAX_HEIGH		= iHeight;
 		CELL_WIDTH		= iCell.x;
 		CELL_HEIGHT		= iCell.y;
-		m_Max_Data_Count = iDataCount;
 
 		mOriPos = iPos;
 
@@ -489,6 +488,7 @@ public class UIScrollViewEx : MonoBehaviour
 		// ScrollView.movement.
 		m_UIScrollView = this.gameObject.GetComponent<UIScrollView>();
 		mUIPanel = this.gameObject.GetComponent<UIPanel>();
+		m_Max_Data_Count = iDataCount;
 		//竖屏
 		if( this.ScrollView.movement == UIScrollView.Movement.Vertical )
 		{
@@ -1013,7 +1013,7 @@ public class UIScrollViewEx : MonoBehaviour
 				GameObject lObj = m_List[i];
 				lObj.name = i.ToString();
 				float fPosY = -(i/MAX_WIDTH) * CELL_HEIGHT;
-				Vector3 lObjPos = new Vector3( lOriPos.x, lOriPos.y + fPosY, lOriPos.z );
+				Vector3 lObjPos = new Vector3( lOriPos.x + (i % MAX_WIDTH) * CELL_WIDTH, lOriPos.y + fPosY, lOriPos.z );
 				
 				lObj.transform.localPosition = lObjPos;
 				
