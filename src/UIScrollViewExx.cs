@@ -116,17 +116,15 @@ public class UIScrollViewExx : MonoBehaviour {
 	}
 	void Update()
 	{
-		// Every 3 seconds the reference position is rebased to the current one, which drops any
-		// partial drag distance gathered so far.
+		// Every 3 seconds the current position is read into m_X and m_Y; the reference position
+		// is kept, so partial drag distance gathered so far still counts.
 		m_ResetTime += Time.deltaTime;
 
 		if(m_ResetTime > 3f)
 		{
-			m_PreX = transform.localPosition.x;
-			m_X = m_PreX;
+			m_X = transform.localPosition.x;
 
-			m_PreY = transform.localPosition.y;
-			m_Y = m_PreY;
+			m_Y = transform.localPosition.y;
 			m_ResetTime = 0;
 		}
 
@@ -326,9 +324,9 @@ public class UIScrollViewExx : MonoBehaviour {
 							m_Index--;
 							if(m_Index < 0)
 							{
-								// This rolls to m_DataCount, not m_DataCount-1, so the next step
-								// back starts one place further along.
-								m_Index = m_DataCount;
+								// This rolls to m_DataCount-1, the last entry, so the next step
+								// back continues from the tail.
+								m_Index = m_DataCount - 1;
 							}
 					}
 					ResetArray(m_UIScrollViewExxArray , false);
