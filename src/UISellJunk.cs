@@ -75,7 +75,7 @@ public class UISellJunk : UIController
             
             // Items are joined with "、" and the last one ends with a line break, after which the
             // total line follows.
-            tContent += Text.Get(tItemData.name) + " x " + tLeastJunk[i].item.stackCount; 
+            tContent += (tItemData != null ? Text.Get(tItemData.name) : tLeastJunk[i].item.itemId.ToString()) + " x " + tLeastJunk[i].item.stackCount; 
             if(i != tLeastJunk.Count - 1)
             {
                 tContent += "、";
