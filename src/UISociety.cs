@@ -83,20 +83,20 @@ public class UISociety : UIController
     //更新商城标签红点
     public void UpdateMallTabRedDot()
     {
-        // The dot is hidden as soon as any society store item is sold out; with an empty store it
-        // is shown.
+        // The dot is shown as soon as any society store item can still be bought; with an empty
+        // store it is hidden.
         var mallItemList = Singleton<Mall>.Inst.m_SocietyStore;
 
         var tHaveCanBuy = false;
         for( int i = 0 ; i < mallItemList.Count ; i++ )
         {
-            if( MallUtil.IsGoodsSoldOut(mallItemList[i] ) )
+            if( !MallUtil.IsGoodsSoldOut(mallItemList[i] ) )
             {
                 tHaveCanBuy = true;
                 break;
             }
         }
-        m_MallRedDot.SetActive( !tHaveCanBuy );
+        m_MallRedDot.SetActive( tHaveCanBuy );
     }
 
     //////////////////////////////////////////////////////////////////////////
