@@ -143,11 +143,11 @@ public class UISophisticated : UIController
             ItemUtil.SetItemLabelName(m_Equipment[i].GetComponent<UILabel>("Animation/Label2"), (ushort)warirorBagData.Id);
 
 			ItemData itemData;
-			// TryGetValue is not checked; a missing item id leaves itemData null and the switch on
-			// kind will throw.
-			Singleton<Data>.Inst.itemData.TryGetValue((ushort)warirorBagData.Id, out itemData);
+			// A missing item id, as for an empty slot, skips the switch on kind and leaves iIndex
+			// at 0.
+			bool hasItemData = Singleton<Data>.Inst.itemData.TryGetValue((ushort)warirorBagData.Id, out itemData);
 			uint iIndex = 0;
-			switch (itemData.kind)
+			if (hasItemData) switch (itemData.kind)
 			{
 			case EItem.SpecialWeapon:
 				iIndex = 700072; break;
@@ -395,8 +395,8 @@ public class UISophisticated : UIController
 			m_EspeciallyInfo.FindChild("Spend2").SetActive(false);
 			// The result panel shows the cost of ten refines, from formulas 271 and 270 for coins
 			// or 281 for premium.
-			m_EspeciallyInfo.GetComponent<UILabel>("Spend1/Label1_2").text = Function.GetFormulaResult(271, new int[] { 10 }).ToString();
-			m_EspeciallyInfo.GetComponent<UILabel>("Spend1/Label1_3").text = Function.GetFormulaResult(270, new int[] { 10 }).ToString();
+			m_EspeciallyInfo.GetComponent<UILabel>("Spend1/Label1_2").text = (Function.GetFormulaResult(271, new int[] { (byte)m_ItemData.color }) * 10).ToString();
+			m_EspeciallyInfo.GetComponent<UILabel>("Spend1/Label1_3").text = (Function.GetFormulaResult(270, new int[] { (byte)m_ItemData.color }) * 10).ToString();
 		}
 		else
 		{
@@ -415,7 +415,7 @@ public class UISophisticated : UIController
 	public void OnClickCancel()
 	{
 		//取消洗練時，需鎖定當前的數值
-		m_EffectIdx = Singleton<Warrior>.Inst.GetWarriorBag(m_RoleID, m_EquipmentIndex - 1).EffectIdx;
+		m_EffectIdx = Singleton<Warrior>.Inst.GetWarriorBag(Singleton<Warrior>.Inst.GetWarriorIndex(m_RoleID), m_EquipmentIndex - 1).EffectIdx;
 		
 		D.Log("-------送6_65取消裝備洗練--------");
 		Packet snetPacket = new Packet();
@@ -560,9 +560,9 @@ public class UISophisticated : UIController
 			for (int i = 0; i < 2; ++i)
 			{
                 m_SophisticatedSpend[0].GetComponent<UILabel>("Label" + (i + 1) + "_2").text = Singleton<Bag>.Inst.GetItemCount(33015) + "/" + (Function.GetFormulaResult(271, new int[] { (byte)m_ItemData.color }) * (i == 0 ? 1 : 10));
-                // Formula 270 is always used here because m_Consume is 1. A count of 1 costs once;
-                // any other value costs ten times.
-                m_SophisticatedSpend[0].GetComponent<UILabel>("Label" + (i + 1) + "_3").text = ((uint)(Function.GetFormulaResult((ushort)(m_Consume == 1 ? 270 : 281), new int[] { (byte)m_ItemData.color }) * (m_Consume == 2 ? 1 : m_SophisticatedNumber == 1 ? 1 : 10))).ToString();
+                // Formula 270 is always used here because m_Consume is 1. The first label costs once;
+                // the second costs ten times.
+                m_SophisticatedSpend[0].GetComponent<UILabel>("Label" + (i + 1) + "_3").text = ((uint)(Function.GetFormulaResult((ushort)(m_Consume == 1 ? 270 : 281), new int[] { (byte)m_ItemData.color }) * (i == 0 ? 1 : 10))).ToString();
 			}
 			break;
 		case 2:
@@ -652,7 +652,7 @@ public class UISophisticated : UIController
 		}
 		
 		//浣洗練時，需鎖定當前的數值
-		m_EffectIdx = Singleton<Warrior>.Inst.GetWarriorBag(m_RoleID, m_EquipmentIndex - 1).EffectIdx;
+		m_EffectIdx = Singleton<Warrior>.Inst.GetWarriorBag(Singleton<Warrior>.Inst.GetWarriorIndex(m_RoleID), m_EquipmentIndex - 1).EffectIdx;
 		
 		D.Log("-------送介面消費裝備洗練--------");
 		
