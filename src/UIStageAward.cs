@@ -302,6 +302,7 @@ public class UIStageAward : UIController
             byte index = Singleton<CArenaData>.Inst.m_AwardIndex;
             // m_AwardIndex is treated as 1-based. A value of 0 would index -1 and throw.
             CArenaReward Reward = Singleton<CArenaData>.Inst.m_ShowReward[index - 1];
+            m_Btn_View.SetActive(true);
             SetViewBtn(Reward.m_PlayerRoleID);
             m_Label_Failure.text = string.Format(Text.Get(80028), Reward.m_NowRank);
             D.Log("打開UILose_PVP");
