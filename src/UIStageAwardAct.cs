@@ -23,7 +23,7 @@ public class UIStageAwardAct : UIController
     bool m_IsWin;
     public delegate void EndCallBack();
     /// <summary>
-    /// Invoked once in the End state. If the opener passed no callback, reaching End throws.
+    /// Invoked once in the End state. If the opener passed no callback, nothing is called.
     /// </summary>
     EndCallBack m_EndCallBack;
 
@@ -74,7 +74,8 @@ public class UIStageAwardAct : UIController
                     m_TweenA_EffBG.Play();
                     break;
                 case EState.End:
-                    m_EndCallBack();
+                    if (m_EndCallBack != null)
+                        m_EndCallBack();
                     break;
                 default:
                     break;
