@@ -615,8 +615,8 @@ public partial class UIStageInfo : UIController
         m_Label_Power.text = iFightAll.ToString(); // Left Corner Power Value
         if ((int) m_Type == 0 || m_Type == EStageInfoType.MergeInfo)
         {
-            // An empty team gives iHeroCount 0, so this integer division throws.
-            iInt = (int) Mathf.Floor(iInt/iHeroCount);
+            // An empty team gives iHeroCount 0, so the average level is shown as 0.
+            iInt = iHeroCount > 0 ? (int) Mathf.Floor(iInt/iHeroCount) : 0;
             m_Label_TitleInfo.text = string.Format(Text.Get(2029), m_StageData.m_AdviceLevel.ToString()); //[393E8F]建議等級 : [000000]{0}\n[][ADC2E0]平均等級 : [0F2461]${0}[]
             m_Label_TitleInfo.text += "\u3000\u3000" + string.Format(Text.Get(2274), iInt);
         }
