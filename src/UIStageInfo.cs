@@ -175,12 +175,13 @@ public partial class UIStageInfo : UIController {
 		byte iValue;
 		bool isFinish = false;
 		GetASPuzzleID(out iPuzzleID, out iValue);
-		// Past the last group the group start is clamped to END so the stage lookup still lands on
+		// Past the last stage the current stage is clamped to END so the stage lookup still lands on
 		// a real stage, and the screen is shown as finished.
-		if (iPuzzleID > AS_PUZZLE_ENDID)
+		if (iPuzzleID + iValue > AS_PUZZLE_ENDID)
 		{
 			isFinish = true;
 			iPuzzleID = AS_PUZZLE_ENDID;
+			iValue = 0;
 		}
 		Singleton<Role>.Inst.m_CurPuzzleID = (ushort)(iPuzzleID + iValue);
 		m_StageData = Singleton<Data>.Inst.stageData[Singleton<Role>.Inst.m_CurPuzzleID];
