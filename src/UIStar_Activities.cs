@@ -250,10 +250,10 @@ public class UIStar_Activities : UIController
 			tmpPanelChildIndex++;
 		}
 		
-		// Rows left over from an earlier, longer display are hidden up to the five used slots.
-		if (tmpPanelChildIndex != 5)
+		// Rows left over from an earlier, longer display are hidden across all title slots.
+		if (tmpPanelChildIndex != m_TitelManager.Length)
 		{
-			for (int i = tmpPanelChildIndex; i < 5; i++)
+			for (int i = tmpPanelChildIndex; i < m_TitelManager.Length; i++)
 			{
 				m_TitelManager[i].gameObject.SetActive(false);
 			}
