@@ -292,13 +292,13 @@ public class UISteel : UIController
     }
 
     /// <summary>
-    /// The pause mask stays active here, while the pause sprite is hidden.
+    /// The pause mask and the pause sprite are both hidden here.
     /// </summary>
     public void GameToContinue()
     {
         m_IsPause = false;
         m_eGameProcess = EGameProcess.InGame;
-        m_PauseObj.SetActive(true);
+        m_PauseObj.SetActive(false);
         m_Sprite_Pause.SetActive(false);
     }
     #endregion
