@@ -794,8 +794,12 @@ public class UITeamHero : UIController
 
                     // The slot is emptied with 0, the same marker MemberBefore and the power sum
                     // skip.
-                    m_MemberID[System.Array.IndexOf(m_MemberID , (uint) iHeroID)] = 0;
-                    OpenTeamHead();
+                    int mMemberIndex = System.Array.IndexOf(m_MemberID , (uint) iHeroID);
+                    if(mMemberIndex >= 0)
+                    {
+                        m_MemberID[mMemberIndex] = 0;
+                        OpenTeamHead();
+                    }
                 }
             }
         }
@@ -1228,10 +1232,17 @@ public class UITeamHero : UIController
 
                 if(iObjIndex != -1)
                 {
-                    // The flat cell index maps back to row and column: 7 with 3 per row is row 2,
-                    // cell 1.
-                    GameObject mAgoHero = m_ObjList[iObjIndex / m_OneLayerCount].GetComponent<MTeamHeroHeadobj>().m_SaveObj[iObjIndex % m_OneLayerCount];
-                    mAgoHero.GetComponent<MTeamHero>().ShowCenterMeg();
+                    // The flat cell index gives the column: 7 with 3 per row is cell 1; the row is
+                    // the shown pooled row whose cell holds that index.
+                    for(byte icrt = 0 ; icrt < m_ObjList.Count ; icrt++)
+                    {
+                        GameObject mAgoHero = m_ObjList[icrt].GetComponent<MTeamHeroHeadobj>().m_SaveObj[iObjIndex % m_OneLayerCount];
+                        if(mAgoHero.activeSelf && mAgoHero.GetComponent<MTeamHero>().m_DataIndex == iObjIndex)
+                        {
+                            mAgoHero.GetComponent<MTeamHero>().ShowCenterMeg();
+                            break;
+                        }
+                    }
                 }
             }
             return;
