@@ -234,6 +234,8 @@ public class UIUseFrame : UIController {
     /// </summary>
     public void UpdateRecUseAction()
     {
+        UpdateHaveNumLabel();
+
         SetUseLimitNum();
 
         if (m_UseLimitNum == 0)
