@@ -631,6 +631,7 @@ public class UIWelfare_Surprise : UIController
     /// </summary>
     public void BtnGetErengy_OnClick()
     {
+        m_Timetype = 0;
         // The slots are checked in a fixed order: noon, then night, then midnight. Only the first
         // slot whose red-dot check passes decides the code, so a later open slot is ignored while
         // an earlier one still reports open.
@@ -2205,7 +2206,7 @@ public class UIWelfare_Surprise : UIController
             case EMallEventType.DailyPay:
                 if (Singleton<Welfare_Surprise>.Inst.m_MallDailyPayList.Count > 0)
                 {
-                    m_TotalScrollView.RsInit(Singleton<Welfare_Surprise>.Inst.m_MallDailyPayList.Count);
+                    m_DailyScrollView.RsInit(Singleton<Welfare_Surprise>.Inst.m_MallDailyPayList.Count);
                     BannerDailyText_OnChange();
                 }
 
@@ -2219,7 +2220,7 @@ public class UIWelfare_Surprise : UIController
             case EMallEventType.DailySpend:
                 if (Singleton<Welfare_Surprise>.Inst.m_MallDailySpendList.Count > 0)
                 {
-                    m_TotalScrollView.RsInit(Singleton<Welfare_Surprise>.Inst.m_MallDailySpendList.Count);
+                    m_DailyScrollView.RsInit(Singleton<Welfare_Surprise>.Inst.m_MallDailySpendList.Count);
                     BannerDailyText_OnChange();
                 }
 
