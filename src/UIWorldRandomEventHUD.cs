@@ -387,10 +387,10 @@ public class UIWorldRandomEventHUD : UIController, IWorldMapUI
 
         if (_IsTimeUp)
         {
-            // The text shows only the Minutes and Seconds components, so hours and days are
-            // dropped. For example, 1h 05m 09s left shows as "05:09".
+            // The text shows total minutes and seconds, so hours and days are folded into the
+            // minutes. For example, 1h 05m 09s left shows as "65:09".
             System.TimeSpan _LeftEventSec = _EventData.EventEndTime - Singleton<Role>.Inst.serverDateTime;
-            string _TimeText = string.Format(_RealtimeFormat, _LeftEventSec.Minutes, _LeftEventSec.Seconds);
+            string _TimeText = string.Format(_RealtimeFormat, (int)_LeftEventSec.TotalMinutes, _LeftEventSec.Seconds);
             _DisplaySet.LabelCountdownTime.text = _TimeText;
             _DisplaySet.StageHUD.m_LabelStageCountdownTime.text = _TimeText;
         }
@@ -489,8 +489,12 @@ public class UIWorldRandomEventHUD : UIController, IWorldMapUI
 		}
 
 		D.LogWarning("OnClick_MoveToEventStage : " + iEventType.ToString());
-		// Child 0 is the loaded model. Reaching this point requires the event to be open, and a
-		// displayed open event has its model in place.
+		// Child 0 is the loaded model. An event that opened while the UI stayed shown may have
+		// no model loaded yet, so there is nothing to move to.
+		if (_DisplaySet.MapObjContainer.transform.childCount == 0)
+		{
+			return;
+		}
 		Vector3 _TargetPos = _DisplaySet.MapObjContainer.transform.GetChild(0).localPosition;
 		CoroutineMgr.StartCoroutineEx(Singleton<WorldMap>.Inst.TestTweenCam(_TargetPos));
 	}
