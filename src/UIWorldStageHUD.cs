@@ -326,9 +326,9 @@ public class UIWorldStageHUD : UIController, IWorldMapUI
 
         MWorldMapObj pTargetObj = pWorldMapObjList.Find(x => (ushort)x.m_ID == Role.Inst.m_CurStageID);
 
-        // Checks the ID of the found object. If no object matches, Find returns null and this line
-        // throws before the check.
-        if (pTargetObj.m_ID == 0)
+        // Checks the ID of the found object. If no object matches, Find returns null and this
+        // returns without moving.
+        if (pTargetObj == null || pTargetObj.m_ID == 0)
         {
             return;
         }
