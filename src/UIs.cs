@@ -150,7 +150,7 @@ public class UIs : MonoBehaviourEx
 
 		// An empty name is never a dictionary key, so this branch also runs when nothing is being
 		// waited on.
-		if(Visible(currentWaitUI) == false)
+		if(Visible(currentWaitUI) == false && onLoadingUIList.Contains(currentWaitUI) == false)
 		{
 			currentWaitUI = string.Empty;
 
@@ -169,9 +169,10 @@ public class UIs : MonoBehaviourEx
 				{ 
 					if(townUIQueue.Count > 0)
 					{
-						// A town entry only becomes the current name here; nothing opens it.
+						// A town entry becomes the current name here and is opened.
 						uiInfo = townUIQueue.Dequeue();
 						currentWaitUI = uiInfo.name;
+						Open(uiInfo.name, uiInfo.paramList);
 					}
 				}
 
