@@ -867,7 +867,7 @@ public class Welfare_Surprise : Singleton<Welfare_Surprise>
             }
             mMallEventData_NEW.Id = iData.NewWelfare[i].NewWelfareID;       //   ID
             mMallEventData_NEW.MainKind = iData.Kind;                       //   福利类型
-            mMallEventData_NEW.TagKind = m_TotalSpendTag;                   //   TAG
+            mMallEventData_NEW.TagKind = iData.Kind == 2 ? m_DailyPayTag : iData.Kind == 3 ? m_DailySpendTag : iData.Kind == 4 ? m_TotalPayTag : m_TotalSpendTag;   //   TAG
             mMallEventData_NEW.TargetNum = iData.NewWelfare[i].TargetNum;   //   TargetNum
             // WelfareData is filled by index straight after allocation, and exactly m_ItemMax item
             // slots are copied from the server entry.
