@@ -31,6 +31,8 @@ namespace WellFired
 			if(Duration < 0.0f)
 			{
 				Animation animation = AffectedObject.GetComponent<Animation>();
+				if(!animation)
+					return;
 				AnimationClip clipLoaded = animation.GetClip(blendedAnimation);
 				if(clipLoaded)
 				{
@@ -67,6 +69,8 @@ namespace WellFired
 		public override void ProcessEvent(float deltaTime)
 		{
 			Animation animation = (Animation) AffectedObject.GetComponent<Animation>();
+			if(!animation)
+				return;
 			// Called on every process step; CrossFade keeps fading toward the clip with the
 			// default fade length.
 			animation.CrossFade(blendedAnimation);
