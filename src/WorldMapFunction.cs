@@ -144,7 +144,14 @@ public class WorldMapFunction : Singleton<WorldMapFunction>
 
         // Add throws if the same name is still pending or has not been taken by Query_Resource.
         this.m_ResourceStatDic.Add(iResourceName, _Resource);
-        RMS.LoadEx<GameObject>(iResourceName, Get_WorldMapModelCallback);
+        RMS.LoadEx<GameObject>(iResourceName, _LoadedObj =>
+        {
+            if (_LoadedObj == null)
+            {
+                _Resource.IsModelReady = true;
+            }
+            Get_WorldMapModelCallback(_LoadedObj);
+        });
 
         bool _IsModelReady = this.m_ResourceStatDic[iResourceName].IsModelReady;
         // Polls every 0.2 s and only ends once the callback marks the entry ready.
@@ -163,6 +170,7 @@ public class WorldMapFunction : Singleton<WorldMapFunction>
         if (iLoadedObj == null)
         {
             D.LogError("Resources Error.");
+            return;
         }
 
         GameObject _WorldMapObj = (GameObject)Object.Instantiate(iLoadedObj);
