@@ -463,11 +463,17 @@ public class ZlibFilesPack
 				}
 				break;
 			case HttpDownloadState.Done :
-				DoFinish();
-
 				res._downloadLen = htd.downloadedSize;
 				isfinish = true;
 				res._error = null;
+				try
+				{
+					DoFinish();
+				}
+				catch (Exception ex)
+				{
+					res._error = ex.Message;
+				}
 				break;
 			case HttpDownloadState.Error:
 				isfinish = true;
