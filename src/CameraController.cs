@@ -884,10 +884,11 @@ public class CameraController : MonoBehaviourEx
 		}
 		// Restores every queued layer and skips objects destroyed in the meantime. The queue is
 		// shared, so an overlapping call restores the other call's objects too.
+		HashSet<GameObject> restored = new HashSet<GameObject>();
 		while(preObjLayerAy.Count > 0)
 		{
 			KeyValuePair<GameObject , int> pairvalue =  preObjLayerAy.Dequeue();
-			if(pairvalue.Key != null)
+			if(pairvalue.Key != null && restored.Add(pairvalue.Key))
 			{
 				pairvalue.Key.layer = pairvalue.Value;
 			}
