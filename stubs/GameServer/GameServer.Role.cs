@@ -332,7 +332,7 @@ public partial class GameServer
 	{
 		RoleState role = client.account.role;
 		AwardDay(role);
-		int days = (role.data.dailyLoginDays + 1) / 31 * 30 + role.data.dailyLoginDays % 30 + 1;
+		int days = role.data.dailyLoginDays / 30 * 30 + role.data.dailyLoginDays % 30 + 1;
 		LoginRewareData row = Array.Find(Table<LoginRewareData>("DailyLoginReward_C", StructReader.ReadLoginRewareDataArray),
 			r => r.kind == ELoginreward.DailyLogin && r.days == days);
 		if (row.kind != ELoginreward.DailyLogin)
