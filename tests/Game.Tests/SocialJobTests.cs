@@ -62,6 +62,29 @@ public class SocialJobTests : LoggedInTests
 		Assert.True(friends.IsFriend(GameServer.AzureId));
 	}
 
+	// A friend with no helps left today is skipped, so the first helper, a friend, is not in the player list's slot that its
+	// index names; its friend flag still gives the stage its second help.
+	[Fact]
+	public void TheFirstHelperAfterASkippedFriendCountsAsAFriend()
+	{
+		LoginTests.NewRole("Robin");
+		F_TEAMData team = Singleton<F_TEAMData>.Inst;
+		LoginTests.RunUntil(() => team.m_NotFriend > 0);
+		Singleton<Role>.Inst.roleData.level = 20;
+		team.Init();
+		foreach (uint id in new uint[] { 1, 2, 3 })
+			team.m_PlayerData.Add(new FriendSaveData { roleId = id, level = 20, LeaderHero = new LeaderHeroData[] { new LeaderHeroData { HeroLv = 20, HeroID = 1 } } });
+		team.m_Friend = 2;
+		team.m_NotFriend = 1;
+		team.m_FriendHelpTimes.AddRange(new byte[] { 0, 3 });
+		FriendSaveData first = null;
+		team.CheckHelp((friend, index, join) => first = friend);
+		Assert.Equal(2u, first.roleId);
+		Assert.True(team.m_IsSelectPlayerFriedn);
+		Assert.Equal(2, BattleManager.GetFriendHelpMaxTimes());
+		team.Init();
+	}
+
 	// Past level 20 (the grown roles are 26 and 32) the accept reads the level's LVData row for the list's limit.
 	[Fact]
 	public void ARoleOfLevelThirtyTwoAcceptsAFriend()
