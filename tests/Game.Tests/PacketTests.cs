@@ -51,4 +51,13 @@ public class PacketTests
 		Assert.Equal(0, packet.Length);
 		Assert.Equal((ushort)5, target.Get<ushort>());
 	}
+
+	[Fact]
+	public void ARecordsNullStringGoesAsAnEmptyOne()
+	{
+		Packet packet = new Packet();
+		packet.Add(new ServerAccountData { Id = 3, Name = null, level = 9 });
+		ServerAccountData back = packet.Get<ServerAccountData>(new ServerAccountData());
+		Assert.Equal(new object[] { (ushort)3, "", (ushort)9 }, new object[] { back.Id, back.Name, back.level });
+	}
 }
