@@ -103,7 +103,8 @@ public partial class RMSData
         yield return CoroutineMgr.StartCoroutineEx(InitPAInfoList()).coroutine;
 
         yield return CoroutineMgr.StartCoroutineEx(DownLoadBasePackage(iPackageAy, false)).coroutine;
-        RMSGlobal.LoadBundlePackageCourse();
+        if (RMSGlobal.m_PAInfoList_FTP != null)
+            RMSGlobal.LoadBundlePackageCourse();
 
         // The server and local package lists are only needed during the download and are released
         // afterwards.
@@ -284,7 +285,8 @@ public partial class RMSData
         _WWW.Dispose();
         _WWW = null;
         // == > 找出目前同步的進度與讀取的進度
-        RMSGlobal.LoadBundlePackageCourse();
+        if (RMSGlobal.m_PAInfoList_FTP != null)
+            RMSGlobal.LoadBundlePackageCourse();
 
         if (RMSGlobal.m_PAInfoList_FTP == null)
         {
