@@ -588,4 +588,20 @@ public class MiniGameTests : LoggedInTests
 		Assert.Equal(global::Text.Get(317), reward.m_LabelUIType.text);
 		Assert.Equal(rounds, account.role.treasureRecords.Count);
 	}
+
+	[Fact]
+	public void AGameIsListedOnTheServerDaysOfItsWindow()
+	{
+		// The eyesight game (17) open from the server's first day for 254 days, the role at its level.
+		Singleton<Data>.Inst.m_DactivityData = StructReader.ReadActivityDataArray(Resources.Load<TextAsset>("Data/ActivityData_C").bytes).ToDictionary(a => a.Id);
+		ActivityData eyesight = Singleton<Data>.Inst.m_DactivityData[17];
+		eyesight.startDays = 1;
+		eyesight.durationDays = 254;
+		Singleton<Data>.Inst.m_DactivityData[17] = eyesight;
+		Assert.InRange(Singleton<ActivityRedDot>.Inst.m_ServerStartDays, 1, 255);
+		Singleton<Role>.Inst.roleData.level = 26;
+		UIs.OpenUI<UIActivity>((byte)EActivityTag.Interface);
+		LoginTests.RunUntil(() => UIs.Visible<UIActivity>());
+		Assert.Contains(UIs.GetUI<UIActivity>().GetComponentsInChildren<MActivityGUI>(), c => c.m_ActivityName.text == global::Text.Get(15014));
+	}
 }
