@@ -104,6 +104,9 @@ public class UIPropsFudai : UIController
 		if (paramList.Length >= 4) {
 			m_IsSetPos = (bool)paramList[3];
 			m_ShowPos = new Vector3((int)paramList[4], (int)paramList[5], (int)paramList[6]);
+		} else {
+			m_IsSetPos = false;
+			m_ShowPos = Vector3.zero;
 		}
 
 		Function.SetPropsHintPos(gameObject, iTipObj, m_IsSetPos, m_ShowPos);
