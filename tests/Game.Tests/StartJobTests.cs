@@ -244,6 +244,13 @@ public class StartJobTests
 			UIs.GetUI<UIMain>().m_MBypass.ShowBypass(2, 20, new byte[20]);
 			Click("UIRoot/UIMain/Bypass/Btn_Return");
 			Assert.False(UIs.GetUI<UIMain>().m_MBypass.gameObject.activeSelf);
+			// A screen queued for the town opens there: the push service's prompt (2-12, common flag 28 set), its yes closing it.
+			Singleton<Role>.Inst.commonFlag.SetFlag(28, true);
+			new ProtocolController().Protocol_002_012(new Packet());
+			RunUntil(() => UIs.Visible<UICheckBox>() && Array.Exists(UIs.GetUI<UICheckBox>().GetComponentsInChildren<UILabel>(), l => l.text == global::Text.Get(50767u)));
+			FrameLoop.SendTo(UIs.GetUI<UICheckBox>().m_Button_1.gameObject, "OnClick", null);
+			RunUntil(() => !UIs.Visible<UICheckBox>());
+			Singleton<Role>.Inst.commonFlag.SetFlag(28, false);
 
 			// Daily missions, dealt from MissionData: the stage mission (one stage cleared) is finished and sorted
 			// first, and pays 500 and 20 points; an unfinished one is refused; the 20 points' milestone pays 1000 once.
