@@ -299,6 +299,13 @@ public class MiniGameTests : LoggedInTests
 		page.BtnGetErengy_OnClick();
 		Frames(30);
 		Assert.Equal(170, role.physical);
+		// At 16:00, between the meals, a tap tells that no meal is open.
+		Singleton<Data>.Inst.textDictionary = StructReader.ReadUseTextDataArray(Resources.Load<TextAsset>("Data/TextData_C").bytes).ToDictionary(r => r.idx, r => r.text);
+		UIs.OpenUI<UIMessage>();
+		LoginTests.RunUntil(() => UIs.GetUI<UIMessage>() != null);
+		Singleton<Role>.Inst.serverDateTime = System.DateTime.Today.AddHours(16);
+		page.BtnGetErengy_OnClick();
+		LoginTests.RunUntil(() => UIs.GetUI<UIMessage>().GetComponentsInChildren<UILabel>().Any(l => l.text == global::Text.Get(global::Text.Type.UI_WELFARE_SURPRISE, 58)));
 	}
 
 	[Fact]
