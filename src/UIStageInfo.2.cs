@@ -424,6 +424,7 @@ public partial class UIStageInfo : UIController
                 {
                     isFinish = true;
                     iPuzzleID = AS_PUZZLE_ENDID;
+                    iCurValue = 0;
                 }
 
                 if (Singleton<Data>.Inst.stageData.TryGetValue((ushort)(iPuzzleID + iCurValue), out m_StageData))
