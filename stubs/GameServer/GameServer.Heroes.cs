@@ -129,7 +129,7 @@ public partial class GameServer
 		return (byte)spent;
 	}
 
-	/// <summary> Role data type 45 (ProtocolController.2.cs): the six series' tiers, the points spent and left, the three in use. </summary>
+	/// <summary> Role data type 45 (ProtocolController.LoginRole.cs): the six series' tiers, the points spent and left, the three in use. </summary>
 	static void SendScroll(Client client)
 	{
 		RoleState role = client.account.role;
