@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // The achievements (issue 26, UIFeats): the first tab's growth (the role's level) and companions (heroes) pages,
+    // The achievements (UIFeats): the first tab's growth (the role's level) and companions (heroes) pages,
     // an achievement (Leve 0) or a title (Leve 1 and up) each; the game server stand-in marks one done (CompleteMark)
     // when the role meets it (GameServer.Achievement.cs) and pays it once (17-2, AwardMark); one not met links to its screen
     // (UILinkID, EUILink: 11 the heroes' overview, where they are recruited; 33 the chapters' screen, where levels are won).

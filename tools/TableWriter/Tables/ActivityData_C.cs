@@ -8,7 +8,7 @@ public static partial class Tables
             durationDays:u8 weekFlag:{flag:u8} startYear:u8 startMonth:u8 startDay:u8 startHour:u8
             startMinute:u8 endYear:u8 endMonth:u8 endDay:u8 endHour:u8 endMinute:u8 descriptionText:u32
             rewards:4*{kind:u8 parameters:2*u32} PicID:str", @"
-# UIActivity's tabs (issue 26) list the open rows of their kind on the days of weekFlag (all day): 1 and 3 on the
+# UIActivity's tabs list the open rows of their kind on the days of weekFlag (all day): 1 and 3 on the
 # first, 4 (from level 30) on the PVP one, the mini-games 12, 13 and 17 on the game (interface) one.
 # Id (EActivityType: 1 siege, 2 martial contest, 3 drinking contest, 19 daily challenge; the start-game reply reads 1, 2, 3 and 19, each level-up 1 and 3) available name activityKind requireLv timesLimit ...
 1 1 15001 Normal 10 1 weekFlag.flag=127 endYear=99 endHour=23 endMinute=59 descriptionText=15101 PicID=""ACTIVITY_PIC_01""

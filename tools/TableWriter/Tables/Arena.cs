@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // Issue 20's arena: the activities up to the three arenas (CArenaData.CatchTableData and UIActivity read
+    // The arena: the activities up to the three arenas (CArenaData.CatchTableData and UIActivity read
     // the keys 1..N without a gap; 4-14 and 18 stay closed), the arenas' rank rewards, the screens' texts.
     static void Arena()
     {

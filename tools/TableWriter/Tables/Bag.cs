@@ -1,4 +1,4 @@
-// Rows of the bag's jobs (issue 21): the items a new role starts with (GameServer.Item.cs), the lucky
+// Rows of the bag's jobs: the items a new role starts with (GameServer.Item.cs), the lucky
 // bag they open, the recipe that merges the scraps, and their names.
 public static partial class Tables
 {

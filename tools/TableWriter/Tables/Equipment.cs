@@ -1,6 +1,6 @@
 using System.Linq;
 
-// Rows of the equipment's growth (issue 21): the six pieces that the first heroes wear from the start
+// Rows of the equipment's growth: the six pieces that the first heroes wear from the start
 // (Heroequ_C, whose first six items at a hero's lowest rank are the pieces a new hero gets from the game
 // server stand-in), the attack and health that a piece's strengthening level adds (intensify_C, level 0-100).
 public static partial class Tables

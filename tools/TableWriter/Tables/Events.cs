@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // The leaderboard (issue 26, UILeaderboard): the first tab's level and heroes boards, the second's silver; the game
+    // The leaderboard (UILeaderboard): the first tab's level and heroes boards, the second's silver; the game
     // server stand-in ranks its roles by the value that each board names (GameServer.Rank.cs). VIP 1's privileges and
     // the VIP gifts' buttons (UIDeposit).
     static void Events()

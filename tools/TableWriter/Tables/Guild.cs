@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // Issue 25's rows: the guild screens' texts, the guild levels (member cap, deputies, the reputation
+    // The guild's rows: the guild screens' texts, the guild levels (member cap, deputies, the reputation
     // an upgrade needs), and role levels 11-20 for a grown role (GameServer's "wanderer").
     static void Guild()
     {

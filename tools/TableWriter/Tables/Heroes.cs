@@ -185,7 +185,7 @@ public static partial class Tables
 20950 ""已達成""
 21054 ""收集{0}位俠客，縮短{1}秒""
 ");
-        // Issue 42: the swordswoman's token and the spearman's token's description; the heroes' relations (HeroData's
+        // The swordswoman's token and the spearman's token's description; the heroes' relations (HeroData's
         // Relations: the pairs 1-2, 1-3, 2-4, 3-4) by name, and the words of their effects (Function.GetAttributeText: 5000 + kind).
         Rows("TextData_C", @"
 14203 ""女劍客信物""

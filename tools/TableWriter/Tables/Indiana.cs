@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // Issue 27's treasure maps (UIIndiana): its three pages (all, skill books, gems) and two maps, each merged from
+    // The treasure maps (UIIndiana): its three pages (all, skill books, gems) and two maps, each merged from
     // its shards (CaptureScrap items, held apart from the bag: Bag.IndianaShardBag), always shown (SubKind 1). A shard's
     // chances in percent (MSelectFriendOrFoe.Query_ChanceValue): effects 2 a plunder's, 3 a seek's, kind against a
     // computer holder, value against a role.

@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // The login award (issue 26): thirty days of daily gifts (even days doubled from VIP 1), claimed once a day (2-31),
+    // The login award: thirty days of daily gifts (even days doubled from VIP 1), claimed once a day (2-31),
     // and a streak's gift for each day logged in in a row (2-32), open whatever the date.
     static void LoginAwards()
     {

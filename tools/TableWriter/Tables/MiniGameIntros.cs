@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // The mini-games' opening dialogues (issue 42), as their code opens them on a first play: the drinking contest 30009
+    // The mini-games' opening dialogues, as their code opens them on a first play: the drinking contest 30009
     // (22-15 kind 2), steel 30016 (UISteel), click-add-one 30024 (UIClickAddOne), the eyesight game 30035 (UIEyeSight).
     // The guide girl (NPC 5032) tells what the game asks, the role answers; each row's text has the row's id.
     static void MiniGameIntros()

@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // The daily missions (issue 26): Sort Mission rows dealt to a role ten at a time (GameServer.Mission.cs), their
+    // The daily missions: Sort Mission rows dealt to a role ten at a time (GameServer.Mission.cs), their
     // progress a count of cleared stages (Stage, target Parametric[1]) or the role's experience (Experience,
     // Parametric[0]); Sort Reward rows are the score milestones (11-53), claimed once under their FlagId. An unfinished
     // mission's 前往 opens its GoUI (EUILink: 33 the chapters' screen, UIPuzzle, where stages are cleared and experience won).

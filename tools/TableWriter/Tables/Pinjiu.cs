@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // Issue 27's drinking contest: the four heroes at its tables (UIActivity_Pinjiu.PinjiuGame.m_HeroNpcId), on the blank model.
+    // The drinking contest: the four heroes at its tables (UIActivity_Pinjiu.PinjiuGame.m_HeroNpcId), on the blank model.
     static void PinjiuRows()
     {
         Rows("NpcData_C", @"

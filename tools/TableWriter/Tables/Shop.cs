@@ -1,6 +1,6 @@
 using System.Linq;
 
-// Rows of the shop's jobs (issue 23): the mall's goods, the interface sales with the gashapon's kinds and items, the
+// Rows of the shop's jobs: the mall's goods, the interface sales with the gashapon's kinds and items, the
 // top-up packs and the VIP levels, the items they sell and the texts their screens show.
 public static partial class Tables
 {

@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // Issue 24's rows: the friends, player card, chat and mail screens' texts, and the horn that a
+    // The social screens' rows: the friends, player card, chat and mail screens' texts, and the horn that a
     // world message uses up (GameServer.WorldHorn).
     static void Social()
     {

@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // Issue 24's Tensha pills (UITenshaDan, GameServer.Society.cs): the pill, the drum bag that collecting one gives
+    // The Tensha pills (UITenshaDan, GameServer.Society.cs): the pill, the drum bag that collecting one gives
     // (a lucky bag of silver), and the screen's texts.
     static void Society()
     {

@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // Rows that the start, login, create role, town and settings (issue 18) read.
+    // Rows that the start, login, create role, town and settings read.
     static void StartLoginTown()
     {
         // the system screen's frames (types 1, 4) and icons (2, 3: 3 for one gender), UISystem.CreateIconComponent

@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // Issue 26's surprise page (UIWelfare_Surprise) and issue 27's money tree on it: the first purchase's row (MainKind 1,
+    // The surprise page (UIWelfare_Surprise) and the money tree on it: the first purchase's row (MainKind 1,
     // no gift bag: it needs a deposit), the money tree's row (Id 2, which ReadMallEventData takes), the tree's three
     // stages (cost, least and most given back) and the texts that the page and the tree show.
     static void SurpriseRows()

@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // Issue 20's transport (the escort): two runs open from level 30 (a short one that a three-hero team
+    // The transport (the escort): two runs open from level 30 (a short one that a three-hero team
     // wins and a long one beyond its fighting power) and one from level 40; the screen's texts.
     static void TransportRows()
     {

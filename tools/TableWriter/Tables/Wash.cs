@@ -1,6 +1,6 @@
 using System.Linq;
 
-// Rows of the wash (issue 21, UISophisticated): each washable effect's purify row (its 148 values, each weighted
+// Rows of the wash (UISophisticated): each washable effect's purify row (its 148 values, each weighted
 // into the pool that a wash draws from; the first is the basis, the 51st the top; the five stars at every 20th of
 // the top), the wash's prices (formulas 270 silver, 271 wash stones, 281 gold, of the piece's colour), its two
 // interface sales (EUISell.SOPHISTICATED_FREE 40, SOPHISTICATED 41; the client sends the price), the wash stone; the names of attribute kinds 1 and 2 (5000 + kind), as FightFormula adds them: 1 to all five base

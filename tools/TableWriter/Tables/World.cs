@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // Issue 20's world map: one random event on it (WorldData type 7, ERandomEventType.DailyLimited), which the
+    // The world map: one random event on it (WorldData type 7, ERandomEventType.DailyLimited), which the
     // game server stand-in opens as the daily event; the map's texts.
     static void WorldRows()
     {

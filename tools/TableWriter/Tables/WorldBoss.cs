@@ -1,6 +1,6 @@
 public static partial class Tables
 {
-    // Issue 20's world boss (UIWorldBossHUD on the world map, UIBloody_Octagon): the weekday boss (WorldData type 5)
+    // The world boss (UIWorldBossHUD on the world map, UIBloody_Octagon): the weekday boss (WorldData type 5)
     // and the weekend boss (type 6), both on one model (M_WORLD_201, a placeholder); their troops are the StageCount
     // stages from StartStage, three a wave (MBloody_EnemyInfoSystem), each with its health (m_TroopHealthPoints).
     static void WorldBossRows()
