@@ -33,13 +33,13 @@ public class AttachedEffects : MonoBehaviour
             effect.owner = this;
             effect.IsAttached = true;
 
-            if (targetLayer == 12)
+            if (targetLayer == Consts.Unity_Layer_OnlyShow)
             {
                 // Iterating a Transform visits direct children only, so deeper descendants and the
                 // effect root keep their layers.
                 foreach (Transform tr in effect.transform)
                 {
-                    tr.gameObject.layer = 12;
+                    tr.gameObject.layer = Consts.Unity_Layer_OnlyShow;
                 }
             }
         }

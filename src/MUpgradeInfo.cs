@@ -437,7 +437,7 @@ public class MUpgradeInfo : MonoBehaviour
     {
         D.Log("升階特效開始,長度：" + Upgrade_Effect_Length);
 
-        Effect.Play(Upgrade_EffectID, false, 5, m_UIRoleMoreInfo.m_RoleTraf, Upgrade_Effect_Pos, Vector3.zero, Upgrade_Effect_ScaleRatio, 1.0f, 0, 0, null, 5, false, Upgrade_Effect_SortOrder);
+        Effect.Play(Upgrade_EffectID, false, Consts.Unity_Layer_UI, m_UIRoleMoreInfo.m_RoleTraf, Upgrade_Effect_Pos, Vector3.zero, Upgrade_Effect_ScaleRatio, 1.0f, 0, 0, null, 5, false, Upgrade_Effect_SortOrder);
         Audio.PlaySound(Upgrade_EffectSound);
         // The wait matches the effect length, so the model swap happens only after the effect has
         // played.

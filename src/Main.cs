@@ -471,8 +471,8 @@ public class Main : MonoBehaviourEx
 		UIs.GetUI<UIHUD>().ShowAllHUD(true);
 
 		UnityEngine.Camera iCamera = CameraController.Inst.m_Camera;
-		// Turns off culling layers 5 and 12 for the battle camera.
-		iCamera.cullingMask = ~((1 << 5) | (1 << 12));
+		// Turns off culling the UI and OnlyShow layers for the battle camera.
+		iCamera.cullingMask = ~((1 << Consts.Unity_Layer_UI) | (1 << Consts.Unity_Layer_OnlyShow));
 
 		switch (state)
 		{

@@ -174,7 +174,7 @@ public class PlantObjectController : MonoBehaviourEx
                     // The box is solid only for obstacles. In that case a matching rectangular
                     // navmesh cut uses the box's x and z as its footprint and y as its height. The
                     // cut starts disabled until SetActive turns it on.
-                    gameObject.layer = 11;
+                    gameObject.layer = Consts.Unity_Layer_PlantObject;
                     boxCollider = NGUITools.AddMissingComponent<BoxCollider>(gameObject);
                     boxCollider.center = Vector3.zero;
                     boxCollider.size = data.collider;
@@ -215,7 +215,7 @@ public class PlantObjectController : MonoBehaviourEx
             case EPlantObject.NpcLock:
                 if (data.collider != Vector3.zero)
                 {
-                    gameObject.layer = 11;
+                    gameObject.layer = Consts.Unity_Layer_PlantObject;
                     boxCollider = NGUITools.AddMissingComponent<BoxCollider>(gameObject);
                     boxCollider.center = Vector3.zero;
                     boxCollider.size = data.collider;

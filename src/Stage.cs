@@ -446,7 +446,7 @@ public class Stage : Singleton<Stage>
                         case EStage.Arena:
                             Transform t = UIs.GetUI<UIBattle_PVP>().transform;
                             Effect.EndCallback _callAction = new Effect.EndCallback(StartCallback);
-                            Effect.Play(5042, false, 5, t, Vector3.zero, Vector3.zero, 1.0f, 1.0f, 0.0f, 0.0f, _callAction);
+                            Effect.Play(5042, false, Consts.Unity_Layer_UI, t, Vector3.zero, Vector3.zero, 1.0f, 1.0f, 0.0f, 0.0f, _callAction);
                             Audio.PlaySound(3006);
                             break;
                         case EStage.GuildChallenge:
@@ -455,7 +455,7 @@ public class Stage : Singleton<Stage>
                             Transform _T = UIs.GetUI<UIBattle>().transform;
                             UIs.GetUI<UIBattle>().m_Skillcdlock = false;
                             Effect.EndCallback _callAction2 = new Effect.EndCallback(StartCallback);
-                            Effect.Play(5042, false, 5, _T, Vector3.zero, Vector3.zero, 1.0f, 1.0f, 0.0f, 0.0f, _callAction2);
+                            Effect.Play(5042, false, Consts.Unity_Layer_UI, _T, Vector3.zero, Vector3.zero, 1.0f, 1.0f, 0.0f, 0.0f, _callAction2);
                             Audio.PlaySound(3006);
                             break;
                     }
@@ -470,12 +470,12 @@ public class Stage : Singleton<Stage>
                     if ((bool)showInfo.parameters[0])
                     {
                         Effect.EndCallback _callAction = new Effect.EndCallback(StageEndShowCallback);
-                        Effect.Play(5125, false, 5, Vector3.zero, Vector3.zero, 1.0f, 1.0f, 0.0f, 0.0f, _callAction);
+                        Effect.Play(5125, false, Consts.Unity_Layer_UI, Vector3.zero, Vector3.zero, 1.0f, 1.0f, 0.0f, 0.0f, _callAction);
                     }
                     else
                     {
                         Effect.EndCallback _callAction = new Effect.EndCallback(StageEndShowCallback);
-                        Effect.Play(5126, false, 5, Vector3.zero, Vector3.zero, 1.0f, 1.0f, 0.0f, 0.0f, _callAction);
+                        Effect.Play(5126, false, Consts.Unity_Layer_UI, Vector3.zero, Vector3.zero, 1.0f, 1.0f, 0.0f, 0.0f, _callAction);
                     }
                     break;
 
@@ -1654,7 +1654,7 @@ public class Stage : Singleton<Stage>
             else if (playerLimit != 0 && this.kind == EStage.Town && appearance.Id != Singleton<Role>.Inst.roleId && !Singleton<Data>.Inst.npcData.ContainsKey(appearance.npcId) && visiblePlayers.Count >= playerLimit)
             {
                 GameObject go = new GameObject(appearance.Id.ToString() + "(Invisible)");
-                go.layer = 8;
+                go.layer = Consts.Unity_Layer_Role;
                 baseRoleController = go.AddComponent<BaseRoleController>();
                 invisiblePlayers.Add(appearance.Id, baseRoleController);
             }
@@ -1672,7 +1672,7 @@ public class Stage : Singleton<Stage>
 
                 GameObject go = rolePool.GetObject().gameObject;
                 go.name = appearance.Id.ToString() + "(" + name + ")";
-                go.layer = 8;
+                go.layer = Consts.Unity_Layer_Role;
                 baseRoleController = go.GetComponent<RoleController>();
 
                 roleController = (RoleController)baseRoleController;

@@ -305,10 +305,10 @@ public class UIClickAddOne : UIController
     private IEnumerator ShowStartGame()
     {
         m_GameTipObj.SetActive(false);
-        Effect.Play(5023, true, 5, this.transform, Vector3.zero, Vector3.zero, 1f, 1.5f, 3f, 0f, null, 0, false);
+        Effect.Play(5023, true, Consts.Unity_Layer_UI, this.transform, Vector3.zero, Vector3.zero, 1f, 1.5f, 3f, 0f, null, 0, false);
         Audio.PlaySound(3032, null, 0f);
         yield return new WaitForSeconds(1.5f);
-        Effect.Play(5024, true, 5, this.transform, Vector3.zero, Vector3.zero, 1f, 1f, 3f, 0f, null, 0, false);
+        Effect.Play(5024, true, Consts.Unity_Layer_UI, this.transform, Vector3.zero, Vector3.zero, 1f, 1f, 3f, 0f, null, 0, false);
         yield return new WaitForSeconds(1.5f);
         RefreshChessBoard();
     }
@@ -826,7 +826,7 @@ public class UIClickAddOne : UIController
             yield return new WaitForSeconds(0.5f);
         }
 
-        Effect.Play(5132, true, 5, this.transform, Vector3.zero, Vector3.zero, 1f, 1f, 3f, 0f, null, 0, false);
+        Effect.Play(5132, true, Consts.Unity_Layer_UI, this.transform, Vector3.zero, Vector3.zero, 1f, 1f, 3f, 0f, null, 0, false);
         yield return new WaitForSeconds(1.5f);
 
         SendScoreAndCombo();
@@ -872,7 +872,7 @@ public class UIClickAddOne : UIController
     private void AddUnitNumber()
     {
         m_RecordObjList[0].GetComponent<UIUnit>().m_Number++;
-        Effect.Play(5014, false, 5, m_RecordObjList[0].transform, 1f, 0f);
+        Effect.Play(5014, false, Consts.Unity_Layer_UI, m_RecordObjList[0].transform, 1f, 0f);
     }
 
     // 关闭合成物件
@@ -908,7 +908,7 @@ public class UIClickAddOne : UIController
             _TweenPos.ResetToBeginning();
             _TweenPos.enabled = true;
             yield return new WaitForSeconds(0.3f);
-            Effect.Play(5018,false,5,m_UnitAniObj.transform,Vector3.zero,1,false,0);
+            Effect.Play(5018,false,Consts.Unity_Layer_UI,m_UnitAniObj.transform,Vector3.zero,1,false,0);
             yield return new WaitForSeconds(1.5f);
         }
         _TweenPos.from = m_UnitAniObj.transform.localPosition;
@@ -916,7 +916,7 @@ public class UIClickAddOne : UIController
         _TweenPos.ResetToBeginning();
         _TweenPos.enabled = true;
         yield return new WaitForSeconds(0.5f);
-        Effect.Play(5018,false,5,m_UnitMaxObj.transform,Vector3.zero,1,true,0);
+        Effect.Play(5018,false,Consts.Unity_Layer_UI,m_UnitMaxObj.transform,Vector3.zero,1,true,0);
         UIUnit tUnitUnit = iObj.GetComponent<UIUnit>();
         // The MAX tile's cell is emptied here before the fall, so StartUnitMove(true) can reuse
         // it, starting from index 0 of the record list, as a refill tile.

@@ -203,8 +203,8 @@ public class UIDeposit : UIController
 
     private void InitParticle()
     {
-        Effect.Play(5011, true, 5, transform, new Vector3(300, 140, 0), 0U, true, 60);
-        Effect.Play(5012, true, 5, transform, new Vector3(140, 128, 0), 0U, true, 60);
+        Effect.Play(5011, true, Consts.Unity_Layer_UI, transform, new Vector3(300, 140, 0), 0U, true, 60);
+        Effect.Play(5012, true, Consts.Unity_Layer_UI, transform, new Vector3(140, 128, 0), 0U, true, 60);
     }
 
     private void InitParticleShader()

@@ -905,7 +905,7 @@ public class UIEquipGem : UIController {
 	}
 	public void ParticleTest(){
 		for(int i = 0; i < m_CurEquipGems.Length; i++) {
-			Effect.Play(5018, false, 5, m_CurEquipGems[i].m_ItemFrame.transform);
+			Effect.Play(5018, false, Consts.Unity_Layer_UI, m_CurEquipGems[i].m_ItemFrame.transform);
 		}
 	}
 
@@ -918,11 +918,11 @@ public class UIEquipGem : UIController {
 
 		switch(iPartiType) {
 			case EParticleType.Instal:
-				Effect.Play(5118, false, 5, m_PaticleParenrAry[m_CurSlotIndex].transform , Vector3.zero, 0, true);
+				Effect.Play(5118, false, Consts.Unity_Layer_UI, m_PaticleParenrAry[m_CurSlotIndex].transform , Vector3.zero, 0, true);
 				break;
 			case EParticleType.Upgrad:
 
-				Effect.Play(5014, false, 5, m_PaticleParenrAry[m_CurSlotIndex].transform, Vector3.zero, 0, true);
+				Effect.Play(5014, false, Consts.Unity_Layer_UI, m_PaticleParenrAry[m_CurSlotIndex].transform, Vector3.zero, 0, true);
 				break;
 		}
 	}

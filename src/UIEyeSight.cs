@@ -98,10 +98,10 @@ public class UIEyeSight : UIController
     System.Collections.IEnumerator ShowStartGame()
     {
         m_GameTipObj.SetActive(false);
-        Effect.Play(5023, false, 5, this.transform, Vector3.zero, Vector3.zero, 1f, 1f, 0f, 0f, null, 0u, false, 0);
+        Effect.Play(5023, false, Consts.Unity_Layer_UI, this.transform, Vector3.zero, Vector3.zero, 1f, 1f, 0f, 0f, null, 0u, false, 0);
         Audio.PlaySound(3032);
         yield return new WaitForSeconds(1.5f);
-        Effect.Play(5024, false, 5, this.transform, Vector3.zero, Vector3.zero, 1f, 1f, 0f, 0f, null, 0u, false, 0);
+        Effect.Play(5024, false, Consts.Unity_Layer_UI, this.transform, Vector3.zero, Vector3.zero, 1f, 1f, 0f, 0f, null, 0u, false, 0);
         yield return new WaitForSeconds(1.5f);
         m_GameScript.StageStartWait();
     }

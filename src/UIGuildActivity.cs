@@ -231,7 +231,7 @@ public class UIGuildActivity : UIController
     private void obtaincallback(object[] iobj)
     {
         Audio.PlaySound(3016);
-        Effect.Play(5036, false, 5, m_Salary.transform, Vector3.zero,
+        Effect.Play(5036, false, Consts.Unity_Layer_UI, m_Salary.transform, Vector3.zero,
                     Vector3.zero);
     }
 
@@ -241,7 +241,7 @@ public class UIGuildActivity : UIController
     public void PlayGiveotherMoneySuccessEffect()
     {
         Audio.PlaySound(3016);
-        Effect.Play(5040, false, 5, m_GiveOtherMoney.transform, Vector3.zero,
+        Effect.Play(5040, false, Consts.Unity_Layer_UI, m_GiveOtherMoney.transform, Vector3.zero,
                     Vector3.zero);
     }
 

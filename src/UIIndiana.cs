@@ -1142,7 +1142,7 @@ public class UIIndiana : UIController
             Effect.Play(
                 ItemLight_PlayEffect,
                 false,
-                5,
+                Consts.Unity_Layer_UI,
                 _TargetObj.transform,
                 ItemLightEffect_Pos,
                 ItemLightEffect_Rot,

@@ -489,7 +489,7 @@ public class UIPermanentRed : UIController {
     public void ShowEffects(Transform iEffects, int iOldValue, int iNewValue, int iIndex) {
         // The baseline moves only on an increase, so each gain plays the effect once.
         if (iNewValue > iOldValue) {
-            Effect.Play(5133, false, 5, iEffects, new Vector3(30, 0, 0), Vector3.zero, 1f, 1f, 0f, 0f, null, 5135);
+            Effect.Play(5133, false, Consts.Unity_Layer_UI, iEffects, new Vector3(30, 0, 0), Vector3.zero, 1f, 1f, 0f, 0f, null, 5135);
             m_OldWarriorValue[iIndex] = iNewValue;
         }
     }
@@ -578,9 +578,9 @@ public class UIPermanentRed : UIController {
 
     public void RoleParticleShow() {
         if (m_UIItemFrame != null) {
-            Effect.Play(5118, false, 5, m_UIItemFrame.transform, new Vector3(0, 0, 0), Vector3.zero, 1f, 1f, 0f, 0f, null, 5118, false, 3);
+            Effect.Play(5118, false, Consts.Unity_Layer_UI, m_UIItemFrame.transform, new Vector3(0, 0, 0), Vector3.zero, 1f, 1f, 0f, 0f, null, 5118, false, 3);
         }
-        Effect.Play(5, false, 5, m_RoleTraf, new Vector3(0, -200, -450), Vector3.zero, 0.2f, 1f, 0f, 0f, null, 5, false, 3);
+        Effect.Play(5, false, Consts.Unity_Layer_UI, m_RoleTraf, new Vector3(0, -200, -450), Vector3.zero, 0.2f, 1f, 0f, 0f, null, 5, false, 3);
         Audio.PlaySound(5);
     }
 }

@@ -1217,7 +1217,7 @@ public class UITeam : UIController{
 
         if (m_IsEffect)
         {
-            Effect.Play(5133, false, 5, m_TeamTotalFire.transform, new Vector3(-100, 0, 0), Vector3.zero);
+            Effect.Play(5133, false, Consts.Unity_Layer_UI, m_TeamTotalFire.transform, new Vector3(-100, 0, 0), Vector3.zero);
         }
         return m_TotalFire;
     }

@@ -155,7 +155,7 @@ public class UIWorldBossHUD : UIController, IWorldMapUI
         yield return CoroutineMgr.StartCoroutineEx(Singleton<WorldMapFunction>.Inst.Get_WorldMapModel(_ModelName)).coroutine;
         GameObject _ModelObj = Singleton<WorldMapFunction>.Inst.Query_Resource(_ModelName);
         _ModelObj.transform.parent = m_MapObjContainer.transform;
-        _ModelObj.layer = 11;
+        _ModelObj.layer = Consts.Unity_Layer_PlantObject;
         // Tagging the model as WorldBoss makes UIWorldMap.Receive_RayCast route taps on it to this
         // HUD.
         m_WorldMapObj = _ModelObj.AddComponent<MWorldMapObj>() as MWorldMapObj;
