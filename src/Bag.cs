@@ -705,7 +705,7 @@ public class Bag : Singleton<Bag> {
                     _UIRoleMoreInfo.m_UIEquipmentInfo.m_MergeInfo.RecUpgradeEquipAction();
                     // The equip type from the server is 1-based; subtracting 1 gives the index
                     // into m_Equipment.
-                    Effect.Play((ushort)5018, false, Consts.Unity_Layer_UI, UIs.GetUI<UIRoleMoreInfo>().m_UIEquipmentInfo.m_Equipment[_EquipType - 1], 1.0f);
+                    Effect.Play(5018, false, Consts.Unity_Layer_UI, UIs.GetUI<UIRoleMoreInfo>().m_UIEquipmentInfo.m_Equipment[_EquipType - 1], 1.0f);
                 }
                 UIs.AddCenterMessage(string.Format(Text.Get(700064), _ItemName), false);
                 Audio.PlaySound( 30006 );

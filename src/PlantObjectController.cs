@@ -271,7 +271,7 @@ public class PlantObjectController : MonoBehaviourEx
                 if (boxCollider) boxCollider.enabled = isActive;
                 break;
             case EPlantObject.Guide:
-                if (isActive) Effect.Play((ushort)3, true, transform);
+                if (isActive) Effect.Play(3, true, transform);
                 break;
         }
     }

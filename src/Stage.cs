@@ -1994,7 +1994,7 @@ public class Stage : Singleton<Stage>
     private float GetHeightByRaycastFromUp(Vector3 oriPosition, float radius, Vector3 dir)
     {
         RaycastHit hit = new RaycastHit();
-        if (Physics.Raycast(oriPosition + dir * radius + Vector3.up * 1000.0f, Vector3.down, out hit, Mathf.Infinity, Function.GetLayerMask(false, (int)Consts.Unity_Layer_Floor)))
+        if (Physics.Raycast(oriPosition + dir * radius + Vector3.up * 1000.0f, Vector3.down, out hit, Mathf.Infinity, Function.GetLayerMask(false, Consts.Unity_Layer_Floor)))
         {
             return hit.point.y;
         }
@@ -2008,7 +2008,7 @@ public class Stage : Singleton<Stage>
     {
         RaycastHit hit = new RaycastHit();
 
-        if (Physics.Raycast(oriPosition + Vector3.up * 1000.0f, Vector3.down, out hit, Mathf.Infinity, Function.GetLayerMask(false, (int)Consts.Unity_Layer_Floor)))
+        if (Physics.Raycast(oriPosition + Vector3.up * 1000.0f, Vector3.down, out hit, Mathf.Infinity, Function.GetLayerMask(false, Consts.Unity_Layer_Floor)))
         {
             return new Vector3(oriPosition.x, hit.point.y + 0.1f, oriPosition.z);
         }

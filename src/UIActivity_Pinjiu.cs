@@ -540,7 +540,7 @@ public class UIActivity_Pinjiu : UIController
             m_GoodAnser += iCombo;
             m_LabelComboCount.text = m_ComcboCount.ToString();
             m_ClassTweenGood.Play();
-            Effect.Play((int)5018, true, Consts.Unity_Layer_UI, m_WineEffect.transform, Vector3.zero, Vector3.zero, 1, 1, 1, 0, null);
+            Effect.Play(5018, true, Consts.Unity_Layer_UI, m_WineEffect.transform, Vector3.zero, Vector3.zero, 1, 1, 1, 0, null);
             Audio.PlaySound(3007);
             UIs.AddCenterMessage(iCombo.ToString() + "Combo!!!!", false);
         }
@@ -624,14 +624,14 @@ public class UIActivity_Pinjiu : UIController
                 m_DrinkTeam[iTeam - 1].DrinkWine(_WantWineKind);
                 m_LabelComboCount.text = m_ComcboCount.ToString();
                 m_ClassTweenGood.Play();
-                Effect.Play((int)5018, true, Consts.Unity_Layer_UI, m_WineEffect.transform, Vector3.zero, Vector3.zero, 1, 1, 1, 0, null);
+                Effect.Play(5018, true, Consts.Unity_Layer_UI, m_WineEffect.transform, Vector3.zero, Vector3.zero, 1, 1, 1, 0, null);
                 Audio.PlaySound(3007);
             }
             else
             {
                 m_classTweenWrong.Play();
                 m_BadAnser++;              
-                Effect.Play((int)5019, true, Consts.Unity_Layer_UI, m_WineEffect.transform, Vector3.zero, Vector3.zero, 1, 1, 1, 0, null);
+                Effect.Play(5019, true, Consts.Unity_Layer_UI, m_WineEffect.transform, Vector3.zero, Vector3.zero, 1, 1, 1, 0, null);
                 if (m_ComcboCount != 0)
                 {
                     m_ListCombo.Add(m_ComcboCount);
@@ -739,7 +739,7 @@ public class UIActivity_Pinjiu : UIController
             m_AutoGiveWine.HideWine(false);
             m_GbjTable.SetActive(true);
             m_GbjTimeInfo.SetActive(true);
-            Effect.Play((int)5024, false, Consts.Unity_Layer_UI, m_GbjTimeInfo.transform, Vector3.zero, Vector3.zero, 1, 1, 5, 0, null);
+            Effect.Play(5024, false, Consts.Unity_Layer_UI, m_GbjTimeInfo.transform, Vector3.zero, Vector3.zero, 1, 1, 5, 0, null);
         }
         public void GameOverHalfTime()//過半後
         {
@@ -792,7 +792,7 @@ public class UIActivity_Pinjiu : UIController
                 m_Score += GetComboScore(m_ListCombo[i]);
             }
 
-            Effect.Play((int)5025, true, Consts.Unity_Layer_UI, m_GbjTimeInfo.transform, Vector3.zero, Vector3.zero, 1, 1, 3, 0, null);
+            Effect.Play(5025, true, Consts.Unity_Layer_UI, m_GbjTimeInfo.transform, Vector3.zero, Vector3.zero, 1, 1, 3, 0, null);
         }
     }
     private EGameState State

@@ -606,7 +606,7 @@ public class UIArena : UIController
     //時間到特效
     public void TimeUPResetEffect()
     {
-        Effect.Play((ushort)5133, false, Consts.Unity_Layer_UI, m_LastTimes.transform, new Vector3(-100, 0, 0));
+        Effect.Play(5133, false, Consts.Unity_Layer_UI, m_LastTimes.transform, new Vector3(-100, 0, 0));
         Audio.PlaySound((ushort)3012);
     }
 

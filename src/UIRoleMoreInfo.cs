@@ -778,7 +778,7 @@ public class UIRoleMoreInfo : UIController
     /// </summary>
     public void RoleParticleShow()
     {
-        Effect.Play((ushort)5, false, Consts.Unity_Layer_UI, m_RoleTraf, new Vector3(0, -200f, -450f), Vector3.zero, 0.2f, 1f, 0f, 0, null, 5, false, 3);
+        Effect.Play(5, false, Consts.Unity_Layer_UI, m_RoleTraf, new Vector3(0, -200f, -450f), Vector3.zero, 0.2f, 1f, 0f, 0, null, 5, false, 3);
         Audio.PlaySound( 5 , null);
     }
 
