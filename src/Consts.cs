@@ -111,12 +111,11 @@ public partial class Consts
 	// 動畫常數
 	public const string Animation_ClipName_Idle = "idle";
 	/// <summary>
-	/// The Walk and Jump keys map to the clip names given here, which are not the same as their key
-	/// names. Callers should use these keys rather than the literal clip names.
+	/// Callers should use these keys rather than the literal clip names.
 	/// </summary>
-	public const string Animation_ClipName_Walk = "jump_pose";
+	public const string Animation_ClipName_Walk = "walk";
 	public const string Animation_ClipName_Run = "run";
-	public const string Animation_ClipName_Jump = "walk";
+	public const string Animation_ClipName_Jump = "jump_pose";
 	
 	// NPC相關
 	public const byte Npc_ActiveSkill_Max = 5; // 使用技能欄數
