@@ -619,6 +619,7 @@ public partial class Consts
 	public static readonly int MecanimF_Speed = Animator.StringToHash("Speed");	// 士氣
 	public static readonly int MecanimF_IdleKind = Animator.StringToHash("IdleKind");	// 武將idle動畫選擇
 	public static readonly int MecanimF_WeaponKind = Animator.StringToHash("WeaponKind");	// 騎馬武將戰鬥設定
+	public static readonly int MecanimF_DeadKind = Animator.StringToHash("DeadKind");	// 死亡動畫選擇
 
     public static readonly ushort m_NpcD_BMSword_PlayerID = 5030;
     public static readonly ushort m_NpcD_BWSword_PlayerID = 5031;

@@ -40,6 +40,8 @@ namespace WellFired
 				return Consts.MecanimF_Speed;
 			case AnimatorFloat.IdleType:
 				return Consts.MecanimF_IdleKind;
+			case AnimatorFloat.DeadType:
+				return Consts.MecanimF_DeadKind;
 			case AnimatorFloat.WeaponType:
 				return Consts.MecanimF_WeaponKind;
 			case AnimatorFloat.AttackFront:
@@ -49,7 +51,7 @@ namespace WellFired
 			case AnimatorFloat.SeqIndex:
 				return Consts.MecanimF_SeqIndex;
 			}
-			// Kinds without a case, DeadType among them, write the Speed parameter.
+			// Kinds without a case write the Speed parameter.
 			return Consts.MecanimF_Speed;
 		}
 
