@@ -197,10 +197,10 @@ public static class Function
                 iUint[1] = 20507;
                 break;
             case EDamageType.Internal:
-                iUint[1] = 20058;
+                iUint[1] = 20508;
                 break;
             case EDamageType.Status:
-                iUint[1] = 20058;
+                iUint[1] = 20509;
                 break;
         }
         EWeapon tWeapon = Singleton<Data>.Inst.m_HeroData[iID].Weapon;

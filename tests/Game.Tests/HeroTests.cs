@@ -82,4 +82,13 @@ public class HeroTests
 		warrior.SetWarriorGem(5, 2, 0, 904);
 		Assert.False(warrior.IsHaveSameGemInOtherEquip(5, 903, 3, 1));
 	}
+
+	[Fact]
+	public void AnInternalSwordsmansDamageTypeIsNotItsWeaponsText()
+	{
+		Singleton<Data>.Inst.m_HeroData = new Dictionary<byte, HeroData> { { 5, new HeroData { DamageType = (byte)EDamageType.Internal, Weapon = EWeapon.Sword } } };
+		uint[] texts = new uint[4];
+		Function.TypString(5, ref texts);
+		Assert.NotEqual(texts[2], texts[1]);
+	}
 }

@@ -133,14 +133,16 @@ public static partial class Tables
 1005 ""智力""
 1006 ""精神""
 20054 ""其他""
-# a hero's sect (Function: ESect ShingTianMen 20049 ... Other 20054) and damage (Normal 20506, External 20507, Internal and Status 20058)
+# a hero's sect (Function: ESect ShingTianMen 20049 ... Other 20054) and damage (Normal 20506, External 20507, Internal 20508, Status 20509), the sword's weapon kind 20058
 20050 ""風雲谷""
 20051 ""無極一宮""
 20052 ""獨龍教""
 20053 ""玄劍門""
 20506 ""普通""
 20507 ""外功""
-20058 ""內功""
+20508 ""內功""
+20509 ""異常""
+20058 ""刀劍""
 1021 ""普通""
 1022 ""優秀""
 1023 ""絕世""
