@@ -569,10 +569,10 @@ public class HeroData : CharacterData {
 
         switch ( (EGender)this.Gender ) {
             case EGender.Girl:
-            flag[EResistF.Man] = true;
+            flag[EResistF.Woman] = true;
             break;
             case EGender.Boy:
-            flag[EResistF.Woman] = true;
+            flag[EResistF.Man] = true;
             break;
         }
 

@@ -72,4 +72,10 @@ public class BattleTests
 		Assert.Equal(100u, target.GetNewHP(500));
 		Assert.Equal(70u, target.GetNewHP(-10));
 	}
+
+	[Fact]
+	public void AHeroineIsResistedAsAWoman()
+	{
+		Assert.True(new HeroData { Gender = (byte)EGender.Girl }.GetBeResistFlag()[EResistF.Woman]);
+	}
 }
