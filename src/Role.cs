@@ -788,10 +788,10 @@ public partial class Role : Singleton< Role >
 		StageData stageData ;
 		if( Singleton<Data>.Inst.stageData.TryGetValue( iID, out stageData ) )
 		{
-			// Both operands test m_PreposStageSignOne, so only that one prerequisite flag is
-			// checked. An unknown stage id returns false with no message.
+			// The first prerequisite flag must be set, and the second too when the stage has one. An
+			// unknown stage id returns false with no message.
 			if( !Function.GetFlag( Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, stageData.m_PreposStageSignOne) 
-				|| !Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, stageData.m_PreposStageSignOne) )
+				|| (stageData.m_PreposStageSignTwo > 0 && !Function.GetFlag(Singleton<Role>.Inst.m_RDBFlagS.m_FlagsByteArray, stageData.m_PreposStageSignTwo)) )
 			{
                 UIs.AddCenterMessage(Text.Get(700063U));
 				return false;	

@@ -102,6 +102,19 @@ public class StageTests : LoggedInTests
 		}
 	}
 
+	// A stage with two prerequisite stages stays shut until both are cleared.
+	[Fact]
+	public void AStageWithTwoPrerequisitesWantsBoth()
+	{
+		Role role = Singleton<Role>.Inst;
+		role.m_RDBFlagS = new RDBFlagS();
+		role.SetRDBFlag(2, true);
+		Singleton<Data>.Inst.stageData = new Dictionary<ushort, StageData> { { 1031, new StageData { m_PreposStageSignOne = 2, m_PreposStageSignTwo = 3 } } };
+		Assert.False(role.CheckStageSign(1031));
+		role.SetRDBFlag(3, true);
+		Assert.True(role.CheckStageSign(1031));
+	}
+
 	// The game server stand-in keeps its accounts in the file that the player names, after each request; the next start
 	// takes them back, so the role created before logs in again where it was (its stage flags with it).
 	[Fact]
