@@ -504,15 +504,15 @@ public class Transport : Singleton<Transport> {
                 iLeaderRate = (byte)((float)LeaderWS.Fighting / (float)iTransportData.PointSuggestFP * 30f + 50f);
             }
             else {
-                // Above the suggested strength the rate climbs from 80 towards 95 at PointMaxFP;
-                // e.g. suggestion 1000, max 2000, Fighting 1500 gives 0.5*15+80 = 87.
-                iLeaderRate = (byte)((float)(LeaderWS.Fighting - iTransportData.PointSuggestFP) / (float)(iTransportData.PointMaxFP - iTransportData.PointSuggestFP) * 15f + 80);
+                // Above the suggested strength the rate climbs from 80 towards 95 at PointMaxFP, and
+                // on to at most 100; e.g. suggestion 1000, max 2000, Fighting 1500 gives 0.5*15+80 = 87.
+                iLeaderRate = (byte)Math.Min((float)(LeaderWS.Fighting - iTransportData.PointSuggestFP) / (float)(iTransportData.PointMaxFP - iTransportData.PointSuggestFP) * 15f + 80, 100f);
             }
         }
         else {
             // A leader who is not the point hero gets 0..40, reaching 40 at twice the suggested
             // strength; e.g. Fighting 1000 against a suggestion of 1000 gives 1000/2000*40 = 20.
-            iLeaderRate = (byte)(((float)LeaderWS.Fighting / (float)(iTransportData.PointSuggestFP * 2)) * 40);                   //  (0~40)
+            iLeaderRate = (byte)Math.Min(((float)LeaderWS.Fighting / (float)(iTransportData.PointSuggestFP * 2)) * 40, byte.MaxValue);                   //  (0~40)
             if (iLeaderRate > 40) {
                 iLeaderRate = 40;
             }
@@ -529,7 +529,7 @@ public class Transport : Singleton<Transport> {
                 }
             }
             //隊員的戰力
-            bAddTeamRate = (byte)(((float)iTotalNum / (float)(iTransportData.PointSuggestFP * 4) + 0.05) * 20);     //有隊員戰力加成 
+            bAddTeamRate = (byte)Math.Min(((float)iTotalNum / (float)(iTransportData.PointSuggestFP * 4) + 0.05) * 20, byte.MaxValue);     //有隊員戰力加成 
             if (bAddTeamRate > 20) {
                 bAddTeamRate = 20;
             }

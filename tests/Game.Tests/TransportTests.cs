@@ -54,4 +54,15 @@ public class TransportTests : IDisposable
 		Assert.Equal(2, transport.m_TransportCount);
 		Assert.Equal(1000u, account.role.data.money);
 	}
+
+	// The run's point hero, far above its run's most fighting power, leading alone: no enemies met.
+	[Fact]
+	public void APointHeroFarAboveItsRunMeetsNoEnemies()
+	{
+		Warrior warrior = Singleton<Warrior>.Inst;
+		warrior.warriorsIndex[1] = 1;
+		warrior.warriors[1] = new WarriorSaveData { npcId = 1, Fighting = 200 };
+		TransportData run = new TransportData { PointHeroId = 1, PointSuggestFP = 40, PointMaxFP = 80 };
+		Assert.Equal(0, Singleton<Transport>.Inst.CalculateEnemyRate(new ushort[] { 1, 0, 0, 0 }, run));
+	}
 }
