@@ -65,4 +65,18 @@ public class TransportTests : IDisposable
 		TransportData run = new TransportData { PointHeroId = 1, PointSuggestFP = 40, PointMaxFP = 80 };
 		Assert.Equal(0, Singleton<Transport>.Inst.CalculateEnemyRate(new ushort[] { 1, 0, 0, 0 }, run));
 	}
+
+	// A finished run's team and one still on the road, each asked for by its run.
+	[Fact]
+	public void ATeamIsFoundAsFinishedOrOnTheRoad()
+	{
+		Singleton<Role>.Inst.serverDateTime = DateTime.Now;
+		Transport transport = Singleton<Transport>.Inst;
+		transport.m_TransportTeamList = new System.Collections.Generic.List<TransportTeamData>
+		{
+			new TransportTeamData { TransportId = 1, FinishTime = DateTime.Now.AddMinutes(-1) },
+			new TransportTeamData { TransportId = 2, FinishTime = DateTime.Now.AddMinutes(1) },
+		};
+		Assert.Equal(1, transport.GetTransportTeamOnFinish(1).TransportId);
+	}
 }
