@@ -432,7 +432,7 @@ public class Transport : Singleton<Transport> {
         TransportTeamData TeamData = new TransportTeamData();
         for (int i = 0; i < m_TransportTeamList.Count; i++) {
             if (m_TransportTeamList[i].TransportId == iId) {
-                if (m_TransportTeamList[i].FinishTime < Singleton<Role>.Inst.serverDateTime) {
+                if (m_TransportTeamList[i].FinishTime > Singleton<Role>.Inst.serverDateTime) {
                     TeamData = m_TransportTeamList[i];
                 }
             }

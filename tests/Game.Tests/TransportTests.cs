@@ -77,6 +77,6 @@ public class TransportTests : IDisposable
 			new TransportTeamData { TransportId = 1, FinishTime = DateTime.Now.AddMinutes(-1) },
 			new TransportTeamData { TransportId = 2, FinishTime = DateTime.Now.AddMinutes(1) },
 		};
-		Assert.Equal(1, transport.GetTransportTeamOnFinish(1).TransportId);
+		Assert.Equal(new ushort[] { 1, 2 }, new[] { transport.GetTransportTeamOnFinish(1).TransportId, transport.GetTransportTeamOnING(2).TransportId });
 	}
 }
