@@ -677,14 +677,16 @@ public class UILetter : UIController
 
             if (iHaveItemMailIdList.Count != 0)
             {
+                int iItemCount = Singleton<Bag>.Inst.GetBagItemCount();
                 foreach (int ID in iHaveItemMailIdList)
                 {
-                    // Each item mail is checked alone against the current bag count plus a 30-slot
-                    // allowance. Mails already accepted in this loop are not added up. Example:
-                    // bag 95, limit 100, a mail with 40 items gives 135 > 130, so it is skipped.
-                    if (Singleton<Letter>.Inst.GetMailItemCount(ID) + Singleton<Bag>.Inst.GetBagItemCount() <= (Singleton<Bag>.Inst.bagLimit + 30))
+                    // Each item mail is checked against the bag count, plus the items of the mails
+                    // already accepted in this loop, and a 30-slot allowance. Example: bag 95,
+                    // limit 100, a mail with 40 items gives 135 > 130, so it is skipped.
+                    if (Singleton<Letter>.Inst.GetMailItemCount(ID) + iItemCount <= (Singleton<Bag>.Inst.bagLimit + 30))
                     {
                        iRecordMailIdList.Add(ID);
+                       iItemCount += Singleton<Letter>.Inst.GetMailItemCount(ID);
                     }
                 }
             }

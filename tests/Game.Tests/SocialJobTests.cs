@@ -152,6 +152,22 @@ public class SocialJobTests : LoggedInTests
 	}
 
 	[Fact]
+	public void ReceivingAllSendsOnlyTheItemMailsThatTheBagsAllowanceHoldsTogether()
+	{
+		// A bag one place short of full takes 31 more items (its limit and 30): the opening mail's 2 and four mails of 6.
+		GameServer.Account account = LoginTests.NewRole("Siskin");
+		for (int i = 0; i < 6; i++)
+			GameServer.SendMail(account.roleId, "系統", "禮物", "", Enumerable.Repeat(new RewardData(EReward.Item, 1101, 1), 6).ToArray());
+		Letter letter = Singleton<Letter>.Inst;
+		letter.ReSet();
+		letter.SendGetMail(false);
+		LoginTests.RunUntil(() => letter.m_Mails.Count == 8);
+		Singleton<Bag>.Inst.bagLimit = (ushort)(Singleton<Bag>.Inst.GetBagItemCount() + 1);
+		new GameObject("Letter").AddComponent<UILetter>().OnClick_Receive(null);
+		Assert.Equal(5, letter.GetRecordHaveItemLetterCount());
+	}
+
+	[Fact]
 	public void ATenSecondVoiceMessageIsWhisperedAndPlaysWhenAsked()
 	{
 		LoginTests.NewRole("Tern");
