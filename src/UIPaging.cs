@@ -115,7 +115,7 @@ public class UIPaging : UIController
     public void SetHeroFrame(LeaderHeroData[] iHeroData)
     {
         // Slot i shows LeaderHero[i]. More than nine entries would run past m_HeroFrameAry.
-        // Entries with HeroID 0 are skipped, so a slot keeps whatever icon it showed last.
+        // Entries with HeroID 0 show an empty slot.
         for (int i = 0; i < iHeroData.Length;++i )
         {
             if(iHeroData[i].HeroID !=0)
@@ -124,6 +124,8 @@ public class UIPaging : UIController
                                               iHeroData[i].HeroID,
                                               iHeroData[i].HeroGrade);
             }
+            else
+                m_HeroFrameAry[i].SetEmpty();
         }
 
     }

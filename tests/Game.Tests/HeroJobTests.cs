@@ -92,7 +92,7 @@ public class HeroJobTests : LoggedInTests
 	}
 
 	// The heroes' screen (its view and the frame screen it clones from) under a screens' root, run by the test; freed after.
-	static readonly Type[] screens = { typeof(UIRoleMoreInfo), typeof(UICheckBox), typeof(UIGetHero), typeof(UIGashapon), typeof(UIFrame), typeof(UIChat), typeof(UIMessage), typeof(UIWaiting), typeof(UIItemDetail) };
+	static readonly Type[] screens = { typeof(UIRoleMoreInfo), typeof(UICheckBox), typeof(UIGetHero), typeof(UIGashapon), typeof(UIFrame), typeof(UIChat), typeof(UIMessage), typeof(UIWaiting), typeof(UIItemDetail), typeof(UIPaging) };
 
 	static void OnScreen(Action<UIRoleMoreInfo> test, params object[] opening)
 	{
@@ -471,5 +471,21 @@ public class HeroJobTests : LoggedInTests
 		arena.SendProtocol_31_006(3);
 		LoginTests.RunUntil(() => arena.m_RankData != null && arena.m_RankData[2].m_ArenaTeam != null && arena.m_RankData[2].m_ArenaTeam[0] == Monk);
 		Assert.Equal(new ushort[] { Monk, 1, 0 }, arena.m_RankData[2].m_ArenaTeam.Take(3));
+	}
+
+	[Fact]
+	public void APlayersEmptyHeroSlotShowsNoHeroOfThePlayerSeenBefore()
+	{
+		// A player's details (15-33, UIPaging): the first shows the swordsman in his first slot; the next, whose slot is empty, none.
+		NewRole(0);
+		OnScreens(() =>
+		{
+			Singleton<Friends>.Inst.GetPlayerDetailInfo(new PlayerDetailInfo { LeaderHero = new[] { new LeaderHeroData { HeroID = 1, HeroLv = 5 } } });
+			LoginTests.RunUntil(() => UIs.Visible<UIPaging>());
+			UIPaging paging = UIs.GetUI<UIPaging>();
+			Assert.True(paging.m_HeroFrameAry[0].m_IconSprite.gameObject.activeSelf);
+			Singleton<Friends>.Inst.GetPlayerDetailInfo(new PlayerDetailInfo { LeaderHero = new LeaderHeroData[1] });
+			Assert.False(paging.m_HeroFrameAry[0].m_IconSprite.gameObject.activeSelf);
+		});
 	}
 }
