@@ -260,11 +260,11 @@ public class UILeaderboard : UIController
 
         currentMainPage = (byte)tTag;
 
-        // Picks the first sub-board of the group. m_ClickNum is reset after this call, so any
-        // slide offset from the previous group still applies to this lookup.
-        CalculateCurrentID(tTag, 1); //要送proto的id
-
         m_ClickNum = 0;
+
+        // Picks the first sub-board of the group. m_ClickNum is reset before this call, so no
+        // slide offset from the previous group applies to this lookup.
+        CalculateCurrentID(tTag, 1); //要送proto的id
 
         // Called with iKind 0, so it reads SecPageDataList[0]. A group with no boards throws
         // there.
