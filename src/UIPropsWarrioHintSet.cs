@@ -526,8 +526,9 @@ public class UIPropsWarrioHintSet : MonoBehaviour
 				m_EnchantingLabelValue[ i ].SetActive( true );
 				if( tmpData.Groups[ 0 ].Effect[ tmpIndex ] != 0 )
 				{
-					// tmpFloat is never reset to 1 inside the loop, so once a rate kind sets it to
-					// 0.01, the following labels keep that scale.
+					// tmpFloat is reset to 1 for each label, so only a rate kind scales its own
+					// label by 0.01.
+					tmpFloat = 1f;
 					if( Extension.IsShowRate( ( EAttributeEffect )( byte )tmpData.Groups[ 0 ].Effect[ tmpIndex ] ) )
 						tmpFloat = 0.01f;
 					
