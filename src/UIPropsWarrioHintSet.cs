@@ -187,7 +187,7 @@ public class UIPropsWarrioHintSet : MonoBehaviour
 			{
 				m_ContentScrollView.GetComponent<UIPanel>().baseClipRegion = new Vector4( -10, 18, 368, 180);
 				m_InformationBox.localPosition = new Vector3( 12, -70, 50);
-				m_FrameHigh = SCROLL_VIEW_HEIGHT;
+				m_FrameHigh = 175;
 				
 				m_InformationBox2.FindChild( "Sprite_3" ).transform.localPosition = new Vector3( 0, 105, 0);
 				m_InformationBox2.FindChild( "Sprite_4" ).transform.localPosition = new Vector3( 0, 105, 0);
@@ -196,7 +196,7 @@ public class UIPropsWarrioHintSet : MonoBehaviour
 			{
 				m_ContentScrollView.GetComponent<UIPanel>().baseClipRegion = new Vector4( -10, 18, 368, 215);
 				m_InformationBox.localPosition = new Vector3( 12, -50, 50);
-				m_FrameHigh = 175;
+				m_FrameHigh = SCROLL_VIEW_HEIGHT;
 				
 				m_InformationBox2.FindChild( "Sprite_3" ).transform.localPosition = new Vector3( 0, 140, 0);
 				m_InformationBox2.FindChild( "Sprite_4" ).transform.localPosition = new Vector3( 0, 140, 0);
