@@ -187,7 +187,7 @@ public class UIPropsWarrioHintSet : MonoBehaviour
 			{
 				m_ContentScrollView.GetComponent<UIPanel>().baseClipRegion = new Vector4( -10, 18, 368, 180);
 				m_InformationBox.localPosition = new Vector3( 12, -70, 50);
-				m_FrameHigh = SCROLL_VIEW_HEIGHT;
+				m_FrameHigh = 175;
 				
 				m_InformationBox2.FindChild( "Sprite_3" ).transform.localPosition = new Vector3( 0, 105, 0);
 				m_InformationBox2.FindChild( "Sprite_4" ).transform.localPosition = new Vector3( 0, 105, 0);
@@ -196,7 +196,7 @@ public class UIPropsWarrioHintSet : MonoBehaviour
 			{
 				m_ContentScrollView.GetComponent<UIPanel>().baseClipRegion = new Vector4( -10, 18, 368, 215);
 				m_InformationBox.localPosition = new Vector3( 12, -50, 50);
-				m_FrameHigh = 175;
+				m_FrameHigh = SCROLL_VIEW_HEIGHT;
 				
 				m_InformationBox2.FindChild( "Sprite_3" ).transform.localPosition = new Vector3( 0, 140, 0);
 				m_InformationBox2.FindChild( "Sprite_4" ).transform.localPosition = new Vector3( 0, 140, 0);
@@ -526,8 +526,9 @@ public class UIPropsWarrioHintSet : MonoBehaviour
 				m_EnchantingLabelValue[ i ].SetActive( true );
 				if( tmpData.Groups[ 0 ].Effect[ tmpIndex ] != 0 )
 				{
-					// tmpFloat is never reset to 1 inside the loop, so once a rate kind sets it to
-					// 0.01, the following labels keep that scale.
+					// tmpFloat is reset to 1 for each label, so only a rate kind scales its own
+					// label by 0.01.
+					tmpFloat = 1f;
 					if( Extension.IsShowRate( ( EAttributeEffect )( byte )tmpData.Groups[ 0 ].Effect[ tmpIndex ] ) )
 						tmpFloat = 0.01f;
 					
