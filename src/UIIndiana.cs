@@ -704,8 +704,8 @@ public class UIIndiana : UIController
     {
         // Starts at 255 (byte max) so the first real shard count always lowers it. The result is
         // the number of full sets owned, capped by remaining combine attempts. Example: owned
-        // counts 4 and 2 with 3 attempts left gives 2; this ignores the per-slot num requirement,
-        // so it counts shards, not full recipes.
+        // counts 4 and 2 with 3 attempts left gives 2; each count is first divided by the per-slot
+        // num requirement, so it counts full recipes, not shards.
         byte _SetNum = 255;
         for (int i = 0; i < iMergeData.materialData.Length; i++)
         {
@@ -714,7 +714,7 @@ public class UIIndiana : UIController
             if (_Material.materialID == 0)
                 continue;
             
-            byte _ShardNum = Singleton<Bag>.Inst.GetIndianaShardCount(_Material.materialID);
+            byte _ShardNum = (byte)(Singleton<Bag>.Inst.GetIndianaShardCount(_Material.materialID) / _Material.num);
 
             if (_SetNum > _ShardNum)
             {
