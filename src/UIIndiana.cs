@@ -1157,6 +1157,7 @@ public class UIIndiana : UIController
         #region 開啟合成相關按鈕
         m_ItemScrollView.enabled = true;
         m_Combine.enabled = true;
+        m_IsCombinePlaying = false;
         #endregion
 
         // The refresh runs before the message so the list, red dots and shard counts reflect the
@@ -1166,7 +1167,6 @@ public class UIIndiana : UIController
         // m_RequestCombineNum is the count sent with the request, not a value read from the reply.
         string _Msg = string.Format(Text.Get(2416) , Text.Get(Singleton<Data>.Inst.itemData[m_CurrentItemID].name) , m_RequestCombineNum);
         UIs.AddCenterMessage(_Msg);
-        m_IsCombinePlaying = false;
     }
 
     public static void Static_ReceiveProtocol_SetCombineLeftTimes(byte iLeftTimes)
