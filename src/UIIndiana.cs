@@ -739,10 +739,10 @@ public class UIIndiana : UIController
             _TargetObj = m_ShowItemFrameList[i].gameObject;
             MTreasureItemComponent _IC = _TargetObj.GetComponent<MTreasureItemComponent>();
             if (_IC.m_ItemFrame.ItemID == iFindItemID)
-                break;
+                return _TargetObj;
         }
 
-        return _TargetObj;
+        return null;
     }
     #endregion Helper
 
@@ -1133,9 +1133,8 @@ public class UIIndiana : UIController
         {
             m_ShowItemFrameList[i].m_ItemFrame.SetSelect(false);
         }
-        // Query_ObjInShowList returns the last pooled object when no match is found, so the light
-        // may land on an unrelated row rather than being skipped.
-        GameObject _TargetObj = Query_ObjInShowList(m_CurrentItemID).GetComponent<MTreasureItemComponent>().m_ItemFrame.gameObject;
+        // Query_ObjInShowList returns null when no match is found, and the light is then skipped.
+        GameObject _TargetObj = Query_ObjInShowList(m_CurrentItemID)?.GetComponent<MTreasureItemComponent>().m_ItemFrame.gameObject;
 
         if (_TargetObj != null)
         {
