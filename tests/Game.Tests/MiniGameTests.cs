@@ -422,6 +422,28 @@ public class MiniGameTests : LoggedInTests
 	}
 
 	[Fact]
+	public void AMapNeedingTwoOfAShardIsMergedOnceFromTwoOfEachAndStaysChosen()
+	{
+		Data data = Singleton<Data>.Inst;
+		data.indianaPageData = StructReader.ReadIndianaPageDataArray(Resources.Load<TextAsset>("Data/IndianaPageData_C").bytes);
+		data.indianaMergeData = StructReader.ReadIndianaMergeDataArray(Resources.Load<TextAsset>("Data/IndianaMergeData_C").bytes);
+		// The gem map, second on the page, takes two left halves and one right: two of each make one map.
+		account.role.shards[46011] = account.role.shards[46012] = 2;
+		Singleton<Bag>.Inst.IndianaShardBag = new System.Collections.Generic.Dictionary<ushort, byte>(account.role.shards);
+		UIs.OpenUI<UIIndiana>();
+		LoginTests.RunUntil(() => UIs.Visible<UIIndiana>() && UIs.GetUI<UIIndiana>().m_LabelCombineLeftTimes.text.EndsWith("10"));
+		UIIndiana page = UIs.GetUI<UIIndiana>();
+		page.OnClick_ItemObj(page.m_ItemScrollView.transform.Find("1").gameObject);
+		page.OnClick_Combine();
+		LoginTests.RunUntil(() => page.m_LabelCombineLeftTimes.text.EndsWith("9"));
+		Assert.Equal(1, account.role.shards[46012]);
+
+		// Past the merge's effects the page is refreshed with the gem map still chosen.
+		Frames(150);
+		Assert.Equal(global::Text.Get(data.itemData[41101].name), page.m_LabelCenterItemName.text);
+	}
+
+	[Fact]
 	public void AMissingShardIsPlunderedFromItsHolderInABattleAndFoughtAgain()
 	{
 		Singleton<Data>.Inst.indianaPageData = StructReader.ReadIndianaPageDataArray(Resources.Load<TextAsset>("Data/IndianaPageData_C").bytes);
