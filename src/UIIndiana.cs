@@ -704,8 +704,8 @@ public class UIIndiana : UIController
     {
         // Starts at 255 (byte max) so the first real shard count always lowers it. The result is
         // the number of full sets owned, capped by remaining combine attempts. Example: owned
-        // counts 4 and 2 with 3 attempts left gives 2; this ignores the per-slot num requirement,
-        // so it counts shards, not full recipes.
+        // counts 4 and 2 with 3 attempts left gives 2; each count is first divided by the per-slot
+        // num requirement, so it counts full recipes, not shards.
         byte _SetNum = 255;
         for (int i = 0; i < iMergeData.materialData.Length; i++)
         {
@@ -714,7 +714,7 @@ public class UIIndiana : UIController
             if (_Material.materialID == 0)
                 continue;
             
-            byte _ShardNum = Singleton<Bag>.Inst.GetIndianaShardCount(_Material.materialID);
+            byte _ShardNum = (byte)(Singleton<Bag>.Inst.GetIndianaShardCount(_Material.materialID) / _Material.num);
 
             if (_SetNum > _ShardNum)
             {
@@ -739,10 +739,10 @@ public class UIIndiana : UIController
             _TargetObj = m_ShowItemFrameList[i].gameObject;
             MTreasureItemComponent _IC = _TargetObj.GetComponent<MTreasureItemComponent>();
             if (_IC.m_ItemFrame.ItemID == iFindItemID)
-                break;
+                return _TargetObj;
         }
 
-        return _TargetObj;
+        return null;
     }
     #endregion Helper
 
@@ -1133,9 +1133,8 @@ public class UIIndiana : UIController
         {
             m_ShowItemFrameList[i].m_ItemFrame.SetSelect(false);
         }
-        // Query_ObjInShowList returns the last pooled object when no match is found, so the light
-        // may land on an unrelated row rather than being skipped.
-        GameObject _TargetObj = Query_ObjInShowList(m_CurrentItemID).GetComponent<MTreasureItemComponent>().m_ItemFrame.gameObject;
+        // Query_ObjInShowList returns null when no match is found, and the light is then skipped.
+        GameObject _TargetObj = Query_ObjInShowList(m_CurrentItemID)?.GetComponent<MTreasureItemComponent>().m_ItemFrame.gameObject;
 
         if (_TargetObj != null)
         {
@@ -1157,6 +1156,7 @@ public class UIIndiana : UIController
         #region 開啟合成相關按鈕
         m_ItemScrollView.enabled = true;
         m_Combine.enabled = true;
+        m_IsCombinePlaying = false;
         #endregion
 
         // The refresh runs before the message so the list, red dots and shard counts reflect the
@@ -1166,7 +1166,6 @@ public class UIIndiana : UIController
         // m_RequestCombineNum is the count sent with the request, not a value read from the reply.
         string _Msg = string.Format(Text.Get(2416) , Text.Get(Singleton<Data>.Inst.itemData[m_CurrentItemID].name) , m_RequestCombineNum);
         UIs.AddCenterMessage(_Msg);
-        m_IsCombinePlaying = false;
     }
 
     public static void Static_ReceiveProtocol_SetCombineLeftTimes(byte iLeftTimes)
