@@ -25,7 +25,7 @@ public class UIs : MonoBehaviourEx
 		Title,
 	}
 
-	public const float totalCount = 0f;
+	public const float totalCount = 2f;
 	public const float mainUICount = 8f;
 	public const float battleUICount = 2f;
 
@@ -855,7 +855,6 @@ public class UIs : MonoBehaviourEx
 	public static float loadProgress
 	{
 		get{
-			// totalCount is zero, so this divides by zero.
 			return loadedCount/totalCount;
 		}
 	}

@@ -168,6 +168,9 @@ public class StartJobTests
 		Start(false);
 		try
 		{
+			// The main screens are loaded before the start goes on past them, the waiting screen's progress whole.
+			RunUntil(() => Main.Loadstate > EGameState.LoadUI);
+			Assert.True(UIs.GetUI<UIFrame>() != null && UIs.loadProgress == 1f);
 			// Start-up: the contract, from Contract.txt, refused while unchecked, then checked and kept.
 			RunUntil(() => UIs.Visible<UIContract>() && Text("UIRoot/UIContract/ScrollView/Lab_ScrollView") != "");
 			Click("UIRoot/UIContract/Btn_Yes");
