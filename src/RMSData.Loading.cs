@@ -424,9 +424,8 @@ public partial class RMSData
         {
             yield return null;
             UnityEngine.Object obj = null;
-            // In Resource mode this reads mUsingAssetsList by the asset name without adding an
-            // entry, so the entry must already exist under that key or the lookup throws.
-            var assetBundleRequest = mUsingAssetsList[name].Asset.LoadAsync(name, typeof(UnityEngine.Object));
+            // In Resource mode the asset is read from the resources' folder by its listed path.
+            var assetBundleRequest = Resources.LoadAsync(AssetsInfoList.Infos[name].Path, typeof(UnityEngine.Object));
             yield return assetBundleRequest;
             obj = assetBundleRequest.asset;
             if (endAsyncEvent != null)

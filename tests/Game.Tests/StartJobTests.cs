@@ -232,6 +232,10 @@ public class StartJobTests
 			password.value = right;
 			Click("UIRoot/UILogin/UILogin/UILoginAlpha/Login2/Btn_Login");
 			RunUntil(() => Main.state == EScene.Lobby && UIs.Visible<UIMain>() && UIs.Visible<UIMain_interface>());
+			// An asset loaded in the background by its listed name (RMS.LoadAsyncResource) is handed over.
+			UnityEngine.Object loaded = null;
+			CoroutineMgr.StartCoroutineEx(RMS.LoadAsyncResource((name, obj) => loaded = obj, "UI_HUD"));
+			RunUntil(() => loaded != null);
 
 			// Town: the top bar and the role's frame show its state as the server holds it; a function column
 			// (the bag) opens its screen.
