@@ -138,13 +138,11 @@ public class UI3DTreasureAct : UIController
     {
         m_3DTreasureObj.animation.Play("idle");
         m_3DTreasureObj.animation["idle"].speed = 0.8f;
-
-        OnClick_OpenTreasure();
     }
     public void OnClick_OpenTreasure()
     {
         Audio.PlaySound(ePublicSE.eUI_BtnClick);
-        // The repeating idle is cancelled so the open sequence starts only once.
+        // The repeating idle is cancelled so the idle animation no longer plays over the opening.
         CancelInvoke("IdleEnd");
         m_State = EState.Open;
         m_TreasureMask.SetActive(false);

@@ -89,6 +89,14 @@ public class StageTests : LoggedInTests
 			RecordTests.LoadResourceList();
 			UIs.OpenUI<UIFrame>();
 			LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
+			// The stage's chest waits in its idle for the player's tap, then opens.
+			bool opened = false;
+			UIs.OpenUI<UI3DTreasureAct>(new UI3DTreasureAct.EndCallBack(() => opened = true));
+			LoginTests.RunUntil(() => GameObject.Find("UI Root/UI3DTreasureAct/TreasureMask") != null);
+			for (int i = 0; i < 200; i++) FrameLoop.RunFrame(0.05f);
+			Assert.False(opened);
+			FrameLoop.SendTo(GameObject.Find("UI Root/UI3DTreasureAct/TreasureMask"), "OnClick", null);
+			LoginTests.RunUntil(() => opened);
 			UIs.OpenUI<UIObtain>(new ushort[] { (ushort)first.m_ArrayTresureInfo[0].m_ID }, UIObtain.EIntent.GetReward);
 			LoginTests.RunUntil(() => UIs.Visible<UIObtain>() && UIs.GetUI<UIObtain>().m_Button_Confirm.gameObject.activeSelf);
 			FrameLoop.SendTo(UIs.GetUI<UIObtain>().m_Button_Confirm.gameObject, "OnClick", null);
@@ -97,6 +105,7 @@ public class StageTests : LoggedInTests
 		finally
 		{
 			UIs.FreeUI(typeof(UIObtain));
+			UIs.FreeUI(typeof(UI3DTreasureAct));
 			UIs.FreeUI(typeof(UIFrame));
 			UnityEngine.Object.DestroyImmediate(uiRoot);
 		}
