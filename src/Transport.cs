@@ -343,28 +343,27 @@ public class Transport : Singleton<Transport> {
     }
 
     /// <summary>
-    /// Orders unclaimed teams first, then claimed ones, then earlier finish times; the "greater"
-    /// cases return 0 instead of 1.
+    /// Orders unclaimed teams first, then claimed ones, then earlier finish times.
     /// </summary>
     private int SortByFinishData(TransportTeamData iDataA, TransportTeamData iDataB) {
         if (iDataA.IsNotGain && !iDataB.IsNotGain) {
             return -1;
         }
         if (!iDataA.IsNotGain && iDataB.IsNotGain) {
-            return 0;
+            return 1;
         }
 
         if (iDataA.IsGainFinish && !iDataB.IsGainFinish) {
             return -1;
         }
         if (!iDataA.IsGainFinish && iDataB.IsGainFinish) {
-            return 0;
+            return 1;
         }
         if (iDataA.FinishTime < iDataB.FinishTime) {
             return -1;
         }
         if (iDataA.FinishTime > iDataB.FinishTime) {
-            return 0;
+            return 1;
         }
         return 0;
     }

@@ -79,4 +79,18 @@ public class TransportTests : IDisposable
 		};
 		Assert.Equal(new ushort[] { 1, 2 }, new[] { transport.GetTransportTeamOnFinish(1).TransportId, transport.GetTransportTeamOnING(2).TransportId });
 	}
+
+	// Two runs on the road, the one arriving later listed first: the road's list shows the sooner one first.
+	[Fact]
+	public void TheRunsOnTheRoadAreListedSoonestFirst()
+	{
+		Singleton<Role>.Inst.serverDateTime = DateTime.Now;
+		Transport transport = Singleton<Transport>.Inst;
+		transport.m_TransportTeamList = new System.Collections.Generic.List<TransportTeamData>
+		{
+			new TransportTeamData { TransportId = 1, FinishTime = DateTime.Now.AddMinutes(2) },
+			new TransportTeamData { TransportId = 2, FinishTime = DateTime.Now.AddMinutes(1) },
+		};
+		Assert.Equal(new ushort[] { 2, 1 }, transport.GetTransportTeamList(false).Select(team => team.TransportId));
+	}
 }
