@@ -702,7 +702,7 @@ public class UIEnchanting : UIController
         Role rData = Singleton<Role>.Inst;
 		// The gold path tops up exactly to the next level, so its price matches the gold label set
 		// in Article.
-		if ( ! rData.CheckPrice( ECurrency.Money, ( uint )Function.GetFormulaResult( 299, new int[] { ( wData.EnchantLv == ( ( int )ItemD.color <= ( int )EItemColor.Purple ? 3 : enchantingD.Groups.Length ) ? 0 : enchantingD.Groups[ ( int )wData.EnchantLv ].Exp ) - wData.EnchantExp } ), true ) )
+		if ( ! rData.CheckPrice( ECurrency.Cash, ( uint )Function.GetFormulaResult( 299, new int[] { ( wData.EnchantLv == ( ( int )ItemD.color <= ( int )EItemColor.Purple ? 3 : enchantingD.Groups.Length ) ? 0 : enchantingD.Groups[ ( int )wData.EnchantLv ].Exp ) - wData.EnchantExp } ), true ) )
         {
             return;
         }

@@ -202,6 +202,28 @@ public class BagTests : LoggedInTests
 	}
 
 	[Fact]
+	public void TheOneStepEnchantIsPaidInGoldNotSilver()
+	{
+		// The one-step button (6-70 type 2) tops the Fine Sword up to level 1 for 100 gold (formula 299): a role
+		// with the gold and only 50 silver is let through, and the gold is paid.
+		GameServer.RoleState state = NewRole();
+		Singleton<Data>.Inst.m_EnchantingData = DataReader.ReadEnchantingDataArray(Resources.Load<TextAsset>("Data/EnchantingData_C").bytes).ToDictionary(d => (int)d.Id);
+		state.heroes.Find(h => h.data.npcId == 1).bag.WarriorBagData[0].Id = 41007;
+		state.data.money = 50;
+		state.data.HandselCash = 100;
+		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
+		Warrior warrior = Singleton<Warrior>.Inst;
+		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).Id == 41007 && Singleton<Role>.Inst.roleData.cash == 100);
+
+		UIEnchanting screen = new GameObject("Enchanting").AddComponent<UIEnchanting>();
+		screen.m_RoleID = 1;
+		screen.m_EquipmentIndex = 1;
+		screen.OnClick_OneEnchanting();
+		LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EnchantLv == 1);
+		Assert.Equal(new object[] { 0u, 50u }, new object[] { Singleton<Role>.Inst.roleData.cash, Singleton<Role>.Inst.roleData.money });
+	}
+
+	[Fact]
 	public void AGemGoesFromTheBagIntoAGemSlotOfTheEquipment()
 	{
 		// The hero wears a gold sword (two gem slots); three first-tier gems in the bag.
