@@ -318,11 +318,11 @@ public class UILeaderboard : UIController
                 obj.FindChild("Animation/Label")
                     .GetComponent<UILabel>().text = Text.Get(SecPageDataList[i].RankName); //找到Animation/Label底下的UILabel 设定名字
 
-                // Tabs are right-aligned to the five-slot row: slot x = -268.84 + (5 - (tint - i))
-                // * 134.42. With tint = 3, tab 0 sits at -268.84 + 2 * 134.42 = 0 and tab 2 at
-                // 268.84. With more than five tabs (tint > 5) the factor goes negative and early
-                // slots land left of the first position.
-                obj.transform.localPosition = new Vector2(m_SecPage_Pos + (5 - (tint - i)) * m_SecPageSpace, 0); //让一个位置定位，控制小页资料在最左边
+                // Tabs are right-aligned to the five-slot row: slot x = -268.84 + (5 - (min(tint, 5)
+                // - i)) * 134.42. With tint = 3, tab 0 sits at -268.84 + 2 * 134.42 = 0 and tab 2 at
+                // 268.84. With more than five tabs (tint > 5) the five tabs fill slots 0..4, and
+                // the More buttons relabel them in place.
+                obj.transform.localPosition = new Vector2(m_SecPage_Pos + (5 - (Mathf.Min(tint, 5) - i)) * m_SecPageSpace, 0); //让一个位置定位，控制小页资料在最左边
                 
                 m_SecPageList.Add(obj);
             }
