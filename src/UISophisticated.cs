@@ -457,16 +457,18 @@ public class UISophisticated : UIController
 				if (m_ItemData.effects[i].refinedID != 0)
 				{
 					m_DragUIData[iObjIndex].m_Effect[i].SetActive(true);
-					m_DragUIData[iObjIndex].m_Effect[i].text = Function.GetAttributeText((EAttributeEffect)m_ItemData.effects[i].kind, new int[] { m_ItemData.effects[i].value });
+					m_DragUIData[iObjIndex].m_Effect[i].text = Function.GetAttributeText((EAttributeEffect)m_ItemData.effects[i].kind);
+					// The row reads: the attribute, the item's base value, then this roll's bonus above the purify basis.
+					PurifyValue pv = Singleton<Data>.Inst.m_PurifyValue[m_ItemData.effects[i].refinedID];
 					if (Extension.IsShowRate((EAttributeEffect)m_ItemData.effects[i].kind))
 					{
-                        m_DetailedBase[i].GetComponent<UILabel>("Label1").text = ((float)m_ItemData.effects[i].value * 0.01).ToString() + "%";
-                        m_DetailedBase[i].GetComponent<UILabel>("Label3").text = "(" + ((float)warawarod.EffectIdx[i] * 0.01).ToString() + "%)";
+                        m_DragUIData[iObjIndex].m_Effect[i].text += ((float)m_ItemData.effects[i].value * 0.01).ToString() + "%";
+                        m_DragUIData[iObjIndex].m_Effect[i].text += "(" + ((float)(pv.Value[warawarod.EffectIdx[i]] - pv.Value[pv.BasisValue]) * 0.01).ToString() + "%)";
 					}
 					else
 					{
-                        m_DetailedBase[i].GetComponent<UILabel>("Label1").text = m_ItemData.effects[i].value.ToString();
-                        m_DetailedBase[i].GetComponent<UILabel>("Label3").text = "(" + warawarod.EffectIdx[i].ToString() + ")";
+                        m_DragUIData[iObjIndex].m_Effect[i].text += m_ItemData.effects[i].value.ToString();
+                        m_DragUIData[iObjIndex].m_Effect[i].text += "(" + (pv.Value[warawarod.EffectIdx[i]] - pv.Value[pv.BasisValue]).ToString() + ")";
 					}
 				}
 				else
