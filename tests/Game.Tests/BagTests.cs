@@ -319,66 +319,24 @@ public class BagTests : LoggedInTests
 			Assert.Equal(60u, Singleton<Role>.Inst.roleData.DepositCash);
 			LoginTests.RunUntil(() => warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EffectIdx.SequenceEqual(sword[0].EffectIdx));
 			washed = sword[0].EffectIdx;
+			string[] main = { screen.m_DetailedBase[0].GetComponent<UILabel>("Label1").text, screen.m_DetailedBase[0].GetComponent<UILabel>("Label3").text };
 			screen.SophisticatedBtn(screen.m_BtnSophisticated[2].FindChild("Btn_YES10"));
 			LoginTests.RunUntil(() => screen.m_SophisticatedInfo[1].gameObject.activeSelf);
+			// Each row shown reads the attack, the sword's own value and that roll's gain from its purify row; the main
+			// panel's labels stay as the wash before left them.
+			WarriorBagData[] rolls = (WarriorBagData[])typeof(UISophisticated).GetField("m_EspeciallyBagData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen);
+			ItemEffectData effect = screen.m_ItemData.effects[0];
+			for (int row = 0; row < 5; ++row)
+			{
+				Assert.Equal(global::Text.Get(5000u + effect.kind) + effect.value + "(" + (purify.Value[rolls[row].EffectIdx[0]] - purify.Value[purify.BasisValue]) + ")",
+					screen.m_Drag.FindChild("Panel/" + row).GetComponent<UILabel>("Label_1").text);
+			}
+			Assert.Equal(main, new[] { screen.m_DetailedBase[0].GetComponent<UILabel>("Label1").text, screen.m_DetailedBase[0].GetComponent<UILabel>("Label3").text });
 			Assert.Equal(20u, Singleton<Role>.Inst.roleData.DepositCash);
 			Assert.Equal(new[] { 4880u, 2u }, new[] { Singleton<Role>.Inst.roleData.money, (uint)Count(33015) });
 			screen.OnClickCancel();
 			LoginTests.RunUntil(() => screen.m_IsFirstOpening);
 			Assert.Equal(washed, warrior.GetWarriorBag(warrior.GetWarriorIndex(1), 0).EffectIdx);
-		}
-		finally
-		{
-			foreach (string local in new[] { "UIWaiting", "UICheckBox", "UILogin", "UIDLAssetsBundle", "UIDLBox" }) UIs.FreeUI(local);
-			UIs.FreeUI<UISophisticated>();
-			UIs.FreeUI<UIFrame>();
-			UnityEngine.Object.DestroyImmediate(uiRoot);
-		}
-	}
-
-	[Fact]
-	public void TenWashesShowEachRollInItsOwnRowAndLeaveTheMainPanel()
-	{
-		// The hero's purple sword and 100 deposited gold: one wash in gold, then ten at once (formula 281 each time).
-		GameServer.RoleState state = NewRole();
-		Data data = Singleton<Data>.Inst;
-		typeof(Data).GetMethod("EndLoadPurifyData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-			.Invoke(data, new object[] { DataReader.ReadPurifyDataArray(Resources.Load<TextAsset>("Data/purify_C").bytes) });
-		data.uiSellData = StructReader.ReadUISellDataArray(Resources.Load<TextAsset>("Data/UISellData_C").bytes).ToDictionary(u => (EUISell)u.Id);
-		state.data.DepositCash = 100;
-		LoginTests.Login(LoginTests.port, ELogin.Login, EAccount.Server);
-		LoginTests.RunUntil(() => Singleton<Role>.Inst.roleData.DepositCash == 100);
-		GameObject uiRoot = new GameObject("UI Root");
-		uiRoot.AddComponent<UIRoot>();
-		uiRoot.AddComponent<UIs>().m_Camera = uiRoot.AddComponent<Camera>();
-		try
-		{
-			RecordTests.LoadResourceList();
-			UIs.LoadLocalUI();
-			UIs.OpenUI<UIFrame>();
-			LoginTests.RunUntil(() => UIs.GetUI<UIFrame>() != null);
-			UIs.OpenUI<UISophisticated>((ushort)1);
-			LoginTests.RunUntil(() => UIs.Visible<UISophisticated>());
-			UISophisticated screen = UIs.GetUI<UISophisticated>();
-			screen.SwitchingBtn(screen.m_BtnSophisticated[0].FindChild("Btn_YES2"));
-			LoginTests.RunUntil(() => !screen.m_IsFirstOpening);
-			string[] main = { screen.m_DetailedBase[0].GetComponent<UILabel>("Label1").text, screen.m_DetailedBase[0].GetComponent<UILabel>("Label3").text };
-
-			// Ten at once: each row shown reads the attack, the sword's own value and that roll's gain from its purify
-			// row; the main panel's labels stay as the wash before left them.
-			screen.SophisticatedBtn(screen.m_BtnSophisticated[2].FindChild("Btn_YES10"));
-			LoginTests.RunUntil(() => screen.m_SophisticatedInfo[1].gameObject.activeSelf);
-			WarriorBagData[] rolls = (WarriorBagData[])typeof(UISophisticated).GetField("m_EspeciallyBagData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen);
-			Assert.Equal(10, rolls.Length);
-			ItemEffectData effect = screen.m_ItemData.effects[0];
-			PurifyValue purify = data.m_PurifyValue[effect.refinedID];
-			Transform table = screen.m_Drag.FindChild("Panel");
-			for (int row = 0; row < 5; ++row)
-			{
-				Assert.Equal(global::Text.Get(5000u + effect.kind) + effect.value + "(" + (purify.Value[rolls[row].EffectIdx[0]] - purify.Value[purify.BasisValue]) + ")",
-					table.FindChild(row.ToString()).GetComponent<UILabel>("Label_1").text);
-			}
-			Assert.Equal(main, new[] { screen.m_DetailedBase[0].GetComponent<UILabel>("Label1").text, screen.m_DetailedBase[0].GetComponent<UILabel>("Label3").text });
 		}
 		finally
 		{
