@@ -211,8 +211,9 @@ public class StartJobTests
 			uint money = Singleton<Role>.Inst.roleData.money;
 
 			// The login award opens while today's gift is unclaimed and takes it (day 1: 100) and the streak's (50) by
-			// itself; a second claim the same day is refused.
-			RunUntil(() => UIs.Visible("UILoginAward") && Singleton<Role>.Inst.roleData.money == money + 150);
+			// itself (the money comes before the streak's reply, whose flag ends the auto-claim); a second claim the same day
+			// is refused.
+			RunUntil(() => UIs.Visible("UILoginAward") && Singleton<Role>.Inst.roleData.money == money + 150 && Function.GetFlag(Singleton<Role>.Inst.roleData.dailyAwardFlag, 3));
 			Click("UIRoot/UILoginAward/Btn_Receive");
 			RunUntil(() => Shown(global::Text.Get(550035)));
 			Click("UIRoot/UILoginAward/Btn_Back");
